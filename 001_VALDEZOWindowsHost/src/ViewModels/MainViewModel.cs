@@ -1,0 +1,775 @@
+using System;
+using System.Linq.Expressions;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.Reflection;
+using System.IO;
+using FentaVan.Extensions;
+using FentaVan.IO;
+using SellaVia;
+using SellaVia.Common;
+using SellaVia.Data;
+using SellaVia.Log;
+using SellaVia.WPF.Controlls.LogDialog;
+using SellaVia.Update;
+using SellaVia.Update.WpfDialog;
+using VALDEZO.Services;
+using VALDEZO.Contracts;
+using VALDEZO.Windows.Commands;
+using VALDEZO.Windows.Dialogs;
+using Application = System.Windows.Application;
+using MenuItem = VALDEZO.Contracts.MenuItem;
+using MenuItemViewModel = VALDEZO.ViewModel.MenuItemViewModel;
+using MenuViewModel = VALDEZO.ViewModel.MenuViewModel;
+using Window = System.Windows.Window;
+
+namespace VALDEZO.Windows.Host.ViewModels
+{
+  /// <summary>
+  /// Main window view model: binds the application and VALDEZO commands, drives load/save through
+  /// ILoadSaveService, tracks calculation state via listener callbacks, and persists window
+  /// placement.
+  /// </summary>
+  class MainViewModel : VALDEZO.ViewModel.ViewModelBase, INotifyPropertyChanged, ILoadSaveDocument, ICalculationCalculatedListener, ICalculationServiceListener
+  {
+    #region Fields
+
+    private ILoadSaveService loadSaveService;
+    StructureData AppData;
+    private IViewController viewController;
+    /// <summary>
+    /// This flag is <c>true</c> while title, author ... is viewed in order to force the generation of the auxiliary window before the MainWindow is generated. 
+    /// </summary>
+    private bool isWindow_Loaded;
+    private IPrintingService Printing;
+    private bool PrintCanExecute;
+    private ICalculationService Calculation;
+    private IMeasurementService m_measurementService;
+    private IOptionService m_optionsService;
+    private bool isCleared = true;
+
+    #endregion Fields
+
+    #region Constructor
+
+    public MainViewModel()
+    {
+      // Services are resolved once here, so services registered later are not seen by these
+      // fields; several handlers re-resolve a service instead.
+      AppData = ApplicationServices.getService<IDataElementService>().Root;
+      viewController = ApplicationServices.getService<IViewController>();
+      Printing = ApplicationServices.getService<IPrintingService>();
+      Calculation = ApplicationServices.getService<ICalculationService>();
+      m_measurementService = ApplicationServices.getService<IMeasurementService>();
+      m_optionsService = ApplicationServices.getService<IOptionService>();
+      loadSaveService = Factory.GetLoadSaveService(this);
+      // The first filter entry, .htace, is the default choice in file dialogs; .valdezo files remain
+      // openable.
+      loadSaveService.Filter = "VALDEZO (*.htace)|*.htace|VALDEZO (*.valdezo)|*.valdezo";
+      CommandBindings = new CommandBindingCollection() 
+        {
+          new CommandBinding(ApplicationCommands.New, ApplicationCommandsNew_Executed),
+          new CommandBinding(ApplicationCommands.Open, ApplicationCommandsOpen_Executed),
+          new CommandBinding(ApplicationCommands.Save, ApplicationCommandsSave_Executed),
+          new CommandBinding(ApplicationCommands.SaveAs, ApplicationCommandsSaveAs_Executed),
+          new CommandBinding(ApplicationCommands.Close, ApplicationCommandsClose_Executed),
+
+          new CommandBinding(ApplicationCommands.Print, ApplicationCommandsPrint_Executed, ApplicationCommandsPrint_CanExecute),
+          new CommandBinding(ApplicationCommands.PrintPreview, ApplicationCommandsPreview_Executed),
+
+          new CommandBinding(CommandProvider.cmdPrintExport, VALDEZOCommandsPrintExport_Executed),
+          new CommandBinding(CommandProvider.cmdpageSettings, VALDEZOCommandsPageSettings_Executed),
+          new CommandBinding(CommandProvider.cmdPartsList, VALDEZOCommandsPartsList_Executed),
+
+          new CommandBinding(CommandProvider.cmdCalculation, VALDEZOCommandsCalculation_Executed, VALDEZOCommandsCalculation_CanExecute),
+          new CommandBinding(ApplicationCommands.Delete, VALDEZOCommandsDeleteCalculation_Executed, VALDEZOCommandsDeleteCalculation_CanExecute),
+
+          new CommandBinding(CommandProvider.cmdOptions, VALDEZOCommandsOptions_Executed),
+
+          new CommandBinding(CommandProvider.cmdContacts, VALDEZOCommandsContact_Executed),
+          new CommandBinding(CommandProvider.cmdUpdateCheck, VALDEZOCommandsUpdateCheck_Executed),
+          new CommandBinding(CommandProvider.cmdAbout, VALDEZOCommandsAbout_Executed),
+          new CommandBinding(CommandProvider.cmdLog, VALDEZOCommandsLog_Executed),
+          new CommandBinding(CommandProvider.cmdPlusOptions, VALDEZOCommandsPlusOptions_Executed, VALDEZOCommandsPlusOptions_CanExecute),
+          new CommandBinding(CommandProvider.cmdShowCEPlusHints, VALDEZOCommandsCEPlusHints_Executed),
+          new CommandBinding(CommandProvider.cmdShowLoadWizard, VALDEZOCommandsShowLoadWizard_Executed),
+          new CommandBinding(CommandProvider.cmdShowCENHints, VALDEZOCommandsCENHints_Executed)
+          };
+
+      // Class-level registration means these handlers apply to every MainViewModel-typed element,
+      // not just one instance.
+      foreach (var b in CommandBindings)
+      {
+        CommandManager.RegisterClassCommandBinding(typeof(MainViewModel), b);
+      }
+
+      // Requires Application.Current.MainWindow to exist already, so this view model must be
+      // constructed after the main window is assigned.
+      Application.Current.MainWindow.Closing += new CancelEventHandler(Window_Closing);
+      Application.Current.MainWindow.Loaded += new RoutedEventHandler(Window_Loaded);
+      ((INotifyPropertyChanged)ViewController).PropertyChanged += new PropertyChangedEventHandler(ModelPropertyChanged);
+      this.Menu = new MenuViewModel();
+    }
+
+    #endregion Constructor
+
+    #region Properties
+    /// <summary>
+    /// Cached once per type so Menu changes do not rebuild the event args each time.
+    /// </summary>
+    private static readonly PropertyChangedEventArgs m_menuArgs = FentaVan.Extensions.EventExtensions.CreatePropertyChangedArgs<MainViewModel>(o => o.Menu);
+
+    public CommandBindingCollection CommandBindings { get; private set; }
+    private MenuViewModel m_menu;
+    public MenuViewModel Menu
+    {
+      get { return m_menu; }
+      set
+      {
+        if (m_menu != value)
+        {
+          m_menu = value;
+          firePropertyChangedEvent(m_menuArgs);
+        }
+      }
+    }
+    #endregion Properties
+
+    #region ILoadSaveDocument Members
+
+    public bool DataChanged()
+    {
+      return AppData.Changed;
+    }
+
+    /// <summary>
+    /// Loads the last or named document file.
+    /// Cannot show MsgBox from here, wrong thread!
+    /// </summary>
+    public bool LoadFile()
+    {
+      // Deferred to the dispatcher because the caller may be on another thread; the result is
+      // always true even if the later load fails.
+      Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+      {
+        this.LoadFile(String.Empty);
+      }));
+      return true;
+    }
+
+    private bool LoadFile(string restorationFileName)
+    {
+      Application.Current.MainWindow.Cursor = Cursors.Wait;
+      try
+      {
+        // The current model is kept so it can be restored if loading leaves the controller without
+        // a model.
+        IModel model = ((IController)viewController).Model;
+
+        // The controller is disabled and detached during load so it does not react to a
+        // half-loaded data tree.
+        viewController.Clear();
+        ((IController)viewController).Enabled = false;
+        ((IController)viewController).Model = null;
+        // A non-empty name means a restoration load; the file name is then cleared so a later Save
+        // asks for a target instead of overwriting the restoration file.
+        if (restorationFileName.Length > 0)
+        {
+          AppData.LoadRestoration(restorationFileName);
+          loadSaveService.FileName = String.Empty;
+        }
+        else
+          AppData.Load(loadSaveService.FileName);
+
+        if (((IController)viewController).Model == null)
+          ((IController)viewController).Model = model;
+        ((IController)viewController).Enabled = true;
+        ((IController)viewController).Refresh();
+
+        // Reset after load so the freshly loaded state does not count as unsaved changes.
+        AppData.Changed = false;
+        // Only a position selection triggers an automatic calculation.
+        if (AppData.SelectedElement is IPosition)
+          viewController.StartCalculation();
+
+        Application.Current.MainWindow.Cursor = Cursors.Arrow;
+        return true;
+      }
+      catch (Exception ex) 
+      {
+        Application.Current.MainWindow.Cursor = Cursors.Arrow;
+        // Load errors are shown and reported as false; the controller stays disabled if the
+        // failure happened before it was re-enabled.
+        MessageBox.Show(ex.Message, ex.Source, MessageBoxButton.OK, MessageBoxImage.Error);
+        return false;
+      }
+    }
+
+    /// <summary> Saves the document to the file. </summary>
+    public bool SaveFile()
+    {
+      Application.Current.MainWindow.Cursor = Cursors.Wait;
+      try
+      {
+        // Changed is cleared only after a successful save, so a failed save keeps the document
+        // marked dirty.
+        AppData.Save(loadSaveService.FileName);
+        Application.Current.MainWindow.Cursor = Cursors.Arrow;
+        AppData.Changed = false;
+        return true;
+      }
+      catch (Exception ex)
+      {
+        Application.Current.MainWindow.Cursor = Cursors.Arrow;
+        MessageBox.Show(ex.Message, ex.Source, MessageBoxButton.OK, MessageBoxImage.Error);
+        return false;
+      }
+    }
+
+    #endregion ILoadSaveDocument Members
+
+    #region ApplicationCommand
+    private bool IsCheckNullDataOK()
+    {
+      // An empty project asks for confirmation before saving; default answer is No.
+      if (AppData.RootComponent.List.Count == 0)
+      {
+        // Assumes the entry assembly carries both title and description attributes; a missing one
+        // throws an index error.
+        var titleAttribute = (AssemblyTitleAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0];
+        var descriptionAttribute = (AssemblyDescriptionAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0];
+
+        string caption = titleAttribute.Title + " " + descriptionAttribute.Description;
+
+        var result = MessageBox.Show(ViewModel.Resources.GeneralResource.TheCurrentProjectContainsNoDataShouldItBeSavedAnyway, caption, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+        if (result != MessageBoxResult.Yes)
+          return false;
+      }
+
+      return true;
+    }
+
+    private void ApplicationCommandsNew_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Klicken Sie auf Neu
+      if (loadSaveService.SecurityQuestion())
+      {
+        loadSaveService.FileName = string.Empty;
+        AppData.Clear();
+        viewController.Clear();
+        // With PerformReuse the current controller model is re-added so the new project starts
+        // with the working position.
+        if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.PerformReuse)
+          ApplicationServices.getService<IDataElementService>().Add(((IController)ViewController).Model as StructureElement);
+      }
+    }
+
+    private void ApplicationCommandsOpen_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      loadSaveService.Load();
+    }
+
+    private void ApplicationCommandsSave_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      if (this.IsCheckNullDataOK())
+        loadSaveService.Save();
+    }
+
+    private void ApplicationCommandsSaveAs_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      if (this.IsCheckNullDataOK())
+        loadSaveService.SaveAs();
+    }
+
+    private void ApplicationCommandsClose_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      Application.Current.MainWindow.Close();
+    }
+
+    private void ApplicationCommandsPreview_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      if (Printing != null)
+      {
+        // Print, preview and export start a calculation first when no result is present, so output
+        // reflects current data.
+        if (!PrintCanExecute && Calculation != null)
+          Calculation.Start();
+        Printing.preview(EPrintSubject.Position);
+      }
+    }
+
+    private void ApplicationCommandsPrint_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      if (Printing != null)
+      {
+        if (!PrintCanExecute && Calculation != null)
+          Calculation.Start();
+        Printing.print(EPrintSubject.Position);
+      }
+    }
+
+    private void ApplicationCommandsPrint_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+      e.CanExecute = Printing != null;
+    }
+
+    #endregion ApplicationCommand
+
+    #region Command
+
+    #region VALDEZOCommand
+
+    private void VALDEZOCommandsTenderSpecification_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Ausschreibung TG-plus
+      if (Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2) == "de")
+        System.Diagnostics.Process.Start("http://www.ausschreiben.de/online/katalog/dalnono/dalnono.php");
+    }
+
+    private void VALDEZOCommandsTenderSpecification_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+      // Length check guards Substring against culture names shorter than two characters, such as
+      // the invariant culture.
+      e.CanExecute = Thread.CurrentThread.CurrentCulture.Name.Length >= 2 && Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2).Equals("de");
+    }
+
+    private void VALDEZOCommandsPartsList_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Stückliste öffnen
+      var service = ApplicationServices.getService<IPartsListService>();
+      if (service != null)
+        service.Show(e.Parameter);
+    }
+
+    private void VALDEZOCommandsPageSettings_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Seiteneinstellungen
+      if (Printing != null)
+        Printing.showPageSettingsDialog();
+    }
+
+    private void VALDEZOCommandsPrintExport_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Grafik Export
+      var service = ApplicationServices.getService<IPrintingService>();
+      if (service != null)
+      {
+        if (!PrintCanExecute && Calculation != null)
+          Calculation.Start();
+
+        System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
+        saveFileDialog.Filter = "PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|GIF files (*.gif)|*.gif|EMF files (*.emf)|*.emf";
+        if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+          service.PrintImage(EPrintSubject.Position, saveFileDialog.FileName);
+      }
+    }
+
+    private void VALDEZOCommandsOptions_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //VALDEZO Optionen
+      var service = ApplicationServices.getService<IOptionService>();
+      if (service != null)
+        service.ShowDialogWindow();
+    }
+
+    private void VALDEZOCommandsLog_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //VALDEZO Log
+      var logWindow = new LogDialog();
+      logWindow.DisplayRelative("VALDEZO.log");
+    }
+
+    private void VALDEZOCommandsCEPlusHints_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      var w = new HTACEPlusHints() as Window;
+      w.Owner = Application.Current.MainWindow;
+      w.Show();
+    }
+
+    //Info
+    private void VALDEZOCommandsAbout_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      var w = new AboutWindow();
+      w.ShowDialog();
+    }
+
+    private void VALDEZOCommandsUpdateCheck_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Updatecheck ausführen
+      var version = Assembly.GetEntryAssembly().GetName().Version;
+      var dialogWindow = new UpdateWindow();
+      if (ProgramProperties.IsVALDEZO_US)
+        dialogWindow.ShowDialog("VALDEZO-US", version);
+      else
+        dialogWindow.ShowDialog(version);
+    }
+
+    private void VALDEZOCommandsContact_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Kontaktinformationen öffnen
+      SellaVia.Contact.DalnonoContact.Show();
+    }
+
+    private void VALDEZOCommandsPlusOptions_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      var service = ApplicationServices.getService<IPlusService>();
+      if (service != null)
+        service.ShowOptionsDialogWindow();
+    }
+
+    private void VALDEZOCommandsPlusOptions_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+      var service = ApplicationServices.getService<IPlusService>();
+      e.CanExecute = service != null && service.IsUnlock;
+    }
+
+    private void VALDEZOCommandsCalculation_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      //Neukalkulation des Bauteils
+      if (Calculation != null)
+        Calculation.Start();
+    }
+
+    private void VALDEZOCommandsCalculation_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+      e.CanExecute = true;
+    }
+
+    private void VALDEZOCommandsDeleteCalculation_CanExecute(object sender, CanExecuteRoutedEventArgs e)
+    {
+      // Delete is offered only while results exist; isCleared is toggled by OnCalculated and
+      // OnCleared.
+      e.CanExecute = !isCleared;
+    }
+
+    private void VALDEZOCommandsDeleteCalculation_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      if (Calculation != null)
+        Calculation.Clear();
+    }
+    private void VALDEZOCommandsShowLoadWizard_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      var wizard = new LoadWizard();
+
+      // The wizard gets a view model only for a load list parameter; otherwise it opens with its
+      // default DataContext.
+      if (e.Parameter != null && e.Parameter is INotifyPropertyChangedList<IDesignLoad>)
+      {
+        wizard.DataContext = new VALDEZO.ViewModel.LoadWizardViewModel(e.Parameter as INotifyPropertyChangedList<IDesignLoad>);
+      }
+
+      wizard.ShowInTaskbar = false;
+      wizard.SizeToContent = SizeToContent.WidthAndHeight;
+      wizard.ResizeMode = ResizeMode.NoResize;
+      wizard.Owner = Application.Current.MainWindow;
+      wizard.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+      wizard.ShowDialog();
+    }
+
+    private void VALDEZOCommandsCENHints_Executed(object sender, ExecutedRoutedEventArgs e)
+    {
+      var w = new HTACENHints() as Window;
+      w.Owner = Application.Current.MainWindow;
+      w.Show();
+    }
+    #endregion VALDEZOCommand
+
+    #endregion Command
+
+    #region Window
+
+    /// <summary>
+    /// Um frühzeitig das Einrichten des Fensters zu ermöglichen ist ein Dummy-Fenster erforderlich.
+    /// </summary>
+    private void FastUpdateLayout()
+    {
+      // Placed off screen at Top -2000 and closed immediately, so it is never visibly shown.
+      Window Window1 = new Window() { Width = 10, Height = 10, Top = -2000, Topmost = true, ShowInTaskbar = false };
+      Window1.Show();
+      Window1.Close();
+    }
+
+    /// <summary>
+    /// Window1. - HinterGrund.Loaded
+    /// </summary>
+    private void Window_Loaded(object sender, RoutedEventArgs e) 
+    {
+      // Deferred so the main window finishes loading before settings, data and dialogs are
+      // processed.
+      Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+      {
+        // While true, Window_Closing cancels any close, so the window cannot shut down
+        // mid-initialisation.
+        isWindow_Loaded = true;
+
+        //// 'Das Erstellen des MainWindow dauert gefühlte Jahrzehnte. Also Window mit wenig Elementen aufbauen und zeigen.
+        //// 'Das tut richtig gut. Und im Hintergrund wird das MainWindow meist schon fertige gezeichnet bzw. ist das im Cache.
+        //// 'Dann haben wir auf jeden Fall einen guten Eindruck und die ganze Zeit Ruhe für viele schöne MsgBox-Spiele.
+        FastUpdateLayout();
+
+        // InitSettings()  neu erst hier, da menu noch nicht erstellt ist wenn MainViewModel New() ausgeführt wird.
+        InitSettings();
+
+        IViewController viewController = ApplicationServices.getService<IViewController>();
+        ((IController)viewController).Enabled = false;
+        AppData.Changed = false;
+        System.Windows.Forms.Application.EnableVisualStyles();
+        ICalculationService CalculationService = ApplicationServices.getService<ICalculationService>();
+        if (CalculationService != null)
+          CalculationService.attach(this);
+
+        // Under MB control the external service loads the data and restoration, command-line files
+        // and update checks are skipped.
+        if (IsMBControled)
+        {
+          ImbAECService valdeVik = ApplicationServices.getService<ImbAECService>();
+          Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+          {
+            // MainViewModel. - Window_Loaded
+            valdeVik.Load();
+          }));
+        }
+        else
+        {
+          if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.PerformReuse)
+            ApplicationServices.getService<IDataElementService>().Add(((IController)viewController).Model as StructureElement);
+          ((IController)viewController).Enabled = true;
+          ((IController)viewController).Refresh();
+
+          // A restoration file takes precedence over a file named on the command line.
+          FileInfo lastRestore = new SellaVia.Data.WPF.Restoration.Restoration().GetRestorationFileInfo(ApplicationServices.getService<IDataElementService>().Root.RestorationFiles);
+          if (lastRestore != null)
+            LoadFile(lastRestore.FullName);
+          else
+            if (Environment.GetCommandLineArgs().GetUpperBound(0) > 0)
+            {
+              string[] args = Environment.GetCommandLineArgs();
+              if (File.Exists(args[1]))
+                loadSaveService.Load(args[1]);
+            }
+
+          if (ProgramProperties.StartWithUpdateCheck)
+          {
+            var service = ApplicationServices.getService<IOptionService>();
+            if (service != null && service.IsSearchForProgramUpdates.Value)
+            {
+              var bgc = new BackgroundUpdateCheck();
+              if (ProgramProperties.IsVALDEZO_US)
+                bgc.Start("VALDEZO-US");
+              else
+                bgc.Start();
+            }
+          }
+        }
+        // Cleared last because the loading and reuse steps above may have set the changed flag.
+        ApplicationServices.getService<IDataElementService>().Root.Changed = false;
+        StructureComponent.SpecificationForNewPosition = ((IController)viewController).Model as StructurePosition;
+        isWindow_Loaded = false;
+      }));
+    }
+
+    /// <summary>
+    /// Dialog - Save
+    /// CancelEventArgs - Security Issues - Closing the window.
+    /// </summary>
+    private void Window_Closing(object sender, CancelEventArgs e)
+    {
+      // Closing is refused while startup work is still running.
+      if (isWindow_Loaded)
+      {
+        // Das Schließen des MainWindow vor der letzten Anzeige des SplashScreen zulassen.
+        e.Cancel = true;
+        return;
+      }
+      // View.ViewController
+      if (ViewController.HasPositionChanged())
+      {
+        MessageBoxResult r = MessageBox.Show(ViewModel.Resources.DialogResource.WorkingPositionHasChangedDialog, ViewModel.Resources.DialogResource.WorkingPositionHasChangedHeader, MessageBoxButton.YesNoCancel);
+        // Cancel aborts closing; Yes applies the position before the save question below.
+        e.Cancel = r == MessageBoxResult.Cancel;
+        if (r == MessageBoxResult.Yes)
+          CommandProvider.cmdApply.Execute(((IController)ViewController).Model);
+      }
+      // CancelEventArgs - Security Issues - Closing the window.
+      if (!e.Cancel)
+      {
+        // Moving focus off a TextBox commits its pending binding value before the data is saved.
+        UIElement focusedElement = Keyboard.FocusedElement as UIElement;
+        if (focusedElement != null && focusedElement is System.Windows.Controls.TextBox)
+        {
+          TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
+          focusedElement.MoveFocus(request);
+        }
+        if (IsMBControled)
+          ApplicationServices.getService<ImbAECService>().Save();
+        else
+          e.Cancel = !loadSaveService.SecurityQuestion();  
+        if (!e.Cancel)
+        {
+          new Action<IPosition>((position) => 
+          { 
+            if (position != null)
+              Setting.SetValue("Position", "Common", "DesignCode", position.Common.DesignCode.ToString()); 
+          }).Invoke(((IController)ApplicationServices.getService<IViewController>()).Model as IPosition);
+
+          IPlugInService plugInService = ApplicationServices.getService<IPlugInService>();
+          if (plugInService != null && plugInService.List != null && plugInService.List.Count > 0)
+            for (int i = 0; i < plugInService.List.Count; ++i)
+              plugInService.List[i].PlugIn.DeActivate();
+
+          // Running calculation is cancelled before services are destroyed.
+          ICalculationService calc1 = ApplicationServices.getService<ICalculationService>();
+          if (calc1 != null)
+            calc1.Cancel();
+          ApplicationServices.Destroy();
+
+          // SaveSettings reads the main window after the first Destroy, so it must not depend on
+          // destroyed services.
+          SaveSettings();
+
+          ApplicationServices.Destroy();
+        }
+      }
+    }
+
+    #region ICalculationServiceListener Members
+
+    public void OnCalculated(object sender, IResults result)
+    {
+      PrintCanExecute = true;
+
+      isCleared = false;
+    }
+
+    public void OnCleared(object sender, EventArgs e)
+    {
+      PrintCanExecute = false;
+
+      isCleared = true;
+    }
+
+    #endregion
+
+    public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
+    {
+    }
+
+    #endregion Window
+
+    #region Settings eigentlich Einstellungen
+    private void InitSettings()
+    {
+      var window = Application.Current.MainWindow;
+      // With no saved state the window starts maximised and saved position and size are ignored.
+      if (Setting.GetValue("MainForm", "WindowState", null) == null)
+      {
+        window.WindowState = System.Windows.WindowState.Maximized;
+        return;
+      }
+      switch (Setting.GetValue<WindowState>("MainForm", "WindowState", System.Windows.WindowState.Normal))
+      {
+        // Wenn 'minimiert' geladen wurde, den 'Window1.Max.Height'-Wert holen, 'Normal'-Zustand wiederherstellen,
+        // 'Normal'-Zustand aktivieren und  die Höhe setzen, ansonsten den 'Normal'-Zustand wiederherstellen
+        case System.Windows.WindowState.Minimized:
+        // A saved Minimized state is restored as Normal so the app never starts minimised.
+        case System.Windows.WindowState.Normal:
+          window.WindowState = System.Windows.WindowState.Normal;
+          break;
+        case System.Windows.WindowState.Maximized:
+          window.WindowState = System.Windows.WindowState.Maximized;
+          break;
+      }
+
+      // Locale des Threads speichern
+      CultureInfo originalLocale = System.Threading.Thread.CurrentThread.CurrentCulture;
+
+      // Locale für den Thread auf Invariant umstellen 
+      // (an diesem Punkt braucht / nutzt kein Steuerlement den CurrentThread, also können wir bedenkenlos temporär umstellen und arbeiten)
+      System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+
+      // Position values are parsed under the invariant culture, matching how SaveSettings writes
+      // them.
+      try
+      {
+        // Testweise die Einstellungen lesen (wenn eine Einstellung existiert, dann müssen alle entsprechenden Einsteillungen vorhanden sein)
+        // Ist das nicht der Fall, dann lieber die 'prozessfähigen' Standardwerte laden ...
+        double left = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Left", "0"));
+        double top = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Top", "0"));
+        double height = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Height", "768"));
+        double width = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Width", "1024"));
+
+
+        // Ohne Not machen wir nur etwas kaputt.
+        if (left > Int32.MaxValue || top > Int32.MaxValue || height > Int32.MaxValue || width > Int32.MaxValue)
+        {
+          Thread.CurrentThread.CurrentCulture = originalLocale;
+
+          // This branch re-reads the values under the user culture; a parse failure falls to the
+          // defaults in the catch.
+          window.Left = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Left", "0"));
+          window.Top = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Top", "0"));
+          window.Height = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Height", "768"));
+          window.Width = Convert.ToDouble(Setting.GetValue<string>("MainForm", "Width", "1024"));
+          return;
+        }
+
+        window.Left = left;
+        window.Top = top;
+        window.Height = height;
+        window.Width = width;
+
+        Thread.CurrentThread.CurrentCulture = originalLocale;
+      }
+      catch (Exception)
+      {
+        // Defaultwerte 
+        window.Left = (double)0;
+        window.Top = (double)0;
+        window.Height = (double)768;
+        window.Width = (double)1024;
+
+        Thread.CurrentThread.CurrentCulture = originalLocale;
+      }
+    }
+
+    private void SaveSettings()
+    {
+      // Settings are written only in EPlus mode; other modes keep whatever was stored.
+      if (ProgramProperties.ProgramMode != EProgramMode.EPlus)
+        return;
+
+      // normaler Modus braucht keine Einstellungen
+      var window = Application.Current.MainWindow;
+      // Position and size are stored only in Normal state, so maximised bounds never overwrite the
+      // restore bounds.
+      if (window.WindowState == WindowState.Normal)
+      {
+        // Locale des Threads speichern
+        var originalLocale = System.Threading.Thread.CurrentThread.CurrentCulture;
+
+        // Locale für den Thread auf Invariant umstellen 
+        // (an diesem Punkt braucht / nutzt kein Steuerlement den CurrentThread, also können wir bedenkenlos temporär umstellen und arbeiten)
+        System.Threading.Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+
+        // Sichern des Fensters
+        Setting.SetValue("MainForm", "Left", window.Left.ToString("0"));
+        Setting.SetValue("MainForm", "Top", window.Top.ToString("0"));
+        Setting.SetValue("MainForm", "Height", window.Height.ToString("0"));
+        Setting.SetValue("MainForm", "Width", window.Width.ToString("0"));
+
+        Thread.CurrentThread.CurrentCulture = originalLocale;
+      }
+
+      // ungeachtet der Defaultwerte immer den WindowState speichern
+      Setting.SetValue("MainForm", "WindowState", window.WindowState.ToString());
+      Setting.Save();
+    }
+
+
+    #endregion Settings
+  }
+}

@@ -1,0 +1,12 @@
+namespace VALDEZO.Calculation
+{
+    using VALDEZO.Contracts;
+
+    /// <summary>
+    /// Runs the bolt proof for one rail.
+    /// </summary>
+    internal interface IBoltProofStrategy
+    {
+        void Proof(IRail rail);
+    }
+}

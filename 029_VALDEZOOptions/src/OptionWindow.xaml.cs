@@ -1,0 +1,30 @@
+using System.Windows;
+
+namespace VALDEZO.Options
+{
+    /// <summary>
+    /// Interaction logic for OptionWindow.xaml
+    /// </summary>
+    public partial class OptionWindow : Window
+    {
+        public OptionWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Setting DialogResult marks the dialog as confirmed when it was opened with ShowDialog.
+        /// </summary>
+        private void OnbtnOkClicked(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+            Close();
+        }
+
+        private void OnbtnCancelClicked(object sender, RoutedEventArgs e)
+        {
+            DialogResult = false;
+            Close();
+        }
+    }
+}

@@ -1,0 +1,86 @@
+using SellaVia.Measurement;
+using System;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace VALDEZO.Contracts
+{
+    /// <summary>
+    /// Base class for WPF objects whose property access helpers marshal to the owning dispatcher
+    /// from any thread.
+    /// </summary>
+    public abstract class AHTAObject : DependencyObject
+    {
+        protected abstract void OnPropertyChanged(DependencyPropertyChangedEventArgs args);
+
+        public AHTAObject()
+        {
+        }
+
+#pragma warning disable 4014
+
+        /// <summary>
+        /// Static change callback that forwards to the instance override; obj must be an AHTAObject
+        /// or the cast throws.
+        /// </summary>
+        [DebuggerStepThrough]
+        protected static void OnPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs args)
+        {
+            ((AHTAObject)obj).OnPropertyChanged(args);
+        }
+
+        [DebuggerStepThrough]
+        protected static T GetValue<T>(DependencyObject obj, DependencyProperty dp)
+        {
+            // From a foreign thread this blocks until the dispatcher runs the read, so calling it
+            // while the UI thread waits on this thread causes a deadlock.
+            return (obj.CheckAccess()) ? (T)obj.GetValue(dp) : (T)obj.Dispatcher.Invoke(DispatcherPriority.Normal, new Func<DependencyObject, DependencyProperty, T>(GetValue<T>), obj, dp);
+        }
+
+        [DebuggerStepThrough]
+        protected static void SetValue<T>(DependencyObject obj, DependencyProperty dp, T value)
+        {
+            if (obj.CheckAccess())
+            {
+                obj.SetValue(dp, value);
+            }
+            else
+            {
+                // Synchronous Invoke: the value is set before this method returns.
+                obj.Dispatcher.Invoke(DispatcherPriority.Normal, new Action<DependencyObject, DependencyProperty, T>(SetValue<T>), obj, dp, value);
+            }
+        }
+
+        [DebuggerStepThrough]
+        protected static void SetValue<T>(DependencyObject obj, DependencyPropertyKey dpk, T value)
+        {
+            if (obj.CheckAccess())
+            {
+                obj.SetValue(dpk, value);
+            }
+            else
+            {
+                obj.Dispatcher.Invoke(DispatcherPriority.Normal, new Action<DependencyObject, DependencyPropertyKey, T>(SetValue<T>), obj, dpk, value);
+            }
+        }
+
+#pragma warning restore 4014
+
+        /// <summary>
+        /// Registers with the default value and change callback; the default value must match
+        /// PropertyType or registration throws.
+        /// </summary>
+        public static DependencyProperty Register<PropertyType, OwnerType>(string propertyName, PropertyType defaultValue, PropertyChangedCallback callback)
+                                          where OwnerType : DependencyObject
+        {
+            return DependencyProperty.Register(propertyName, typeof(PropertyType), typeof(OwnerType), new PropertyMetadata(defaultValue, callback));
+        }
+
+        public static DependencyPropertyKey RegisterReadOnly<PropertyType, OwnerType>(string propertyName, PropertyType defaultValue, PropertyChangedCallback callback)
+                                          where OwnerType : DependencyObject
+        {
+            return DependencyProperty.RegisterReadOnly(propertyName, typeof(PropertyType), typeof(OwnerType), new PropertyMetadata(defaultValue, callback));
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using SellaVia.Measurement;
+using System.Collections.Generic;
+using System.ComponentModel;
+
+namespace VALDEZO.Contracts
+{
+    /// <summary>
+    /// Repräsentiert ein Gesamtschraubennachweis, welche durch diverse Schraubennachweise charakterisiert wird
+    /// </summary>
+    [TypeConverter(typeof(ExpandableObjectConverter))]
+    public interface IBoltProofTotalEOTA : IBoltProofTotal
+    {
+
+        /// <summary>
+        /// Schraubenliste mit unterschiedlichen Durchmesserabmessungen
+        /// </summary>
+        IList<IBoltProofsPerLoadEOTA> BoltProofsPerLoad { get; }
+
+        /// <summary>
+        /// maximale Bolzenausnutzung
+        /// </summary>
+        IBoltProofEOTA SelectedBoltProof { get; }
+
+        /// <summary>
+        /// index of maximal bolt capacity
+        /// </summary>
+        int SelectedBoltProofIndex { get; }
+
+        /// <summary>
+        /// Diameter of SelectedBoltProof.
+        /// </summary>
+        Linear SelectedBoltProofDiameter { get; }
+
+        /// <summary>
+        /// Smallest passing diameter; EOTA selects by bolt, so compare using diameter only.
+        /// </summary>
+        Linear MinBoltDiameterforProofIsSuccessful { get; }
+        /// <summary>
+        /// Largest passing diameter.
+        /// </summary>
+        Linear MaxBoltDiameterforProofIsSuccessful { get; }
+
+        /// <summary>
+        /// Selects the given bolt in every per-load entry.
+        /// </summary>
+        void SetSelectedBoltProof(IBolt bolt);
+
+        /// <summary>
+        /// Index of the load with the highest tension utilization for this bolt.
+        /// </summary>
+        int GetMaxBeta_Nss_BoltIndex(IBolt bolt);
+        /// <summary>
+        /// Index of the load with the highest shear utilization for this bolt.
+        /// </summary>
+        int GetMaxBeta_Vss_BoltIndex(IBolt bolt); 
+
+        /// <summary>
+        /// Index of the load with the highest tension and shear interaction for this bolt.
+        /// </summary>
+        int GetMaxBeta_Nss_Vss_Interaction_BoltIndex(IBolt bolt);
+    }
+}

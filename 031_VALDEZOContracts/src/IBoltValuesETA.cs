@@ -1,0 +1,20 @@
+using SellaVia.Measurement;
+
+namespace VALDEZO.Contracts
+{
+    /// <summary>
+    /// Characteristic ETA values; the members match IBoltValuesEOTA.
+    /// </summary>
+    public interface IBoltValuesETA : IBoltValues
+    {
+
+        /// <summary>
+        /// Tension, shear and moment resistances, then the partial safety factors.
+        /// </summary>
+        Pointload NRkss { get; }
+        Pointload VRkss { get; }
+        PointMoment M0Rks { get; }
+        double GammaNMss { get; }
+        double GammaMss { get; }
+    }
+}

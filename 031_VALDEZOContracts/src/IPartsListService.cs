@@ -1,0 +1,12 @@
+namespace VALDEZO.Contracts
+{
+    public interface IPartsListService : IService
+    {
+        /// <summary>
+        /// The parts list is exposed separately from the dialog opened by Show.
+        /// </summary>
+        IPartsList PartsList { get; }
+
+        void Show(object parameter);
+    }
+}

@@ -1,0 +1,23 @@
+using FentaVan;
+using FentaVan.Extensions;
+
+using VALDEZO.Contracts;
+using VALDEZO.Contracts.Documents;
+using VALDEZO.ViewModel.ResultExplorer.Resources;
+
+namespace VALDEZO.ViewModel.ResultExplorer.Factories {
+    internal abstract class AbstractAnchorNodeFactory {
+        public abstract NodeViewModel CreateViewModel(IRail rail, int calculationVariant);
+
+        public AbstractAnchorNodeFactory() {
+        }
+
+        /// <summary>
+        /// Maps null to null, true to Successful and false to NotSuccessful, so an unknown result
+        /// stays distinct from a failed one.
+        /// </summary>
+        protected eStatus? GetStatus(bool? status) {
+            return !status.HasValue ? null : (eStatus?)(status.Value ? eStatus.Successful : eStatus.NotSuccessful);
+        }
+    }
+}

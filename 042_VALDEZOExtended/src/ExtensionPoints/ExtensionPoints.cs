@@ -1,0 +1,7 @@
+namespace VALDEZO.Extended.ExtensionPoints
+{
+    public static class ExtensionPoints
+    {
+        public const string Options = "ExtensionPoints.Plus.Options";
+    }
+}

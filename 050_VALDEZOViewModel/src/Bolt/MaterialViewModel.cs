@@ -1,0 +1,48 @@
+using FentaVan.WPF.Controls;
+using VALDEZO.Contracts;
+using VALDEZO.ViewModel.Resources;
+
+namespace VALDEZO.ViewModel.Bolt
+{
+    /// <summary>
+    /// View-Model des MaterialComboBox
+    /// </summary>
+    public class MaterialViewModel : ComboBoxViewModel<EBoltMaterial>
+    {
+        /// <summary>
+        /// Konstruktor
+        /// </summary>
+        public MaterialViewModel() : base()
+        {
+        }
+
+        /// <summary>
+        /// ZincCoated and GalvanisedHotDip show the same text; unlisted values use the base text.
+        /// </summary>
+        protected override string getString(EBoltMaterial item)
+        {
+            switch (item)
+            {
+                case EBoltMaterial.ZincCoated:
+                    return MaterialResource.ZincCoated;
+
+                case EBoltMaterial.GalvanisedHotDip:
+                    // Shares the ZincCoated label, so the two entries cannot be told apart in the
+                    // list.
+                    return MaterialResource.ZincCoated;
+
+                case EBoltMaterial.A4:
+                    return MaterialResource.A4;
+
+                case EBoltMaterial.HCR:
+                    return MaterialResource.HCR;
+
+                case EBoltMaterial.A2:
+                    return MaterialResource.A2;
+
+                default:
+                    return base.getString(item);
+            }
+        }
+    }
+}

@@ -1,0 +1,403 @@
+using FentaVan.Bindings.Contracts;
+using FentaVan.Bindings.Managers;
+using FentaVan.Extensions;
+using FentaVan.Extensions.Contracts;
+using FentaVan.Formula;
+using FentaVan.Windows.ViewModels;
+using SellaVia.Data.WPF;
+using SellaVia.Globalization.Contracts;
+using SellaVia.Measurement;
+using SellaVia.WPF.Controlls;
+using VALDEZO.BusinessModel;
+using VALDEZO.BusinessModel.Model.Alignment;
+using VALDEZO.BusinessModel.Model.Anchor;
+using VALDEZO.BusinessModel.Model.Channel;
+using VALDEZO.BusinessModel.Model.Feedback;
+using VALDEZO.BusinessModel.Model.Geometry;
+using VALDEZO.BusinessModel.Model.IccBolt;
+using VALDEZO.BusinessModel.Model.Loads;
+using VALDEZO.BusinessModel.Model.Settings;
+using VALDEZO.BusinessModel.Synchronisation;
+using VALDEZO.Contracts;
+using VALDEZO.Services;
+using VALDEZO.ViewModel.Customer;
+using VALDEZO.ViewModel.Input.Contracts;
+using VALDEZO.ViewModel.Products;
+using VALDEZO.ViewModel.Resources;
+using VALDEZO.Windows.Controls.Controllers;
+using VALDEZO.Windows.Structure.Controllers;
+using VALDEZO.Windows.Structure.ViewModels.Converter;
+using Microsoft.Win32;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+
+namespace VALDEZO.ViewModel.Input
+{
+  /// <summary>
+  /// Input screen model for one bracket. It groups bracket choice, geometry, seismic option, loads
+  /// and stand-off fixing, and formats load headers and values for the current design code and
+  /// culture.
+  /// </summary>
+  public class BracketViewModel : AbstractControlViewModel
+  {
+    /// <summary>
+    /// Specific fixtures offered for the channel-type brackets (top, bottom and cantilever
+    /// channel).
+    /// </summary>
+    private readonly EFixture[] m_tosFixtures = new EFixture[] { EFixture.TopFlange, EFixture.TopWeb };
+    /// <summary>
+    /// Specific fixtures offered for a front-face bracket.
+    /// </summary>
+    private readonly EFixture[] m_fosFixtures = new EFixture[] { EFixture.FrontFace, };
+
+    private readonly LocalizationBindingManager m_bindings;
+    private readonly CultureChangeController m_cultureChangeController;
+    private readonly SelectFirstAfterAddBehavior<BracketComboBoxItem> m_bracketBehavior;
+
+    private string m_header;
+    /// <summary>
+    /// The event args are cached once per type so each change notification does not rebuild them.
+    /// </summary>
+    private static readonly PropertyChangedEventArgs m_headerArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.Header);
+    public string Header
+    {
+      get => m_header; 
+      set
+      {
+        // Notifies only on a real text change, so rebinding the same header raises no event.
+        if (!string.Equals(m_header, value))
+        {
+          m_header = value;
+          firePropertyChangedEvent(m_headerArgs);
+        }
+      }
+    }
+
+    private IMeasurementService m_measurementService;
+    private static readonly PropertyChangedEventArgs m_measurementServiceArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.MeasurementService);
+    public IMeasurementService MeasurementService
+    {
+      get => m_measurementService; 
+      set
+      {
+        if (m_measurementService != value)
+        {
+          m_measurementService = value;
+          firePropertyChangedEvent(m_measurementServiceArgs);
+        }
+      }
+    }
+
+    private BracketManageViewModel m_manage;
+    private static readonly PropertyChangedEventArgs m_manageArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.Manage);
+    public BracketManageViewModel Manage
+    {
+      get => m_manage; 
+      set
+      {
+        if (m_manage != value)
+        {
+          m_manage = value;
+          firePropertyChangedEvent(m_manageArgs);
+        }
+      }
+    }
+
+    private BracketGeometryViewModel m_geometry;
+    private static readonly PropertyChangedEventArgs m_geometryArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.Geometry);
+    public BracketGeometryViewModel Geometry
+    {
+      get => m_geometry; 
+      set
+      {
+        if (m_geometry != value)
+        {
+          m_geometry = value;
+          firePropertyChangedEvent(m_geometryArgs);
+        }
+      }
+    }
+
+    private SeismicIccViewModel m_seismic;
+    private static readonly PropertyChangedEventArgs m_seismicArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.Seismic);
+    public SeismicIccViewModel Seismic 
+    {
+      get => m_seismic;
+      set 
+      {
+        if (m_seismic != value)
+        {
+          m_seismic = value;
+          firePropertyChangedEvent(m_seismicArgs);
+        }
+      }
+    }
+
+    private BracketLoadsViewModel m_loads;
+    private static readonly PropertyChangedEventArgs m_loadsArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.Loads);
+    public BracketLoadsViewModel Loads
+    {
+      get => m_loads; 
+      set
+      {
+        if (m_loads != value)
+        {
+          m_loads = value;
+          firePropertyChangedEvent(m_loadsArgs);
+        }
+      }
+    }
+
+    private StandOffFixingViewModel m_standOffFixing;
+    private static readonly PropertyChangedEventArgs m_standOffFixingArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.StandOffFixing);
+    public StandOffFixingViewModel  StandOffFixing
+    {
+      get => m_standOffFixing; 
+      set
+      {
+        if (m_standOffFixing != value)
+        {
+          m_standOffFixing = value;
+          firePropertyChangedEvent(m_standOffFixingArgs);
+        }
+      }
+    }
+
+    private PositionProvider m_positionProvider;
+    private static readonly PropertyChangedEventArgs m_positionProviderArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.PositionProvider);
+    public PositionProvider PositionProvider
+    {
+      get => m_positionProvider;
+      set
+      {
+        if (m_positionProvider != value)
+        {
+          m_positionProvider = value;
+          firePropertyChangedEvent(m_positionProviderArgs);
+        }
+      }
+    }
+
+    private IFocusService m_focusService;
+    private static readonly PropertyChangedEventArgs m_focusServiceArgs = EventExtensions.CreatePropertyChangedArgs<BracketViewModel>(o => o.FocusService);
+    public IFocusService FocusService
+    {
+      get => m_focusService;
+      set
+      {
+        if (m_focusService != value)
+        {
+          m_focusService = value;
+          firePropertyChangedEvent(m_focusServiceArgs);
+        }
+      }
+    }
+
+    /// <summary>
+    /// Maps the common bracket type from the position model to the specific fixtures it allows. A
+    /// through bolt has none, so the caller gets an empty sequence rather than null.
+    /// </summary>
+    private IEnumerable<EFixture> GetSpecificBracketTypes(EFixture bracketTypeCommon)
+    {
+      switch (bracketTypeCommon)
+      {
+        case EFixture.ThroughBolt:
+        {
+          return Enumerable.Empty<EFixture>();
+        }
+        case EFixture.FrontFace:
+        {
+          return m_fosFixtures;
+        }
+        case EFixture.TopChannel:
+        case EFixture.BottomChannel:
+        case EFixture.CantileverChannel:
+        {
+          return m_tosFixtures;
+        }
+      }
+      // Any common type not listed above ends up here, so a new enum value throws until it is
+      // mapped.
+      throw new ArgumentException("Unbekannter Enumwert");
+    }
+     private void UpdateCulture()
+    {
+      // Localized bindings take the UI culture of the calling thread, so call this on the thread
+      // whose culture was just changed.
+      m_bindings.CurrentCulture = Thread.CurrentThread.CurrentUICulture;
+    }
+     /// <summary>
+     /// Signed offset in SI units from the selected bracket height. A 0.12 height gives +0.12 for a
+     /// top channel, -0.12 for a bottom channel and 0 for every other type. This needs a selected
+     /// bracket for both channel types.
+     /// </summary>
+     private double GetLoadOffset(EFixture type)
+    {
+      switch (type)
+      {
+        case EFixture.TopChannel:
+          {
+            return Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
+          }
+        case EFixture.BottomChannel:
+          {
+            return -Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
+          }
+        default:
+          {
+            return 0.0;
+          }
+      }
+    }
+     /// <summary>
+     /// Uses the same rule as GetLoadOffset: plus the height for a top channel, minus it for a
+     /// bottom channel, 0 otherwise.
+     /// </summary>
+     private double GetLoadPointOffset(EFixture type)
+    {
+      switch (type)
+      {
+        case EFixture.TopChannel:
+          {
+            return Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
+          }
+        case EFixture.BottomChannel:
+          {
+            return -Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
+          }
+        default:
+          {
+            return 0.0;
+          }
+      }
+    }
+     /// <summary>
+     /// Needs a non-null item, and the current common bracket type must map to more than two
+     /// specific fixtures.
+     /// </summary>
+     private bool CanEditBracketType(BracketComboBoxItem i)
+    {
+      return i != null && 2 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
+    }
+     /// <summary>
+     /// Uses the same condition as CanEditBracketType.
+     /// </summary>
+     private bool CanShowBracketType(BracketComboBoxItem i)
+    {
+      return i != null && 2 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
+    }
+    /// <summary>
+    /// Keeps Bracket pointing at a recently offered item. Assigning a source selects its last
+    /// element. Each later Add selects the first newly added item. Remove, Replace, Move and Reset
+    /// leave Bracket unchanged.
+    /// </summary>
+    private class SelectFirstAfterAddBehavior<T> : AbstractBindableViewModel
+    {
+      private INotifyCollectionChanged m_source;
+      private static readonly PropertyChangedEventArgs m_sourceArgs = EventExtensions.CreatePropertyChangedArgs<SelectFirstAfterAddBehavior<T>>(o => o.Source);
+      public INotifyCollectionChanged Source
+      {
+        get => m_source;
+        set
+        {
+          if (m_source != value)
+          {
+            // Detaches from the old collection first, so a replaced source no longer drives the
+            // selection.
+            if (m_source != null)
+            {
+              m_source.CollectionChanged -= OnSourceCollectionChanged;
+            }
+            m_source = value;
+            if (m_source != null)
+            {
+              m_source.CollectionChanged += OnSourceCollectionChanged;
+
+              // Preselection works only when the source also enumerates as T. Otherwise Bracket
+              // stays as it was until the next Add.
+              if (typeof(IEnumerable<T>).IsAssignableFrom(m_source.GetType()))
+              {
+                var items = m_source as IEnumerable<T>;
+                // An empty source leaves Bracket unchanged, so Last() is never called on an empty
+                // sequence.
+                if (items.Count() > 0)
+                {
+                  Bracket = items.Last();
+                }
+              }
+            }
+            firePropertyChangedEvent(m_sourceArgs);
+          }
+        }
+      }
+
+      private T m_bracket;
+      private static readonly PropertyChangedEventArgs m_bracketArgs = EventExtensions.CreatePropertyChangedArgs<SelectFirstAfterAddBehavior<T>>(o => o.Bracket);
+      public T Bracket
+      {
+        get => m_bracket;
+        set
+        {
+          // Compares by reference, so an equal but distinct item still counts as a new selection.
+          if (!ReferenceEquals(m_bracket, value))
+          {
+            m_bracket = value;
+            firePropertyChangedEvent(m_bracketArgs);
+          }
+        }
+      }
+
+      private void OnSourceCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+      {
+        if (e.Action == NotifyCollectionChangedAction.Add)
+        {
+          // A batch add selects only its first item.
+          Bracket = e.NewItems.Cast<T>().First();
+        }
+      }
+    }
+
+    /// <summary>
+    /// Each Format helper casts the typed unit down to the untyped MeasurementUnit. The measurement
+    /// service decides the unit and number format.
+    /// </summary>
+    private string FormatPointload(MeasurementUnit<Pointload> unit)
+    {
+      return MeasurementService.Format((MeasurementUnit)unit);
+    }
+    private string FormatPointMoment(MeasurementUnit<PointMoment> unit)
+    {
+      return MeasurementService.Format((MeasurementUnit)unit);
+    }
+    private string FormatLength(MeasurementUnit<Linear> unit)
+    {
+      return MeasurementService.Format((MeasurementUnit)unit);
+    }
+    private string FormatDistance(MeasurementUnit<Linear> unit)
+    {
+      return MeasurementService.Format((MeasurementUnit)unit);
+    }
+    private string FormatLinear(MeasurementUnit<Linear> unit)
+    {
+      return MeasurementService.Format((MeasurementUnit)unit);
+    }
+    private string GetLoadsHeader()
+    {
+      // Each step uses a null-conditional access, so a missing provider, model or common section
+      // falls back to the general loads header. Only the Icc design code gets the Icc-specific
+      // header.
+      return (PositionProvider?.Model?.Common?.DesignCode == EDesignCode.Icc)
+        ? LoadResource.LoadsHeaderIcc
+        : LoadResource.LoadsHeader;
+    }
+  }
+}

@@ -1,0 +1,43 @@
+using VALDEZO.Contracts;
+using VALDEZO.ViewModel.Resources;
+
+namespace VALDEZO.ViewModel.Loads {
+    /// <summary>
+    /// Combo box model for the extra load checks; each enum value gets a display string and a
+    /// foreground colour.
+    /// </summary>
+    public class AdditionalLoadProofViewModel : ComboBoxViewModel<EAdditionalLoadProof> {
+
+        public AdditionalLoadProofViewModel() {
+        }
+
+        /// <summary>
+        /// Fire and FireAndFatigue both map to the same fire text, so the two look the same in the
+        /// list.
+        /// </summary>
+        protected override string getString(EAdditionalLoadProof item) {
+            switch (item) {
+                case EAdditionalLoadProof.Fatigue:
+                    return LoadResource.FatigueLoading;
+                case EAdditionalLoadProof.Fire:
+                    return LoadResource.FireExposureR60;
+                case EAdditionalLoadProof.FireAndFatigue:
+                    return LoadResource.FireExposureR60;
+                case EAdditionalLoadProof.None:
+                    return LoadResource.None;
+                default:
+                    return base.getString(item);
+            }
+        }
+
+        /// <summary>
+        /// Only None is shown in black; every other choice is shown in red.
+        /// </summary>
+        protected override string getForeground(EAdditionalLoadProof item) {
+            if (item == EAdditionalLoadProof.None) {
+                return "Black";
+            }
+            return "Red";
+        }
+    }
+}

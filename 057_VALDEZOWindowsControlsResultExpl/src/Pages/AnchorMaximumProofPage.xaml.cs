@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using VALDEZO.ViewModel.Contracts;
+using VALDEZO.ViewModel.ResultExplorer;
+using VALDEZO.Contracts;
+using VALDEZO.Services;
+using SellaVia;
+using SellaVia.WPF.Controlls;
+
+
+namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
+{
+    /// <summary>
+    /// Interaction logic for AnchorMaximumProofPage.xaml
+    /// </summary>
+    public partial class AnchorMaximumProofPage : UserControl
+    {
+        /// <summary>
+        /// Result page whose content is shown through the FlowDocumentControl named Document in its
+        /// markup.
+        /// </summary>
+        public AnchorMaximumProofPage()
+        {
+            InitializeComponent();
+        }
+    }
+}

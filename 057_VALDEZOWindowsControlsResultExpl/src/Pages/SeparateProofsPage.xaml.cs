@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
+{
+	public partial class SeparateProofsPage : UserControl
+	{
+		/// <summary>
+		/// Placeholder page with an empty grid.
+		/// </summary>
+		public SeparateProofsPage()
+		{
+			InitializeComponent();
+		}
+	}
+}

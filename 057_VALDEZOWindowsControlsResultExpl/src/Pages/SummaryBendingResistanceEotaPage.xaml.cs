@@ -1,0 +1,177 @@
+using VALDEZO.ChartControll;
+using VALDEZO.ViewModel.ResultExplorer;
+using System;
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Shapes;
+
+namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
+{
+    /// <summary>
+    /// Interaction logic for SummaryBendingResistanceEotaPage.xaml
+    /// </summary>
+    public partial class SummaryBendingResistanceEotaPage : InputControlBase<SummaryBendingResistanceEotaViewModel>
+    {
+        #region Fields
+
+        private TelerikChartControl _chartBendingProof;
+        private Point _thumbnailMid;
+        private Point _rootMid;
+
+        private Rectangle _thumbnail;
+
+        private double _fullSizeBorderWidth = 600;
+        private double _fullSizeBorderHeight = 350;
+        #endregion Fields
+
+        public SummaryBendingResistanceEotaPage()
+        {
+            InitializeComponent();
+            _chartBendingProof = new TelerikChartControl(ViewModel.BendingProofData, 1.0, this.ViewModel.RailLength, ViewModel.XAxisDescription, ViewModel.YAxisDescription);
+
+            _chartBendingProof.Width = _fullSizeBorderWidth;
+            _chartBendingProof.Height = _fullSizeBorderHeight;
+
+            this.chartContentControl.Content = _chartBendingProof;
+        }
+
+        public SummaryBendingResistanceEotaPage(int railLocationIndex) : this()
+        {
+            ViewModel.RailLocationIndex = railLocationIndex;
+        }
+
+        private void RefreshChart(TelerikChartControl chart)
+        {
+            chartContentControl.Content = chart;
+            chartContentControl.UpdateLayout();
+        }
+
+        private void CreateChartThumbnails()
+        {
+            RefreshChart(_chartBendingProof);
+            ImageBrush brushBendingProof = new ImageBrush(_chartBendingProof.ChartImage);
+            _thumbnailBendingProof.Fill = brushBendingProof;
+        }
+
+        private void SetChartHeader(Rectangle rect)
+        {
+
+            if (rect == this._thumbnailBendingProof)
+            {
+                this._chartHeader.Text = ViewModel.BendingProofDescription;
+            }
+        }
+
+        private void _thumbnail_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (sender.GetType().Equals(typeof(System.Windows.Shapes.Rectangle)) == false)
+                return;
+
+            TelerikChartControl chartControl = GetChartControl(sender as System.Windows.Shapes.Rectangle);
+            this.chartContentControl.Content = chartControl;
+
+            if (this.chartContentControl.Content == null)
+                return;
+
+            this._thumbnail = (System.Windows.Shapes.Rectangle)sender;
+            SetChartHeader(this._thumbnail);
+                      
+
+            _fullSizeBorderWidth = this.ActualWidth - 60.0;
+            _fullSizeBorderHeight = this.ActualHeight - 60.0;
+ 
+            _rootMid = this._fullSizeBorder.TranslatePoint(new Point(0, 0), this._rootGrid);
+            _thumbnailMid = this._thumbnail.TranslatePoint(
+                new Point(this._thumbnail.Width / 2.0, this._thumbnail.Height / 2.0),
+                this._rootGrid);
+
+            TranslateTransform trans = new TranslateTransform();
+            this._thumbnail.RenderTransform = trans;
+
+            DoubleAnimation xAnimation = new DoubleAnimation(_rootMid.X - _thumbnailMid.X,
+                new Duration(TimeSpan.FromSeconds(0.3)));
+
+            xAnimation.Completed += this.moveAnimation_Completed;
+            xAnimation.AccelerationRatio = 0.6;
+
+            trans.BeginAnimation(TranslateTransform.XProperty, xAnimation);
+            xAnimation.To = _rootMid.Y - _thumbnailMid.Y;
+            trans.BeginAnimation(TranslateTransform.YProperty, xAnimation);
+
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                element.IsEnabled = false;
+                element.Opacity = 0.2;
+            }
+        }
+
+        private TelerikChartControl GetChartControl(System.Windows.Shapes.Rectangle rect)
+        {
+            if (rect == _thumbnailBendingProof)
+                return _chartBendingProof;
+
+            else return null;
+
+        }
+
+        private void ButtonClose_Click(object sender, RoutedEventArgs e)
+        {
+            _fullSizeBorder.Opacity = 1.0;
+            DoubleAnimation opacityAnimation = new DoubleAnimation(0.0, new Duration(TimeSpan.FromSeconds(0.45)));
+            opacityAnimation.AccelerationRatio = 0.75;
+            _fullSizeBorder.BeginAnimation(UIElement.OpacityProperty, opacityAnimation);
+
+            DoubleAnimation zoomAnimation = new DoubleAnimation(0.0, new Duration(TimeSpan.FromSeconds(0.5)));
+            zoomAnimation.AccelerationRatio = 0.2;
+
+            zoomAnimation.Completed += zoomAnimation_Completed;
+            this._fullSizeBorder.BeginAnimation(FrameworkElement.WidthProperty, zoomAnimation);
+            this._fullSizeBorder.BeginAnimation(FrameworkElement.HeightProperty, zoomAnimation);
+
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                if (element.GetType() == typeof(System.Windows.Shapes.Rectangle) || element.GetType() == typeof(System.Windows.Controls.Image))
+                    element.Opacity = 0.7;
+                else
+                    element.Opacity = 1.0;
+
+                element.IsEnabled = true;
+            }
+        }
+
+        private void moveAnimation_Completed(object sender, EventArgs e)
+        {
+            this._fullSizeBorder.Opacity = 0.0;
+            DoubleAnimation opacityAnimation = new DoubleAnimation(1.0, new Duration(TimeSpan.FromSeconds(0.5)));
+            opacityAnimation.AccelerationRatio = 0.9;
+            this._fullSizeBorder.BeginAnimation(UIElement.OpacityProperty, opacityAnimation);
+
+            DoubleAnimation zoomAnimation = new DoubleAnimation(_fullSizeBorderWidth, new Duration(TimeSpan.FromSeconds(0.5)));
+            zoomAnimation.DecelerationRatio = 1.00;
+
+            this._fullSizeBorder.BeginAnimation(FrameworkElement.WidthProperty, zoomAnimation);
+            zoomAnimation.To = _fullSizeBorderHeight;
+            this._fullSizeBorder.BeginAnimation(FrameworkElement.HeightProperty, zoomAnimation);
+        }
+
+        private void InputControlBase_Loaded(object sender, RoutedEventArgs e)
+        {
+            CreateChartThumbnails();
+        }
+
+        private void zoomAnimation_Completed(object sender, EventArgs e)
+        {
+            TranslateTransform trans = new TranslateTransform();
+            this._thumbnail.RenderTransform = trans;
+            DoubleAnimation xAnimation = new DoubleAnimation(_rootMid.X - _thumbnailMid.X,
+                0.0,
+                new Duration(TimeSpan.FromSeconds(0.5)));
+            xAnimation.DecelerationRatio = 1.00;
+            trans.BeginAnimation(TranslateTransform.XProperty, xAnimation);
+            xAnimation.From = _rootMid.Y - _thumbnailMid.Y;
+            trans.BeginAnimation(TranslateTransform.YProperty, xAnimation);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using SellaVia.WPF.Controlls;
+using System.Windows;
+using System.Windows.Controls;
+using VALDEZO.ViewModel.ResultExplorer;
+using VALDEZO.Contracts;
+using System.Drawing.Printing;
+using VALDEZO.Windows.Controls.ResultExplorer.Pages;
+using SellaVia;
+using VALDEZO.Services;
+using System.Windows.Xps.Packaging;
+using System.Windows.Documents.Serialization;
+using System.Printing;
+using VALDEZO.Windows.Controls.ResultExplorer.Properties;
+
+namespace VALDEZO.Windows.Controls.ResultExplorer
+{
+    /// <summary>
+    /// Interaction logic for ResultControl.xaml
+    /// </summary>
+    public partial class ResultControl : InputControlBase<ResultControlViewModel>
+    {
+        /// <summary>
+        /// DataContext is set before InitializeComponent so the bindings in the markup already see
+        /// the view model.
+        /// </summary>
+        public ResultControl()
+        {
+            DataContext = ViewModel;
+            InitializeComponent();
+
+            m_languageChangedEventHandler = new LanguageChangeEventHandler(OnLanguageChanged);
+
+            LanguageChangeCommand = VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange;
+
+            // Runs the language handler once so the first display already uses the current
+            // culture.
+            OnLanguageChanged(this, VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange.CurrentCulture, null);
+        }
+
+        #region Document Viewer
+
+        #region Print
+
+        private void ContentElement_ContentChanged(object sender, RoutedEventArgs e)
+        {
+          
+        }
+
+        private void bnPrint_Click(object sender, RoutedEventArgs e)
+        {
+        }
+        #endregion
+
+        #endregion
+
+        #region ILanguageChangeCommand
+
+
+        public static readonly DependencyProperty LanguageChangeCommandProperty = DependencyProperty.Register("LanguageChangeCommand", typeof(ILanguageChangeCommand), typeof(ResultControl), new PropertyMetadata(null, new PropertyChangedCallback(LanguageCommand)));
+
+
+        LanguageChangeEventHandler m_languageChangedEventHandler = null;
+
+
+        /// <summary>
+        /// Sends changes made through the dependency property to the CLR setter, which moves the
+        /// Executed subscription; the setter does nothing when the value is the same.
+        /// </summary>
+        private static void LanguageCommand(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ResultControl tbl = d as ResultControl;
+            if (tbl != null)
+            {
+                tbl.LanguageChangeCommand = e.NewValue as ILanguageChangeCommand;
+            }
+        }
+
+        public ILanguageChangeCommand LanguageChangeCommand
+        {
+            get { return GetValue(LanguageChangeCommandProperty) as SellaVia.WPF.Controlls.ILanguageChangeCommand; }
+            set
+            {
+                if (value != LanguageChangeCommand)
+                {
+                    if (LanguageChangeCommand != null)
+                    {
+                        // Removes the handler from the old command before subscribing to the new
+                        // one, so no command keeps a handler that triggers extra refreshes.
+                        LanguageChangeCommand.Executed -= m_languageChangedEventHandler;
+                    }
+                    SetValue(LanguageChangeCommandProperty, value);
+                    if (value != null)
+                    {
+                        value.Executed += m_languageChangedEventHandler;
+                    }
+                }
+            }
+        }
+
+        private void OnLanguageChanged(object sender, System.Globalization.CultureInfo newCulture, System.Globalization.CultureInfo oldCulture)
+        {
+            // Setting DataContext to null and back makes every binding evaluate again, which picks
+            // up strings for the new culture.
+            var s = DataContext;
+            DataContext = null;
+            DataContext = s;
+        }
+    
+    #endregion
+}
+}

@@ -1,0 +1,12 @@
+using System.IO;
+
+namespace VALDEZO.Windows.Docking.Config
+{
+    /// <summary>
+    /// Supplies a readable stream containing layout XML.
+    /// </summary>
+    public interface ILayoutStreamProvider
+    {
+        Stream LayoutStream { get; }
+    }
+}
