@@ -1,0 +1,29 @@
+using System.Configuration;
+using System.IO;
+using SellaVia.Kernel;
+using Xunit;
+
+namespace VALDEZO.Tests.Start
+{
+    /// <summary>
+    /// The start (016 Program.Main) hands its program number to ObjectFactory, which creates the
+    /// program that the App.config names for it.
+    /// </summary>
+    public class ProgramStartTests
+    {
+        [Fact]
+        public void Start_creates_the_program_that_the_app_config_names_for_its_number()
+        {
+            // The batch program (1) is named as VALDEZO.Batch.Program in VALDEZO.Batch; the kernel
+            // goes looking for exactly that assembly.
+            var ex = Assert.Throws<FileNotFoundException>(() => ObjectFactory.RunApp(new string[0], 1));
+            Assert.Contains("VALDEZO.Batch", ex.Message);
+        }
+
+        [Fact]
+        public void Start_refuses_a_program_number_that_the_config_does_not_name()
+        {
+            Assert.Throws<ConfigurationErrorsException>(() => ObjectFactory.RunApp(new string[0], 7));
+        }
+    }
+}
