@@ -6,7 +6,7 @@ namespace VALDEZO.Contracts
     /// Shared base of the reinforcement proofs; each design rule set extends it with its own
     /// values.
     /// </summary>
-    public interface ISupplementaryReinforcement : IProof, IAnchorProofMaxEffect
+    public partial interface ISupplementaryReinforcement : IProof, IAnchorProofMaxEffect
     {
         Pointload NaEd { get; }
         Pointload VaEd { get; }

@@ -6,7 +6,7 @@ namespace VALDEZO.Contracts
     /// Governing anchor effects for supplementary reinforcement, tangential and normal to the rail.
     /// </summary>
     [TypeConverter(typeof(ExpandableObjectConverter))]
-    public interface ISupplementaryReinforcement
+    public partial interface ISupplementaryReinforcement
     {
         IAnchorProofMaxEffect LocationParallelTan { get; }
 

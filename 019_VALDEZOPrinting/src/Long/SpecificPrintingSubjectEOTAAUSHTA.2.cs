@@ -11,7 +11,7 @@ using System.Linq;
 
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectEOTAAUSHTA : SpecificPrintingSubjectEOTAAUSBase
+    internal partial class SpecificPrintingSubjectEOTAAUSHTA : SpecificPrintingSubjectEOTAAUSBase
     {
         protected void PrintCombinedLoading_Without_Reinforcement(Graphics g)
         {

@@ -14,7 +14,7 @@ using VALDEZO.Printing.HeadTexBlock;
 
 namespace VALDEZO.Printing.Long
 {
-    class SpecificPrintingSubjectEOTAAUSHTA : SpecificPrintingSubjectEOTAAUSBase
+    partial class SpecificPrintingSubjectEOTAAUSHTA : SpecificPrintingSubjectEOTAAUSBase
     {
         protected double distanceToRightEdge;
 

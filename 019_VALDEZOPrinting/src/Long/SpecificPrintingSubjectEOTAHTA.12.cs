@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectEOTAHTA : SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHTA : SpecificPrintingSubjectEOTABase
     {
         protected double distanceToRightEdge;
 

@@ -15,7 +15,7 @@ namespace VALDEZO.Printing.Long
     /// each with its clause, formulas, a resistance/load/utilisation table and a red warning when
     /// the check fails.
     /// </summary>
-    internal class SpecificPrintingSubjectEOTAHTA : SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHTA : SpecificPrintingSubjectEOTABase
     {
         #region fields
 

@@ -19,7 +19,7 @@ namespace VALDEZO.Printing.Long
     /// under tension and concrete pry-out under shear, each with its own clause reference, formulas
     /// and value tables.
     /// </summary>
-    class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         /// <summary>
         /// Distance from the right edge of the client area at which the clause reference is tabbed,

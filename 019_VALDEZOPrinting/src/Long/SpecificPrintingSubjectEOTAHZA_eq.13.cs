@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace VALDEZO.Printing.Long
 {
-    class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         protected double distanceToRightEdge;
 

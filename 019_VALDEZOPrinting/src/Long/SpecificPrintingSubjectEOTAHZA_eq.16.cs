@@ -9,7 +9,7 @@ using System.Linq;
 
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         protected double distanceToRightEdge;
 

@@ -8,7 +8,7 @@ using SellaVia.Measurement;
 
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
 
         protected override void PrintDisplacements(Graphics g)

@@ -11,7 +11,7 @@ using System.Linq;
 using HT = VALDEZO.Printing.TableCells;
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectEOTAHZA_eq :SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHZA_eq :SpecificPrintingSubjectEOTABase
     {
        
         protected void PrintCombinedLoading_With_Reinforcement(Graphics g)

@@ -12,7 +12,7 @@ namespace VALDEZO.Printing.Long
 {
 	/// <summary>Printing SpecificPrintingSubjectEOTAHZA_eq
 	/// </summary>
-	internal class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+	internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
 	{                
 		#region Protected Methods
 

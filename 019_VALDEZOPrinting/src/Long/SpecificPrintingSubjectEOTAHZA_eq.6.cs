@@ -10,7 +10,7 @@ using VALDEZO.Printing.TableCells;
 
 namespace VALDEZO.Printing.Long
 {
-    class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         #region Fields
 

@@ -12,7 +12,7 @@ namespace VALDEZO.Printing.Long
     /// <summary>
     /// This class implements the base class for print subjects based on EOTA TR 47, which are anchored in HZA.
     /// </summary>
-    internal class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         protected double distanceToRightEdge;
 

@@ -16,7 +16,7 @@ using FentaVan.Printing.Position;
 
 namespace VALDEZO.Printing.Long
 {
-    class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
+    partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
         /// <summary>
         /// This is the offset from the right edge of the client area used for the code-clause tab

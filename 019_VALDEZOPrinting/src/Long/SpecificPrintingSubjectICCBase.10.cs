@@ -23,7 +23,7 @@ using VALDEZO.Printing.Resources;
 
 namespace VALDEZO.Printing.Long
 {
-    internal class SpecificPrintingSubjectICCBase : ASpecificPrintingSubjectBase
+    internal partial class SpecificPrintingSubjectICCBase : ASpecificPrintingSubjectBase
     {
         protected const float tableRowHeight = 7.5f;
         protected readonly IProofProviderIcc m_proofProvider;

@@ -14,7 +14,7 @@ namespace VALDEZO.Printing.Long
     /// <summary>
     /// Base specific printing subject for ICC design printouts.
     /// </summary>
-    internal class SpecificPrintingSubjectICCBase : ASpecificPrintingSubjectBase
+    internal partial class SpecificPrintingSubjectICCBase : ASpecificPrintingSubjectBase
     {
         #region fields
         /// <summary>

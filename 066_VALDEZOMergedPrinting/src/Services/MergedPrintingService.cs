@@ -289,7 +289,7 @@ namespace VALDEZO.MergedPrinting.Services
         /// <param name="args"></param>
         private void OnInformationChanged(object sender, NotifyInformationEventArgs args)
         {
-            this.fireInformationChangedEvent(args.Info);
+            this.fireInformationChangedEvent(args.Message);
         }
         /// <summary>
         /// definies a method called when printing was ended in <see cref="MergedPrintingService.PrintingControler"/>
@@ -770,7 +770,7 @@ namespace VALDEZO.MergedPrinting.Services
             /// <param name="args"></param>
             private void OnInformationChanged(object sender, NotifyInformationEventArgs args)
             {
-                this.fireInformationChangedEvent(args.Info);
+                this.fireInformationChangedEvent(args.Message);
             }
             /// <summary>
             /// defines a method OnPrintingEnded which is fired when printing was ended
