@@ -52,9 +52,9 @@ namespace VALDEZO.Printing
 
   protected SellaVia.PageFrame PageFrame { get; set; }// PageFrame                                                          ;
 
-  protected SellaVia.Table TableL { get; private set; }//                                                                    ;
+  protected FentaVan.Printing.Table.Table TableL { get; private set; }//                                                                    ;
 
-  protected SellaVia.Table TableR { get; private set; }//                                                                    ;
+  protected FentaVan.Printing.Table.Table TableR { get; private set; }//                                                                    ;
 
   protected System.Collections.Generic.IList<string[]> Rows { get; private set; }//                                       ;
 
@@ -149,8 +149,8 @@ namespace VALDEZO.Printing
   {
    this.CurrentRow = 0;//                                                                                                  ;
    this.Rows = new System.Collections.Generic.List<string[]>();//                                                                 ;
-   this.TableL = new SellaVia.Table();//                                                                                    ;
-   this.TableR = new SellaVia.Table();//                                                                                    ;
+   this.TableL = new FentaVan.Printing.Table.Table();//                                                                                    ;
+   this.TableR = new FentaVan.Printing.Table.Table();//                                                                                    ;
    // Both tables take the page font and row height now, so print lays them out in the same metrics
    // as the surrounding page text.
    this.TableL.Font = this.PageFrame.Font;//                                                                               ;

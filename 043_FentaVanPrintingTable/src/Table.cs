@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace FentaVan.Printing.Table
 {
-    public class Table
+    public partial class Table
     {
         /// <summary>
         /// 表格下部最下边空几行
@@ -101,7 +101,7 @@ namespace FentaVan.Printing.Table
             }
             return rows;
         }
-        public void Draw(System.Drawing.Graphics g, FentaVan.SellaVia.PageFrame pageFrame)
+        public void Draw(System.Drawing.Graphics g, global::SellaVia.PageFrame pageFrame)
         {
             if (Rows < 1) return;
             int r = 0,  r_start = 0, r_end = 0, r_end_max = Rows - 1;

@@ -1,5 +1,4 @@
 using FentaVan.Printing;
-using FentaVan.Printing.Formulas;
 using FentaVan.Printing.Table;
 using SellaVia.Formulas;
 using SellaVia.Globalization;

@@ -1,7 +1,5 @@
 using FentaVan.Printing;
-using FentaVan.Printing.Interfaces;
 using FentaVan.Printing.Table;
-using FentaVan.Printing.Table.Interfaces;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Long.VALDEZO;

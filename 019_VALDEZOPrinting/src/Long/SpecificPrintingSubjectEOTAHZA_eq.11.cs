@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Linq;
 using FentaVan.Formula.Core.Latex;
 using FentaVan.Printing;
-using FentaVan.Printing.Extensions;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

@@ -1,4 +1,3 @@
-using FentaVan.Printing.Abstract;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

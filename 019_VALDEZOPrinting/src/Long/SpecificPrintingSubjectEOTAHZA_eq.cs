@@ -12,7 +12,6 @@ using VALDEZO.Printing.TableCells;
 using VALDEZO.Printing.Resources;
 using SellaVia.ViewGraphic;
 using static VALDEZO.Printing.ValueTableTools;
-using FentaVan.Printing.Position;
 
 namespace VALDEZO.Printing.Long
 {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
-using FentaVan.SellaVia;
+using SellaVia;
 
 namespace FentaVan.Printing.Table.TableCells
 {

@@ -65,11 +65,19 @@ namespace FentaVan.Printing.GDI.Export
                 tmpGr.Clear( Color.White );
                 tmpGr.DrawImage( page, 0f, 0f, ( float )( page.Width/ScaleFactor ), ( float )( page.Height/ScaleFactor ) );
 
-                graph.DrawImage( XImage.FromGdiPlusImage( squareBitmap ), new Rectangle( new Point(), squareBitmap.Size ) );
+                graph.DrawImage( XImage.FromStream( ToPngStream( squareBitmap ) ), 0, 0, squareBitmap.Width, squareBitmap.Height );
             }
 
             // With no pages, the document is saved with no pages added.
             pdfDocument.Save( destination );
+        }
+
+        // The PDFsharp core build takes images as streams, not as GDI+ images.
+        private static System.IO.Stream ToPngStream( Image image )
+        {
+            var stream = new System.IO.MemoryStream();
+            image.Save( stream, System.Drawing.Imaging.ImageFormat.Png );
+            return stream;
         }
     }
 }
