@@ -15,8 +15,6 @@ using SellaVia;
 using SellaVia.Common;
 using SellaVia.Contact.Extensions.Math;
 using SellaVia.Math.Extensions;
-using SellaVia.Measurement.Extensions;
-using SellaVia.Measurement.Extensions.Gdi;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;
 using SellaVia.ViewGraphic;

@@ -2,7 +2,6 @@ using FentaVan.WPF.Core;
 using FentaVan.WPF.Extensions;
 using SellaVia.Common;
 using SellaVia.Measurement;
-using SellaVia.Measurement.SystemDefault;
 using VALDEZO.Contracts;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 using System;

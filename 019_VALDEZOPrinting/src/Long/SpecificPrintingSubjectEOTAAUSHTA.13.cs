@@ -8,7 +8,6 @@ using FentaVan.Printing.Table;
 using SellaVia.Formulas.Geometry;
 using SellaVia.Log;
 using SellaVia.Measurement;
-using SellaVia.Measurement.Load;
 
 using VALDEZO.Contracts;
 using VALDEZO.Contracts.Interface;

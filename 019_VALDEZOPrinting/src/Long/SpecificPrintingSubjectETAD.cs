@@ -2,7 +2,6 @@ using FentaVan.Extensions;
 using SellaVia;
 using SellaVia.Globalization;
 using SellaVia.Measurement;
-using SellaVia.Measurement.Convert;
 using SellaVia.WPF.Controlls;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Overview;

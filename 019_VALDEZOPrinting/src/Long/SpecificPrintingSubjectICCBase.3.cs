@@ -2,7 +2,6 @@
 
 using FentaVan.Formula;
 using SellaVia.Measurement;
-using SellaVia.Measurement.Common;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Extensions;
 using VALDEZO.Printing.Resources;
