@@ -25,7 +25,7 @@ namespace VALDEZO.Project
     /// <para> This class is the view controller. </para>
     /// <para> Handles the version undo, redo and between the view and the model. </para>
     /// </summary>
-    internal class ViewController : VALDEZO.Contracts.IViewController, ICalculationCalculatedListener, ICalculationServiceListener
+    internal class ViewController : VALDEZO.Contracts.IViewController, ICalculationCalculatedListener, ICalculationServiceListener, IDataElementService
     {
 
         #region Fields

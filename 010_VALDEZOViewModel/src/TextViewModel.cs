@@ -2,7 +2,6 @@ using FentaVan.Bindings;
 using FentaVan.Windows.Bindings;
 using SellaVia.WPF.Controlls;
 using FentaVan.Extensions;
-using FentaVan.WPF.Converter;
 using System;
 using System.ComponentModel;
 

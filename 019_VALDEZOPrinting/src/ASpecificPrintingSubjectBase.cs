@@ -13,8 +13,6 @@ using FentaVan.Extensions;
 using FentaVan.Extensions.Gdi;
 using SellaVia;
 using SellaVia.Common;
-using SellaVia.Contact.Extensions.Math;
-using SellaVia.Math.Extensions;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;
 using SellaVia.ViewGraphic;

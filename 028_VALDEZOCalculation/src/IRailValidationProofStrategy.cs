@@ -1,4 +1,3 @@
-using SellaVia.Log.Services;
 
 namespace VALDEZO.Calculation
 {

@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using SellaVia.Measurement;
-using SellaVia.WPF.PropertyGrid;
 using SellaVia.Data;
 
 namespace VALDEZO.Contracts

@@ -1,5 +1,3 @@
-using FentaVan.WPF.Core;
-using FentaVan.WPF.Extensions;
 using SellaVia.Common;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

@@ -1,4 +1,3 @@
-using FentaVan.WPF.Controls.Chart;
 using FentaVan.WPF.Windows.Documents;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

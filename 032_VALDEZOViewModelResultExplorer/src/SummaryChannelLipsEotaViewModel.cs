@@ -1,4 +1,3 @@
-using FentaVan.WPF.MVVM;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services;

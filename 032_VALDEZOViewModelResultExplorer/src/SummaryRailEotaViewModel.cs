@@ -1,4 +1,3 @@
-using FentaVan.WPF.Core;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services.Messages;

@@ -31,6 +31,7 @@ using System.Linq;
 using FentaVan.Windows.ViewModels;
 using FentaVan.Extensions;
 using FentaVan;
+using DelegateCommand = FentaVan.WPF.Controls.DelegateCommand;
 
 namespace VALDEZO.Windows.Host.ViewModels
 {

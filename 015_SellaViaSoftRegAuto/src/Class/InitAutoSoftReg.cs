@@ -1,4 +1,3 @@
-using CSI.FileSystem;
 using SellaVia.SoftReg;
 using SellaVia.SoftReg.Auto.DSGVO;
 using System;

@@ -4,7 +4,6 @@ using System.Linq;
 using FentaVan.Printing.Table;
 using FentaVan.Extensions.Enumerable;
 using Measurements = SellaVia.Measurement;
-using SellaVia.Contact.SimulatedAnnealing.Strategies;
 using VALDEZO.Contracts;
 using VALDEZO.Services.Calculator;
 using VALDEZO.Printing.Resources;

@@ -3,7 +3,6 @@ using FentaVan.Formula;
 using FentaVan.Printing;
 using SellaVia;
 using SellaVia.Extension;
-using SellaVia.Logger;
 using SellaVia.Math;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

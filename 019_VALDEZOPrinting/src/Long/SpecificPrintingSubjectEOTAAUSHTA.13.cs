@@ -5,7 +5,6 @@ using System.Linq;
 using FentaVan.Formula.Core;
 using FentaVan.Printing.Table;
 
-using SellaVia.Formulas.Geometry;
 using SellaVia.Log;
 using SellaVia.Measurement;
 

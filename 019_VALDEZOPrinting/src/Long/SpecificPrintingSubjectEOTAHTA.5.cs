@@ -2,7 +2,6 @@ using FentaVan;
 using FentaVan.Extensions;
 using FentaVan.Printing;
 using FentaVan.Printing.Table;
-using SellaVia.Logger.DocumentLogger;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Contracts.Anchors;

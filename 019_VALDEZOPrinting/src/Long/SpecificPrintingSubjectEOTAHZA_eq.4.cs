@@ -1,7 +1,6 @@
 using SellaVia;
 using SellaVia.Contact;
 using SellaVia.Formulas;
-using SellaVia.Formulas.LaTeX;
 using SellaVia.ViewGraphic;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;

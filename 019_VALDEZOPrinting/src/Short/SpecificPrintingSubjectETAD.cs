@@ -1,7 +1,6 @@
 using FentaVan.Extensions;
 using SellaVia;
 using SellaVia.Formulas;
-using SellaVia.Formulas.Common;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Overview;
 using VALDEZO.Printing.Resources;

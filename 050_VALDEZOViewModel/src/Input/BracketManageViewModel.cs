@@ -10,6 +10,7 @@ using SellaVia.WPF.Controlls;
 using VALDEZO.Contracts;
 using VALDEZO.ViewModel.Resources;
 using VALDEZO.Windows.Commands;
+using DelegateCommand = FentaVan.WPF.Controls.DelegateCommand;
 
 namespace VALDEZO.ViewModel.Input
 {

@@ -5,7 +5,6 @@ using FentaVan.Extensions.Contracts;
 using FentaVan.Formula;
 using FentaVan.Windows.ViewModels;
 using SellaVia.Data.WPF;
-using SellaVia.Globalization.Contracts;
 using SellaVia.Measurement;
 using SellaVia.WPF.Controlls;
 using VALDEZO.BusinessModel;

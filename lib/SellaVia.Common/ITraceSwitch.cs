@@ -1,0 +1,9 @@
+namespace SellaVia.Common
+{
+    /// <summary>
+    /// A trace switch whose level can be shown and set.
+    /// </summary>
+    public interface ITraceSwitch
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace SellaVia.Data
+{
+    /// <summary>
+    /// The options stored with a position.
+    /// </summary>
+    public interface IOptions : IDataXMLValues, INotifyPropertyChanged
+    {
+    }
+}

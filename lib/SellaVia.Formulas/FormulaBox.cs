@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace SellaVia.Formulas
+{
+    /// <summary>
+    /// A laid out piece of a formula: size above and below the baseline and what to draw,
+    /// relative to its left end on the baseline.
+    /// </summary>
+    internal class FormulaBox
+    {
+        private readonly List<Action<Graphics, float, float, Pen, Brush>> m_Parts = new List<Action<Graphics, float, float, Pen, Brush>>();
+
+        public float Width { get; set; }
+
+        public float Ascent { get; set; }
+
+        public float Descent { get; set; }
+
+        public float Height
+        {
+            get { return Ascent + Descent; }
+        }
+
+        /// <summary>Adds a drawing step; it gets the left end and baseline of this box.</summary>
+        public void Add(Action<Graphics, float, float, Pen, Brush> part)
+        {
+            m_Parts.Add(part);
+        }
+
+        /// <summary>Appends box to the right, shifted up by rise.</summary>
+        public void Append(FormulaBox box, float rise)
+        {
+            float offset = Width;
+            Add((g, x, y, pen, brush) => box.Draw(g, x + offset, y - rise, pen, brush));
+            Width += box.Width;
+            Ascent = Math.Max(Ascent, box.Ascent + rise);
+            Descent = Math.Max(Descent, box.Descent - rise);
+        }
+
+        public void Draw(Graphics g, float x, float baseline, Pen pen, Brush brush)
+        {
+            foreach (var part in m_Parts)
+            {
+                part(g, x, baseline, pen, brush);
+            }
+        }
+    }
+}
