@@ -1,5 +1,4 @@
 using SellaVia.Measurement;
-using VALDEZO.Contracts.FormulaSheet;
 
 namespace VALDEZO.Contracts
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using FentaVan.DataModel.Kernel;
 
 namespace VALDEZO.Contracts.ValueKernels
 {
