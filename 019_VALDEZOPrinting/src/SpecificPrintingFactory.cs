@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Linq;
 using FentaVan.Extensions;
 using SellaVia.Math;
-using SellaVia.ViewGraphic.Printing;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Long;
 using VALDEZO.Printing.Short;

@@ -75,7 +75,7 @@ namespace VALDEZO.Contracts
             // Location when shadow copying is used.
             DatabaseDirectory = new FileInfo(new Uri(typeof(ProgramProperties).Assembly.CodeBase).LocalPath).DirectoryName;
 
-            DefaultDesignCode = (IsVALDEZO_US ? EDesignCode.SEI_ASCE7_22 : EDesignCode.EC7_EN1992_1_1_and_NDP);
+            DefaultDesignCode = (IsVALDEZO_US ? EDesignCode.ICC : EDesignCode.EOTA);
 
             // In a remote session the remote protocol is turned off unless the config file lies
             // beside the assembly.

@@ -1,4 +1,3 @@
-using SellaVia.ViewGraphic.ViewGraphic2D.Chart.Charts2D;
 using System;
 using System.Linq;
 using FentaVan.Printing.Table;

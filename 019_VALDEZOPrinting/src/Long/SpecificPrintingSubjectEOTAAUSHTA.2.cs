@@ -6,7 +6,6 @@ using VALDEZO.Printing.LongMethodLib;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 using SellaVia.Measurement;
-using SellaVia.ViewGraphic.Drawing.StructuralElements;
 using System.Linq;
 
 namespace VALDEZO.Printing.Long

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using SellaVia.Common;
 using SellaVia.UndoRedo;
 using Xunit;
@@ -27,6 +28,19 @@ namespace VALDEZO.Tests.Common
             public event PropertyChangedEventHandler PropertyChanged;
 
             public string Name { get; set; }
+
+            public PositionModel() { }
+
+            // A model writes its own state, as the program's positions do.
+            private PositionModel(SerializationInfo info, StreamingContext context)
+            {
+                Name = info.GetString("Name");
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                info.AddValue("Name", Name);
+            }
         }
 
         [Fact]
