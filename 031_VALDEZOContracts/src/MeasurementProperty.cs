@@ -84,9 +84,29 @@ namespace VALDEZO.Contracts
             }
         }
 
+        public double this[string unitSymbol]
+        {
+            get { return this[MeasurementBase<MeasurementType, MeasurementUnit<MeasurementType>>.GetUnit(unitSymbol)]; }
+            set { this[MeasurementBase<MeasurementType, MeasurementUnit<MeasurementType>>.GetUnit(unitSymbol)] = value; }
+        }
+
+        public double mm { get { return this["mm"]; } set { this["mm"] = value; } }
+        public double m { get { return this["m"]; } set { this["m"] = value; } }
+        public double kN { get { return this["kN"]; } set { this["kN"] = value; } }
+        public double N { get { return this["N"]; } set { this["N"] = value; } }
+        public double kNm { get { return this["kNm"]; } set { this["kNm"] = value; } }
+        public double Value_mm { get { return mm; } set { mm = value; } }
+        public double Value_m { get { return m; } set { m = value; } }
+        public double Value_kN { get { return kN; } set { kN = value; } }
+
         #endregion Properties
 
         #region Methods
+
+        public double Value(MeasurementUnit<MeasurementType> unit)
+        {
+            return this[unit];
+        }
 
         public string ToString(MeasurementUnit<MeasurementType> unit)
         {

@@ -13,6 +13,7 @@ using System.Windows.Threading;
 
 namespace SellaVia.SoftReg.Auto.Class
 {
+    using Logging = SellaVia.Logging.Logging;
     /// <summary>
     /// Shared static settings and helpers for registration. All state is static except the culture,
     /// so every caller sees the same test and local switches.

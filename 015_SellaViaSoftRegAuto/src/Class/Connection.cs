@@ -7,6 +7,7 @@ using System.Windows;
 
 namespace SellaVia.SoftReg.Auto.Class
 {
+    using Logging = SellaVia.Logging.Logging;
     /// <summary>
     /// Probes internet and service reachability once, during construction. The results are
     /// read-only afterwards, but the automatic-registration flag is static and shared by all

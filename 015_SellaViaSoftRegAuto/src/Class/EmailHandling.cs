@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 namespace SellaVia.SoftReg.Auto.Class
 {
+    using Logging = SellaVia.Logging.Logging;
     public class EmailHandling
     {
         private Logging _log = Logging.GetInstance();

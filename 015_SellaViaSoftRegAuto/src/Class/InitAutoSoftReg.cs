@@ -1,5 +1,4 @@
 using SellaVia.SoftReg;
-using SellaVia.SoftReg.Auto.DSGVO;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -14,6 +13,7 @@ using System.Xml.Serialization;
 
 namespace SellaVia.SoftReg.Auto.Class
 {
+    using Logging = SellaVia.Logging.Logging;
     public class HandleUserData
     {
         #region privat var's

@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using SellaVia.SoftReg.Auto.Properties;
 
 namespace SellaVia.SoftReg.Auto.ViewModels
 {
+    using Logging = SellaVia.Logging.Logging;
     /// <summary>
     /// Drives the activation tab: language choice, key entry, verification, saving the licence and
     /// the confirmation messages.

@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using SellaVia.SoftReg.Auto.Class;
 using System.ComponentModel;
 using System.Windows.Input;

@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using System.Windows.Controls;
 using SellaVia.SoftReg.Auto.Class;
 using SellaVia.SoftReg.Auto.Properties;

@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using Microsoft.Win32;
 using System;
 using System.IO;

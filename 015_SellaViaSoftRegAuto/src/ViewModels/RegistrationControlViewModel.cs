@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using SellaVia.Design;
 using System;
 using System.Collections.Generic;
@@ -8,7 +9,7 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Media;
 using System.Xml;
-using static SellaVia.SoftReg.Auto.Class.Logging;
+using static SellaVia.Logging.Logging;
 
 namespace SellaVia.SoftReg.Auto.ViewModels
 {
@@ -16,7 +17,7 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 	{
 		#region Members
 
-		private Class.Logging _log = Class.Logging.GetInstance();
+		private SellaVia.Logging.Logging _log = SellaVia.Logging.Logging.GetInstance();
 
 		private Class.GlobalEnvironment _GlobalEnvironment = Class.GlobalEnvironment.GetInstance();
 
@@ -809,7 +810,7 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 			{
 				if (_Connection.IsOnline == false)
 				{
-					int TimeElapsed = _Connection.NetWorkStatus;
+					var TimeElapsed = _Connection.NetWorkStatus;
 					OfflineVisibility = Visibility.Visible;
 					_GlobalEnvironment.FlagEmailOnlineStatus = false;
 				}

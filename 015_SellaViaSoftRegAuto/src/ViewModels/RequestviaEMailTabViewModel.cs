@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using System.Windows;
 using System.Windows.Controls;
 using SellaVia.SoftReg.Auto.Class;
@@ -5,6 +6,7 @@ using SellaVia.SoftReg.Auto.Properties;
 
 namespace SellaVia.SoftReg.Auto.ViewModels
 {
+    using Logging = SellaVia.Logging.Logging;
     /// <summary>
     /// Sends a registration request by e-mail, or prepares an offline request when the offline box
     /// is checked.

@@ -1,3 +1,4 @@
+using SellaVia.WPF.Controlls;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
@@ -6,6 +7,7 @@ using SellaVia.SoftReg.Auto.Properties;
 
 namespace SellaVia.SoftReg.Auto.ViewModels
 {
+    using Logging = SellaVia.Logging.Logging;
     /// <summary>
     /// Opens the request page in the default browser, with the request key and user GUID in the
     /// path.

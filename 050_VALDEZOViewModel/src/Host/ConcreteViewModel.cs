@@ -16,7 +16,7 @@ using VALDEZO.ViewModel.Configurations.Helper;
 using SellaVia.WPF.Controlls;
 using System.Windows.Controls;
 using SellaVia.Common;
-using static FentaVan.Windows.ViewModels.ViewModelFactory;
+using static VALDEZO.ViewModel.ViewModelFactory;
 using VALDEZO.ViewModel.Resources;
 using VALDEZO.ViewModel.Input;
 using MessageBox = System.Windows.MessageBox;

@@ -1,0 +1,9 @@
+namespace VALDEZO.Contracts
+{
+    /// <summary>
+    /// Service of the tender texts.
+    /// </summary>
+    public interface ITenderService : IService
+    {
+    }
+}
