@@ -6,7 +6,6 @@ using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
-using VALDEZO.Printing.TableFormatting;
 using System;
 using System.Drawing;
 using System.Linq;

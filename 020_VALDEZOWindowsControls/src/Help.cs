@@ -192,7 +192,7 @@ namespace VALDEZO.Windows.Controls
             {
                 filename += "\\";
             }
-            filename = filename + "Help\\" + Resources.HelpFile;
+            filename = filename + "Help\\" + Properties.Resources.HelpFile;
             return filename;
         }
 

@@ -1,9 +1,7 @@
 using SellaVia.Measurement;
 using VALDEZO.Calculation.Common;
 using VALDEZO.Calculation.EOTA.Strategies;
-using VALDEZO.Common;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Entities;
 using VALDEZO.Contracts.ValueKernels;
 using VALDEZO.Validation;
 using System;

@@ -1,5 +1,4 @@
 using System;
-using SellaVia.Extensions;
 using SellaVia.Math;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

@@ -1,9 +1,7 @@
 using SellaVia.Common;
 using SellaVia.Measurement;
-using SellaVia.Utils;
 using VALDEZO.Calculation.Common;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Attribute;
 using VALDEZO.Contracts.Enum;
 using VALDEZO.Contracts.ValueKernels;
 using System;

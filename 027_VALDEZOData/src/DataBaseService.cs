@@ -69,8 +69,8 @@ namespace VALDEZO.Data
             // Instanciate database connection using the MS Access database
             m_dbConnection = new DataBaseConnection(
                 Path.Combine(dbDirectory, FILENAME),
-                DataBaseTypes.MSAccess,
-                DataBaseSecurityLevel.units,
+                DataBaseTypes.ACCESS,
+                DataBaseSecurityLevel.TRUST,
                 m_sUserinfo,
                 () => m_showInternalRails);
 

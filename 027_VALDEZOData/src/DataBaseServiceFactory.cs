@@ -8,7 +8,7 @@ namespace VALDEZO.Data
         /// <summary>
         /// Returns a new service each call; no instance is cached or shared.
         /// </summary>
-        public IService CreateService()
+        public SellaVia.Common.IService CreateService()
         {
             return new DataBaseService();
         }

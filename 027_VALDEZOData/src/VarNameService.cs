@@ -203,7 +203,7 @@ namespace VALDEZO.Data
             foreach (string id in m_valueList)
             {
                 // Looks up the name for the current design code; if that returns no rows, falls
-                // back to the entry stored under EDesignCode.notSet.
+                // back to the entry stored under the unset design code (0).
                 DataTable qtab = loadBy(id, m_position.Common.DesignCode);
                 // A null table skips the fallback, and setEntry then ignores it.
                 if (qtab != null && qtab.Rows.Count <= 0)
@@ -236,7 +236,7 @@ namespace VALDEZO.Data
         }
         private DataTable loadBy(string propertyName)
         {
-            OleDbCommand cmd = createVarNameQuery(propertyName, EDesignCode.notSet);
+            OleDbCommand cmd = createVarNameQuery(propertyName, default(EDesignCode));
             return m_dbService.readDataTable(cmd, "TAB_VARNAMES");
         }
 

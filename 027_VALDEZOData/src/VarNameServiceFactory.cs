@@ -6,7 +6,7 @@ namespace VALDEZO.Data
     public class VarNameServiceFactory : IServiceFactory
     {
 
-        public IService CreateService()
+        public SellaVia.Common.IService CreateService()
         {            
             // Returns a new service each call; no instance is cached or shared.
             return new VarNameService();

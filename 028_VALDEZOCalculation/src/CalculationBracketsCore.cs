@@ -4,6 +4,7 @@ namespace VALDEZO.Calculation
     using SellaVia.Log;
     using VALDEZO.Calculation.Factories;
     using VALDEZO.Contracts;
+    using IViewController = VALDEZO.Contracts.IViewController;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;

@@ -9,7 +9,6 @@ using SellaVia.Common;
 using SellaVia.Data;
 using SellaVia.Log;
 using SellaVia.Measurement;
-using SellaVia.Services;
 using VALDEZO.Calculation.Common;
 using VALDEZO.Calculation.EOTA;
 using VALDEZO.Calculation.Strategies;

@@ -5,7 +5,6 @@ using System.Linq;
 using VALDEZO.Contracts;
 using SellaVia.Measurement;
 using VALDEZO.Calculation.Common;
-using VALDEZO.Calculation.Common.Proofs;
 using VALDEZO.Calculation.Common.Strategies;
 using VALDEZO.Calculation.EOTA.Strategies;
 using VALDEZO.Calculation.Strategies;

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using VALDEZO.Contracts;
+using IViewController = VALDEZO.Contracts.IViewController;
 using SellaVia.Common;
 using VALDEZO.Calculation.Common;
 using System.Collections.Generic;

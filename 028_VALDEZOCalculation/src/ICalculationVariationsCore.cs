@@ -4,7 +4,6 @@ using System.ComponentModel;
 
 namespace VALDEZO.Calculation
 {
-    using SellaVia.Services;
     using System.ComponentModel;
 
     /// <summary>

@@ -3,7 +3,6 @@ using VALDEZO.Contracts;
 using VALDEZO.Calculation.Common;
 using VALDEZO.Contracts.ValueKernels;
 using SellaVia.Log;
-using VALDEZO.Validation.Calculation;
 
 namespace VALDEZO.Calculation
 {

@@ -3,7 +3,6 @@ using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Contracts.ValueKernels;
 using VALDEZO.Validation;
-using VALDEZO.Validation.Calculation;
 using System;
 using System.Collections.Generic;
 using System.Linq;

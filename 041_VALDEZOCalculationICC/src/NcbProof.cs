@@ -1,6 +1,5 @@
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.ProofResults;
 
 namespace VALDEZO.Calculation.ICC
 {

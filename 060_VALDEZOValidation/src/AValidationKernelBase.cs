@@ -1,7 +1,6 @@
 using VALDEZO.Contracts;
 using SellaVia;
 using SellaVia.Measurement;
-using SellaVia.Model;
 using SellaVia.Log;
 using System.Collections.Generic;
 using System.Windows;

@@ -1147,7 +1147,7 @@ namespace VALDEZO.Validation
             Remove(EValidationMessageID.PointLoadFloorBreak);
             Remove(EValidationMessageID.PointLoadCeilingBreak);
             
-            if (Position.Loads.LoadInputType == ELoadInputType.DataPoints)
+            if (Position.Loads.LoadInputType == ELoadInputType.Complex)
             {
 
                 if (Position.Loads.LoadType == ELoadType.Design)
@@ -1177,7 +1177,7 @@ namespace VALDEZO.Validation
                         }
                     }
             }
-            else if (Position.Loads.LoadInputType == ELoadInputType.SimpleLoad)
+            else if (Position.Loads.LoadInputType == ELoadInputType.Simple)
             {
                 if (Position.Loads.LoadType == ELoadType.Design)
                 {
@@ -1296,7 +1296,7 @@ namespace VALDEZO.Validation
         /// last position of 250 mm, which passes. With s = 50, 100, 150 it ends at 300 mm and
         /// raises the ceiling message.
         /// </summary>
-        private Dictionary<EValidationMessageID, IValidationMessage> ValidateLoadPoints(IList<IDesignLoad> loads, ELoadInputType loadInputType = ELoadInputType.DataPoints)
+        private Dictionary<EValidationMessageID, IValidationMessage> ValidateLoadPoints(IList<IDesignLoad> loads, ELoadInputType loadInputType = ELoadInputType.Complex)
         {
             var messages = new Dictionary<EValidationMessageID, IValidationMessage>();
             Linear minValue = null;
@@ -1338,7 +1338,7 @@ namespace VALDEZO.Validation
             var loadAggregate = 0.0;
             // Only data-point input has spacings to check, so other input types return an empty
             // dictionary.
-            if (loadInputType == ELoadInputType.DataPoints)
+            if (loadInputType == ELoadInputType.Complex)
             {
                 foreach (var load in loads)
                 {
@@ -1484,7 +1484,7 @@ namespace VALDEZO.Validation
         /// </summary>
         private bool checkDeltaNSimpleLoad()
         {
-            if (Position.Loads.LoadInputType.Equals(ELoadInputType.SimpleLoad))
+            if (Position.Loads.LoadInputType.Equals(ELoadInputType.Simple))
             {
                 var minValue = Pointload.Create(0, Pointload.kN);
                 // Example: with Nkq = 50 kN, a Delta_N of 60 kN breaks the ceiling and -5 kN

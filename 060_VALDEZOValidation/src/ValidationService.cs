@@ -6,6 +6,7 @@ namespace VALDEZO.Validation
     using SellaVia.Common;
     using SellaVia.Log;
     using VALDEZO.Contracts;
+    using IViewController = VALDEZO.Contracts.IViewController;
     using VALDEZO.Validation.DiBt;
     using VALDEZO.Validation.EOTA;
     using VALDEZO.Validation.ETAD;

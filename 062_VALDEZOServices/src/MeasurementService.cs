@@ -41,7 +41,7 @@ namespace VALDEZO.Services
 
 		private MeasurementUnit<Linear> m_boltLinearUnit = Linear.mm;
 
-		private IViewController m_viewController;
+		private VALDEZO.Contracts.IViewController m_viewController;
 		private double m_mainLinearUnitRoundingValue;
 		private MeasurementUnit<PointMoment> m_MainPointMomentUnit = PointMoment.Nm;
 		private MeasurementUnit<Surface> m_MainSurfaceUnit = Surface.mm2;
@@ -243,7 +243,7 @@ namespace VALDEZO.Services
 			//Get required services.
 			m_optionsService = sender.GetService<IOptionService>();
 			m_designCodeService = sender.GetService<IDesignCodeService>();
-			m_viewController = sender.GetService<IViewController>();
+			m_viewController = sender.GetService<VALDEZO.Contracts.IViewController>();
 			m_viewController.Attach(this);
 		}
 

@@ -35,6 +35,11 @@ namespace SellaVia.Design
             get { return ResourceManager.GetString("ApplyPosition", Culture); }
         }
 
+        public static string OK
+        {
+            get { return ResourceManager.GetString("OK", Culture); }
+        }
+
         public static string CADExport
         {
             get { return ResourceManager.GetString("CADExport", Culture); }

@@ -27,6 +27,12 @@ namespace SellaVia.SoftReg
 
         private static readonly DateTime FirstDay = new DateTime(2000, 1, 1);
 
+        /// <summary>
+        /// What the program's source holds in place of the generation key, which its build gets
+        /// from the maker; it counts as no generation key.
+        /// </summary>
+        private const string GenKeyPlaceholder = "GEN_KEY_PLACEHOLDER";
+
         private readonly string m_genKey;
 
         /// <summary>Uses the generation key of the registration started by SRFactory.</summary>
@@ -42,7 +48,8 @@ namespace SellaVia.SoftReg
 
         /// <summary>
         /// CHECKSUM_OK only when the answer key's check sum is the one of the request key and its
-        /// day under the generation key; without a generation key no answer key passes.
+        /// day under the generation key; without a generation key (or with its placeholder) no answer
+        /// key passes.
         /// </summary>
         public RegKeyVerifikation VerifyRegKey(string requestKey, string answerKey)
         {
@@ -52,7 +59,7 @@ namespace SellaVia.SoftReg
             {
                 return RegKeyVerifikation.FORMAT_FALSCH;
             }
-            if (string.IsNullOrEmpty(m_genKey) || checkSum != CheckSum(requestKey, days))
+            if (string.IsNullOrEmpty(m_genKey) || m_genKey == GenKeyPlaceholder || checkSum != CheckSum(requestKey, days))
             {
                 return RegKeyVerifikation.CHECKSUM_FALSCH;
             }

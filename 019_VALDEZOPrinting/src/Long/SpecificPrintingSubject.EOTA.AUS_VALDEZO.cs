@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using FentaVan.Printing.Table;
-using FentaVan.Extensions.Enumerable;
 using Measurements = SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Services.Calculator;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 

@@ -2,14 +2,12 @@ using System;
 using System.Drawing;
 using System.Linq;
 
-using FentaVan.Formula.Core;
 using FentaVan.Printing.Table;
 
 using SellaVia.Log;
 using SellaVia.Measurement;
 
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Interface;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 

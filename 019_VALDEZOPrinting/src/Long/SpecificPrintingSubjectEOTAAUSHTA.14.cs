@@ -9,7 +9,6 @@ namespace VALDEZO.Printing.Long
 	using SellaVia.Math;
 	using SellaVia.Measurement;
 	using VALDEZO.Contracts;
-	using FentaVan.Formula.Core;
 	using System.Drawing;
 	using FentaVan.Printing.Table;
 	using LaTeXCell = VALDEZO.Printing.TableCells.LaTeXCell;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using FentaVan.Printing.Table;
 using VALDEZO.Contracts;
-using VALDEZO.Printing.LongMethodLib;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 using SellaVia.Measurement;

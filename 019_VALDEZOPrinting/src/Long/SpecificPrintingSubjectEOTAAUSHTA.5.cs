@@ -2,20 +2,17 @@ using System.Drawing;
 using System.Linq;
 
 using FentaVan.Printing;
-using FentaVan.Printing.Table; using FentaVan.Formula.Core.Printing;
+using FentaVan.Printing.Table;
 
 using SellaVia;
 
-using SellaVia.Resources;
 
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.CalculationServices;
 
 namespace VALDEZO.Printing.Long
 {
     internal partial class SpecificPrintingSubjectEOTAAUSHTA:SpecificPrintingSubjectEOTAAUSBase
     {
-        protected double distanceToRightEdge = 0;
 
         #region shear load with lever arm; Bemessung Abscheren/Hebelarm nach „AS“
 

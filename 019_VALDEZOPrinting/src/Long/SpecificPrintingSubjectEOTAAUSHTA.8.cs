@@ -1,7 +1,6 @@
 using FentaVan.Extensions;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
-using VALDEZO.Calculations;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.TableCells;
 using VALDEZO.Printing.Resources;
@@ -9,14 +8,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using FentaVan.Printing;
-using VALDEZO.Printing.StressTexBlock;
-using VALDEZO.Printing.HeadTexBlock;
 
 namespace VALDEZO.Printing.Long
 {
     partial class SpecificPrintingSubjectEOTAAUSHTA : SpecificPrintingSubjectEOTAAUSBase
     {
-        protected double distanceToRightEdge;
 
         protected virtual void PrintChannelProofs_CombinedLoading(Graphics g)
         {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using FentaVan.Printing;
 using SellaVia.Math;
-using VALDEZO.Calculations;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
 

@@ -6,14 +6,10 @@ using System.Text;
 using SellaVia;
 using VALDEZO.Contracts;
 using SellaVia.Measurement;
-using VALDEZO.Contracts.Loading;
-using VALDEZO.Printing.Template;
-using VALDEZO.Printing.Measurement;
 using FentaVan.Formula;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.Overview;
 using VALDEZO.Contracts.Enum;
-using VALDEZO.Printing.Report;
 using static VALDEZO.Printing.Report.ApprovalsProvider;
 using FentaVan.Extensions;
 

@@ -1,4 +1,3 @@
-using FentaVan.Formula.Core;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

@@ -11,7 +11,6 @@ namespace VALDEZO.Printing.Long
 {
     internal partial class SpecificPrintingSubjectEOTAHTA : SpecificPrintingSubjectEOTABase
     {
-        protected double distanceToRightEdge;
 
         protected override void PrintConcreteSplittingFailure(Graphics g)
         {

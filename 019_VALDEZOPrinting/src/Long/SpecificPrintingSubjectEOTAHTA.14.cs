@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Linq;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Printing.Base;
 using VALDEZO.Printing.TableCells;
 using HTP = FentaVan.Printing.Table;
 

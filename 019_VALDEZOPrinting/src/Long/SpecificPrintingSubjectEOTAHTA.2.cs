@@ -4,7 +4,6 @@ using VALDEZO.Printing.TableCells;
 using FentaVan.Printing.Table;
 using System.Drawing;
 using System.Linq;
-using FentaVan.Extensions.Strings;
 using VALDEZO.Printing;
 using SellaVia.Common;
 using SellaVia.Measurement;

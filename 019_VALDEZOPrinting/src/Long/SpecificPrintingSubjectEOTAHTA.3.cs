@@ -3,7 +3,6 @@ using System.Linq;
 using System.Drawing;
 using SellaVia;
 using FentaVan.Printing.Table;
-using FentaVan.Formula.Core;
 using VALDEZO.Contracts;
 
 namespace VALDEZO.Printing.Long

@@ -4,7 +4,6 @@ using FentaVan.Printing;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Anchors;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 using System;

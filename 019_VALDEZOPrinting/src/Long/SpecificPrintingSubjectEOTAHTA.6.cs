@@ -3,7 +3,6 @@ using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 using System.Collections.Generic;
 using System.Drawing;
-using SellaVia.Interfaces;
 using VALDEZO.Contracts;
 using FentaVan.Printing.Table;
 using System.Linq;
@@ -23,7 +22,6 @@ namespace VALDEZO.Printing.Long
         /// This is the distance from the right edge used to place the clause reference, via
         /// ClientBound.Width minus this value.
         /// </summary>
-        protected double distanceToRightEdge;
 
         #endregion
 

@@ -2,7 +2,6 @@ using FentaVan.Printing;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Printing.Long.VALDEZO;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
 using System;

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Linq;
-using FentaVan.Formula.Core.Latex;
 using FentaVan.Printing;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
@@ -24,7 +23,6 @@ namespace VALDEZO.Printing.Long
         /// Distance from the right edge of the client area at which the clause reference is tabbed,
         /// so every clause lines up at the same right-hand position.
         /// </summary>
-        protected double distanceToRightEdge;
 
         protected override void PrintPulloutFailure(Graphics g)
         {

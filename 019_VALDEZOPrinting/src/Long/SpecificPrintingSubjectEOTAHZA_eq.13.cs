@@ -11,7 +11,6 @@ namespace VALDEZO.Printing.Long
 {
     partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
-        protected double distanceToRightEdge;
 
         /// <summary>
         /// Prints only the governing (maximum loaded) anchor of the selected rail; returns without

@@ -11,7 +11,6 @@ namespace VALDEZO.Printing.Long
 {
     internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
-        protected double distanceToRightEdge;
 
         protected override void PrintConcreteEdge90Failure_longitudinalLoad(System.Drawing.Graphics g)
         {

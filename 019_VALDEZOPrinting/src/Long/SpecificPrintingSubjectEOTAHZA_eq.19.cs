@@ -1,4 +1,3 @@
-using FentaVan.Formula.Core;
 using FentaVan.Printing;
 using FentaVan.Printing.Table;
 using VALDEZO.Contracts;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Linq;
 using FentaVan.Printing.Table;
-using SellaVia.Printing;
 using VALDEZO.Printing.TableCells;
 using VALDEZO.Printing.Resources;
 

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Linq;
-using FentaVan.Formula.Core;
 using FentaVan.Printing;
 using FentaVan.Printing.Table;
 using SellaVia.Measurement;
@@ -14,7 +13,6 @@ namespace VALDEZO.Printing.Long
     {
         #region Fields
 
-        protected double distanceToRightEdge;
         #endregion
 
         #region Methods

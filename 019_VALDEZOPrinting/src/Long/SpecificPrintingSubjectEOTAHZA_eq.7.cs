@@ -14,7 +14,6 @@ namespace VALDEZO.Printing.Long
     /// </summary>
     internal partial class SpecificPrintingSubjectEOTAHZA_eq : SpecificPrintingSubjectEOTABase
     {
-        protected double distanceToRightEdge;
 
         #region Methods
 

@@ -6,7 +6,6 @@ using VALDEZO.Printing.TableCells;
 using System;
 using System.Drawing;
 using System.Linq;
-using Formula = SellaVia.Formulas.Formula;
 
 namespace VALDEZO.Printing.Long
 {

@@ -7,18 +7,15 @@ using static VALDEZO.Printing.Extensions.FormulaExtensions;
 using static VALDEZO.Printing.Extensions.PageFrameExtensions;
 
 using FentaVan.Formula;
-using FentaVan.Globalization;
 using FentaVan.Printing.Table;
 
 using SellaVia.Measurement;
 
 using VALDEZO.Contracts;
-using VALDEZO.Printing.Properties.ValueExtensions;
 using VALDEZO.Printing.TableCells;
 using VALDEZO.Services;
 using VALDEZO.Printing.Extensions;
 using ProgramProperties = VALDEZO.Contracts.ProgramProperties;
-using VALDEZO.Printing.Section;
 using VALDEZO.Printing.Resources;
 
 namespace VALDEZO.Printing.Long

@@ -8,7 +8,6 @@ using SellaVia.Globalization;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Extensions;
-using VALDEZO.Printing.Models;
 using VALDEZO.Printing.Short;
 using VALDEZO.Printing.TableCells;
 using VALDEZO.Services;

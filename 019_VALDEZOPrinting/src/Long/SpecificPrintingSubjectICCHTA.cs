@@ -2,10 +2,6 @@ using System;
 using System.Drawing.Printing;
 
 using SellaVia;
-using SellaVia.Controls;
-using SellaVia.HDCutting;
-using SellaVia.Printing.Asposes.Pdfs;
-using SellaVia.Utils;
 
 using VALDEZO.Contracts;
 using VALDEZO.Services;

@@ -6,7 +6,6 @@ using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.TableCells;
-using UtilCSharp;
 
 namespace VALDEZO.Printing.Long
 {

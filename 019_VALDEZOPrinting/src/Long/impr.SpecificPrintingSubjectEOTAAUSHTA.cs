@@ -1,7 +1,6 @@
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Properties;
 using VALDEZO.Printing.TableCells;
-using VALDEZO.Printing.Resources.Steel;
 using System;
 using System.Linq;
 using System.Drawing;

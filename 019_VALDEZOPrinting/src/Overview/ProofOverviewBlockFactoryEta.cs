@@ -7,7 +7,7 @@ using VALDEZO.Printing.Extensions;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
-using UtilizationFormater = VALDEZO.Printing.Extensions.UtilizationFormater;
+using UtilizationFormater = VALDEZO.Printing.UtilizationFormater;
 
 namespace VALDEZO.Printing.Overview
 {

@@ -7,8 +7,6 @@ using SellaVia;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Printing.Resources;
-using VALDEZO.Settings;
-using VALDEZO.Utils;
 
 namespace VALDEZO.Printing.Short
 {

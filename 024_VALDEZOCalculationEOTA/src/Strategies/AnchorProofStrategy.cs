@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Text;
 using SellaVia.Measurement;
-using VALDEZO.Calculation.EOTA.Kernel;
 using VALDEZO.Contracts;
 using VALDEZO.Contracts.ValueKernels;
 

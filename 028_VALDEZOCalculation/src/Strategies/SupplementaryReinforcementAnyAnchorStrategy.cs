@@ -2,7 +2,6 @@ namespace VALDEZO.Calculation.Strategies
 {
     using SellaVia.Common;
     using SellaVia.Measurement;
-    using SellaVia.Services;
     using VALDEZO.Calculation.EOTA;
     using VALDEZO.Calculation.ICC;
     using VALDEZO.Contracts;

@@ -1,7 +1,6 @@
 using SellaVia.Math;
 
 using VALDEZO.Calculation.Common;
-using VALDEZO.Calculation.ICC.Interfaces;
 using VALDEZO.Calculation.ICC.Strategies;
 using VALDEZO.Calculation.ICC;
 using VALDEZO.Contracts;

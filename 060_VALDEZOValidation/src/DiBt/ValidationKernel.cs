@@ -1,11 +1,7 @@
 using FentaVan.Extensions;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Profiles;
-using VALDEZO.Contracts.USMs;
-using VALDEZO.Contracts.USMs.GNSummary;
 using VALDEZO.Contracts.ValueKernels;
-using VALDEZO.Contracts.Weightings;
 using VALDEZO.Validation.Resources;
 using System;
 using System.Collections.Generic;
@@ -326,7 +322,7 @@ namespace VALDEZO.Validation.DiBt
 			bool error = false;
 			if (String.Equals(Position.Rail.Profil, "41/22"))
 			{
-				if (Position.Loads.LoadInputType == ELoadInputType.PointLoads)
+				if (Position.Loads.LoadInputType == ELoadInputType.Complex)
 				{
 					foreach (var item in Position.Loads.Pointloads)
 					{
@@ -342,7 +338,7 @@ namespace VALDEZO.Validation.DiBt
 						}
 					}
 				}
-				else if (Position.Loads.LoadInputType == ELoadInputType.SimpleLoad)
+				else if (Position.Loads.LoadInputType == ELoadInputType.Simple)
 				{
 					error |= Position.Loads.SimpleLoad.Delta_N[Pointload.N] != 0.0;
 				}
@@ -378,7 +374,7 @@ namespace VALDEZO.Validation.DiBt
 			}
 			ceilingBreak[Linear.mm] = Position.Rail.Length[Linear.mm] - 2 * ceilingBreak[Linear.mm];
 
-			bool isRailPairLoad = Position.Loads.LoadInputType == ELoadInputType.SimpleLoad && Position.Loads.SimpleLoad.Type == ESimpleLoadType.RailPairLoad;
+			bool isRailPairLoad = Position.Loads.LoadInputType == ELoadInputType.Simple && Position.Loads.SimpleLoad.Type == ESimpleLoadType.RailPairLoad;
 
 			if (isRailPairLoad && Position.Loads.SimpleLoad.LoadDistance[Linear.mm] < floorBreak[Linear.mm])
 			{

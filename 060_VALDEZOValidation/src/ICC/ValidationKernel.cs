@@ -1,4 +1,3 @@
-using SellaVia.Common.Services;
 using SellaVia.Log;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
@@ -161,7 +160,7 @@ namespace VALDEZO.Validation.ICC
             Remove(EValidationMessageID.DeltaSCeilingBreak);
             Remove(EValidationMessageID.DeltaSGreaterRailLength);
 
-            if (Position.Loads.LoadInputType == ELoadInputType.Pointloads)
+            if (Position.Loads.LoadInputType == ELoadInputType.Complex)
             {
                 IRail firstRail = null;
 

@@ -34,12 +34,12 @@ namespace VALDEZO.Data.Mapping.Mappers.Anchors
 
             AbstractGeometry geometry = null;
 
-            // Only types B8, E, G and K are mapped; any other type throws ArgumentException. Each
+            // Only types B6, I, T and R are mapped; any other type throws ArgumentException. Each
             // branch reads its own set of columns, so columns of other shapes may be null.
             switch (profile.AnchorType)
             {
-                // Type B8 is mapped to GeometryB6 and reads the ShaftDiameterB6 column.
-                case Contracts.EAnchorType.B8:
+                // Type B6 is mapped to GeometryB6 and reads the ShaftDiameterB6 column.
+                case Contracts.EAnchorType.B6:
                     geometry = new GeometryB6()
                     {
                         HeadHeight = Linear.Create((double)record["HeadHeight"], Linear.mm),
@@ -50,8 +50,8 @@ namespace VALDEZO.Data.Mapping.Mappers.Anchors
                         Profile = profile,
                     };
                     break;
-                // E and G share the same GeometryI layout with shaft depth and width.
-                case Contracts.EAnchorType.E:
+                // I and T share the same GeometryI layout with shaft depth and width.
+                case Contracts.EAnchorType.I:
                     geometry = new GeometryI()
                     {
                         HeadHeight = Linear.Create((double)record["HeadHeight"], Linear.mm),
@@ -63,7 +63,7 @@ namespace VALDEZO.Data.Mapping.Mappers.Anchors
                         Profile = profile,
                     };
                     break;
-                case Contracts.EAnchorType.G:
+                case Contracts.EAnchorType.T:
                     geometry = new GeometryI()
                     {
                         HeadHeight = Linear.Create((double)record["HeadHeight"], Linear.mm),
@@ -75,9 +75,9 @@ namespace VALDEZO.Data.Mapping.Mappers.Anchors
                         Profile = profile,
                     };
                     break;
-                // Type K reads its shaft diameter from ShaftDiameterR and additionally
+                // Type R reads its shaft diameter from ShaftDiameterR and additionally
                 // AnchorHeightLwc.
-                case Contracts.EAnchorType.K:
+                case Contracts.EAnchorType.R:
                     geometry = new GeometryR()
                     {
                         HeadHeight = Linear.Create((double)record["HeadHeight"], Linear.mm),

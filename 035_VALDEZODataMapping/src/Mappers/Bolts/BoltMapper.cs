@@ -88,11 +88,11 @@ namespace VALDEZO.Data.Mapping.Mappers.Bolts
             // only where the reader looks names up case-insensitively.
             switch ((EDesignCode)record["DesignCodeID"])
             {
-                // Design codes A, B and C carry characteristic resistances and partial factors;
+                // Design codes ETA-D, ETA-CN and ETA-AUS carry characteristic resistances and partial factors;
                 // loads are read in kN and the moment in Nm.
-                case EDesignCode.A:
-                case EDesignCode.B:
-                case EDesignCode.C:
+                case EDesignCode.ETAD:
+                case EDesignCode.ETACN:
+                case EDesignCode.ETAAUS:
                     return new BoltValuesEta()
                     {
                         StrengthClass = (EBoltStrengthClass)record["StrengthClassID"],
