@@ -22,49 +22,6 @@ namespace VALDEZO.Printing.Long
 {
     internal partial class SpecificPrintingSubjectICCBase : ASpecificPrintingSubjectBase
     {
-        protected const float tableRowHeight = 7.5f;
-        protected readonly IProofProviderIcc m_proofProvider;
-
-        protected PrintingLoadTableWrapper Loads { get; set; }
-
-        protected double[] _tabs;
-        protected MeasurementUnit<Linear> _linearUnit;
-        protected MeasurementUnit<Pointload> _pointloadUnit;
-        protected readonly string m_betaFormatString;
-        protected readonly string m_phiFormatString;
-        protected string _pointloadUnitSymbol;
-        protected string _mainPointloadUnitFormat;
-
-        public override string Dot { get; }
-        protected string Phi { get; }
-
-        public IOperand Beta_N { get; }
-        //Querkraft
-        public IOperand Beta_V { get; }
-        //Interaktionsnachweis
-        public IOperand Beta_NV { get; }
-        protected IOperand Psi_cp { get; }
-        protected IOperand N_pn { get; }
-        protected IOperand N_p { get; }
-
-        protected IOperand N_b { get; }
-        protected IOperand N_cb { get; }
-        protected IOperand N_sb { get; }
-        protected IOperand N0_sb { get; }
-        protected IOperand Psi_sN { get; }
-        protected IOperand Psi_sNb { get; }
-        protected IOperand Psi_edN { get; }
-        protected IOperand Psi_gNb { get; }
-        protected IOperand Psi_hNb { get; }
-        protected IOperand Psi_cNb { get; }
-        protected IOperand Psi_cN { get; }
-        protected IOperand Psi_coN { get; }
-        protected IOperand Psi_coNb { get; }
-        protected IOperand Psi_cpN { get; }
-        protected IOperand k_cp { get; }
-
-        protected IOperand V_cp_y { get; }
-        protected IOperand V_cp_x { get; }
 
         protected virtual void printTableVsa_Vsc_Max(Graphics g)
         {
