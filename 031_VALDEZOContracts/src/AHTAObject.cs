@@ -30,6 +30,15 @@ namespace VALDEZO.Contracts
             ((AHTAObject)obj).OnPropertyChanged(args);
         }
 
+        /// <summary>
+        /// Reads this object's value of dp, from any thread.
+        /// </summary>
+        [DebuggerStepThrough]
+        protected T GetValue<T>(DependencyProperty dp)
+        {
+            return GetValue<T>(this, dp);
+        }
+
         [DebuggerStepThrough]
         protected static T GetValue<T>(DependencyObject obj, DependencyProperty dp)
         {
