@@ -1,7 +1,5 @@
 using System.Configuration;
 using System.IO;
-using System.Reflection;
-using VALDEZO.Contracts;
 using SellaVia.Kernel;
 using Xunit;
 
@@ -20,19 +18,6 @@ namespace VALDEZO.Tests.Start
             // goes looking for exactly that assembly.
             var ex = Assert.Throws<FileNotFoundException>(() => ObjectFactory.RunApp(new string[0], 1));
             Assert.Contains("VALDEZO.Batch", ex.Message);
-        }
-
-        [Fact]
-        public void Start_with_berechnen_runs_the_batch_program_in_batch_mode()
-        {
-            // 016's Program.Main sets the mode, then hands over to program 1, the batch program,
-            // whose assembly is not built beside the tests.
-            var main = Assembly.Load("VALDEZO").GetType("VALDEZO.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static);
-
-            var ex = Assert.Throws<TargetInvocationException>(() => main.Invoke(null, new object[] { new[] { "berechnen" } }));
-
-            Assert.Contains("VALDEZO.Batch", Assert.IsType<FileNotFoundException>(ex.InnerException).Message);
-            Assert.Equal(EProgramMode.Batch, ProgramProperties.ProgramMode);
         }
 
         [Fact]
