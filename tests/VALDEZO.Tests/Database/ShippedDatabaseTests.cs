@@ -1,53 +1,107 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
-using System.Data.OleDb;
 using System.IO;
 using System.Linq;
+using SellaVia.DataBase;
+using SellaVia.Measurement;
+using VALDEZO.Contracts;
+using VALDEZO.Data;
+using VALDEZO.Data.Elements.Anchors.Geometrie;
+using VALDEZO.Data.Elements.Bolts.Geometrie;
+using VALDEZO.Data.Elements.Bolts.Values;
 using Xunit;
+using AnchorProfile = VALDEZO.Data.Elements.Anchors.Profile;
 
 namespace VALDEZO.Tests.Database
 {
     /// <summary>
-    /// The database the build ships (VALDEZO.DB.mdb) answers the saved queries as 030's
-    /// DataBaseReader.readDataTable runs them: a StoredProcedure command filled into a DataTable.
+    /// The database the build ships (VALDEZO.DB.mdb) read as 027's DataBaseService reads it: its
+    /// DataBaseConnection (030's DataBaseReader with 027's saved-query commands) and its repositories,
+    /// which map the rows through 035's mappers into 014's elements. DataBaseService itself reads
+    /// ProgramProperties, whose static constructor needs WPF (Keyboard), so the connection is built
+    /// here the way the service builds it, on the database file in the output folder.
     /// </summary>
     public class ShippedDatabaseTests
     {
-        private static DataTable readDataTable(string query, params object[] values)
+        private static readonly string s_path = Path.Combine(AppContext.BaseDirectory, "VALDEZO.DB.mdb");
+
+        private bool m_showInternal;
+
+        /// <summary>
+        /// 027's classes are internal; their public interfaces are used once they are built.
+        /// </summary>
+        private static T create<T>(string typeName, params object[] args)
         {
-            var path = Path.Combine(AppContext.BaseDirectory, "VALDEZO.DB.mdb");
-            using (var connection = new OleDbConnection("Provider=Microsoft.ACE.OLEDB.16.0;Data Source=" + path + ";Jet OLEDB:Database Password=;"))
-            {
-                var command = new OleDbCommand(query) { CommandType = CommandType.StoredProcedure, Connection = connection };
-                foreach (var value in values)
-                    command.Parameters.AddWithValue("@p", value);
-                var set = new DataSet();
-                connection.Open();
-                new OleDbDataAdapter(command).Fill(set, "table");
-                return set.Tables["table"];
-            }
+            return (T)Activator.CreateInstance(typeof(VarNameWrapper).Assembly.GetType(typeName, true), args);
+        }
+
+        private IDataBaseConnection openConnection()
+        {
+            var connection = create<DataBaseReader>("VALDEZO.Data.DataBaseConnection", s_path, DataBaseTypes.ACCESS,
+                DataBaseSecurityLevel.TRUST, new UserInfo("Admin", string.Empty), (Func<bool>)(() => m_showInternal));
+            connection.KeepOpen = true;
+            connection.ThrowException = true;
+            return (IDataBaseConnection)connection;
+        }
+
+        private static List<DataRow> rows(IDataBaseConnection connection, System.Data.OleDb.OleDbCommand command)
+        {
+            return connection.readDataTable(command, "table").Rows.Cast<DataRow>().ToList();
         }
 
         [Fact]
-        public void DesignCodesAndRailProfilesOfOneCode()
+        public void DesignCodesRailProfilesAndOneFullRailMapToElements()
         {
-            var codes = readDataTable("qryDesignCodes").Rows.Cast<DataRow>().ToList();
-            // ETA-D, DIBt, ICC, EOTA, EOTA-AUS, read with the casts of the design code factory.
-            Assert.Equal(new[] { 1, 2, 3, 5, 7 }, codes.Select(row => (int)row["ID"]));
-            Assert.All(codes, row => Assert.True((bool)row["Enabled"]));
+            var connection = openConnection();
 
-            // EOTA, smooth profiles, internal ones hidden.
-            var profiles = readDataTable("qryRailProfilesByProfileTypeAndDesignCode", 5, 1, false);
-            Assert.Equal(new[] { "28/15" }, profiles.Rows.Cast<DataRow>().Select(row => (string)row["ProfileName"]));
-            var withInternal = readDataTable("qryRailProfilesByProfileTypeAndDesignCode", 5, 2, true);
-            Assert.Equal(new[] { "38/17", "38/17 INT" }, withInternal.Rows.Cast<DataRow>().Select(row => (string)row["ProfileName"]));
+            // The design codes, read with the casts of the design code factory.
+            var codes = rows(connection, connection.getDesignCodeQuery()).Select(row => (EDesignCode)(int)row["ID"]);
+            Assert.Equal(new[] { EDesignCode.ETAD, EDesignCode.DiBt, EDesignCode.ICC, EDesignCode.EOTA, EDesignCode.EOTAAUS }, codes);
+
+            // The toothed profiles of EOTA; the internal one only while the service shows internal rails.
+            Assert.Equal(new[] { "38/17" }, rows(connection, connection.getRailProfileQuery(EDesignCode.EOTA, ERailProfileType.Toothed))
+                                                .Select(row => (string)row["ProfileName"]));
+            m_showInternal = true;
+            Assert.Equal(new[] { "38/17", "38/17 INT" }, rows(connection, connection.getRailProfileQuery(EDesignCode.EOTA, ERailProfileType.Toothed))
+                                                            .Select(row => (string)row["ProfileName"]));
+
+            // One full rail: EOTA 28/15, cold rolled, smooth, 300 mm, galvanized.
+            var rail = Assert.Single(rows(connection, connection.getFullRailQuery(EDesignCode.EOTA, "28/15", ERolledType.Cold,
+                                                                                 ERailProfileType.Smooth, 300, false, ERailMaterial.fv)));
+            Assert.Equal(3, (int)rail["RailProfileNa"]);
+
+            // Its anchor, found as the rail factory finds it, mapped into 014's elements.
+            var anchors = create<IDataElementFilter<IAnchorProperties>>("VALDEZO.Data.Repositories.Anchors.LazyProperties", connection);
+            var anchor = anchors.FindById((int)rail["AnchorProfileId"]);
+            Assert.Equal(50, anchor.Smin[Linear.mm], 9);
+            Assert.Equal(200, anchor.Smax[Linear.mm], 9);
+            Assert.Equal(113.1, anchor.Aa[Surface.mm2], 6);
+            Assert.Equal(400, anchor.Fuk[Distributedload.N_mm2], 6);
+            var profile = Assert.IsType<AnchorProfile>(anchor.Profile);
+            Assert.Equal(("A 28/15", EDesignCode.EOTA, EAnchorType.B6), (profile.Name, profile.DesignCode, profile.AnchorType));
+            var geometry = Assert.IsType<GeometryB6>(anchor.Geometry);
+            Assert.Equal(new[] { 4.0, 12.0, 60.0, 6.0, 2.0, 64.0 },
+                         new[] { geometry.HeadHeight, geometry.HeadWidth, geometry.ShaftHeight, geometry.ShaftDiameter, geometry.HeadJunctionHeight, geometry.AnchorHeight }
+                             .Select(length => Math.Round(length[Linear.mm], 9)));
+            Assert.IsType<GeometryI>(anchors.FindById(52).Geometry);
+
+            // The bolts of the rail's profile: ETA-D bolts carry their resistances, EOTA's only class and material.
+            var bolts = create<IBoltFilter>("VALDEZO.Data.Repositories.Bolts.LazyBolts", connection);
+            var bolt = Assert.Single(bolts.Filter(EDesignCode.ETAD, "28/15", EBoltStrengthClass.BSC4_6), b => b.Name == "HS 28/15 M10x30");
+            Assert.Equal(10, Assert.IsType<Geometry1>(bolt.Geometry).Diameter[Linear.mm], 9);
+            var values = Assert.IsType<BoltValuesEta>(bolt.Values);
+            Assert.Equal((EBoltMaterial.GV, 23.2, 11.6, 2.0), (values.Material, Math.Round(values.NRkss[Pointload.kN], 9), Math.Round(values.VRkss[Pointload.kN], 9), values.GammaNMss));
+            Assert.All(bolts.Filter(EDesignCode.EOTA, "28/15"), b => Assert.IsType<BoltValues>(b.Values));
         }
 
         [Fact]
         public void UnknownProfileGivesNoRow()
         {
-            Assert.Empty(readDataTable("qryRailProfileByProfileNameAndDesignCode", "99/99", 5, true).Rows);
-            Assert.Single(readDataTable("qryRailProfileByProfileNameAndDesignCode", "28/15", 5, true).Rows);
+            var connection = openConnection();
+            Assert.Empty(rows(connection, connection.getRailProfileQuery(EDesignCode.EOTA, "99/99")));
+            Assert.Empty(rows(connection, connection.getFullRailQuery(EDesignCode.EOTA, "99/99", 300, ERailMaterial.fv)));
+            Assert.Single(rows(connection, connection.getRailProfileQuery(EDesignCode.EOTA, "28/15")));
         }
     }
 }

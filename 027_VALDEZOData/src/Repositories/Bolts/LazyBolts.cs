@@ -27,16 +27,16 @@ namespace VALDEZO.Data.Repositories.Bolts
 
         public IEnumerable<IBolt> Filter(IRail rail)
         {
-            // Default material rule; TorpedoPuddler and Other rails replace it with a single bolt
+            // Default material rule; A4 and HCR rails replace it with a single bolt
             // material each.
-            Predicate<IBolt> materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.Cast || bolt.Values.Material == EBoltMaterial.Ingot;
-            if (rail.Properties.Material == ERailMaterial.TorpedoPuddler)
+            Predicate<IBolt> materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.GV || bolt.Values.Material == EBoltMaterial.FV;
+            if (rail.Properties.Material == ERailMaterial.A4)
             {
-                materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.HV12;
+                materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.A4;
             }
-            if (rail.Properties.Material == ERailMaterial.Other)
+            if (rail.Properties.Material == ERailMaterial.HCR)
             {
-                materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.HV14;
+                materialConstraint = (IBolt bolt) => bolt.Values.Material == EBoltMaterial.HCR;
             }
             // Profile match is exact and case-sensitive; a bolt without an associated rail profile
             // never matches a named profile.
