@@ -48,7 +48,7 @@ namespace VALDEZO.Project
 
         private BoltComparer boltComparer = new BoltComparer();
 
-        public BoltFactory(IApplicationService serviceContainer)
+        public BoltFactory(VALDEZO.Contracts.IApplicationService serviceContainer)
         {
             DataContext = serviceContainer.GetService<IDataBaseService>();
         }
@@ -274,7 +274,68 @@ namespace VALDEZO.Project
             }
             return DataContext.Bolts.Filter(designCode, railName, bsc);
         }
+
+        /// <summary>
+        /// The profiles of all bolts in the database, each name once.
+        /// </summary>
+        public IEnumerable<IBoltProfile> createBoltProfiles(IDataBaseConnection connection)
+        {
+            return getProfiles(createBolts(connection));
+        }
+
+        public IEnumerable<IBoltProfile> createBoltProfiles(IDataBaseConnection connection, EDesignCode designCode)
+        {
+            return getProfiles(createBolts(connection, designCode));
+        }
+
+        /// <summary>
+        /// The profiles of the bolts that fit any of the rail profiles; no rail profile gives an
+        /// empty list.
+        /// </summary>
+        public IEnumerable<IBoltProfile> createBoltProfiles(IDataBaseConnection connection, EDesignCode designCode, params IRailProfile[] railProfiles)
+        {
+            return getProfiles(railProfiles.SelectMany(n => createBolts(connection, designCode, n)));
+        }
+
+        /// <summary>
+        /// The first profile of the bolts fitting the rail profile, or null.
+        /// </summary>
+        public IBoltProfile createBoltProfile(IDataBaseConnection connection, EDesignCode designCode, IRailProfile railProfile)
+        {
+            return createBoltProfiles(connection, designCode, railProfile).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// All bolts of the database, of every design code and rail profile.
+        /// </summary>
+        public IEnumerable<IBolt> createBolts(IDataBaseConnection connection)
+        {
+            return DataContext.Bolts;
+        }
+
+        public IEnumerable<IBolt> createBolts(IDataBaseConnection connection, EDesignCode designCode, string name)
+        {
+            return createBolts(connection, designCode).Where(n => n.Name == name).ToList().AsReadOnly();
+        }
+
+        /// <summary>
+        /// The bolts whose profile name is one of the given profiles' names.
+        /// </summary>
+        public IEnumerable<IBolt> createBolts(IDataBaseConnection connection, EDesignCode designCode, params IBoltProfile[] profile)
+        {
+            return createBolts(connection, designCode).Where(n => n.Profile != null && profile.Any(p => p.Name == n.Profile.Name)).ToList().AsReadOnly();
+        }
+
+        public IEnumerable<IBolt> createBolts(IDataBaseConnection connection, EDesignCode designCode, Linear diameter, params IBoltProfile[] profile)
+        {
+            return createBolts(connection, designCode, profile).Where(n => n.Geometry != null && n.Geometry.Diameter == diameter).ToList().AsReadOnly();
+        }
         #endregion IBoltFactory Members
+
+        private IEnumerable<IBoltProfile> getProfiles(IEnumerable<IBolt> bolts)
+        {
+            return bolts.Where(n => n.Profile != null).Select(n => n.Profile).GroupBy(n => n.Name).Select(n => n.First()).ToList().AsReadOnly();
+        }
 
         public IEnumerable<Linear> getDiameters(IEnumerable<IBolt> bolts)
         {

@@ -9,7 +9,6 @@ using SellaVia.Measurement;
 
 namespace VALDEZO.Project
 {
-    using Data;
     using static SellaVia.XML;
 
     /// <summary>

@@ -7,7 +7,6 @@ using SellaVia;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using System.Runtime.Serialization;
-using SellaVia.Exceptions;
 
 namespace VALDEZO.Project
 {

@@ -1,4 +1,3 @@
-using SellaVia.Exceptions;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using System;
@@ -10,7 +9,6 @@ using System.Xml;
 
 namespace VALDEZO.Project
 {
-    using Data;
     using static SellaVia.XML;
 
     /// <summary>

@@ -130,9 +130,9 @@ namespace VALDEZO.Project
                 // Any status other than Fulfilled or NotFulfilled is reported as NotCalculated.
                 switch (status)
                 {
-                    case EPositionStatus.Fulfilled:
+                    case EPositionStatus.OK:
                         return PositionStatus.Fulfilled;
-                    case EPositionStatus.NotFulfilled:
+                    case EPositionStatus.NotErrorFree:
                         return PositionStatus.NotFulfilled;
                     default:
                         return PositionStatus.NotCalculated;
@@ -484,7 +484,7 @@ namespace VALDEZO.Project
             }
             // A missing or unparsable "Status" node yields NotCalculated, so data without a status
             // loads as not yet calculated.
-            status = SellaVia.XML.ParseEnum(xmlNode.SelectSingleNode("Status"), "value", EPositionStatus.NotCalculated);
+            status = SellaVia.XML.ParseEnum(xmlNode.SelectSingleNode("Status"), "value", EPositionStatus.None);
             // Each part reads from the same node it is given, so the parts must be present
             // (non-null) before this runs; the constructors create or restore all of them.
             m_common.SetXMLValues(xmlNode);
@@ -672,7 +672,7 @@ namespace VALDEZO.Project
         protected virtual void firePropertyChanged<T>(string propertyName, T oldValue, T newValue)
         {
             if (PropertyChanged != null)
-                PropertyChanged(this, new PropertyChangedEventArgs<T>(propertyName, oldValue, newValue));
+                PropertyChanged(this, new VALDEZO.Contracts.PropertyChangedEventArgs<T>(propertyName, oldValue, newValue));
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace VALDEZO.Printing
             {
                 if (ServiceContainer != null)
                 {
-                    return ((IController)ServiceContainer.GetService<IViewController>()).Model as IPosition;
+                    return ((IController)ServiceContainer.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
                 }
                 return null;
             }
@@ -153,11 +153,11 @@ namespace VALDEZO.Printing
                 case EDesignCode.DiBt:
                     PageFrame.OutTextRowf(g, GeneralResource.DiBt);
                     break;
-                case EDesignCode.Hza:
+                case EDesignCode.ICC:
                     var calculationService = ServiceContainer.GetService<ICalculationService>();
                     // Only a selected rail that is not embedded gets the HZA heading; a missing
                     // service or rail falls back to the VALDEZO heading.
-                    if (calculationService != null && calculationService.SelectedRail !=null && calculationService.SelectedRail.RailType!=ERailType.Embedded)
+                    if (calculationService != null && calculationService.SelectedRail !=null && calculationService.SelectedRail.RailType!=ERailType.VALDEZO)
                     {
                         PageFrame.OutTextRowf(g, string.Format(GeneralResource.CastInChannelsHeaderFormat, "HZA", "ESR-4016 and ACI 318-14"));
                     }
@@ -166,14 +166,14 @@ namespace VALDEZO.Printing
                         PageFrame.OutTextRowf(g, string.Format(GeneralResource.CastInChannelsHeaderFormat,"VALDEZO", designCode.Name));
                     }
                     break;
-                case EDesignCode.Esr:
+                case EDesignCode.EOTA:
                     PageFrame.OutTextRowf(g, string.Format("{0} - {1}", GeneralResource.HALFENHTACECastInChannels.Replace("Dalnono","DALNONO"), "CEN/TS 1992-4"));
                     break;
-                case EDesignCode.AS:
+                case EDesignCode.EOTAAUS:
                     PageFrame.OutTextRowf(g, string.Format("{0} - {1}", GeneralResource.HALFENHTACECastInChannels.Replace("Dalnono","DALNONO"), "AS 5216"));
                     break;
                 // This code prints no standard line; only the program line follows.
-                case EDesignCode.Esr0832:
+                case EDesignCode.ETACN:
                     break;
                 default:
                     PageFrame.OutTextRowf(g,
@@ -381,7 +381,7 @@ namespace VALDEZO.Printing
                 if (graphic2DService != null)
                 {
                     // "Copy"
-                    partPicture.Add(graphic2DService.GetPartPicture(viewport, EGraphic2DPartPicture.All));
+                    partPicture.Add(graphic2DService.GetPartPicture(viewport, EGraphic2DPartPicture.Plan | EGraphic2DPartPicture.Section));
                 }
                 partPicture.Viewport.Size(x, y, width, pictureHeight, false);
                 partPicture.Viewport.Reset();
@@ -608,9 +608,9 @@ namespace VALDEZO.Printing
         {
             switch (value)
             {
-                case ECrackedConcreteType.Crack:
+                case ECrackedConcreteType.Cracked:
                     return VALDEZO.Printing.Resources.GeneralResource.Cracked;
-                case ECrackedConcreteType.NonCrack:
+                case ECrackedConcreteType.NonCracked:
                     return VALDEZO.Printing.Resources.GeneralResource.NonCracked;
             };
             return String.Empty;
@@ -619,9 +619,9 @@ namespace VALDEZO.Printing
         {
             switch (value)
             {
-                case ERailMaterial.SS:
+                case ERailMaterial.A4:
                     return  GeneralResource.StainlessSteel;
-                case ERailMaterial.Steel:
+                case ERailMaterial.fv:
                     return  GeneralResource.SteelGalvanised;
                 case ERailMaterial.HCR:
                     return GeneralResource.SteelHCR;
@@ -632,13 +632,13 @@ namespace VALDEZO.Printing
         {
             switch (value)
             {
-                case EBoltStrengthClass.Grade4_6:
+                case EBoltStrengthClass.BSC4_6:
                     return "4.6";
-                case EBoltStrengthClass.Grade8_8:
+                case EBoltStrengthClass.BSC8_8:
                     return "8.8";
-                case EBoltStrengthClass.Grade4_50:
+                case EBoltStrengthClass.BSCA4_50:
                     return "A4-50";
-                case EBoltStrengthClass.Grade4_70:
+                case EBoltStrengthClass.BSCA4_70:
                     return "A4-70";
             };
             // Unlisted grades print as the enum name.

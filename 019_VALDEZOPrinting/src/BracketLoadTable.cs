@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using FentaVan.Extensions;
+using FentaVan.Printing.Table;
 using SellaVia;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;

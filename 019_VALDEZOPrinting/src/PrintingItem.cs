@@ -121,7 +121,7 @@ namespace VALDEZO.Printing
                     m_printSubject = new PrintingResultSubject(
                     m_printer, m_pageFrame, ServiceProvider, options);
                     break;
-                case EPrintSubject.PartsList:
+                case EPrintSubject.PartList:
                     PrintObjectText = Resources.PartslistResource.Partslist;
                     m_printSubject = new PrintingPartlistSubject(
                     m_printer, m_pageFrame, ServiceProvider, options);
@@ -184,7 +184,7 @@ namespace VALDEZO.Printing
                     // previews at once.
                     show = showOptionDialog(ref PrintingItem.m_sPrintOptions, null, ServiceProvider.GetService<IPrintingService>().Options.PrintSideNotation, true);
                     break;
-                case EPrintSubject.PartsList:
+                case EPrintSubject.PartList:
                     show = true;
                     break;
             }
@@ -332,7 +332,7 @@ namespace VALDEZO.Printing
                     }
                     break;
 
-                case EPrintSubject.PartsList:
+                case EPrintSubject.PartList:
                     {
                         PrintObjectText = "Parts list";
                         m_printSubject = new PrintingPartlistSubject(m_printer, m_pageFrame, ServiceProvider, m_sPrintOptions);

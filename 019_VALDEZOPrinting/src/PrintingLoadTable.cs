@@ -50,13 +50,13 @@ namespace VALDEZO.Printing
 
             // For any other load type no column width or delegate is set, and a later call to
             // print fails on the null delegate.
-            if(loads.LoadType == ELoadType.Design)
+            if(loads.LoadType == ELoadType.design)
             {
                 m_columnWidth = m_width / 3d;
 
                 printingDelegate = printDesignLoads;
             }
-            else if(loads.LoadType == ELoadType.Characteristics)
+            else if(loads.LoadType == ELoadType.characteristic)
             {
                 // Five columns are reserved for characteristic loads, although the printing method
                 // for them writes no rows.

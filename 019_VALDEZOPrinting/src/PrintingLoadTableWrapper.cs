@@ -172,23 +172,23 @@ namespace VALDEZO.Printing
    MainLinearUnitFormat = MeasurementService.Format(MeasurementService.MainLinearUnit);//                                 ;
    MainPointloadUnitFormat = MeasurementService.Format(MeasurementService.MainPointloadUnit);//                           ;
    // ---------------------------------------------------------------------------------------                             ;
-   this.IsCharacteristicLoad = (loads.LoadType == VALDEZO.Contracts.ELoadType.CharacteristicLoads);//                         ;
+   this.IsCharacteristicLoad = (loads.LoadType == VALDEZO.Contracts.ELoadType.characteristic);//                         ;
    // The base columns are the index and s, followed by two loads for design loads (Nd, Vd) or four
    // for characteristic loads (Nkg, Nkq, Vkg, Vkq). That gives 4 or 6.
    this.ColumnCount = this.IsCharacteristicLoad ? 6 : 4;//                                                                ;
    // Fatigue is only considered for characteristic loads. For design loads IsFatigueLoading is
    // always false, whatever AdditionalLoadProof holds.
-   this.IsFatigueLoading = (this.IsCharacteristicLoad && loads.AdditionalLoadProof == VALDEZO.Contracts.EAdditionalLoadProof.Fatigue);// ;
-   this.IsDIBt = (this.m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.DIBt));//                            ;
-   this.IsIcc = m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.Icc);//                                    ;
+   this.IsFatigueLoading = (this.IsCharacteristicLoad && loads.AdditionalLoadProof == VALDEZO.Contracts.EAdditionalLoadProof.FatigueLoading);// ;
+   this.IsDIBt = (this.m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.DiBt));//                            ;
+   this.IsIcc = m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.ICC);//                                    ;
    IsEOTA = m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.EOTA);//                                       ;
-   IsEOTAAUS = m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.EOTA_AUS_EBT);//                             ;
-   IsToothedRail = (m_position.Rail.RailProfileType == VALDEZO.Contracts.ERailProfileType.ToothedRail);//                    ;
+   IsEOTAAUS = m_position.Common.DesignCode.Equals(VALDEZO.Contracts.EDesignCode.EOTAAUS);//                             ;
+   IsToothedRail = (m_position.Rail.RailProfileType == VALDEZO.Contracts.ERailProfileType.Toothed);//                    ;
    // A screw profile counts as toothed only when a rail is selected in the calculation service and
    // at least one point load of the position has a nonzero Nxd. With all Nxd equal to zero it is
    // treated as not toothed, and the Nxd column is left out. This reads the position's own loads,
    // not the loads argument.
-   if (m_position.Rail.RailProfileType == VALDEZO.Contracts.ERailProfileType.Screw)
+   if (m_position.Rail.RailProfileType == VALDEZO.Contracts.ERailProfileType.Smooth)
    {
     IsToothedRail = CalculationService != null && CalculationService.SelectedRail != null && !m_position.Loads.Pointloads.All(n => n.Nxd.ValueSI == 0); //        ;
    }                                                                                                                       ;
@@ -305,8 +305,8 @@ namespace VALDEZO.Printing
    string AdjustingZoneText = VALDEZO.Printing.Resources.ResultResource.AdjustingZone + ": ";                                 ;
    switch (Loads.LoadCorridor.LoadCorridorType)//                                                                          ;
    {
-    case VALDEZO.Contracts.ELoadCorridorType.Defined: AdjustingZoneText += VALDEZO.Printing.Resources.ResultResource.DefinedAdjustment + string.Format(" {0}, {1} {2}", Loads.LoadCorridor.maxLoadMovement.ToString(this.MeasurementService.MainLinearUnit, true), VALDEZO.Printing.Resources.ResultResource.ShiftInterval, Loads.LoadCorridor.loadMovementIntermediateStepWidth.ToString(this.MeasurementService.MainLinearUnit, true)); break;//;
-    case VALDEZO.Contracts.ELoadCorridorType.Complete: AdjustingZoneText += VALDEZO.Printing.Resources.ResultResource.FullVariability; break;//;
+    case VALDEZO.Contracts.ELoadCorridorType.DefinedAdjustment: AdjustingZoneText += VALDEZO.Printing.Resources.ResultResource.DefinedAdjustment + string.Format(" {0}, {1} {2}", Loads.LoadCorridor.maxLoadMovement.ToString(this.MeasurementService.MainLinearUnit, true), VALDEZO.Printing.Resources.ResultResource.ShiftInterval, Loads.LoadCorridor.loadMovementIntermediateStepWidth.ToString(this.MeasurementService.MainLinearUnit, true)); break;//;
+    case VALDEZO.Contracts.ELoadCorridorType.FullVariability: AdjustingZoneText += VALDEZO.Printing.Resources.ResultResource.FullVariability; break;//;
    }                                                                                                                       ;
    this.PageFrame.OutTextRowf(g, AdjustingZoneText);//                                                                     ;
   }

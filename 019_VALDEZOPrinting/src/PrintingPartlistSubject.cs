@@ -80,7 +80,7 @@ namespace VALDEZO.Printing
                 // Elements with the default status or the Empty status are skipped.
                 if (!element.Status.Equals(default(EPositionStatus)))
                 {
-                    if (!element.Status.Equals(EPositionStatus.Empty))
+                    if (!element.Status.Equals(EPositionStatus.None))
                     {
                         // Position name and count print only on the first row of each position
                         // group.

@@ -76,7 +76,7 @@ namespace VALDEZO.Printing
 
             // The view controller must also be an IController whose model is an IPosition.
             // Otherwise "as" gives null and the member access throws NullReferenceException.
-            _position = (serviceContainer.GetService<IViewController>() as IController).Model as IPosition;
+            _position = (serviceContainer.GetService<VALDEZO.Contracts.IViewController>() as IController).Model as IPosition;
             // The concrete is looked up first by the position's design code and then by its
             // material concrete key. Its Fbd value is printed in the anchorage table.
             _concrete = serviceContainer.GetService<IDesignCodeService>()[_position.Common.DesignCode].Concretes[_position.Material.Concrete];

@@ -26,7 +26,7 @@ namespace VALDEZO.Printing
         IPrintSideNotation printSideNotation = new PrintSideNotation();
 
         private IApplicationService m_serviceContainer = null;
-        private IViewController m_viewController = null;
+        private VALDEZO.Contracts.IViewController m_viewController = null;
 
         private System.Drawing.Printing.PageSettings pageSettings;
 
@@ -76,7 +76,7 @@ namespace VALDEZO.Printing
 
                     if (ServiceContainer != null)
                     {
-                        ViewController = ServiceContainer.GetService<IViewController>();
+                        ViewController = ServiceContainer.GetService<VALDEZO.Contracts.IViewController>();
                     }
                 }
             }
@@ -105,7 +105,7 @@ namespace VALDEZO.Printing
         #endregion
 
         #region controller
-        private IViewController ViewController
+        private VALDEZO.Contracts.IViewController ViewController
         {
             get
             {
@@ -145,7 +145,7 @@ namespace VALDEZO.Printing
         {
             if (object.Equals(e.PropertyName, "IModel"))
             {
-                Position = (sender as IViewController).Model as IPosition;
+                Position = (sender as VALDEZO.Contracts.IViewController).Model as IPosition;
             }
         }
 
@@ -177,13 +177,13 @@ namespace VALDEZO.Printing
         {
             // Options is null before setup, so this throws if called too early.
             Options.LongPrinting = true;
-            PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+            PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
         }
 
         public void executeShortPrinting()
         {
             Options.LongPrinting = false;
-            PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+            PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
         }
 
         // 初始化
@@ -265,7 +265,7 @@ namespace VALDEZO.Printing
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
             // The subject argument is not passed on; every export renders all pages.
-            var images = PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+            var images = PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
             int index = 0;
             try
             {
@@ -339,7 +339,7 @@ namespace VALDEZO.Printing
             path = path.Trim();
             Stopwatch stopwatch = new Stopwatch();
             stopwatch.Start();
-            var images = PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+            var images = PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
             int index = 0;
             foreach (var image in images)
             {
@@ -423,7 +423,7 @@ namespace VALDEZO.Printing
                 }
                 else
                 {
-                    IList<System.Drawing.Image> images = PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+                    IList<System.Drawing.Image> images = PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
                     FentaVan.Printing.GDI.Export.PdfExportCommand pdfExport = new FentaVan.Printing.GDI.Export.PdfExportCommand();
                     this.IsPDFWorking = true;
                     pdfExport.Export(path, images);
@@ -481,7 +481,7 @@ namespace VALDEZO.Printing
                 // The preview options are applied only for this render and the previous options
                 // are put back afterwards.
                 PrintingItem.PrintOptions = (IPrintOption)this._PreViewResultPrintOptions;
-                this.m_ResultPrintImages = PrintingItem.PrintImages(EPrintSubject.All, Position, ServiceContainer);
+                this.m_ResultPrintImages = PrintingItem.PrintImages(EPrintSubject.Result, Position, ServiceContainer);
                 PrintingItem.PrintOptions = (IPrintOption)oldOpt;
             }
         }

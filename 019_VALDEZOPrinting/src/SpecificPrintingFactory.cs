@@ -47,7 +47,7 @@ namespace VALDEZO.Printing
                             calculationService = serviceContainer.GetService<ICalculationService>();
                             // No calculation service, no selected rail, or a rail type of None all
                             // count as "no rail" and give the VALDEZO long form.
-                            if (calculationService == null || calculationService.SelectedRail == null || calculationService.SelectedRail.RailType == ERailType.None)
+                            if (calculationService == null || calculationService.SelectedRail == null || calculationService.SelectedRail.RailType == ERailType.VALDEZO)
                             {
                                  specificPrinting = isLong ? (ISpecificPrintingSubject)new SpecificPrintingSubjectICCHTA(serviceContainer, pageFrame, printOptions) : new SpecificPrintingSubjectICC(serviceContainer, pageFrame, printOptions);
                             }
@@ -56,9 +56,9 @@ namespace VALDEZO.Printing
                                 specificPrinting = isLong ? (ISpecificPrintingSubject)new SpecificPrintingSubjectICCHZA(serviceContainer, pageFrame, printOptions) : new SpecificPrintingSubjectICC(serviceContainer, pageFrame, printOptions);
                             }
                             break;
-                        case EDesignCode.DiBt2010:
-                        case EDesignCode.Eurocode:
-                        case EDesignCode.EN79:
+                        case EDesignCode.ETAD:
+                        case EDesignCode.ETACN:
+                        case EDesignCode.ETAAUS:
                             specificPrinting = isLong ? (ISpecificPrintingSubject)new Long.SpecificPrintingSubjectETAD(serviceContainer, pageFrame, printOptions) : new Short.SpecificPrintingSubjectETAD(serviceContainer, pageFrame, printOptions);
                             break;
                         case EDesignCode.DiBt:
@@ -68,7 +68,7 @@ namespace VALDEZO.Printing
                             calculationService = serviceContainer.GetService<ICalculationService>();
                             // List loading is checked first, so it wins over the rail and load
                             // test below.
-                            if (position.Common.Loading.Loading.Equals(ELoading.Liste))
+                            if (position.Common.Loading.Loading.Equals(ELoading.Seismic))
                             {
                                 specificPrinting = isLong ? (ISpecificPrintingSubject)new SpecificPrintingSubjectEOTAHZA_eq(serviceContainer, pageFrame, printOptions) : new SpecificPrintingSubjectEOTA(serviceContainer, pageFrame, printOptions);
                             }

@@ -3,8 +3,9 @@ namespace VALDEZO.Contracts
     public enum EBoltMaterial
     {
         /// <summary>
-        /// Values start at 1; zero is not a valid bolt material.
+        /// No material chosen; a filter set to None accepts every material.
         /// </summary>
+        None = 0,
         GV = 1,
         FV = 2,
         A4 = 3,

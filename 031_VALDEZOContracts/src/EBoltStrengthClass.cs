@@ -3,8 +3,9 @@ namespace VALDEZO.Contracts
     public enum EBoltStrengthClass
     {
         /// <summary>
-        /// Values start at 1, so a default zero matches no strength class.
+        /// No strength class chosen; a filter set to None accepts every class.
         /// </summary>
+        None = 0,
         BSC4_6 = 1,
         BSC8_8 = 2,
         BSCA4_50 = 3,

@@ -9,7 +9,7 @@ namespace VALDEZO.Contracts
     /// <summary>
     /// Main calculation service that runs the variants and reports to attached listeners.
     /// </summary>
-    public interface ICalculationService : IAttachableService<ICalculationServiceListener>, IService
+    public interface ICalculationService : IAttachableService<ICalculationServiceListener>, IService, System.ComponentModel.INotifyPropertyChanged
     {
         /// <summary>
         /// Candidate rails for the calculation.

@@ -3,15 +3,6 @@ using System.ComponentModel.Design;
 
 namespace VALDEZO.BusinessModel
 {
-  /// <summary>
-  /// Creates IServiceContainer instances so callers need not construct ServiceContainer directly.
-  /// </summary>
-  public interface IServiceContainerFactory
-  {
-    IServiceContainer CreateContainer();
-    IServiceContainer CreateContainer( IServiceProvider provider );
-  }
-
   public class DefaultServiceContainerFactory : IServiceContainerFactory
   {
     #region IServiceContainerProvider Members

@@ -16,7 +16,7 @@ namespace VALDEZO.Services
 	/// Holds the chosen units, saves the main linear and point load units to settings, and raises
 	/// both a unit-changed callback and PropertyChanged for each change.
 	/// </summary>
-	internal class MeasurementService : NotifyPropertyChanged, IMeasurementService
+	internal class MeasurementService : NotifyPropertyChanged, IMeasurementService, IView
 	{
 		#region Fields
 

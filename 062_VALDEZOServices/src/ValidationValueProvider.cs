@@ -46,11 +46,11 @@ namespace VALDEZO.Services
             {
                 switch (position.Common.DesignCode)
                 {
-                    case Design.EDesignCode.DIBt:
+                    case Design.EDesignCode.DiBt:
                         {
                             mmm = GetValueKernelDiBt().getHmin(rail.Profile.Name, concreateCoverBack) + headHeight;
                         }; break;
-                    case Design.EDesignCode.ETA:
+                    case Design.EDesignCode.EOTAAUS:
                     case Design.EDesignCode.EOTA:
                         {
                             // The result is the larger of nominal height minus 10 mm plus cover
@@ -70,9 +70,9 @@ namespace VALDEZO.Services
                                 mmm = mmm + concreateCoverBack;
                             }
                         }; break;
-                    case Design.EDesignCode.ESD:
-                    case Design.EDesignCode.NEN:
-                    case Design.EDesignCode.AENOR:
+                    case Design.EDesignCode.ETAD:
+                    case Design.EDesignCode.ETACN:
+                    case Design.EDesignCode.ETAAUS:
                         {
                             mmm = GetValueKernelEta().getH_min(rail) + concreateCoverBack;
                         }; break;

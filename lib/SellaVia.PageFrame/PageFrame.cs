@@ -178,6 +178,12 @@ namespace SellaVia
             OutTextRowf(g, Current.X, Row, text, nextRow, Color.Black);
         }
 
+        /// <summary>Writes formatted text in color at Current.</summary>
+        public void OutTextRowf(Graphics g, string text, bool nextRow, Color color)
+        {
+            OutTextRowf(g, Current.X, Row, text, nextRow, color);
+        }
+
         public void OutTextRowf(Graphics g, float x, int row, string text)
         {
             OutTextRowf(g, x, row, text, true, Color.Black);

@@ -1,7 +1,5 @@
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Utility;
 using VALDEZO.Contracts.ValueKernels;
-using VALDEZO.Project.Utility;
 using SellaVia.Measurement;
 using VALDEZO.Contracts.Enum;
 using System;

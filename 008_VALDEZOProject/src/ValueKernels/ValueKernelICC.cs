@@ -1,11 +1,9 @@
 using System.Data;
 using System.Linq;
 using VALDEZO.Contracts;
-using VALDEZO.Base;
 using SellaVia.Measurement;
 using System;
 using VALDEZO.Contracts.ValueKernels;
-using SellaVia.DataModel;
 
 namespace VALDEZO.Project.ValueKernels
 {

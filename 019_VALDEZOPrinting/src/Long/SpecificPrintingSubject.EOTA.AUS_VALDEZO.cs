@@ -26,7 +26,7 @@ namespace VALDEZO.Printing.Long
             {
 
                 PageFrame.OutTextRow();
-                var maxAnchorProofs = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+                var maxAnchorProofs = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
                 var fullWidth = PageFrame.ClientBound.Width - 2;
                 // There are six columns for resistance, phi, load, compare sign, design resistance
                 // and beta. The narrow fourth column holds only the sign. The shares add up to 61
@@ -172,7 +172,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected virtual void PrintChannelProofs_LipsTension(System.Drawing.Graphics g)
         {
-            var localBoltProofs = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+            var localBoltProofs = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
 
             var boltProofs = localBoltProofs.GetProofOfDiameter(this._calculationService.SelectedBolt.Geometry.Diameter) ;
             var fullWidth = PageFrame.ClientBound.Width - 2;

@@ -38,8 +38,8 @@ namespace VALDEZO.Printing.Long
 
             // The units are read once, at construction. A later change of the main units does not
             // affect this instance's comparisons.
-            _linearUnit = VALDEZO.Contracts.MeasurementService.MainLinearUnit;
-            _pointloadUnit = VALDEZO.Contracts.MeasurementService.MainPointloadUnit;
+            _linearUnit = MeasurementService.MainLinearUnit;
+            _pointloadUnit = MeasurementService.MainPointloadUnit;
         }
 
         PrintingLoadTableWrapper Loads { get; set; }
@@ -522,11 +522,11 @@ namespace VALDEZO.Printing.Long
                 this.PageFrame.OutTextRow(g, VALDEZO.Printing.Resources.GeneralResource.TheUserAllowsAMaxUtilizationUpTo103);
             }
 
-            if (Position.Loads.AdditionalLoadProof == Contracts.EAdditionalLoadProof.FireResistance_F60)
+            if (Position.Loads.AdditionalLoadProof == Contracts.EAdditionalLoadProof.FireExposureR60)
             {
                 this.PageFrame.OutTextRowf(g, string.Format("{0}{1}", GeneralResource.FireResistance, T("F60", 40.0)));
             }
-            else if (Position.Loads.AdditionalLoadProof == Contracts.EAdditionalLoadProof.FireResistance_F90)
+            else if (Position.Loads.AdditionalLoadProof == Contracts.EAdditionalLoadProof.FireExposureR90)
             {
                 this.PageFrame.OutTextRowf(g, string.Format("{0}{1}", GeneralResource.FireResistance, T("F90", 40.0)));
             }
@@ -535,7 +535,7 @@ namespace VALDEZO.Printing.Long
 
             // In table input mode, the load table is printed once. For a rail pair, it is printed
             // a second time after being switched to rail-pair mode and reset from the same loads.
-            if (Position.Loads.LoadInputType == Contracts.ELoadInputType.Table)
+            if (Position.Loads.LoadInputType == Contracts.ELoadInputType.Complex)
             {
                 Loads.print(g, page);
                 if (Position.Geometry.RailPairUsed)
@@ -552,7 +552,7 @@ namespace VALDEZO.Printing.Long
                 // In simple input, dimension-dependent loads print design values (Nd, Nxd, Vd).
                 // Dimension-independent loads print the permanent and variable parts separately.
                 // Delta_N is printed in both cases.
-                if (Position.Loads.LoadType.Equals(Contracts.ELoadType.DimensionDependent))
+                if (Position.Loads.LoadType.Equals(Contracts.ELoadType.design))
                 {
                     // Variable symbols and indices come from the variable-name service under the
                     // given keys, so they match the names shown elsewhere in the program.
@@ -569,7 +569,7 @@ namespace VALDEZO.Printing.Long
                     str += string.Format("{0} [{1}]", Position.Loads.SimpleLoad.Delta_N[this._pointloadUnit], this._pointloadUnit.Symbol);
                     this.PageFrame.OutTextRowf(g, str);
                 }
-                if (Position.Loads.LoadType.Equals(Contracts.ELoadType.DimensionIndependent))
+                if (Position.Loads.LoadType.Equals(Contracts.ELoadType.characteristic))
                 {
                     str = string.Format("{0} {1} = ", VALDEZO.Printing.Resources.ResultResource.TensionForce, V(varNameService["Loads.Nkg"].Name, varNameService["Loads.Nkg"].Index), 40);
                     str += string.Format("{0} [{1}]", Position.Loads.SimpleLoad.Nkg[this._pointloadUnit], this._pointloadUnit.Symbol);
@@ -603,13 +603,13 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case Contracts.EConcreteEdgeFailureType.Proof:
+                case Contracts.EConcreteEdgeFailureType.CalculatedReinforcement:
                     return GeneralResource.Verification;
-                case Contracts.EConcreteEdgeFailureType.Reinforced:
+                case Contracts.EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return ResultResource.StraightEdge;
-                case Contracts.EConcreteEdgeFailureType.NonReinforced:
+                case Contracts.EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     return ResultResource.NoEdgeReinforcement;
-                case Contracts.EConcreteEdgeFailureType.Renforcement:
+                case Contracts.EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ResultResource.Stirrups;
                 default:
                     return string.Empty;
@@ -620,9 +620,9 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case VALDEZO.Contracts.EEdgeReinforcementType.NoDenseReinforcement:
+                case VALDEZO.Contracts.EEdgeReinforcementType.normal:
                     return ResultResource.NoDenseReinforcement;
-                case VALDEZO.Contracts.EEdgeReinforcementType.DenseReinforcement:
+                case VALDEZO.Contracts.EEdgeReinforcementType.compact:
                     return ResultResource.DenseReinforcement;
                 default:
                     return string.Empty;
@@ -676,7 +676,7 @@ namespace VALDEZO.Printing.Long
         {
             // The non-short-circuit & evaluates all three conditions every time. The quality marks
             // appear only for ETA_11_17 under a German culture whose name contains "de-".
-            if (rail != null & Position.Common.DesignCode == EDesignCode.ETA_11_17 & System.Threading.Thread.CurrentThread.CurrentCulture.Name.Contains("de-"))
+            if (rail != null & Position.Common.DesignCode == EDesignCode.DiBt & System.Threading.Thread.CurrentThread.CurrentCulture.Name.Contains("de-"))
             {
                 var pt = new Point(Convert.ToInt32(this.PageFrame.Current.X), Convert.ToInt32(this.PageFrame.Current.Y));
                 // With fewer than 5 rows left, a new page is started, and the image anchor is

@@ -16,13 +16,13 @@ using System.Windows;
 
 namespace VALDEZO.Printing.Long
 {
-    internal abstract class SpecificPrintingSubjectEOTAAUSBase : VALDEZO.Printing.Long.ASpecificPrintingSubjectBase
+    internal abstract class SpecificPrintingSubjectEOTAAUSBase : VALDEZO.Printing.ASpecificPrintingSubjectBase
     {
         protected const double tabProofHeader = 10;
         protected const double tabProofDescription = 20;
         protected const double tabEquals = 35;
         protected const double tabProofValue = 40;
-        protected const float tableRowHeight = 7.5f;
+        protected readonly float tableRowHeight = 7.5f;
 
         protected double[] _tabs = new double[] { 25, 45, 70, 90, 100, 120, 130, 145 };
 
@@ -325,7 +325,7 @@ namespace VALDEZO.Printing.Long
             strT = string.Format("{0}</TAB/{1}/>", ResultResource.EdgeReinforcement, 60);
             // When the edge failure type is Calculation its own text is shown, otherwise the text
             // of the all-edge failure type is shown instead.
-            strT += string.Format("{0}", (Position.Material.ConcreteEdgeFailureType == VALDEZO.Contracts.EConcreteEdgeFailureType.Calculation ? getString(Position.Material.ConcreteEdgeFailureType) : getString(Position.Material.ConcreteAllEdgeFailureType)));
+            strT += string.Format("{0}", (Position.Material.ConcreteEdgeFailureType == VALDEZO.Contracts.EConcreteEdgeFailureType.CalculatedReinforcement ? getString(Position.Material.ConcreteEdgeFailureType) : getString(Position.Material.ConcreteAllEdgeFailureType)));
 
             PageFrame.OutTextRowf(g, strT);
 
@@ -670,16 +670,16 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case VALDEZO.Contracts.EConcreteEdgeFailureType.Calculation:
+                case VALDEZO.Contracts.EConcreteEdgeFailureType.CalculatedReinforcement:
                     return GeneralResource.Verification;
 
-                case VALDEZO.Contracts.EConcreteEdgeFailureType.Straight:
+                case VALDEZO.Contracts.EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return ResultResource.StraightEdge;
 
-                case VALDEZO.Contracts.EConcreteEdgeFailureType.Disabled:
+                case VALDEZO.Contracts.EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     return ResultResource.NoEdgeReinforcement;
 
-                case VALDEZO.Contracts.EConcreteEdgeFailureType.StirrupsConnectedCalculationRequested:
+                case VALDEZO.Contracts.EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ResultResource.Stirrups;
 
                 default:
@@ -691,10 +691,10 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case VALDEZO.Contracts.EEdgeReinforcementType.None:
+                case VALDEZO.Contracts.EEdgeReinforcementType.normal:
                     return ResultResource.NoDenseReinforcement;
 
-                case VALDEZO.Contracts.EEdgeReinforcementType.Single:
+                case VALDEZO.Contracts.EEdgeReinforcementType.compact:
                     return ResultResource.DenseReinforcement;
 
                 default:

@@ -19,7 +19,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected override void PrintConcreteConeFailure(Graphics g)
         {
-            var maxLoadedAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxLoadedAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 
             // Nothing is printed when the anchor has no cone proof or its proof is not an
             // IAnchorProofEOTA, so the cast further down always succeeds.

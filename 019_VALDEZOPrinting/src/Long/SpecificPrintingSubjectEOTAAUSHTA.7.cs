@@ -12,7 +12,7 @@ namespace VALDEZO.Printing.Long
     {
         protected virtual void PrintChannelProofs_LipsShear(Graphics g)
         {
-            var proof1 = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+            var proof1 = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
             var proof = proof1.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
             var templateWidth = PageFrame.ClientBound.Width - 2 * pad;
             // The seven widths are shared by both lip shear tables so their columns line up. The
@@ -230,7 +230,7 @@ namespace VALDEZO.Printing.Long
 
             var proof = _calculationService.SelectedRail.Proof;
 
-            var proofChannelBending = proof.BendingResistance;
+            var proofChannelBending = proof.getAs<IRailProofEOTA>().BendingResistance;
 
             // Field is the zero-based index of the decisive span. That span runs between anchor
             // Field and anchor Field + 1.

@@ -211,7 +211,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected virtual void PrintChannelProofs_Fatigue(Graphics g)
         {
-            if (!(Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.yes))
+            if (!(Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading))
                 return;
 
 

@@ -12,7 +12,7 @@ namespace VALDEZO.Printing.Long
     {
         protected override void PrintPulloutFailure(Graphics g)
         {
-            var maxTensionedAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxTensionedAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // Skips the section when the most heavily loaded anchor has no pull-out result, or
             // when that result is not an EOTA-type proof, since the values below exist only on
             // IAnchorProofEOTA.

@@ -29,7 +29,7 @@ namespace VALDEZO.Printing.Long
 		/// </summary>
 		protected override void PrintAnchor_ConnectionAnchorChannel_Vsa_x(Graphics g)
 		{
-			var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 
 			// Two units are taken off the width to match the one-unit left inset used when the
 			// table is placed.
@@ -132,7 +132,7 @@ namespace VALDEZO.Printing.Long
 		/// </summary>
 		protected override void PrintAnchor_ConnectionAnchorChannel_CombinedLoading_x(Graphics g)
 		{
-			var railProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var railProof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 			var proof = railProof.Nsac_Vsac_Interaction;
 
 			// The interaction table needs an EOTA proof. A null or different proof kind ends the
@@ -188,7 +188,7 @@ namespace VALDEZO.Printing.Long
 			// The base class prints its own anchor channel section first, and the longitudinal
 			// channel check is appended after it.
 			base.PrintConnectionAnchorChannel(g);
-			var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 
 			var w = PageFrame.ClientBound.Width - 2;
 			var widths = new[] { .12 * w, .12 * w, .12 * w, .01 * w, .12 * w, .12 * w };
@@ -265,7 +265,7 @@ namespace VALDEZO.Printing.Long
 			// The base lip shear output comes first. The longitudinal lip check follows only if it
 			// has a non-zero utilisation.
 			base.PrintChannelProofs_LipsShear(g);
-			var proof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
 			// The lip proofs are looked up for the selected bolt diameter, and the index picks the
 			// bolt with the highest longitudinal lip utilisation. That index must be valid for the
 			// returned list.
@@ -361,7 +361,7 @@ namespace VALDEZO.Printing.Long
 		protected override void PrintConcretePryOutFailure(Graphics g)
 		{
 			base.PrintConcretePryOutFailure(g);
-			var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 			// The base pry-out output is always printed. The longitudinal part is appended only
 			// for an EOTA proof.
 			if (proof.Vcp_x == null || !(proof.Vcp_x.Proof is IAnchorProofEOTA))
@@ -487,7 +487,7 @@ namespace VALDEZO.Printing.Long
 		/// </summary>
 		protected override void PrintConcreteEdgeFailure_longitudinalLoad(Graphics g)
 		{
-			var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 			if (proof.Vc_x == null || !(proof.Vc_x.Proof is IAnchorProofEOTA))
 				return;
 
@@ -681,7 +681,7 @@ namespace VALDEZO.Printing.Long
 		/// </summary>
 		protected override void PrintConcreteEdge90Failure_longitudinalLoad(Graphics g)
 		{
-			var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+			var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 			if (proof.Vc90_x == null || !(proof.Vc90_x.Proof is IAnchorProofEOTA))
 				return;
 

@@ -10,7 +10,6 @@ using FentaVan.Formula;
 using VALDEZO.Printing.Resources;
 using VALDEZO.Printing.Overview;
 using VALDEZO.Contracts.Enum;
-using static VALDEZO.Printing.Report.ApprovalsProvider;
 using FentaVan.Extensions;
 
 namespace VALDEZO.Printing.Long
@@ -32,7 +31,7 @@ namespace VALDEZO.Printing.Long
 
         protected const double tabProofValue = 40.0;
 
-        protected const float tableRowHeight = 7.5f;
+        protected readonly float tableRowHeight = 7.5f;
         #endregion
 
         #region Fields
@@ -325,7 +324,7 @@ namespace VALDEZO.Printing.Long
 
             switch (Position.Common.Loading.IntendedUse)
             {
-                case EIntendedUse.General:
+                case EIntendedUse.ETA:
 
                     // This follows the same order as the design method line above, so for general
                     // use the two approval entries always name the same document.
@@ -345,7 +344,7 @@ namespace VALDEZO.Printing.Long
                     PageFrame.OutTextRowf(g, sb);
 
                     break;
-                case EIntendedUse.Anchorage_to_resist_the_effects_of_earthquakes:
+                case EIntendedUse.EvaluationReport:
 
                     sb += "ETA-17/0728";
                     PageFrame.OutTextRowf(g, sb);
@@ -355,7 +354,7 @@ namespace VALDEZO.Printing.Long
 
                     break;
 
-                case EIntendedUse.General_structures_with_increased_safety:
+                case EIntendedUse.ZiE:
 
                     sb += "ETA-17/0728";
                     PageFrame.OutTextRowf(g, sb);
@@ -397,7 +396,7 @@ namespace VALDEZO.Printing.Long
 
 
             sb = string.Format("{0}</TAB/{1}/>", ResultResource.EdgeReinforcement, 60);
-            if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.Verification)
+            if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement)
             {
                 sb += $"{getString(Position.Material.ConcreteEdgeFailureType)}";
             }
@@ -840,13 +839,13 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case EConcreteEdgeFailureType.Verification:
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
                     return GeneralResource.Verification;
-                case EConcreteEdgeFailureType.Straight_Edge:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return ResultResource.StraightEdge;
-                case EConcreteEdgeFailureType.No_Reinforcement:
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     return ResultResource.NoEdgeReinforcement;
-                case EConcreteEdgeFailureType.Stirrups:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ResultResource.Stirrups;
                 default:
                     return string.Empty;
@@ -857,9 +856,9 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case EEdgeReinforcementType.Without:
+                case EEdgeReinforcementType.normal:
                     return ResultResource.NoDenseReinforcement;
-                case EEdgeReinforcementType.with:
+                case EEdgeReinforcementType.compact:
                     return ResultResource.DenseReinforcement;
                 default:
                     return string.Empty;

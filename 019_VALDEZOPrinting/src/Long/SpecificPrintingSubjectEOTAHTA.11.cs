@@ -16,7 +16,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintConcreteConeFailure(Graphics g)
         {
-            IAnchorMaxProofsEOTATotal anchorMaxProofsEOTATotal = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            IAnchorMaxProofsEOTATotal anchorMaxProofsEOTATotal = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             var anchorProofEOTA = anchorMaxProofsEOTATotal.N_c?.Proof as IAnchorProofEOTA;
 
             // Nothing is printed when the total has no concrete cone result or the result is not

@@ -13,7 +13,7 @@ namespace VALDEZO.Printing.Long
     {
         protected override void PrintConcretePryOutFailure(Graphics g)
         {
-            var load = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var load = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 
             // Skip the section when there is no pry-out result or it does not come from an EOTA
             // proof. The cast below relies on this check.

@@ -11,7 +11,7 @@ namespace VALDEZO.Printing.Long
     {
         protected override void PrintConcreteEdge90Failure(System.Drawing.Graphics g)
         {
-            IAnchorMaxProofsEOTATotal maxLoadedAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            IAnchorMaxProofsEOTATotal maxLoadedAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // This section is printed only when the most loaded anchor has a parallel-to-edge
             // shear proof of the EOTA kind; otherwise nothing is printed and the row position is
             // left untouched.

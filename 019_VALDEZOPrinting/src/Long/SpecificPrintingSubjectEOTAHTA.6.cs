@@ -51,7 +51,7 @@ namespace VALDEZO.Printing.Long
             // maxLoadedAnchor is dereferenced without a null check, so the calculation must always
             // provide one.
             IAnchorMaxProofsEOTATotal maxLoadedAnchor =
-                    _calculationService.SelectedRail.Proof.AnchorProofTotal
+                    _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal
                     .MaxLoadedAnchor;
 
             // Two units are subtracted so the table, starting at ClientBound.Left + 1, keeps a
@@ -424,7 +424,7 @@ namespace VALDEZO.Printing.Long
             Graphics g)
         {
             ILocalFlexureOfLipsProofTotalEOTA localFlexureOfLipsProofTotal =
-                    this._calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+                    this._calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
             IList<ILocalFlexureOfLipsBoltProofEOTA>
                 proofOfBoltTensionList =
                 localFlexureOfLipsProofTotal.GetProofOfDiameter(

@@ -20,7 +20,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected virtual void PrintChannelProofs_LipsShear(System.Drawing.Graphics g)
         {
-            ILocalFlexureOfLipsProofTotalEOTA localFlexureOfLipsProofTotal = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+            ILocalFlexureOfLipsProofTotalEOTA localFlexureOfLipsProofTotal = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
 
             var localFlexureOfLipsBoltProofs = localFlexureOfLipsProofTotal.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
             var x = PageFrame.ClientBound.Width - 2;
@@ -176,7 +176,7 @@ namespace VALDEZO.Printing.Long
             var fields = new double[] { 0.14 * x, 0.14 * x, 0.14 * x, 0.14 * x, 0.14 * x, 0.14 * x, 0.14 * x };
             #endregion
 
-            IBendingResistanceChannelProofEOTA bendingResistanceChannelProof = _calculationService.SelectedRail.Proof.BendingResistance;
+            IBendingResistanceChannelProofEOTA bendingResistanceChannelProof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().BendingResistance;
 
             int currentField = bendingResistanceChannelProof.Field;
 

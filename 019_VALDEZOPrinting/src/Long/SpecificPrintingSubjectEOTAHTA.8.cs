@@ -199,7 +199,7 @@ namespace VALDEZO.Printing.Long
         {
             // This section exists only for fatigue as the additional load proof. For any other
             // setting nothing is printed, not even blank rows.
-            if (Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.Fatigue)
+            if (Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading)
             {
                 return;
             }

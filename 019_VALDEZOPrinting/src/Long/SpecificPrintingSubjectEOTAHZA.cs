@@ -26,7 +26,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected override void PrintAnchor_ConnectionAnchorChannel_Vsa_x(Graphics g)
         {
-            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // Two units are taken off the page width because every table starts at
             // ClientBound.Left + 1 and is Width - 2 wide, which leaves one unit of margin on each
             // side. Column widths must be computed from this same reduced width.
@@ -128,7 +128,7 @@ namespace VALDEZO.Printing.Long
         {
             // This uses the same governing anchor as the other longitudinal checks, but reads its
             // tension–shear interaction result.
-            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // Nothing is printed when there is no interaction result or when it is not an EOTA
             // proof.
             if (maxAnchorProofRailEOTA.Nsac_Vsac_Interaction == null || !(maxAnchorProofRailEOTA.Nsac_Vsac_Interaction.Proof is IAnchorProofEOTA anchorProof))
@@ -194,7 +194,7 @@ namespace VALDEZO.Printing.Long
             // The base class prints its part of the channel-connection output first. The
             // longitudinal check is appended below it.
             base.PrintConnectionAnchorChannel(g);
-            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofRailEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             double drawingFieldWidth = PageFrame.ClientBound.Width - 2f;
             var percDrawingFieldWidth = 0.12 * drawingFieldWidth;
             // Six columns, laid out like the anchor-steel table: 12, 12, 22, 12, 12 and 12 per 100
@@ -267,7 +267,7 @@ namespace VALDEZO.Printing.Long
             // The base class prints its lip-shear output first. This method adds the longitudinal
             // lip check after it.
             base.PrintChannelProofs_LipsShear(g);
-            var localFlexureofLipsProof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal;
+            var localFlexureofLipsProof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().LocalFlexureOfLipsProofTotal;
             // The lip proofs are grouped by bolt diameter. Only the results for the diameter of
             // the selected bolt are read.
             var proofOfDiameter = localFlexureofLipsProof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
@@ -356,7 +356,7 @@ namespace VALDEZO.Printing.Long
             // The base class prints its pry-out output first. The longitudinal pry-out check
             // follows.
             base.PrintConcretePryOutFailure(g);
-            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // The section is skipped when the governing anchor has no longitudinal pry-out result,
             // or when that result is not an EOTA proof.
             if (maxAnchorProofEOTA.Vcp_x == null || !(maxAnchorProofEOTA.Vcp_x.Proof is IAnchorProofEOTA anchorProofEOTA))
@@ -482,7 +482,7 @@ namespace VALDEZO.Printing.Long
         protected override void PrintConcreteEdgeFailure_longitudinalLoad(Graphics g)
         {
             // This uses the governing anchor's longitudinal concrete-edge result.
-            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // The section is skipped when there is no such result or when it is not an EOTA proof.
             if (maxAnchorProofEOTA.Vc_x == null || !(maxAnchorProofEOTA.Vc_x.Proof is IAnchorProofEOTA anchorProofEOTA))
                 return;
@@ -696,7 +696,7 @@ namespace VALDEZO.Printing.Long
         {
             // This uses the governing anchor's result for edge failure with the load acting away
             // from the edge.
-            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchorProofEOTA = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // The section is skipped when there is no such result or when it is not an EOTA proof.
             if (maxAnchorProofEOTA.Vc90_x == null || !(maxAnchorProofEOTA.Vc90_x.Proof is IAnchorProofEOTA anchorProofEOTA))
                 return;

@@ -21,7 +21,7 @@ namespace VALDEZO.Printing.Long
             // The check is printed only for the most loaded anchor of the selected rail. The
             // method returns without printing anything if that anchor has no blow-out result, or
             // if its proof is not an EOTA proof.
-            var ncb_max = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var ncb_max = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             if (ncb_max.N_cb == null) return;
             if (!(ncb_max.N_cb.Proof is IAnchorProofEOTA)) return;
 

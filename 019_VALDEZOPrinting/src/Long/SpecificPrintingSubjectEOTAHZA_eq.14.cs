@@ -19,7 +19,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected override void PrintConcreteEdgeFailure_longitudinalLoad(System.Drawing.Graphics g)
         {
-            var maxVc_x = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxVc_x = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             // Returns without printing when no anchor carries a lengthwise shear result or when
             // its proof is not the EOTA kind, because the casts further down rely on that type.
             if (maxVc_x.Vc_x == null || !(maxVc_x.Vc_x.Proof is IAnchorProofEOTA))

@@ -15,7 +15,7 @@ namespace VALDEZO.Printing.Long
         {
             // Displacement tables are printed only for occasional loading in performance category
             // C2. Every other case prints nothing.
-            if (Position.Common.Loading.Loading.Equals(ELoading.Occasional))
+            if (Position.Common.Loading.Loading.Equals(ELoading.Accidential))
             {
                 if (Position.Common.Loading.PerformanceCategory.Equals(EPerformanceCategory.C2))
                 {

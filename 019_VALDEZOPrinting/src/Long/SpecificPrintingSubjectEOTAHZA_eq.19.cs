@@ -15,7 +15,7 @@ namespace VALDEZO.Printing.Long
        
         protected void PrintCombinedLoading_With_Reinforcement(Graphics g)
         {
-            IAnchorMaxProofsEOTATotal maxProofsTotal = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            IAnchorMaxProofsEOTATotal maxProofsTotal = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
 
             // Without the interaction proof for the most loaded anchor there is nothing to print,
             // so the whole section is skipped and no heading or warning is written.
@@ -67,7 +67,7 @@ namespace VALDEZO.Printing.Long
             CheckPagination(5);
             // The table is placed 1.5 above the current row and its height is one row. This
             // single-row layout is shared by all the tables below.
-            Table.Table tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+            Table tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                , colWidths);
 
             tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -164,7 +164,7 @@ namespace VALDEZO.Printing.Long
             PageFrame.Row--;
             CheckPagination(5);
 
-            tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+            tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
               , colWidths);
 
             tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -227,7 +227,7 @@ namespace VALDEZO.Printing.Long
             PageFrame.Row--;
             CheckPagination(5);
 
-            tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+            tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                    , colWidths);
 
             tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -292,7 +292,7 @@ namespace VALDEZO.Printing.Long
             PageFrame.Row--;
             CheckPagination(5);
 
-            tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+            tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                   , colWidths);
 
             tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -359,7 +359,7 @@ namespace VALDEZO.Printing.Long
             PageFrame.Row--;
             CheckPagination(5);
 
-            tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+            tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                  , colWidths);
 
             tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -469,7 +469,7 @@ namespace VALDEZO.Printing.Long
                 // previous block.
                 CheckPagination(5);
 
-                tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+                tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                      , colWidths);
 
                 tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -539,7 +539,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.Row--;
                 CheckPagination(5);
 
-                tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+                tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                                          , colWidths);
 
                 tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;
@@ -616,7 +616,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.Row--;
                 CheckPagination(5);
 
-                tab = new Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
+                tab = new Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1   // Height
                          , colWidths);
 
                 tab.EmptyLinesUnderTheTable = emptyLinesUnderTheTable;

@@ -16,7 +16,7 @@ namespace VALDEZO.Printing.Long
         // New method for printing long Worksheets for VsaEOTA* and VscEOTA*
         protected void PrintAnchor_ConnectionAnchorChannel_CombinedLoading_x(Graphics g)
         {
-            var maxproofs = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxproofs = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             if (maxproofs.Nsac_Vsac_Interaction == null || !(maxproofs.Nsac_Vsac_Interaction.Proof is IAnchorProofEOTA))
                 return;
             // The interaction proof reached through MaxLoadedAnchor is itself an EOTA proof, and
@@ -69,7 +69,7 @@ namespace VALDEZO.Printing.Long
 
         protected void PrintAnchor_ConnectionAnchorChannel_Vsa_x(Graphics g)
         {
-            var maxproofs = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxproofs = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             var widthCell = PageFrame.ClientBound.Width - 2;
             // Nine column shares summing to 0.88 of the inset width, one per header cell below.
             var tableHeightColumns = new double[] { widthCell * 0.12D, widthCell * 0.08D, widthCell * 0.08D, widthCell * 0.12D,

@@ -18,7 +18,7 @@ namespace VALDEZO.Printing.Long
     protected virtual void PrintConnectionAnchorChannel(Graphics g)
     {
       this.PageFrame.OutTextRow(false);
-      IAnchorMaxProofsEOTATotal maxLoadedAnchor = this._calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+      IAnchorMaxProofsEOTATotal maxLoadedAnchor = this._calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
       // Two units are taken off the client width. The tables below start one unit in from the left
       // edge, which leaves a one-unit margin on each side.
       double width = (double) this.PageFrame.ClientBound.Width - 2.0;
@@ -220,7 +220,7 @@ namespace VALDEZO.Printing.Long
     /// </summary>
     protected void PrintConnectionAnchorChannel_x(Graphics g)
     {
-      IAnchorMaxProofsEOTATotal maxLoadedAnchor = this._calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+      IAnchorMaxProofsEOTATotal maxLoadedAnchor = this._calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
       double width = (double) this.PageFrame.ClientBound.Width - 2.0;
       // These are the same nine-column shares as the transverse shear table, so both shear tables
       // line up when printed one after the other.

@@ -13,7 +13,7 @@ namespace VALDEZO.Printing.Long
     {
 	    protected override void PrintConcreteConeFailure(Graphics g)
         {
-            var maxLoadedAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxLoadedAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor;
             var nca = maxLoadedAnchor.N_c;
 
             // Nothing is printed when the most loaded anchor has no concrete cone result.

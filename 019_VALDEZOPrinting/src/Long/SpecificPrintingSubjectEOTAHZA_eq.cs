@@ -11,7 +11,6 @@ using FentaVan.Printing.Table;
 using VALDEZO.Printing.TableCells;
 using VALDEZO.Printing.Resources;
 using SellaVia.ViewGraphic;
-using static VALDEZO.Printing.ValueTableTools;
 
 namespace VALDEZO.Printing.Long
 {

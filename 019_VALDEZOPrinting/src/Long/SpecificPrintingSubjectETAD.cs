@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Text;
-using static VALDEZO.Contracts.StatiCal;
 
 namespace VALDEZO.Printing.Long
 {
@@ -545,7 +544,7 @@ namespace VALDEZO.Printing.Long
 				PageFrame.OutTextRow(false);
 				PrintDescriptionLine(g, new List<string>()
 										{
-											V("N",Position.Common.DesignCode==EDesignCode.CEN_TS_1992_4_1_2018?"Rk,p(C15)":"Rk,p(C12/15)") + " " + _pointloadUnitSymbol,
+											V("N",Position.Common.DesignCode==EDesignCode.ETACN?"Rk,p(C15)":"Rk,p(C12/15)") + " " + _pointloadUnitSymbol,
 												V(S("y"),"ucr,N")
 										});
 
@@ -722,7 +721,7 @@ namespace VALDEZO.Printing.Long
 
 				IAnchorProofETAD proofETAD = anchorMaxProofs.V_c.Proof as IAnchorProofETAD;
 
-				if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.None)
+				if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
 				{
 					PageFrame.OutTextRowf(g, B($"{ResultResource.ShearLoad} - {ResultResource.ConcreteEdgeFailure}"));
 
@@ -996,7 +995,7 @@ namespace VALDEZO.Printing.Long
 
 				// With the edge failure type set to None, the straight and 90-degree edge details
 				// are left out entirely. The pry-out branch below has no such check.
-				if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.None)
+				if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
 				{
 					// The header is printed only once per call. Later blocks instead reserve 7
 					// rows so the block stays on one page.
@@ -1087,7 +1086,7 @@ namespace VALDEZO.Printing.Long
 					{
 						var proofETAD = anchorMaxProofs.Nc_Vc_Interaction.Proof as IAnchorProofETAD;
 
-						if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.None)
+						if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
 						{
 							if (_isCombinedHeader == false)
 								PrintCombinedHeader(g);
@@ -1187,7 +1186,7 @@ namespace VALDEZO.Printing.Long
 					{
 						var proofETAD = anchorMaxProofs.Nc_Vc90_Interaction.Proof as IAnchorProofETAD;
 
-						if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.None)
+						if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
 						{
 							if (_isCombinedHeader == false)
 								PrintCombinedHeader(g);
@@ -2135,13 +2134,13 @@ namespace VALDEZO.Printing.Long
 		{
 			switch (value)
 			{
-				case EConcreteEdgeFailureType.None:
+				case EConcreteEdgeFailureType.CalculatedReinforcement:
 					return GeneralResource.Verification;
-				case EConcreteEdgeFailureType.Straight:
+				case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
 					return ResultResource.StraightEdge;
-				case EConcreteEdgeFailureType.NoEdge:
+				case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
 					return ResultResource.NoEdgeReinforcement;
-				case EConcreteEdgeFailureType.Stirrups:
+				case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
 					return ResultResource.Stirrups;
 			}
 			return string.Empty;
@@ -2151,9 +2150,9 @@ namespace VALDEZO.Printing.Long
 		{
 			switch (value)
 			{
-				case EEdgeReinforcementType.None:
+				case EEdgeReinforcementType.normal:
 					return ResultResource.NoDenseReinforcement;
-				case EEdgeReinforcementType.DenseReinforcement:
+				case EEdgeReinforcementType.compact:
 					return ResultResource.DenseReinforcement;
 			}
 			return string.Empty;

@@ -190,7 +190,7 @@ namespace VALDEZO.Printing.Long
             Loads.printAdjustingZone(g);
             PageFrame.OutTextRow(false);
 
-            if (Position.Common.BracketType != EFixture.noFixtureVariant)
+            if (Position.Common.BracketType != EFixture.None)
             {
                 var bhLoadTable = new BracketLoadTable(this.Position.Brackets, MeasurementService, PageFrame.ClientBound.Width);
                 // Space is reserved for every bracket row plus two lines for the caption and
@@ -252,13 +252,13 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case EConcreteEdgeFailureType.NoDetail:
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
                     return GeneralResource.Verification;
-                case EConcreteEdgeFailureType.StraightEdge:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return ResultResource.StraightEdgeICC;
-                case EConcreteEdgeFailureType.WithoutCornerResinforcement:
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     return ResultResource.NoEdgeReinforcement;
-                case EConcreteEdgeFailureType.StirrupReinforcemnet:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ResultResource.StirrupsICC;
             }
             return string.Empty;
@@ -267,9 +267,9 @@ namespace VALDEZO.Printing.Long
         {
             switch (value)
             {
-                case EEdgeReinforcementType.WithoutDenseReinforcement:
+                case EEdgeReinforcementType.normal:
                     return ResultResource.NoDenseReinforcement;
-                case EEdgeReinforcementType.WithDenseReinforcement:
+                case EEdgeReinforcementType.compact:
                     return ResultResource.DenseReinforcement;
                 default:
                     break;

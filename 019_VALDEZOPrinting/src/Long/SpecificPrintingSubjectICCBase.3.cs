@@ -112,7 +112,7 @@ namespace VALDEZO.Printing.Long
                 IAnchorProofICC anchor = maxAnchor.V_cb.Proof as IAnchorProofICC;
                 // The edge failure section prints nothing when the material's edge failure type is
                 // Without, even if a governing V_cb anchor exists.
-                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.Without)
+                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     var proofComponents = anchor.MaxProofs.V_cb;
                     PageFrame.OutTextRow(false);

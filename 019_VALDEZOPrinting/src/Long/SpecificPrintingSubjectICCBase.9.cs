@@ -20,7 +20,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected virtual void printTableVsa_Vsc(Graphics g)
         {
-            var maxAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor;
 
             double fullWidth = PageFrame.ClientBound.Width - 2;
             // The nine fractions sum to 1.00, for example 0.12 + 0.16 + 0.12 + 0.12 + 0.10 + 0.15
@@ -167,7 +167,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected virtual void printTableVsa_VscETA16(Graphics g)
         {
-            var maxAnchor = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor;
+            var maxAnchor = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor;
 
             double fullWidth = PageFrame.ClientBound.Width - 2;
             double[] ColWidth =

@@ -805,21 +805,21 @@ namespace VALDEZO.Printing.Long
 
             text = string.Format("{0}</TAB/{1}/>", GeneralResource.Concrete, 40);
             // Every value other than Normalweight is printed as lightweight.
-            string concreteWeight = Position.Material.ConcreteWeight == EConcreteWeight.Normalweight ? ResultResource.NormalWeight : ResultResource.LightWeight;
+            string concreteWeight = Position.Material.ConcreteWeight == EConcreteWeight.Normal ? ResultResource.NormalWeight : ResultResource.LightWeight;
             string concreteLight = string.Empty;
             // The subtype row is added only for lightweight concrete. A subtype not listed in the
             // switch leaves the text empty, and then the extra row below is skipped.
-            if (Position.Material.ConcreteWeight == EConcreteWeight.Lightweight)
+            if (Position.Material.ConcreteWeight == EConcreteWeight.Light)
             {
                 switch (Position.Material.ConcreteWeightLight)
                 {
-                    case EConcreteWeightLight.AllLightweight:
+                    case EConcreteWeightLight.AllLightWeight:
                         concreteLight = ResultResource.AllLightweight;
                         break;
-                    case EConcreteWeightLight.SandLightweight:
+                    case EConcreteWeightLight.SandLightWeight:
                         concreteLight = ResultResource.SandLightweight;
                         break;
-                    case EConcreteWeightLight.UserDefined:
+                    case EConcreteWeightLight.Userdefined:
                         concreteLight = ResultResource.UserDefined;
                         break;
                 }

@@ -261,7 +261,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableNsl(Graphics g)
         {
-            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
+            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
             // Lip proofs are looked up by the selected bolt's diameter. An empty list skips the
             // whole section.
             var table = m_lipsProof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
@@ -322,7 +322,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableNslVsl_V1(Graphics g)
         {
-            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
+            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
             var table = m_lipsProof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
 
             Double m_width = PageFrame.ClientBound.Width - 2;
@@ -406,7 +406,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableVsl_V1(Graphics g)
         {
-            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
+            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
             var table = m_lipsProof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
 
             Double m_width = PageFrame.ClientBound.Width - 2;
@@ -518,7 +518,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableMuFlex(Graphics g)
         {
-            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
+            ILocalFlexureOfLipsProofTotalICC m_lipsProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().LocalFlexureOfLipsProofTotal as ILocalFlexureOfLipsProofTotalICC;
             var table = m_lipsProof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
 
             ILocalFlexureOfLipsBoltProofICC maxProof = null;
@@ -604,7 +604,7 @@ namespace VALDEZO.Printing.Long
         {
             // All anchor sections read from the maximum-loaded anchor summary. Each section is
             // printed only when its own proof entry is present and is of the ICC type.
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             Double m_width = PageFrame.ClientBound.Width - 2;
             double[] m_tabs = new double[9] { 0.12 * m_width, 0.16 * m_width, 0.12 * m_width, 0.12 * m_width,
@@ -679,7 +679,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableVsa_Vsc(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             Double m_width = PageFrame.ClientBound.Width - 2;
             double[] m_tabs = new double[9] { 0.12 * m_width, 0.16 * m_width, 0.12 * m_width, 0.12 * m_width,
@@ -788,7 +788,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void printTableVsa_VscETA16(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             Double m_width = PageFrame.ClientBound.Width - 2;
             // Eleven widths for the combined anchor interaction. The fractions add up to 1.24 of
@@ -904,7 +904,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintConcreteConeFailure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.N_cb != null && m_anchorProof.N_cb.Proof is IAnchorProofICC)
             {
@@ -967,7 +967,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintConcretePryOutFailure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.V_cp != null && m_anchorProof.V_cp.Proof is IAnchorProofICC)
             {
@@ -1026,7 +1026,7 @@ namespace VALDEZO.Printing.Long
 
         protected void PrintConcretePryOut_X_Failure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.Vcp_x != null && m_anchorProof.Vcp_x.Proof is IAnchorProofICC)
             {
@@ -1083,7 +1083,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintConcreteEdgeFailure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.V_cb != null && m_anchorProof.V_cb.Proof is IAnchorProofICC)
             {
@@ -1091,7 +1091,7 @@ namespace VALDEZO.Printing.Long
 
                 // Perpendicular edge breakout is shown only when the edge failure type is not
                 // shear-only. The same rule applies to both longitudinal edge checks.
-                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.ShearOnly)
+                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     PageFrame.OutTextRow(false);
                     CheckPagination(11);
@@ -1145,13 +1145,13 @@ namespace VALDEZO.Printing.Long
 
         protected void PrintConcreteEdge_X_Failure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.Vcb_x != null && m_anchorProof.Vcb_x.Proof is IAnchorProofICC)
             {
                 IAnchorProofICC maxProof = m_anchorProof.Vcb_x.Proof as IAnchorProofICC;
 
-                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.ShearOnly)
+                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     PageFrame.OutTextRow(false);
                     CheckPagination(11);
@@ -1203,13 +1203,13 @@ namespace VALDEZO.Printing.Long
 
         protected void PrintConcreteEdge90_X_Failure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.Vcb_x1 != null && m_anchorProof.Vcb_x1.Proof is IAnchorProofICC)
             {
                 IAnchorProofICC maxProof = m_anchorProof.Vcb_x1.Proof as IAnchorProofICC;
 
-                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.ShearOnly)
+                if (Position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     PageFrame.OutTextRow(false);
                     CheckPagination(11);
@@ -1265,7 +1265,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected override void PrintConcreteEdge90Failure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.V_cb90 != null && m_anchorProof.V_cb90.Proof is IAnchorProofICC)
             {
@@ -1322,7 +1322,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected override void PrintPulloutFailure(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
 
             if (m_anchorProof.N_p != null && m_anchorProof.N_p.Proof is IAnchorProofICC)
             {
@@ -1364,7 +1364,7 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintCombinedLoading(Graphics g)
         {
-            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
+            IAnchorMaxProofsICCTotal m_anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsICCTotal;
             // Utilisation passed to the heading colour and to the red warning of the combined
             // concrete section.
             Double m_betaMax = 0;

@@ -58,7 +58,7 @@ namespace VALDEZO.Printing.Overview
             // Under tensile loading every symbol index gets the ",eq" suffix, and this flag is
             // read again from the position on each call. For example, a tensile case prints N
             // Rd,s,eq where other cases print N Rd,s,s.
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             var varNssTension = new VarnameOperand
             {
@@ -87,7 +87,7 @@ namespace VALDEZO.Printing.Overview
             List<string> proofs = new List<string>();
             proofs.Add(ResultResource.VerificationsForAnchorChannel.ToBold());
 
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             var varNslTension = new VarnameOperand
             {
@@ -162,7 +162,7 @@ namespace VALDEZO.Printing.Overview
             List<string> proofs = new List<string>();
             proofs.Add(ResultResource.VerificationsForConcrete.ToBold());
 
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             IOperand varNcpTension = new VarnameOperand
             {
@@ -315,7 +315,7 @@ namespace VALDEZO.Printing.Overview
             List<string> proofs = new List<string>();
             proofs.Add(ResultResource.FireExposure.ToBold());
 
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             var varNfilTension = new VarnameOperand
             {
@@ -360,7 +360,7 @@ namespace VALDEZO.Printing.Overview
             List<string> proofs = new List<string>();
             proofs.Add(ResultResource.FatigueLoading.ToBold());
 
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             var varNdlTension = new VarnameOperand
             {
@@ -463,7 +463,7 @@ namespace VALDEZO.Printing.Overview
 
         private string getDescription(IOperand symbol)
         {
-            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.TensileLoading);
+            bool isTensileLoading = m_position.Common.Loading.Loading.Equals(ELoading.Seismic);
 
             // The loading flag above is read before this null check and is not used in the method.
             symbol.ThrowIfNull(nameof(symbol));

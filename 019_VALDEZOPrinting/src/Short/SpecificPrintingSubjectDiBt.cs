@@ -182,10 +182,10 @@ namespace VALDEZO.Printing.Short
             // Only the two fire ratings add a row; any other additional proof prints nothing here.
             switch (Position.Loads.AdditionalLoadProof)
             {
-                case EAdditionalLoadProof.Fire60:
+                case EAdditionalLoadProof.FireExposureR60:
                     PageFrame.OutTextRowf(g, string.Format("{0}{1}", GeneralResource.FireResistance, T("F60", 40)));
                     break;
-                case EAdditionalLoadProof.Fire90:
+                case EAdditionalLoadProof.FireExposureR90:
                     PageFrame.OutTextRowf(g, string.Format("{0}{1}", GeneralResource.FireResistance, T("F90", 40)));
                     break;
             }
@@ -195,7 +195,7 @@ namespace VALDEZO.Printing.Short
 
             // Tabular input prints the load table, once per channel; simple input prints single
             // force values instead.
-            if (Position.Loads.LoadInputType == ELoadInputType.Table)
+            if (Position.Loads.LoadInputType == ELoadInputType.Complex)
             {
                 this.Loads.print(g, page);
 
@@ -214,7 +214,7 @@ namespace VALDEZO.Printing.Short
 
                 // Design loads print the design tension, longitudinal tension and shear values in
                 // the main point-load unit.
-                if (Position.Loads.LoadType.Equals(ELoadType.Design))
+                if (Position.Loads.LoadType.Equals(ELoadType.design))
                 {
                     rowString = string.Format("{0} {1} = ", ResultResource.TensionForce, V(varNameService["Loads.Nd"].Name, varNameService["Loads.Nd"].Index), 40);
                     rowString += string.Format("{0} [{1}]", Position.Loads.SimpleLoad.Nd[_pointloadUnit], _pointloadUnit.Symbol);
@@ -229,7 +229,7 @@ namespace VALDEZO.Printing.Short
 
                 // Characteristic loads print permanent and variable parts separately, followed by
                 // the delta-N value.
-                if (Position.Loads.LoadType.Equals(ELoadType.Characteristic))
+                if (Position.Loads.LoadType.Equals(ELoadType.characteristic))
                 {
                     rowString = string.Format("{0} {1} = ", ResultResource.TensionForce, V(varNameService["Loads.Nkg"].Name, varNameService["Loads.Nkg"].Index), 40);
                     rowString += string.Format("{0} [{1}]", Position.Loads.SimpleLoad.Nkg[_pointloadUnit], _pointloadUnit.Symbol);
@@ -268,10 +268,10 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EConcreteEdgeFailureType.Assessment: return GeneralResource.Verification;
-                case EConcreteEdgeFailureType.StraightEdge: return ResultResource.StraightEdge;
-                case EConcreteEdgeFailureType.None: return ResultResource.NoEdgeReinforcement;
-                case EConcreteEdgeFailureType.Stirrups: return ResultResource.Stirrups;
+                case EConcreteEdgeFailureType.CalculatedReinforcement: return GeneralResource.Verification;
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: return ResultResource.StraightEdge;
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement: return ResultResource.NoEdgeReinforcement;
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: return ResultResource.Stirrups;
                 default: return string.Empty;
             }
         }
@@ -284,8 +284,8 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EEdgeReinforcementType.None: return ResultResource.NoDenseReinforcement;
-                case EEdgeReinforcementType.Dense: return ResultResource.DenseReinforcement;
+                case EEdgeReinforcementType.normal: return ResultResource.NoDenseReinforcement;
+                case EEdgeReinforcementType.compact: return ResultResource.DenseReinforcement;
                 default: return string.Empty;
             }
         }

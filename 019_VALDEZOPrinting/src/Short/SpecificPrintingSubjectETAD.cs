@@ -234,10 +234,10 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EConcreteEdgeFailureType.Assessment: return GeneralResource.Verification;
-                case EConcreteEdgeFailureType.StraightEdge: return ResultResource.StraightEdge;
-                case EConcreteEdgeFailureType.None: return ResultResource.NoEdgeReinforcement;
-                case EConcreteEdgeFailureType.Stirrups: return ResultResource.Stirrups;
+                case EConcreteEdgeFailureType.CalculatedReinforcement: return GeneralResource.Verification;
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: return ResultResource.StraightEdge;
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement: return ResultResource.NoEdgeReinforcement;
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: return ResultResource.Stirrups;
                 default: return string.Empty;
             }
         }
@@ -246,8 +246,8 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EEdgeReinforcementType.None: return ResultResource.NoDenseReinforcement;
-                case EEdgeReinforcementType.Dense: return ResultResource.DenseReinforcement;
+                case EEdgeReinforcementType.normal: return ResultResource.NoDenseReinforcement;
+                case EEdgeReinforcementType.compact: return ResultResource.DenseReinforcement;
                 default: return string.Empty;
             }
         }

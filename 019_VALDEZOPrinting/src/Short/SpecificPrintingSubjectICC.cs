@@ -231,13 +231,13 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EConcreteEdgeFailureType.CrackPrevention:
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
                     return GeneralResource.Verification;
-                case EConcreteEdgeFailureType.StraightBase:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return ResultResource.StraightEdge;
-                case EConcreteEdgeFailureType.NoReinforcement:
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     return ResultResource.NoEdgeReinforcement;
-                case EConcreteEdgeFailureType.NoReinforcementKommentar:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ResultResource.Stirrups;
                 default:
                     return string.Empty;
@@ -248,9 +248,9 @@ namespace VALDEZO.Printing.Short
         {
             switch (value)
             {
-                case EEdgeReinforcementType.OneWay:
+                case EEdgeReinforcementType.normal:
                     return ResultResource.NoDenseReinforcement;
-                case EEdgeReinforcementType.TwoWay:
+                case EEdgeReinforcementType.compact:
                     return ResultResource.DenseReinforcement;
                 default:
                     return string.Empty;

@@ -25,7 +25,7 @@ namespace VALDEZO.Printing.TableCells
 
             // With no border flag set nothing more is drawn; each side is tested on its own, so
             // flags can be combined.
-            if (FrameCell == EFrameCell.None)
+            if (FrameCell == EFrameCell.none)
             {
                 return;
             }

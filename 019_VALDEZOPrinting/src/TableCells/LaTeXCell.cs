@@ -35,7 +35,7 @@ namespace VALDEZO.Printing.TableCells
                 g.FillRectangle(Background, rect);
             }
 
-            if (FrameCell == EFrameCell.None)
+            if (FrameCell == EFrameCell.none)
             {
                 return;
             }

@@ -27,7 +27,7 @@ namespace VALDEZO.BusinessModel.Synchronisation
     public PositionProvider( IApplicationService serviceContainer )
     {
       // Throws ArgumentException when the container has no IViewController.
-      var viewController = serviceContainer.ThrowIfNull( "serviceContainer" ).GetService<IViewController>();
+      var viewController = serviceContainer.ThrowIfNull( "serviceContainer" ).GetService<VALDEZO.Contracts.IViewController>();
       if ( viewController == null )
       {
         throw new ArgumentException();
@@ -38,7 +38,7 @@ namespace VALDEZO.BusinessModel.Synchronisation
       Model = GetPosition( viewController );
     }
 
-    public PositionProvider( IViewController viewController )
+    public PositionProvider( VALDEZO.Contracts.IViewController viewController )
     {
       PropertyChangedEventManager.AddListener( viewController.ThrowIfNull( "ViewController" ), this, "IModel" );
       Model = GetPosition( viewController );
@@ -58,7 +58,7 @@ namespace VALDEZO.BusinessModel.Synchronisation
         // holds no reference to the controller to remove itself earlier.
         if ( m_isDisposed )
         {
-          PropertyChangedEventManager.RemoveListener( ( IViewController )sender, this, "IModel" );
+          PropertyChangedEventManager.RemoveListener( ( VALDEZO.Contracts.IViewController )sender, this, "IModel" );
           return true;
         }
 
@@ -68,7 +68,7 @@ namespace VALDEZO.BusinessModel.Synchronisation
           // An empty property name means all properties changed, so the model is read again.
           case "":
           case "IModel":
-            Model = GetPosition( ( IViewController )sender );
+            Model = GetPosition( ( VALDEZO.Contracts.IViewController )sender );
             return true;
         }
       }
@@ -93,7 +93,7 @@ namespace VALDEZO.BusinessModel.Synchronisation
     /// The interface is matched by its full name, so any model whose type implements an interface
     /// with that name is cast to IPosition.
     /// </summary>
-    private IPosition GetPosition( IViewController viewController )
+    private IPosition GetPosition( VALDEZO.Contracts.IViewController viewController )
     {
       var model = viewController.Model;
       return ( model != null && model.GetType().GetInterface( typeof( IPosition ).FullName, false ) != null ) ?

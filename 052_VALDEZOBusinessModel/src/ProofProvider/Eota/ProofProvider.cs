@@ -3,7 +3,6 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
     using VALDEZO.Contracts;
     using System.Collections.Generic;
     using System.Windows;
-    using VALDEZO.BusinessModel.eTaCode;
 
     /// <summary>
     /// Enthält die Nachweise des ETA-Codes

@@ -374,7 +374,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
         }
 
         /// <summary>
-        /// Falls back to GK4p8 when there is no calculation service or no selected bolt, so this
+        /// Falls back to BSC4_6 when there is no calculation service or no selected bolt, so this
         /// never throws.
         /// </summary>
         private EBoltStrengthClass GetStrengthClass()
@@ -385,7 +385,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
                 return calcSerivce.SelectedBolt.Values.StrengthClass;
             }
 
-            return EBoltStrengthClass.GK4p8;
+            return EBoltStrengthClass.BSC4_6;
         }
 
         /// <summary>

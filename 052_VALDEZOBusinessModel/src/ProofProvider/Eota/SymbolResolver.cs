@@ -149,6 +149,13 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
 
         public IOperand AnchorSymbol_NcVcpInteraction => m_anchorSymbol_NcVcpInteraction.Value;
 
+        /// <summary>
+        /// EOTA prints the same Nc-Vcp interaction with and without supplementary reinforcement.
+        /// </summary>
+        public IOperand AnchorSymbol_NcVcpInteraction_WithReinforcement => AnchorSymbol_NcVcpInteraction;
+
+        public IOperand AnchorSymbol_NcVcpInteraction_WithoutReinforcement => AnchorSymbol_NcVcpInteraction;
+
         public IOperand AnchorSymbol_Nfia => m_anchorSymbol_Nfia.Value;
 
         public IOperand AnchorSymbol_NfiaVfiaInteraction => m_anchorSymbol_NfiaVfiaInteraction.Value;
