@@ -104,9 +104,9 @@ namespace VALDEZO.Validation
             {
                 // In the extended mode every info message is stored as a warning, so equality and
                 // change counting see the raised type.
-                if(this.PlusService.Enabled && type == EValidationMessageType.INFO)
+                if(this.PlusService.Enabled && type == EValidationMessageType.Note)
                 {
-                    type = EValidationMessageType.WARNING;
+                    type = EValidationMessageType.Warning;
                 }
             }
             var message = new ValidationMessage(id, type, messageString);

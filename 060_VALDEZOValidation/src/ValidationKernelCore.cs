@@ -631,6 +631,23 @@ namespace VALDEZO.Validation
         }
 
         /// <summary>
+        /// Checks that the bracket bolts lie on the rail. A bracket's load point stands at the sum
+        /// of the distances up to it from the rail start, and its bolts reach half the bolt group
+        /// to each side. Example: distance 40 mm, 2 bolts at 100 mm put the first bolt at -10 mm.
+        /// </summary>
+        protected virtual void checkBoltsInRail()
+        {
+            var unit = MeasurementService.MainLinearUnit;
+            double position(IBracket bracket) => Position.Brackets.Take(Position.Brackets.IndexOf(bracket) + 1).Sum(b => b.Distance[unit]);
+            double halfBoltGroup(IBracket bracket) => bracket.Geometry.BoltSpacing[unit] * (bracket.Geometry.NumberOfBolts - 1) / 2;
+
+            this.checkMinValueBracket(EValidationMessageID.BracketBoltOutOfRailMin, bracket => position(bracket) < halfBoltGroup(bracket), halfBoltGroup, "The Distance", unit);
+
+            double maxValue(IBracket bracket) => Position.Rail.Length[unit] - halfBoltGroup(bracket);
+            this.checkMaxValueBracket(EValidationMessageID.BracketBoltOutOfRailMax, bracket => position(bracket) > maxValue(bracket), maxValue, "The Distance", unit);
+        }
+
+        /// <summary>
         /// Checks the BoltsInBracket
         /// </summary>
         protected virtual void checkBoltsInBracket()
@@ -674,10 +691,10 @@ namespace VALDEZO.Validation
             var unit = MeasurementService.MainLinearUnit;
 
             double minValue(IBracket bracket) => bracket.Geometry.Thickness[unit];
-            this.checkMinValueBracket(EValidationMessageID.BracketFlagOutOfBracketMin, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).WebSpacing[unit] < minValue(bracket), minValue, Bracket.TheWebSpacing, unit);
+            this.checkMinValueBracket(EValidationMessageID.BracketFlagOutOfBracketMin, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).WebSpacing[unit] < minValue(bracket), minValue, Bracket.TheWebSpacing, unit);
 
             double maxValue(IBracket bracket) => bracket.Geometry.Width[unit];
-            this.checkMaxValueBracket(EValidationMessageID.BracketFlagOutOfBracketMax, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).WebSpacing[unit] > maxValue(bracket), maxValue, Bracket.TheWebSpacing, unit);
+            this.checkMaxValueBracket(EValidationMessageID.BracketFlagOutOfBracketMax, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).WebSpacing[unit] > maxValue(bracket), maxValue, Bracket.TheWebSpacing, unit);
         }
 
         /// <summary>
@@ -736,7 +753,7 @@ namespace VALDEZO.Validation
             }
             // Only flanged-beam brackets are checked, and their geometry is cast to the front-end
             // type.
-            this.checkMinValueBracket(EValidationMessageID.BracketMinDistanceTopChannelFos, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] < minValue(bracket), minValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
+            this.checkMinValueBracket(EValidationMessageID.BracketMinDistanceTopChannelFos, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] < minValue(bracket), minValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
         }
 
         /// <summary>
@@ -762,7 +779,7 @@ namespace VALDEZO.Validation
                 }
                 else
                 {
-                    var previousBracket = (Position.Brackets[index - 1]);
+                    var previousBracket = (IBracket)(Position.Brackets[index - 1]);
                     distance += previousBracket.Geometry.Width[unit] / 2;
                 }
                 return distance;
@@ -831,7 +848,7 @@ namespace VALDEZO.Validation
             // The distance from the bracket top to the channel may be at most the bracket height
             // minus 20 mm.
             double maxValue(IBracket bracket) => bracket.Geometry.Height[unit] - _boltEdgeDistance.Value(unit);
-            checkMaxValueBracket(EValidationMessageID.BracketMinDistanceTopChannelFos, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] > maxValue(bracket), maxValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
+            checkMaxValueBracket(EValidationMessageID.BracketMinDistanceTopChannelFos, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] > maxValue(bracket), maxValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
         }
 
         /// <summary>
@@ -844,10 +861,10 @@ namespace VALDEZO.Validation
             // The load's distance from the bracket top must lie between 20 mm and height minus 20
             // mm. Example: a 150 mm high bracket allows 20 to 130 mm.
             double minValue(IBracket bracket) => _boltEdgeDistance.Value(unit);
-            this.checkMinValueBracket(EValidationMessageID.BracketMinDistanceTopLoad, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopLoad[unit] < minValue(bracket), minValue, Bracket.BracketDistanceTopLoad, unit);
+            this.checkMinValueBracket(EValidationMessageID.BracketMinDistanceTopLoad, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopLoad[unit] < minValue(bracket), minValue, Bracket.BracketDistanceTopLoad, unit);
 
             double maxValue(IBracket bracket) => bracket.Geometry.Height[unit] - _boltEdgeDistance.Value(unit);
-            this.checkMaxValueBracket(EValidationMessageID.BracketMaxDistanceTopLoad, bracket => bracket.Type == EFixture.FlangedBeamFixing && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopLoad[unit] > maxValue(bracket), maxValue, Bracket.BracketDistanceTopLoad, unit);
+            this.checkMaxValueBracket(EValidationMessageID.BracketMaxDistanceTopLoad, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopLoad[unit] > maxValue(bracket), maxValue, Bracket.BracketDistanceTopLoad, unit);
         }
 
         /// <summary>
@@ -863,7 +880,7 @@ namespace VALDEZO.Validation
             double minValue(IBracket bracket) => Position.Geometry.c11[unit] + ((IBracketGeometryUpstand)bracket.Geometry).FrontProtrusion[unit] + _boltEdgeDistance.Value(unit);
             // Only the three upstand fixture types are checked, and only those are cast to upstand
             // geometry.
-            this.checkMinValueBracket(EValidationMessageID.BracketMinLengthTos, bracket => (bracket.Type == EFixture.UpstandBeamFixing || bracket.Type == EFixture.UpstandDecoupled || bracket.Type == EFixture.UpstandEmbedded) && ((IBracketGeometryUpstand)bracket.Geometry).Length[unit] < minValue(bracket), minValue, Bracket.TheLength, unit);
+            this.checkMinValueBracket(EValidationMessageID.BracketMinLengthTos, bracket => (bracket.Type == EFixture.TOS || bracket.Type == EFixture.TOS_Top || bracket.Type == EFixture.TOS_Bottom) && ((IBracketGeometryUpstand)bracket.Geometry).Length[unit] < minValue(bracket), minValue, Bracket.TheLength, unit);
         }
 
         /// <summary>
@@ -1117,7 +1134,7 @@ namespace VALDEZO.Validation
 
             // Info only. A step width larger than the maximum movement is allowed but noted.
             if (Position.Loads.LoadCorridor.loadMovementIntermediateStepWidth[Linear.mm] > Position.Loads.LoadCorridor.maxLoadMovement[Linear.mm])
-                Add(EValidationMessageType.Info, EValidationMessageID.ShiftIntervalGreaterMaxShift, EtaDResource.LoadCorridorShiftIntervalShouldBeEqualToOrLessThanMaxShift);
+                Add(EValidationMessageType.Note, EValidationMessageID.ShiftIntervalGreaterMaxShift, EtaDResource.LoadCorridorShiftIntervalShouldBeEqualToOrLessThanMaxShift);
             else
                 Remove(EValidationMessageID.ShiftIntervalGreaterMaxShift);
         }
@@ -1129,7 +1146,7 @@ namespace VALDEZO.Validation
         {
             // Any defined bracket type clears both load-range messages and skips the check. Load
             // limits here apply only when BracketType is Undefined.
-            if (Position.Common.BracketType != EFixture.Undefined)
+            if (Position.Common.BracketType != EFixture.None)
             {
                 Remove(EValidationMessageID.PointLoadFloorBreak);
                 Remove(EValidationMessageID.PointLoadCeilingBreak);
@@ -1138,7 +1155,7 @@ namespace VALDEZO.Validation
             }
             // This line is reached only with an Undefined bracket type, so the floor is always 0
             // kN. The -1000 branch is never taken.
-            var minValue = Pointload.Create(Position.Common.BracketType == EFixture.Undefined ? 0 : -1000, Pointload.kN);
+            var minValue = Pointload.Create(Position.Common.BracketType == EFixture.None ? 0 : -1000, Pointload.kN);
             var maxValue = Pointload.Create(1000, Pointload.kN);
 
             // Both IDs are cleared first because checkDesignLoad and checkCharacteristicLoad only
@@ -1150,12 +1167,12 @@ namespace VALDEZO.Validation
             if (Position.Loads.LoadInputType == ELoadInputType.Complex)
             {
 
-                if (Position.Loads.LoadType == ELoadType.Design)
+                if (Position.Loads.LoadType == ELoadType.design)
                 {
                    foreach (var load in Position.Loads.Pointloads)
                         checkDesignLoad(load, minValue, maxValue);
                 }
-                else if (Position.Loads.LoadType==ELoadType.Characteristic)
+                else if (Position.Loads.LoadType==ELoadType.characteristic)
                 {
                     // Cast throws if a point load is not characteristic, so this branch assumes a
                     // characteristic load type implies characteristic load objects.
@@ -1179,11 +1196,11 @@ namespace VALDEZO.Validation
             }
             else if (Position.Loads.LoadInputType == ELoadInputType.Simple)
             {
-                if (Position.Loads.LoadType == ELoadType.Design)
+                if (Position.Loads.LoadType == ELoadType.design)
                 {
                     checkDesignLoad(Position.Loads.SimpleLoad, minValue, maxValue);
                 }
-                else if (Position.Loads.LoadType == ELoadType.Characteristic)
+                else if (Position.Loads.LoadType == ELoadType.characteristic)
                 {
                     checkCharacteristicLoad(Position.Loads.SimpleLoad, minValue, maxValue);
                 }
@@ -1235,7 +1252,7 @@ namespace VALDEZO.Validation
             // A factor in [0, 1) passes the range check but still adds an info note. Below 0, both
             // the floor warning and this note appear.
             if (Position.Loads.DeadLoadFactor < 1)
-                Add(EValidationMessageType.Info, EValidationMessageID.DeadLoadLessThan1, EtaDResource.PartialSafetyFactorForPermanentLoadLessThan100);
+                Add(EValidationMessageType.Note, EValidationMessageID.DeadLoadLessThan1, EtaDResource.PartialSafetyFactorForPermanentLoadLessThan100);
             else
                 Remove(EValidationMessageID.DeadLoadLessThan1);
         }
@@ -1259,7 +1276,7 @@ namespace VALDEZO.Validation
             // Same as the dead load factor: a value below 1 adds an info note independent of the
             // 0–10 range warnings.
             if (Position.Loads.LiveLoadFactor < 1)
-                Add(EValidationMessageType.Info, EValidationMessageID.LiveLoadLessThan1, EtaDResource.PartialSafetyFactorForVariableLoadLessThan100);
+                Add(EValidationMessageType.Note, EValidationMessageID.LiveLoadLessThan1, EtaDResource.PartialSafetyFactorForVariableLoadLessThan100);
             else
                 Remove(EValidationMessageID.LiveLoadLessThan1);
         }
@@ -1379,7 +1396,7 @@ namespace VALDEZO.Validation
                 }
                 // Info only. Loads running past the rail end are flagged but do not raise a
                 // warning.
-                if (loadAggregate > Position.Rail.Length[Linear.mm]) messages.Set(EValidationMessageType.Info, EValidationMessageID.DeltaSGreaterRailLength, EtaDResource.LoadBeyondRail);
+                if (loadAggregate > Position.Rail.Length[Linear.mm]) messages.Set(EValidationMessageType.Note, EValidationMessageID.DeltaSGreaterRailLength, EtaDResource.LoadBeyondRail);
             }
 
             return messages;
@@ -1552,7 +1569,7 @@ namespace VALDEZO.Validation
             if (rails.All(RailExtensions.ViolatesAnchorStartDistance))
                 Add(EValidationMessageType.Warning, EValidationMessageID.RailAnchorStartDistance, EtaDResource.AnchorDistanceValidationStart);
             else if (rails.Any(RailExtensions.ViolatesAnchorStartDistance))
-                Add(EValidationMessageType.Info, EValidationMessageID.RailAnchorStartDistance, EtaDResource.AnchorDistanceValidationStart);
+                Add(EValidationMessageType.Note, EValidationMessageID.RailAnchorStartDistance, EtaDResource.AnchorDistanceValidationStart);
             else
                 Remove(EValidationMessageID.RailAnchorStartDistance);
 
@@ -1560,7 +1577,7 @@ namespace VALDEZO.Validation
             if (rails.All(RailExtensions.ViolatesAnchorEndDistance))
                 Add(EValidationMessageType.Warning, EValidationMessageID.RailAnchorEndDistance, EtaDResource.AnchorDistanceValidationEnd);
             else if (rails.Any(RailExtensions.ViolatesAnchorEndDistance))
-                Add(EValidationMessageType.Info, EValidationMessageID.RailAnchorEndDistance, EtaDResource.AnchorDistanceValidationEnd);
+                Add(EValidationMessageType.Note, EValidationMessageID.RailAnchorEndDistance, EtaDResource.AnchorDistanceValidationEnd);
             else
                 Remove(EValidationMessageID.RailAnchorEndDistance);
 
@@ -1568,7 +1585,7 @@ namespace VALDEZO.Validation
             if (rails.All(RailExtensions.ViolatesAnchorIntermediateDistance))
                 Add(EValidationMessageType.Warning, EValidationMessageID.RailAnchorInsideDistance, EtaDResource.AnchorDistanceValidationIntermediate);
             else if (rails.Any(RailExtensions.ViolatesAnchorIntermediateDistance))
-                Add(EValidationMessageType.Info, EValidationMessageID.RailAnchorInsideDistance, EtaDResource.AnchorDistanceValidationIntermediate);
+                Add(EValidationMessageType.Note, EValidationMessageID.RailAnchorInsideDistance, EtaDResource.AnchorDistanceValidationIntermediate);
             else
                 Remove(EValidationMessageID.RailAnchorInsideDistance);
 

@@ -12,7 +12,7 @@ namespace VALDEZO.Validation
     using VALDEZO.Validation.ETAD;
     using VALDEZO.Validation.ICC;
 
-    class ValidationService : AHTAObject, IValidationService
+    class ValidationService : AHTAObject, IValidationService, IView, ICalculationServiceListener
     {
         #region DependencyProperties
         public static readonly DependencyProperty ViewControllerProperty = Register<IViewController, ValidationService>("ViewController", null, OnPropertyChanged);
@@ -426,13 +426,13 @@ namespace VALDEZO.Validation
                 case EDesignCode.ICC:
                     return new VALDEZO.Validation.ICC.ValidationKernel(applicationService);
 
-                case EDesignCode.Etag001:
-                case EDesignCode.Etag003:
-                case EDesignCode.Etag006:
+                case EDesignCode.ETAD:
+                case EDesignCode.ETACN:
+                case EDesignCode.ETAAUS:
                     return new VALDEZO.Validation.ETAD.ValidationKernel(applicationService);
 
-                case EDesignCode.Ecta013:
-                case EDesignCode.AC235:
+                case EDesignCode.EOTA:
+                case EDesignCode.EOTAAUS:
                     return new VALDEZO.Validation.EOTA.ValidationKernel(applicationService);
             }
 

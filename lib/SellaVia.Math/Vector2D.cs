@@ -21,5 +21,13 @@ namespace SellaVia.Math
         public double X { get; set; }
 
         public double Y { get; set; }
+
+        /// <summary>
+        /// Distance from the origin, √(X²+Y²).
+        /// </summary>
+        public double Length
+        {
+            get { return System.Math.Sqrt(X * X + Y * Y); }
+        }
     }
 }

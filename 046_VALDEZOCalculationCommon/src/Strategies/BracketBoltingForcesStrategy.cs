@@ -167,7 +167,7 @@ namespace VALDEZO.Calculation.Common.Strategies
                 // removed; any other exception or an unmatched code gives Unknown.
                 if (!(ex is ExternalException externalException) || !Enum.TryParse(externalException.ErrorCode.ToString().Replace("-", string.Empty), out EBiaxialBedendingCalculationsError error))
                 {
-                    Error = EBiaxialBedendingCalculationsError.Unknown;
+                    Error = EBiaxialBedendingCalculationsError.UnknownError;
                 }
                 else
                 {

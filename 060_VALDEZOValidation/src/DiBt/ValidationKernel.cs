@@ -14,7 +14,7 @@ namespace VALDEZO.Validation.DiBt
 	{
 		private IValueKernelDIBt _valueKernelDIBt;
 
-		public ValidationKernel(IApplicationService applicationService) : base(applicationService, EDesignCode.DIBT_Profil_als_Lastverteiler)
+		public ValidationKernel(IApplicationService applicationService) : base(applicationService, EDesignCode.DiBt)
 		{
 			_valueKernelDIBt = _valueService.GetKernel<IValueKernelDIBt>();
 		}
@@ -374,7 +374,7 @@ namespace VALDEZO.Validation.DiBt
 			}
 			ceilingBreak[Linear.mm] = Position.Rail.Length[Linear.mm] - 2 * ceilingBreak[Linear.mm];
 
-			bool isRailPairLoad = Position.Loads.LoadInputType == ELoadInputType.Simple && Position.Loads.SimpleLoad.Type == ESimpleLoadType.RailPairLoad;
+			bool isRailPairLoad = Position.Loads.LoadInputType == ELoadInputType.Simple && Position.Loads.SimpleLoad.Type == ESimpleLoadType.LoadPair;
 
 			if (isRailPairLoad && Position.Loads.SimpleLoad.LoadDistance[Linear.mm] < floorBreak[Linear.mm])
 			{

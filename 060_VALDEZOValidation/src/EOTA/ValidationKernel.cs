@@ -61,7 +61,7 @@ namespace VALDEZO.Validation.EOTA
         /// </summary>
         protected void checkDisabledLoadProof()
         {
-            if (Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Off)
+            if (Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.None)
             {
                 Remove(AdditionalLoadProofDisabled);
                 return;
@@ -75,8 +75,8 @@ namespace VALDEZO.Validation.EOTA
         /// </summary>
         protected override void checkDesignLoad(IDesignLoad load, Pointload minValue, Pointload maxValue)
         {
-            if (load.Nd[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vd[Pointload.kN] < minValue.Value[Pointload.kN]
+            if (load.Nd[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vd[Pointload.kN] < minValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -87,8 +87,8 @@ namespace VALDEZO.Validation.EOTA
 
             // Both bounds are checked independently, so a single load set can raise the floor
             // warning and the ceiling warning at the same time.
-            if (load.Nd[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vd[Pointload.kN] > maxValue.Value[Pointload.kN]
+            if (load.Nd[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vd[Pointload.kN] > maxValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -103,10 +103,10 @@ namespace VALDEZO.Validation.EOTA
         /// </summary>
         protected override void checkCharacteristicLoad(ICharacteristicLoad load, Pointload minValue, Pointload maxValue)
         {
-            if (load.Nkg[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Nkq[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vkg[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vkq[Pointload.kN] < minValue.Value[Pointload.kN]
+            if (load.Nkg[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Nkq[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vkg[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vkq[Pointload.kN] < minValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -115,10 +115,10 @@ namespace VALDEZO.Validation.EOTA
                 );
             }
 
-            if (load.Nkg[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Nkq[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vkg[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vkq[Pointload.kN] > maxValue.Value[Pointload.kN]
+            if (load.Nkg[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Nkq[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vkg[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vkq[Pointload.kN] > maxValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -191,14 +191,14 @@ namespace VALDEZO.Validation.EOTA
             // warning.
             switch (Position.Rail.Material)
             {
-                case ERailMaterial.SS304:
-                    return Position.Bolt.Material == EBoltMaterial.A2 || Position.Bolt.Material == EBoltMaterial.A1;
-                case ERailMaterial.SS316:
+                case ERailMaterial.A2:
+                    return Position.Bolt.Material == EBoltMaterial.A2 || Position.Bolt.Material == EBoltMaterial.A2;
+                case ERailMaterial.A4:
                     return Position.Bolt.Material == EBoltMaterial.A4;
-                case ERailMaterial.AL6005:
-                    return Position.Bolt.Material == EBoltMaterial.A3;
-                case ERailMaterial.AL6063:
-                    return Position.Bolt.Material == EBoltMaterial.A30;
+                case ERailMaterial.fv:
+                    return Position.Bolt.Material == EBoltMaterial.FV;
+                case ERailMaterial.HCR:
+                    return Position.Bolt.Material == EBoltMaterial.HCR;
                 default:
                     return false;
             }
@@ -216,7 +216,7 @@ namespace VALDEZO.Validation.EOTA
 
             // Unlike the load checks, each bound here removes its own warning when the value is
             // back in range, so correcting the cover clears the warning.
-            if (Position.Geometry.ConcreteCoverBack[Linear.mm] >= boundaryFloor.Value[Linear.mm])
+            if (Position.Geometry.ConcreteCoverBack[Linear.mm] >= boundaryFloor.Value(Linear.mm))
             {
                 Remove(ConcreteCoverFloorBreak);
             }
@@ -225,7 +225,7 @@ namespace VALDEZO.Validation.EOTA
                 Add(EValidationMessageType.Warning, ConcreteCoverFloorBreak, FloorBreakMessage(EtaDResource.ConcreteCover, boundaryFloor, MeasurementService.MainLinearUnit));
             }
 
-            if (Position.Geometry.ConcreteCoverBack[Linear.mm] <= boundaryCeiling.Value[Linear.mm])
+            if (Position.Geometry.ConcreteCoverBack[Linear.mm] <= boundaryCeiling.Value(Linear.mm))
             {
                 Remove(ConcreteCoverCeilingBreak);
             }

@@ -16,7 +16,7 @@ namespace VALDEZO.Validation.ETAD
     internal class ValidationKernel : ValidationKernelCore
     {
         /// <inheritdoc/>
-        public ValidationKernel(IApplicationService applicationService) : base(applicationService, EDesignCode.EtaD) { }
+        public ValidationKernel(IApplicationService applicationService) : base(applicationService, EDesignCode.ETAD) { }
 
         /// <inheritdoc/>
         protected override void OnPropertyChanged(object sender, PropertyChangedEventArgs args)
@@ -62,7 +62,7 @@ namespace VALDEZO.Validation.ETAD
         {
             // Switching the proof off clears the warning. Any other value raises it, so the
             // warning means the proof is on.
-            if (Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Off)
+            if (Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.None)
             {
                 Remove(AdditionalLoadProofDisabled);
                 return;
@@ -78,8 +78,8 @@ namespace VALDEZO.Validation.ETAD
         {
             // Nd and Vd are compared in kN against the same bound. One component out of range is
             // enough to warn. A value exactly equal to a bound does not warn.
-            if (load.Nd[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vd[Pointload.kN] < minValue.Value[Pointload.kN]
+            if (load.Nd[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vd[Pointload.kN] < minValue.Value(Pointload.kN)
             )
             {
                 // This method only adds warnings and never removes them, so a warning from an
@@ -90,8 +90,8 @@ namespace VALDEZO.Validation.ETAD
                 );
             }
 
-            if (load.Nd[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vd[Pointload.kN] > maxValue.Value[Pointload.kN]
+            if (load.Nd[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vd[Pointload.kN] > maxValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -108,10 +108,10 @@ namespace VALDEZO.Validation.ETAD
         {
             // All four characteristic components, Nkg, Nkq, Vkg and Vkq, are held to one bound.
             // Any single one out of range raises the warning once.
-            if (load.Nkg[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Nkq[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vkg[Pointload.kN] < minValue.Value[Pointload.kN]
-            || load.Vkq[Pointload.kN] < minValue.Value[Pointload.kN]
+            if (load.Nkg[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Nkq[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vkg[Pointload.kN] < minValue.Value(Pointload.kN)
+            || load.Vkq[Pointload.kN] < minValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning
@@ -120,10 +120,10 @@ namespace VALDEZO.Validation.ETAD
                 );
             }
 
-            if (load.Nkg[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Nkq[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vkg[Pointload.kN] > maxValue.Value[Pointload.kN]
-            || load.Vkq[Pointload.kN] > maxValue.Value[Pointload.kN]
+            if (load.Nkg[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Nkq[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vkg[Pointload.kN] > maxValue.Value(Pointload.kN)
+            || load.Vkq[Pointload.kN] > maxValue.Value(Pointload.kN)
             )
             {
                 Add(EValidationMessageType.Warning

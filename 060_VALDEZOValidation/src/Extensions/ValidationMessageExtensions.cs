@@ -38,7 +38,7 @@ namespace VALDEZO.Validation.Extensions
 
             foreach (var message in messages)
             {
-                yield return new ValidationMessage(idChanger(message.ID), message.Type, message.Message);
+                yield return new ValidationMessage(idChanger((EValidationMessageID)message.ID), message.Type, message.Message);
             }
         }
     }

@@ -100,7 +100,7 @@ namespace VALDEZO.Validation.ICC
                     {
                         var anchor = railToGetMinHnom.Anchors.First();
 
-                        var minValue = _valueService.GetKernel<IValueKernelICC>().getHef(railToGetMinHnom, Position.Rail.Material).Value(unit);
+                        var minValue = _valueService.GetKernel<VALDEZO.Contracts.ValueKernels.IValueKernelICC>().getHef(railToGetMinHnom, Position.Rail.Material).Value(unit);
                         minValue = minValue + anchor.Properties.Geometry.HeadHeight.Value(unit);
 
                         if (Position.Rail.ManualhNom[unit] < minValue)
@@ -251,7 +251,7 @@ namespace VALDEZO.Validation.ICC
                     // compared only by their own gap.
                     if (load.s[Linear.mm] + sumLoadSAfterFirst > Position.Rail.Length[Linear.mm])
                     {
-                        Add(EValidationMessageType.Info, EValidationMessageID.DeltaSGreaterRailLength, EtaDResource.LoadBeyondRail);
+                        Add(EValidationMessageType.Note, EValidationMessageID.DeltaSGreaterRailLength, EtaDResource.LoadBeyondRail);
                     }
 
 
@@ -271,7 +271,7 @@ namespace VALDEZO.Validation.ICC
         protected override void checkDesignLoad(IDesignLoad load, Pointload minValue, Pointload maxValue)
         {
             // Load limits apply only to bracket fixtures.
-            if (Position.Common.BracketType != EFixture.Bracket)
+            if (Position.Common.BracketType == EFixture.None)
             {
                 return;
             }
