@@ -9,7 +9,7 @@ namespace VALDEZO.PARTcommunity
 {
   public class PARTcommunityExportServiceFactory : IServiceFactory
   {
-    public IService CreateService()
+    public SellaVia.Common.IService CreateService()
     {
       return new PARTcommunityExportService();
     }

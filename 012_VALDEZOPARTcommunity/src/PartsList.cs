@@ -42,15 +42,15 @@ namespace VALDEZO.PARTcommunity
       {
         int allPositionCount;
         // channel | screw | all
-        if (this.View.Equals(EPartsListView.ChannelsOnly) || this.View.Equals(EPartsListView.All))
+        if (this.View.Equals(EPartsListView.Rail) || this.View.Equals(EPartsListView.RailAndBolts))
         {
           // A channel row counts one rail per instance: with Common.Count 3 the total is 3.
           allPositionCount = position.Common.Count;
           this.PartsListSinglePositionElements.Add(new PartsListSinglePositionElement(++partsListItemCount, position.Name, position.Common.Count, 1, position.Results.Rail, allPositionCount, position.Status));
 
-          // Locked and Verified positions still show as rows but are left out of the summed
+          // Positions with errors or not yet calculated still show as rows but are left out of the summed
           // totals.
-          if (position.Status != EPositionStatus.Locked && position.Status != EPositionStatus.Verified)
+          if (position.Status != EPositionStatus.NotErrorFree && position.Status != EPositionStatus.None)
           {
             // Summary
             AddSummaryElement(position.Results.Rail, allPositionCount);
@@ -60,13 +60,13 @@ namespace VALDEZO.PARTcommunity
         // Positions without point loads get no bolt row, even in the ScrewsOnly view.
         if (position.Loads.Pointloads.Count > 0)
         {
-          if (this.View.Equals(EPartsListView.ScrewsOnly) || this.View.Equals(EPartsListView.All))
+          if (this.View.Equals(EPartsListView.Bolts) || this.View.Equals(EPartsListView.RailAndBolts))
           {
             // One bolt per point load per instance: 4 point loads times 3 instances gives 12.
             allPositionCount = position.Loads.Pointloads.Count * position.Common.Count;
             this.PartsListSinglePositionElements.Add(new PartsListSinglePositionElement(++partsListItemCount, position.Name, position.Common.Count, position.Loads.Pointloads.Count, position.Results.Bolts, allPositionCount, position.Status));
 
-            if (position.Status != EPositionStatus.Locked && position.Status != EPositionStatus.Verified)
+            if (position.Status != EPositionStatus.NotErrorFree && position.Status != EPositionStatus.None)
             {
               // Summary
               AddSummaryElement(position.Results.Bolts, allPositionCount);

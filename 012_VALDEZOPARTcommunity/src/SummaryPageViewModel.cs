@@ -140,7 +140,7 @@ namespace VALDEZO.PARTcommunity
 
     internal void OnLoaded(object sender, RoutedEventArgs e)
     {
-      RefreshPartsList(EPartsListView.All);
+      RefreshPartsList(EPartsListView.RailAndBolts);
     }
 
     internal void OnViewChanged(object sender, RoutedEventArgs e)

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 
-using FentaVan.Snippets.WPF.Controls;
-
 using SellaVia.Common;
 
 namespace VALDEZO.PARTcommunity

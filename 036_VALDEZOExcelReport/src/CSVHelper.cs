@@ -32,7 +32,7 @@ namespace VALDEZO.ExcelReport
             // and Position must follow the same switch so values stay under their headers.
             switch (position.Loads.LoadType)
             {
-                case ELoadType.CharacteristicLoad:
+                case ELoadType.characteristic:
                     sbText.Append("GammaG;GammaQ;");
                     for (int index = 0; index < position.Loads.Pointloads.Count; index++)
                     {
@@ -41,7 +41,7 @@ namespace VALDEZO.ExcelReport
                         sbText.Append(string.Format("delta s {0};Nkg {0};Nkq {0};Vkg {0};Vkq {0};deltaN {0};", index + 1));
                     }
                     break;
-                case ELoadType.DesignLoad:
+                case ELoadType.design:
                     for (int index = 0; index < position.Loads.Pointloads.Count; index++)
                     {
                         // Three columns per point load; for two loads this gives 6 columns.
@@ -133,7 +133,7 @@ namespace VALDEZO.ExcelReport
             sbText.Append(position.Loads.LoadType.ToString() + ";");
             switch (position.Loads.LoadType)
             {
-                case ELoadType.CharacteristicLoad:
+                case ELoadType.characteristic:
                     // Partial safety factors are written only for characteristic loads, matching
                     // the GammaG and GammaQ header columns.
                     sbText.Append(string.Format("{0:0.0##};", position.Loads.DeadLoadFactor));
@@ -153,7 +153,7 @@ namespace VALDEZO.ExcelReport
                         sbText.Append(string.Format("{0:0.0##};",load.Delta_N[Pointload.kN]));
                     }
                     break;
-                case ELoadType.DesignLoad:
+                case ELoadType.design:
                     for (int i = 0; i < position.Loads.Pointloads.Count; i++)
                     {
                         sbText.Append(string.Format("{0:0.0##};",position.Loads.Pointloads[i].s[Linear.mm]));

@@ -249,7 +249,7 @@ namespace VALDEZO.valdeVik.Services
 
       // Without a printing service, nothing is printed and no error is raised.
       if (null != printingService)
-        printingService.PrintEmf(EPrintSubject.Complete, TmpOutputPath, OutputPrefix);
+        printingService.PrintEmf(EPrintSubject.Result, TmpOutputPath, OutputPrefix);
     }
 
     /// <summary>
@@ -273,7 +273,7 @@ namespace VALDEZO.valdeVik.Services
     {
       // The rolled type is set before the early returns, so it applies even when no project file
       // exists or the file holds no calculation.
-      position.Rail.RolledType = ERolledType.TypeVALDEZO;
+      position.Rail.RolledType = ERolledType.Hot;
 
       if (!System.IO.File.Exists(valdezoFileName))
         return;
@@ -348,16 +348,16 @@ namespace VALDEZO.valdeVik.Services
       {
         case "HZA, DiBt Zulassung":
           position.Common.DesignCode = EDesignCode.DiBt;
-          position.Rail.RailProfileType = ERailProfileType.RpOld;
+          position.Rail.RailProfileType = ERailProfileType.Smooth;
           break;
         case "VALDEZO-CE, EOTA Zulassung":
-          position.Common.DesignCode = EDesignCode.ValdezoCeEota;
-          position.Rail.RailProfileType = ERailProfileType.RpNew;
+          position.Common.DesignCode = EDesignCode.EOTA;
+          position.Rail.RailProfileType = ERailProfileType.Toothed;
           break;
         case "VALDEZO-CE, ETA Zulassung":
         default:
-          position.Common.DesignCode = EDesignCode.ValdezoCe;
-          position.Rail.RailProfileType = ERailProfileType.RpNew;
+          position.Common.DesignCode = EDesignCode.ETAD;
+          position.Rail.RailProfileType = ERailProfileType.Toothed;
           break;
       }
 
@@ -430,11 +430,11 @@ namespace VALDEZO.valdeVik.Services
       // An unknown fire value leaves the previous setting. A fatigue load type further down
       // overwrites this property with Fatigue, so fire and fatigue never coexist.
       if (Convert.ToString(findBasicValue("DefNachweise", "Art_Brandfall")).Equals("aiOhne"))
-        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.NoFire;
+        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.None;
       if (Convert.ToString(findBasicValue("DefNachweise", "Art_Brandfall")).Equals("aiR60"))
-        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.Fire60Min;
+        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.FireExposureR60;
       if (Convert.ToString(findBasicValue("DefNachweise", "Art_Brandfall")).Equals("aiR90"))
-        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.Fire90Min;
+        position.Loads.AdditionalLoadProof = EAdditionalLoadProof.FireExposureR90;
 
       // Both lists are cleared before filling, so loads read from the project file are replaced
       // rather than added to.
@@ -447,7 +447,7 @@ namespace VALDEZO.valdeVik.Services
       {
         if (findBasicValue("DefBelastung", "Lastart") == "aiLastartCharakteristisch")
         {
-          position.Loads.LoadType = ELoadType.Characteristic;
+          position.Loads.LoadType = ELoadType.characteristic;
 
           // The single-rail table is read only when no rail pair is used. The pair table below is
           // read only when one is used.
@@ -548,9 +548,9 @@ namespace VALDEZO.valdeVik.Services
         }
         if (findBasicValue("DefBelastung", "Lastart") == "aiLastartCharakteristischErmuedung")
         {
-          position.Loads.LoadType = ELoadType.Characteristic;
+          position.Loads.LoadType = ELoadType.characteristic;
           // This overwrites the fire setting read above.
-          position.Loads.AdditionalLoadProof = EAdditionalLoadProof.Fatigue;
+          position.Loads.AdditionalLoadProof = EAdditionalLoadProof.FatigueLoading;
 
           if (!position.Geometry.RailPairUsed && findBasicValue("DefBelastung", "qBelastungCharakteristischErmuedung401") != string.Empty)
           {
@@ -650,7 +650,7 @@ namespace VALDEZO.valdeVik.Services
         {
           // Design loads are created through a different factory method from characteristic loads.
           // Both go into the same lists.
-          position.Loads.LoadType = ELoadType.Design;
+          position.Loads.LoadType = ELoadType.design;
 
           if (!position.Geometry.RailPairUsed && findBasicValue("DefBelastung", "qBelastungBemessung401") != string.Empty)
           {
@@ -732,7 +732,7 @@ namespace VALDEZO.valdeVik.Services
       {
         if (findBasicValue("DefBelastung", "Lastart") == "aiLastartCharakteristisch")
         {
-          position.Loads.LoadType = ELoadType.Characteristic;
+          position.Loads.LoadType = ELoadType.characteristic;
 
           // Outside DiBt there is no rail pair table, because RailPairUsed is always false here.
           if (findBasicValue("DefBelastung", "qBelastungCharakteristisch") != string.Empty)
@@ -775,9 +775,9 @@ namespace VALDEZO.valdeVik.Services
         }
         if (findBasicValue("DefBelastung", "Lastart") == "aiLastartCharakteristischErmuedung")
         {
-          position.Loads.LoadType = ELoadType.Characteristic;
+          position.Loads.LoadType = ELoadType.characteristic;
           // This overwrites the fire setting read above.
-          position.Loads.AdditionalLoadProof = EAdditionalLoadProof.Fatigue;
+          position.Loads.AdditionalLoadProof = EAdditionalLoadProof.FatigueLoading;
 
           if (findBasicValue("DefBelastung", "qBelastungCharakteristischErmuedung") != string.Empty)
           {
@@ -822,7 +822,7 @@ namespace VALDEZO.valdeVik.Services
         if (findBasicValue("DefBelastung", "Lastart") == "aiLastartBemessung")
         {
           // Only Nd and Vd are read. Nxd keeps its factory default.
-          position.Loads.LoadType = ELoadType.Design;
+          position.Loads.LoadType = ELoadType.design;
 
           if (findBasicValue("DefBelastung", "qBelastungBemessung") != string.Empty)
           {
@@ -878,14 +878,14 @@ namespace VALDEZO.valdeVik.Services
       if (Convert.ToString(findBasicValue("DefMatQS", "Art_Normalbeton")).Equals("aiGerissen"))
         position.Material.CrackedConcrete = ECrackedConcreteType.Cracked;
       if (Convert.ToString(findBasicValue("DefMatQS", "Art_Normalbeton")).Equals("aiUngerissen"))
-        position.Material.CrackedConcrete = ECrackedConcreteType.Uncracked;
+        position.Material.CrackedConcrete = ECrackedConcreteType.NonCracked;
 
       // Only 1 selects present reinforcement. A missing or other value selects weak. Non-numeric
       // text throws in toInt.
       if (toInt(findBasicValue("DefMatQS", "DichteBewJN")).Equals(1))
-        position.Material.EdgeReinforcement = EEdgeReinforcementType.ReinforcementPresent;
+        position.Material.EdgeReinforcement = EEdgeReinforcementType.compact;
       else
-        position.Material.EdgeReinforcement = EEdgeReinforcementType.ReinforcementWeak;
+        position.Material.EdgeReinforcement = EEdgeReinforcementType.normal;
 
       position.Material.IsReinforcedConcrete = toBool(findBasicValue("DefMatQS", "BetonBewehrtJN"));
 
@@ -950,7 +950,7 @@ namespace VALDEZO.valdeVik.Services
               case EValidationMessageType.Error:
                 errorMessages.Add(new XElement("Fehler", messageList[i].Message));
                 break;
-              case EValidationMessageType.Information:
+              case EValidationMessageType.Note:
                 infoMessages.Add(new XElement("Info", messageList[i].Message));
                 break;
               // Message types other than these three are dropped.

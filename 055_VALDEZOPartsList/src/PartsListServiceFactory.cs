@@ -10,7 +10,7 @@ namespace VALDEZO.PartsList
     /// </summary>
     public class PartsListServiceFactory : IServiceFactory
     {
-        public IService CreateService()
+        public SellaVia.Common.IService CreateService()
         {
             return new PartsListService();
         }

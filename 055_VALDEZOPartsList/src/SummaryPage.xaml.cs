@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using VALDEZO.PARTcommunity;
 using System.Windows.Input;
 
 namespace VALDEZO.PartsList

@@ -18,7 +18,7 @@ namespace VALDEZO.Project.Bolt.Providers
 
         public PositionProvider(IApplicationService serviceContainer)
         {
-            IViewController viewController = serviceContainer.ThrowIfNull(nameof(serviceContainer)).GetService<IViewController>();
+            VALDEZO.Contracts.IViewController viewController = serviceContainer.ThrowIfNull(nameof(serviceContainer)).GetService<VALDEZO.Contracts.IViewController>();
             if (viewController == null)
             {
                 // A view controller is required. Without one this provider cannot follow the
@@ -56,7 +56,7 @@ namespace VALDEZO.Project.Bolt.Providers
                     case "IModel":
                         // Assumes the sender is the view controller, and the cast throws
                         // otherwise.
-                        Position = GetPosition((IViewController) sender);
+                        Position = GetPosition((VALDEZO.Contracts.IViewController) sender);
                         return true;
                 }
             }
@@ -64,7 +64,7 @@ namespace VALDEZO.Project.Bolt.Providers
             return false;
         }
 
-        private IPosition GetPosition(IViewController viewController)
+        private IPosition GetPosition(VALDEZO.Contracts.IViewController viewController)
         {
             IModel model = viewController.Model;
             // Matches by the interface's full name, so a model that does not implement IPosition

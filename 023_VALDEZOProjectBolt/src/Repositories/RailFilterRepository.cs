@@ -48,23 +48,23 @@ namespace VALDEZO.Project.Bolt.Repositories
 
         private bool IsStrengthClassOk(Data.Elements.Bolts.Bolt bolt, RailFilterModel filter)
         {
-            // NotDefined on the filter means any strength class is accepted.
-            return Equals(EBoltStrengthClass.NotDefined, filter.StrengthClass) ||
+            // None on the filter means any strength class is accepted.
+            return Equals(EBoltStrengthClass.None, filter.StrengthClass) ||
                    Equals(bolt.Values.StrengthClass, filter.StrengthClass);
         }
 
         private bool IsMaterialOk(Data.Elements.Bolts.Bolt bolt, RailFilterModel filter)
         {
-            if (Equals(EBoltMaterial.Unspecified, filter.Material))
+            if (Equals(EBoltMaterial.None, filter.Material))
             {
                 return true;
             }
-            // Wood and Wood_Steel accept each other in both directions.
-            if (Equals(bolt.Values.Material, EBoltMaterial.Wood_Steel) && Equals(filter.Material, EBoltMaterial.Wood))
+            // GV and FV accept each other in both directions.
+            if (Equals(bolt.Values.Material, EBoltMaterial.GV) && Equals(filter.Material, EBoltMaterial.FV))
             {
                 return true;
             }
-            if (Equals(bolt.Values.Material, EBoltMaterial.Wood) && Equals(filter.Material, EBoltMaterial.Wood_Steel))
+            if (Equals(bolt.Values.Material, EBoltMaterial.FV) && Equals(filter.Material, EBoltMaterial.GV))
             {
                 return true;
             }

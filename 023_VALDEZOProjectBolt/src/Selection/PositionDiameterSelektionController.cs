@@ -27,7 +27,7 @@ namespace VALDEZO.Project.Bolt.Selection
         private IPosition m_position;
         private IEnumerable<IBolt> m_bolts;
 
-        public PositionDiameterSelektionController(SelectionProviderModel model, IRailSelection railSelection, IViewController viewController)
+        public PositionDiameterSelektionController(SelectionProviderModel model, IRailSelection railSelection, VALDEZO.Contracts.IViewController viewController)
         {
             m_model = model.ThrowIfNull(nameof(model));
             // Rail changes arrive through a callback and replace the bolt list.
@@ -102,9 +102,9 @@ namespace VALDEZO.Project.Bolt.Selection
             {
                 // A null sender maps to object, so it matches neither branch below.
                 Type senderType = sender == null ? typeof(object) : sender.GetType();
-                if (typeof(IViewController).IsAssignableFrom(senderType))
+                if (typeof(VALDEZO.Contracts.IViewController).IsAssignableFrom(senderType))
                 {
-                    IModel model = ((IViewController)sender).Model;
+                    IModel model = ((VALDEZO.Contracts.IViewController)sender).Model;
                     // Models that are not positions are ignored, and the previous Position stays
                     // in place.
                     if (model != null && typeof(IPosition).IsAssignableFrom(model.GetType()))

@@ -17,7 +17,7 @@ namespace VALDEZO.Project.Rail.Selection.ViewModel
   /// Base list view model: it wraps rails as entries in a collection view and keeps the view's
   /// current item and SelectedItem in step.
   /// </summary>
-  internal abstract class AbstractRailSelectionViewModel:AbstractViewModel, IRailSelectionViewModel, IWeakEventListener
+  internal abstract class AbstractRailSelectionViewModel:AbstractViewModel, IRailSelectionViewModel, ISelectionProvider, IWeakEventListener
   {
     private static readonly PropertyChangedEventArgs m_viewArgs = new PropertyChangedEventArgs(nameof(View));
     private static readonly PropertyChangedEventArgs m_itemsArgs = new PropertyChangedEventArgs(nameof(Items));

@@ -7,7 +7,7 @@ namespace VALDEZO.Project.Rail.Selection.ViewModel
     /// <summary>
     /// View model for a rail list: the rails to show and the rail the user selects among them.
     /// </summary>
-    public interface IRailSelectionViewModel : IViewModel
+    public interface IRailSelectionViewModel : FentaVan.WPF.Controls.IViewModel
     {
         #region Properties
 

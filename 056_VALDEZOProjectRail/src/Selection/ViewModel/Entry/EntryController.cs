@@ -110,9 +110,9 @@ namespace VALDEZO.Project.Rail.Selection.ViewModel.Entry
             else
             {
                 Header.Header = content.Name;
-                // Puffer profiles get a pale goldenrod background; every other profile type is
+                // Toothed profiles get a pale goldenrod background; every other profile type is
                 // white.
-                Header.Background = Content.Profile.ProfileType != ERailProfileType.Puffer ? Brushes.White : Brushes.PaleGoldenrod; 
+                Header.Background = Content.Profile.ProfileType != ERailProfileType.Toothed ? Brushes.White : Brushes.PaleGoldenrod; 
             }
 
             // Validation is requested only for rails the current provider still lists; for any

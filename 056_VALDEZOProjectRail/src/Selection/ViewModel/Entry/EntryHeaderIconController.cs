@@ -83,7 +83,7 @@ namespace VALDEZO.Project.Rail.Selection.ViewModel.Entry
           m_header.IconSource = @"pack://application:,,,/VALDEZO.Windows.Commands;component/Images/Validation/alert.png";
           return;
         }
-        if (list.Where(a => a.Message?.Type == EValidationMessageType.Information).Count() > 0)
+        if (list.Where(a => a.Message?.Type == EValidationMessageType.Note).Count() > 0)
         {
           m_header.IconSource = @"pack://application:,,,/VALDEZO.Windows.Commands;component/Images/Validation/note.png";
           return;
