@@ -40,6 +40,10 @@ namespace VALDEZO.Printing
             }
         }
         protected IPageFrameFormatProvider m_formatProvider = new PageFrameFormatProvider();
+        /// <summary>Gap in millimetres between each side of ClientBound and a proof table.</summary>
+        protected const double pad = 1;
+        /// <summary>Page millimetres per millimetre of text offset in x; the page frame lays out in millimetres.</summary>
+        protected const float MillimeterXTextScale = 1f;
         protected readonly IImageProvider3D m_imageProvider;
         protected IMeasurementService _measurementService;
         protected IMeasurementService MeasurementService

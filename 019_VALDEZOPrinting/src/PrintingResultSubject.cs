@@ -72,7 +72,7 @@ namespace VALDEZO.Printing
             var logoHeight = 15f;
 
             var logoWidth = Convert.ToSingle(
-                   (logoHeight * Resources.Dalnono_Logo.Height) / Resources.Dalnono_Logo.Width);
+                   (logoHeight * Properties.Resources.Dalnono_Logo.Height) / Properties.Resources.Dalnono_Logo.Width);
 
 
             // The rectangle starts half a logo before the right client edge. With a height of 15,
@@ -92,7 +92,7 @@ namespace VALDEZO.Printing
                     PageFrame.ClientBound.Y,
                     PageFrame.ClientBound.Width + 10,
                     PageFrame.ClientBound.Height));
-            PageFrame.DrawImage(g, Resources.Dalnono_Logo, logoPosition, false);
+            PageFrame.DrawImage(g, Properties.Resources.Dalnono_Logo, logoPosition, false);
             // Restoring the state removes the wider clip before the header and the other parts are
             // drawn.
             g.Restore(PrinterState);

@@ -578,7 +578,7 @@ namespace VALDEZO.Printing
             }
 
             //Biegung
-            Stress resistanceBending_fdi = railProofICC.BendingResistance;
+            IBendingResistanceChannelProofICC resistanceBending_fdi = railProofICC.BendingResistance;
         }
 
         /// <summary>
@@ -645,7 +645,7 @@ namespace VALDEZO.Printing
             }
 
             // Biegung
-            Stress resistanceBending_fdi = proof.BendingResistance;
+            IBendingResistanceChannelProofICC resistanceBending_fdi = proof.BendingResistance;
         }
 
         #region Hilfsfunktionen

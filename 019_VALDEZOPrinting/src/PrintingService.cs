@@ -21,7 +21,7 @@ namespace VALDEZO.Printing
     /// Printing facade for the report view: it holds one PrintingItem and forwards preview, print
     /// and export calls to it, wiring itself to the view controller found in the service container.
     /// </summary>
-    internal class PrintingService : IPrintingService, System.ComponentModel.INotifyPropertyChanged, IDSIPrintingService
+    internal class PrintingService : IPrintingService, System.ComponentModel.INotifyPropertyChanged, IDSIPrintingService, IView
     {
         IPrintSideNotation printSideNotation = new PrintSideNotation();
 

@@ -76,7 +76,7 @@ namespace FentaVan.Printing.Table
         }
 
         /// <summary>Writes formatted text (FString tags) centred into the cell row, col.</summary>
-        public void fTextMatrix(ref Graphics g, int row, int col, string text, FontStyle style)
+        public void fTextMatrix(ref Graphics g, int row, int col, string text, FontStyle style = FontStyle.Regular)
         {
             var bounds = CellBounds(row, col);
             using (var font = new Font(Font, style))

@@ -6,9 +6,11 @@ using System.Text.RegularExpressions;
 namespace SellaVia
 {
     /// <summary>
-    /// Formatted string: plain text with tags of the form &lt;/NAME+ARG/content/&gt;. BOLD
-    /// writes content bold, TOP and BOT raise and lower it (exponent, index), TAB moves to
-    /// content millimetres from the tab origin, COLOR+Name colours it.
+    /// Formatted string: plain text with tags of the form &lt;/NAME+ARG/content/&gt;. BOLD,
+    /// ITA and UNL write content bold, italic and underlined, TOP and BOT raise and lower it
+    /// (exponent, index), NAME+ARG joins two styles, TAB moves to content millimetres from the
+    /// tab origin, COLOR/Name colours the text up to the next COLOR tag (COLOR+Name only its
+    /// content).
     /// </summary>
     public class FString
     {
@@ -46,40 +48,69 @@ namespace SellaVia
             var items = new List<PageText>();
             float cx = x;
             int pos = 0;
+            var current = color;
             text = text ?? string.Empty;
             foreach (Match m in Tag.Matches(text))
             {
-                cx = AddRun(items, text.Substring(pos, m.Index - pos), font, color, cx, y, measure);
+                cx = AddRun(items, text.Substring(pos, m.Index - pos), font, current, cx, y, measure);
                 string name = m.Groups[1].Value.ToUpperInvariant();
-                string arg = m.Groups[3].Value;
+                string arg = m.Groups[3].Value.ToUpperInvariant();
                 string content = m.Groups[4].Value;
                 switch (name)
                 {
                     case "TAB":
-                        if (float.TryParse(content.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out float tab)
-                            || float.TryParse(content.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tab))
+                        // Both </TAB/20/> and </TAB[20]/> are written.
+                        string tabText = content.Trim().Trim('[', ']');
+                        if (float.TryParse(tabText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out float tab)
+                            || float.TryParse(tabText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out tab))
                             cx = Math.Max(cx, tabOrigin + tab);
                         break;
-                    case "BOLD":
-                        cx = AddRun(items, content, font.With(font.Size, true), color, cx, y, measure);
-                        break;
-                    case "TOP":
-                        cx = AddRun(items, content, font.With(font.Size * 0.7f, font.Bold), color, cx, y - font.Size * 0.1f, measure);
-                        break;
-                    case "BOT":
-                        cx = AddRun(items, content, font.With(font.Size * 0.7f, font.Bold), color, cx, y + font.Size * 0.15f, measure);
-                        break;
                     case "COLOR":
-                        var named = Color.FromName(arg);
-                        cx = AddRun(items, content, font, named.IsKnownColor ? named : color, cx, y, measure);
+                        if (arg.Length > 0)
+                        {
+                            var argColor = Color.FromName(m.Groups[3].Value);
+                            cx = AddRun(items, content, font, argColor.IsKnownColor ? argColor : current, cx, y, measure);
+                        }
+                        else
+                        {
+                            // </COLOR/Red/> colours the text after it up to </COLOR/>.
+                            var named = Color.FromName(content.Trim());
+                            current = content.Trim().Length == 0 || !named.IsKnownColor ? color : named;
+                        }
                         break;
                     default:
-                        cx = AddRun(items, content, font, color, cx, y, measure);
+                        // A tag may join two styles, e.g. BOLD+BOT.
+                        var runFont = font;
+                        float runY = y;
+                        foreach (var style in new[] { name, arg })
+                        {
+                            switch (style)
+                            {
+                                case "BOLD":
+                                    runFont = new PageFont(runFont.Family, runFont.Size, true, runFont.Italic, runFont.Underline);
+                                    break;
+                                case "ITA":
+                                    runFont = new PageFont(runFont.Family, runFont.Size, runFont.Bold, true, runFont.Underline);
+                                    break;
+                                case "UNL":
+                                    runFont = new PageFont(runFont.Family, runFont.Size, runFont.Bold, runFont.Italic, true);
+                                    break;
+                                case "TOP":
+                                    runFont = runFont.With(font.Size * 0.7f, runFont.Bold);
+                                    runY = y - font.Size * 0.1f;
+                                    break;
+                                case "BOT":
+                                    runFont = runFont.With(font.Size * 0.7f, runFont.Bold);
+                                    runY = y + font.Size * 0.15f;
+                                    break;
+                            }
+                        }
+                        cx = AddRun(items, content, runFont, current, cx, runY, measure);
                         break;
                 }
                 pos = m.Index + m.Length;
             }
-            cx = AddRun(items, text.Substring(pos), font, color, cx, y, measure);
+            cx = AddRun(items, text.Substring(pos), font, current, cx, y, measure);
             width = cx - x;
             return items;
         }

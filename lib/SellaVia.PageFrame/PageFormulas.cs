@@ -23,10 +23,14 @@ namespace SellaVia
         /// <summary>Size factor of formulas against the frame's font.</summary>
         public double Scale { get; set; }
 
-        /// <summary>Writes latex at Current; without nextRow the row stays open behind it.</summary>
-        public void OutTextRow(Graphics g, string latex, bool nextRow = true)
+        /// <summary>
+        /// Writes latex at Current; without nextRow the row stays open behind it. scale sizes this
+        /// formula on top of Scale (a long formula shrunk to the page width).
+        /// </summary>
+        public void OutTextRow(Graphics g, string latex, bool nextRow = true, double scale = 1)
         {
-            m_frame.OutTextRowf(g, m_frame.Current.X, m_frame.Row, Plain(latex), nextRow, Color.Black);
+            var font = m_frame.PageFont;
+            m_frame.OutTextRowf(g, m_frame.Current.X, m_frame.Row, Plain(latex), nextRow, Color.Black, font.With((float)(font.Size * Scale * scale), font.Bold));
         }
 
         /// <summary>Writes latex at x millimetres from the left of ClientBound.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 using System.Linq;
 
@@ -163,38 +164,41 @@ namespace SellaVia
             }
         }
 
-        /// <summary>Writes plain text from the left edge and ends the row.</summary>
-        public void OutTextRow(Graphics g, string text)
+        /// <summary>Writes plain text from the left edge; without nextRow the row stays open behind it.</summary>
+        public void OutTextRow(Graphics g, string text, bool nextRow = true)
         {
             if (IsRowOnPage(Row))
                 Record(g, new PageText { X = ClientBound.Left, Y = Current.Y, Text = text, Font = m_font, Color = Color.Black });
-            m_x = 0;
-            Row++;
+            if (nextRow)
+            {
+                m_x = 0;
+                Row++;
+            }
+            else
+                m_x = Measure(text ?? string.Empty, m_font);
         }
 
-        /// <summary>Writes formatted text at Current; without nextRow the row stays open behind it.</summary>
-        public void OutTextRowf(Graphics g, string text, bool nextRow = true)
+        /// <summary>
+        /// Writes formatted text at Current; without nextRow the row stays open behind it. isBold
+        /// and underlined add their style to the frame's font for this text.
+        /// </summary>
+        public void OutTextRowf(Graphics g, string text, bool nextRow = true, Color? color = null, bool isBold = false, bool underlined = false)
         {
-            OutTextRowf(g, Current.X, Row, text, nextRow, Color.Black);
-        }
-
-        /// <summary>Writes formatted text in color at Current.</summary>
-        public void OutTextRowf(Graphics g, string text, bool nextRow, Color color)
-        {
-            OutTextRowf(g, Current.X, Row, text, nextRow, color);
-        }
-
-        public void OutTextRowf(Graphics g, float x, int row, string text)
-        {
-            OutTextRowf(g, x, row, text, true, Color.Black);
+            OutTextRowf(g, Current.X, Row, text, nextRow, color, isBold, underlined);
         }
 
         /// <summary>Writes formatted text at x on row; with nextRow the row after it becomes Row.</summary>
-        public void OutTextRowf(Graphics g, float x, int row, string text, bool nextRow, Color color)
+        public void OutTextRowf(Graphics g, float x, int row, string text, bool nextRow = true, Color? color = null, bool isBold = false, bool underlined = false)
+        {
+            var font = new PageFont(m_font.Family, m_font.Size, m_font.Bold || isBold, m_font.Italic, m_font.Underline || underlined);
+            OutTextRowf(g, x, row, text, nextRow, color ?? Color.Black, font);
+        }
+
+        internal void OutTextRowf(Graphics g, float x, int row, string text, bool nextRow, Color color, PageFont font)
         {
             Row = row;
             float y = Current.Y;
-            var items = FString.Layout(text, m_font, color, x, y, ClientBound.Left, Measure, out float width);
+            var items = FString.Layout(text, font, color, x, y, ClientBound.Left, Measure, out float width);
             if (IsRowOnPage(row))
                 foreach (var item in items)
                     Record(g, item);
@@ -244,17 +248,25 @@ namespace SellaVia
 
         #region Lines and images
 
-        /// <summary>Draws a line across ClientBound in the middle of the current row and ends the row.</summary>
-        public void LineRow(Graphics g)
+        /// <summary>
+        /// Draws a line of width millimetres across ClientBound in the middle of the current row
+        /// and ends the row; a separator may be dotted or coloured.
+        /// </summary>
+        public void LineRow(Graphics g, float width = 0.25f, DashStyle dashStyle = DashStyle.Solid, Color? color = null)
         {
-            LineRow(g, ClientBound.Left, ClientBound.Right, true);
+            LineRow(g, ClientBound.Left, ClientBound.Right, true, width, dashStyle, color ?? Color.Black);
         }
 
         public void LineRow(Graphics g, float left, float right, bool nextRow)
         {
+            LineRow(g, left, right, nextRow, 0.25f, DashStyle.Solid, Color.Black);
+        }
+
+        private void LineRow(Graphics g, float left, float right, bool nextRow, float width, DashStyle dashStyle, Color color)
+        {
             float y = Current.Y + HeightRow / 2;
             if (IsRowOnPage(Row))
-                Record(g, new PageLine { X1 = left, Y1 = y, X2 = right, Y2 = y, Width = 0.25f, Color = Color.Black });
+                Record(g, new PageLine { X1 = left, Y1 = y, X2 = right, Y2 = y, Width = width, Color = color, Dash = dashStyle });
             if (nextRow)
             {
                 m_x = 0;
@@ -397,7 +409,7 @@ namespace SellaVia
                         g.DrawString(t.Text, font, brush, t.X, t.Y, StringFormat.GenericTypographic);
                     break;
                 case PageLine l:
-                    using (var pen = new Pen(l.Color, l.Width))
+                    using (var pen = new Pen(l.Color, l.Width) { DashStyle = l.Dash })
                         g.DrawLine(pen, l.X1, l.Y1, l.X2, l.Y2);
                     break;
                 case PageRectangle r:

@@ -59,6 +59,7 @@ namespace SellaVia
         public float Y2 { get; set; }
         public float Width { get; set; }
         public Color Color { get; set; }
+        public System.Drawing.Drawing2D.DashStyle Dash { get; set; }
     }
 
     /// <summary>Rectangle outline, or a filled area when Fill is set.</summary>

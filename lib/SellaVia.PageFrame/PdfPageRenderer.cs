@@ -63,7 +63,8 @@ namespace SellaVia
                     gfx.DrawString(t.Text, font, new XSolidBrush(ToXColor(t.Color)), t.X, t.Y, XStringFormats.TopLeft);
                     break;
                 case PageLine l:
-                    gfx.DrawLine(new XPen(ToXColor(l.Color), l.Width), l.X1, l.Y1, l.X2, l.Y2);
+                    // DashStyle and XDashStyle list Solid to DashDotDot in the same order.
+                    gfx.DrawLine(new XPen(ToXColor(l.Color), l.Width) { DashStyle = (XDashStyle)l.Dash }, l.X1, l.Y1, l.X2, l.Y2);
                     break;
                 case PageRectangle r:
                     if (r.Fill)

@@ -237,7 +237,7 @@ namespace VALDEZO.Printing.Long
                     ResultResource.Ratio,
                     V("h", "ch"),
                     V("h", "ef"),
-                    rail.Properties.Hch.ToValue(_linearUnit) / rail.Properties.hef[_linearUnit]));
+                    rail.Properties.Hch[_linearUnit] / rail.Properties.hef[_linearUnit]));
 
                 PageFrame.OutTextRowf(g, strT, true);
             }

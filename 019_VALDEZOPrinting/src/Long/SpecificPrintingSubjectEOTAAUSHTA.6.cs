@@ -43,14 +43,14 @@ namespace VALDEZO.Printing.Long
 					// The load position is the x of the first point load plus the anchor's dx
 					// offset, both in the display unit. For example, 300 + 150 gives 450. This
 					// assumes at least one point load exists.
-					var loadPosition = Measurement<Linear>.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + tensionShearInteraction.dx.get_Value(this._linearUnit), this._linearUnit);
+					var loadPosition = Linear.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + tensionShearInteraction.dx.get_Value(this._linearUnit), this._linearUnit);
 					// lineForward false keeps the row open, so the clause reference on the next
 					// call lands on the same line, tabbed to the right edge.
-					this.PageFrame.OutTextRowf(g, $"{ResultResource.TensionLoad}, {ResultResource.Anchor} {anchorIndex}, {ResultResource.loadPosition} {V("x", "cb,1")} = {loadPosition.ToString(this._linearUnit)}", lineForward: false);
+					this.PageFrame.OutTextRowf(g, $"{ResultResource.TensionLoad}, {ResultResource.Anchor} {anchorIndex}, {ResultResource.loadPosition} {V("x", "cb,1")} = {loadPosition.ToString(this._linearUnit)}", nextRow: false);
 					this.PageFrame.OutTextRowf(g, $"</TAB/{this.PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 6.3.2.1"}");
 					// The red warning prints only when the utilisation exceeds the program limit.
 					// It sits above the formula and the table.
-					if (tensionShearInteraction.Beta_N_sa > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, colour: System.Drawing.Color.Red);
+					if (tensionShearInteraction.Beta_N_sa > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, color: System.Drawing.Color.Red);
 
 					// Keeps the formula together with the blank line above it on one page.
 					this.CheckPagination(2);
@@ -108,10 +108,10 @@ namespace VALDEZO.Printing.Long
 					this.CheckPagination(6);
 					// The load position is computed as for tension, but with the shear anchor's
 					// own dx.
-					var loadPosition = Measurement<Linear>.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + shearProof.dx.get_Value(this._linearUnit), this._linearUnit);
-					this.PageFrame.OutTextRowf(g, $"{ResultResource.ShearLoad}, {ResultResource.Anchor} {maxProofs.V_sa.Index + 1}, {ResultResource.loadPosition} {V("x", "cb,1")} = {loadPosition.ToString(this._linearUnit)}", lineForward: false);
+					var loadPosition = Linear.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + shearProof.dx.get_Value(this._linearUnit), this._linearUnit);
+					this.PageFrame.OutTextRowf(g, $"{ResultResource.ShearLoad}, {ResultResource.Anchor} {maxProofs.V_sa.Index + 1}, {ResultResource.loadPosition} {V("x", "cb,1")} = {loadPosition.ToString(this._linearUnit)}", nextRow: false);
 					this.PageFrame.OutTextRowf(g, $"</TAB/{this.PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.1"}");
-					if (shearProof.Beta_V_sa > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, colour: System.Drawing.Color.Red);
+					if (shearProof.Beta_V_sa > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, color: System.Drawing.Color.Red);
 
 					this.CheckPagination(2);
 					this.PageFrame.OutTextRow(true);
@@ -172,9 +172,9 @@ namespace VALDEZO.Printing.Long
 				// Reserves 19 rows so the heading, the formula, k14 and the first table start on
 				// the same page.
 				this.CheckPagination(19);
-				this.PageFrame.OutTextRowf(g, B($"{ResultResource.CombinedLoading}"), lineForward: false);
+				this.PageFrame.OutTextRowf(g, B($"{ResultResource.CombinedLoading}"), nextRow: false);
 				this.PageFrame.OutTextRowf(g, $"</TAB/{this.PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 8.1.2.4"}");
-				var loadPosition = Measurement<Linear>.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + interaction.dx.get_Value(this._linearUnit), this._linearUnit);
+				var loadPosition = Linear.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + interaction.dx.get_Value(this._linearUnit), this._linearUnit);
 				this.PageFrame.OutTextRowf(g, $"{ResultResource.Anchor} {maxProofs.Nsac_Vsac_Interaction.Index + 1}, {ResultResource.loadPosition} {V("x", "cb,1")} = {loadPosition.ToString(this._linearUnit)}");
 
 				this.CheckPagination(2);
@@ -187,7 +187,7 @@ namespace VALDEZO.Printing.Long
 				// as "2".
 				this.PageFrame.Formulas.OutTextRow(g, $"{@"k_{14}="}{interaction.AnchorRail.k14.ToString("0.#")}");
 				// The warning uses the overall interaction Beta, not either part table.
-				if (interaction.AnchorRail.Beta > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, colour: System.Drawing.Color.Red);
+				if (interaction.AnchorRail.Beta > ProgramProperties.MaxStressUtilization) this.PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, color: System.Drawing.Color.Red);
 
 				this.CheckPagination(5);
 				var table = new FentaVan.Printing.Table.Table(this.PageFrame.ClientBound.Left + 1.0f, this.PageFrame.Current.Y - 1.5, this.PageFrame.ClientBound.Width - 2.0f, 1, tableWidths)

@@ -64,7 +64,7 @@ namespace VALDEZO.Printing.Long
 			// The load position is the first point load's x plus the proof's dx offset, both in
 			// the display unit. For example, 100 mm plus 250 mm gives 350 mm.
 			var dx = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + max.dx.Value(_linearUnit), _linearUnit);
-			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {anchorIndex}", topSpace: false);
+			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {anchorIndex}", nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.2"}");
 
 			// If the page breaks here, the extra top row keeps the formula from sitting flush
@@ -213,7 +213,7 @@ namespace VALDEZO.Printing.Long
 			CheckPagination(6);
 			var dx = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + max.dx.Value(_linearUnit), _linearUnit);
 
-			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {anchorIndex}", topSpace: false);
+			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {anchorIndex}", nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.2"}");
 
 			// In this method the warning comes before the formula, and a blank line is always
@@ -289,7 +289,7 @@ namespace VALDEZO.Printing.Long
 			// table start.
 			CheckPagination(8);
 			// The bolt number is shown one-based.
-			PageFrame.OutTextRowf(g, $"{ResultResources.MaximumShearloadBolt} {ResultResources.Longitudinal}: {ResultResources.Screw} {boltIndex + 1}", topSpace: false);
+			PageFrame.OutTextRowf(g, $"{ResultResources.MaximumShearloadBolt} {ResultResources.Longitudinal}: {ResultResources.Screw} {boltIndex + 1}", nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.2"}");
 			PageFrame.OutTextRow(topSpace: false);
 
@@ -379,7 +379,7 @@ namespace VALDEZO.Printing.Long
 				return;
 
 			PageFrame.OutTextRow(topSpace: false);
-			PageFrame.OutTextRowf(g, B($"{ResultResources.ShearLoad} - {ResultResources.ConcretePryOutFailure}"), topSpace: false);
+			PageFrame.OutTextRowf(g, B($"{ResultResources.ShearLoad} - {ResultResources.ConcretePryOutFailure}"), nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.4"}");
 
 			PageFrame.OutTextRow(topSpace: false);
@@ -508,7 +508,7 @@ namespace VALDEZO.Printing.Long
 			// The position shown is relative to the first point load. Pointloads[0] must exist, or
 			// this throws.
 			var x = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + anchorProof.MaxProofs.Vc_x.dx.Value(_linearUnit), _linearUnit);
-			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {proof.Vc_x.Index + 1}, {ResultResources.loadPosition} {V("x", "cb,1")} = {x.ToString(_linearUnit)}", topSpace: false);
+			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.Anchor} {proof.Vc_x.Index + 1}, {ResultResources.loadPosition} {V("x", "cb,1")} = {x.ToString(_linearUnit)}", nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.3"}");
 
 			if (item.Beta > ProgramProperties.MaxStressUtilization)
@@ -527,11 +527,11 @@ namespace VALDEZO.Printing.Long
 			PageFrame.OutTextRow(topSpace: true);
 			// The formulas use decimal commas, such as 1,5, as written in the standard's notation.
 			// They are printed text only and are not evaluated.
-			PageFrame.Formulas.OutTextRow(g, "V^{0}_{Rk,c,x}=k_{9} \\cdot d_{a} ^{\\alpha} \\cdot l_{f} ^{\\beta} \\cdot \\sqrt{f'_c} \\cdot c_{2}^{1,5}   ", topSpace: false);
+			PageFrame.Formulas.OutTextRow(g, "V^{0}_{Rk,c,x}=k_{9} \\cdot d_{a} ^{\\alpha} \\cdot l_{f} ^{\\beta} \\cdot \\sqrt{f'_c} \\cdot c_{2}^{1,5}   ", nextRow: false);
 			PageFrame.Formulas.OutTextRow(g, _tabs[2], "\\alpha = 0,1 \\cdot \\left( \\frac {l_{f}} {c_{2}} \\right)^{0,5}  \\beta = 0,1 \\cdot \\left( \\frac {d_{a}} {c_{2}} \\right)^{0,2}");
 			CheckPagination(2);
 			PageFrame.OutTextRow(topSpace: true);
-			PageFrame.Formulas.OutTextRow(g, "A_{c,V}^{0}=4,5 \\cdot c_{2}^{2}", topSpace: false);
+			PageFrame.Formulas.OutTextRow(g, "A_{c,V}^{0}=4,5 \\cdot c_{2}^{2}", nextRow: false);
 			PageFrame.Formulas.OutTextRow(g, _tabs[1], "A_{c,V} =\\left [ { \\left( min(c_{1,1}; \\, 1,5 \\cdot  c_{2} \\right)  +  min \\left( c_{1,2}; \\, 1,5 \\cdot  c_{2} \\right) }  \\right ]\\cdot  min \\left( h; \\, 1,5 \\cdot  c_{2} \\right)");
 
 			CheckPagination(2);
@@ -700,7 +700,7 @@ namespace VALDEZO.Printing.Long
 			// The position is the first point load's x plus the governing 90° edge proof's offset,
 			// in the display unit.
 			var x = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + anchorProof.MaxProofs.Vc90_x.dx.Value(_linearUnit), _linearUnit);
-			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.ParallelToEdge}, {ResultResources.Anchor} {proof.Vc90_x.Index + 1}", topSpace: false);
+			PageFrame.OutTextRowf(g, $"{ResultResources.ShearLoad} {ResultResources.Longitudinal}, {ResultResources.ParallelToEdge}, {ResultResources.Anchor} {proof.Vc90_x.Index + 1}", nextRow: false);
 			PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"AS 5216, Clause 7.3.2.3"}");
 
 			PageFrame.OutTextRowf(g, $"{ResultResources.loadPosition} {V("x", "cb,1")} = {x.ToString(_linearUnit)}");

@@ -84,7 +84,7 @@ namespace VALDEZO.Printing.Long
                 CheckPagination(6);
                 PageFrame.OutTextRowf(
                     g,
-                    BoldSt(string.Format
+                    B(string.Format
                            ("{0}",
                             ResultResource.ConnectionBetweenAnchorAndChannel)));
 
@@ -457,7 +457,7 @@ namespace VALDEZO.Printing.Long
                 tensionProof = proofOfBoltTensionList[index];
             PageFrame.OutTextRowf(
                    g,
-                   BoldSt(string.Format
+                   B(string.Format
                    ("{0}",
                        ResultResource.ChannelLipsFailure)));
 

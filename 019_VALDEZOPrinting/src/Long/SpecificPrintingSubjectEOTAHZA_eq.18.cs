@@ -58,7 +58,7 @@ namespace VALDEZO.Printing.Long
 			// top of the section.
 			if (concrete.Beta > ProgramProperties.MaxStressUtilization)
 			{
-				PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, Color.Red);
+				PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", isBold: true, color: Color.Red);
 			}
 			// Starts a new page if fewer than five rows remain, so the header and value row are
 			// not split across pages.

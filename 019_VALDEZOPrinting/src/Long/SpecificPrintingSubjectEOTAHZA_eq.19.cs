@@ -58,7 +58,7 @@ namespace VALDEZO.Printing.Long
             {
 
                 PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>"
-                    , bold: true, color: Color.Red);
+                    , isBold: true, color: Color.Red);
             }
 
 

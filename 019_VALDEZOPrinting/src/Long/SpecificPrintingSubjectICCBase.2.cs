@@ -146,7 +146,7 @@ namespace VALDEZO.Printing.Long
                 // The red "not fulfilled" note goes on the same row, at the current X and row, so
                 // it sits right after the anchor line instead of on a new line.
                 if (maxLoadedAnchor.MaxProofs.N_p.Npn.Beta > ProgramProperties.MaxStressUtilization)
-                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", addStyle: true, color: Color.Red);
+                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", underlined: true, color: Color.Red);
                 
                 m_tableHelper.Print(g, 
                                     new string[]
@@ -210,7 +210,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxLoaded.N_cb.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {loadPosition.ToString(_linearUnit)}", 
                     maxLoadedAnchor.MaxProofs.N_cb.Ncb.Beta < ProgramProperties.MaxStressUtilization);
                 if (maxLoadedAnchor.MaxProofs.N_cb.Ncb.Beta > ProgramProperties.MaxStressUtilization)
-                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", addStyle: true, color: Color.Red);
+                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", underlined: true, color: Color.Red);
                 
                 m_tableHelper.Print(g, 
                                     new String[]
@@ -284,7 +284,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxLoaded.N_sb.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {loadPosition.ToString(_linearUnit)}", 
                     maxLoadedAnchor.MaxProofs.N_sb.Nsb.Beta < ProgramProperties.MaxStressUtilization);
                 if (maxLoadedAnchor.MaxProofs.N_sb.Nsb.Beta > ProgramProperties.MaxStressUtilization)
-                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", addStyle: true, color: Color.Red);
+                    PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", underlined: true, color: Color.Red);
                 
                 // States that the edge distance c1 shown below applies to all anchors. That is why
                 // the c1 value comes from the position geometry (c11) and not from the anchor

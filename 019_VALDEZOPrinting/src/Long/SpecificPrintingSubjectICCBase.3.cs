@@ -42,7 +42,7 @@ namespace VALDEZO.Printing.Long
                 // Anchor indices are zero-based in the proof and printed one-based. The row is
                 // aligned to the first column only while utilization is below the limit; otherwise
                 // the red note below is written onto the same row.
-                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.N_sb90.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", adjustToFirstColumnWithWidth: proofComponents.Nsb90.Beta < ProgramProperties.MaxStressUtilization);
+                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.N_sb90.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", nextRow: proofComponents.Nsb90.Beta < ProgramProperties.MaxStressUtilization);
                 if (proofComponents.Nsb90.Beta > ProgramProperties.MaxStressUtilization)
                 {
                     // The note is placed at the frame's current X and row, so it continues the
@@ -72,7 +72,7 @@ namespace VALDEZO.Printing.Long
             if (maxAnchor.V_cp != null && maxAnchor.V_cp.Proof is IAnchorProofICC)
             {
                 IAnchorProofICC anchor = maxAnchor.V_cp.Proof as IAnchorProofICC;
-                IAnchorConcretePryOutProofComponents proofComponents = anchor.MaxProofs.V_cp;
+                IShearAnchorProofICC proofComponents = anchor.MaxProofs.V_cp;
                 PageFrame.OutTextRow(false);
                 CheckPagination(11);
                 PageFrame.OutTextRowf(g, B($"{ResultResource.ShearLoad} - {ResultResource.ConcretePryOutFailure}"));
@@ -82,7 +82,7 @@ namespace VALDEZO.Printing.Long
                 // The load position uses the pry-out anchor's own dx, so it can differ from the
                 // positions printed in the other sections.
                 Linear effectiveLoadPositionFromEdge = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + proofComponents.dx.Value(_linearUnit), _linearUnit);
-                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cp.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", adjustToFirstColumnWithWidth: proofComponents.Vcp.Beta < ProgramProperties.MaxStressUtilization);
+                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cp.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", nextRow: proofComponents.Vcp.Beta < ProgramProperties.MaxStressUtilization);
                 if (proofComponents.Vcp.Beta > ProgramProperties.MaxStressUtilization)
                 {
                     PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", true, Color.Red);
@@ -126,7 +126,7 @@ namespace VALDEZO.Printing.Long
                     // The offset dx is taken from the V_cb components of the same governing
                     // anchor.
                     Linear effectiveLoadPositionFromEdge = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + proofComponents.dx.Value(_linearUnit), _linearUnit);
-                    PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cb.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", adjustToFirstColumnWithWidth: proofComponents.Vcb.Beta < ProgramProperties.MaxStressUtilization);
+                    PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cb.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", nextRow: proofComponents.Vcb.Beta < ProgramProperties.MaxStressUtilization);
                     if (proofComponents.Vcb.Beta > ProgramProperties.MaxStressUtilization)
                     {
                         PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", true, Color.Red);
@@ -148,7 +148,7 @@ namespace VALDEZO.Printing.Long
             if (maxAnchor.V_cb90 != null && maxAnchor.V_cb90.Proof is IAnchorProofICC)
             {
                 IAnchorProofICC anchor = maxAnchor.V_cb90.Proof as IAnchorProofICC;
-                IAnchorConcreteEdgeFailure90Components proofComponents = anchor.MaxProofs.V_cb90;
+                IShearAnchorProofICC proofComponents = anchor.MaxProofs.V_cb90;
                 PageFrame.OutTextRow(false);
                 CheckPagination(11);
                 // The literal suffix Vcb90 separates this heading from the parallel edge failure
@@ -161,7 +161,7 @@ namespace VALDEZO.Printing.Long
                 Linear effectiveLoadPositionFromEdge = Linear.Create(Position.Loads.Pointloads[0].x[_linearUnit] + proofComponents.dx.Value(_linearUnit), _linearUnit);
                 // The same below-limit rule decides the first-column alignment as in the other
                 // sections.
-                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cb90.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", adjustToFirstColumnWithWidth: proofComponents.Vcb90.Beta < ProgramProperties.MaxStressUtilization);
+                PageFrame.OutTextRowf(g, $"{ResultResource.mostUnfavourableAnchor}: {maxAnchor.V_cb90.Index + 1}, {ResultResource.loadPosition} {V("x", "chb.1")} = {effectiveLoadPositionFromEdge.ToString(_linearUnit)}", nextRow: proofComponents.Vcb90.Beta < ProgramProperties.MaxStressUtilization);
                 if (proofComponents.Vcb90.Beta > ProgramProperties.MaxStressUtilization)
                 {
                     PageFrame.OutTextRowf(g, PageFrame.Current.X, PageFrame.Row, $"  </BOLD/{ResultResource.ProofOfTheChannelIsNotFulfilled}/>", true, Color.Red);

@@ -341,8 +341,8 @@ namespace VALDEZO.Printing.Long
                 // This compares the resistance φ·VssM with the shear load Vua. Vua is printed in
                 // column 7, and its utilisation is printed in column 8.
                 resultTable0.Cells[2, 6].Content = new FormatCell(boltProof.Phi_x_VssM != null ?
-                    getCompareSign(boltProof.Phi_x_VssM.Value,
-                    boltProof.Vua.Value) : "-", PageFrame.Font);
+                    getCompareSign(boltProof.Phi_x_VssM.ValueSI,
+                    boltProof.Vua.ValueSI) : "-", PageFrame.Font);
                 resultTable0.Cells[2, 7].Content = new ValueCell(boltProof.Vua.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
                 // The lever-arm shear utilisation is formatted against a limit of 1.
                 resultTable0.Cells[2, 8].Content = new FormatCell(GetStressText(boltProof.BetaV_ssM, 1), PageFrame.Font);

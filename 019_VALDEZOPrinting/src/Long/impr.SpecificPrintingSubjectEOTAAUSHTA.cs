@@ -44,7 +44,7 @@ namespace VALDEZO.Printing.Long
             // The load position adds the proof's offset dx to the x of the first point load, both
             // in the report's linear unit; for example, 120 mm + 35 mm gives 155 mm. This needs at
             // least one point load.
-            var V0 = Measurement<Linear>.Create(Position.Loads.Pointloads[0].x[this._linearUnit].Value + maxAnchorLC.MaxProofs.V_c.dx.Value(this._linearUnit),
+            var V0 = Linear.Create(Position.Loads.Pointloads[0].x[this._linearUnit] + maxAnchorLC.MaxProofs.V_c.dx.Value(this._linearUnit),
                 this._linearUnit);
 
             // The last argument marks the line as passing only when the utilisation is strictly

@@ -22,6 +22,11 @@ namespace VALDEZO.Printing.Overview
         /// </summary>
         protected PageFrame PageFrame { get; set; }
         /// <summary>
+        /// Prints the overview into the page frame.
+        /// </summary>
+        /// <param name="g">Graphic to be printed on.</param>
+        public abstract void Print(Graphics g);
+        /// <summary>
         /// Prints the lines of a block.
         /// </summary>
         /// <param name="g">Graphic to be printed on.</param>

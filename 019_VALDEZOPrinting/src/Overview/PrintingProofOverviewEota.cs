@@ -24,7 +24,7 @@ namespace VALDEZO.Printing.Overview
         /// Order matters: a new page starts only when more than ten rows are used, so the heading
         /// stays with its blocks.
         /// </summary>
-        public void Print(Graphics g)
+        public override void Print(Graphics g)
         {
             string[] screwProofs = m_blockFactory.GetScrewProofs();
 

@@ -23,7 +23,7 @@ namespace VALDEZO.Printing.Overview
         /// Screw, channel and concrete blocks go through the latex-aware printer; fire and fatigue
         /// blocks use the plain one.
         /// </summary>
-        public void Print(Graphics g)
+        public override void Print(Graphics g)
         {
           string[] screwProofs = m_blockFactory.GetScrewProofs();
 

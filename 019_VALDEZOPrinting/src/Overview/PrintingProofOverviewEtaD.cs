@@ -33,7 +33,7 @@ namespace VALDEZO.Printing.Overview
         /// Performs the printing on <paramref name="g"></paramref>.
         /// </summary>
         /// <param name="g"></param>
-        public void Print(Graphics g)
+        public override void Print(Graphics g)
         {
 
             // The screw lines are built before any page handling, so the decisive proof is already

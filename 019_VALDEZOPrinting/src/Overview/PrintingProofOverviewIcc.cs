@@ -22,7 +22,7 @@ namespace VALDEZO.Printing.Overview
         /// <summary>
         /// Prints only screw, channel and concrete blocks; no fire or fatigue checks appear here.
         /// </summary>
-        public void Print(Graphics g)
+        public override void Print(Graphics g)
         {
           string[] screwProofs = m_blockFactory.GetScrewProofs();
 
