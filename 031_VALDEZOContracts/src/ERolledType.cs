@@ -9,6 +9,10 @@ namespace VALDEZO.Contracts
     public enum ERolledType
     {
         /// <summary>
+        /// No bit set; the rail factories query with None when both bits are chosen.
+        /// </summary>
+        None = 0,
+        /// <summary>
         /// Hot is the first bit and Cold the second.
         /// </summary>
         Hot  = 1,

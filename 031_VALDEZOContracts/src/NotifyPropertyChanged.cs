@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace VALDEZO.Contracts
 {
@@ -26,9 +27,10 @@ namespace VALDEZO.Contracts
 
         /// <summary>
         /// Fires Changing before the field is written and Changed afterward with the old and new
-        /// value; nothing fires when object.Equals reports no change.
+        /// value; nothing fires when object.Equals reports no change. Without a name, the calling
+        /// property's name is used.
         /// </summary>
-        protected void ChangeProperty<T>(ref T source, T newValue, string propertyName)
+        protected void ChangeProperty<T>(ref T source, T newValue, [CallerMemberName] string propertyName = null)
         {
             if (!object.Equals(source, newValue))
             {

@@ -1,5 +1,6 @@
 using VALDEZO.Contracts;
 using VALDEZO.Services;
+using System.Windows;
 using System.Windows.Input;
 using SellaVia.WPF.Controlls;
 
@@ -77,6 +78,57 @@ namespace VALDEZO.Windows.Commands
 
         public static readonly RoutedUICommand cmdShowCENHints = new RoutedUICommand("CENHints", "cmdShowCENHints", typeof(CommandProvider));
 
+        /// <summary>
+        /// The file, print, delete and help commands are the framework's application commands, the
+        /// ones the host's view model binds for the same jobs, so their key gestures apply too. The
+        /// main window handles them; help reaches the class binding of the help file.
+        /// </summary>
+        public static readonly RoutedUICommand cmdNew = ApplicationCommands.New;
+
+        public static readonly RoutedUICommand cmdOpen = ApplicationCommands.Open;
+
+        public static readonly RoutedUICommand cmdSave = ApplicationCommands.Save;
+
+        public static readonly RoutedUICommand cmdSaveAs = ApplicationCommands.SaveAs;
+
+        public static readonly RoutedUICommand cmdClose = ApplicationCommands.Close;
+
+        public static readonly RoutedUICommand cmdPrint = ApplicationCommands.Print;
+
+        public static readonly RoutedUICommand cmdPrintPreview = ApplicationCommands.PrintPreview;
+
+        /// <summary>
+        /// Deletes the calculation results.
+        /// </summary>
+        public static readonly RoutedUICommand cmdDelete = ApplicationCommands.Delete;
+
+        public static readonly RoutedUICommand cmdIntegratedHelp = ApplicationCommands.Help;
+
+        /// <summary>
+        /// The main window names these commands differently from the host; both names are the same
+        /// instance, so one binding serves either.
+        /// </summary>
+        public static readonly RoutedUICommand cmdContact = cmdContacts;
+
+        public static readonly RoutedUICommand cmdControlLog = cmdLog;
+
+        public static readonly RoutedUICommand cmdPageSettings = cmdpageSettings;
+
+        public static readonly RoutedUICommand cmdLoadWizard = cmdShowLoadWizard;
+
         #endregion Commands
+
+        #region Ctors
+
+        /// <summary>
+        /// Dialogs bind cmdClose to Escape without a binding of their own, so any window closes
+        /// itself on it.
+        /// </summary>
+        static CommandProvider()
+        {
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(cmdClose, (sender, e) => ((Window)sender).Close()));
+        }
+
+        #endregion Ctors
     }
 }

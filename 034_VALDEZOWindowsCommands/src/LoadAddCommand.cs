@@ -14,7 +14,7 @@ namespace VALDEZO.Windows.Commands
     {
         #region Fields
 
-        private IViewController m_viewController;
+        private VALDEZO.Contracts.IViewController m_viewController;
         private IPosition m_position;
 
         #endregion Fields
@@ -23,7 +23,7 @@ namespace VALDEZO.Windows.Commands
 
         public LoadAddCommand()
         {
-            ViewController = ApplicationServices.getService<IViewController>();
+            ViewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
             FactoryService = ApplicationServices.getService<IFactoryService>();
         }
 
@@ -31,7 +31,7 @@ namespace VALDEZO.Windows.Commands
 
         #region Properties
 
-        private IViewController ViewController
+        private VALDEZO.Contracts.IViewController ViewController
         {
             get { return m_viewController; }
             set
@@ -101,7 +101,7 @@ namespace VALDEZO.Windows.Commands
         {
             // Characteristic positions get a characteristic load; every other load type gets a
             // design load.
-            if (Position.Loads.LoadType == ELoadType.Characteristic)
+            if (Position.Loads.LoadType == ELoadType.characteristic)
             {
                 return FactoryService.createCharacteristicLoad();
             }

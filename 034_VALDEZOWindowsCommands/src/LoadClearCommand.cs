@@ -15,7 +15,7 @@ namespace VALDEZO.Windows.Commands
     {
         #region Fields
 
-        private IViewController m_viewController;
+        private VALDEZO.Contracts.IViewController m_viewController;
         private IPosition m_position;
 
         #endregion Fields
@@ -24,14 +24,14 @@ namespace VALDEZO.Windows.Commands
 
         public LoadClearCommand()
         {
-            ViewController = ApplicationServices.getService<IViewController>();
+            ViewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
         }
 
         #endregion Ctors
 
         #region Properties
 
-        private IViewController ViewController
+        private VALDEZO.Contracts.IViewController ViewController
         {
             get { return m_viewController; }
             set

@@ -13,7 +13,7 @@ namespace VALDEZO.Windows.Commands
     /// Stores the edited position into the current component, either as a new entry or replacing an
     /// existing one. It attaches to the view controller to follow renames.
     /// </summary>
-    public class PositionApplyCommand : ICommand, IView
+    public class PositionApplyCommand : System.Windows.Input.ICommand, IView
     {
         #region Fields
 
@@ -27,7 +27,7 @@ namespace VALDEZO.Windows.Commands
         {
             m_elementService = ApplicationServices.getService<IDataElementService>();
 
-            IViewController viewController = ApplicationServices.getService<IViewController>();
+            VALDEZO.Contracts.IViewController viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
             if (viewController != null)
                 viewController.Attach(this);
         }
@@ -48,7 +48,7 @@ namespace VALDEZO.Windows.Commands
         {
             // Null falls back to the current view model, so callers need not pass the position.
             if (parameter == null)
-                parameter = ApplicationServices.getService<IViewController>().Model;
+                parameter = ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model;
 
             // A model that is not a StructureElement arrives as null.
             Execute(parameter as StructureElement);
@@ -76,7 +76,7 @@ namespace VALDEZO.Windows.Commands
             IOptionService optionService = ApplicationServices.getService<IOptionService>();
             StructureData root = m_elementService.Root;
 
-            IViewController viewController = ApplicationServices.getService<IViewController>();
+            VALDEZO.Contracts.IViewController viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
 
             IPosition position = parameter as IPosition;
 
@@ -84,7 +84,7 @@ namespace VALDEZO.Windows.Commands
             // matching an existing entry.
             switch (optionService.CreatePositions.Value)
             {
-                case ECreatePositionsWith.SamePosition:
+                case ECreatePositionsWith.SeperateButton:
 
                     // When a position is selected, it is renamed and replaced in place instead of
                     // adding a new entry.
@@ -203,8 +203,8 @@ namespace VALDEZO.Windows.Commands
 
         /// <summary>
         /// Copies the selected rail and bolt names from the calculation service and derives the
-        /// status. Neither selected gives NotCalculated; otherwise Ok if the calculation succeeded,
-        /// else CheckNotes. Called before every add or replace so the stored entry carries these
+        /// status. Neither selected gives None; otherwise OK if the calculation succeeded,
+        /// else NotErrorFree. Called before every add or replace so the stored entry carries these
         /// values.
         /// </summary>
         private void RefreshResults(IPosition position)
@@ -220,15 +220,15 @@ namespace VALDEZO.Windows.Commands
 
                 if (calcService.SelectedRail == null && calcService.SelectedBolt == null)
                 {
-                    position.Status = EPositionStatus.NotCalculated;
+                    position.Status = EPositionStatus.None;
                 }
                 else if (calcService.IsSuccessful)
                 {
-                    position.Status = EPositionStatus.Ok;
+                    position.Status = EPositionStatus.OK;
                 }
                 else
                 {
-                    position.Status = EPositionStatus.CheckNotes;
+                    position.Status = EPositionStatus.NotErrorFree;
                 }
             }
         }

@@ -79,7 +79,7 @@ namespace VALDEZO.Windows.Commands
                 // ShowDialog returns false or null on cancel; both export nothing.
                 if (saveFileDialog.ShowDialog().GetValueOrDefault())
                 {
-                    m_printingService.PrintImage(EPrintSubject.CurrentSketch, saveFileDialog.FileName);
+                    m_printingService.PrintImage(EPrintSubject.Result, saveFileDialog.FileName);
                 }
             }
         }

@@ -59,7 +59,7 @@ namespace VALDEZO.Windows.Commands
             // k is 5 by default and 1 under the CEN design code; it is passed to RoundCommonFactor
             // before the value is stored.
             int k = 5;
-            if (m_position.Common.DesignCode.Equals(EDesignCode.CEN))
+            if (m_position.Common.DesignCode.Equals(EDesignCode.ETAD))
                 k = 1;
 
             val = val.RoundCommonFactor(k);

@@ -49,7 +49,7 @@ namespace VALDEZO.Windows.Commands
                 if (saveFileDialog.ShowDialog() == true)
                 {
                     // Only reached when the user confirms the dialog; cancelling exports nothing.
-                    m_printingService.PrintPdf(EPrintSubject.tape, saveFileDialog.FileName);
+                    m_printingService.PrintPdf(EPrintSubject.Result, saveFileDialog.FileName);
                 }
             }
         }

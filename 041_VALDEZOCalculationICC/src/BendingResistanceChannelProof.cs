@@ -22,7 +22,7 @@ namespace VALDEZO.Calculation.ICC
             {
                 // A zero design resistance gives -1 instead of dividing by zero, and IsSuccessful
                 // treats a negative beta as failed.
-                if (Phi_x_Msflex.Value[PointMoment.Nm] == 0)
+                if (Phi_x_Msflex.Value(PointMoment.Nm) == 0)
                     return -1;
                 return maxMEd / Phi_x_Msflex;
             }

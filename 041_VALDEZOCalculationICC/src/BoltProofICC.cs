@@ -91,9 +91,9 @@ namespace VALDEZO.Calculation.ICC
             {
                 if (_VssM == null)
                     return 0;
-                // Bracket13x13 checks the resultant shear against the moment capacity; other
+                // TOS brackets check the resultant shear against the moment capacity; other
                 // brackets check only the y shear.
-                return (bracketType == EFixture.Bracket13x13 ? _Vbua : _Vua_y) / Phi_x_VssM;
+                return (bracketType == EFixture.TOS ? _Vbua : _Vua_y) / Phi_x_VssM;
             }
         }
         public IBolt Bolt

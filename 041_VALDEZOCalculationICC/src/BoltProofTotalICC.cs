@@ -105,7 +105,7 @@ namespace VALDEZO.Calculation.ICC
             boltList = boltList.Where(n => n.Values != null);
 
             //  Festigkeitklasse der Schraube
-            if (position.Bolt.StrengthClass != EBoltStrengthClass.Undefined)
+            if (position.Bolt.StrengthClass != EBoltStrengthClass.None)
                 boltList = boltList.Where(n => n.Values.StrengthClass == position.Bolt.StrengthClass);
 
             return boltList.ToList();
@@ -156,7 +156,7 @@ namespace VALDEZO.Calculation.ICC
                         // loads, of each load's largest passing diameter. For example, loads with
                         // largest passing diameters of 16 and 12 mm give 12 mm.
                         if (maxBoltDiameterforProofIsSuccessful == null || maxBoltDiameterforProofIsSuccessful > diameter)
-                            maxBoltDiameterforProofIsSuccessful = Linear.Create(diameter.Value[Linear.mm], Linear.mm);
+                            maxBoltDiameterforProofIsSuccessful = Linear.Create(diameter.Value(Linear.mm), Linear.mm);
                     }
 
 
@@ -171,14 +171,14 @@ namespace VALDEZO.Calculation.ICC
                         maxBeta = beta;
                     }
                     else if (this.selectedBoltProofDiameter < boltProof.Bolt.Geometry.Diameter ||
-                        (Math.Abs(selectedBoltProofDiameter.Value[Linear.mm] - boltProof.Bolt.Geometry.Diameter.Value[Linear.mm]) < 0.0001 && beta > maxBeta))
+                        (Math.Abs(selectedBoltProofDiameter.Value(Linear.mm) - boltProof.Bolt.Geometry.Diameter.Value(Linear.mm)) < 0.0001 && beta > maxBeta))
                     {
                         selectedBoltProof = boltProof;
                         selectedBoltProofDiameter.ValueSI = selectedBoltProof.Bolt.Geometry.Diameter.ValueSI;
                         selectedBoltProofIndex = index;
                         // After a strictly larger diameter is taken, the diameters now match, so
                         // maxBeta is reset to this load's beta and later ties compare against it.
-                        if (Math.Abs(selectedBoltProofDiameter.Value[Linear.mm] - boltProof.Bolt.Geometry.Diameter.Value[Linear.mm]) < 0.0001)
+                        if (Math.Abs(selectedBoltProofDiameter.Value(Linear.mm) - boltProof.Bolt.Geometry.Diameter.Value(Linear.mm)) < 0.0001)
                             maxBeta = beta;
                     }
                 }
@@ -208,7 +208,7 @@ namespace VALDEZO.Calculation.ICC
                         maxdiameter = boltList[index].Geometry.Diameter;
                 }
 
-                var infos = boltList.Where(n => Math.Abs(n.Geometry.Diameter.Value[Linear.mm] - maxdiameter.Value[Linear.mm]) < 0.0001);
+                var infos = boltList.Where(n => Math.Abs(n.Geometry.Diameter.Value(Linear.mm) - maxdiameter.Value(Linear.mm)) < 0.0001);
                 // Max throws on an empty sequence. Calculate returns early when boltList is empty,
                 // so infos holds at least the bolt that set maxdiameter.
                 EBoltStrengthClass sc = infos.Max(m => m.Values.StrengthClass);
@@ -221,7 +221,7 @@ namespace VALDEZO.Calculation.ICC
                 isSuccessful = true;
                 // On success the minimum passing diameter is the governing selected diameter,
                 // because a smaller one would fail some load.
-                minBoltDiameterforProofIsSuccessful = Linear.Create(selectedBoltProof.Bolt.Geometry.Diameter.Value[Linear.mm], Linear.mm);
+                minBoltDiameterforProofIsSuccessful = Linear.Create(selectedBoltProof.Bolt.Geometry.Diameter.Value(Linear.mm), Linear.mm);
             }
         }
 

@@ -34,7 +34,7 @@ namespace VALDEZO.Calculation.ICC
             {
                 // Point loads are matched by x within 0.001 mm. Neighbours are taken by list
                 // order, so Pointloads must be sorted by x.
-                if (System.Math.Abs(model.Pointloads[i].x[Linear.mm] - x.Value[Linear.mm]) < 0.001)
+                if (System.Math.Abs(model.Pointloads[i].x[Linear.mm] - x.Value(Linear.mm)) < 0.001)
                 {
                     index = i;
                     break;
@@ -42,14 +42,14 @@ namespace VALDEZO.Calculation.ICC
             }
 
             // Abstand der Schaubenköpfe unterschreitet den Mindestabstand von 2,6667*d
-            double min = 2.6666666666666665 * bolt.Geometry.Diameter.Value[Linear.mm];
+            double min = 2.6666666666666665 * bolt.Geometry.Diameter.Value(Linear.mm);
             // If no load matches x, index stays -1. The second clause then compares Pointloads[0]
             // with Pointloads[-1] and throws.
             if (index > 0 && model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm] < min - 0.01
                 || index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < min - 0.01)
             {
                 Linear m = Linear.Create(min, Linear.mm);
-                messageList.Add(new ValidationMessage(EValidationMessageID.undefined, EValidationMessageType.BoltDistanceLowerMinimum,
+                messageList.Add(new ValidationMessage((EValidationMessageID)(-1), EValidationMessageType.Error,
                     string.Format(CommonResources.TheBoltDistanceBetweenTheBoltsMustBeAtLeas,
                         m.ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol)));
             }
@@ -57,7 +57,7 @@ namespace VALDEZO.Calculation.ICC
 
             bool boltDistanceLowerMinimum = false;
             for (int i = 0; i < messageList.Count; i++)
-                if (messageList[i].Type == EValidationMessageType.BoltDistanceLowerMinimum)
+                if (messageList[i].Type == EValidationMessageType.Error)
                 {
                     boltDistanceLowerMinimum = true;
                     break;

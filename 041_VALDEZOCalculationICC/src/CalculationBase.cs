@@ -247,21 +247,21 @@ namespace VALDEZO.Calculation.ICC
             // other type leaves the strategies' earlier values in place.
             switch (position.Loads.LoadCorridor.LoadCorridorType)
             {
-                case ELoadCorridorType.LinearPeel:
+                case ELoadCorridorType.DefinedAdjustment:
                     movementLoadsStrategy.MaxLoadMovement = position.Loads.LoadCorridor.maxLoadMovement[Linear.mm];
                     movementLoadsStrategy.IntermediateStepWidth = position.Loads.LoadCorridor.loadMovementIntermediateStepWidth[Linear.mm];
 
                     bendingResistanceStrategy.MaxLoadMovement = position.Loads.LoadCorridor.maxLoadMovement[Linear.mm];
                     bendingResistanceStrategy.IntermediateStepWidth = position.Loads.LoadCorridor.loadMovementIntermediateStepWidth[Linear.mm];
                     break;
-                case ELoadCorridorType.UprooteBending:
+                case ELoadCorridorType.FullVariability:
                     movementLoadsStrategy.MaxLoadMovement = double.MaxValue;
                     movementLoadsStrategy.IntermediateStepWidth = 10.0;
 
                     bendingResistanceStrategy.MaxLoadMovement = double.MaxValue;
                     bendingResistanceStrategy.IntermediateStepWidth = 10.0;
                     break;
-                case ELoadCorridorType.RectangularLoad:
+                case ELoadCorridorType.PrecisePositioning:
                     movementLoadsStrategy.MaxLoadMovement = 0.0;
                     movementLoadsStrategy.IntermediateStepWidth = 0.0;
 
@@ -290,10 +290,10 @@ namespace VALDEZO.Calculation.ICC
             foreach (IRail rail in rails)
             {
                 validationProofStrategy.Proof(position, rail, CalculationModel);
-                // A rail is dropped when its validation proof reports too little slot or no
-                // marking; any other message keeps it in the list.
-                if (rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Any(n => n.ID == Contracts.MessageHandling.EMessageID.SLOT_INSUFFICIENT ||
-                                                                                           n.ID == Contracts.MessageHandling.EMessageID.RAIL_NOT_MARKED))
+                // A rail is dropped when its validation proof reports too small a component thickness or a
+                // longitudinal force; any other message keeps it in the list.
+                if (rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Any(n => n.ID == (int)EValidationMessageID.minComponentThickness ||
+                                                                                           n.ID == (int)EValidationMessageID.LongitudinalForceIsNotPermitted))
                     removeList.Add(rail);
             }
 

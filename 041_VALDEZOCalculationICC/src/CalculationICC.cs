@@ -177,9 +177,9 @@ namespace VALDEZO.Calculation.ICC
 		{
 			EBoltMaterial material = position.Bolt.Material;
 			// S235JR and S275JR count as one group, so a position in either matches bolts of both.
-			if (material == EBoltMaterial.EN10025_S235JR || material == EBoltMaterial.EN10025_S275JR)
+			if (material == EBoltMaterial.GV || material == EBoltMaterial.FV)
 			{
-				return bolt.Values.Material == EBoltMaterial.EN10025_S275JR || bolt.Values.Material == EBoltMaterial.EN10025_S235JR;
+				return bolt.Values.Material == EBoltMaterial.FV || bolt.Values.Material == EBoltMaterial.GV;
 			}
 			return bolt.Values.Material == position.Bolt.Material;
 		}

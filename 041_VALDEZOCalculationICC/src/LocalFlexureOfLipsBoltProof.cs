@@ -63,8 +63,8 @@ namespace VALDEZO.Calculation.ICC
 
 			// A bolt distance and s_chb of -1 mm mean not yet set; the side spacings start at
 			// double.MaxValue so an unset side never fails the spacing check.
-			boltDistance.Value[Linear.mm] = -1;
-			schb.Value[Linear.mm] = -1;
+			boltDistance[Linear.mm] = -1;
+			schb[Linear.mm] = -1;
 			ssl.ValueSI = double.MaxValue;
 			ssr.ValueSI = double.MaxValue;
 
@@ -142,8 +142,8 @@ namespace VALDEZO.Calculation.ICC
 		/// <summary>
 		/// Prüft, ob die Schraubenabstände eingehalten werden.
 		/// </summary>
-		public bool IsBoltDistanceSuccessful => s_sl.Value[Linear.mm] >= min_s_s.Value[Linear.mm] &&
-												s_sr.Value[Linear.mm] >= min_s_s.Value[Linear.mm];
+		public bool IsBoltDistanceSuccessful => s_sl.Value(Linear.mm) >= min_s_s.Value(Linear.mm) &&
+												s_sr.Value(Linear.mm) >= min_s_s.Value(Linear.mm);
 
 		public double Lambda_Vsl { get => lambda_sl; internal set => lambda_sl = value; }
 

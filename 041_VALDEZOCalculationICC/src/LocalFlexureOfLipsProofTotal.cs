@@ -26,7 +26,7 @@ namespace VALDEZO.Calculation.ICC
 		/// </summary>
 		private int DiameterKey(Linear diameter)
 		{
-			return (int)(diameter.Value[Linear.mm] * 100);
+			return (int)(diameter.Value(Linear.mm) * 100);
 		}
 
 		/// <summary>

@@ -216,10 +216,10 @@ namespace VALDEZO.Calculation.ICC
             VcbTemp.Psi_coV = Psi_coV(bch, c1, c21, c22);
 
             switch (crackedConcrete) {
-                case ECrackedConcreteType.NotCracked:
+                case ECrackedConcreteType.NonCracked:
                     switch (concreteEdgeFailureType) {
-                        case EConcreteEdgeFailureType.Shear: VcbTemp.Psi_cV = 1.2; break;
-                        case EConcreteEdgeFailureType.SplittingOfConcrete: VcbTemp.Psi_cV = 1.4; break;
+                        case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: VcbTemp.Psi_cV = 1.2; break;
+                        case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: VcbTemp.Psi_cV = 1.4; break;
                         default: VcbTemp.Psi_cV = 1; break;
                     }
                     break;
@@ -328,10 +328,10 @@ namespace VALDEZO.Calculation.ICC
 
 
             switch (crackedConcrete) {
-                case ECrackedConcreteType.NotCracked:
+                case ECrackedConcreteType.NonCracked:
                     switch (concreteEdgeFailureType) {
-                        case EConcreteEdgeFailureType.Shear: Vcb90.Psi_cV = 1.2; break;
-                        case EConcreteEdgeFailureType.SplittingOfConcrete: Vcb90.Psi_cV = 1.4; break;
+                        case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: Vcb90.Psi_cV = 1.2; break;
+                        case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: Vcb90.Psi_cV = 1.4; break;
                         default: Vcb90.Psi_cV = 1; break;
                     }
                     break;

@@ -73,15 +73,15 @@ namespace VALDEZO.Calculation.ICC
 
             // anchorIndex must be a valid index into both anchorTensionLoads and anchorPositions,
             // and both lists must be in the same anchor order.
-            proof.Na_ua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Na_ua[Pointload.N] = anchorTensionLoads[anchorIndex];
 
-            proof.Nsa.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
-            proof.Nsa.Nsa.Value[Pointload.N] = valueKernel.getNsa(rail.Profile.Name, rail.Properties.Material).Value[Pointload.N];
+            proof.Nsa.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Nsa.Nsa[Pointload.N] = valueKernel.getNsa(rail.Profile.Name, rail.Properties.Material).Value(Pointload.N);
 
             ((NsaProof)proof.Nsa).Phi_Nsa = valueKernel.getPhiNsa(rail.Profile.Name, rail.Properties.Material);
 
-            proof.Nsc.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
-            proof.Nsc.Nsc.Value[Pointload.N] = valueKernel.getNsc(rail.Profile.Name, rail.Properties.Material).Value[Pointload.N];
+            proof.Nsc.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Nsc.Nsc[Pointload.N] = valueKernel.getNsc(rail.Profile.Name, rail.Properties.Material).Value(Pointload.N);
 
             ((NscProof)proof.Nsc).Phi_Nsc = valueKernel.getPhiNsc(rail.Profile.Name, rail.Properties.Material);
 
@@ -95,14 +95,14 @@ namespace VALDEZO.Calculation.ICC
             // null, matching how CalculationNcb treats them.
             if (!rail.Profile.Name.Contains(" R"))
             {
-                proof.Npn.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
+                proof.Npn.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
 
                 switch (crackedConcrete)
                 {
                     case ECrackedConcreteType.Cracked:
                         ((NpnProof)proof.Npn).Psi_cp = 1;
                         break;
-                    case ECrackedConcreteType.Uncracked:
+                    case ECrackedConcreteType.NonCracked:
                         ((NpnProof)proof.Npn).Psi_cp = 1 * 1.4;
                         break;
                 }
@@ -112,13 +112,13 @@ namespace VALDEZO.Calculation.ICC
                 bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
                 ((NpnProof)proof.Npn).Phi_pn = 0.7;
 
-                ((NpnProof)proof.Npn).Abrg.Value[Surface.mm2] = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value[Surface.mm2];
-                ((NpnProof)proof.Npn).fc.Value[Distributedload.MPa] = fc;
+                ((NpnProof)proof.Npn).Abrg[Surface.mm2] = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value(Surface.mm2);
+                ((NpnProof)proof.Npn).fc[Distributedload.MPa] = fc;
 
-                ((NpnProof)proof.Npn).Np.Value[Pointload.N] = 8d * ((NpnProof)proof.Npn).Abrg.Value[Surface.mm2] * fc;
+                ((NpnProof)proof.Npn).Np[Pointload.N] = 8d * ((NpnProof)proof.Npn).Abrg.Value(Surface.mm2) * fc;
                 // Np = 8 * Abrg * fc. For example, Abrg = 200 mm2 and fc = 30 MPa give 48000 N, or
                 // 67200 N in uncracked concrete (factor 1.4).
-                proof.Npn.Npn.Value[Pointload.N] = validation ? ((NpnProof)proof.Npn).Psi_cp * ((NpnProof)proof.Npn).Np.Value[Pointload.N] : 0;
+                proof.Npn.Npn[Pointload.N] = validation ? ((NpnProof)proof.Npn).Psi_cp * ((NpnProof)proof.Npn).Np.Value(Pointload.N) : 0;
             }
             else
             {
@@ -354,14 +354,14 @@ namespace VALDEZO.Calculation.ICC
             // Otherwise Ncb is 0.
             bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
 
-            proof.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
             proof.Phi_Ncb = valueKernel.getPhiNcb(rail.Profile.Name, rail.Properties.Material);
 
-            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value[Linear.mm];
+            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value(Linear.mm);
             // Example: hef = 100 gives 0.5556^0.15 = 0.9156, rounded to two places as 0.92.
             double f_hef = Math.Round(Math.Pow(hef / 180, 0.15), 2);
             // factor lambdaA for lightweight concrete
-            proof.Nb.Value[Pointload.N] = 10 * lambdaA * f_hef * Math.Sqrt(fc) * Math.Pow(hef, 1.5);
+            proof.Nb[Pointload.N] = 10 * lambdaA * f_hef * Math.Sqrt(fc) * Math.Pow(hef, 1.5);
             // Psi_sN sets s_cr_N and Psi_edN sets c_cr_N. Both must run before the Psi_cpN line,
             // which reads c_cr_N.
             proof.Psi_sN = Psi_sN(hef, anchorPositions, anchorTensionLoads, anchorIndex);
@@ -374,13 +374,13 @@ namespace VALDEZO.Calculation.ICC
                 case ECrackedConcreteType.Cracked:
                     proof.Psi_cN = 1;
                     break;
-                case ECrackedConcreteType.Uncracked:
+                case ECrackedConcreteType.NonCracked:
                     proof.Psi_cN = 1.25;
                     break;
             }
 
             proof.Psi_cpN = 1;
-            if (crackedConcrete == ECrackedConcreteType.Uncracked)
+            if (crackedConcrete == ECrackedConcreteType.NonCracked)
             {
                 // set very high value in case of no edge distance in direction from rail anchor to the edge
                 double val_c11 = c11 < 0 ? 1E305 : c11;
@@ -391,10 +391,10 @@ namespace VALDEZO.Calculation.ICC
                 proof.Psi_cpN = Math.Min(1, Math.Max(c_cr_N / val_x, Math.Min(Math.Min(Math.Min(val_c11, val_c12), c21), c22) / val_x));
             }
 
-            proof.Ncb.Value[Pointload.N] = (validation == true ? proof.Nb.Value[Pointload.N] * proof.Psi_sN * proof.Psi_edN * proof.Psi_coN * proof.Psi_cN * proof.Psi_cpN : 0);
+            proof.Ncb[Pointload.N] = (validation == true ? proof.Nb.Value(Pointload.N) * proof.Psi_sN * proof.Psi_edN * proof.Psi_coN * proof.Psi_cN * proof.Psi_cpN : 0);
 
-            proof.S_cr_N.Value[Linear.mm] = s_cr_N;
-            proof.C_cr_N.Value[Linear.mm] = c_cr_N;
+            proof.S_cr_N[Linear.mm] = s_cr_N;
+            proof.C_cr_N[Linear.mm] = c_cr_N;
         }
         /// <summary>
         /// Calculation for Nsb
@@ -417,7 +417,7 @@ namespace VALDEZO.Calculation.ICC
         {
             NsbProof proof = tensionProof.Nsb as NsbProof;
 
-            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value[Linear.mm];
+            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value(Linear.mm);
 
             // Side-face blowout is checked only when there is an edge at c11 and hef > 2 * c11.
             // Otherwise Nsb is null.
@@ -429,12 +429,12 @@ namespace VALDEZO.Calculation.ICC
 
             bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
 
-            proof.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
             proof.Phi_Nc = valueKernel.getPhiNcb(rail.Profile.Name, rail.Properties.Material);
 
-            double Abrg = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value[Surface.mm2];
+            double Abrg = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value(Surface.mm2);
             // factor lambdaA for lightweight concrete
-            proof.N0sb.Value[Pointload.N] = 10.63 * lambdaA * c11 * Math.Sqrt(Abrg) * Math.Sqrt(fc);
+            proof.N0sb[Pointload.N] = 10.63 * lambdaA * c11 * Math.Sqrt(Abrg) * Math.Sqrt(fc);
             // Example: c11 = 50 mm gives a critical spacing of 200 mm and a critical edge distance
             // of 100 mm.
             double s_cr_Nb = 4 * c11;
@@ -488,15 +488,15 @@ namespace VALDEZO.Calculation.ICC
                 case ECrackedConcreteType.Cracked:
                     proof.Psi_c_Nb = 1;
                     break;
-                case ECrackedConcreteType.Uncracked:
+                case ECrackedConcreteType.NonCracked:
                     proof.Psi_c_Nb = 1.25;
                     break;
             }
 
-            proof.Nsb.Value[Pointload.N] = (validation == true ? proof.N0sb.Value[Pointload.N] * proof.Psi_s_Nb * proof.Psi_g_Nb * proof.Psi_co_Nb * proof.Psi_h_Nb * proof.Psi_c_Nb : 0);
+            proof.Nsb[Pointload.N] = (validation == true ? proof.N0sb.Value(Pointload.N) * proof.Psi_s_Nb * proof.Psi_g_Nb * proof.Psi_co_Nb * proof.Psi_h_Nb * proof.Psi_c_Nb : 0);
 
-            proof.s_cr_Nb.Value[Linear.mm] = s_cr_Nb;
-            proof.c_cr_Nb.Value[Linear.mm] = c_cr_Nb;
+            proof.s_cr_Nb[Linear.mm] = s_cr_Nb;
+            proof.c_cr_Nb[Linear.mm] = c_cr_Nb;
         }
         /// <summary>
         /// Calculation for Nsb only for failure with dowels perpendicular to c1
@@ -541,7 +541,7 @@ namespace VALDEZO.Calculation.ICC
 
 
 
-            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value[Linear.mm];
+            double hef = valueKernel.getHef(rail, rail.Properties.Material).Value(Linear.mm);
 
             // As with Nsb, the check applies only if the edge exists and hef > 2 * c_diff.
             if (c_diff < 0 || hef <= (2 * c_diff))
@@ -554,12 +554,12 @@ namespace VALDEZO.Calculation.ICC
 
             NsbProof90 proof = tensionProof.Nsb90 as NsbProof90;
 
-            proof.Nua.Value[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
             proof.Phi_Nc = valueKernel.getPhiNcb(rail.Profile.Name, rail.Properties.Material);
 
-            double Abrg = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value[Surface.mm2];
+            double Abrg = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value(Surface.mm2);
             // factor lambdaA for lightweight concrete
-            proof.N0sb.Value[Pointload.N] = 10.63 * lambdaA * c_diff * Math.Sqrt(Abrg) * Math.Sqrt(fc);
+            proof.N0sb[Pointload.N] = 10.63 * lambdaA * c_diff * Math.Sqrt(Abrg) * Math.Sqrt(fc);
 
             double c_cr_Nb = 4 * c_diff;
 
@@ -599,17 +599,17 @@ namespace VALDEZO.Calculation.ICC
                 case ECrackedConcreteType.Cracked:
                     proof.Psi_c_Nb = 1;
                     break;
-                case ECrackedConcreteType.Uncracked:
+                case ECrackedConcreteType.NonCracked:
                     proof.Psi_c_Nb = 1.25;
                     break;
             }
 
             // Unlike Nsb, no spacing or group factors are applied, because only a single end
             // anchor is considered.
-            proof.Nsb.Value[Pointload.N] = (validation == true ? proof.N0sb.Value[Pointload.N] * proof.Psi_co_Nb * proof.Psi_h_Nb * proof.Psi_c_Nb : 0);
+            proof.Nsb[Pointload.N] = (validation == true ? proof.N0sb.Value(Pointload.N) * proof.Psi_co_Nb * proof.Psi_h_Nb * proof.Psi_c_Nb : 0);
 
-            proof.s_cr_Nb.Value[Linear.mm] = c_cr_Nb;
-            proof.c_cr_Nb.Value[Linear.mm] = s_cr_N;
+            proof.s_cr_Nb[Linear.mm] = c_cr_Nb;
+            proof.c_cr_Nb[Linear.mm] = s_cr_N;
         }
         #endregion
 

@@ -24,7 +24,7 @@ namespace VALDEZO.Calculation.ICC
 
         public void Proof(IRail rail, ICalculationModel model)
         {
-            IPosition position = (((IController)applicationService.GetService<IViewController>()).Model as IPosition);
+            IPosition position = (((IController)applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition);
 
             double d0 = 0;
             if (rail.Anchors[0].Properties.Geometry is IAnchorGeometryI tempF)
@@ -99,7 +99,7 @@ namespace VALDEZO.Calculation.ICC
 
             double t = position.Geometry.ComponentThickness[Linear.mm];
 
-            double lambda = position.Material.ConcreteWeight == EConcreteWeight.NormalWeight ? 1 : position.Material.ModificationFactorLambda;
+            double lambda = position.Material.ConcreteWeight == EConcreteWeight.Normal ? 1 : position.Material.ModificationFactorLambda;
 
             double Vb_x1 = Math.Min(3.7, 0.6 * Math.Pow(ARed / d0, 0.2) * Math.Sqrt(d0)) * lambda * Math.Sqrt(fck) * Math.Pow(cc, 1.5);
             // Number of sliding groups of numOfAnchorGroup consecutive anchors; for 5 anchors in
@@ -134,23 +134,23 @@ namespace VALDEZO.Calculation.ICC
                 case ECrackedConcreteType.Cracked:
                     switch (position.Material.ConcreteEdgeFailureType)
                     {
-                        case EConcreteEdgeFailureType.SingleAnchor:
+                        case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                             Psi_cV = 1;
                             break;
-                        case EConcreteEdgeFailureType.MultiAnchor:
+                        case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                             Psi_cV = 1.2;
                             break;
-                        case EConcreteEdgeFailureType.Stirrups200:
+                        case EConcreteEdgeFailureType.CalculatedReinforcement:
                             Psi_cV = 1.4;
                             break;
-                        case EConcreteEdgeFailureType.Stirrups100:
+                        case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                             Psi_cV = 1.4;
                             break;
                         default:
                             break;
                     }
                     break;
-                case ECrackedConcreteType.UnCracked:
+                case ECrackedConcreteType.NonCracked:
                     Psi_cV = 1.4;
                     break;
                 default:

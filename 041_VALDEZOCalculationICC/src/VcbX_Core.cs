@@ -37,7 +37,7 @@ namespace VALDEZO.Calculation.ICC
 
         public void Proof(IRail rail, ICalculationModel model)
         {
-            IPosition positionBase = ((IController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            IPosition positionBase = ((IController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
 
             #region Berechnung Beta für von der Kante wegweisende Kräfte
 
@@ -183,7 +183,7 @@ namespace VALDEZO.Calculation.ICC
 
             // Only lightweight concrete applies the lambda modification factor; normal-weight
             // concrete uses 1.
-            double phi_cracked = (positionBase.Material.ConcreteWeight == EConcreteWeight.NotLeicht) ? 1 : positionBase.Material.ModificationFactorLambda;
+            double phi_cracked = (positionBase.Material.ConcreteWeight == EConcreteWeight.Normal) ? 1 : positionBase.Material.ModificationFactorLambda;
 
             // VCONCRERE_BOLT_X - Vb (A.5.2.3 ETAG 001-15) SEITE 488 für untere Material
             double ckontrolv = Math.Min(3.7, 0.6 * Math.Pow(l_hef / d0, 0.2) * Math.Sqrt(d0)) * phi_cracked * Math.Sqrt(df);
@@ -252,18 +252,18 @@ namespace VALDEZO.Calculation.ICC
             // type.
             switch (positionBase.Material.CrackedConcrete)
             {
-                case ECrackedConcreteType.RissbreiteMax03:
+                case ECrackedConcreteType.Cracked:
                     // 0,3mm Breite
                     switch (positionBase.Material.ConcreteEdgeFailureType) // "Narrow Space Failure" not included
                     {
-                        case EConcreteEdgeFailureType.Free: psicv = 1.0; break;                         // Lateral free
-                        case EConcreteEdgeFailureType.S_h_140: psicv = 1.2; break;                      // Lateral part 140
-                        case EConcreteEdgeFailureType.S_h_150_Plate_2_Face: psicv = 1.4; break;         // Lateral part 150 plate two faces
-                        case EConcreteEdgeFailureType.S_h_150_Plate_1_Face: psicv = 1.4; break;         // Lateral part 150 plate one side
+                        case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement: psicv = 1.0; break;                         // Lateral free
+                        case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: psicv = 1.2; break;                      // Lateral part 140
+                        case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: psicv = 1.4; break;         // Lateral part 150 plate two faces
+                        case EConcreteEdgeFailureType.CalculatedReinforcement: psicv = 1.4; break;         // Lateral part 150 plate one side
                     }
                     break;
 
-                case ECrackedConcreteType.RissbreiteUeber03:
+                case ECrackedConcreteType.NonCracked:
                     // Rissbreite > 0,3mm
                     psicv = 1.4;
                     break;

@@ -59,7 +59,7 @@ namespace VALDEZO.Calculation.ICC
             #region Factors
             // Rounded to two decimals before use; for hef = 180 mm this gives 1.00.
             double psi_reN = Math.Round(Math.Pow((hef / 180), 0.15), 2);
-            double psi_ecN = p.Material.ConcreteWeight == EConcreteWeight.Normal_Weight ? 1.0 : p.Material.ModificationFactorLambda;
+            double psi_ecN = p.Material.ConcreteWeight == EConcreteWeight.Normal ? 1.0 : p.Material.ModificationFactorLambda;
             double Nb = 10.0 * psi_ecN * psi_reN * Math.Sqrt(fb) * Math.Pow(hef, 1.5);
 
             // s_cr_N for single anchor without edge distances
@@ -116,17 +116,17 @@ namespace VALDEZO.Calculation.ICC
             double psi_crN = 1.0;
             switch (p.Material.CrackedConcrete)
             {
-                case ECrackedConcreteType.Non_Cracked_Concrete:
+                case ECrackedConcreteType.NonCracked:
                     psi_crN = 1.0;
                     break;
-                case ECrackedConcreteType.Cracked_Concrete:
+                case ECrackedConcreteType.Cracked:
                     psi_crN = 1.25;
                     break;
             }
             double She_crN = 3 * hef;
 
             double psi_cpN = 1.0;
-            if (p.Material.CrackedConcrete == ECrackedConcreteType.Cracked_Concrete)
+            if (p.Material.CrackedConcrete == ECrackedConcreteType.Cracked)
             {
                 // A missing side edge (-1) is treated as infinitely far away, so it cannot govern
                 // the minimum.

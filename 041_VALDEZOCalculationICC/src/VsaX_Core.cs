@@ -34,7 +34,7 @@ namespace VALDEZO.Calculation.ICC
 
         public void Proof(IRail rail, ICalculationModel model)
         {
-            IPosition positionBase = ((IController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            IPosition positionBase = ((IController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
 
             int nax = Math.Min(3, rail.Anchors.Count);
             // The load is split over at most three anchors, and no point loads means no load. With

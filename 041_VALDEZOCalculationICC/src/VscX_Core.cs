@@ -35,7 +35,7 @@ namespace VALDEZO.Calculation.ICC
 
         public void Proof(IRail rail, ICalculationModel model)
         {
-            IPosition positionBase = ((IController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            IPosition positionBase = ((IController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
 
             // Berechne Maximal-Quer-Kraft 
             int nax = Math.Min(3, rail.Anchors.Count);

@@ -1,6 +1,8 @@
 using SellaVia.Math;
+using SellaVia.Measurement;
 
 using VALDEZO.Calculation.Common;
+using VALDEZO.Calculation.Common.Strategies;
 using VALDEZO.Calculation.ICC.Strategies;
 using VALDEZO.Calculation.ICC;
 using VALDEZO.Contracts;
@@ -86,45 +88,45 @@ namespace VALDEZO.Calculation.ICC.Factories
                     }
                     EValidationMessageID id;
                     // The message ID is looked up by name as "BiaxialBedendingCalculations_" plus
-                    // the error name; if no such enum member exists the generic Error ID is used.
+                    // the error name; if no such enum member exists the unknown-error ID is used.
                     if (!Enum.TryParse<EValidationMessageID>("BiaxialBedendingCalculations_" + result[i].ToString(), out id))
                     {
-                        id = EValidationMessageID.Error;
+                        id = EValidationMessageID.BiaxialBedendingCalculations_UnknownError;
                     }
                     string message = string.Empty;
                     switch (result[i])
                     {
-                        case EBiaxialBedendingCalculationsError.InternalIterationError:
+                        case EBiaxialBedendingCalculationsError.NoEquilibriumFound:
                             message = string.Format("{0} Bracket #{1}: Internal calculation error: Iteration stopped. No equilibrium found.", rail.Name, i+1);
                             break;
-                        case EBiaxialBedendingCalculationsError.PlateMissing4Points:
+                        case EBiaxialBedendingCalculationsError.FourPointsOfPlateIsRequired:
                             message = string.Format("{0} Bracket #{1}: 4 points of plate is required.", rail.Name, i + 1);
                             break;
-                        case EBiaxialBedendingCalculationsError.PlateNotRectangular:
+                        case EBiaxialBedendingCalculationsError.PlateIsNotARectangle:
                             message = string.Format("{0} Bracket #{1}: Plate is not a rectangle.", rail.Name, i + 1);
                             break;
-                        case EBiaxialBedendingCalculationsError.AnchormissingPoints:
+                        case EBiaxialBedendingCalculationsError.NoPointOfAnchorFound:
                             message = string.Format("{0} Bracket #{1}: No point of anchor found.", rail.Name, i + 1);
                             break;
-                        case EBiaxialBedendingCalculationsError.AnchorInvaildCoordinates:
+                        case EBiaxialBedendingCalculationsError.InvaildPointsOfAnchor:
                             message = string.Format("{0} Bracket #{1}: Invaild points of anchor.", rail.Name, i + 1);
                             break;
-                        case EBiaxialBedendingCalculationsError.AnchorInvaildArea:
+                        case EBiaxialBedendingCalculationsError.InvaildAnchorSection:
                             message = string.Format("{0} Bracket #{1}: Invaild anchor section, it must be > 0.", rail.Name, i + 1);
                             break;
-                        case EBiaxialBedendingCalculationsError.NoBalance:
+                        case EBiaxialBedendingCalculationsError.SystemIsUnstable:
                             message = string.Format("{0} Bracket #{1}: No balance possible.", rail.Name, i + 1);
                             break;
                         // StructuralElementNotSupported shares the default branch and is reported
                         // as an unknown error.
-                        case EBiaxialBedendingCalculationsError.StructuralElementNotSupported:
+                        case EBiaxialBedendingCalculationsError.UnknownError:
                         default:
                             message = string.Format("{0} Bracket #{1}: Unknown error", rail.Name, i + 1);
                             break;
                     }
                     // Only NoBalance is reported as a warning; every other non-None error is added
                     // as an error.
-                    validationService.AddCalculationMessage(new ValidationMessage(id, result[i] == EBiaxialBedendingCalculationsError.NoBalance ? EValidationMessageType.Warning : EValidationMessageType.Error, message));
+                    validationService.AddCalculationMessage(new ValidationMessage(id, result[i] == EBiaxialBedendingCalculationsError.SystemIsUnstable ? EValidationMessageType.Warning : EValidationMessageType.Error, message));
                 }
 
             }
@@ -141,10 +143,10 @@ namespace VALDEZO.Calculation.ICC.Factories
                     // The proof writes its messages into the rail's proof object, which the filter
                     // on the next line reads.
                     this.validationProofStrategy.Proof(position, rail, model);
-                    // Rails whose proof reports utilisation below 50 or excessive utilisation are
+                    // Rails whose proof reports too small a component thickness or a longitudinal force are
                     // dropped; a rail with calculation errors is still kept if neither message
                     // appears.
-                    if (!rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Any(n => n.ID == EValidationMessageID.Calculation_UTM_Below_50 || n.ID == EValidationMessageID.Calculation_UTM_Excessiv))
+                    if (!rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Any(n => n.ID == (int)EValidationMessageID.minComponentThickness || n.ID == (int)EValidationMessageID.LongitudinalForceIsNotPermitted))
                     {
                         variantList.Add(variant);
                     }
@@ -173,9 +175,9 @@ namespace VALDEZO.Calculation.ICC.Factories
             {
                 switch (bracket.Type)
                 {
-                    case EFixture.bottom_Mounting:
-                    case EFixture.rear_Mounting:
-                    case EFixture.based_on_Front_End:
+                    case EFixture.TOS_Bottom:
+                    case EFixture.TOS:
+                    case EFixture.TOS_Top:
                         {
                             // A bracket of one of these fixture types is assumed to carry upstand
                             // geometry; any other geometry type yields null here and fails on
@@ -205,27 +207,27 @@ namespace VALDEZO.Calculation.ICC.Factories
                             {
                                 model.BoltCoordinates.Add(new Vector2D(x_first_bolt + i * geometry.BoltSpacing.mm, 0));
                             }
-                            model.Fx.kN = bracket.Load.Fx.kN;
+                            model.Fx[Pointload.kN] = bracket.Load.Fx.kN;
                             // Fy is inverted to match the sign convention of the bolting-force
                             // model, and Vd is inverted back when the result is read.
-                            model.Fy.kN = -bracket.Load.Fy.kN;
-                            model.Fz.kN = bracket.Load.Fz.kN;
+                            model.Fy[Pointload.kN] = -bracket.Load.Fy.kN;
+                            model.Fz[Pointload.kN] = bracket.Load.Fz.kN;
                             // Fz acts at lever arm c11 + front protrusion from the bolt line, and
                             // Fy acts at lever arm zFy, which adds to Mx.
-                            model.Mx.kNm = -bracket.Load.Mx.kNm - bracket.Load.Fz.kN * (position.Geometry.c11.m + geometry.FrontProtrusion.m);
+                            model.Mx[PointMoment.kNm] = -bracket.Load.Mx.kNm - bracket.Load.Fz.kN * (position.Geometry.c11.m + geometry.FrontProtrusion.m);
                             model.Mx.Add(bracket.Load.Fy.kN * geometry.zFy.m);
-                            model.My.kNm = bracket.Load.My.kNm;
+                            model.My[PointMoment.kNm] = bracket.Load.My.kNm;
                             model.My.Add(bracket.Load.Fx.kN * geometry.zFx.m);
                             // Fx acts at the same lever arm c11 + protrusion, which adds to the
                             // torsion moment Mz.
-                            model.Mz.kNm = -bracket.Load.Mz.kNm + bracket.Load.Fx.kN * (position.Geometry.c11.m + geometry.FrontProtrusion.m);
+                            model.Mz[PointMoment.kNm] = -bracket.Load.Mz.kNm + bracket.Load.Fx.kN * (position.Geometry.c11.m + geometry.FrontProtrusion.m);
                             // Fixed moduli are used for concrete and steel in N/mm².
-                            model.Ec.N_mm2 = 30000;
-                            model.Es.N_mm2 = 210000;
+                            model.Ec[Distributedload.N_mm2] = 30000;
+                            model.Es[Distributedload.N_mm2] = 210000;
                             var EA = valueKernel.getEA(calculationModel.Rails[0].Profile.Name);
                             // An equivalent bolt diameter comes from the rail's axial stiffness: A
                             // = EA/Es and d = sqrt(4A/π).
-                            model.BoltDiameter.mm = Math.Sqrt(EA / model.Es.N_mm2 * 4D / Math.PI);
+                            model.BoltDiameter[Linear.mm] = Math.Sqrt(EA / model.Es[Distributedload.N_mm2] * 4D / Math.PI);
                             var bracketBoltingForceStrategy = new BracketBoltingForcesStrategy();
                             bracketBoltingForceStrategy.Start(model);
                             var NForces = bracketBoltingForceStrategy.Results;
@@ -236,9 +238,9 @@ namespace VALDEZO.Calculation.ICC.Factories
                                 // coordinates; the point loads stay in bracket and bolt order.
                                 designload.x.mm = x0+model.BoltCoordinates[i].X;
                                 designload.s.mm = designload.x.mm - s0;
-                                designload.Nd.kN = NForces.BoltingForces[i].N.kN;
-                                designload.Vd.kN = -NForces.BoltingForces[i].Vy.kN;
-                                designload.Nxd.kN = NForces.BoltingForces[i].Vx.kN;
+                                designload.Nd.kN = NForces.BoltingForces[i].N[Pointload.kN];
+                                designload.Vd.kN = -NForces.BoltingForces[i].Vy[Pointload.kN];
+                                designload.Nxd.kN = NForces.BoltingForces[i].Vx[Pointload.kN];
                                 calculationModel.Pointloads.Add(designload);
                                 s0 = designload.x.mm;
                             }
@@ -247,7 +249,7 @@ namespace VALDEZO.Calculation.ICC.Factories
                             result.Add(bracketBoltingForceStrategy.Error);
                             break;
                         }
-                    case EFixture.Front_End:
+                    case EFixture.FOS:
                         {
                             var geometry = bracket.Geometry as IBracketGeometryFrontEnd;
                             x0 += bracket.Distance.mm;
@@ -266,20 +268,20 @@ namespace VALDEZO.Calculation.ICC.Factories
                             {
                                 model.BoltCoordinates.Add(new Vector2D(x_first_bolt + i * geometry.BoltSpacing.mm, 0));
                             }
-                            model.Fx.kN = bracket.Load.Fx.kN;
-                            model.Fy.kN = -bracket.Load.Fy.kN;
-                            model.Fz.kN = bracket.Load.Fz.kN;
+                            model.Fx[Pointload.kN] = bracket.Load.Fx.kN;
+                            model.Fy[Pointload.kN] = -bracket.Load.Fy.kN;
+                            model.Fz[Pointload.kN] = bracket.Load.Fz.kN;
                             // Here the lever arm for Fz and Fx is the offset between the load and
                             // the channel, both measured from the bracket top.
-                            model.Mx.kNm = -bracket.Load.Mx.kNm - bracket.Load.Fz.kN * (geometry.DistanceBracketTopLoad.m - geometry.DistanceBracketTopChannel.m);
+                            model.Mx[PointMoment.kNm] = -bracket.Load.Mx.kNm - bracket.Load.Fz.kN * (geometry.DistanceBracketTopLoad.m - geometry.DistanceBracketTopChannel.m);
                             model.Mx.Add(bracket.Load.Fy.kN * geometry.DistanceConcreteSurfaceLoad.m);
-                            model.My.kNm = bracket.Load.My.kNm;
+                            model.My[PointMoment.kNm] = bracket.Load.My.kNm;
                             model.My.Add(bracket.Load.Fx.kN * geometry.DistanceConcreteSurfaceLoad.m);
-                            model.Mz.kNm = -bracket.Load.Mz.kNm + bracket.Load.Fx.kN * (geometry.DistanceBracketTopLoad.m - geometry.DistanceBracketTopChannel.m);
-                            model.Ec.N_mm2 = 30000;
-                            model.Es.N_mm2 = 210000;
+                            model.Mz[PointMoment.kNm] = -bracket.Load.Mz.kNm + bracket.Load.Fx.kN * (geometry.DistanceBracketTopLoad.m - geometry.DistanceBracketTopChannel.m);
+                            model.Ec[Distributedload.N_mm2] = 30000;
+                            model.Es[Distributedload.N_mm2] = 210000;
                             var EA = valueKernel.getEA(calculationModel.Rails[0].Profile.Name);
-                            model.BoltDiameter.mm = Math.Sqrt(EA / model.Es.N_mm2 * 4D / Math.PI);
+                            model.BoltDiameter[Linear.mm] = Math.Sqrt(EA / model.Es[Distributedload.N_mm2] * 4D / Math.PI);
                             var bracketBoltingForceStrategy = new BracketBoltingForcesStrategy();
                             bracketBoltingForceStrategy.Start(model);
                             var NForces = bracketBoltingForceStrategy.Results;
@@ -288,9 +290,9 @@ namespace VALDEZO.Calculation.ICC.Factories
                                 var designload = factoryService.createDesignLoad();
                                 designload.x.mm = x0 + model.BoltCoordinates[i].X;
                                 designload.s.mm = designload.x.mm - s0;
-                                designload.Nd.kN = NForces.BoltingForces[i].N.kN;
-                                designload.Vd.kN = - NForces.BoltingForces[i].Vy.kN;
-                                designload.Nxd.kN = NForces.BoltingForces[i].Vx.kN;
+                                designload.Nd.kN = NForces.BoltingForces[i].N[Pointload.kN];
+                                designload.Vd.kN = - NForces.BoltingForces[i].Vy[Pointload.kN];
+                                designload.Nxd.kN = NForces.BoltingForces[i].Vx[Pointload.kN];
                                 calculationModel.Pointloads.Add(designload);
                                 s0 = designload.x.mm;
                             }
@@ -300,7 +302,7 @@ namespace VALDEZO.Calculation.ICC.Factories
                     default:
                         // Unsupported fixtures add no point loads but still take a result slot, so
                         // the bracket numbering stays aligned.
-                        result.Add(EBiaxialBedendingCalculationsError.StructuralElementNotSupported);
+                        result.Add(EBiaxialBedendingCalculationsError.UnknownError);
                         break;
                 }
             }

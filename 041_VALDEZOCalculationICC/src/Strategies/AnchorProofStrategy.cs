@@ -55,7 +55,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 return;
             }
 
-            var position = ((IViewController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
             // Concrete strength is scaled by 0.006895 once here and passed as temp to both the
             // tension and the shear cores.
             var temp = Convert.ToDouble(position.Material.Concrete) * 0.006895;
@@ -100,7 +100,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
             rail.OccupancyRate.Add(railOccupancyRate);
             // Normal-weight concrete always uses lambda 1; any other weight uses the user's
             // modification factor.
-            double lambdaValue = position.Material.ConcreteWeight == EConcreteWeight.NormalWeit ? 1 : position.Material.ModificationFactorLambda;
+            double lambdaValue = position.Material.ConcreteWeight == EConcreteWeight.Normal ? 1 : position.Material.ModificationFactorLambda;
             // Cancellation is checked before each anchor. An early return leaves the TempProofs of
             // the anchors already handled set, because the clearing loop below is skipped.
             for (var i = 0; i < rail.Anchors.Count; i++)
@@ -176,7 +176,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
         private void SetMaxEffectProof(IRail rail, List<double> tensionAnchorReactions, List<double> shearAnchorReactions, double dx, int anchorIndex, ITensionAnchorProofICC tensionProof, IShearAnchorProofICC shearProof)
         {
             var proof = ((IAnchorProofICC)rail.Anchors[anchorIndex].Proof).MaxProofs;
-            var position = ((IViewController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
             // Npn, Ncb, Nsb, Nsb90, Vcp, Vcb and Vcb90 may be null and are null-checked. Nsc, Nsa,
             // Vsc and Vsa are read without a check.
             if (tensionProof.Npn != null && tensionProof.Npn.Beta > 0.0001)

@@ -22,7 +22,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
             {
                 return;
             }
-            var position = ((IViewController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
             var valueKernel = (IValueKernelICC)this.applicationService.GetService<IValueService>().GetKernel<IValueKernelICC>();
             var bendingResistanceProof = new BendingResistanceChannelProof();
             // maxMEd starts at 0, so only positive moments are recorded. With no load, Field and

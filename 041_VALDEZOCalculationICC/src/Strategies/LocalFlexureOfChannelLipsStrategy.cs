@@ -51,7 +51,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
 
         private void checkLips(IRail rail, Linear boltsDiameter, LocalFlexureOfLipsProofTotal lipsProof)
         {
-            IViewController viewController = applicationService.GetService<IViewController>();
+            VALDEZO.Contracts.IViewController viewController = applicationService.GetService<VALDEZO.Contracts.IViewController>();
             IPosition position = viewController.Model as IPosition;
 
             // With no point loads the diameter's earlier bolt proofs stay in place, because the
@@ -67,7 +67,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
             Pointload Vsl_x = iccKernel.getVsl_x(rail.Profile.Name, rail.Properties.Material);
             double phi_Vsl = iccKernel.getPhiVsl(rail.Profile.Name, rail.Properties.Material);
             // Only inspection interval T1 uses the kernel factor; every other interval uses 0.65.
-            double phi_Vsl_x = position.Common.InspectionInterval == EInspectionInterval.T1 ? phi_Vsl : 0.65;
+            double phi_Vsl_x = position.Common.InspectionInterval == EInspectionInterval.Continuous ? phi_Vsl : 0.65;
             double lambda_Vsl = iccKernel.getLambdaVsl(rail.Profile.Name, rail.Properties.Material);
 
             double bchMm = rail.Properties.Bch.get_Value(Linear.mm);
@@ -138,19 +138,19 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 bolt.Nua.set_Value(Pointload.kN, Math.Abs(calculationModel.Pointloads[i].Nd.kN));
                 bolt.Vua.set_Value(Pointload.kN, Math.Abs(calculationModel.Pointloads[i].Vd.kN));
                 bolt.Vua_x.set_Value(Pointload.kN, Math.Abs(calculationModel.Pointloads[i].Nxd.kN));
-                bolt.Nsl.set_Value(Pointload.N, Nsl.N);
-                bolt.Vsl.set_Value(Pointload.N, Vsl.N);
-                bolt.Vsl_x.set_Value(Pointload.N, Vsl_x.N);
-                bolt.Vsl_red.set_Value(Pointload.N, Vsl_red.N);
+                bolt.Nsl.set_Value(Pointload.N, Nsl[Pointload.N]);
+                bolt.Vsl.set_Value(Pointload.N, Vsl[Pointload.N]);
+                bolt.Vsl_x.set_Value(Pointload.N, Vsl_x[Pointload.N]);
+                bolt.Vsl_red.set_Value(Pointload.N, Vsl_red[Pointload.N]);
                 bolt.Phi_Nsl = phi_Nsl;
                 bolt.Phi_Vsl = phi_Vsl;
                 bolt.Phi_Vsl_x = phi_Vsl_x;
                 bolt.Lambda_Vsl = lambda_Vsl;
                 bolt.Psi_Nsl = Calculate_PsiNsl(this.calculationModel, i, bchMm);//Continuo Load Factor
                 // Minimum bolt spacing is 8/3 of the diameter, e.g. 24 mm for a 9 mm bolt.
-                bolt.min_s_s.set_Value(Linear.mm, 8d/3*boltsDiameter.mm);
+                bolt.min_s_s.set_Value(Linear.mm, 8d/3*boltsDiameter[Linear.mm]);
                 bolt.bch.set_Value(Linear.mm, bchMm);
-                bolt.BoltDiameter.set_Value(Linear.mm, boltsDiameter.mm);
+                bolt.BoltDiameter.set_Value(Linear.mm, boltsDiameter[Linear.mm]);
                 bolt.x.set_Value(Linear.mm, calculationModel.Pointloads[i].x.mm);
                 ((MeasurementBase)bolt.Mu_flex).ValueSI = ((mperLoads != null && mperLoads[i].maxMEd != null) ? mperLoads[i].maxMEd.ValueSI : 0.0);
                 ((MeasurementBase)bolt.Phi_x_Msflex).ValueSI = ((bendingResistanceProof != null && bendingResistanceProof.Phi_x_Msflex != null) ? bendingResistanceProof.Phi_x_Msflex.ValueSI : 0.0);

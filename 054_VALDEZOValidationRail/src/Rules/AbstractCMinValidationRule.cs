@@ -17,7 +17,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // code.
       var result = rail.Properties.CMin[Linear.mm];
 
-      if (position.Common.DesignCode == EDesignCode.DIBt) {
+      if (position.Common.DesignCode == EDesignCode.DiBt) {
         // Bauart ist DIBt, da kann sich die minimale
         // Component Distanz ändern.
         result = position.Geometry.RailPairUsed ? get_C_min_dibt_Pair(rail.Profile.Name) : get_C_min_dibt_Single(rail.Profile.Name);

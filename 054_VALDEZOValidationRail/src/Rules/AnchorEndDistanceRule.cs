@@ -29,7 +29,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // Alles FALSCH?
       if (provider.Rails.All(rail => rail.ViolatesAnchorEndDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorEndDistanceViolation,
+          EValidationMessageID.RailAnchorEndDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationEnd
         );
@@ -38,7 +38,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // SINGLE Validierung
       if(provider.Rails.Any(rail => rail.ViolatesAnchorEndDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorEndDistanceViolation,
+          EValidationMessageID.RailAnchorEndDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationEnd
         );

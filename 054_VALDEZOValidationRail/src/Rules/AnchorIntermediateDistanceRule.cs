@@ -29,7 +29,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // Alles FALSCH?
       if (provider.Rails.All(rail => rail.ViolatesAnchorIntermediateDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorIntermediateDistanceViolation,
+          EValidationMessageID.RailAnchorInsideDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationIntermediate
         );
@@ -38,7 +38,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // SINGLE Validierung
       if (provider.Rails.Any(rail => rail.ViolatesAnchorIntermediateDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorIntermediateDistanceViolation,
+          EValidationMessageID.RailAnchorInsideDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationIntermediate
         );

@@ -29,7 +29,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // Alles FALSCH?
       if (provider.Rails.All(rail => rail.ViolatesAnchorStartDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorStartDistanceViolation,
+          EValidationMessageID.RailAnchorStartDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationStart
         );
@@ -38,7 +38,7 @@ namespace VALDEZO.Validation.Rail.Rules
       // SINGLE Validierung
       if (provider.Rails.Any(rail => rail.ViolatesAnchorStartDistance())) {
         return new ValidationMessage(
-          EValidationMessageID.AnchorStartDistanceViolation,
+          EValidationMessageID.RailAnchorStartDistance,
           EValidationMessageType.Error,
           EtaDResource.AnchorDistanceValidationStart
         );

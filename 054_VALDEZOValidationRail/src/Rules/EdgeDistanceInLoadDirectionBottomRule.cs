@@ -51,7 +51,7 @@ namespace VALDEZO.Validation.Rail.Rules
         }
 
         return new ValidationMessage(
-          EValidationMessageID.EdgeDistanceBottomViolation,
+          EValidationMessageID.C12FloorBreak,
           type,
           string.Format(
             EtaDResource.HasToBeAtLeast12Format,

@@ -67,7 +67,7 @@ namespace VALDEZO.Validation.Rail.Rules
 
                 // Reports the smallest of the offending minimums, formatted in the main linear
                 // unit.
-                return new ValidationMessage(EValidationMessageID.EdgeDistanceInLoadDirectionMinimumNotMatched, validationMessageType, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.EdgeDistanceInLoadDirection, minOffenders.Min().ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
+                return new ValidationMessage(EValidationMessageID.C11FloorBreak, validationMessageType, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.EdgeDistanceInLoadDirection, minOffenders.Min().ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
             }
             return null;
         }

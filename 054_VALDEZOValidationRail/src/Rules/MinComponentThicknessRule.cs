@@ -45,7 +45,7 @@ namespace VALDEZO.Validation.Rail.Rules
 
             if (position.Geometry.ComponentThickness[Linear.mm] < h_inst_min.Value(Linear.mm))
             {
-                return new ValidationMessage(EValidationMessageID.ComponentThicknessMinimumNotMatched, EValidationMessageType.Warning, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.ComponentThickness, h_inst_min.ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
+                return new ValidationMessage(EValidationMessageID.ComponentThicknessFloorBreak, EValidationMessageType.Warning, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.ComponentThickness, h_inst_min.ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
             }
 
             return null;

@@ -27,7 +27,7 @@ namespace VALDEZO.Validation.Rail.Rules
 
         public override bool Applies(IRailProvider provider, IPosition position)
         {
-            return ContainsRails(provider) && position != null && position.Geometry.RailPairUsed && position.Common.DesignCode == EDesignCode.DIBt;
+            return ContainsRails(provider) && position != null && position.Geometry.RailPairUsed && position.Common.DesignCode == EDesignCode.DiBt;
         }
 
         public override IValidationMessage Validate(IRailProvider provider, IPosition position)
@@ -62,7 +62,7 @@ namespace VALDEZO.Validation.Rail.Rules
                     validationMessageType = EValidationMessageType.Warning;
                 }
 
-                return new ValidationMessage(EValidationMessageID.RailpairDistanceInLoadDirectionMinimumNotMatched, validationMessageType, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.RailpairDistance, minOffenders.Min().ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
+                return new ValidationMessage(EValidationMessageID.RailpairDistanceFloorBreak, validationMessageType, string.Format(EtaDResource.HasToBeAtLeast12Format, EtaDResource.RailpairDistance, minOffenders.Min().ToString(measurementService.MainLinearUnit, false), measurementService.MainLinearUnit.Symbol));
             }
             return null;
         }

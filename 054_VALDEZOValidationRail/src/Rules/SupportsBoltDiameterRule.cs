@@ -46,12 +46,12 @@ namespace VALDEZO.Validation.Rail.Rules
             // support.
             if (provider.Rails.All(rail => !rail.SupportsBoltDiameter(diameter)))
             {
-                return new ValidationMessage(EValidationMessageID.RailDoesNotSupportBoltDiameter, EValidationMessageType.Warning, string.Format("Unterstützt den gewählten Schraubendurchmesser nicht."));
+                return new ValidationMessage(EValidationMessageID.RailBoltsEmpty, EValidationMessageType.Warning, string.Format("Unterstützt den gewählten Schraubendurchmesser nicht."));
             }
 
             if (provider.Rails.Any(rail => !rail.SupportsBoltDiameter(diameter)))
             {
-                return new ValidationMessage(EValidationMessageID.RailDoesNotSupportBoltDiameter, EValidationMessageType.Warning, string.Format("Unterstützt den gewählten Schraubendurchmesser nicht."));
+                return new ValidationMessage(EValidationMessageID.RailBoltsEmpty, EValidationMessageType.Warning, string.Format("Unterstützt den gewählten Schraubendurchmesser nicht."));
             }
 
             return null;

@@ -41,12 +41,12 @@ namespace VALDEZO.Validation.Rail.Rules
             // least one does. Both produce the same warning.
             if (provider.Rails.All(rail => rail.IsBoltsEmpty()))
             {
-                return new ValidationMessage(EValidationMessageID.NoMatchingBolts, EValidationMessageType.Warning, Resources.NoMatchingBolts);
+                return new ValidationMessage(EValidationMessageID.RailBoltsEmpty, EValidationMessageType.Warning, Properties.Resources.NoMatchingBolts);
             }
 
             if (provider.Rails.Any(rail => rail.IsBoltsEmpty()))
             {
-                return new ValidationMessage(EValidationMessageID.NoMatchingBolts, EValidationMessageType.Warning, Resources.NoMatchingBolts);
+                return new ValidationMessage(EValidationMessageID.RailBoltsEmpty, EValidationMessageType.Warning, Properties.Resources.NoMatchingBolts);
             }
             return null;
         }

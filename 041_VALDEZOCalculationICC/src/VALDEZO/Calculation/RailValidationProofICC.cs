@@ -52,7 +52,7 @@ namespace VALDEZO.Calculation
             var tolFloat = 1E-04;
 
             #region validation of longitudinal force
-            if (rail.RailType != ERailType.CladdingRail)
+            if (rail.RailType != ERailType.HZA)
             {
                 // Any point load with an Nxd above 0.001 in SI units counts as a longitudinal
                 // force. Only cladding rails may carry one.
@@ -66,19 +66,19 @@ namespace VALDEZO.Calculation
             // raise errors. The message shows values in the user's main unit.
             if (position.Geometry.EdgeC11 && (position.Geometry.c11[Linear.mm] + tolFloat < cminMM) )
             {
-                messageList.Add(new ValidationMessage(EValidationMessageID.DistanceCMinC11NotSatisfied, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403, "c11", "c11", position.Geometry.c11[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM,measurementService.MainLinearUnit))));
+                messageList.Add(new ValidationMessage(EValidationMessageID.c11littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403, "c11", "c11", position.Geometry.c11[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM,measurementService.MainLinearUnit))));
             }
 
             if (position.Geometry.EdgeC12 && (position.Geometry.c12[Linear.mm] + tolFloat < cminMM))
             {
-                messageList.Add(new ValidationMessage(EValidationMessageID.DistanceCMinNotSatisfied, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"c12", "c12", position.Geometry.c12[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
+                messageList.Add(new ValidationMessage(EValidationMessageID.c12littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"c12", "c12", position.Geometry.c12[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
             }
 
             // The c21 distance is e1 plus the first anchor's x along the rail. Example: e1 40 and
             // first anchor at 100 gives 140, compared with CMin.
             if (position.Geometry.EdgeE1 && (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x[Linear.mm] + tolFloat < cminMM) )
             {
-                messageList.Add(new ValidationMessage(EValidationMessageID.DistanceCMinNotSatisfied, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e1", "c21", position.Geometry.e1[measurementService.MainLinearUnit] + rail.Anchors[0].x[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
+                messageList.Add(new ValidationMessage(EValidationMessageID.c21littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e1", "c21", position.Geometry.e1[measurementService.MainLinearUnit] + rail.Anchors[0].x[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
             }
 
             // The c22 distance is the rail overhang past the last anchor plus e2. Example: length
@@ -86,7 +86,7 @@ namespace VALDEZO.Calculation
             // anchor list.
             if (position.Geometry.EdgeE2 && (position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count-1].x[Linear.mm] + position.Geometry.e2[Linear.mm] + tolFloat < cminMM) )
             {
-                messageList.Add(new ValidationMessage(EValidationMessageID.DistanceCMinNotSatisfied, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e2", "c22", position.Rail.Length[measurementService.MainLinearUnit] - rail.Anchors[rail.Anchors.Count - 1].x[measurementService.MainLinearUnit] + position.Geometry.e2[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
+                messageList.Add(new ValidationMessage(EValidationMessageID.c22littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e2", "c22", position.Rail.Length[measurementService.MainLinearUnit] - rail.Anchors[rail.Anchors.Count - 1].x[measurementService.MainLinearUnit] + position.Geometry.e2[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
             }
 
             // Check component thickness
@@ -94,7 +94,7 @@ namespace VALDEZO.Calculation
             {
                 var minimumRequiredThickness = m_valueService.ValidationValueProvider.GetMinimumComponentThickness(rail, position);
                 if (position.Geometry.ComponentThickness[Linear.mm] + tolFloat < minimumRequiredThickness.Value(Linear.mm) )
-                    messageList.Add(new ValidationMessage(EValidationMessageID.ComponentThicknessTooSmall, EValidationMessageType.Error, string.Format(Common.CommonResources.TheComponentThicknessHasToBeAtLeast001, minimumRequiredThickness.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.minComponentThickness, EValidationMessageType.Error, string.Format(Common.CommonResources.TheComponentThicknessHasToBeAtLeast001, minimumRequiredThickness.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
             }
 
             // Check pointload distance 
@@ -106,7 +106,7 @@ namespace VALDEZO.Calculation
                 if ( calculationModel.Pointloads[0].x[Linear.mm] + tolFloat < rail.Anchors[0].x.Value(Linear.mm))
                 {
                     var xinmm = rail.Anchors[0].x.Value(Linear.mm);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.FirstLoadPositionOutsideAnchor, EValidationMessageType.Error, string.Format(CommonResources.TheLastDistanceToTheTopOfTheRailMustBeAtLeast01Be, Linear.mm.Convert(xinmm, measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.Load0xLTAnchor0x, EValidationMessageType.Error, string.Format(CommonResources.TheLastDistanceToTheTopOfTheRailMustBeAtLeast01Be, Linear.mm.Convert(xinmm, measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
                 }
 
                 // Compares only the last point load with the last anchor, so this relies on the
@@ -117,7 +117,7 @@ namespace VALDEZO.Calculation
                     // not the load's position. Example: length 1200, last anchor at 1100 gives
                     // 100.
                     var xinmm = rail.Properties.Length.Value(Linear.mm)- rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.LastLoadPositionOutsideAnchor, EValidationMessageType.Error, string.Format(CommonResources.TheDistanceFromTheLoadEndOfTheRailMustBeAtLeast01Be, Linear.mm.Convert(xinmm, measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.LoadNxLTAnchorNx, EValidationMessageType.Error, string.Format(CommonResources.TheDistanceFromTheLoadEndOfTheRailMustBeAtLeast01Be, Linear.mm.Convert(xinmm, measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol)));
                 }
             }
 
@@ -127,14 +127,14 @@ namespace VALDEZO.Calculation
                 if (rail.ViolatesAnchorStartDistance())
                 {
                     var anchor1 = rail.Anchors.First();
-                    messageList.Add(new ValidationMessage(EValidationMessageID.FirstAnchorSpacingOutOfBounds, EValidationMessageType.Error, string.Format(CommonResources.TheAnchorSpacingOfTheFirstAnchorX00X1IsNot, anchor1.x.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.x.Value(measurementService.MainLinearUnit))));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorStartDistance, EValidationMessageType.Error, string.Format(CommonResources.TheAnchorSpacingOfTheFirstAnchorX00X1IsNot, anchor1.x.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.x.Value(measurementService.MainLinearUnit))));
                 }
 
                 if (rail.ViolatesAnchorEndDistance())
                 {
                     var anchor2 = rail.Anchors.Last();
                     var distanceFromEnd = rail.Properties.Length - anchor2.x;
-                    messageList.Add(new ValidationMessage(EValidationMessageID.LastAnchorSpacingOutOfBounds, EValidationMessageType.Error, string.Format(CommonResources.TheAnchorSpacingOfTheLastAnchorX00X1IsNotR, distanceFromEnd.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor2.Properties.x.Value(measurementService.MainLinearUnit))));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorEndDistance, EValidationMessageType.Error, string.Format(CommonResources.TheAnchorSpacingOfTheLastAnchorX00X1IsNotR, distanceFromEnd.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor2.Properties.x.Value(measurementService.MainLinearUnit))));
                 }
 
                 if (rail.IntermediateAnchorDistanceIsTooSmall())
@@ -145,14 +145,14 @@ namespace VALDEZO.Calculation
                     // length 1000, x 100, 5 anchors gives (1000-200)/4 = 200. A single anchor
                     // divides by zero.
                     var distanceBw = (rail.Properties.Length - anchor1.Properties.x * 2) / (rail.Anchors.Count - 1);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.IntermediateAnchorSpacingSmallerThanMin, EValidationMessageType.Error, string.Format(CommonResources.TheExistingAnchorSpacingOfX00X1IsLessThanT, distanceBw.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.Smin.Value(measurementService.MainLinearUnit))));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorDistanceIsTooSmall, EValidationMessageType.Error, string.Format(CommonResources.TheExistingAnchorSpacingOfX00X1IsLessThanT, distanceBw.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.Smin.Value(measurementService.MainLinearUnit))));
                 }
 
                 if (rail.IntermediateAnchorDistanceIsTooLarge())
                 {
                     var anchor1 = rail.Anchors.First();
                     var distanceBw = (rail.Properties.Length - anchor1.Properties.x * 2) / (rail.Anchors.Count - 1);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.IntermediateAnchorSpacingGreaterThanMax, EValidationMessageType.Error, string.Format(CommonResources.TheExistingAnchorSpacingOfX00X1IsGreaterTh, distanceBw.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.Smax.Value(measurementService.MainLinearUnit))));
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorDistanceIsTooLarge, EValidationMessageType.Error, string.Format(CommonResources.TheExistingAnchorSpacingOfX00X1IsGreaterTh, distanceBw.Value(measurementService.MainLinearUnit), measurementService.MainLinearUnit.Symbol, anchor1.Properties.Smax.Value(measurementService.MainLinearUnit))));
                 }
             }
 
