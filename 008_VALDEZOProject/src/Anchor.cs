@@ -18,19 +18,19 @@ namespace VALDEZO.Project
 			Index = index;
 			switch (designCode)
 			{
-				case EDesignCode.ETAG001_REV_2_2020:
-				case EDesignCode.ETAG001_ANNEX_A_REV_4_2020:
-				case EDesignCode.ETAG001_ANNEX_C_REV_1_2006:
-				case EDesignCode.ETAG001_ANNEX_B_REV_1_2006:
+				case EDesignCode.ETAD:
+				case EDesignCode.DiBt:
+				case EDesignCode.ETACN:
+				case EDesignCode.ETAAUS:
 					Proof = new AnchorProofETAD();
 					break;
 
-				case EDesignCode.CAN_CSA_A23_3_01:
+				case EDesignCode.ICC:
 					Proof = new AnchorProofICC();
 					break;
 
-				case EDesignCode.EOTA_TR029_2019:
-				case EDesignCode.ETAG_029_REV_1_2019:
+				case EDesignCode.EOTA:
+				case EDesignCode.EOTAAUS:
 					Proof = new AnchorProofEOTA();
 					break;
 			}

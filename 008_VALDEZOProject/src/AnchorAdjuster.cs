@@ -43,7 +43,7 @@ namespace VALDEZO.Project
         public void Adjust(Linear railLength, IEnumerable<IAnchor> anchors)
         {
             var singleAnchor = anchors.ThrowIfNull(nameof(anchors)).FirstOrDefault();
-            if (singleAnchor.IsNull())
+            if (singleAnchor == null)
                 return;
 
             singleAnchor.x.ValueSI = singleAnchor.Properties.x.ValueSI;

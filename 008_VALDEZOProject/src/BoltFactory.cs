@@ -163,17 +163,17 @@ namespace VALDEZO.Project
         {
             switch(material)
             {
-                case EBoltMaterial.Zinc:
-                case EBoltMaterial.HDG:
+                case EBoltMaterial.GV:
+                case EBoltMaterial.FV:
                     {
                         // Zinc and HDG are both listed and then merged, so choosing either
                         // material returns bolts of both. Entries with no geometry, values, name
                         // or profile are removed before sorting, because the sort reads Geometry
                         // and Values.
-                        var zinc = createBoltsPerBoltMaterial(connection, designCode, rail, EBoltMaterial.Zinc, clampingLength)
+                        var zinc = createBoltsPerBoltMaterial(connection, designCode, rail, EBoltMaterial.GV, clampingLength)
                                    .Where(n => n.Geometry != null && n.Values != null && !string.IsNullOrEmpty(n.Name) && n.Profile != null);
 
-                        var hdg = createBoltsPerBoltMaterial(connection, designCode, rail, EBoltMaterial.HDG, clampingLength);
+                        var hdg = createBoltsPerBoltMaterial(connection, designCode, rail, EBoltMaterial.FV, clampingLength);
                         hdg = hdg.Where(n => n.Geometry != null && n.Values != null && !string.IsNullOrEmpty(n.Name) && n.Profile != null);
 
                         // Union already removes duplicates using reference equality, and Distinct
@@ -187,8 +187,8 @@ namespace VALDEZO.Project
                         return final.ToList();
                     }
 
-                case EBoltMaterial.ContinousGalvanisedSteel:
-                case EBoltMaterial.Stainless:
+                case EBoltMaterial.A4:
+                case EBoltMaterial.HCR:
                 default:
                     // All other materials are queried directly, without the null filter or the
                     // sort.
@@ -442,9 +442,9 @@ namespace VALDEZO.Project
                 // 8.8".
                 switch(values.Material)
                 {
-                    case EBoltMaterial.Zinc:
+                    case EBoltMaterial.GV:
                         {
-                            if (designCode == EDesignCode.DINEN197311)
+                            if (designCode == EDesignCode.ICC)
                             {
                                 name += " HDG/EP";
                             }
@@ -455,9 +455,9 @@ namespace VALDEZO.Project
                         }
                         break;
 
-                    case EBoltMaterial.HDG:
+                    case EBoltMaterial.FV:
                         {
-                            if (designCode == EDesignCode.DINEN197311)
+                            if (designCode == EDesignCode.ICC)
                             {
                                 name += " HDG/EP";
                             }
@@ -474,31 +474,31 @@ namespace VALDEZO.Project
 
                 switch (values.StrengthClass)
                 {
-                    case EBoltStrengthClass.T46:
+                    case EBoltStrengthClass.BSC4_6:
                         {
                             name += " 4.6";
                         }
                         break;
 
-                    case EBoltStrengthClass.T88:
+                    case EBoltStrengthClass.BSC8_8:
                         {
                             name += " 8.8";
                         }
                         break;
 
-                    case EBoltStrengthClass.ContinousGalvanisedSteel:
+                    case EBoltStrengthClass.BSCA4_50:
                         {
                             name += " A4-50";
                         }
                         break;
 
-                    case EBoltStrengthClass.Ausformhaertung:
+                    case EBoltStrengthClass.BSCA4_70:
                         {
                             name += " A4-70";
                         }
                         break;
 
-                    case EBoltStrengthClass.Stanzbiegen:
+                    case EBoltStrengthClass.BSCHCR_50:
                         {
                             name += " HCR-50";
                         }
@@ -558,13 +558,13 @@ namespace VALDEZO.Project
         {
             switch(designCode)
             {
-                case EDesignCode.DIN189002_2012_02:
-                case EDesignCode.DINEN199312:
-                case EDesignCode.ENV199311_Admin:
+                case EDesignCode.ETAD:
+                case EDesignCode.ETACN:
+                case EDesignCode.ETAAUS:
                     return new BoltValuesETA((EBoltStrengthClass)row["StrengthClassID"], (EBoltMaterial)row["Material"], (double)row["BoltValuesNRkss"], (double)row["BoltValuesVRkss"],
                     (double)row["BoltValuesM0Rks"], (double)row["BoltValuesGammaNMss"], (double)row["BoltValuesGammaMss"]);
 
-                case EDesignCode.DINEN197311:
+                case EDesignCode.ICC:
                     {
                         // Values for this design code come from a separate table keyed by profile,
                         // class and diameter. The result is null when there is no matching row, in
@@ -579,8 +579,8 @@ namespace VALDEZO.Project
                         return values;
                     }
 
-                case EDesignCode.ETAGReports001:
-                case EDesignCode.EOTA_TR047:
+                case EDesignCode.EOTA:
+                case EDesignCode.EOTAAUS:
                     return new BoltValuesEOTA((EBoltStrengthClass)row["StrengthClassID"], (EBoltMaterial)row["Material"], (double)row["BoltValuesNRkss"], (double)row["BoltValuesVRkss"],
                         (double)row["BoltValuesM0Rks"], (double)row["BoltValuesGammaNMss"], (double)row["BoltValuesGammaMss"]);
 
@@ -606,7 +606,7 @@ namespace VALDEZO.Project
         private IBoltValuesETA createBoltValuesETA(IDataBaseConnection connection, EBoltStrengthClass bsc, double diameter)
         {
             IBoltValuesETA values = null;
-            var table = connection.readDataTable(connection.getBoltValuesQuery(EDesignCode.DIN189002_2012_02, bsc, diameter), "BoltValuesICC");
+            var table = connection.readDataTable(connection.getBoltValuesQuery(EDesignCode.ETAD, bsc, diameter), "BoltValuesICC");
 
             if (table != null && table.Rows.Count > 0)
             {
@@ -622,7 +622,7 @@ namespace VALDEZO.Project
         private IBoltValuesEOTA createBoltValuesEOTA(IDataBaseConnection connection, EBoltStrengthClass bsc, double diameter)
         {
             IBoltValuesEOTA values = null;
-            var table = connection.readDataTable(connection.getBoltValuesQuery(EDesignCode.ETAGReports001, bsc, diameter), "BoltValuesICC");
+            var table = connection.readDataTable(connection.getBoltValuesQuery(EDesignCode.EOTA, bsc, diameter), "BoltValuesICC");
 
             if (table != null && table.Rows.Count > 0)
             {

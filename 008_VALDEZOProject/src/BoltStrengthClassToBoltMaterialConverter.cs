@@ -12,25 +12,25 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// Maps a strength class to its material: 35 and 50 to steel, 60 and 80 to high-strength
-        /// steel, 100 to stainless.
+        /// Maps a strength class to its material: 4.6 and 8.8 to FV, A4-50 and A4-70 to A4, HCR-50
+        /// to HCR.
         /// </summary>
         public EBoltMaterial Convert(EBoltStrengthClass strengthClass)
         {
             switch (strengthClass)
             {
-                case EBoltStrengthClass._35:
-                case EBoltStrengthClass._50:
-                    return EBoltMaterial.Steel;
-                case EBoltStrengthClass._60:
-                case EBoltStrengthClass._80:
-                    return EBoltMaterial.HighStrengthSteel;
-                case EBoltStrengthClass._100:
-                    return EBoltMaterial.Stainless;
-                // Any other value, including an unlisted enum value, gives Undefined instead of
+                case EBoltStrengthClass.BSC4_6:
+                case EBoltStrengthClass.BSC8_8:
+                    return EBoltMaterial.FV;
+                case EBoltStrengthClass.BSCA4_50:
+                case EBoltStrengthClass.BSCA4_70:
+                    return EBoltMaterial.A4;
+                case EBoltStrengthClass.BSCHCR_50:
+                    return EBoltMaterial.HCR;
+                // Any other value, including an unlisted enum value, gives None instead of
                 // throwing.
                 default:
-                    return EBoltMaterial.Undefined;
+                    return EBoltMaterial.None;
             }
         }
     }

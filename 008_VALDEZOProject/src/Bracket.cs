@@ -28,7 +28,7 @@ namespace VALDEZO.Project
         public Bracket()
         {
             // Type is set before the nested objects exist, so only its own events fire here.
-            Type = EFixture.HAT;
+            Type = EFixture.TOS_Top;
             Distance = new MeasurementProperty<Linear>(nameof(MeasurementProperty<Linear>.ValueSI));
             Geometry = new BracketGeometryNeutral();
             Load = new BracketLoad();

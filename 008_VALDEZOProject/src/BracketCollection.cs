@@ -140,8 +140,8 @@ namespace VALDEZO.Project
         #region Helpers
 
         /// <summary>
-        /// Heights per fixture type: TopBottom 150 mm, all others 35 mm. Z types also set zFx and
-        /// zFy to the height, negative for ZLeft and positive for ZRight, so the offset tracks the
+        /// Heights per fixture type: TOS 150 mm, all others 35 mm. TOS_Bottom and TOS_Top also set zFx and
+        /// zFy to the height, negative for TOS_Bottom and positive for TOS_Top, so the offset tracks the
         /// height chosen just above.
         /// </summary>
         private IBracket createNew(EFixture bracketType)
@@ -150,18 +150,18 @@ namespace VALDEZO.Project
             retVal.Type = bracketType;
             switch (retVal.Type)
             {
-                case EFixture.TopBottom:
+                case EFixture.TOS:
                     retVal.Geometry.Height[Linear.mm] = 150;
                     break;
-                case EFixture.L:
+                case EFixture.FOS:
                     retVal.Geometry.Height[Linear.mm] = 35;
                     break;
-                case EFixture.ZLeft:
+                case EFixture.TOS_Bottom:
                     retVal.Geometry.Height[Linear.mm] = 35;
                     retVal.Geometry.zFx[Linear.mm] = -retVal.Geometry.Height[Linear.mm];
                     retVal.Geometry.zFy[Linear.mm] = -retVal.Geometry.Height[Linear.mm];
                     break;
-                case EFixture.ZRight:
+                case EFixture.TOS_Top:
                     retVal.Geometry.Height[Linear.mm] = 35;
                     retVal.Geometry.zFx[Linear.mm] = retVal.Geometry.Height[Linear.mm];
                     retVal.Geometry.zFy[Linear.mm] = retVal.Geometry.Height[Linear.mm];

@@ -9,7 +9,7 @@ using VALDEZO.Contracts.Enum;
 namespace VALDEZO.Project
 {
   /// <summary>
-  /// Defaults: ImpactOfAnnularGap is true and LoadsOnAnchors is FacilityLoads. The other settings
+  /// Defaults: ImpactOfAnnularGap is true and LoadsOnAnchors is acc_fibBulletin58. The other settings
   /// start at their enum default.
   /// </summary>
   [Serializable]
@@ -19,7 +19,7 @@ namespace VALDEZO.Project
     private ELoading m_loading;
     private EPerformanceCategory m_performanceCategory;
     private bool m_impactOfAnnularGap = true;
-    private ELoadsOnAnchors m_loadsOnAnchors = ELoadsOnAnchors.FacilityLoads;
+    private ELoadsOnAnchors m_loadsOnAnchors = ELoadsOnAnchors.acc_fibBulletin58;
     private EIntendedUse m_IntendedUse;
 
     public ELoading Loading

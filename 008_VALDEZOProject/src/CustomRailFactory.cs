@@ -25,7 +25,7 @@ namespace VALDEZO.Project
                 return base.createRails(position);
             }
 
-            var IsCoated = position.Rail.Material != ERailMaterial.Uncoated && position.Rail.Material != ERailMaterial.Unknown;
+            var IsCoated = position.Rail.Material != ERailMaterial.fv;
 
             // Only standard-length custom rails are looked up by their base profile; other lengths
             // fall back to the base factory.
@@ -69,12 +69,12 @@ namespace VALDEZO.Project
             if (options.ThrowIfNull(nameof(options)).IsProfilOverridden)
                 profil = options.Profil;
 
-            var IsCoated = railTemplate.Material != ERailMaterial.Uncoated && railTemplate.Material != ERailMaterial.Unknown;
+            var IsCoated = railTemplate.Material != ERailMaterial.fv;
             var length = railTemplate.Length;
-            // Welded templates are queried as rolled, so a welded custom rail finds the rolled
-            // rows of its profile.
-            var rolledType = railTemplate.RolledType == ERolledType.Welded
-                ? ERolledType.Rolled
+            // Hot | Cold templates are queried as None, so such a custom rail finds the rows of
+            // its profile of either rolled type.
+            var rolledType = railTemplate.RolledType == (ERolledType.Hot | ERolledType.Cold)
+                ? ERolledType.None
                 : railTemplate.RolledType;
 
             var table = connection.readDataTable(
@@ -103,9 +103,9 @@ namespace VALDEZO.Project
                 }
             }
 
-            // Galvanised rails also take the C3 rows, which only add names not already found in
+            // A4 rails also take the HCR rows, which only add names not already found in
             // the first query.
-            if (railTemplate.Material == ERailMaterial.Galvanised)
+            if (railTemplate.Material == ERailMaterial.A4)
             {
                 table = connection.readDataTable(
                     connection.getNonStandardRailQuery(
@@ -115,7 +115,7 @@ namespace VALDEZO.Project
                         railTemplate.RailProfileType,
                         length == null ? 0 : length[Linear.mm],
                         IsCoated,
-                        ERailMaterial.C3)
+                        ERailMaterial.HCR)
                     , "FullRails");
 
                 if (table != null)

@@ -67,7 +67,7 @@ namespace VALDEZO.Project
             IConcrete concrete;
             // CN codes get ConcreteCN; every other code uses the shared Concrete type built from
             // the same columns.
-            if (designCode == EDesignCode.CN)
+            if (designCode == EDesignCode.ETACN)
             {
                 concrete = new ConcreteCN(row["Description"].ToString(), (double)row["EModul"], (double)row["FckCyl"], (double)row["FckCube"]);
             }

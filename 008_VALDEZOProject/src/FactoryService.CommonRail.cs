@@ -128,7 +128,7 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// Passes the rolled type through unchanged; Both here is not rewritten to Undefined as in
+        /// Passes the rolled type through unchanged; Hot | Cold here is not rewritten to None as in
         /// the position-based overloads.
         /// </summary>
         [DebuggerStepThrough]

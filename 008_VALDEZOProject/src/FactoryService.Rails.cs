@@ -8,7 +8,7 @@ namespace VALDEZO.Project
     internal partial class FactoryService
     {
         /// <summary>
-        /// Same rolled-type rule as createRailProfiles: Both queries as Undefined, and Undefined
+        /// Same rolled-type rule as createRailProfiles: Hot | Cold queries as None, and None
         /// returns an empty list without touching the database.
         /// </summary>
         public IEnumerable<IRail> createRails(
@@ -20,18 +20,18 @@ namespace VALDEZO.Project
             bool isStainlessSteel,
             ERailMaterial material)
         {
-            if (rolledType == ERolledType.Both)
+            if (rolledType == (ERolledType.Hot | ERolledType.Cold))
             {
                 return RailFactory.createRails(DataBaseService,
                                                profileName,
                                                designCode,
-                                               ERolledType.Undefined,
+                                               ERolledType.None,
                                                railProfileType,
                                                length,
                                                isStainlessSteel,
                                                material);
             }
-            else if (rolledType == ERolledType.Undefined)
+            else if (rolledType == ERolledType.None)
             {
                 return new List<IRail>().AsReadOnly();
             }
@@ -49,8 +49,8 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// Non-standard version of createRails with the same rolled-type rule: Both widens the
-        /// query, Undefined yields an empty read-only list.
+        /// Non-standard version of createRails with the same rolled-type rule: Hot | Cold widens the
+        /// query, None yields an empty read-only list.
         /// </summary>
         public IEnumerable<IRail> createNonStandardRails(
             EDesignCode designCode,
@@ -61,20 +61,20 @@ namespace VALDEZO.Project
             bool isStainlessSteel,
             ERailMaterial material)
         {
-            if (rolledType == ERolledType.Both)
+            if (rolledType == (ERolledType.Hot | ERolledType.Cold))
             {
                 return RailFactory.createNonStandardRails(DataBaseService,
                                                           profileName,
                                                           designCode,
-                                                          ERolledType.Undefined,
+                                                          ERolledType.None,
                                                           railProfileType,
                                                           length,
                                                           isStainlessSteel,
                                                           material);
             }
-            else if (rolledType == ERolledType.Undefined)
+            else if (rolledType == ERolledType.None)
             {
-                // Returned without calling RailFactory, so Undefined never reaches the
+                // Returned without calling RailFactory, so None never reaches the
                 // non-standard query.
                 return new List<IRail>().AsReadOnly();
             }

@@ -137,18 +137,18 @@ namespace VALDEZO.Project
         public IEnumerable<IRailProfile> createRailProfiles()
         {
             checkInvalidOperation();
-            // Both is queried as Undefined, which the rail factory is given as "no rolled-type
-            // restriction"; a position whose rolled type is Undefined gets no profiles at all.
-            if (Position.Rail.RolledType == ERolledType.Both)
+            // Hot | Cold is queried as None, which the rail factory is given as "no rolled-type
+            // restriction"; a position whose rolled type is None gets no profiles at all.
+            if (Position.Rail.RolledType == (ERolledType.Hot | ERolledType.Cold))
             {
                 return Filter(RailFactory.createRailProfiles(DataBaseService,
                                                              Position.Common.DesignCode,
                                                              Position.Rail.RailProfileType,
-                                                             ERolledType.Undefined,
+                                                             ERolledType.None,
                                                              Position.Rail.Material),
                                                              Position);
             }
-            else if (Position.Rail.RolledType == ERolledType.Undefined)
+            else if (Position.Rail.RolledType == ERolledType.None)
             {
                 // Empty read-only list rather than null, so callers can enumerate without a null
                 // check.
@@ -180,9 +180,9 @@ namespace VALDEZO.Project
         public IEnumerable<IRail> createRails(string profileName, EDesignCode designCode, ERolledType rolledType, ERailProfileType railProfileType)
         {
             checkInvalidOperation();
-            // Any material other than Undefined or S235JR counts as stainless; a new non-stainless
+            // Any material other than fv counts as stainless; a new non-stainless
             // material added to the enum would be treated as stainless here.
-            var isStainlessSteel = ((Position.Rail.Material == ERailMaterial.Undefined) || (Position.Rail.Material == ERailMaterial.S235JR)) ? false: true;
+            var isStainlessSteel = (Position.Rail.Material == ERailMaterial.fv) ? false: true;
             // The designCode and rolledType arguments are used, but the profile type and length
             // come from Position, not from the railProfileType parameter.
             return RailFactory.createRails(DataBaseService, profileName, designCode, rolledType, Position.Rail.RailProfileType, Position.Rail.Length, isStainlessSteel);
@@ -403,14 +403,14 @@ namespace VALDEZO.Project
                         fireBoltsChangedEvent();
                         break;
                     }
-                // Usual additional load proof forces unrolled rails. The assignment is expected to
+                // Fatigue loading forces hot rolled rails. The assignment is expected to
                 // come back as a "Rail.RolledType" change, which then fires the reload events;
                 // nothing is fired here.
                 case "Loads.AdditionalLoadProof":
                     {
-                        if(Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Usual)
+                        if(Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading)
                         {
-                            Position.Rail.RolledType = ERolledType.Unrolled;
+                            Position.Rail.RolledType = ERolledType.Hot;
                         }
                         break;
                     }

@@ -14,7 +14,7 @@ namespace VALDEZO.Project
 	[Serializable]
 	internal class FireProtection : NotifyPropertyChanged, IFireProtection
 	{
-		private EFireExposure m_fireExposure = EFireExposure.Single;
+		private EFireExposure m_fireExposure = EFireExposure.OneSidedFireExposure;
 		private EFireResistance fireResistance = EFireResistance.None;
 
 		public FireProtection() { }
@@ -51,10 +51,10 @@ namespace VALDEZO.Project
 			if (xmlNode == null)
 				return;
 
-			// Missing elements fall back to None and Single. The fields are set directly, so
+			// Missing elements fall back to None and OneSidedFireExposure. The fields are set directly, so
 			// loading raises no change notification.
 			fireResistance = XML.ParseEnum(xmlNode.SelectSingleNode("FireResistance"), "value", EFireResistance.None);
-			m_fireExposure = XML.ParseEnum(xmlNode.SelectSingleNode("FireExposure"), "value", EFireExposure.Single);
+			m_fireExposure = XML.ParseEnum(xmlNode.SelectSingleNode("FireExposure"), "value", EFireExposure.OneSidedFireExposure);
 		}
 
 		/// <summary>

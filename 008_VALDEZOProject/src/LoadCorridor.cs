@@ -21,10 +21,10 @@ namespace VALDEZO.Project
         #region private Fields
         private IMeasurementProperty<Linear> m_maxLoadMovement, m_loadMovementIntermediateStepWidth;
         /// <summary>
-        /// LoadMovement is the default for new objects. When reading XML, a missing type falls back
-        /// to NoCorridor instead.
+        /// DefinedAdjustment is the default for new objects. When reading XML, a missing type falls back
+        /// to PrecisePositioning instead.
         /// </summary>
-        private ELoadCorridorType m_loadCorridorType = ELoadCorridorType.LoadMovement;
+        private ELoadCorridorType m_loadCorridorType = ELoadCorridorType.DefinedAdjustment;
         #endregion
 
         #region Constructor
@@ -107,15 +107,15 @@ namespace VALDEZO.Project
             if (xmlNode == null) return;
 
             // properties
-            this.m_loadCorridorType = xmlNode.SelectSingleNode(nameof(this.LoadCorridorType)).ParseEnum("value", ELoadCorridorType.NoCorridor);
+            this.m_loadCorridorType = xmlNode.SelectSingleNode(nameof(this.LoadCorridorType)).ParseEnum("value", ELoadCorridorType.PrecisePositioning);
 
             this.m_maxLoadMovement[Linear.mm] = xmlNode.SelectSingleNode(nameof(this.maxLoadMovement)).GetAttributes("value", 100.0);
             this.m_loadMovementIntermediateStepWidth[Linear.mm] = xmlNode.SelectSingleNode("intermediateStepWidth").GetAttributes("value", 10.0);
 
             // error check 
-            if (m_loadCorridorType == ELoadCorridorType.Corridor)
+            if (m_loadCorridorType == ELoadCorridorType.FullVariability)
             {
-                this.m_loadCorridorType = ELoadCorridorType.NoCorridor;
+                this.m_loadCorridorType = ELoadCorridorType.PrecisePositioning;
                 this.m_maxLoadMovement[Linear.mm] = 0;
                 this.m_loadMovementIntermediateStepWidth[Linear.mm] = 10.0;
             }

@@ -164,13 +164,13 @@ namespace VALDEZO.Project
             {
                 switch (ConcreteEdgeFailureType)
                 {
-                    case EConcreteEdgeFailureType.Concrete5:
-                    case EConcreteEdgeFailureType.Concrete52:
-                    case EConcreteEdgeFailureType.Concrete53:
+                    case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
+                    case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
+                    case EConcreteEdgeFailureType.CalculatedReinforcement:
                         ConcreteAllEdgeFailureType = ConcreteEdgeFailureType;
                         ConcreteEdgeFailureType = 0;
                         break;
-                    case EConcreteEdgeFailureType.ClevelandBreakout:
+                    case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                         ConcreteAllEdgeFailureType = 0;
                         break;
                 }

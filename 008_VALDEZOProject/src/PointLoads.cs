@@ -68,7 +68,7 @@ namespace VALDEZO.Project
 
         private bool m_isSmoothRotation = false;
 
-        private ELoadType m_loadType = ELoadType.DesignLoad;
+        private ELoadType m_loadType = ELoadType.design;
         public ELoadType LoadType
         {
             [System.Diagnostics.DebuggerStepThrough]
@@ -108,7 +108,7 @@ namespace VALDEZO.Project
             }
         }
 
-        private ELoadInputType m_loadInputType = ELoadInputType.PointLoads;
+        private ELoadInputType m_loadInputType = ELoadInputType.Complex;
         public ELoadInputType LoadInputType
         {
             [System.Diagnostics.DebuggerStepThrough]
@@ -320,17 +320,17 @@ namespace VALDEZO.Project
 
             // Writes the field directly rather than the property, so the lists are not reset and
             // no change event fires. The loads are rebuilt below from the XML anyway.
-            this.m_loadType = ParseEnum(xmlNode.SelectSingleNode("LoadType"), "value", ELoadType.DesignLoad);
+            this.m_loadType = XML.ParseEnum(xmlNode.SelectSingleNode("LoadType"), "value", ELoadType.design);
 
-            this.m_loadInputType = ParseEnum(xmlNode.SelectSingleNode("LoadInputType"), "value", this.m_loadInputType);           
+            this.m_loadInputType = XML.ParseEnum(xmlNode.SelectSingleNode("LoadInputType"), "value", this.m_loadInputType);           
 
-            AdditionalLoadProof = ParseEnum(xmlNode.SelectSingleNode("AdditionalLoadProof"), "value", EAdditionalLoadProof.NONE);
+            AdditionalLoadProof = XML.ParseEnum(xmlNode.SelectSingleNode("AdditionalLoadProof"), "value", EAdditionalLoadProof.None);
 
            
-            DeadLoadFactor = GetAttributes(xmlNode.SelectSingleNode("DeadLoadFactor"), "value", DeadLoadFactor);
-            LiveLoadFactor = GetAttributes(xmlNode.SelectSingleNode("LiveLoadFactor"), "value", LiveLoadFactor);
-            Gamma_fat = GetAttributes(xmlNode.SelectSingleNode("Gamma_fat"), "value", Gamma_fat);
-            Gamma_fire = GetAttributes(xmlNode.SelectSingleNode("Gamma_fire"), "value", Gamma_fire);
+            DeadLoadFactor = XML.GetAttributes(xmlNode.SelectSingleNode("DeadLoadFactor"), "value", DeadLoadFactor);
+            LiveLoadFactor = XML.GetAttributes(xmlNode.SelectSingleNode("LiveLoadFactor"), "value", LiveLoadFactor);
+            Gamma_fat = XML.GetAttributes(xmlNode.SelectSingleNode("Gamma_fat"), "value", Gamma_fat);
+            Gamma_fire = XML.GetAttributes(xmlNode.SelectSingleNode("Gamma_fire"), "value", Gamma_fire);
 
             // The simple load must be given the restored load kind, because the property setter
             // that normally passes it on was bypassed.
@@ -361,10 +361,10 @@ namespace VALDEZO.Project
                 // child is skipped.
                 switch (this.m_loadType)
                 {
-                    case ELoadType.CharacteristicLoad:
+                    case ELoadType.characteristic:
                         load = new CharacteristicLoad();
                         break;
-                    case ELoadType.DesignLoad:
+                    case ELoadType.design:
                         load = new DesignLoad();
                         break;
                     default:
@@ -392,10 +392,10 @@ namespace VALDEZO.Project
 
                 switch (this.m_loadType)
                 {
-                    case ELoadType.CharacteristicLoad:
+                    case ELoadType.characteristic:
                         load = new CharacteristicLoad();
                         break;
-                    case ELoadType.DesignLoad:
+                    case ELoadType.design:
                         load = new DesignLoad();
                         break;
                     default:
@@ -471,13 +471,13 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// Makes a load of the kind set by LoadType. Any value other than DesignLoad gives a
+        /// Makes a load of the kind set by LoadType. Any value other than design gives a
         /// characteristic load.
         /// </summary>
         private IDesignLoad createLoad()
         {
             IDesignLoad load = null;
-            if (this.LoadType == ELoadType.DesignLoad)
+            if (this.LoadType == ELoadType.design)
             {
                 load = new DesignLoad();
             }

@@ -494,7 +494,7 @@ namespace VALDEZO.Project
             m_reinforcement.SetXMLValues(xmlNode);
             m_loads.SetXMLValues(xmlNode);
             // Prüfstatik ab Vers 9.5.0: Belastungsart automatisch auf "Schuhe" stellen, falls es gefüllte Bauteile gibt
-            if (m_common.BracketType != EFixture.Rail) m_loads.LoadType = ELoadType.LoadsOnBrackets;
+            if (m_common.BracketType != EFixture.None) m_loads.LoadType = ELoadType.design;
             rail.SetXMLValues(xmlNode);
             m_bolt.SetXMLValues(xmlNode);
             m_options.SetXMLValues(xmlNode);

@@ -25,7 +25,7 @@ namespace VALDEZO.Project
         private IMeasurementProperty<Linear> m_length;
         private bool m_isClampingLength;
         private IMeasurementProperty<Linear> m_clampingLength;
-        private EBoltMaterial m_material = EBoltMaterial.GalvanizedSteel;
+        private EBoltMaterial m_material = EBoltMaterial.FV;
         private EBoltStrengthClass m_strengthClass;
         private bool m_isStandOffFixing;
         private IMeasurementProperty<Linear> m_leverArm;

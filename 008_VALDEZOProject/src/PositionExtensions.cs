@@ -18,20 +18,20 @@ namespace VALDEZO.Project
             var eIntendedUse = position.Common.Loading.IntendedUse;
             switch (eIntendedUse)
             {
-                // For this use, the third loading gives an option only with Normal performance;
+                // For this use, the seismic loading gives an option only with performance category C1;
                 // otherwise it falls through to null.
-                case EIntendedUse.Tesar:
+                case EIntendedUse.EvaluationReport:
                     switch (position.Common.Loading.Loading)
                     {
-                        case ELoading.S_bahnMuEu:
-                            return ESeismicOptionEota._31;
-                        case ELoading.YES_bahnMuMinusE:
-                            return ESeismicOptionEota._31;
-                        case ELoading.SSL_MehrgleisverkehrEtrasse:
+                        case ELoading.Static:
+                            return ESeismicOptionEota.Static_Eta;
+                        case ELoading.Accidential:
+                            return ESeismicOptionEota.Static_Eta;
+                        case ELoading.Seismic:
                             {
-                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.Normal)
+                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.C1)
                                 {
-                                    return ESeismicOptionEota._24;
+                                    return ESeismicOptionEota.C1;
                                 }
                             }
 
@@ -40,43 +40,43 @@ namespace VALDEZO.Project
 
                     break;
 
-                // Unlike the first use, the third loading with a non-Normal performance category
-                // gives _22 instead of null.
-                case EIntendedUse.Ztr:
+                // Unlike the first use, seismic loading with performance category C2
+                // gives C2_Eta instead of null.
+                case EIntendedUse.ETA:
                     switch (position.Common.Loading.Loading)
                     {
-                        case ELoading.S_bahnMuEu:
-                            return ESeismicOptionEota._31;
-                        case ELoading.YES_bahnMuMinusE:
-                            return ESeismicOptionEota._31;
-                        case ELoading.SSL_MehrgleisverkehrEtrasse:
+                        case ELoading.Static:
+                            return ESeismicOptionEota.Static_Eta;
+                        case ELoading.Accidential:
+                            return ESeismicOptionEota.Static_Eta;
+                        case ELoading.Seismic:
                             {
-                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.Normal)
+                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.C1)
                                 {
-                                    return ESeismicOptionEota._24;
+                                    return ESeismicOptionEota.C1;
                                 }
 
-                                return ESeismicOptionEota._22;
+                                return ESeismicOptionEota.C2_Eta;
                             }
                     }
 
                     break;
-                // Both first loadings map to _34 here, and a non-Normal third loading maps to _20.
-                case EIntendedUse.Etr:
+                // Static and accidential loading map to Static_Konrad here, and seismic C2 maps to C2_Konrad.
+                case EIntendedUse.ZiE:
                     switch (position.Common.Loading.Loading)
                     {
-                        case ELoading.S_bahnMuEu:
-                            return ESeismicOptionEota._34;
-                        case ELoading.YES_bahnMuMinusE:
-                            return ESeismicOptionEota._34;
-                        case ELoading.SSL_MehrgleisverkehrEtrasse:
+                        case ELoading.Static:
+                            return ESeismicOptionEota.Static_Konrad;
+                        case ELoading.Accidential:
+                            return ESeismicOptionEota.Static_Konrad;
+                        case ELoading.Seismic:
                             {
-                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.Normal)
+                                if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.C1)
                                 {
-                                    return ESeismicOptionEota._24;
+                                    return ESeismicOptionEota.C1;
                                 }
 
-                                return ESeismicOptionEota._20;
+                                return ESeismicOptionEota.C2_Konrad;
                             }
                     }
 

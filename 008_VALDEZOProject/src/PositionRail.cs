@@ -167,7 +167,7 @@ namespace VALDEZO.Project
 
 		public ERolledType RolledType
 		{
-			get => ERolledType.Curved;
+			get => (ERolledType.Hot | ERolledType.Cold);
 			set { }
 		}
 
@@ -282,11 +282,11 @@ namespace VALDEZO.Project
 			IsStandardLength = XML.GetAttributes(xmlNode.SelectSingleNode("IsStandardLength"), "value", IsStandardLength);
 			// Assigned to the fields directly, so no change notification is raised for these
 			// values.
-			m_material = XML.ParseEnum(xmlNode.SelectSingleNode("Material"), "value", ERailMaterial.S235);
+			m_material = XML.ParseEnum(xmlNode.SelectSingleNode("Material"), "value", ERailMaterial.fv);
 			m_profil = XML.GetAttributes(xmlNode.SelectSingleNode("Profil"), "value", string.Empty);
-			m_railProfileType = XML.ParseEnum(xmlNode.SelectSingleNode("RailProfileType"), "value", ERailProfileType.UIPE);
-			m_railType = XML.ParseEnum(xmlNode.SelectSingleNode("RailType"), "value", ERailType.RailSystemNatureStone);
-			m_rolledType = XML.ParseEnum(xmlNode.SelectSingleNode("RolledType"), "value", ERolledType.Spunt);
+			m_railProfileType = XML.ParseEnum(xmlNode.SelectSingleNode("RailProfileType"), "value", ERailProfileType.Smooth);
+			m_railType = XML.ParseEnum(xmlNode.SelectSingleNode("RailType"), "value", ERailType.VALDEZO);
+			m_rolledType = XML.ParseEnum(xmlNode.SelectSingleNode("RolledType"), "value", (ERolledType.Hot | ERolledType.Cold));
 			IsCustomAnchorCount = XML.GetAttributes(xmlNode.SelectSingleNode("IsCustomAnchorCount"), "value", IsCustomAnchorCount);
 			CustomAnchorCount = XML.GetAttributes(xmlNode.SelectSingleNode("CustomAnchorCount"), "value", CustomAnchorCount);
 
@@ -357,11 +357,11 @@ namespace VALDEZO.Project
 		private IMeasurementProperty<Linear> m_length;  
 		private bool m_isManualhNom;
 		private IMeasurementProperty<Linear> m_manualhNom;
-		private ERailMaterial m_material = ERailMaterial.S235;
+		private ERailMaterial m_material = ERailMaterial.fv;
 		private string m_profil = string.Empty;
-		private ERailProfileType m_railProfileType = ERailProfileType.UIPE;
-		private ERailType m_railType = ERailType.RailSystemNatureStone;
-		private ERolledType m_rolledType = ERolledType.Curved;
+		private ERailProfileType m_railProfileType = ERailProfileType.Smooth;
+		private ERailType m_railType = ERailType.VALDEZO;
+		private ERolledType m_rolledType = (ERolledType.Hot | ERolledType.Cold);
 		private bool m_isStandardLength = true;
 		private bool m_isCustomAnchorCount;
 		private int m_customAnchorCount = 2;

@@ -66,9 +66,9 @@ namespace VALDEZO.Project
 		
 			// Add Full Profile
 			// Previous logic only allowed to add HDGFull if HDG was selected
-		 	if(material == ERailMaterial.HDG)
+		 	if(material == ERailMaterial.A4)
         	{
-				profileDataTbl = connection.readDataTable(connection.getRailProfileQuery(designCode, profileType, rolledType, ERailMaterial.HDGFull), "profiles");
+				profileDataTbl = connection.readDataTable(connection.getRailProfileQuery(designCode, profileType, rolledType, ERailMaterial.HCR), "profiles");
 				if (profileDataTbl != null)
 				{
 					foreach (DataRow row in profileDataTbl.Rows)
@@ -111,7 +111,7 @@ namespace VALDEZO.Project
 
 			var dt = connection.readDataTable(connection.getRailQuery(designCode, profile.Name), "rail");
 			if (dt != null && dt.Rows.Count > 0)
-				return new Rail(new DefaultRailNameProvider((string)dt.Rows[0]["Name"]), createRailProfile(dt.Rows[0]), ERailType.Standard);
+				return new Rail(new DefaultRailNameProvider((string)dt.Rows[0]["Name"]), createRailProfile(dt.Rows[0]), ERailType.VALDEZO);
 			return null;
 		}
 		public IRailProperties createRailProperty(IDataBaseConnection connection, EDesignCode designCode, IRailProfile profile, bool isShearReinforcement)
@@ -162,14 +162,15 @@ namespace VALDEZO.Project
 		{
 			Contract.Requires<ArgumentNullException>(position != null);
 
-			// Any material other than None or Galvanized counts as stainless steel, HDG included.
-			var isStainlessSteel = position.Rail.Material != ERailMaterial.None && position.Rail.Material != ERailMaterial.Galvanized;
+			// Any material other than fv (galvanized) counts as stainless steel.
+			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
 			var rolledType = position.Rail.RolledType;
-			// Undisclosed is queried as Rolled, but an explicit Rolled returns no lengths at all.
+			// Hot | Cold is queried as None (no rolled-type restriction), but an explicit None
+			// returns no lengths at all.
 			// The same split appears in the protected createRails below.
-			if (rolledType == ERolledType.Undisclosed)
-				return createRailLengths(DataContext, overwrittenProfile, position.Common.DesignCode, ERolledType.Rolled, position.Rail.RailProfileType, isStainlessSteel);
-			else if(rolledType == ERolledType.Rolled)
+			if (rolledType == (ERolledType.Hot | ERolledType.Cold))
+				return createRailLengths(DataContext, overwrittenProfile, position.Common.DesignCode, ERolledType.None, position.Rail.RailProfileType, isStainlessSteel);
+			else if(rolledType == ERolledType.None)
 				return new List<LinearSI>().AsReadOnly();
 			else
 				return createRailLengths(DataContext, overwrittenProfile, position.Common.DesignCode, rolledType, position.Rail.RailProfileType, isStainlessSteel);
@@ -220,9 +221,9 @@ namespace VALDEZO.Project
 	
 			//Special case: When HDG-Rail and HDGUnderLoad in stainlesssteel are computed add rails in stainlesssteel to list
 			//Otherwise if HDG Shear is computed in HDGArmor this transports through to computed rails
-			if(material == ERailMaterial.HDG)
+			if(material == ERailMaterial.A4)
         	{
-				dt = connection.readDataTable(connection.getFullRailQuery(designCode, profileName, rolledType, railProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HDGFull), "FullRails");
+				dt = connection.readDataTable(connection.getFullRailQuery(designCode, profileName, rolledType, railProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HCR), "FullRails");
 				if (dt != null)
 				{
 					foreach (DataRow row in dt.Rows)
@@ -241,8 +242,8 @@ namespace VALDEZO.Project
 			{
 				foreach (DataRow row in dt.Rows)
 				{
-					// Rows are keyed by name and the first row for each name wins, so HDGFull rows
-					// never replace HDG rows of the same name.
+					// Rows are keyed by name and the first row for each name wins, so HCR rows
+					// never replace A4 rows of the same name.
 					if (!retRails.ContainsKey(row["Name"].ToString()))
 						retRails.Add(row["Name"].ToString(), createRail(row, length));
 				}
@@ -250,9 +251,9 @@ namespace VALDEZO.Project
 
 			//Special case: When HDG-Rail and HDGUnderLoad in stainlesssteel are computed add rails in stainlesssteel to list
 			//Otherwise if HDG Shear is computed in HDGArmor this transports through to computed rails
-			if (material == ERailMaterial.HDG)
+			if (material == ERailMaterial.A4)
 			{
-				dt = connection.readDataTable(connection.getNonStandardRailQuery(designCode, profileName, rolledType, railProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HDGFull), "FullRails");
+				dt = connection.readDataTable(connection.getNonStandardRailQuery(designCode, profileName, rolledType, railProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HCR), "FullRails");
 				if (dt != null)
 				{
 					foreach (DataRow row in dt.Rows)
@@ -275,11 +276,11 @@ namespace VALDEZO.Project
 			var profile = railTemplate.Profil;
 			if (options.ThrowIfNull("options").IsProfilOverridden)
 				profile = options.Profil;
-			var isStainlessSteel = railTemplate.Material != ERailMaterial.None && railTemplate.Material != ERailMaterial.Galvanized;
+			var isStainlessSteel = railTemplate.Material != ERailMaterial.fv;
 			var length = railTemplate.Length;
-			// Undisclosed is queried as Rolled. Unlike the standard-length path, an explicit
-			// Rolled still queries here.
-			var rolledType = railTemplate.RolledType == ERolledType.Undisclosed ? ERolledType.Rolled : railTemplate.RolledType;
+			// Hot | Cold is queried as None. Unlike the standard-length path, an explicit
+			// None still queries here.
+			var rolledType = railTemplate.RolledType == (ERolledType.Hot | ERolledType.Cold) ? ERolledType.None : railTemplate.RolledType;
 			var dt = connection.readDataTable(connection.getNonStandardRailQuery(designCode, profile, rolledType, railTemplate.RailProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel,railTemplate.Material), "FullRails");
 			var retRails = new Dictionary<string, IRail>();
 			if (dt != null)
@@ -293,9 +294,9 @@ namespace VALDEZO.Project
 
 			//Special case: When HDG-Rail and HDGUnderLoad in stainlesssteel are computed add rails in stainlesssteel to list
 			//Otherwise if HDG Shear is computed in HDGArmor this transports through to computed rails
-			if (railTemplate.Material == ERailMaterial.HDG)
+			if (railTemplate.Material == ERailMaterial.A4)
 			{
-				dt = connection.readDataTable(connection.getNonStandardRailQuery(designCode, profile, rolledType, railTemplate.RailProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HDGFull), "FullRails");
+				dt = connection.readDataTable(connection.getNonStandardRailQuery(designCode, profile, rolledType, railTemplate.RailProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, ERailMaterial.HCR), "FullRails");
 				if (dt != null)
 				{
 					foreach (DataRow row in dt.Rows)
@@ -327,7 +328,7 @@ namespace VALDEZO.Project
 			Contract.Requires<ArgumentNullException>(position != null);
 
 			IEnumerable<IRail> rails = Enumerable.Empty<IRail>();
-			var isStainlessSteel = position.Rail.Material != ERailMaterial.None && position.Rail.Material != ERailMaterial.Galvanized;
+			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
 			if (position.Rail.IsStandardLength) 		
  				rails = createRails(position.Common.DesignCode, position.Rail.Profil, position.Rail.RolledType, position.Rail.RailProfileType, position.Rail.Length,isStainlessSteel, position.Rail.Material);
 			else 
@@ -347,7 +348,7 @@ namespace VALDEZO.Project
 			var profile = position.Rail.Profil;
 			if (options.ThrowIfNull("options").IsProfilOverridden)
 				profile = options.Profil;
-			var isStainlessSteel = position.Rail.Material != ERailMaterial.None && position.Rail.Material != ERailMaterial.Galvanized;
+			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
 			// Standard lengths come from the full rail query. Any other length comes from the
 			// non-standard query using the position's own profile, so an overridden profile in
 			// options does not reach that path.
@@ -370,17 +371,17 @@ namespace VALDEZO.Project
 			var entries = GetEotaSeismicEntries(position);
 			foreach (var rail in rails)
 			{
-				// Under EOTA, shear or combined loading checks only " PS" profiles against the
+				// Under EOTA, static or accidential loading checks only " PS" profiles against the
 				// seismic entries, while other loadings check every rail.
 				if(position.Common.DesignCode == EDesignCode.EOTA)
 				{
-					if(position.Common.Loading.Loading == ELoading.Shear || position.Common.Loading.Loading == ELoading.Combined)
+					if(position.Common.Loading.Loading == ELoading.Static || position.Common.Loading.Loading == ELoading.Accidential)
 					{
 						if(rail.Profile.Name.Contains(" PS"))
 						{
-							// Stainless steel here means anything other than Galvanized, which is
-							// not the rule used for the queries above.
-							if (entries.Any(e => e.RailProfile == rail.Profile.Name && e.IsStainlessSteel == (rail.Properties.Material != ERailMaterial.Galvanized)))
+							// Stainless steel here means anything other than fv, as in the
+							// queries above.
+							if (entries.Any(e => e.RailProfile == rail.Profile.Name && e.IsStainlessSteel == (rail.Properties.Material != ERailMaterial.fv)))
 								yield return rail;
 						}
 						else
@@ -388,7 +389,7 @@ namespace VALDEZO.Project
 					}
 					else
 					{
-						if (entries.Any(e => e.RailProfile == rail.Profile.Name && e.IsStainlessSteel == (rail.Properties.Material != ERailMaterial.Galvanized)))
+						if (entries.Any(e => e.RailProfile == rail.Profile.Name && e.IsStainlessSteel == (rail.Properties.Material != ERailMaterial.fv)))
 							yield return rail;
 					}
 				}
@@ -403,13 +404,13 @@ namespace VALDEZO.Project
 			{
 				if (position.Common.DesignCode == EDesignCode.EOTA)
 				{
-					if (position.Common.Loading.Loading == ELoading.Shear || position.Common.Loading.Loading == ELoading.Combined)
+					if (position.Common.Loading.Loading == ELoading.Static || position.Common.Loading.Loading == ELoading.Accidential)
 					{
 						if (profile.Name.Contains(" PS"))
 						{
 							// Profiles use the position's material, not a material of their own,
 							// for the stainless steel match.
-							if (entries.Any(e => e.RailProfile == profile.Name && e.IsStainlessSteel == (position.Rail.Material != ERailMaterial.Galvanized)))
+							if (entries.Any(e => e.RailProfile == profile.Name && e.IsStainlessSteel == (position.Rail.Material != ERailMaterial.fv)))
 								yield return profile;
 						}
 						else
@@ -417,7 +418,7 @@ namespace VALDEZO.Project
 					}
 					else
 					{
-						if (entries.Any(e => e.RailProfile == profile.Name && e.IsStainlessSteel == (position.Rail.Material != ERailMaterial.Galvanized)))
+						if (entries.Any(e => e.RailProfile == profile.Name && e.IsStainlessSteel == (position.Rail.Material != ERailMaterial.fv)))
 							yield return profile;
 					}
 				}
@@ -444,9 +445,9 @@ namespace VALDEZO.Project
 					{
 						#region Check Profile Plus
 						
-						// Only anchors of ETA type are treated as profile plus rails. Any other
+						// Only anchors of type T are treated as profile plus rails. Any other
 						// anchor passes with its hef unchanged.
-						if ((anchor as IAnchorStandard)?.Properties?.Profile.AnchorType == EAnchorType.ETA)
+						if ((anchor as IAnchorStandard)?.Properties?.Profile.AnchorType == EAnchorType.T)
 						{
 							//this rail is a Profile Plus version of a RHS rail. We need to be more restrictive when filtering 
 							var etaStandardRail = rails.SingleOrDefault(r => r.Profile.Name == rail.Profile.Name.Replace("TA", string.Empty).Trim());
@@ -482,10 +483,10 @@ namespace VALDEZO.Project
 		}
 		protected IEnumerable<IRail> createRails(EDesignCode designCode, string profileName, ERolledType rolledType, ERailProfileType railProfileType, IMeasurementProperty<LinearSI> length, bool isStainlessSteel, ERailMaterial material)
 		{
-			// Undisclosed is queried as Rolled, while an explicit Rolled yields an empty array.
-			if (rolledType == ERolledType.Undisclosed)
-				return createRails(DataContext, profileName, designCode, ERolledType.Rolled, railProfileType, length, isStainlessSteel, material);
-			else if (rolledType == ERolledType.Rolled)
+			// Hot | Cold is queried as None, while an explicit None yields an empty array.
+			if (rolledType == (ERolledType.Hot | ERolledType.Cold))
+				return createRails(DataContext, profileName, designCode, ERolledType.None, railProfileType, length, isStainlessSteel, material);
+			else if (rolledType == ERolledType.None)
 				return new Rail[0];
 			else
 				return createRails(DataContext, profileName, designCode, rolledType, railProfileType, length, isStainlessSteel, material);
@@ -497,7 +498,7 @@ namespace VALDEZO.Project
 			var properties = getRailProperties(row);
 			// The name carries the catalogue length truncated to whole millimetres.
 			var nameProvider = new MaterialLengthRailNameProvider { BaseName = (string)row["Name"], Length = (int)properties.Length[LinearSI.mm], Material = GetMaterialName(properties.Material, (EDesignCode)(int)row["DesignCodeId"]) };
-			var rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.ManualDowel ? ERailType.ManualDowel : ERailType.Standard);
+			var rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.Toothed ? ERailType.HZA : ERailType.VALDEZO);
 			rail.Properties = properties;
 			if (rail.Properties != null)
 			{
@@ -510,7 +511,7 @@ namespace VALDEZO.Project
                     length = rail.Properties.Length[LinearSI.mm],
                     startDistance = startDistance,
                     propertyId = (int)row["AnchorProfileId"],
-                    propertyResolver = ((IDataBaseService)DataContext).AnchorProperties,
+                    propertyResolver = (IDataElementFilter<IAnchorProperties>)((IDataBaseService)DataContext).AnchorProperties,
                     smin = (double)row["AnchorProfileSmin"],
                     smax = (double)row["AnchorProfileSmax"]
                 });
@@ -523,19 +524,19 @@ namespace VALDEZO.Project
 			// The proof is chosen by design code, and any code not listed here leaves Proof unset.
 			switch ((EDesignCode)row["DesignCodeID"])
 			{
-				case EDesignCode.DIBt:
+				case EDesignCode.DiBt:
 					rail.Proof = new RailProofDIBt();
 					break;
 				case EDesignCode.ETAD:
-				case EDesignCode.ETAG:
-				case EDesignCode.ETAGSeismic:
+				case EDesignCode.ETACN:
+				case EDesignCode.ETAAUS:
 					rail.Proof = new RailProofETAD(rail.Anchors);
 					break;
 				case EDesignCode.ICC:
 					rail.Proof = new RailProofICC(rail);
 					break;
 				case EDesignCode.EOTA:
-				case EDesignCode.EOTASeismic:
+				case EDesignCode.EOTAAUS:
 					rail.Proof = new RailProofEOTA(rail.Anchors);
 					break;
 			}
@@ -574,7 +575,7 @@ namespace VALDEZO.Project
 				(double)row["RailProfileL"],
 				(double)row["RailProfileCMin"],
 				//check if column (Material) is available in class RailProfile is available and set the appropriate material
-				row.Table.Columns.Contains("RailProfileMaterial") ? (ERailMaterial)row["RailProfileMaterial"] : ERailMaterial.Galvanized)
+				row.Table.Columns.Contains("RailProfileMaterial") ? (ERailMaterial)row["RailProfileMaterial"] : ERailMaterial.fv)
 			{ hef = hef };
 		}
 
@@ -585,7 +586,7 @@ namespace VALDEZO.Project
 			var profile = createRailProfile(row);
 			var properties = getRailProperties(row);
 			var nameProvider = new MaterialLengthRailNameProvider { BaseName = (string)row["Name"], Length = (length != null ? (int)length[LinearSI.mm] : 0), Material = GetMaterialName(properties.Material, (EDesignCode)(int)row["DesignCodeId"]) };
-			var rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.ManualDowel ? ERailType.ManualDowel : ERailType.Standard);
+			var rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.Toothed ? ERailType.HZA : ERailType.VALDEZO);
 			rail.Properties = properties;
 
 			//Regular not standart length rail creation
@@ -614,7 +615,7 @@ namespace VALDEZO.Project
                     length = length1,
                     startDistance = railMargin,
                     propertyId = (int)row["AnchorProfileId"],
-                    propertyResolver = ((IDataBaseService)DataContext).AnchorProperties,
+                    propertyResolver = (IDataElementFilter<IAnchorProperties>)((IDataBaseService)DataContext).AnchorProperties,
                     smin = (double)row["AnchorProfileSmin"],
                     smax = maxSpacing
                 });
@@ -628,19 +629,19 @@ namespace VALDEZO.Project
 			#region Ersatz für Rail Factory POST 
 			switch ((EDesignCode)row["DesignCodeID"])
 			{
-				case EDesignCode.DIBt:
+				case EDesignCode.DiBt:
 					rail.Proof = new RailProofDIBt();
 					break;
 				case EDesignCode.ETAD:
-				case EDesignCode.ETAG:
-				case EDesignCode.ETAGSeismic:
+				case EDesignCode.ETACN:
+				case EDesignCode.ETAAUS:
 					rail.Proof = new RailProofETAD(rail.Anchors);
 					break;
 				case EDesignCode.ICC:
 					rail.Proof = new RailProofICC(rail);
 					break;
 				case EDesignCode.EOTA:
-				case EDesignCode.EOTASeismic:
+				case EDesignCode.EOTAAUS:
 					rail.Proof = new RailProofEOTA(rail.Anchors);
 					break;
 			}
@@ -669,7 +670,7 @@ namespace VALDEZO.Project
 			var properties = getRailProperties(row);
 			// The length must be set for a custom anchor count, because it is cast directly here.
 			var nameProvider = new MaterialLengthRailNameProvider { BaseName = (string)row["Name"], Length = (int)length[LinearSI.mm], Material = GetMaterialName(properties.Material, (EDesignCode)(int)row["DesignCodeId"]) };
-			rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.ManualDowel ? ERailType.ManualDowel : ERailType.Standard);
+			rail = new Rail(nameProvider, profile, profile.ProfileType == ERailProfileType.Toothed ? ERailType.HZA : ERailType.VALDEZO);
 			rail.Properties = properties;
 			if (railTemplate.IsCustomRail && rail.Properties.hef != null)
 				rail.Properties.hef.ValueSI = railTemplate.CustomRailProperties.hef.ValueSI;
@@ -687,7 +688,7 @@ namespace VALDEZO.Project
 					length = dl,
 					startDistance = startDistance,
 					propertyId = (int)row["AnchorProfileId"],
-					propertyResolver = ((IDataBaseService)DataContext).AnchorProperties,
+					propertyResolver = (IDataElementFilter<IAnchorProperties>)((IDataBaseService)DataContext).AnchorProperties,
 					smin = (double)row["AnchorProfileSmin"],
 					smax = (double)row["AnchorProfileSmax"]
 				});
@@ -698,19 +699,19 @@ namespace VALDEZO.Project
 			}
 			switch ((EDesignCode)row["DesignCodeID"])
 			{
-				case EDesignCode.DIBt:
+				case EDesignCode.DiBt:
 					rail.Proof = new RailProofDIBt();
 					break;
 				case EDesignCode.ETAD:
-				case EDesignCode.ETAG:
-				case EDesignCode.ETAGSeismic:
+				case EDesignCode.ETACN:
+				case EDesignCode.ETAAUS:
 					rail.Proof = new RailProofETAD(rail.Anchors);
 					break;
 				case EDesignCode.ICC:
 					rail.Proof = new RailProofICC(rail);
 					break;
 				case EDesignCode.EOTA:
-				case EDesignCode.EOTASeismic:
+				case EDesignCode.EOTAAUS:
 					rail.Proof = new RailProofEOTA(rail.Anchors);
 					break;
 			}
@@ -721,8 +722,8 @@ namespace VALDEZO.Project
 		{
 			if (designCode == EDesignCode.ICC)
 			{
-				// ICC shows Galvanized as "HDG", and every other case uses the enum name.
-				if (material == ERailMaterial.Galvanized)
+				// ICC shows fv as "HDG", and every other case uses the enum name.
+				if (material == ERailMaterial.fv)
 					return "HDG";
 				else
 					return material.ToString();

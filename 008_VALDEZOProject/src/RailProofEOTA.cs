@@ -113,7 +113,7 @@ namespace VALDEZO.Project
         /// </summary>
         public T getAs<T>() where T : IRailProof
         {
-            if (this is T) return (T) this;
+            if (this is T) return (T)(object)this;
             return default(T);
         }
     }

@@ -17,7 +17,7 @@ namespace VALDEZO.Project
 	{
 		private ESimpleLoadType m_type;
 		private IMeasurementProperty<Linear> m_loadDistance;
-		private ELoadType m_loadType = ELoadType.Design;
+		private ELoadType m_loadType = ELoadType.design;
 
 		public SimpleLoad() {
 			LoadDistance = new MeasurementProperty<Linear>("LoadDistance");
@@ -74,9 +74,9 @@ namespace VALDEZO.Project
 			sb.Append("<SimpleLoad>");
 			sb.Append(XML.ValueString("LoadDistance", this.LoadDistance[Linear.m].ToString("0.######")));
 
-			// For any load type other than Design, the design forces are saved as "0" whatever
+			// For any load type other than design, the design forces are saved as "0" whatever
 			// they hold, so they reload as 0.
-			if (m_loadType == ELoadType.Design) {
+			if (m_loadType == ELoadType.design) {
 				sb.Append(XML.ValueString("Nd", this.Nd[SellaVia.Measurement.Pointload.N].ToString("0.######")));
 				sb.Append(XML.ValueString("Nxd", this.Nxd[SellaVia.Measurement.Pointload.N].ToString("0.######")));
 				sb.Append(XML.ValueString("Vd", this.Vd[SellaVia.Measurement.Pointload.N].ToString("0.######")));

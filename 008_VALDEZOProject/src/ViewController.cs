@@ -46,9 +46,9 @@ namespace VALDEZO.Project
         private Dictionary<EDesignCode, string> m_templates = new Dictionary<EDesignCode, string>()
         {
             {EDesignCode.ICC, @"Template.ICC"}, // ICC 템플릿
-            {EDesignCode.EC2, @"Template.EOTA"}, // EOTA 템플릿
-            { EDesignCode.EC2Austria, @"Template.EOTAAUS" }, // EOTAAUS 템플릿
-            {EDesignCode.CEN, @"Template.CEN"}   // CEN 템플릿
+            {EDesignCode.EOTA, @"Template.EOTA"}, // EOTA 템플릿
+            { EDesignCode.EOTAAUS, @"Template.EOTAAUS" }, // EOTAAUS 템플릿
+            {EDesignCode.ETAD, @"Template.CEN"}   // CEN 템플릿
         };
 
         /// <summary>

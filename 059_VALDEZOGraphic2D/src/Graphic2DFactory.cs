@@ -24,17 +24,17 @@ namespace VALDEZO.Graphic2D
             {
                 switch (parts)
                 {
-                    case EGraphic2DPartPicture.ePartPlan:
+                    case EGraphic2DPartPicture.Plan:
                         return new Graphic2DPlan(applicationService, viewPort);
 
-                    case EGraphic2DPartPicture.ePartSection:
+                    case EGraphic2DPartPicture.Section:
                         return new Graphic2DSection(applicationService, viewPort);
 
 					default:
                         // Combined flags reach here because they match neither single case; both
                         // bits must be set.
-                        if ((parts & EGraphic2DPartPicture.ePartPlan) == EGraphic2DPartPicture.ePartPlan
-                            && (parts & EGraphic2DPartPicture.ePartSection) == EGraphic2DPartPicture.ePartSection)
+                        if ((parts & EGraphic2DPartPicture.Plan) == EGraphic2DPartPicture.Plan
+                            && (parts & EGraphic2DPartPicture.Section) == EGraphic2DPartPicture.Section)
                         {
                             var retVal = new vp_PartPicture(viewPort);
                             var section = new Graphic2DSection(applicationService, viewPort);

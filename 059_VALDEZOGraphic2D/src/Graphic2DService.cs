@@ -106,7 +106,7 @@ namespace VALDEZO.Graphic2D
             {
                 // Each calculation adds a new plan and section pair; older content stays unless
                 // OnCleared or a rail change has cleared it first.
-                var temp = Graphic2DFactory.GetPartPicture(applicationService, _Vp2D, EGraphic2DPartPicture.ePartBoth);
+                var temp = Graphic2DFactory.GetPartPicture(applicationService, _Vp2D, EGraphic2DPartPicture.Plan | EGraphic2DPartPicture.Section);
                 if (temp != null)
                 {
                     _Picture.Add(temp);

@@ -31,9 +31,9 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getK12(string profileName, ECrackedConcreteType crackedConcrete, ERailMaterial railMaterial)
         {
-            // "sh" is true for every material other than S235, so S355 and S460 are treated alike
+            // "sh" is true for every material other than fv, so A4 and HCR are treated alike
             // wherever only this flag is tested.
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (profileName)
             {
@@ -76,7 +76,7 @@ namespace VALDEZO.Project.ValueKernels
                         return crackedConcrete == ECrackedConcreteType.Cracked ? 8.5 : 6.1;
                     }
                 // Unlike most lookups in this class, an unknown profile does not throw here. It
-                // gets the same pair as S235 "30/20", 10.5 cracked and 7.5 uncracked, so a
+                // gets the same pair as fv "30/20", 10.5 cracked and 7.5 uncracked, so a
                 // misspelled name passes silently.
                 default:
                     {
@@ -180,19 +180,19 @@ namespace VALDEZO.Project.ValueKernels
         }        
         /// <summary>
         /// Characteristic flexural resistance of the channel. Two different tests pick the value
-        /// here. Some profiles check for S355 explicitly, so S460 gets the S235 figure. Others use
-        /// "sh", so S355 and S460 share one figure.
+        /// here. Some profiles check for A4 explicitly, so HCR gets the fv figure. Others use
+        /// "sh", so A4 and HCR share one figure.
         /// </summary>
         public double getMRk_s_flex(string profileName, ERailMaterial railMaterial, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (profileName)
             {
-                // Only S355 gets the higher value; S460 and S235 both return 317.
+                // Only A4 gets the higher value; HCR and fv both return 317.
                 case "28/15":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 432 : 317;
+                        return railMaterial == ERailMaterial.A4 ? 432 : 317;
                     }
                 case "30/10":
                     {
@@ -204,11 +204,11 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "38/17":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 836 : 580;
+                        return railMaterial == ERailMaterial.A4 ? 836 : 580;
                     }
                 case "40/25":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 1262 : 1071;
+                        return railMaterial == ERailMaterial.A4 ? 1262 : 1071;
                     }
                 // Some profiles have no material dependency at all, and the P variants repeat the
                 // values of their base profiles.
@@ -222,7 +222,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "49/30":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 2528 : 1673;
+                        return railMaterial == ERailMaterial.A4 ? 2528 : 1673;
                     }
                 case "50/30":
                     {
@@ -252,12 +252,12 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         return 8617;
                     }
-                // The PS profiles list an S355/S460 value only for high seismic use. For other
-                // uses those materials return 0, meaning "no value", while S235 keeps its own
+                // The PS profiles list an A4/HCR value only for high seismic use. For other
+                // uses those materials return 0, meaning "no value", while fv keeps its own
                 // figure.
                 case "53/34 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 3608;
                         }
@@ -267,7 +267,7 @@ namespace VALDEZO.Project.ValueKernels
                         // available".
                         return sh ? 0 : 4069;
                     }
-                // These profiles have no value for S355 or S460 and return 0 for them.
+                // These profiles have no value for A4 or HCR and return 0 for them.
                 case "29/20":
                     {
                         return sh ? 0 : 873;
@@ -298,7 +298,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "38/23 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 1670;
                         }
@@ -311,7 +311,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "64/44 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 7922;
                         }
@@ -373,20 +373,20 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getN0Rk_s_l(string profileName, ERailMaterial railMaterial, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 case "28/15":
                     {
                         // Three grades are listed separately here. Any material that is neither
-                        // S460 nor S355 takes the S235 value of 9000.
+                        // HCR nor A4 takes the fv value of 9000.
                         switch (railMaterial)
                         {
-                            case ERailMaterial.S460:
+                            case ERailMaterial.HCR:
                                 {
                                     return 12700;
                                 }
-                            case ERailMaterial.S355:
+                            case ERailMaterial.A4:
                                 {
                                     return 16100;
                                 }
@@ -408,11 +408,11 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (railMaterial)
                         {
-                            case ERailMaterial.S460:
+                            case ERailMaterial.HCR:
                                 {
                                     return 22600;
                                 }
-                            case ERailMaterial.S355:
+                            case ERailMaterial.A4:
                                 {
                                     return 35400;
                                 }
@@ -435,10 +435,10 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         return 38000;
                     }
-                // Only S355 differs here; S460 shares the S235 value.
+                // Only A4 differs here; HCR shares the fv value.
                 case "49/30":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 35300 : 31000;
+                        return railMaterial == ERailMaterial.A4 ? 35300 : 31000;
                     }
                 case "50/30":
                     {
@@ -454,7 +454,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "54/33":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 56500 : 55000; 
+                        return railMaterial == ERailMaterial.A4 ? 56500 : 55000; 
                     }
                 case "55/42":
                     {
@@ -468,11 +468,11 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         return 100000;
                     }
-                // For S355 or S460, high seismic use returns 70000. Every other use returns 0 for
-                // those grades, and S235 always gets 82500.
+                // For A4 or HCR, high seismic use returns 70000. Every other use returns 0 for
+                // those grades, and fv always gets 82500.
                 case "53/34 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 70000; 
                         }
@@ -509,7 +509,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "38/23 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 40000;
                         }
@@ -522,7 +522,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "64/44 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 94400;
                         }
@@ -549,15 +549,15 @@ namespace VALDEZO.Project.ValueKernels
 
             switch (concreteEdgeFailure)
             {
-                case EConcreteEdgeFailureType.FarFromEdge:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     // The limit is 40 mm plus a tiny tolerance, so a channel height stored as, for
                     // example, 40.00000001 after unit conversion still counts as 40 mm and gets
                     // 1.4.
                     return rail.Properties.Hch.get_Value(Linear.mm) <= 40.0001 ? 1.4 : 1;
-                case EConcreteEdgeFailureType.CloseTUEdge:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     return 1.2;
                 // Side breakout and any unlisted edge case give no increase.
-                case EConcreteEdgeFailureType.SideBreakout:
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                 default:
                     return 1;
             }
@@ -822,8 +822,8 @@ namespace VALDEZO.Project.ValueKernels
             double ergValue = double.NaN;
             switch (bsc)
             {
-                case EBoltStrengthClass.SW:
-                case EBoltStrengthClass.SA:
+                case EBoltStrengthClass.BSC4_6:
+                case EBoltStrengthClass.BSCA4_50:
                     {
                         switch ((int)diameter)
                         {
@@ -855,8 +855,8 @@ namespace VALDEZO.Project.ValueKernels
                         break;
                         
                     }
-                case EBoltStrengthClass.NA:
-                case EBoltStrengthClass.NW:
+                case EBoltStrengthClass.BSC8_8:
+                case EBoltStrengthClass.BSCA4_70:
                     {
                         switch ((int)diameter)
                         {
@@ -934,18 +934,18 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getV0Rk_s_l(string profileName, ERailMaterial railMaterial, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 case "28/15":
                     {
                         switch (railMaterial)
                         {
-                            case ERailMaterial.S460:
+                            case ERailMaterial.HCR:
                                 {
                                     return 12700;
                                 }
-                            case ERailMaterial.S355:
+                            case ERailMaterial.A4:
                                 {
                                     return 18000;
                                 }
@@ -967,11 +967,11 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (railMaterial)
                         {
-                            case ERailMaterial.S460:
+                            case ERailMaterial.HCR:
                                 {
                                     return 22600;
                                 }
-                            case ERailMaterial.S355:
+                            case ERailMaterial.A4:
                                 {
                                     return 30000;
                                 }
@@ -984,9 +984,9 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/25":
                     {
-                        // For this profile only S355 has the higher value, while S460 shares the
-                        // S235 value.
-                        return railMaterial == ERailMaterial.S355 ? 31000 : 20000;
+                        // For this profile only A4 has the higher value, while HCR shares the
+                        // fv value.
+                        return railMaterial == ERailMaterial.A4 ? 31000 : 20000;
                     }
                 case "40/22":
                     {
@@ -1000,11 +1000,11 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (railMaterial)
                         {
-                            case ERailMaterial.S460:
+                            case ERailMaterial.HCR:
                                 {
                                     return 35300;
                                 }
-                            case ERailMaterial.S355:
+                            case ERailMaterial.A4:
                                 {
                                     return 58900;
                                 }
@@ -1030,7 +1030,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "54/33":
                     {
-                        return railMaterial == ERailMaterial.S355 ? 56500 : 55000;
+                        return railMaterial == ERailMaterial.A4 ? 56500 : 55000;
                     }
                 case "55/42":
                     {
@@ -1045,10 +1045,10 @@ namespace VALDEZO.Project.ValueKernels
                         return 100000;
                     }
                 // High seismic use with the higher grade returns 95500. That grade otherwise gets
-                // 0, and S235 gets 101100.
+                // 0, and fv gets 101100.
                 case "53/34 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 95500;
                         }
@@ -1085,7 +1085,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                     case "38/23 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 38900;
                         }
@@ -1098,7 +1098,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                     case "64/44 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 94400;
                         }
@@ -1320,7 +1320,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getVsa_x(string railProfileName, ERailMaterial railMaterial, IRail rail,EPerformanceCategory performanceCategory,EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (railProfileName)
             {
@@ -1341,7 +1341,7 @@ namespace VALDEZO.Project.ValueKernels
                     return 1000 * (sh ? 0 : 14.8);
                 case "38/23 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 22200;
                         }
@@ -1352,7 +1352,7 @@ namespace VALDEZO.Project.ValueKernels
                     return 1000 * (sh ? 0 : 38.6);
                 case "53/34 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 48200;
                         }
@@ -1361,7 +1361,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "64/44 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 64300;
                         }
@@ -1370,10 +1370,10 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        // This value exists only for S235 in default use and only when every bolt
+                        // This value exists only for fv in default use and only when every bolt
                         // is of the HSR type. All() is true for a rail without bolts, so such a
                         // rail also gets 18600. A null rail gives 0.
-                        if (rail != null && !sh && intendedUse == EIntendedUse.Default)
+                        if (rail != null && !sh && intendedUse == EIntendedUse.ETA)
                         {
                             if (rail.Bolts.All(n => n.Name.Contains("HSR")))
                             {
@@ -1395,7 +1395,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getVsc_x(string railProfileName, ERailMaterial railMaterial,IRail rail, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (railProfileName)
             {
@@ -1415,7 +1415,7 @@ namespace VALDEZO.Project.ValueKernels
                     return 1000 * (sh ? 0 : 46.7);
                 case "38/23 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 46700;
                         }
@@ -1426,7 +1426,7 @@ namespace VALDEZO.Project.ValueKernels
                     return 1000 * (sh ? 0 : 58.3);
                 case "53/34 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 68000;
                         }
@@ -1435,7 +1435,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "64/44 PS":
                     {
-                        if (sh && intendedUse == EIntendedUse.HighSeismic)
+                        if (sh && intendedUse == EIntendedUse.EvaluationReport)
                         {
                             return 77800;
                         }
@@ -1444,7 +1444,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        if (rail != null && !sh && intendedUse == EIntendedUse.Default)
+                        if (rail != null && !sh && intendedUse == EIntendedUse.ETA)
                         {
                             if (rail.Bolts.All(n => n.Name.Contains("HSR")))
                             {
@@ -1465,7 +1465,7 @@ namespace VALDEZO.Project.ValueKernels
         public double getVRksl_x(string railProfileName, ERailMaterial railMaterial, Linear boltsDiameter,IRail rail, EIntendedUse intendedUse)
         {
             var bd = (int)boltsDiameter.get_Value(Linear.mm);
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (railProfileName)
             {
@@ -1476,7 +1476,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    return (railMaterial == ERailMaterial.S235) ? 12600 : 0;
+                                    return (railMaterial == ERailMaterial.fv) ? 12600 : 0;
                                 }
                         }
                         break;
@@ -1488,9 +1488,9 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    // S235 gives 23600 for both diameters. The higher grades have
+                                    // fv gives 23600 for both diameters. The higher grades have
                                     // a value only for M16 and return 0 for M12.
-                                    return railMaterial == ERailMaterial.S235 ? 23600 : bd == 16 ? 24900 : 0;
+                                    return railMaterial == ERailMaterial.fv ? 23600 : bd == 16 ? 24900 : 0;
                                 }
                         }                        
                         break;
@@ -1502,9 +1502,9 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    // Only S235 has values here, 32000 for M16 and 23600 for M12.
+                                    // Only fv has values here, 32000 for M16 and 23600 for M12.
                                     // Any other material gives 0.
-                                    return railMaterial == ERailMaterial.S235 ? bd == 16 ? 32000 : bd == 12 ? 23600 : 0 : 0;
+                                    return railMaterial == ERailMaterial.fv ? bd == 16 ? 32000 : bd == 12 ? 23600 : 0 : 0;
                                 }
                         }
                         break;
@@ -1516,7 +1516,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 16:
                             case 20:
                                 {
-                                    return railMaterial == ERailMaterial.S235 ? 39500 : 51700;
+                                    return railMaterial == ERailMaterial.fv ? 39500 : 51700;
                                 }
                         }
 
@@ -1529,7 +1529,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 20:
                             case 24:
                                 {
-                                    return railMaterial == ERailMaterial.S235 ? 85800 : 68800;
+                                    return railMaterial == ERailMaterial.fv ? 85800 : 68800;
                                 }
                         }
                         break;
@@ -1541,7 +1541,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    return railMaterial == ERailMaterial.S235 ? 14400 : 12100;
+                                    return railMaterial == ERailMaterial.fv ? 14400 : 12100;
                                 }
                         }
                         break;
@@ -1551,7 +1551,7 @@ namespace VALDEZO.Project.ValueKernels
                         // This PS profile accepts only M12. The plain "29/20" also accepts M16.
                         if (bd == 12)
                         {
-                            return (railMaterial == ERailMaterial.S235) ? 12600 : 0;
+                            return (railMaterial == ERailMaterial.fv) ? 12600 : 0;
                         }
                         break;
                     }
@@ -1562,12 +1562,12 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    if (sh && intendedUse == EIntendedUse.HighSeismic)
+                                    if (sh && intendedUse == EIntendedUse.EvaluationReport)
                                     {
                                         return 23600;
                                     }
 
-                                    return railMaterial == ERailMaterial.S235 ? 25400 : 0;
+                                    return railMaterial == ERailMaterial.fv ? 25400 : 0;
                                 }
                         }
                         break;
@@ -1579,7 +1579,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 12:
                             case 16:
                                 {
-                                    return railMaterial == ERailMaterial.S235 ? bd == 16 ? 32100 : bd == 12 ? 27200 : 0 : 0;
+                                    return railMaterial == ERailMaterial.fv ? bd == 16 ? 32100 : bd == 12 ? 27200 : 0 : 0;
                                 }
                         }
                         break;
@@ -1591,7 +1591,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 16:
                             case 20:
                                 {
-                                    if (sh && intendedUse == EIntendedUse.HighSeismic)
+                                    if (sh && intendedUse == EIntendedUse.EvaluationReport)
                                     {
                                         return 51700;
                                     }
@@ -1608,7 +1608,7 @@ namespace VALDEZO.Project.ValueKernels
                             case 20:
                             case 24:
                                 {
-                                    if (sh && intendedUse == EIntendedUse.HighSeismic)
+                                    if (sh && intendedUse == EIntendedUse.EvaluationReport)
                                     {
                                         return 68800;
                                     }
@@ -1620,9 +1620,9 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        // The value is valid only for M16 bolts on S235 in default use, with every
+                        // The value is valid only for M16 bolts on fv in default use, with every
                         // bolt of the HSR type.
-                        if (rail != null && !sh && bd == 16 && intendedUse == EIntendedUse.Default)
+                        if (rail != null && !sh && bd == 16 && intendedUse == EIntendedUse.ETA)
                         {
                             if (rail.Bolts.All(n => n.Name.Contains("HSR")))
                             {
@@ -1648,17 +1648,17 @@ namespace VALDEZO.Project.ValueKernels
             {
                 case "41/22":
                     {
-                        // The bolt material decides the value. A4 and MARCOmaX share the higher
+                        // The bolt material decides the value. A4 and GV share the higher
                         // figure, and every other material gets the lower one.
                         var b = bolt.ValuesAs<IBoltValuesEOTA>().Material;
                         // Diameters other than 12 and 16 leave the stored value untouched.
                         switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                         {
                             case 12:
-                                bolt.ValuesAs<IBoltValuesEOTA>().NRkss.set_Value(Pointload.kN, b == EBoltMaterial.A4 || b == EBoltMaterial.MARCOmaX ? 48.5 : 40.3);
+                                bolt.ValuesAs<IBoltValuesEOTA>().NRkss.set_Value(Pointload.kN, b == EBoltMaterial.A4 || b == EBoltMaterial.GV ? 48.5 : 40.3);
                                 break;
                             case 16:
-                                bolt.ValuesAs<IBoltValuesEOTA>().NRkss.set_Value(Pointload.kN, b == EBoltMaterial.A4 || b == EBoltMaterial.MARCOmaX ? 96.3 : 64);
+                                bolt.ValuesAs<IBoltValuesEOTA>().NRkss.set_Value(Pointload.kN, b == EBoltMaterial.A4 || b == EBoltMaterial.GV ? 96.3 : 64);
                                 break;
                         }
                         break;
@@ -1668,12 +1668,12 @@ namespace VALDEZO.Project.ValueKernels
                         var b = bolt.ValuesAs<IBoltValuesEOTA>().Material;
                         if ((int)bolt.Geometry.Diameter.get_Value(Linear.mm) == 12)
                         {
-                            if (b == EBoltMaterial.A4 || b == EBoltMaterial.MARCOmaX)
+                            if (b == EBoltMaterial.A4 || b == EBoltMaterial.GV)
                             {
-                                // This override applies only to M12 of material A4 or MARCOmaX
-                                // whose strength class is MARCOmaX. Any other combination keeps
+                                // This override applies only to M12 of material A4 or GV
+                                // whose strength class is 8.8. Any other combination keeps
                                 // the stored value.
-                                if (bolt.ValuesAs<IBoltValuesEOTA>().StrengthClass == EBoltStrengthClass.MARCOmaX)
+                                if (bolt.ValuesAs<IBoltValuesEOTA>().StrengthClass == EBoltStrengthClass.BSC8_8)
                                 {
                                     bolt.ValuesAs<IBoltValuesEOTA>().NRkss.set_Value(Pointload.kN,50.7);
                                 }
@@ -1687,8 +1687,8 @@ namespace VALDEZO.Project.ValueKernels
             return bolt.ValuesAs<IBoltValuesEOTA>().NRkss;
         }
         /// <summary>
-        /// Seismic tension resistance of the bolt by strength class and diameter. The MARCOmaX
-        /// values are the same in both categories. HSR has a value only in the seismic category and
+        /// Seismic tension resistance of the bolt by strength class and diameter. The 8.8
+        /// values are the same in both categories. HCR-50 has a value only in the seismic category and
         /// returns 0 otherwise.
         /// </summary>
         public double getN0Rks_eq(IBolt bolt, EPerformanceCategory performanceCategory)
@@ -1696,35 +1696,35 @@ namespace VALDEZO.Project.ValueKernels
             var sc = bolt.Values.StrengthClass;
             switch (sc)
             {
-                case EBoltStrengthClass.MARCOmaX:
+                case EBoltStrengthClass.BSC8_8:
                     {
                         switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                         {
                             case 12:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 67400 : 67400;
+                                return performanceCategory == EPerformanceCategory.C2 ? 67400 : 67400;
                             case 16:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 125600 : 125600;
+                                return performanceCategory == EPerformanceCategory.C2 ? 125600 : 125600;
                             case 20:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 196000 : 196000;
+                                return performanceCategory == EPerformanceCategory.C2 ? 196000 : 196000;
                             case 24:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 282400 : 282400;
+                                return performanceCategory == EPerformanceCategory.C2 ? 282400 : 282400;
                             default:
                                 break;
                         }
                         break;
                     }
-                case EBoltStrengthClass.HSR:
+                case EBoltStrengthClass.BSCHCR_50:
                     {
                         switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                         {
                             case 12:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 59000 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 59000 : 0;
                             case 16:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 109900 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 109900 : 0;
                             case 20:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 171500 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 171500 : 0;
                             case 24:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 247100 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 247100 : 0;
                             default:
                                 break;                                
                         }
@@ -1737,7 +1737,7 @@ namespace VALDEZO.Project.ValueKernels
         }
         /// <summary>
         /// Returns the bolt's bending resistance. For "41/22" M12 and M16 it first overwrites the
-        /// stored value, with A4 and MARCOmaX taking the higher figure.
+        /// stored value, with A4 and GV taking the higher figure.
         /// </summary>
         public PointMoment getM0Rks(IBolt bolt)
         {
@@ -1747,10 +1747,10 @@ namespace VALDEZO.Project.ValueKernels
                 switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                 {
                     case 12:
-                        bolt.ValuesAs<IBoltValuesEOTA>().M0Rks.set_Value(PointMoment.Nm, b == EBoltMaterial.A4 || b == EBoltMaterial.MARCOmaX ? 105 : 66);
+                        bolt.ValuesAs<IBoltValuesEOTA>().M0Rks.set_Value(PointMoment.Nm, b == EBoltMaterial.A4 || b == EBoltMaterial.GV ? 105 : 66);
                         break;
                     case 16:
-                        bolt.ValuesAs<IBoltValuesEOTA>().M0Rks.set_Value(PointMoment.Nm, b == EBoltMaterial.A4 || b == EBoltMaterial.MARCOmaX ? 261 : 167);
+                        bolt.ValuesAs<IBoltValuesEOTA>().M0Rks.set_Value(PointMoment.Nm, b == EBoltMaterial.A4 || b == EBoltMaterial.GV ? 261 : 167);
                         break;
                 }
             }
@@ -1758,16 +1758,16 @@ namespace VALDEZO.Project.ValueKernels
             return bolt.ValuesAs<IBoltValuesEOTA>().M0Rks;
         }
         /// <summary>
-        /// Partial safety factor for steel failure of the bolt under tension. Quasi-static and
-        /// fatigue loading both use the factor stored on the bolt, while seismic loading uses fixed
-        /// values only for MARCOmaX and HSR.
+        /// Partial safety factor for steel failure of the bolt under tension. Static and
+        /// accidental loading both use the factor stored on the bolt, while seismic loading uses fixed
+        /// values only for 8.8 and HCR-50.
         /// </summary>
         public double getGamma_Ms_N(IBolt bolt, ELoading loading)
         {
             switch (loading)
             {
-                case ELoading.Quasistatic:
-                case ELoading.Fatigue:
+                case ELoading.Static:
+                case ELoading.Accidential:
                     {
                         return bolt.ValuesAs<IBoltValuesEOTA>().GammaNMss;
                     }
@@ -1778,15 +1778,15 @@ namespace VALDEZO.Project.ValueKernels
                         {
                             // Other strength classes under seismic loading, and any other loading
                             // type, throw.
-                            case EBoltStrengthClass.A4_70:
+                            case EBoltStrengthClass.BSCA4_70:
                                 throw new NotImplementedException();
-                            case EBoltStrengthClass.MARCOmaX:
+                            case EBoltStrengthClass.BSC8_8:
                                 return 1.31;
-                            case EBoltStrengthClass.MARCOxX:
+                            case EBoltStrengthClass.BSC4_6:
                                 throw new NotImplementedException();
-                            case EBoltStrengthClass.HSR:
+                            case EBoltStrengthClass.BSCHCR_50:
                                 return 1.63;
-                            case EBoltStrengthClass.A4_80:
+                            case EBoltStrengthClass.BSCA4_50:
                                 throw new NotImplementedException();
                             default:
                                 {
@@ -1808,43 +1808,43 @@ namespace VALDEZO.Project.ValueKernels
             return bolt.ValuesAs<IBoltValuesEOTA>().GammaMss;
         }
         /// <summary>
-        /// Seismic shear resistance of the bolt. MARCOmaX has separate seismic and non-seismic
-        /// values, while HSR has only seismic values and gives 0 otherwise. Anything else throws.
+        /// Seismic shear resistance of the bolt. 8.8 has separate seismic and non-seismic
+        /// values, while HCR-50 has only seismic values and gives 0 otherwise. Anything else throws.
         /// </summary>
         public double getV0Rks_eq(IBolt bolt, EPerformanceCategory performanceCategory)
         {
             var sc = bolt.Values.StrengthClass;
             switch (sc)
             {
-                case EBoltStrengthClass.MARCOmaX:
+                case EBoltStrengthClass.BSC8_8:
                     {
                         switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                         {
                             case 12:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 24600 : 33700;
+                                return performanceCategory == EPerformanceCategory.C2 ? 24600 : 33700;
                             case 16:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 44600 : 62800;
+                                return performanceCategory == EPerformanceCategory.C2 ? 44600 : 62800;
                             case 20:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 77400 : 98000;
+                                return performanceCategory == EPerformanceCategory.C2 ? 77400 : 98000;
                             case 24:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 113000 : 141200;
+                                return performanceCategory == EPerformanceCategory.C2 ? 113000 : 141200;
                             default:
                                 break;
                         }
                         break;
                     }
-                case EBoltStrengthClass.HSR:
+                case EBoltStrengthClass.BSCHCR_50:
                     {
                         switch ((int)bolt.Geometry.Diameter.get_Value(Linear.mm))
                         {
                             case 12:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 25100 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 25100 : 0;
                             case 16:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 46800 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 46800 : 0;
                             case 20:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 73100 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 73100 : 0;
                             case 24:
-                                return performanceCategory == EPerformanceCategory.Seismic ? 105300 : 0;
+                                return performanceCategory == EPerformanceCategory.C2 ? 105300 : 0;
                             default:
                                 break;
                         }
@@ -1860,7 +1860,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getN0Rk_s_l_eq(string profileName, ERailMaterial railMaterial, EPerformanceCategory performanceCategory,EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 // This profile has no seismic value in any case.
@@ -1872,17 +1872,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 { 
                                     return 1000 * (sh ? 0 : 39.3);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
 	                                {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 39.3);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             // Only high seismic use gives the higher-grade steel a
                                             // value.
                                             return 1000 * (sh ? 40 : 39.3);
@@ -1896,7 +1896,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "41/27 PS":
                     {
-                        // Higher grades have no value for this profile. S235 gets one only in the
+                        // Higher grades have no value for this profile. fv gets one only in the
                         // seismic category with high seismic use.
                         if (sh)
                         {
@@ -1905,11 +1905,11 @@ namespace VALDEZO.Project.ValueKernels
 
                         switch (performanceCategory)
                         {                            
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
 	                                {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 53600;
                                     }
                                     break;
@@ -1922,17 +1922,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 82.5);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
 	                                {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 82.5);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 70 : 82.5);
                                     }
                                     break;
@@ -1946,17 +1946,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     // The default category returns 0 here, even though the
                                     // non-seismic lookup lists values for this profile.
                                     return 0;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
 	                                {                                        
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 94.4 : 106.1);
                                     }
                                     break;
@@ -1969,9 +1969,9 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        // "40/22P" returns its standard value only for S235 in default use and the
+                        // "40/22P" returns its standard value only for fv in default use and the
                         // default category. It returns 0 in every seismic case.
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 38000;
                         }
@@ -1988,7 +1988,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getV0Rksl_y_eq(string profileName, ERailMaterial railMaterial, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 case "29/20 PS":
@@ -1999,20 +1999,20 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 43.9);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             // In the seismic category, the no-seismic use case has
                                             // its own reduced value and does not reuse the
                                             // default-category figure.
                                             return 1000 * (sh ? 0 : 32);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 24 : 31);
                                     }
                                     break;
@@ -2031,11 +2031,11 @@ namespace VALDEZO.Project.ValueKernels
 
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 37000;
                                     }
                                     break;
@@ -2048,17 +2048,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 101.1);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 79.9);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 67 : 79.6);
                                     }
                                     break;
@@ -2072,15 +2072,15 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 0;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 67 : 79.6);
                                     }
                                     break;
@@ -2093,7 +2093,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 35000;
                         }
@@ -2111,7 +2111,7 @@ namespace VALDEZO.Project.ValueKernels
         public double getV0Rksl_x_eq(string profileName, ERailMaterial railMaterial, Linear boltsDiameter, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
             var bd = (int)boltsDiameter.get_Value(Linear.mm);
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (profileName)
             {
@@ -2128,17 +2128,17 @@ namespace VALDEZO.Project.ValueKernels
                                 {
                                     switch (performanceCategory)
                                     {
-                                        case EPerformanceCategory.Default:
+                                        case EPerformanceCategory.C1:
                                             {
                                                 return 1000 * (sh ? 0 : 25.4);
                                             }
-                                        case EPerformanceCategory.Seismic:
+                                        case EPerformanceCategory.C2:
                                             {
                                                 switch (intendedUse)
                                                 {
-                                                    case EIntendedUse.NoSeismic:
+                                                    case EIntendedUse.ZiE:
                                                         return 1000 * (sh ? 0 : 14.2);
-                                                    case EIntendedUse.HighSeismic:
+                                                    case EIntendedUse.EvaluationReport:
                                                         return 1000 * (sh ? 18 : 15);
                                                 }
                                                 break;
@@ -2165,12 +2165,12 @@ namespace VALDEZO.Project.ValueKernels
                                 {
                                     switch (performanceCategory)
                                     {
-                                        case EPerformanceCategory.Seismic:
+                                        case EPerformanceCategory.C2:
                                             {
                                                 switch (intendedUse)
                                                 {
-                                                    case EIntendedUse.HighSeismic:
-                                                        // S235 with high seismic use gives 20000 for M16 and
+                                                    case EIntendedUse.EvaluationReport:
+                                                        // fv with high seismic use gives 20000 for M16 and
                                                         // 17000 for M12.
                                                         return (bd == 16) ? 20000 : 17000;                                                        
                                                 }
@@ -2194,17 +2194,17 @@ namespace VALDEZO.Project.ValueKernels
                                 {
                                     switch (performanceCategory)
                                     {
-                                        case EPerformanceCategory.Default:
+                                        case EPerformanceCategory.C1:
                                             {
                                                 return 1000 * (sh ? 0 : 59);
                                             }
-                                        case EPerformanceCategory.Seismic:
+                                        case EPerformanceCategory.C2:
                                             {
                                                 switch (intendedUse)
                                                 {
-                                                    case EIntendedUse.NoSeismic:
+                                                    case EIntendedUse.ZiE:
                                                         return 1000 * (sh ? 0 : 41.3);
-                                                    case EIntendedUse.HighSeismic:
+                                                    case EIntendedUse.EvaluationReport:
                                                         return 1000 * (sh ? 46 : 41.1);
                                                 }
                                                 break;
@@ -2226,15 +2226,15 @@ namespace VALDEZO.Project.ValueKernels
                                 {
                                     switch (performanceCategory)
                                     {
-                                        case EPerformanceCategory.Default:
+                                        case EPerformanceCategory.C1:
                                             {
                                                 return 0;
                                             }
-                                        case EPerformanceCategory.Seismic:
+                                        case EPerformanceCategory.C2:
                                             {
                                                 switch (intendedUse)
                                                 {                                                    
-                                                    case EIntendedUse.HighSeismic:
+                                                    case EIntendedUse.EvaluationReport:
                                                         return 1000 * (sh ? 46 : 41.1);
                                                 }
                                                 break;
@@ -2250,7 +2250,7 @@ namespace VALDEZO.Project.ValueKernels
                 // The diameter is not checked for "40/22P" here, unlike in getVRksl_x.
                 case "40/22P":
                     {
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 13500;
                         }
@@ -2267,7 +2267,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getM0Rk_s_flex_eq(string profileName, ERailMaterial railMaterial, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
 
             switch (profileName)
             {
@@ -2279,17 +2279,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return sh ? 0 : 1663;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return sh ? 0 : 1663;
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return sh ? 1670 : 1663;
                                     }
                                     break;
@@ -2308,11 +2308,11 @@ namespace VALDEZO.Project.ValueKernels
 
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 2289;
                                     }
                                     break;
@@ -2325,17 +2325,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return sh ? 0 : 4069;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return sh ? 0 : 4069;
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return sh ? 3608 : 4069;
                                     }
                                     break;
@@ -2349,15 +2349,15 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 0;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {                                       
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                            return sh ? 7922 : 7183; 
                                     }
                                     break;
@@ -2370,7 +2370,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 1389;
                         }
@@ -2388,7 +2388,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getV0Rk_sa_x_eq(string profileName, ERailMaterial railMaterial, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 case "29/20 PS":
@@ -2399,17 +2399,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 22.2);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 12.4);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 11 : 11);
                                     }
                                     break;
@@ -2428,11 +2428,11 @@ namespace VALDEZO.Project.ValueKernels
 
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 20000;
                                     }
                                     break;
@@ -2445,17 +2445,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 48.2);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 33.7);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 28.8 : 28.8);
                                     }
                                     break;
@@ -2469,15 +2469,15 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 0;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 28.8 : 28.8);
                                     }
                                     break;
@@ -2490,7 +2490,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 18600;
                         }
@@ -2508,7 +2508,7 @@ namespace VALDEZO.Project.ValueKernels
         /// </summary>
         public double getV0Rk_sc_x_eq(string profileName, ERailMaterial railMaterial, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
-            bool sh = (railMaterial != ERailMaterial.S235);
+            bool sh = (railMaterial != ERailMaterial.fv);
             switch (profileName)
             {
                 case "29/20 PS":
@@ -2519,17 +2519,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 46.7);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 26.2);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 29 : 29);
                                     }
                                     break;
@@ -2548,11 +2548,11 @@ namespace VALDEZO.Project.ValueKernels
 
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 36000;
                                     }
                                     break;
@@ -2565,17 +2565,17 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 1000 * (sh ? 0 : 68);
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.NoSeismic:
+                                        case EIntendedUse.ZiE:
                                             return 1000 * (sh ? 0 : 47.6);
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 47.7 : 47.7);
                                     }
                                     break;
@@ -2589,15 +2589,15 @@ namespace VALDEZO.Project.ValueKernels
                     {
                         switch (performanceCategory)
                         {
-                            case EPerformanceCategory.Default:
+                            case EPerformanceCategory.C1:
                                 {
                                     return 0;
                                 }
-                            case EPerformanceCategory.Seismic:
+                            case EPerformanceCategory.C2:
                                 {
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.HighSeismic:
+                                        case EIntendedUse.EvaluationReport:
                                             return 1000 * (sh ? 47.7 : 47.7);
                                     }
                                     break;
@@ -2610,7 +2610,7 @@ namespace VALDEZO.Project.ValueKernels
                     }
                 case "40/22P":
                     {
-                        if (intendedUse == EIntendedUse.Default && performanceCategory == EPerformanceCategory.Default && !sh)
+                        if (intendedUse == EIntendedUse.ETA && performanceCategory == EPerformanceCategory.C1 && !sh)
                         {
                             return 17400;
                         }
@@ -2648,14 +2648,14 @@ namespace VALDEZO.Project.ValueKernels
         }
 
         /// <summary>
-        /// Transverse displacement value for the damage limitation state. Only S235 and S460 are
-        /// listed, so S355 or any other material throws even for a PS profile.
+        /// Transverse displacement value for the damage limitation state. Only fv and HCR are
+        /// listed, so A4 or any other material throws even for a PS profile.
         /// </summary>
         public double getDelta_Vy_DLS(string profileName, ERailMaterial railMaterial)
         {
             switch (railMaterial)
             {
-                case ERailMaterial.S235:
+                case ERailMaterial.fv:
                     {
                         switch (profileName)
                         {
@@ -2682,7 +2682,7 @@ namespace VALDEZO.Project.ValueKernels
                         }
                         break;
                     }
-                case ERailMaterial.S460:
+                case ERailMaterial.HCR:
                     {
                         switch (profileName)
                         {
@@ -2694,7 +2694,7 @@ namespace VALDEZO.Project.ValueKernels
                                 {
                                     return 3.8;
                                 }
-                            // For S460 this profile has no value and returns NaN, while S235 lists
+                            // For HCR this profile has no value and returns NaN, while fv lists
                             // 3.8.
                             case "41/27 PS":
                                 {
@@ -2718,13 +2718,13 @@ namespace VALDEZO.Project.ValueKernels
 
         /// <summary>
         /// Longitudinal displacement value for the damage limitation state. It follows the same
-        /// material and profile rules as the transverse value, including the exception for S355.
+        /// material and profile rules as the transverse value, including the exception for A4.
         /// </summary>
         public double getDelta_Vx_DLS(string profileName, ERailMaterial railMaterial)
         {
             switch (railMaterial)
             {
-                case ERailMaterial.S235:
+                case ERailMaterial.fv:
                     {
                         switch (profileName)
                         {
@@ -2751,7 +2751,7 @@ namespace VALDEZO.Project.ValueKernels
                         }
                         break;
                     }
-                case ERailMaterial.S460:
+                case ERailMaterial.HCR:
                     {
                         switch (profileName)
                         {

@@ -61,7 +61,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAG001, profileName, 0, isStainlessSteel), "FatigueLoading");
+            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAD, profileName, 0, isStainlessSteel), "FatigueLoading");
 
             if (reader != null)
             {
@@ -82,7 +82,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAG001, profileName, boltDiameter, isStainlessSteel), "FatigueLoading");
+            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAD, profileName, boltDiameter, isStainlessSteel), "FatigueLoading");
 
             if (reader != null)
             {
@@ -99,7 +99,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAG001, profileName, 0, isStainlessSteel), "FatigueLoading");
+            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAD, profileName, 0, isStainlessSteel), "FatigueLoading");
 
             if (reader != null)
             {
@@ -116,7 +116,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAG001, profileName, boltDiameter, isStainlessSteel), "FatigueLoading");
+            var reader = db.readDataTable(db.getFatigueLoadingQuery(EDesignCode.ETAD, profileName, boltDiameter, isStainlessSteel), "FatigueLoading");
 
             if (reader != null)
             {
@@ -178,7 +178,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             switch (material)
             {
-                case ERailMaterial.HotDipGalvanized:
+                case ERailMaterial.fv:
                     switch (profileName)
                     {
                         case "28/15":
@@ -212,8 +212,8 @@ namespace VALDEZO.Project.ValueKernels
                     }
 
                 // Both stainless variants share a single table.
-                case ERailMaterial.StainlessSteel:
-                case ERailMaterial.StainlessSteelHCR:
+                case ERailMaterial.A4:
+                case ERailMaterial.HCR:
                     switch (profileName)
                     {
                         case "28/15":
@@ -262,7 +262,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAG001, profileName, 0, fireResistance), "fireResistance");
+            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAD, profileName, 0, fireResistance), "fireResistance");
 
             if (reader != null)
             {
@@ -279,7 +279,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAG001, profileName, boltDiameter, fireResistance), "fireResistance");
+            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAD, profileName, boltDiameter, fireResistance), "fireResistance");
 
             if (reader != null)
             {
@@ -371,7 +371,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             profileName = base.GetShortRailName(profileName);
 
-            if (crackedConcrete == ECrackedConcreteType.cracked)
+            if (crackedConcrete == ECrackedConcreteType.Cracked)
             {
                 switch (profileName)
                 {
@@ -405,10 +405,10 @@ namespace VALDEZO.Project.ValueKernels
 
                     // With no edge or both edges the factor is 1 for any profile, even an unknown
                     // one.
-                    case EConcreteEdgeFailureType.none:
-                    case EConcreteEdgeFailureType.both:
+                    case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
+                    case EConcreteEdgeFailureType.CalculatedReinforcement:
                         return 1;
-                    case EConcreteEdgeFailureType.overhanging:
+                    case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                         switch (profileName)
                         {
                             case "28/15":
@@ -432,7 +432,7 @@ namespace VALDEZO.Project.ValueKernels
                         // An unknown profile leaves the inner switch, breaks out here and reaches
                         // the throw below.
                         break;
-                    case EConcreteEdgeFailureType.embedded:
+                    case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                         switch (profileName)
                         {
 
@@ -686,8 +686,8 @@ namespace VALDEZO.Project.ValueKernels
 
             switch (bsc)
             {
-                case EBoltStrengthClass.Class46:
-                case EBoltStrengthClass.Class88:
+                case EBoltStrengthClass.BSC4_6:
+                case EBoltStrengthClass.BSCA4_50:
                     switch ((int)diameter)
                     {
                         case 8:
@@ -718,8 +718,8 @@ namespace VALDEZO.Project.ValueKernels
                             break;
                     }
                     break;
-                case EBoltStrengthClass.Class109:
-                case EBoltStrengthClass.Class129:
+                case EBoltStrengthClass.BSC8_8:
+                case EBoltStrengthClass.BSCA4_70:
                     switch ((int)diameter)
                     {
                         case 8:
@@ -761,7 +761,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAG001, profileName, 0, fireResistance), "fireResistance");
+            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAD, profileName, 0, fireResistance), "fireResistance");
 
             if (reader != null)
             {
@@ -778,7 +778,7 @@ namespace VALDEZO.Project.ValueKernels
         {
             var db = ServiceContainer.GetService<IDataBaseService>();
 
-            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAG001, profileName, boltDiameter, fireResistance), "fireResistance");
+            var reader = db.readDataTable(db.getFireExposureQuery(EDesignCode.ETAD, profileName, boltDiameter, fireResistance), "fireResistance");
 
             if (reader != null)
             {

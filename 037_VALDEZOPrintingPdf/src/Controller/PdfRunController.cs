@@ -12,7 +12,6 @@ using SellaVia.Data;
 using FentaVan.Extensions;
 using FentaVan.Printing.GDI.Export;
 
-using VALDEZO.Printing.Pdf.Service;
 using VALDEZO.Printing.Pdf.Model;
 using VALDEZO.Printing.Pdf.Windows;
 using VALDEZO.Contracts;
@@ -77,7 +76,7 @@ namespace VALDEZO.Printing.Pdf.Controller
             BackgroundWorker worker = (BackgroundWorker)sender;
 
             // Get the needed services
-            IViewController controller = args.ServiceContainer.GetService<IViewController>();
+            VALDEZO.Contracts.IViewController controller = args.ServiceContainer.GetService<VALDEZO.Contracts.IViewController>();
             ICalculationService calculationService = args.ServiceContainer.GetService<ICalculationService>();
             IPrintingService printingService = args.ServiceContainer.GetService<IPrintingService>();
 

@@ -58,7 +58,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
         /// </summary>
         public Graphic2DPlan(IApplicationService applicationService, vp_Viewport viewport) : base(viewport)
         {
-            _position = ((IController)applicationService.GetService<IViewController>()).Model as IPosition;
+            _position = ((IController)applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
             _calculationService = applicationService.GetService<ICalculationService>();
             _varNameService = applicationService.GetService<IVarNameService>();
 
@@ -174,13 +174,13 @@ namespace VALDEZO.Graphic2D.GraphicParts
                 // is measured to the centre line of the second rail instead of the first.
                 if (_position.Geometry.RailPairUsed)
                 {
-                    // Under the Vermand design code the edge dimensions use the labels ar1, ar2,
+                    // Under the DiBt design code the edge dimensions use the labels ar1, ar2,
                     // ae1 and ae2 instead of c1,1, c1,2, e1 and e2.
-                    l_1.SetValue(this._edgePoints[1].X, this._edgePoints[1].Y, this._edgePoints[1].X, width / 2.0 - _position.Geometry.RailPairMargin[Linear.mm], _position.Common.DesignCode.Equals(EDesignCode.Vermand) ? "ar1" : "c1,1");
+                    l_1.SetValue(this._edgePoints[1].X, this._edgePoints[1].Y, this._edgePoints[1].X, width / 2.0 - _position.Geometry.RailPairMargin[Linear.mm], _position.Common.DesignCode.Equals(EDesignCode.DiBt) ? "ar1" : "c1,1");
                 }
                 else
                 {
-                    l_1.SetValue(this._edgePoints[1].X, this._edgePoints[1].Y, this._edgePoints[1].X, width / 2.0, _position.Common.DesignCode.Equals(EDesignCode.Vermand) ? "ar1" : "c1,1");
+                    l_1.SetValue(this._edgePoints[1].X, this._edgePoints[1].Y, this._edgePoints[1].X, width / 2.0, _position.Common.DesignCode.Equals(EDesignCode.DiBt) ? "ar1" : "c1,1");
                 }
                     
             }
@@ -195,7 +195,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                 l_2.MLFakt = this._dimLineMLFaktor;
                 // Runs from the rail centre line (width / 2) up to the upper concrete edge (corner
                 // 2).
-                l_2.SetValue(this._edgePoints[1].X, width / 2.0, this._edgePoints[2].X, this._edgePoints[2].Y, _position.Common.DesignCode.Equals(EDesignCode.Vermand) ? "ar2" : "c1,2");
+                l_2.SetValue(this._edgePoints[1].X, width / 2.0, this._edgePoints[2].X, this._edgePoints[2].Y, _position.Common.DesignCode.Equals(EDesignCode.DiBt) ? "ar2" : "c1,2");
             }
 
             if (_position.Geometry.EdgeE1)
@@ -207,7 +207,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     l_3.TextOverline = true;
                 l_3.MLFakt = this._dimLineMLFaktor;
                 // Runs from the left concrete edge to the rail start at x = 0.
-                l_3.SetValue(this._edgePoints[0].X, this._edgePoints[0].Y, 0.0, this._edgePoints[0].Y, _position.Common.DesignCode.Equals(EDesignCode.Vermand) ? "ae1" : "e1");
+                l_3.SetValue(this._edgePoints[0].X, this._edgePoints[0].Y, 0.0, this._edgePoints[0].Y, _position.Common.DesignCode.Equals(EDesignCode.DiBt) ? "ae1" : "e1");
             }
 
             if (_position.Geometry.EdgeE2)
@@ -219,7 +219,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     l_4.TextOverline = true;
                 l_4.MLFakt = this._dimLineMLFaktor;
                 // Runs from the rail end at x = length to the right concrete edge.
-                l_4.SetValue(length, this._edgePoints[0].Y, this._edgePoints[1].X, this._edgePoints[1].Y, _position.Common.DesignCode.Equals(EDesignCode.Vermand) ? "ae2" : "e2");
+                l_4.SetValue(length, this._edgePoints[0].Y, this._edgePoints[1].X, this._edgePoints[1].Y, _position.Common.DesignCode.Equals(EDesignCode.DiBt) ? "ae2" : "e2");
             }
 
             if (_position.Geometry.RailPairUsed)
@@ -237,7 +237,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                 // A moving load is drawn as two loads placed symmetrically about midspan, at
                 // length / 2 ± LoadDistance / 2. For example, length 1000 and distance 200 put
                 // them at 400 and 600. This dimension spans the gap between them.
-                if (_position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.Move))
+                if (_position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.LoadPair))
                 {
                     vp_Dimensional_Line l_4b = new vp_Dimensional_Line(ref viewport);
                     this.Add(l_4b);
@@ -694,11 +694,11 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     switch (type)
                     {
                         // A simple point load sits at midspan on the rail centre line.
-                        case ESimpleLoadType.Point:
+                        case ESimpleLoadType.SingleLoad:
                             ELoadType loadType = _position.Loads.LoadType;
                             switch (loadType)
                             {
-                                case ELoadType.Service:
+                                case ELoadType.design:
                                     if (!_position.Geometry.RailPairUsed)
                                     {
                                         this.CreateArrowHorizontal(ref viewport, rail.Properties.Length[Linear.mm] / 2.0, rail.Properties.Bch[Linear.mm] / 2.0, Nxd.Name + Nxd.Index, rail.RailType);
@@ -736,7 +736,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                             ELoadType lt = _position.Loads.LoadType;
                             switch (lt)
                             {
-                                case ELoadType.Service:
+                                case ELoadType.design:
                                     if (!_position.Geometry.RailPairUsed)
                                     {
                                         this.CreateArrowHorizontal(ref viewport, rail.Properties.Length[Linear.mm] / 2.0 - this._position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2.0, rail.Properties.Bch[Linear.mm] / 2.0, Nxd.Name + Nxd.Index + ",1", rail.RailType);
@@ -793,7 +793,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                         ELoadType loadType = _position.Loads.LoadType;
                         switch (loadType)
                         {
-                            case ELoadType.Service:
+                            case ELoadType.design:
                                 if (!_position.Geometry.RailPairUsed)
                                 {
                                     this.CreateArrowHorizontal(ref viewport,
@@ -840,7 +840,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                             ELoadType loadType = _position.Loads.LoadType;
                             switch (loadType)
                             {
-                                case ELoadType.Service:
+                                case ELoadType.design:
                                     this.CreateCircle(ref viewport,
                                                       load.x[Linear.mm],
                                                       rail.Properties.Bch[Linear.mm] / 2.0 - _position.Geometry.RailPairMargin[Linear.mm],
@@ -891,13 +891,13 @@ namespace VALDEZO.Graphic2D.GraphicParts
         }
 
         /// <summary>
-        /// Horizontal arrows are drawn only under the Vermand code, or under BahnAG09 with an
-        /// Xrail. For all other codes this call draws nothing. Stack 0 puts the first arrow level
+        /// Horizontal arrows are drawn only under the DiBt code, or under EOTA with an
+        /// HZA rail. For all other codes this call draws nothing. Stack 0 puts the first arrow level
         /// with the load point.
         /// </summary>
         private void CreateArrowHorizontal(ref vp_Viewport viewport, double x, double y, string text, ERailType railType)
         {
-            if (_position.Common.DesignCode == EDesignCode.Vermand || (_position.Common.DesignCode == EDesignCode.BahnAG09 && railType == ERailType.Xrail))
+            if (_position.Common.DesignCode == EDesignCode.DiBt || (_position.Common.DesignCode == EDesignCode.EOTA && railType == ERailType.HZA))
             {
                 this.CreateArrowHorizontal(ref viewport, x, y, text, 0, railType);
             }
@@ -908,7 +908,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
         /// </summary>
         private void CreateArrowHorizontal(ref vp_Viewport viewport, double x, double y, string text, int stack, ERailType railType)
         {
-            if (_position.Common.DesignCode == EDesignCode.Vermand || (_position.Common.DesignCode == EDesignCode.BahnAG09 && railType == ERailType.Xrail))
+            if (_position.Common.DesignCode == EDesignCode.DiBt || (_position.Common.DesignCode == EDesignCode.EOTA && railType == ERailType.HZA))
             {
                 vp_PolygonArrow arrow = new vp_PolygonArrow(ref viewport);
                 this.Add(arrow);

@@ -37,7 +37,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
         {
             // The model is cast with "as", so a view model that is not an IPosition leaves
             // _position null, and the drawing methods below read it without a check.
-            this._position = applicationService.GetService<IViewController>().Model as IPosition;
+            this._position = applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
             this._calculationService = applicationService.GetService<ICalculationService>();
             this._varNameService = applicationService.GetService<IVarNameService>();
 
@@ -339,11 +339,11 @@ namespace VALDEZO.Graphic2D.GraphicParts
         /// </summary>
         private void CreateLoads(ref vp_Viewport viewport, IRail rail)
         {
-            if (this._position.Loads.LoadInputType.Equals(ELoadInputType.EasyInput))
+            if (this._position.Loads.LoadInputType.Equals(ELoadInputType.Simple))
             {
-                if (this._position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.Single))
+                if (this._position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.SingleLoad))
                 {
-                    if (this._position.Loads.LoadType.Equals(ELoadType.Frequent))
+                    if (this._position.Loads.LoadType.Equals(ELoadType.design))
                     {
                         this.CreateLoadVertical(ref viewport, rail.Properties.Length.get_Value(Linear.mm) / 2, rail.Properties.Hch.get_Value(Linear.mm), Color.Blue, this.Nd.Name + this.Nd.Index);
 
@@ -354,7 +354,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     {
                         // A suffix " deltaN" is added only to the q label, and only when the
                         // additional load proof is set.
-                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.Yes) ? " deltaN" : "";
+                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading) ? " deltaN" : "";
                         this.CreateLoadVertical(ref viewport, rail.Properties.Length.get_Value(Linear.mm) / 2, rail.Properties.Hch.get_Value(Linear.mm), Color.Blue, this.Nkg.Name + this.Nkg.Index);
                         this.CreateLoadVertical(ref viewport, rail.Properties.Length.get_Value(Linear.mm) / 2, rail.Properties.Hch.get_Value(Linear.mm), Color.Green, this.Nkq.Name + this.Nkq.Index + additionalLoadText, 2);
 
@@ -367,7 +367,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                 }
                 else //multiple Load
                 {
-                    if (this._position.Loads.LoadType.Equals(ELoadType.Frequent))
+                    if (this._position.Loads.LoadType.Equals(ELoadType.design))
                     {
                         // Two loads are drawn symmetrically about the rail centre, spaced
                         // LoadDistance apart. For example, a 1000 mm rail with 200 mm distance
@@ -383,7 +383,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     }
                     else
                     {
-                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.Yes) ? " deltaN" : "";
+                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading) ? " deltaN" : "";
                         this.CreateLoadVertical(ref viewport, rail.Properties.Length.get_Value(Linear.mm) / 2 - this._position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, rail.Properties.Hch.get_Value(Linear.mm), Color.Blue, this.Nkg.Name + this.Nkg.Index + ",1");
                         this.CreateLoadVertical(ref viewport, rail.Properties.Length.get_Value(Linear.mm) / 2 - this._position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, rail.Properties.Hch.get_Value(Linear.mm), Color.Green, this.Nkq.Name + this.Nkq.Index + ",1" + additionalLoadText, 2);
 
@@ -409,7 +409,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     // first equal entry, so equal entries would share a number.
                     int i = this._position.Loads.Pointloads.IndexOf(pointLoad) + 1;
 
-                    if (this._position.Loads.LoadType.Equals(ELoadType.Frequent))
+                    if (this._position.Loads.LoadType.Equals(ELoadType.design))
                     {
                         this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.Blue, String.Format("{0}{1},{2}", this.Nd.Name, this.Nd.Index, i));
                         if (!this._position.Geometry.RailPairUsed)
@@ -417,7 +417,7 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     }
                     else
                     {
-                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.Yes) ? " deltaN" : "";
+                        string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading) ? " deltaN" : "";
                         this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.Blue, String.Format("{0}{1},{2}", this.Nkg.Name, this.Nkg.Index, i));
                         this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.Green, String.Format("{0}{1},{2}" + additionalLoadText, this.Nkq.Name, this.Nkq.Index, i), 2);
 
@@ -437,11 +437,11 @@ namespace VALDEZO.Graphic2D.GraphicParts
                     {
                         int i = this._position.Loads.PointloadsRailPair.IndexOf(pointLoad) + 1;
 
-                        if (this._position.Loads.LoadType.Equals(ELoadType.Frequent))
+                        if (this._position.Loads.LoadType.Equals(ELoadType.design))
                             this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.DarkBlue, String.Format("{0}{1},{2}", this.Nd.Name, this.Nd.Index, i));
                         else
                         {
-                            string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.Yes) ? " deltaN" : "";
+                            string additionalLoadText = this._position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading) ? " deltaN" : "";
                             this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.DarkBlue, String.Format("{0}{1},{2}", this.Nkg.Name, this.Nkg.Index, i));
                             this.CreateLoadVertical(ref viewport, pointLoad.x[Linear.mm], rail.Properties.Hch.get_Value(Linear.mm), Color.DarkGreen, String.Format("{0}{1},{2}" + additionalLoadText, this.Nkq.Name, this.Nkq.Index, i), 2);
                         }
@@ -480,18 +480,18 @@ namespace VALDEZO.Graphic2D.GraphicParts
 
 
         /// <summary>
-        /// Horizontal loads are drawn only under design code DB_Ril_804. For other codes the call
+        /// Horizontal loads are drawn only under design code DiBt. For other codes the call
         /// draws nothing.
         /// </summary>
         private void CreateLoadHorizontal(ref vp_Viewport viewport, double x, double y, Color color, string description)
         {
-            if (this._position.Common.DesignCode == EDesignCode.DB_Ril_804)
+            if (this._position.Common.DesignCode == EDesignCode.DiBt)
                 this.CreateLoadHorizontal(ref viewport, x, y, color, description, 0);
         }
 
         private void CreateLoadHorizontal(ref vp_Viewport viewport, double x, double y, Color color, string description, int stack)
         {
-            if (this._position.Common.DesignCode == EDesignCode.DB_Ril_804)
+            if (this._position.Common.DesignCode == EDesignCode.DiBt)
             {
 
                 // Arrow (Kraft)
@@ -520,10 +520,10 @@ namespace VALDEZO.Graphic2D.GraphicParts
         {
             foreach (IAnchor anchor in rail.Anchors)
             {
-                if (anchor.Properties.Profile.AnchorType.Equals(EAnchorType.b6))
+                if (anchor.Properties.Profile.AnchorType.Equals(EAnchorType.B6))
                     this.CreateAnchorB6(anchor);
 
-                if (anchor.Properties.Profile.AnchorType.Equals(EAnchorType.i))
+                if (anchor.Properties.Profile.AnchorType.Equals(EAnchorType.I))
                     this.CreateAnchorI(anchor);
             }
         }

@@ -853,7 +853,7 @@ namespace VALDEZO.MergedPrinting.Services
             /// </summary>
             public void iterate()
             {
-                IViewController viewController = Runtime.GetService<IViewController>();
+                VALDEZO.Contracts.IViewController viewController = Runtime.GetService<VALDEZO.Contracts.IViewController>();
                 ICalculationService calulationSvc = Runtime.GetService<ICalculationService>();
                 IDesignCodeService designSvc = Runtime.GetService<IDesignCodeService>();
                 
@@ -1023,9 +1023,9 @@ namespace VALDEZO.MergedPrinting.Services
         private class PrintingObject : IPrintingObject
         {
             /// <summary>
-            /// Print subject for merged printing (left, right or center)
+            /// Print subject for merged printing: the result document of each position
             /// </summary>
-            static readonly EPrintSubject PRINT_SUBJECT = EPrintSubject.Center;
+            static readonly EPrintSubject PRINT_SUBJECT = EPrintSubject.Result;
 
             private delegate void FireInformationEventHandler(string info);
             private delegate void FirePrintingEventHandler();

@@ -19,7 +19,7 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
     /// View model for the tree page of the wizard; holds the root component node and the buttons
     /// that tick or untick it.
     /// </summary>
-    public class TreeViewModel : AbstractControlViewModel
+    public class TreeViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel
     {
         /// <summary>
         /// Parameterless form creates an empty tree, so the select buttons act on no nodes until a

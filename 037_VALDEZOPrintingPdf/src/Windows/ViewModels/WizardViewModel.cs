@@ -24,7 +24,7 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
     /// Two-page wizard, tree then print options, navigated through a collection view whose current
     /// item is the shown page.
     /// </summary>
-    internal class WizardViewModel : AbstractControlViewModel
+    internal class WizardViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel
     {
         /// <summary>
         /// This constructor sets up buttons and bindings; the page view it creates has no
@@ -68,9 +68,9 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
             // Ok is shown exactly when Next is hidden, so Finish is only offered on the last page.
             m_bindings.AddOneWay(() => Next.IsVisible, () => Ok.IsVisible, isVisible => !isVisible, false);
 
-            // Pushes the initial values through the one-way bindings, since no source change has
+            // Pushes the initial values through the active bindings, since no source change has
             // fired yet.
-            foreach (IBindingNode node in m_bindings.Where(b => b.Mode == FentaVan.Bindings.BindingMode.OneWay))
+            foreach (IBindingNode node in m_bindings.Where(b => b.Mode == FentaVan.Bindings.BindingMode.Actived))
                 node.ForceTargetUpdate();
         }
 
