@@ -39,7 +39,8 @@ CREATE TABLE AnchorProperties (
     AnchorProfileMinFuk DOUBLE NOT NULL, AnchorProfileMinFyk DOUBLE NOT NULL,
     AnchorProfileFuk DOUBLE NOT NULL, AnchorProfileFyk DOUBLE NOT NULL);
 
--- One channel profile of one design code. RolledType is ERolledType (1 hot, 2 cold), ProfileType
+-- One channel profile of one design code. RolledType is ERolledType (1 hot, 2 cold; the queries
+-- take 0 for either), ProfileType
 -- ERailProfileType (1 smooth, 2 toothed), Figure EFigure.
 CREATE TABLE RailProfiles (
     ID INTEGER PRIMARY KEY, ProfileName TEXT NOT NULL COLLATE NOCASE,
@@ -148,16 +149,16 @@ INSERT INTO SavedQueries (QueryName, QuerySql) VALUES
 ('qryRailProfiles', 'SELECT * FROM RailProfiles WHERE (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY DesignCodeID, ProfileName'),
 ('qryRailProfileByProfileNameAndDesignCode', 'SELECT * FROM RailProfiles WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND (IsInternal = 0 OR @ShowInternal <> 0)'),
 ('qryRailProfilesByProfileTypeAndDesignCode', 'SELECT * FROM RailProfiles WHERE DesignCodeID = @DesignCodeID AND ProfileType = @ProfileType AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY ProfileName'),
-('qryRailProfilesByProfileTypeAndDesignCodeAndRolledType', 'SELECT * FROM RailProfiles WHERE DesignCodeID = @DesignCodeID AND ProfileType = @ProfileType AND RolledType = @RolledType AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY ProfileName'),
-('qryRailProfilesByDCandPTandRTandM', 'SELECT * FROM RailProfiles p WHERE p.DesignCodeID = @DesignCodeID AND p.ProfileType = @ProfileType AND p.RolledType = @RolledType AND EXISTS (SELECT 1 FROM Rails r WHERE r.RailProfileID = p.ID AND r.Material = @Material) AND (p.IsInternal = 0 OR @ShowInternal <> 0) ORDER BY p.ProfileName'),
+('qryRailProfilesByProfileTypeAndDesignCodeAndRolledType', 'SELECT * FROM RailProfiles WHERE DesignCodeID = @DesignCodeID AND ProfileType = @ProfileType AND (@RolledType = 0 OR RolledType = @RolledType) AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY ProfileName'),
+('qryRailProfilesByDCandPTandRTandM', 'SELECT * FROM RailProfiles p WHERE p.DesignCodeID = @DesignCodeID AND p.ProfileType = @ProfileType AND (@RolledType = 0 OR p.RolledType = @RolledType) AND EXISTS (SELECT 1 FROM Rails r WHERE r.RailProfileID = p.ID AND r.Material = @Material) AND (p.IsInternal = 0 OR @ShowInternal <> 0) ORDER BY p.ProfileName'),
 ('qryRailByRailProfileAndDesignCode', 'SELECT * FROM FullRails WHERE ProfileName = @RailProfile AND DesignCodeID = @DesignCodeID AND IsStandardLength <> 0 AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY IsStainlessSteel, Length'),
 ('qryRailPropertyByRailProfileAndDesignCodeAndIsStainlessSteel', 'SELECT * FROM FullRails WHERE ProfileName = @RailProfile AND DesignCodeID = @DesignCodeID AND IsStainlessSteel = @IsStainlessSteel AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY Length'),
-('qryFullRailsByNandDCandRTandPTandL', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND RolledType = @RolledType AND ProfileType = @ProfileType AND Length = @Length AND IsStainlessSteel = @IsStainlessSteel AND (IsInternal = 0 OR @ShowInternal <> 0)'),
-('qryFullRailsByNandDCandRTandPTandLandM', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND RolledType = @RolledType AND ProfileType = @ProfileType AND Length = @Length AND IsStainlessSteel = @IsStainlessSteel AND RailProfileMaterial = @Material AND (IsInternal = 0 OR @ShowInternal <> 0)'),
-('qryNonStandardLength', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND RolledType = @RolledType AND ProfileType = @ProfileType AND Length >= @Length AND IsStainlessSteel = @IsStainlessSteel AND RailProfileMaterial = @Material AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY Length'),
+('qryFullRailsByNandDCandRTandPTandL', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND (@RolledType = 0 OR RolledType = @RolledType) AND ProfileType = @ProfileType AND Length = @Length AND IsStainlessSteel = @IsStainlessSteel AND (IsInternal = 0 OR @ShowInternal <> 0)'),
+('qryFullRailsByNandDCandRTandPTandLandM', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND (@RolledType = 0 OR RolledType = @RolledType) AND ProfileType = @ProfileType AND Length = @Length AND IsStainlessSteel = @IsStainlessSteel AND RailProfileMaterial = @Material AND (IsInternal = 0 OR @ShowInternal <> 0)'),
+('qryNonStandardLength', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND (@RolledType = 0 OR RolledType = @RolledType) AND ProfileType = @ProfileType AND Length >= @Length AND IsStainlessSteel = @IsStainlessSteel AND RailProfileMaterial = @Material AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY Length'),
 ('qryFullRailByNandDCandRTandPTandL', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND Length = @Length AND IsStainlessSteel = @IsStainlessSteel AND (IsInternal = 0 OR @ShowInternal <> 0)'),
 ('qryFullRailByNandDCandRTandPTandLandM', 'SELECT * FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND Length = @Length AND RailProfileMaterial = @Material AND (IsInternal = 0 OR @ShowInternal <> 0)'),
-('qryRailLengthByProfileNameAndDCAndRT', 'SELECT Length FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND RolledType = @RolledType AND ProfileType = @ProfileType AND IsStainlessSteel = @IsStainlessSteel AND IsStandardLength <> 0 AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY Length'),
+('qryRailLengthByProfileNameAndDCAndRT', 'SELECT Length FROM FullRails WHERE ProfileName = @ProfileName AND DesignCodeID = @DesignCodeID AND (@RolledType = 0 OR RolledType = @RolledType) AND ProfileType = @ProfileType AND IsStainlessSteel = @IsStainlessSteel AND IsStandardLength <> 0 AND (IsInternal = 0 OR @ShowInternal <> 0) ORDER BY Length'),
 ('qryBoltsWithMaterial', 'SELECT * FROM BoltsWithMaterial ORDER BY RailProfile, BoltName'),
 ('qryBoltsByRailProfileAndDesignCode', 'SELECT * FROM BoltsWithMaterial WHERE RailProfile = @RailProfile AND DesignCodeID = @DesignCodeID ORDER BY BoltName'),
 ('qryBoltsByRailProfileAndDesignCodeAndStrengthClass', 'SELECT * FROM BoltsWithMaterial WHERE RailProfile = @RailProfile AND DesignCodeID = @DesignCodeID AND StrengthClassID = @StrengthClass ORDER BY BoltName'),
