@@ -22,7 +22,7 @@ namespace VALDEZO.Calculation.EOTA
 
             // The Australian design code gets its own rail interaction, which never uses the
             // seismic branch because it always passes false to its base.
-            AnchorRail = designCode == EDesignCode.EOTA_AUS
+            AnchorRail = designCode == EDesignCode.EOTAAUS
                 ? (IAnchorProofEOTA_Interaction_AnchorRail)new AnchorProofEOTA_Interaction_AnchorRailEOTAAUS(isRotationallySoft,
                     tensionAnchorProof, shearAnchorProof, shearParallelToEdgeAnchorProof, maxProofs)
                 : new AnchorProofEOTA_Interaction_AnchorRailEOTA(isRotationallySoft, tensionAnchorProof, shearAnchorProof, shearParallelToEdgeAnchorProof,

@@ -60,7 +60,7 @@ namespace VALDEZO.Calculation.EOTA
                     Alpha_gap = position.Common.Loading.ImpactOfAnnularGap ? 0.5 : 1;
                     VRksM = Alpha_eq * Alpha_gap * V0Rks_eq;
                     break;
-                case ELoading.Fatigue:
+                case ELoading.Accidential:
                     NRks = Values.getNRks(Bolt);
                     VRksM.set_Value(N, this.Bolt.ValuesAs<IBoltValuesEOTA>().VRkss[N]);
                     break;

@@ -112,13 +112,13 @@ namespace VALDEZO.Calculation.EOTA
                     }
 
                     // Vertical-vertical-torsion loading keeps only strength classes 4.6 and 8.8.
-                    if (position.Common.Loading.Loading == ELoading.VerticalVerticalTorsion)
-                        bolts = bolts.Where(n => n.Values.StrengthClass == EBoltStrengthClass.Class_4_6 ||
-                                                n.Values.StrengthClass == EBoltStrengthClass.Class_8_8).ToList();
+                    if (position.Common.Loading.Loading == ELoading.Accidential)
+                        bolts = bolts.Where(n => n.Values.StrengthClass == EBoltStrengthClass.BSC4_6 ||
+                                                n.Values.StrengthClass == EBoltStrengthClass.BSC8_8).ToList();
 
                     // && binds tighter than ||, so this reads as (model present and any nonzero
                     // Nxd) or pure vertical loading.
-                    if (calculationModel != null && calculationModel.Pointloads.Any(n => n.Nxd.ValueSI != 0) || position.Common.Loading.Loading == ELoading.Vertical)
+                    if (calculationModel != null && calculationModel.Pointloads.Any(n => n.Nxd.ValueSI != 0) || position.Common.Loading.Loading == ELoading.Seismic)
                     {
                         if (rails[i].Profile.Name == "40/22P")
                         {
@@ -149,7 +149,7 @@ namespace VALDEZO.Calculation.EOTA
             // selection read Values.
             boltlist = boltlist.Where(n => n.Values != null);
 
-            if (position.Bolt.StrengthClass != EBoltStrengthClass.Unknown)
+            if (position.Bolt.StrengthClass != EBoltStrengthClass.None)
             {
                 boltlist = boltlist.Where(n => n.Values.StrengthClass == position.Bolt.StrengthClass);
             }

@@ -98,7 +98,7 @@ namespace VALDEZO.Calculation.EOTA
                 // The message is typed Error though its ID is CONFIG_OK; the type alone decides
                 // failure below.
                 this.messageList.Add(new ValidationMessage(
-                        EValidationMessageID.CONFIG_OK,
+                        default(EValidationMessageID),
                         EValidationMessageType.Error,
                         string.Format(CommonResources.TheBoltDistanceBetweenTheBoltsMustBeAtLeas,
                         MeasurementBase<Linear, MeasurementUnit<Linear>>.Convert(bdis, Linear.mm, measurementService.MainLinearUnit),

@@ -25,6 +25,7 @@ namespace VALDEZO.Calculation.EOTA
         private IRailValidationProofStrategy validationProofStrategy;
         private IFatigueLoadingRailProofStrategy fatigueLoadingRailProofStrategy;
         private IFireExposureRailProofStrategy fireExposureRailProofStrategy;
+        private BoltProofTotalEOTA boltProofTotal;
         private CultureInfo cultureInfo;
         private List<ICalculationServiceListener> CalculationServiceListenerList = new List<ICalculationServiceListener>();
         private ShearXAnchorProofStrategy shearXAnchorProofStrategy;
@@ -131,7 +132,7 @@ namespace VALDEZO.Calculation.EOTA
         {
             switch (position.Loads.LoadCorridor.LoadCorridorType)
             {
-                case ELoadCorridorType.EntireLoadCorrdor:
+                case ELoadCorridorType.DefinedAdjustment:
                     // For an entire load corridor, both strategies step the load over the user's
                     // range. A point load uses an unbounded range with 10 mm steps, and a load at
                     // the anchor uses no movement.
@@ -141,14 +142,14 @@ namespace VALDEZO.Calculation.EOTA
                     bendingResistanceStrategy.MaxLoadMovement = position.Loads.LoadCorridor.maxLoadMovement[Linear.mm];
                     bendingResistanceStrategy.IntermediateStepWidth = position.Loads.LoadCorridor.loadMovementIntermediateStepWidth[Linear.mm];
                     break;
-                case ELoadCorridorType.PointLoad:
+                case ELoadCorridorType.FullVariability:
                     movementLoadsStrategy.MaxLoadMovement = Double.MaxValue;
                     movementLoadsStrategy.IntermediateStepWidth = 10.0;
 
                     bendingResistanceStrategy.MaxLoadMovement = Double.MaxValue;
                     bendingResistanceStrategy.IntermediateStepWidth = 10.0;
                     break;
-                case ELoadCorridorType.LoadPositionAtAnchor:
+                case ELoadCorridorType.PrecisePositioning:
                     movementLoadsStrategy.MaxLoadMovement = 0;
                     movementLoadsStrategy.IntermediateStepWidth = 0;
 
@@ -164,7 +165,7 @@ namespace VALDEZO.Calculation.EOTA
 
             // A "52/34 -" channel is kept only when its Q variant matches the additional load
             // proof setting. Names without "52/34" pass both filters unchanged.
-            if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Yes)
+            if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading)
                 rails = rails.Where(n => (false == Regex.Match(n.Name, @"52/34 *- *(?!Q)").Success)).ToList();
             else
                 rails = rails.Where(n => (false == Regex.Match(n.Name, @"52/34 *- *Q").Success)).ToList();
@@ -176,16 +177,16 @@ namespace VALDEZO.Calculation.EOTA
                     // but not "29/20", plus any "40/22P" channel. Category C1 further excludes
                     // 41/27 and 64/44.
                     rails = rails.Where(n =>
-                      ((n.RailType == ERailType.Vanguard || n.RailType == ERailType.ETA) &&
+                      ((n.RailType == ERailType.HZA || n.RailType == ERailType.HZADyn) &&
                           (n.Name.Contains("PS") && (!n.Name.Contains("29/20")))) ||
                           n.Name.Contains("40/22P")).ToList(); // seismic only with PS and 40/22P
                     if (position.Common.Loading.PerformanceCategory == EPerformanceCategory.C1)
                         rails = rails.Where(n => (!n.Name.Contains("41/27")) && (!n.Name.Contains("64/44"))).ToList();
                     // Seismic loading falls through, so the same sorting, validation and bolt
                     // filtering also apply to it.
-                    goto case ELoading.StandardLoading;
-                case ELoading.StandardLoading:
-                case ELoading.FireExposure:
+                    goto case ELoading.Static;
+                case ELoading.Static:
+                case ELoading.Accidential:
                     // This sort order decides which rail SelectRailAndBolt picks when several
                     // pass, because it takes the first successful one.
                     rails = rails.OrderBy(railProfile => railProfile.Profile.ProfileType)
@@ -224,12 +225,12 @@ namespace VALDEZO.Calculation.EOTA
 
                     // Any loading other than standard loading keeps only strength classes 8.8 and
                     // 10.9.
-                    if (position.Common.Loading.Loading != ELoading.StandardLoading)
+                    if (position.Common.Loading.Loading != ELoading.Static)
                     {
                         foreach (var rail in rails)
                         {
                             rail.Bolts
-                            .Where(n => n.Values.StrengthClass != EBoltStrengthClass.Class8_8 && n.Values.StrengthClass != EBoltStrengthClass.Class10_9)
+                            .Where(n => n.Values.StrengthClass != EBoltStrengthClass.BSC8_8 && n.Values.StrengthClass != EBoltStrengthClass.BSCHCR_50)
                             .ToList().ForEach(n => rail.Bolts.Remove(n));
                         }
                     }
@@ -278,7 +279,7 @@ namespace VALDEZO.Calculation.EOTA
         {
             List<IBolt> boltsList;
             if (!position.Bolt.IsClampingLength)
-                boltsList = factoryService.createBolts(position.Common.DesignCode, rail, position.Bolt.Material).ToList();
+                boltsList = factoryService.createBolts(position.Common.DesignCode, rail, position.Bolt.Material, null).ToList();
             else
             {
                 var clampingLength = Linear.Create(position.Bolt.ClampingLength[Linear.mm], Linear.mm);
@@ -308,10 +309,10 @@ namespace VALDEZO.Calculation.EOTA
             }
 
 
-            if (position.Common.Loading.Loading == ELoading.FireExposure)
+            if (position.Common.Loading.Loading == ELoading.Accidential)
             {
                 boltsList
-                            .Where(n => n.Values.StrengthClass != EBoltStrengthClass.Class8_8 && n.Values.StrengthClass != EBoltStrengthClass.Class10_9)
+                            .Where(n => n.Values.StrengthClass != EBoltStrengthClass.BSC8_8 && n.Values.StrengthClass != EBoltStrengthClass.BSCHCR_50)
                             .ToList().ForEach(n => boltsList.Remove(n));
             }
 
@@ -430,7 +431,7 @@ namespace VALDEZO.Calculation.EOTA
         {
             if (
                 CalculationModel.Pointloads.Any(
-                    n => n.Nxd.ValueSI != 0 && (position.Material.ConcreteAllEdgeFailureType == 0 && position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.SamePointLoadContinouesLongCont)))
+                    n => n.Nxd.ValueSI != 0 && (position.Material.ConcreteAllEdgeFailureType == 0 && position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement)))
             {
                 // The factor applies only when longitudinal loads are present, the edge failure
                 // setting matches, and at least one anchor on the rail has existing reinforcement.
@@ -504,9 +505,9 @@ namespace VALDEZO.Calculation.EOTA
             // A2 and 8.8 are treated as interchangeable. Any other material must match exactly.
             switch (position.Bolt.Material)
             {
-                case EBoltMaterial.ClassA2:
-                case EBoltMaterial.Class8_8:
-                    return (bolt.Values.Material == EBoltMaterial.Class8_8) || (bolt.Values.Material == EBoltMaterial.ClassA2);
+                case EBoltMaterial.A2:
+                case EBoltMaterial.GV:
+                    return (bolt.Values.Material == EBoltMaterial.GV) || (bolt.Values.Material == EBoltMaterial.A2);
                 default:
                     return bolt.Values.Material == position.Bolt.Material;
             }

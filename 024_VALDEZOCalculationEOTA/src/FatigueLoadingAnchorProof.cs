@@ -25,14 +25,14 @@ namespace VALDEZO.Calculation.EOTA
             // this proof.
             this._deltaNad.ValueSI = deltaN.ValueSI;
             // dx arrives as a plain number in millimetres.
-            this._dx.Value = Linear.mm.Create(dx);
+            this._dx.Value(Linear.mm, dx);
 
             // Any rail material other than R350 or R350HT is treated as the R560 case when looking
             // up the resistance.
-            bool isR560 = position.Rail.Material != ERailMaterial.R350 &&
-                          position.Rail.Material != ERailMaterial.R350HT;
+            bool isR560 = position.Rail.Material != ERailMaterial.A4 &&
+                          position.Rail.Material != ERailMaterial.HCR;
 
-            _deltaNRd_a.Value = Pointload.N.Create(valueService.GetKernel<Contracts.ValueKernels.IValueKernelEOTA>().getDeltaNRd_a(rail.Profile.Name, isR560));
+            _deltaNRd_a.Value(Pointload.N, valueService.GetKernel<Contracts.ValueKernels.IValueKernelEOTA>().getDeltaNRd_a(rail.Profile.Name, isR560));
         }
         /// <summary>
         /// Strict comparison: a utilisation equal to the limit fails.

@@ -29,7 +29,7 @@ namespace VALDEZO.Calculation.EOTA
             if (CalculationService.CancellationPending)
                 return;
             var position = applicationService.GetService<IViewController>().Model as IPosition;
-            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoadProof)
+            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading)
                 return;
             IAnchorProofEOTA anchorProof;
             var valueService = applicationService.GetService<IValueService>();

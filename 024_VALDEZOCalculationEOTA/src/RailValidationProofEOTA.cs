@@ -60,13 +60,13 @@ namespace VALDEZO.Calculation.EOTA
 
             // We do need the additional force check here, because EOTA also includes
             // a validation for connection types which in turn does also contain longitudinal forces
-            if (rail.RailType != ERailType.AcrosWoodScrew && !kitPartModify)
+            if (rail.RailType != ERailType.HZADyn && !kitPartModify)
             {
                 // Loads with an absolute Nxd of 0.001 SI units or less count as zero, so tiny
                 // rounding values do not raise the error.
                 if (calculationModel.Pointloads.Any(n => Math.Abs(n.Nxd.ValueSI) > 0.001))
                 {
-                    messageList.Add(new ValidationMessage(EValidationMessageID.ConIsNotPermitted1214019,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.LongitudinalForceIsNotPermitted,
                         EValidationMessageType.Error, "Longitudinal force is not permitted."));
                 }
             }
@@ -80,7 +80,7 @@ namespace VALDEZO.Calculation.EOTA
                 if (position.Geometry.c11[Linear.mm] + tolerance < minDistEdge)
                 {
                     messageList.Add(new ValidationMessage(
-                        EValidationMessageID.Edge_01_15_c1TooSmall1199999,
+                        EValidationMessageID.c11littleCmin_s,
                         EValidationMessageType.Error,
                         string.Format(CommonResources.TheValue0IsTooSmall1203403,
                             "c11",
@@ -101,7 +101,7 @@ namespace VALDEZO.Calculation.EOTA
                 if (position.Geometry.c12[Linear.mm] + tolerance < minDistEdge)
                 {
                     messageList.Add(new ValidationMessage(
-                        EValidationMessageID.Edge_01_16_c1TooSmall1199999,
+                        EValidationMessageID.c12littleCmin_s,
                         EValidationMessageType.Error,
                         string.Format(CommonResources.TheValue0IsTooSmall1203403,
                             "c12",
@@ -124,7 +124,7 @@ namespace VALDEZO.Calculation.EOTA
                 if (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x.Value(Linear.mm) + tolerance < minDistEdge)
                 {
                     messageList.Add(new ValidationMessage(
-                        EValidationMessageID.Edge_01_16_c1TooSmall1199999,
+                        EValidationMessageID.c21littleCmin_s,
                         EValidationMessageType.Error,
                         string.Format(CommonResources.TheValue0IsTooSmall1203403,
                             "e1",
@@ -147,7 +147,7 @@ namespace VALDEZO.Calculation.EOTA
                     position.Geometry.e2[Linear.mm] + tolerance < minDistEdge)
                 {
                     messageList.Add(new ValidationMessage(
-                        EValidationMessageID.Edge_01_16_c1TooSmall1199999,
+                        EValidationMessageID.c22littleCmin_s,
                         EValidationMessageType.Error,
                         string.Format(CommonResources.TheValue0IsTooSmall1203403,
                             "e2",
@@ -175,7 +175,7 @@ namespace VALDEZO.Calculation.EOTA
                 {
                     messageList.Add(
                         new ValidationMessage(
-                            EValidationMessageID.ThicknessOfBackingPartTooSmall1199999,
+                            EValidationMessageID.minComponentThickness,
                             EValidationMessageType.Error,
                             string.Format(CommonResources
                                     .TheComponentThicknessHasToBeAtLeast001,
@@ -200,7 +200,7 @@ namespace VALDEZO.Calculation.EOTA
                     // anchor are errors.
                     double validateMinDist = rail.Anchors[0].x.Value(Linear.mm);
 
-                    messageList.Add(new ValidationMessage(EValidationMessageID.ClosingDimensionOfAnchors,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.Load0xLTAnchor0x,
                         EValidationMessageType.Error,
                         string.Format(
                             CommonResources
@@ -220,7 +220,7 @@ namespace VALDEZO.Calculation.EOTA
                         rail.Properties.Length.Value(Linear.mm) - rail.Anchors[rail.Anchors.Count - 1].x
                             .Value(Linear.mm);
 
-                    messageList.Add(new ValidationMessage(EValidationMessageID.ClosingDimensionOfAnchorsRight,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.LoadNxLTAnchorNx,
                         EValidationMessageType.Error,
                         string.Format(
                             CommonResources
@@ -239,7 +239,7 @@ namespace VALDEZO.Calculation.EOTA
                 if (rail.ViolatesAnchorStartDistance())
                 {
                     var firstAnchor = rail.Anchors.First();
-                    messageList.Add(new ValidationMessage(EValidationMessageID.End_x_01_98_x1TooSmall1199999,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorStartDistance,
                         EValidationMessageType.Error, string.Format(
                             CommonResources
                                 .TheAnchorSpacingOfTheFirstAnchorX00X1IsNot,
@@ -253,7 +253,7 @@ namespace VALDEZO.Calculation.EOTA
                 {
                     var lastAnchor = rail.Anchors.Last();
                     var lastDistance = rail.Properties.Length - lastAnchor.x;
-                    messageList.Add(new ValidationMessage(EValidationMessageID.End_x_02_98_xlTooSmall1199999,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorEndDistance,
                         EValidationMessageType.Error, string.Format(
                             CommonResources
                                 .TheAnchorSpacingOfTheLastAnchorX00X1IsNotR,
@@ -270,7 +270,7 @@ namespace VALDEZO.Calculation.EOTA
                     // example 1000 mm, x = 25 mm and 5 anchors give (1000 - 50) / 4 = 237.5 mm. A
                     // single anchor divides by zero.
                     Linear actualDistance = (rail.Properties.Length - (firstAnchor.Properties.x * 2)) / (rail.Anchors.Count - 1);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.x_x_01_98_xx1TooSmall1199999,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorDistanceIsTooSmall,
                         EValidationMessageType.Error, string.Format(
                             CommonResources
                                 .TheExistingAnchorSpacingOfX00X1IsLessThanT,
@@ -286,7 +286,7 @@ namespace VALDEZO.Calculation.EOTA
                     Linear actualDistance =
                         (rail.Properties.Length - (firstAnchor.Properties.x * 2)) /
                         (rail.Anchors.Count - 1);
-                    messageList.Add(new ValidationMessage(EValidationMessageID.x_x_02_98_xxlTooSmall1199999,
+                    messageList.Add(new ValidationMessage(EValidationMessageID.AnchorDistanceIsTooLarge,
                         EValidationMessageType.Error, string.Format(
                             CommonResources
                                 .TheExistingAnchorSpacingOfX00X1IsGreaterTh,

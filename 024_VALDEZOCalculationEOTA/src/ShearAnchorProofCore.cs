@@ -197,11 +197,11 @@ namespace VALDEZO.Calculation.EOTA
         public double VRk_sa(string profileType, ERailMaterial railMaterial, ELoading loading, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
             double VRk_s = 0;
-            bool isSteel = railMaterial != ERailMaterial.HighStrengthAlloy;
+            bool isSteel = railMaterial != ERailMaterial.fv;
 
             // Dynamic loading only has values for the PS profiles and 40/22P. Every other profile
             // returns 0 here.
-            if (loading == ELoading.Dynamic && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
+            if (loading == ELoading.Accidential && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
             {
                 return 0;
             }
@@ -211,9 +211,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "28/15":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 12.7 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 18 * 1000;
                         default:
                             return 9 * 1000;
@@ -225,26 +225,26 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/17":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 22.6 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 30 * 1000;
                         default:
                             return 18 * 1000;
                     }
                 case "40/25":
-                    return railMaterial == ERailMaterial.Super_Duplex_Stainless_Steel ? 31 * 1000 : 20 * 1000;
+                    return railMaterial == ERailMaterial.HCR ? 31 * 1000 : 20 * 1000;
                 case "40/22":
                     return 35 * 1000;
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Dynamic:
+                        case ELoading.Accidential:
                             // Under dynamic loading, 40/22P has a value only for the high-strength
                             // alloy with impact protection and normal load category.
-                            return (intendedUse == EIntendedUse.Impact_Protection) && (performanceCategory == EPerformanceCategory.Normale_Load) && !isSteel ? 35000 : 0;
+                            return (intendedUse == EIntendedUse.ZiE) && (performanceCategory == EPerformanceCategory.C1) && !isSteel ? 35000 : 0;
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return 35 * 1000;
                         default:
                             return 0;
@@ -252,9 +252,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "49/30":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 35.3 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 58.9 * 1000;
                         default:
                             return 31 * 1000;
@@ -266,7 +266,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "52/34":
                     return 78 * 1000;
                 case "54/33":
-                    return railMaterial == ERailMaterial.Super_Duplex_Stainless_Steel ? 56.5 * 1000 : 55 * 1000;
+                    return railMaterial == ERailMaterial.HCR ? 56.5 * 1000 : 55 * 1000;
                 case "55/42":
                     return 110 * 1000;
                 case "72/48":
@@ -289,9 +289,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return (isSteel ? 0 : 22.9) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Accidential:
                         default:
                             return 0;
                     }
@@ -299,21 +299,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return (isSteel ? 0 : 43.9) * 1000;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return (isSteel ? 0 : 32) * 1000;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 27 : 32) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -331,15 +331,15 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return 53.6 * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.High:
-                                    return (intendedUse != EIntendedUse.Floor) && (intendedUse == EIntendedUse.Gate) ? 40 * 1000 : 0;
+                                case EPerformanceCategory.C2:
+                                    return (intendedUse != EIntendedUse.ETA) && (intendedUse == EIntendedUse.EvaluationReport) ? 40 * 1000 : 0;
                                 default:
                                     return 0;
                             }
@@ -350,21 +350,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return (isSteel ? 0 : 101.1) * 1000;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return (isSteel ? 0 : 79.9) * 1000;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 75.2 : 84.1) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -378,21 +378,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return 0;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 75.2 : 84.1) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -414,9 +414,9 @@ namespace VALDEZO.Calculation.EOTA
         public double VRk_sc(string profileType, ERailMaterial railMaterial, ELoading loading, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
             double VRk_s = 0;
-            bool isSteel = railMaterial != ERailMaterial.HighStrengthAlloy;
+            bool isSteel = railMaterial != ERailMaterial.fv;
 
-            if (loading == ELoading.Dynamic && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
+            if (loading == ELoading.Accidential && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
             {
                 return 0;
             }
@@ -426,9 +426,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "28/15":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 12.7 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 18 * 1000;
                         default:
                             return 9 * 1000;
@@ -440,24 +440,24 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/17":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 22.6 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 30 * 1000;
                         default:
                             return 18 * 1000;
                     }
                 case "40/25":
-                    return railMaterial == ERailMaterial.Super_Duplex_Stainless_Steel ? 31 * 1000 : 20 * 1000;
+                    return railMaterial == ERailMaterial.HCR ? 31 * 1000 : 20 * 1000;
                 case "40/22":
                     return 35 * 1000;
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Dynamic:
-                            return (intendedUse == EIntendedUse.Impact_Protection) && (performanceCategory == EPerformanceCategory.Normale_Load) && !isSteel ? 35000 : 0;
+                        case ELoading.Accidential:
+                            return (intendedUse == EIntendedUse.ZiE) && (performanceCategory == EPerformanceCategory.C1) && !isSteel ? 35000 : 0;
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return 35 * 1000;
                         default:
                             return 0;
@@ -465,9 +465,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "49/30":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.VA:
+                        case ERailMaterial.A4:
                             return 35.3 * 1000;
-                        case ERailMaterial.Super_Duplex_Stainless_Steel:
+                        case ERailMaterial.HCR:
                             return 58.9 * 1000;
                         default:
                             return 31 * 1000;
@@ -479,7 +479,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "52/34":
                     return 78 * 1000;
                 case "54/33":
-                    return railMaterial == ERailMaterial.Super_Duplex_Stainless_Steel ? 56.5 * 1000 : 55 * 1000;
+                    return railMaterial == ERailMaterial.HCR ? 56.5 * 1000 : 55 * 1000;
                 case "55/42":
                     return 110 * 1000;
                 case "72/48":
@@ -502,9 +502,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return (isSteel ? 0 : 22.9) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Accidential:
                         default:
                             return 0;
                     }
@@ -512,21 +512,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return (isSteel ? 0 : 43.9) * 1000;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return (isSteel ? 0 : 32) * 1000;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 27 : 31) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -544,15 +544,15 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
+                        case ELoading.Seismic:
                             return 53.6 * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.High:
-                                    return (intendedUse != EIntendedUse.Floor) && (intendedUse == EIntendedUse.Gate) ? 37 * 1000 : 0;
+                                case EPerformanceCategory.C2:
+                                    return (intendedUse != EIntendedUse.ETA) && (intendedUse == EIntendedUse.EvaluationReport) ? 37 * 1000 : 0;
                                 default:
                                     return 0;
                             }
@@ -563,21 +563,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return (isSteel ? 0 : 101.1) * 1000;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return (isSteel ? 0 : 79.9) * 1000;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 75.2 : 79.6) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -591,21 +591,21 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Impact:
-                            return (isSteel && (intendedUse == EIntendedUse.Gate)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
-                        case ELoading.Dynamic:
+                        case ELoading.Seismic:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Normale_Load:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.High:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.Floor:
+                                        case EIntendedUse.ETA:
                                             return 0;
-                                        case EIntendedUse.Gate:
+                                        case EIntendedUse.EvaluationReport:
                                             return (isSteel ? 75.2 : 79.6) * 1000;
-                                        case EIntendedUse.Impact_Protection:
+                                        case EIntendedUse.ZiE:
                                         default:
                                             return 0;
                                     }
@@ -626,14 +626,14 @@ namespace VALDEZO.Calculation.EOTA
         /// </summary>
         public double GammaM_sa(string profileType, ERailMaterial railMaterial, ELoading loading)
         {
-            bool isSteel = railMaterial != ERailMaterial.HighStrengthAlloy;
+            bool isSteel = railMaterial != ERailMaterial.fv;
 
             switch (profileType)
             {
                 case "29/20":
                     if (!isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.48;
                         }
@@ -646,7 +646,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/23":
                     if (isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.48;
                         }
@@ -655,7 +655,7 @@ namespace VALDEZO.Calculation.EOTA
                     }
                     else
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.48;
                         }
@@ -664,7 +664,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "41/27":
                     if (!isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.50;
                         }
@@ -677,7 +677,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "53/34":
                     if (isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.39;
                         }
@@ -685,7 +685,7 @@ namespace VALDEZO.Calculation.EOTA
                     }
                     else
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.39;
                         }
@@ -694,7 +694,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "64/44":
                     if (isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.50;
                         }
@@ -702,7 +702,7 @@ namespace VALDEZO.Calculation.EOTA
                     }
                     else
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.50;
                         }
@@ -711,7 +711,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "41/22":
                     if (!isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.48;
                         }
@@ -719,7 +719,7 @@ namespace VALDEZO.Calculation.EOTA
                     }
                     else
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.50;
                         }
@@ -728,7 +728,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "29/20 PS":
                     if (!isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.50;
                         }
@@ -739,7 +739,7 @@ namespace VALDEZO.Calculation.EOTA
                         return double.NaN;
                     }
                 case "38/23 PS":
-                    if (loading != ELoading.Impact)
+                    if (loading != ELoading.Seismic)
                     {
                         return 1.50;
                     }
@@ -747,7 +747,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "41/27 PS":
                     if (!isSteel)
                     {
-                        if (loading != ELoading.Impact)
+                        if (loading != ELoading.Seismic)
                         {
                             return 1.32;
                         }
@@ -758,19 +758,19 @@ namespace VALDEZO.Calculation.EOTA
                         return double.NaN;
                     }
                 case "53/34 PS":
-                    if (loading != ELoading.Impact)
+                    if (loading != ELoading.Seismic)
                     {
                         return 1.32;
                     }
                     return 1.32;
                 case "64/44 PS":
-                    if (loading != ELoading.Impact)
+                    if (loading != ELoading.Seismic)
                     {
                         return 1.32;
                     }
                     return 1.32;
                 default:
-                    if (loading != ELoading.Impact)
+                    if (loading != ELoading.Seismic)
                     {
                         return 1.8;
                     }
@@ -883,7 +883,7 @@ namespace VALDEZO.Calculation.EOTA
             // For dynamic loading all resistances are multiplied by alpha_imp·alpha_gap. An
             // annular gap halves them: for example, 40000 N becomes 20000 N. The *_eq values keep
             // the figures from before this reduction.
-            if (loading == ELoading.Dynamic)
+            if (loading == ELoading.Accidential)
             {
                 double alpha_imp = 1.0;
                 double alpha_gap = ImpactOfAnnularGap ? 0.5 : 1.0;

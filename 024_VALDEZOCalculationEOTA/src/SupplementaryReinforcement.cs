@@ -30,6 +30,11 @@ namespace VALDEZO.Calculation.EOTA
         public Linear ds => _ds;
 
         public Linear dx => _dx;
+        /// <summary>
+        /// Tangential and normal shear are taken together at dx, so both locations are this proof.
+        /// </summary>
+        public IAnchorProofMaxEffect LocationParallelTan => this;
+        public IAnchorProofMaxEffect LocationParallelNorm => this;
 
         /// <summary>
         /// Link back to the shear proof whose reinforcement this is.

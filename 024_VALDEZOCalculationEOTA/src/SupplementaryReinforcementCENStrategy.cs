@@ -70,21 +70,21 @@ namespace VALDEZO.Calculation.EOTA
 
             // For earthquake loading the steel partial factor is 1, in place of the position's
             // value.
-            this.gammaMs_re = position.Common.Loading.Loading == ELoading.EQ ? 1 : position.Reinforcement.GammaMs;
+            this.gammaMs_re = position.Common.Loading.Loading == ELoading.Seismic ? 1 : position.Reinforcement.GammaMs;
 
             switch (position.Common.BracketType)
             {
-                case EFixture.Manual:
+                case EFixture.None:
                     this.tfix = position.Reinforcement.TFix[Linear.mm];
                     break;
-                case EFixture.Rail:
-                case EFixture.Profile:
-                case EFixture.System:
+                case EFixture.TOS_Top:
+                case EFixture.TOS_Bottom:
+                case EFixture.TOS:
                     {
-                        this.tfix = this.calculationModel.Rail.Brackets.Max(m => m.Geometry.Thickness[Linear.mm]);
+                        this.tfix = position.Brackets.Max(m => m.Geometry.Thickness[Linear.mm]);
                     }
                     break;
-                case EFixture.Annularbracket:
+                case EFixture.FOS:
                 default:
                     {
                         throw new NotImplementedException("tfix cannot be assigned.");
@@ -103,8 +103,8 @@ namespace VALDEZO.Calculation.EOTA
             //Hebelarm = 0.85 ohne Nachweis
             this.d = Math.Min(this.h - this.es + 0.5 * this.tfix, Math.Min(2 * this.hef, 2 * this.c1));
             this.z = 0.85 * this.d;
-            double alpha_eq_NRk_re = 1, alpha_eq_NRd_re = position.Common.Loading.Loading == ELoading.EQ ? 0.85 : 1;
-            double alpha_gap = position.Common.Loading.Loading == ELoading.EQ && position.Common.Loading.ImpactOfAnnularGap ? 0.5 : 1;
+            double alpha_eq_NRk_re = 1, alpha_eq_NRd_re = position.Common.Loading.Loading == ELoading.Seismic ? 0.85 : 1;
+            double alpha_gap = position.Common.Loading.Loading == ELoading.Seismic && position.Common.Loading.ImpactOfAnnularGap ? 0.5 : 1;
 
             IAnchorProofEOTA anchorProof = rail.Anchors[anchorIndex].Proof.getAs<IAnchorProofEOTA>();
             var tempSupplementaryReinforcement = anchorProof.TempProofs.ShearAnchorProof.SupplementaryReinforcement;
@@ -148,7 +148,7 @@ namespace VALDEZO.Calculation.EOTA
             // scales it by 1.35.
             double NhEd_re = Math.Sqrt(Math.Pow(Math.Max(max_V_Ed, vaEd0), 2) + Math.Pow(VaEd_x, 2)) * (this.es / this.z + 1);
             var concrete = this.applicationService.GetService<IDesignCodeService>()[position.Common.DesignCode].Concretes[position.Material.Concrete];
-            this.gammaMc = position.Common.Loading.Loading == ELoading.EQ ? 1.2 : concrete.GammaMc;
+            this.gammaMc = position.Common.Loading.Loading == ELoading.Seismic ? 1.2 : concrete.GammaMc;
             double fbd = concrete.Fbd[Distributedload.N_mm2] * gammaMc;
             do
             {

@@ -54,13 +54,13 @@ namespace VALDEZO.Calculation.EOTA
             // reinforcement setting. Any other fixture type throws.
             switch (position.Common.BracketType)
             {
-                case EFixture.L:
-                case EFixture.TL:
-                case EFixture.LT:
-                case EFixture.TLT:
+                case EFixture.TOS_Top:
+                case EFixture.TOS_Bottom:
+                case EFixture.TOS:
+                case EFixture.None:
                     Tfix = position.Brackets.Max(m=>m.Geometry.Thickness[Linear.mm]);
                     break;
-                case EFixture.T:
+                case EFixture.FOS:
                     Tfix = position.Reinforcement.TFix[Linear.mm];
                     break;
                 default:

@@ -52,7 +52,7 @@ namespace VALDEZO.Calculation.EOTA
 
             switch (crackedConcrete)
             {
-                case ECrackedConcreteType.CrackedConcrete:
+                case ECrackedConcreteType.Cracked:
                     switch (profileType)
                     {
                         case "28/15":
@@ -135,7 +135,7 @@ namespace VALDEZO.Calculation.EOTA
                             break;
                     }
                     break;
-                case ECrackedConcreteType.NonCrackedConcrete:
+                case ECrackedConcreteType.NonCracked:
                     switch (profileType)
                     {
                         case "28/15":
@@ -318,11 +318,11 @@ namespace VALDEZO.Calculation.EOTA
         public double NRk_sa(string profileType, ERailMaterial railMaterial, ELoading loading, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
             double result = 0;
-            bool isCarbon = railMaterial != ERailMaterial.Steel;
+            bool isCarbon = railMaterial != ERailMaterial.fv;
 
             // Under dynamic loading only the PS profiles and 40/22P have values; every other
             // profile returns 0 at this point.
-            if (loading == ELoading.dynamic
+            if (loading == ELoading.Accidential
                 && !profileType.Contains("PS")
                 && !profileType.Contains("40/22P"))
             {
@@ -335,9 +335,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "28/15":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.GRP:
+                        case ERailMaterial.A4:
                             return 12.7 * 1000;
-                        case ERailMaterial.GRP_galvanized:
+                        case ERailMaterial.HCR:
                             return 15.3 * 1000;
                         default:
                             return 9.0 * 1000;
@@ -350,9 +350,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/17":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.GRP:
+                        case ERailMaterial.A4:
                             return 22.6 * 1000;
-                        case ERailMaterial.GRP_galvanized:
+                        case ERailMaterial.HCR:
                             return 27.2 * 1000;
                         default:
                             return 18.0 * 1000;
@@ -365,19 +365,19 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             // For 40/22P, dynamic loading is only allowed for a cargo loading ramp
                             // with category Dynamic_A and a Steel rail.
-                            return intendedUse == EIntendedUse.CargoLoadingRamp && performanceCategory == EPerformanceCategory.Dynamic_A && !isCarbon ? 31.0 * 1000 : 0;
-                        case ELoading.dynamic_MobileLoadingSystem:
-                        case ELoading.quasi_static:
+                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 31.0 * 1000 : 0;
+                        case ELoading.Seismic:
+                        case ELoading.Static:
                             return 31.0 * 1000;
                         default:
                             return 0;
                     }
                     break;
                 case "49/30":
-                    if (railMaterial == ERailMaterial.GRP_galvanized)
+                    if (railMaterial == ERailMaterial.HCR)
                         return 35.3 * 1000;
                     return 31.0 * 1000;
                 case "50/30":
@@ -387,7 +387,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "52/34":
                     return 56.0 * 1000;
                 case "54/33":
-                    if (railMaterial == ERailMaterial.GRP_galvanized)
+                    if (railMaterial == ERailMaterial.HCR)
                         return 56.5 * 1000;
                     return 56.0 * 1000;
                 case "55/42":
@@ -414,8 +414,8 @@ namespace VALDEZO.Calculation.EOTA
                 case "29/20 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
+                        case ELoading.Static:
+                        case ELoading.Seismic:
                             return isCarbon ? 0 : 24.6 * 1000;
                         default:
                             return 0;
@@ -424,25 +424,25 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/23 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
+                        case ELoading.Static:
+                        case ELoading.Seismic:
                             // The carbon materials have a value here only for fire evacuation;
                             // Steel always does.
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 36.9 * 1000;
                             else
                                 return isCarbon ? 0 : 36.9 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return isCarbon ? 0 : 36.9 * 1000;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return isCarbon ? 0 : 36.9 * 1000;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 36.9 * 1000;
                                         default:
                                             return 0;
@@ -463,18 +463,18 @@ namespace VALDEZO.Calculation.EOTA
                     {
                         switch (loading)
                         {
-                            case ELoading.quasi_static:
-                            case ELoading.dynamic_MobileLoadingSystem:
+                            case ELoading.Static:
+                            case ELoading.Seismic:
                                 return 64.3 * 1000;
-                            case ELoading.dynamic:
+                            case ELoading.Accidential:
                                 switch (performanceCategory)
                                 {
-                                    case EPerformanceCategory.Dynamic_A:
+                                    case EPerformanceCategory.C1:
                                         return 0;
-                                    case EPerformanceCategory.Dynamic_B:
+                                    case EPerformanceCategory.C2:
                                         switch (intendedUse)
                                         {
-                                            case EIntendedUse.FireEvacuation:
+                                            case EIntendedUse.EvaluationReport:
                                                 return 64.3 * 1000;
                                             default:
                                                 return 0;
@@ -492,23 +492,23 @@ namespace VALDEZO.Calculation.EOTA
                 case "53/34 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                        case ELoading.Static:
+                        case ELoading.Seismic:
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 80.3 * 1000;
                             else
                                 return isCarbon ? 0 : 80.3 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return isCarbon ? 0 : 80.3 * 1000;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return isCarbon ? 0 : 80.3 * 1000;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 80.3 * 1000;
                                         default:
                                             return 0;
@@ -525,23 +525,23 @@ namespace VALDEZO.Calculation.EOTA
                 case "64/44 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                        case ELoading.Static:
+                        case ELoading.Seismic:
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 100 * 1000;
                             else
                                 return isCarbon ? 0 : 100 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return 0;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 100 * 1000;
                                         default:
                                             return 0;
@@ -569,10 +569,10 @@ namespace VALDEZO.Calculation.EOTA
         public double NRk_sc(string profileType, ERailMaterial railMaterial, ELoading loading, EPerformanceCategory performanceCategory, EIntendedUse intendedUse)
         {
             double result = 0;
-            bool isCarbon = railMaterial != ERailMaterial.Steel;
+            bool isCarbon = railMaterial != ERailMaterial.fv;
 
             // The same dynamic-loading filter as NRk_sa.
-            if (loading == ELoading.dynamic
+            if (loading == ELoading.Accidential
                 && !profileType.Contains("PS")
                 && !profileType.Contains("40/22P"))
             {
@@ -585,9 +585,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "28/15":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.GRP:
+                        case ERailMaterial.A4:
                             return 12.7 * 1000;
-                        case ERailMaterial.GRP_galvanized:
+                        case ERailMaterial.HCR:
                             return 15.3 * 1000;
                         default:
                             return 9.0 * 1000;
@@ -600,9 +600,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/17":
                     switch (railMaterial)
                     {
-                        case ERailMaterial.GRP:
+                        case ERailMaterial.A4:
                             return 22.6 * 1000;
-                        case ERailMaterial.GRP_galvanized:
+                        case ERailMaterial.HCR:
                             return 27.2 * 1000;
                         default:
                             return 18.0 * 1000;
@@ -615,17 +615,17 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.dynamic:
-                            return intendedUse == EIntendedUse.CargoLoadingRamp && performanceCategory == EPerformanceCategory.Dynamic_A && !isCarbon ? 29.0 * 1000 : 0;
-                        case ELoading.dynamic_MobileLoadingSystem:
-                        case ELoading.quasi_static:
+                        case ELoading.Accidential:
+                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 29.0 * 1000 : 0;
+                        case ELoading.Seismic:
+                        case ELoading.Static:
                             return 29.0 * 1000;
                         default:
                             return 0;
                     }
                     break;
                 case "49/30":
-                    if (railMaterial == ERailMaterial.GRP_galvanized)
+                    if (railMaterial == ERailMaterial.HCR)
                         return 35.3 * 1000;
                     return 31.0 * 1000;
                 case "50/30":
@@ -635,7 +635,7 @@ namespace VALDEZO.Calculation.EOTA
                 case "52/34":
                     return 55 * 1000;
                 case "54/33":
-                    if (railMaterial == ERailMaterial.GRP_galvanized)
+                    if (railMaterial == ERailMaterial.HCR)
                         return 56.5 * 1000;
                     return 55 * 1000;
                 case "55/42":
@@ -662,8 +662,8 @@ namespace VALDEZO.Calculation.EOTA
                 case "29/20 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
+                        case ELoading.Static:
+                        case ELoading.Seismic:
                             return isCarbon ? 0 : 71.7 * 1000;
                         default:
                             return 0;
@@ -672,23 +672,23 @@ namespace VALDEZO.Calculation.EOTA
                 case "38/23 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                        case ELoading.Static:
+                        case ELoading.Seismic:
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 76.4 * 1000;
                             else
                                 return isCarbon ? 0 : 76.4 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return isCarbon ? 0 : 76.4 * 1000;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return isCarbon ? 0 : 76.4 * 1000;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 76.4 * 1000;
                                         default:
                                             return 0;
@@ -709,18 +709,18 @@ namespace VALDEZO.Calculation.EOTA
                     {
                         switch (loading)
                         {
-                            case ELoading.quasi_static:
-                            case ELoading.dynamic_MobileLoadingSystem:
+                            case ELoading.Static:
+                            case ELoading.Seismic:
                                 return 95.4 * 1000;
-                            case ELoading.dynamic:
+                            case ELoading.Accidential:
                                 switch (performanceCategory)
                                 {
-                                    case EPerformanceCategory.Dynamic_A:
+                                    case EPerformanceCategory.C1:
                                         return 0;
-                                    case EPerformanceCategory.Dynamic_B:
+                                    case EPerformanceCategory.C2:
                                         switch (intendedUse)
                                         {
-                                            case EIntendedUse.FireEvacuation:
+                                            case EIntendedUse.EvaluationReport:
                                                 return 95.4 * 1000;
                                             default:
                                                 return 0;
@@ -738,23 +738,23 @@ namespace VALDEZO.Calculation.EOTA
                 case "53/34 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                        case ELoading.Static:
+                        case ELoading.Seismic:
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 117.7 * 1000;
                             else
                                 return isCarbon ? 0 : 117.7 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return isCarbon ? 0 : 117.7 * 1000;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return isCarbon ? 0 : 117.7 * 1000;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 117.7 * 1000;
                                         default:
                                             return 0;
@@ -771,23 +771,23 @@ namespace VALDEZO.Calculation.EOTA
                 case "64/44 PS":
                     switch (loading)
                     {
-                        case ELoading.quasi_static:
-                        case ELoading.dynamic_MobileLoadingSystem:
-                            if (isCarbon && intendedUse == EIntendedUse.FireEvacuation)
+                        case ELoading.Static:
+                        case ELoading.Seismic:
+                            if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 128.4 * 1000;
                             else
                                 return isCarbon ? 0 : 128.4 * 1000;
-                        case ELoading.dynamic:
+                        case ELoading.Accidential:
                             switch (performanceCategory)
                             {
-                                case EPerformanceCategory.Dynamic_A:
+                                case EPerformanceCategory.C1:
                                     return 0;
-                                case EPerformanceCategory.Dynamic_B:
+                                case EPerformanceCategory.C2:
                                     switch (intendedUse)
                                     {
-                                        case EIntendedUse.PublicAccess:
+                                        case EIntendedUse.ETA:
                                             return 0;
-                                        case EIntendedUse.FireEvacuation:
+                                        case EIntendedUse.EvaluationReport:
                                             return 128.4 * 1000;
                                         default:
                                             return 0;
@@ -814,7 +814,7 @@ namespace VALDEZO.Calculation.EOTA
             alpha_ch = Math.Min(1, Math.Round(Math.Pow(hef / 180, 0.15), 3));
             // k1 is 8.9 for cracked and 12.7 for non-cracked concrete, scaled by alpha_ch and
             // rounded to one place: cracked with hef = 90 gives 8.9*0.901 = 8.0.
-            k1 = Math.Round((crackedConcrete == ECrackedConcreteType.CrackedConcrete ? 8.9 : 12.7) * alpha_ch, 1);
+            k1 = Math.Round((crackedConcrete == ECrackedConcreteType.Cracked ? 8.9 : 12.7) * alpha_ch, 1);
             // Basic cone resistance in N with fck in N/mm² and hef in mm: 8.0 * sqrt(25) * 90^1.5
             // = 8.0*5*853.8 ≈ 34150 N.
             return k1 * Math.Sqrt(fck_cyl) * Math.Pow(hef, 1.5);
@@ -931,9 +931,9 @@ namespace VALDEZO.Calculation.EOTA
         {
             switch (edgeReinforcement)
             {
-                case EEdgeReinforcementType.NoEdgeReinforcement:
+                case EEdgeReinforcementType.compact:
                     return 1;
-                case EEdgeReinforcementType.sliderDiameterGreater12dia:
+                case EEdgeReinforcementType.normal:
                     // Factor 0.5 + hef/200, capped at 1; hef = 90 gives 0.95. Edge reinforcement
                     // types not listed fall through to 1.
                     return Math.Min(0.5 + (hef / 200), 1);
@@ -944,7 +944,7 @@ namespace VALDEZO.Calculation.EOTA
         public double Psi_ucr_N(ECrackedConcreteType crackedConcrete)
         {
             // Non-cracked concrete gets 1.4, cracked gets 1.
-            if (crackedConcrete == ECrackedConcreteType.NonCrackedConcrete)
+            if (crackedConcrete == ECrackedConcreteType.NonCracked)
             {
                 return 1.4;
             }
@@ -973,33 +973,33 @@ namespace VALDEZO.Calculation.EOTA
         /// </summary>
         public double GammaM_sa(string profileType, ERailMaterial railMaterial, ELoading loading)
         {
-            bool isCarbon = railMaterial != ERailMaterial.Steel;
+            bool isCarbon = railMaterial != ERailMaterial.fv;
             switch (profileType)
             {
                 case "53/34 PS":
-                    return loading == ELoading.dynamic_MobileLoadingSystem ? 1.39 : 1.59;
+                    return loading == ELoading.Seismic ? 1.39 : 1.59;
                 case "41/27 PS":
-                    return !isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.39 : 1.59) : double.NaN;
+                    return !isCarbon ? (loading == ELoading.Seismic ? 1.39 : 1.59) : double.NaN;
                 case "64/44 PS":
-                    return loading == ELoading.dynamic_MobileLoadingSystem ? 1.39 : 1.59;
+                    return loading == ELoading.Seismic ? 1.39 : 1.59;
                 case "29/20 PS":
-                    return !isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8) : double.NaN;
+                    return !isCarbon ? (loading == ELoading.Seismic ? 1.58 : 1.8) : double.NaN;
                 case "38/23 PS":
-                    return loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8;
+                    return loading == ELoading.Seismic ? 1.58 : 1.8;
                 case "29/20":
-                    return !isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.56 : 1.78) : double.NaN;
+                    return !isCarbon ? (loading == ELoading.Seismic ? 1.56 : 1.78) : double.NaN;
                 case "38/23":
-                    return isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.56 : 1.78) : (loading == ELoading.dynamic_MobileLoadingSystem ? 1.56 : 1.78);
+                    return isCarbon ? (loading == ELoading.Seismic ? 1.56 : 1.78) : (loading == ELoading.Seismic ? 1.56 : 1.78);
                 case "41/27":
-                    return !isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8) : double.NaN;
+                    return !isCarbon ? (loading == ELoading.Seismic ? 1.58 : 1.8) : double.NaN;
                 case "53/34":
-                    return isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.46 : 1.67) : (loading == ELoading.dynamic_MobileLoadingSystem ? 1.46 : 1.67);
+                    return isCarbon ? (loading == ELoading.Seismic ? 1.46 : 1.67) : (loading == ELoading.Seismic ? 1.46 : 1.67);
                 case "64/44":
-                    return isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8) : (loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8);
+                    return isCarbon ? (loading == ELoading.Seismic ? 1.58 : 1.8) : (loading == ELoading.Seismic ? 1.58 : 1.8);
                 case "41/22":
-                    return isCarbon ? (loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8) : (loading == ELoading.dynamic_MobileLoadingSystem ? 1.56 : 1.78);
+                    return isCarbon ? (loading == ELoading.Seismic ? 1.58 : 1.8) : (loading == ELoading.Seismic ? 1.56 : 1.78);
                 default:
-                    return loading == ELoading.dynamic_MobileLoadingSystem ? 1.58 : 1.8;
+                    return loading == ELoading.Seismic ? 1.58 : 1.8;
             }
         }
 
@@ -1045,39 +1045,39 @@ namespace VALDEZO.Calculation.EOTA
             var gammaM_sa = GammaM_sa(rail.Profile.Name, rail.Properties.Material, loading);
 
             // Partial factor for NRk_sc: 1.6 for dynamic loading, 1.8 otherwise.
-            var gammaM_sc = loading == ELoading.dynamic ? 1.6 : 1.8;
+            var gammaM_sc = loading == ELoading.Accidential ? 1.6 : 1.8;
 
             //状態により変わる項目
             proof.GammaM_sa = gammaM_sa;
             proof.GammaM_sc = gammaM_sc;
             proof.GammaM_c = gammaM_c;
             proof.GammaM_cp = gammaM_cp;
-            proof.NaEd.Value = anchorTensionLoads[anchorIndex];
+            proof.NaEd[Pointload.N] = anchorTensionLoads[anchorIndex];
 
             //設定
-            proof.NRk_pC12_15.Value = NRk_pC12_15;
-            proof.NRk_p.Value = NRk_p;
-            proof.NRd_p.Value = NRk_p / gammaM_cp;
-            proof.N0Rk_c.Value = N0Rk_c;
+            proof.NRk_pC12_15[Pointload.N] = NRk_pC12_15;
+            proof.NRk_p[Pointload.N] = NRk_p;
+            proof.NRd_p[Pointload.N] = NRk_p / gammaM_cp;
+            proof.N0Rk_c[Pointload.N] = N0Rk_c;
 
-            proof.NRk_sa.Value = NRk_sa;
-            proof.NRd_sa.Value = NRk_sa / gammaM_sa;
+            proof.NRk_sa[Pointload.N] = NRk_sa;
+            proof.NRd_sa[Pointload.N] = NRk_sa / gammaM_sa;
             //動時荷重のみ上書き
-            if (loading == ELoading.dynamic)
+            if (loading == ELoading.Accidential)
             {
                 var NRk_sa2 = this.NRk_sa(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
                 NRk_sa = NRk_sa2;
-                proof.N0Rk_sa_eq.Value = NRk_sa2;
+                proof.N0Rk_sa_eq[Pointload.N] = NRk_sa2;
 
                 var NRk_sc2 = this.NRk_sc(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
                 NRk_sc = NRk_sc2;
-                proof.N0Rk_sc_eq.Value = NRk_sc2;
+                proof.N0Rk_sc_eq[Pointload.N] = NRk_sc2;
             }
 
-            proof.NRk_sc.Value = NRk_sc;
-            proof.NRd_sc.Value = NRk_sc / gammaM_sc;
+            proof.NRk_sc[Pointload.N] = NRk_sc;
+            proof.NRd_sc[Pointload.N] = NRk_sc / gammaM_sc;
 
-            proof.fck_cyl.Value = fck_cyl;
+            proof.fck_cyl[Distributedload.N_mm2] = fck_cyl;
 
             proof.Alfa_ch = alpha_ch;
             // psi_c is the same fck_cyl/12 scale used in NRk_p.
@@ -1090,11 +1090,11 @@ namespace VALDEZO.Calculation.EOTA
 
             proof.k1 = k1;
             // k2 is only reported here; it is not used in any result computed in this method.
-            proof.k2 = crackedConcrete == ECrackedConcreteType.CrackedConcrete ? 7.5 : 10.5;
-            proof.Ah.Value = Get_Ah(rail.Profile.Name);
-            proof.Hef.Value = hef;
-            proof.S_cr_N.Value = s_cr_N;
-            proof.C_cr_N.Value = c_cr_N;
+            proof.k2 = crackedConcrete == ECrackedConcreteType.Cracked ? 7.5 : 10.5;
+            proof.Ah[Surface.mm2] = Get_Ah(rail.Profile.Name);
+            proof.Hef[Linear.mm] = hef;
+            proof.S_cr_N[Linear.mm] = s_cr_N;
+            proof.C_cr_N[Linear.mm] = c_cr_N;
 
             // The reported c1 uses the same choice of edge as Psi_ch_eN, but when there is no edge
             // or the edge is farther than c_cr_N it shows c_cr_N rather than the edge distance.
@@ -1111,20 +1111,20 @@ namespace VALDEZO.Calculation.EOTA
             {
                 temp = c_cr_N;
             }
-            proof.c1.Value = temp;
-            proof.c21.Value = c21;
-            proof.c22.Value = c22;
+            proof.c1[Linear.mm] = temp;
+            proof.c21[Linear.mm] = c21;
+            proof.c22[Linear.mm] = c22;
 
-            proof.NRk_c.Value = nrk_c;
-            proof.NRd_c.Value = nrk_c / gammaM_c;
+            proof.NRk_c[Pointload.N] = nrk_c;
+            proof.NRd_c[Pointload.N] = nrk_c / gammaM_c;
 
             // Beta values are utilisation ratios NaEd / NRd; when a resistance is zero (profile
             // not listed, T-anchor proof off, or a combination returning 0) the division gives
             // infinity or NaN rather than throwing.
-            proof.Beta_N_c = proof.NaEd.Value / proof.NRd_c.Value;
-            proof.Beta_N_p = proof.NaEd.Value / proof.NRd_p.Value;
-            proof.Beta_N_sa = proof.NaEd.Value / proof.NRd_sa.Value;
-            proof.Beta_N_sc = proof.NaEd.Value / proof.NRd_sc.Value;
+            proof.Beta_N_c = proof.NaEd[Pointload.N] / proof.NRd_c[Pointload.N];
+            proof.Beta_N_p = proof.NaEd[Pointload.N] / proof.NRd_p[Pointload.N];
+            proof.Beta_N_sa = proof.NaEd[Pointload.N] / proof.NRd_sa[Pointload.N];
+            proof.Beta_N_sc = proof.NaEd[Pointload.N] / proof.NRd_sc[Pointload.N];
 
 
             // These run after the fields above are filled, so they work with the c_cr_N set by
@@ -1245,7 +1245,7 @@ namespace VALDEZO.Calculation.EOTA
 
             // No splitting proof is needed in non-cracked concrete, or when every edge is beyond
             // 1.2*3*hef and the member is at least hmin thick. In that case Nsp is cleared.
-            if (crackedConcrete == ECrackedConcreteType.NonCrackedConcrete || (c1min > 1.2 * temp_cr && h >= hmin))
+            if (crackedConcrete == ECrackedConcreteType.NonCracked || (c1min > 1.2 * temp_cr && h >= hmin))
             {
                 tensionProof.Nsp = null;
                 return;
@@ -1273,7 +1273,7 @@ namespace VALDEZO.Calculation.EOTA
             // Pull-out here uses 10.5 * Ah of the first anchor * fck_cyl, not the table lookup.
             var NRk_p = 10.5 * rail.Anchors[0].Properties.Ah[Surface.mm2] * fck_cyl;
             var alpha_c = Math.Min(1, Math.Round(Math.Pow(hef / 180, 0.15), 3));
-            var k1 = Math.Round((crackedConcrete == ECrackedConcreteType.CrackedConcrete ? 8.9 : 12.7) * alpha_c, 1);
+            var k1 = Math.Round((crackedConcrete == ECrackedConcreteType.Cracked ? 8.9 : 12.7) * alpha_c, 1);
             var NRk_c = k1 * Math.Sqrt(fck_cyl) * Math.Pow(hef, 1.5);
             // Splitting starts from the smaller of pull-out and cone resistance.
             var N0Rk = Math.Min(NRk_p, NRk_c);
@@ -1289,11 +1289,11 @@ namespace VALDEZO.Calculation.EOTA
             proof.Psi_h_sp = Psi_h_sp;
             proof.Psi_re = Psi_reN;
 
-            proof.c_cr.Value = temp_cr;
+            proof.c_cr[Linear.mm] = temp_cr;
 
             // The reported spacing is twice the edge distance, which is 6*hef, matching
             // Psi_ch_s_sp.
-            proof.s_cr.Value = 2 * temp_cr;
+            proof.s_cr[Linear.mm] = 2 * temp_cr;
 
             var temp = c11;
             if (c11 < 0 && c12 >= 0)
@@ -1310,20 +1310,20 @@ namespace VALDEZO.Calculation.EOTA
             {
                 temp = c_cr_N;
             }
-            proof.c1.Value = temp;
-            proof.c21.Value = c21;
-            proof.c22.Value = c22;
+            proof.c1[Linear.mm] = temp;
+            proof.c21[Linear.mm] = c21;
+            proof.c22[Linear.mm] = c22;
 
-            proof.h.Value = h;
-            proof.h_min.Value = hmin;
-            proof.Nua.Value = anchorTensionLoads[anchorIndex];
-            proof.N0Rk.Value = N0Rk;
-            proof.NRk_p.Value = NRk_p;
-            proof.NRk_c.Value = NRk_c;
-            proof.NRk_sp.Value = NRk_sp;
+            proof.h[Linear.mm] = h;
+            proof.h_min[Linear.mm] = hmin;
+            proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.N0Rk[Pointload.N] = N0Rk;
+            proof.NRk_p[Pointload.N] = NRk_p;
+            proof.NRk_c[Pointload.N] = NRk_c;
+            proof.NRk_sp[Pointload.N] = NRk_sp;
             // Uses the GammaM_c already set on the splitting proof object, not the gammaM_c
             // argument.
-            proof.NRd_sp.Value = NRk_sp / proof.GammaM_c;
+            proof.NRd_sp[Pointload.N] = NRk_sp / proof.GammaM_c;
 
         }
 

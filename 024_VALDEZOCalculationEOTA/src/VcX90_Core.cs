@@ -6,7 +6,6 @@ namespace VALDEZO.Calculation.EOTA
     using System;
     using SellaVia.Math;
     using SellaVia.Measurement;
-    using VALDEZO.Contracts.Calculation;
 
     internal class VcX90_Core
     {
@@ -104,7 +103,7 @@ namespace VALDEZO.Calculation.EOTA
                 double t = position.Geometry.ComponentThickness[Linear.mm];
                 double lf = Math.Min(hEf, 12 * k12);
                 // 单锚承载力计算系数
-                double sa = position.Material.CrackedConcrete == ECrackedConcreteType.CrackedConfirm ? 2.4 : 1.7;
+                double sa = position.Material.CrackedConcrete == ECrackedConcreteType.Cracked ? 2.4 : 1.7;
 
                 // 单锚混凝土剪切破坏承载力
                 double Vrk_bolt = 0.0;
@@ -164,7 +163,7 @@ namespace VALDEZO.Calculation.EOTA
                 double psi_h = Math.Max(1.0, Math.Sqrt(1.5 * c1 / t));
                 double psi_ec = 1.0;
                 // 环形间隙系数
-                double psi_gap = (position.Common.Loading.Loading == ELoading.Quasi_static && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
+                double psi_gap = (position.Common.Loading.Loading == ELoading.Static && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
                 //计算单个锚栓控制面的抗剪承载力
                 double[] Vk_Oc = new double[fc];
                 for (int i = 0; i < fc; i++)

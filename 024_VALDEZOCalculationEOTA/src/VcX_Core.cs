@@ -25,8 +25,8 @@ namespace VALDEZO.Calculation.EOTA
             // share that shaft size.
             if (rail.Anchors[0].Properties.Geometry is IAnchorGeometryI)
             {
-                var width = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryI).Width.mm;
-                var shaftDepth = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryI).ShaftDepth.mm;
+                var width = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryI).Width[Linear.mm];
+                var shaftDepth = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryI).ShaftDepth[Linear.mm];
                 // Shaft diameter of a circle with the same second moment of area as the width ×
                 // depth rectangle: bh³/12 = πd⁴/64, so d = (64·I/π)^¼. Example: width 10, depth 20
                 // gives I ≈ 6667 mm⁴ and d ≈ 19.2 mm. Any other geometry type leaves d at 0.
@@ -34,19 +34,19 @@ namespace VALDEZO.Calculation.EOTA
             }
             else if (rail.Anchors[0].Properties.Geometry is IAnchorGeometryR)
             {
-                d = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryR).ShaftDiameter.mm;
+                d = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryR).ShaftDiameter[Linear.mm];
             }
             else if (rail.Anchors[0].Properties.Geometry is IAnchorGeometryB6)
             {
-                d = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryB6).ShaftDiameter.mm;
+                d = (rail.Anchors[0].Properties.Geometry as IAnchorGeometryB6).ShaftDiameter[Linear.mm];
             }
 
             var hef = rail.Properties.hef.mm;
 
-            var fck_cyl = pos.Common.DesignCode == EDesignCode.EC02_88
+            var fck_cyl = pos.Common.DesignCode == EDesignCode.ETACN
                 ? Convert.ToDouble(pos.Material.Concrete)
                 : this.applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode]
-                .Concretes[pos.Material.Concrete].FckCyl.N_mm2;
+                .Concretes[pos.Material.Concrete].FckCyl[Distributedload.N_mm2];
 
             if (!rail.Name.Contains("HZA-R"))
             {
@@ -95,8 +95,8 @@ namespace VALDEZO.Calculation.EOTA
             {
                 // Distance from anchor i to rail end e1 (C21) or e2 (C22), measured along the
                 // rail. The anchor x values are taken from the rail start.
-                C21[i] = HZA_E1 + rail.Anchors[i].x.mm;
-                C22[i] = HZA_E2 + rail.Properties.Length.mm - rail.Anchors[i].x.mm;
+                C21[i] = HZA_E1 + rail.Anchors[i].x[Linear.mm];
+                C22[i] = HZA_E2 + rail.Properties.Length[Linear.mm] - rail.Anchors[i].x[Linear.mm];
 
                 if (fullEdgeE1)
                 {
@@ -197,13 +197,13 @@ namespace VALDEZO.Calculation.EOTA
             double Psi_ecV = 1;
             // A factor of 0.5 applies only for quasistatic loading with annular gap impact turned
             // on.
-            double Alpha_gap = pos.Common.Loading.Loading == ELoading.Quasistatic && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
+            double Alpha_gap = pos.Common.Loading.Loading == ELoading.Static && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
                 VRd_c_xx0[i] = VividRk[i] * Ac_V_DIV_A0c_V[i] * Psi_sV[i] * Psi_hV[i] * psi_reV;
                 // Under quasistatic loading, the value before the gap factor is kept as the _eq
                 // result. For any other loading, VRd_c_xx_eq stays 0.
-                if (pos.Common.Loading.Loading == ELoading.Quasistatic)
+                if (pos.Common.Loading.Loading == ELoading.Static)
                 {
                     VRd_c_xx_eq[i] = VRd_c_xx0[i];
                     VRd_c_xx0[i] *= Psi_ecV * Alpha_gap;
@@ -226,7 +226,7 @@ namespace VALDEZO.Calculation.EOTA
             var loadsOnFixings = new double[rail.Anchors.Count];
             switch (pos.Common.Loading.LoadsOnAnchors)
             {
-                case ELoadsOnAnchors.OneRow:
+                case ELoadsOnAnchors.acc_CENTR17080:
                     if (fullEdgeE1)
                     {
                         // With one row, the whole capped load (share × valid anchors) goes to the
@@ -238,7 +238,7 @@ namespace VALDEZO.Calculation.EOTA
                         loadsOnFixings[rail.Anchors.Count - 1] = numberOfValidAnchors * absoluteForces;
                     }
                     break;
-                case ELoadsOnAnchors.TwoRows:
+                case ELoadsOnAnchors.acc_fibBulletin58:
                     for (int i = 0; i < rail.Anchors.Count; i++)
                     {
                         // With two rows, anchor i carries the shares of the anchors between it and
@@ -267,30 +267,30 @@ namespace VALDEZO.Calculation.EOTA
                 Vc_x.Beta = utilizationFactor[i];
                 Vc_x.k9 = Alpha_xx;
 
-                Vc_x.V0Rkc_x.N = VividRk[i];
-                Vc_x.VRk_c_xx.N = VRd_c_xx0[i];
-                Vc_x.VRd_c_xx.N = VResistCalc[i];
+                Vc_x.V0Rkc_x[Pointload.N] = VividRk[i];
+                Vc_x.VRk_c_xx[Pointload.N] = VRd_c_xx0[i];
+                Vc_x.VRd_c_xx[Pointload.N] = VResistCalc[i];
                 Vc_x.Psi_sV = Psi_sV[i];
                 Vc_x.Psi_hV = Psi_hV[i];
                 Vc_x.Psi_reV = psi_reV;
-                Vc_x.VaEd_x.N = loadsOnFixings[i];
-                Vc_x.A0c_V_xx.mm2 = A0c_V[i];
-                Vc_x.Ac_V_xx.mm2 = A1cp_v[i];
+                Vc_x.VaEd_x[Pointload.N] = loadsOnFixings[i];
+                Vc_x.A0c_V_xx[Surface.mm2] = A0c_V[i];
+                Vc_x.Ac_V_xx[Surface.mm2] = A1cp_v[i];
                 Vc_x.Ac_V_DIV_A0c_V = Ac_V_DIV_A0c_V[i];
-                Vc_x.ca2_red.mm = C2[i];
+                Vc_x.ca2_red[Linear.mm] = C2[i];
                 Vc_x.GammaM_c = gammaM_c;
                 Vc_x.Alfa_xx = 0.1 * Math.Pow(smax / C2[i], 0.5);
                 Vc_x.Beta_xx = 0.1 * Math.Pow(d / C2[i], 0.2);
-                Vc_x.c1.mm = C2[i];
+                Vc_x.c1[Linear.mm] = C2[i];
                 // The stored c21/c22 always use the first and last anchors, whatever i is.
-                Vc_x.c21.mm = HZA_E1 + rail.Anchors[0].x.mm;
-                Vc_x.c22.mm = HZA_E2 + rail.Properties.Length.mm - rail.Anchors.Last().x.mm;
-                Vc_x.h.mm = h;
-                Vc_x.da.mm = d;
-                Vc_x.lf.mm = smax;
-                Vc_x.fck_cyl.N_mm2 = fck_cyl;
+                Vc_x.c21[Linear.mm] = HZA_E1 + rail.Anchors[0].x[Linear.mm];
+                Vc_x.c22[Linear.mm] = HZA_E2 + rail.Properties.Length[Linear.mm] - rail.Anchors.Last().x[Linear.mm];
+                Vc_x.h[Linear.mm] = h;
+                Vc_x.da[Linear.mm] = d;
+                Vc_x.lf[Linear.mm] = smax;
+                Vc_x.fck_cyl[Distributedload.N_mm2] = fck_cyl;
                 Vc_x.Alpha_gap = Alpha_gap;
-                Vc_x.V0Rk_c_x_eq.N = VRd_c_xx_eq[i];
+                Vc_x.V0Rk_c_x_eq[Pointload.N] = VRd_c_xx_eq[i];
             }
         }
     }

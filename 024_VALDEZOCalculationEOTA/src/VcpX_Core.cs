@@ -31,7 +31,7 @@ namespace VALDEZO.Calculation.EOTA
             var pos = applicationService.GetService<IViewController>().Model as IPosition;
 
             double hef = rail.Properties.hef.mm;
-            double Bch = rail.Properties.Bch.mm;
+            double Bch = rail.Properties.Bch[Linear.mm];
 
 
 
@@ -79,7 +79,7 @@ namespace VALDEZO.Calculation.EOTA
             var rows = new List<double>();
             foreach (var anchor in rail.Anchors)
             {
-                rows.Add(anchor.x.mm);
+                rows.Add(anchor.x[Linear.mm]);
             }
             // The spacing is taken from the first two anchors only, so at least two anchors are
             // needed and even spacing is assumed.
@@ -121,14 +121,14 @@ namespace VALDEZO.Calculation.EOTA
             {
                 // End distances along the rail, as in the edge failure check. An absent end edge
                 // gives a distance above c_cr,N and so a factor of 1.
-                Psi_cN_x[i] = this.Psi_cN(hef, HZA_E1 + rail.Anchors[i].x.mm, HZA_E2 + rail.Properties.Length.mm - rail.Anchors[i].x.mm);
+                Psi_cN_x[i] = this.Psi_cN(hef, HZA_E1 + rail.Anchors[i].x[Linear.mm], HZA_E2 + rail.Properties.Length[Linear.mm] - rail.Anchors[i].x[Linear.mm]);
             }
 
 
-            double fck_cyl = pos.Common.DesignCode == EDesignCode.EC02_88
+            double fck_cyl = pos.Common.DesignCode == EDesignCode.ETACN
                 ? Convert.ToDouble(pos.Material.Concrete)
                 : this.applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode]
-                .Concretes[pos.Material.Concrete].FckCyl.N_mm2;
+                .Concretes[pos.Material.Concrete].FckCyl[Distributedload.N_mm2];
 
             double N0Rk_c = this.N0Rk_c(fck_cyl, hef, pos.Material.CrackedConcrete, out double alpha_ch, out double k1);
 
@@ -145,12 +145,12 @@ namespace VALDEZO.Calculation.EOTA
 
             double Psi_reV = 1;
 
-            double Psi_Ha_Zf = pos.Common.Loading.Loading == ELoading.Quasistatic && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
+            double Psi_Ha_Zf = pos.Common.Loading.Loading == ELoading.Static && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
                 VRk_cp_x[i] = k8 * NRkc_x[i];
-                if (pos.Common.Loading.Loading == ELoading.Quasistatic)
+                if (pos.Common.Loading.Loading == ELoading.Static)
                 {
 
                     // Under quasistatic loading, the value before the gap factor is kept as the
@@ -183,24 +183,24 @@ namespace VALDEZO.Calculation.EOTA
                 (rail.Anchors[i].Proof as IAnchorProofEOTA).MaxProofs.Vcp_x = Vcp_x;
                 Vcp_x.Beta = utilizationFactor[i];
                 Vcp_x.k8 = k8;
-                Vcp_x.N0Rk_c.N = N0Rk_c;
-                Vcp_x.NRkc_x.N = NRkc_x[i];
+                Vcp_x.N0Rk_c[Pointload.N] = N0Rk_c;
+                Vcp_x.NRkc_x[Pointload.N] = NRkc_x[i];
                 Vcp_x.Psi_cN_x = Psi_cN_x[i];
                 Vcp_x.Psi_eN_x = Psi_eN;
                 Vcp_x.Psi_sN_x = Psi_Sn_xx[i];
                 Vcp_x.Psi_reV = Psi_reV;
-                Vcp_x.c_cr_N.mm = c_cr_N;
-                Vcp_x.s_cr_N.mm = s_cr_N;
-                Vcp_x.VRk_cp_x.N = VRk_cp_x[i];
-                Vcp_x.VRd_cp_x.N = VRd_cp_x[i];
-                Vcp_x.VaEd_x.N = Load;
+                Vcp_x.c_cr_N[Linear.mm] = c_cr_N;
+                Vcp_x.s_cr_N[Linear.mm] = s_cr_N;
+                Vcp_x.VRk_cp_x[Pointload.N] = VRk_cp_x[i];
+                Vcp_x.VRd_cp_x[Pointload.N] = VRd_cp_x[i];
+                Vcp_x.VaEd_x[Pointload.N] = Load;
                 Vcp_x.Vx_Direction = LoadsXXDirectionSign;
                 Vcp_x.k8 = k8;
                 Vcp_x.GammaM_c = GammaM_c;
-                Vcp_x.c21.mm = HZA_E1 + rail.Anchors[0].x.mm;
-                Vcp_x.c22.mm = HZA_E2 + rail.Properties.Length.mm - rail.Anchors.Last().x.mm;
+                Vcp_x.c21[Linear.mm] = HZA_E1 + rail.Anchors[0].x[Linear.mm];
+                Vcp_x.c22[Linear.mm] = HZA_E2 + rail.Properties.Length[Linear.mm] - rail.Anchors.Last().x[Linear.mm];
                 Vcp_x.Alpha_gap = Psi_Ha_Zf;
-                Vcp_x.V0Rk_cp_x_eq.N = V0Rk_cp_x_eq[i];
+                Vcp_x.V0Rk_cp_x_eq[Pointload.N] = V0Rk_cp_x_eq[i];
             }
         }
 

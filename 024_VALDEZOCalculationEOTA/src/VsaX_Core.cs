@@ -27,7 +27,7 @@ namespace VALDEZO.Calculation.EOTA
         /// </summary>
         internal double GammaM_sa(string profileType, ERailMaterial railMaterial)
         {
-            bool isStainlessSteel = (railMaterial==ERailMaterial.StainlessSteel);
+            bool isStainlessSteel = (railMaterial==ERailMaterial.A4);
             switch (profileType)
             {
                 case "53/34 PS":
@@ -72,14 +72,14 @@ namespace VALDEZO.Calculation.EOTA
             double alpha_eq = 1.0;
             // The factor 0.5 applies only to impact loading with the annular-gap option set, and
             // 1.0 applies otherwise.
-            double alpha_gap = (position.Common.Loading.Loading == ELoading.Impact && 
+            double alpha_gap = (position.Common.Loading.Loading == ELoading.Seismic && 
                 position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
             double GammaM_sa = this.GammaM_sa(rail.Profile.Name, rail.Properties.Material);
-            double VsaEOTA_0Rk_x_eq = (position.Common.Loading.Loading == ELoading.Impact) ?
+            double VsaEOTA_0Rk_x_eq = (position.Common.Loading.Loading == ELoading.Seismic) ?
                 this.valueKernel.getV0Rk_sa_x_eq(rail.Profile.Name, rail.Properties.Material, position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse) : 0.0;
             // Under impact loading the seismic characteristic value is reduced by the factors.
             // Otherwise the static value comes from the value kernel.
-            var VRksa_x = (position.Common.Loading.Loading == ELoading.Impact) ?
+            var VRksa_x = (position.Common.Loading.Loading == ELoading.Seismic) ?
                 VsaEOTA_0Rk_x_eq * alpha_eq * alpha_gap :
                     valueKernel.getVsa_x(rail.Profile.Name, 
                 rail.Properties.Material, rail, position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse);            

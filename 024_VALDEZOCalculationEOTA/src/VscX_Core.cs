@@ -31,15 +31,15 @@ namespace VALDEZO.Calculation.EOTA
             if (!(Math.Abs(NEd) > 0.0001))
                 return;
             double alpha_eq = 1.0;
-            double alpha_gap = (position.Common.Loading.Loading == ELoading.Impact && 
+            double alpha_gap = (position.Common.Loading.Loading == ELoading.Seismic && 
                 position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
             // The partial factor is 1.8 whatever the profile or material.
             double GammaM_sc =1.8;
-            double VsaEOTA_0Rk_x_eq = (position.Common.Loading.Loading == ELoading.Impact) ?
+            double VsaEOTA_0Rk_x_eq = (position.Common.Loading.Loading == ELoading.Seismic) ?
                 this.valueKernel.getV0Rk_sc_x_eq(rail.Profile.Name, rail.Properties.Material, position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse) : 0.0;
             // Impact loading uses the seismic value times alpha_eq and alpha_gap. For example, a
             // value of 20 with the gap option set gives 10.
-            var VRksc_x = (position.Common.Loading.Loading == ELoading.Impact) ?
+            var VRksc_x = (position.Common.Loading.Loading == ELoading.Seismic) ?
                 VsaEOTA_0Rk_x_eq * alpha_eq * alpha_gap :
                     valueKernel.getVsc_x(rail.Profile.Name, 
                 rail.Properties.Material, rail, position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse);            

@@ -17,7 +17,7 @@ namespace VALDEZO.Calculation {
 		IBoltValidationProof boltValidationProof;
 		Pointload _FFR = Pointload.Create ();
 		Pointload _zulFFR = Pointload.Create ();
-		EFireResistance _FireResistance = EFireResistance.Non;
+		EFireResistance _FireResistance = EFireResistance.None;
 
 		public BoltProofDIBt () {
 		}
@@ -31,7 +31,7 @@ namespace VALDEZO.Calculation {
 			_Angle = Degree.Create ();
 			_FFR = Pointload.Create ();
 			_zulFFR = Pointload.Create ();
-			_FireResistance = EFireResistance.Non;
+			_FireResistance = EFireResistance.None;
 			_x = x;
 			this.bolt = bolt;
 			this.load = load;
@@ -167,7 +167,7 @@ namespace VALDEZO.Calculation {
 		public double BetaFFR {
 			get {
 				// Without a fire resistance class the fire check is skipped and contributes zero.
-				if (_FireResistance == EFireResistance.Non) {
+				if (_FireResistance == EFireResistance.None) {
 					return 0;
 				}
 				return _FFR.ValueSI / _zulFFR.ValueSI;
@@ -269,7 +269,7 @@ namespace VALDEZO.Calculation {
 					break;
 				case 8:
 					// For 8 mm bolts only R90 lowers the value.
-					if (position.FireProtection.FireResistance == EFireResistance.R90) {
+					if (position.FireProtection.FireResistance == EFireResistance.F90) {
 						return 0.5;
 					} else {
 						return 0.7;

@@ -165,6 +165,26 @@ namespace VALDEZO.Calculation
             }
         }
 
+        /// <summary>
+        /// Index of the load whose proof at this diameter has the highest Beta; -1 when no load
+        /// has a proof for it.
+        /// </summary>
+        public int GetMaxBetaBoltIndex(Linear diameter)
+        {
+            int index = -1;
+            double beta = -1;
+            for (int i = 0; i < this.proofsPerLoad.Count; i++)
+            {
+                IBoltProofDIBt proof = this.proofsPerLoad[i].GetProofPerDiameter(diameter);
+                if (proof != null && proof.Beta > beta)
+                {
+                    index = i;
+                    beta = proof.Beta;
+                }
+            }
+            return index;
+        }
+
         public bool IsSuccessful
         {
             get
@@ -174,9 +194,9 @@ namespace VALDEZO.Calculation
                 switch (this.railLocationIndex)
                 {
                     case 0:
-                        return (this.position.Loads.LoadInputType == ELoadInputType.Multiple && this.position.Loads.Pointloads.Count == 0) || this.isSuccessful;
+                        return (this.position.Loads.LoadInputType == ELoadInputType.Complex && this.position.Loads.Pointloads.Count == 0) || this.isSuccessful;
                     case 1:
-                        return  (this.position.Loads.LoadInputType == ELoadInputType.Multiple && this.position.Loads.PointloadsRailPair.Count == 0) || this.isSuccessful;
+                        return  (this.position.Loads.LoadInputType == ELoadInputType.Complex && this.position.Loads.PointloadsRailPair.Count == 0) || this.isSuccessful;
                     default:
                         return false;
                 }
@@ -209,7 +229,7 @@ namespace VALDEZO.Calculation
             // can carry over.
             this.Clear();
 
-            if (position.Loads.LoadInputType == ELoadInputType.Multiple)
+            if (position.Loads.LoadInputType == ELoadInputType.Complex)
             {
                 Delegate d = loads =>
                 {

@@ -160,7 +160,7 @@ namespace VALDEZO.Calculation
 
             // NotDefined means "any strength class". Any other value restricts the candidates to
             // exactly that class.
-            if (position.Bolt.StrengthClass != EBoltStrengthClass.NotDefined)
+            if (position.Bolt.StrengthClass != EBoltStrengthClass.None)
             {
                 bList = bList.Where(n => n.Values.StrengthClass == position.Bolt.StrengthClass);
             }

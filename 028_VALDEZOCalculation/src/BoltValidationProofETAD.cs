@@ -112,14 +112,14 @@ namespace VALDEZO.Calculation
             // x. The 0.01 mm tolerance keeps an exact minimum spacing from being flagged.
             if (index > 0 && model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm] < distance - 0.01 || index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < distance - 0.01)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.NoMessage, EValidationMessageType.WarningLengthIsNegative, string.Format(CommonResources.TheBoltDistanceBetweenTheBoltsMustBeAtLeas, Linear.Convert(distance, Linear.mm, this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol)));
+                this.messageList.Add(new ValidationMessage(default(EValidationMessageID), EValidationMessageType.Warning, string.Format(CommonResources.TheBoltDistanceBetweenTheBoltsMustBeAtLeas, Linear.Convert(distance, Linear.mm, this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol)));
             }
             // Any warning of this type makes the validation fail, not only the spacing warning
             // added above.
             bool succeed = true;
             for (int i = 0; i < this.messageList.Count; i++)
             {
-                if (this.messageList[i].Type == EValidationMessageType.WarningLengthIsNegative)
+                if (this.messageList[i].Type == EValidationMessageType.Warning)
                 {
                     succeed = false;
                     break;

@@ -338,7 +338,7 @@ namespace VALDEZO.Calculation
             // Variants are calculated only if validation is disabled, has no message list, or
             // holds no friction input matrix message. Otherwise the run ends at once with no
             // results.
-            if (!this.validationService.Enabled || this.validationService.MessageList == null || !this.validationService.MessageList.Where(n => n.Type == EValidationMessageType.DesignFrictionInputMatrix).Any())
+            if (!this.validationService.Enabled || this.validationService.MessageList == null || !this.validationService.MessageList.Where(n => n.Type == EValidationMessageType.Error).Any())
             {
                 // All variants are registered as pending before any of them is started. If a
                 // variant reported back synchronously, the pending count could otherwise reach

@@ -182,7 +182,7 @@ namespace VALDEZO.Calculation
 
             // Design load = dead factor × permanent part + live factor × variable part. For
             // example, with factors 1.35 and 1.5, Nkg 10 and Nkq 4 give Nd 19.5 kN.
-            if (this.position.Loads.LoadType == ELoadType.Design)
+            if (this.position.Loads.LoadType == ELoadType.design)
             {
                 double deadLoadFactor = this.position.Loads.DeadLoadFactor;
                 double liveLoadFactor = this.position.Loads.LiveLoadFactor;
@@ -199,7 +199,7 @@ namespace VALDEZO.Calculation
                     this.proofPoints.Add(new RailProofPointDIBtSingleLoad(simpleLoad));
                     break;
 
-                case ESimpleLoadType.Pair:
+                case ESimpleLoadType.LoadPair:
                     // A value of -1 marks a missing neighbouring spacing, because a single pair
                     // has no loads on either side.
                     this.proofPoints.Add(new RailProofPointDIBtLoadPair(-1, simpleLoad, simpleLoad.LoadDistance[Linear.mm], simpleLoad, -1));
@@ -226,7 +226,7 @@ namespace VALDEZO.Calculation
                 }
 
 
-                if (position.Loads.LoadType == ELoadType.Design)
+                if (position.Loads.LoadType == ELoadType.design)
                 {
                     double DF = this.position.Loads.DeadLoadFactor;
                     double LF = this.position.Loads.LiveLoadFactor;
@@ -290,7 +290,7 @@ namespace VALDEZO.Calculation
                     this.InitSimpleLoads();
                     break;
 
-                case ELoadInputType.Grid:
+                case ELoadInputType.Complex:
                     this.InitComplexLoads();
                     break;
             }
@@ -330,16 +330,16 @@ namespace VALDEZO.Calculation
             // For some rail profiles a different strength class is put in place of the chosen one.
             // This local value is not passed to the bolt creation below.
             var strength = this.position.Bolt.StrengthClass;
-            if (strength == EBoltStrengthClass.EN1993_88)
+            if (strength == EBoltStrengthClass.BSC8_8)
             {
                 if (rail.Profile.Name == "53/34" || rail.Profile.Name == "38/23")
                 {
-                    strength = EBoltStrengthClass.EN1993_109;
+                    strength = EBoltStrengthClass.BSCHCR_50;
                 }
             }
-            else if (strength == EBoltStrengthClass.EN1993_45)
+            else if (strength == EBoltStrengthClass.BSC4_6)
             {
-                strength = EBoltStrengthClass.EN1993_57;
+                strength = EBoltStrengthClass.BSCA4_50;
             }
 
             IEnumerable<IBolt> bolts;

@@ -6,7 +6,6 @@ using VALDEZO.Contracts;
 using SellaVia.Measurement;
 using VALDEZO.Calculation.Common;
 using VALDEZO.Calculation.Common.Strategies;
-using VALDEZO.Calculation.EOTA.Strategies;
 using VALDEZO.Calculation.Strategies;
 using SellaVia.Math;
 using VALDEZO.Validation;
@@ -147,7 +146,7 @@ namespace VALDEZO.Calculation
 
             switch (position.Loads.LoadCorridor.LoadCorridorType)
             {
-                case ELoadCorridorType.CalculateInLoadCorridor:
+                case ELoadCorridorType.DefinedAdjustment:
                     // Inside the load corridor, the load movement range and step come from the
                     // user's corridor settings, in mm.
                     movementLoadsStrategy.MaxLoadMovement = position.Loads.LoadCorridor.maxLoadMovement[Linear.mm];
@@ -155,14 +154,14 @@ namespace VALDEZO.Calculation
                     bendingResistanceStrategy.MaxLoadMovement = position.Loads.LoadCorridor.maxLoadMovement[Linear.mm];
                     bendingResistanceStrategy.IntermediateStepWidth = position.Loads.LoadCorridor.loadMovementIntermediateStepWidth[Linear.mm];
                     break;
-                case ELoadCorridorType.CalculateOutsideLoadCorridor:
+                case ELoadCorridorType.FullVariability:
                     // Outside the corridor the movement is unbounded and sampled every 10 mm.
                     movementLoadsStrategy.MaxLoadMovement = double.MaxValue;
                     movementLoadsStrategy.IntermediateStepWidth = 10.0;
                     bendingResistanceStrategy.MaxLoadMovement = double.MaxValue;
                     bendingResistanceStrategy.IntermediateStepWidth = 10.0;
                     break;
-                case ELoadCorridorType.CalculateAtSelectedRelativFixedPosition:
+                case ELoadCorridorType.PrecisePositioning:
                     // At a fixed relative position there is no movement, so both the range and the
                     // step are zero.
                     movementLoadsStrategy.MaxLoadMovement = 0.0;
@@ -179,7 +178,7 @@ namespace VALDEZO.Calculation
             else
                 rails = new List<IRail>(factoryService.createRails());
             // DLIB-1918
-            if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.USING_PLATE_52_34_Q)
+            if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading)
                 rails = rails.Where(n => { return !System.Text.RegularExpressions.Regex.Match(n.Name, "52/34 *- *(?!Q)").Success; }).ToList();
             else
                 rails = rails.Where(n => { return !System.Text.RegularExpressions.Regex.Match(n.Name, "52/34 *- *Q").Success; }).ToList();

@@ -198,7 +198,7 @@ namespace VALDEZO.Calculation
                 // Design load = dead load factor × permanent part + live load factor × variable
                 // part. For example, factors 1.35 and 1.5 with Nkg 10 kN and Nkq 4 kN give Nd =
                 // 19.5 kN.
-                if (position.Loads.LoadType == ELoadType.CharacteristicLoads)
+                if (position.Loads.LoadType == ELoadType.characteristic)
                 {
                     var deadLoadFactor = position.Loads.DeadLoadFactor;
                     var liveLoadfactor = position.Loads.LiveLoadFactor;
@@ -410,18 +410,18 @@ namespace VALDEZO.Calculation
 
                 switch (position.Common.DesignCode)
                 {
-                    case EDesignCode.CNR1999:
-                    case EDesignCode.DBAN:
-                    case EDesignCode.ETA:
-                    case EDesignCode.TECHNICAL_APPROVAL_ETA:
-                    case EDesignCode.TechnicalApproval:
+                    case EDesignCode.ETAD:
+                    case EDesignCode.ETACN:
+                    case EDesignCode.ETAAUS:
+                    case EDesignCode.EOTA:
+                    case EDesignCode.EOTAAUS:
                         // The second variant uses rail location index 1.
                         calc = new CalculationETAD(applicationService, 1);
                         break;
-                    case EDesignCode.DIBT2009:
+                    case EDesignCode.DiBt:
                         calc = new CalculationDIBt(applicationService, 1);
                         break;
-                    case EDesignCode.NONE:
+                    case EDesignCode.ICC:
                     default:
                         return;
                 }

@@ -79,7 +79,7 @@ namespace VALDEZO.Calculation
             {
                 switch (this.position.Common.DesignCode)
                 {
-                    case EDesignCode.DIBt_2012:
+                    case EDesignCode.DiBt:
                         {
                             for (int i = 0; i < this.CalculationVariations.Count; i++)
                             {
@@ -96,12 +96,12 @@ namespace VALDEZO.Calculation
                             return true;
                         }
 
-                    case EDesignCode.ETAD_2015:
-                    case EDesignCode.ICC_2012:
-                    case EDesignCode.ETAG_001:
-                    case EDesignCode.ICC_2020:
-                    case EDesignCode.EOTA_2018:
-                    case EDesignCode.EOTA_2021:
+                    case EDesignCode.ETAD:
+                    case EDesignCode.ETACN:
+                    case EDesignCode.ETAAUS:
+                    case EDesignCode.ICC:
+                    case EDesignCode.EOTA:
+                    case EDesignCode.EOTAAUS:
                         {
                             return this.SelectedRail != null &&
                             this.SelectedRail.Proof.IsSuccessful &&
@@ -452,7 +452,7 @@ namespace VALDEZO.Calculation
 
             switch (this.position.Common.DesignCode)
             {
-                case EDesignCode.DIBt_2012:
+                case EDesignCode.DiBt:
                     {
                         if (!(this.calculationCore is ICalculationDIBt))
                         {
@@ -464,16 +464,16 @@ namespace VALDEZO.Calculation
                                 this.calculationCore.detach(this);
                                 this.calculationCore.PropertyChanged -= new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             }
-                            this.calculationCore = new CalculationDIBt(this.applicationService);
+                            this.calculationCore = new CalculationDIBt(this.applicationService, 0);
                             this.calculationCore.attach(this);
                             this.calculationCore.PropertyChanged += new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             this.calculationVariationsCore.attach(this);
                         }
                         break;
                     }
-                case EDesignCode.ETAD_2015:
-                case EDesignCode.ICC_2012:
-                case EDesignCode.ETAG_001:
+                case EDesignCode.ETAD:
+                case EDesignCode.ETACN:
+                case EDesignCode.ETAAUS:
                     {
                         // ICC types are excluded explicitly, so switching from ICC 2020 to an
                         // ETAD-family code builds a new core.
@@ -485,14 +485,14 @@ namespace VALDEZO.Calculation
                                 this.calculationCore.detach(this);
                                 this.calculationCore.PropertyChanged -= new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             }
-                            this.calculationCore = new CalculationETAD(this.applicationService);
+                            this.calculationCore = new CalculationETAD(this.applicationService, 0);
                             this.calculationCore.attach(this);
                             this.calculationCore.PropertyChanged += new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             this.calculationVariationsCore.attach(this);
                         }
                         break;
                     }
-                case EDesignCode.ICC_2020:
+                case EDesignCode.ICC:
                     {
                         if (!(this.calculationCore is ICalculationICC))
                         {
@@ -502,14 +502,14 @@ namespace VALDEZO.Calculation
                                 this.calculationCore.detach(this);
                                 this.calculationCore.PropertyChanged -= new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             }
-                            this.calculationCore = CalculationICCFactory.CreateCalculationICC(this.applicationService);
+                            this.calculationCore = CalculationICCFactory.CreateCalculationICC(this.applicationService, 0);
                             this.calculationCore.attach(this);
                             this.calculationCore.PropertyChanged += new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             this.calculationVariationsCore.attach(this);
                         }
                         break;
                     }
-                case EDesignCode.EOTA_2018:
+                case EDesignCode.EOTA:
                     {
                         // The AUS variant also implements ICalculationEOTA, so it is excluded
                         // explicitly for EOTA 2018.
@@ -522,14 +522,14 @@ namespace VALDEZO.Calculation
                                 this.calculationCore.detach(this);
                                 this.calculationCore.PropertyChanged -= new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             }
-                            this.calculationCore = CalculationEOTAFactory.CreateCalculationEOTA(this.applicationService);
+                            this.calculationCore = CalculationEOTAFactory.CreateCalculationEOTA(this.applicationService, 0);
                             this.calculationCore.attach(this);
                             this.calculationCore.PropertyChanged += new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             this.calculationVariationsCore.attach(this);
                         }
                         break;
                     }
-                case EDesignCode.EOTA_2021:
+                case EDesignCode.EOTAAUS:
                     {
                         if (!(this.calculationCore is ICalculationEOTAAUS))
                         {
@@ -539,7 +539,7 @@ namespace VALDEZO.Calculation
                                 this.calculationCore.detach(this);
                                 this.calculationCore.PropertyChanged -= new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             }
-                            this.calculationCore = CalculationEOTAFactory.CreateCalculationEOTAAUS(this.applicationService);
+                            this.calculationCore = CalculationEOTAFactory.CreateCalculationEOTAAUS(this.applicationService, 0);
                             this.calculationCore.attach(this);
                             this.calculationCore.PropertyChanged += new PropertyChangedEventHandler(CalculationService_PropertyChanged);
                             this.calculationVariationsCore.attach(this);

@@ -28,12 +28,12 @@ namespace VALDEZO.Calculation
 
             // Only the SI value is copied, so later changes to deltaN do not reach this proof.
             _deltaNad.ValueSI = deltaN.ValueSI;
-            _dx.Value = (Linear.mm, dx);
+            _dx.Value(Linear.mm, dx);
 
             // Any rail material other than R220HT and R260 is treated as having welded anchor
             // bars, which selects the resistance value.
-            var isWeldedAnchorBar = position.Rail.Material != ERailMaterial.R220HT && position.Rail.Material != ERailMaterial.R260;
-            _deltaNRd_a.Value = (Pointload.N, valueService.GetKernel<IValueKernelETA>().getDeltaNRd_a(rail.Profile.Name, isWeldedAnchorBar));
+            var isWeldedAnchorBar = position.Rail.Material != ERailMaterial.A2 && position.Rail.Material != ERailMaterial.fv;
+            _deltaNRd_a.Value(Pointload.N, valueService.GetKernel<IValueKernelETA>().getDeltaNRd_a(rail.Profile.Name, isWeldedAnchorBar));
         }
 
         public bool IsSuccessful => BetaDeltaNRd_a < ProgramProperties.MaxStressUtilization;

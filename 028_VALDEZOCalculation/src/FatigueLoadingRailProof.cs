@@ -23,12 +23,12 @@ namespace VALDEZO.Calculation
 			this.boltDiameter = Linear.Create();
 			_deltaNRd_l = Pointload.Create();
 			_deltaNd.ValueSI = deltaNd.ValueSI;
-			_x.Value[Linear.mm] = x.Value[Linear.mm];
-			this.boltDiameter.Value[Linear.mm] = boltDiameter.Value[Linear.mm];
+			_x[Linear.mm] = x[Linear.mm];
+			this.boltDiameter[Linear.mm] = boltDiameter[Linear.mm];
 			// Only the two German rail materials count as non-steel beams here; every other
 			// material selects the steel-beam resistance.
-			bool isBeamOfSteel = position.Rail.Material != ERailMaterial.GermanPlastic && position.Rail.Material != ERailMaterial.GermanSteel;
-			_deltaNRd_l.Value[Pointload.N] = valueService.GetKernel<IValueKernelETA>().getDeltaNRd_l(rail.Profile.Name, boltDiameter.Value[Linear.mm], isBeamOfSteel);
+			bool isBeamOfSteel = position.Rail.Material != ERailMaterial.A2 && position.Rail.Material != ERailMaterial.D4;
+			_deltaNRd_l[Pointload.N] = valueService.GetKernel<IValueKernelETA>().getDeltaNRd_l(rail.Profile.Name, boltDiameter[Linear.mm], isBeamOfSteel);
 		}
 		public bool IsSuccessful
 		{

@@ -191,7 +191,7 @@ namespace VALDEZO.Calculation
 						// passing up to 16 mm and 12 mm give 12 mm.
 						if (maxBoltDiameterforProofIsSuccessful == null || maxBoltDiameterforProofIsSuccessful > minDiaWithIsProofSuccessful)
 						{
-							maxBoltDiameterforProofIsSuccessful = Linear.Create(minDiaWithIsProofSuccessful.Value[Linear.mm], Linear.mm);
+							maxBoltDiameterforProofIsSuccessful = Linear.Create(minDiaWithIsProofSuccessful[Linear.mm], Linear.mm);
 						}
 					}
 					double curr_beta = successfulProof.BetaDeltaNRd_l;
@@ -202,12 +202,12 @@ namespace VALDEZO.Calculation
 						selectedProofIndex = i;
 						max_Beta = curr_beta;
 					}
-					else if (selectedProofDiameter < successfulProof.BoltDiameter || (System.Math.Abs(selectedProofDiameter.Value[Linear.mm] - successfulProof.BoltDiameter.Value[Linear.mm]) < 0.0001 && curr_beta > max_Beta))
+					else if (selectedProofDiameter < successfulProof.BoltDiameter || (System.Math.Abs(selectedProofDiameter[Linear.mm] - successfulProof.BoltDiameter[Linear.mm]) < 0.0001 && curr_beta > max_Beta))
 					{
 						selectedProof = successfulProof;
 						selectedProofDiameter.ValueSI = selectedProof.BoltDiameter.ValueSI;
 						selectedProofIndex = i;
-						if (System.Math.Abs(selectedProofDiameter.Value[Linear.mm] - successfulProof.BoltDiameter.Value[Linear.mm]) < 0.0001)
+						if (System.Math.Abs(selectedProofDiameter[Linear.mm] - successfulProof.BoltDiameter[Linear.mm]) < 0.0001)
 						{
 							max_Beta = curr_beta;
 						}
@@ -246,7 +246,7 @@ namespace VALDEZO.Calculation
 			{
 				isSuccessful = true;
 				// The smallest passing diameter is the one needed by the governing load.
-				minBoltDiameterforProofIsSuccessful = Linear.Create(selectedProof.BoltDiameter.Value[Linear.mm], Linear.mm);
+				minBoltDiameterforProofIsSuccessful = Linear.Create(selectedProof.BoltDiameter[Linear.mm], Linear.mm);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ namespace VALDEZO.Calculation
 			_x = Linear.Create();
 			proofs = new List<IFatigueLoadingRailProof>();
 			selectedProof = null;
-			_x.Value[Linear.mm] = load.x[Linear.mm];
+			_x[Linear.mm] = load.x[Linear.mm];
 			// Assumes every design load is a characteristic load; any other load makes this null
 			// and the loop throws.
 			ICharacteristicLoad characteristicLoad = load as ICharacteristicLoad;
@@ -77,7 +77,7 @@ namespace VALDEZO.Calculation
 				{
 					// Diameters are matched with a 0.0001 mm tolerance instead of exact equality
 					// to absorb unit-conversion rounding.
-					if (System.Math.Abs(proofs[i].BoltDiameter.Value[Linear.mm] - diameter.Value[Linear.mm]) < 0.0001)
+					if (System.Math.Abs(proofs[i].BoltDiameter[Linear.mm] - diameter[Linear.mm]) < 0.0001)
 					{
 						result = proofs[i];
 						break;

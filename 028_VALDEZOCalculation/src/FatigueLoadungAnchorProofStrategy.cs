@@ -35,7 +35,7 @@ namespace VALDEZO.Calculation
 
             // When delta N is not the selected additional proof, each anchor row still gets
             // placeholder columns. This keeps the CSV columns aligned.
-            if (globalPosition.Loads.AdditionalLoadProof != EAdditionalLoadProof.DeltaN)
+            if (globalPosition.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading)
             {
                 for (int i = 0; i < rail.Anchors.Count; i++)
                 {

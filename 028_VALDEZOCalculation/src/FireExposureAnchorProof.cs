@@ -37,17 +37,17 @@ namespace VALDEZO.Calculation
             // kernel lookups.
             switch (position.Loads.AdditionalLoadProof)
             {
-                case EAdditionalLoadProof.R60:
+                case EAdditionalLoadProof.FireExposureR60:
                     id = "R60";
                     break;
-                case EAdditionalLoadProof.R90:
+                case EAdditionalLoadProof.FireExposureR90:
                     id = "R90";
                     break;
             }
 
             IValueKernelETA kernel = valueService.GetKernel<IValueKernelETA>();
-            _NRd_fi_a.Value = (Pointload.N, kernel.getNRd_fi_a(rail.Profile.Name, id));
-            _VRd_fi_a.Value = (Pointload.N, kernel.getVRd_fi_a(rail.Profile.Name, id));
+            _NRd_fi_a.Value(Pointload.N, kernel.getNRd_fi_a(rail.Profile.Name, id));
+            _VRd_fi_a.Value(Pointload.N, kernel.getVRd_fi_a(rail.Profile.Name, id));
         }
 
         /// <summary>

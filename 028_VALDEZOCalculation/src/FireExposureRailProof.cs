@@ -31,23 +31,23 @@ namespace VALDEZO.Calculation
 			_Nd.ValueSI = nd.ValueSI;
 			_Nxd.ValueSI = nxd.ValueSI;
 			_Vd.ValueSI = vd.ValueSI;
-			_x.Value[Linear.mm] = x.Value[Linear.mm];
-			this.boltDiameter.Value[Linear.mm] = boltDiameter.Value[Linear.mm];
+			_x[Linear.mm] = x[Linear.mm];
+			this.boltDiameter[Linear.mm] = boltDiameter[Linear.mm];
 			// Any fire class other than R60 or R90 passes an empty mounting case to the resistance
 			// lookup.
 			string mountingCase = string.Empty;
 			switch (position.Loads.AdditionalLoadProof)
 			{
-				case EAdditionalLoadProof.R60:
+				case EAdditionalLoadProof.FireExposureR60:
 					mountingCase = "R60";
 					break;
-				case EAdditionalLoadProof.R90:
+				case EAdditionalLoadProof.FireExposureR90:
 					mountingCase = "R90";
 					break;
 			}
 			IValueKernelETA kernel = valueService.GetKernel<IValueKernelETA>();
-			_NRd_fi_l.Value[Pointload.N] = kernel.getNRd_fi_l(rail.Profile.Name, boltDiameter.Value[Linear.mm], mountingCase);
-			_VRd_fi_l.Value[Pointload.N] = kernel.getVRd_fi_l(rail.Profile.Name, boltDiameter.Value[Linear.mm], mountingCase);
+			_NRd_fi_l[Pointload.N] = kernel.getNRd_fi_l(rail.Profile.Name, boltDiameter[Linear.mm], mountingCase);
+			_VRd_fi_l[Pointload.N] = kernel.getVRd_fi_l(rail.Profile.Name, boltDiameter[Linear.mm], mountingCase);
 		}
 		public bool IsSuccessful
 		{

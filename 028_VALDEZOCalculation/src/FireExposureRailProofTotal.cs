@@ -135,7 +135,7 @@ namespace VALDEZO.Calculation
                         // name.
                         if (this.maxBoltDiameterforProofIsSuccessful == null || this.maxBoltDiameterforProofIsSuccessful > minBoltDiameterforProofIsSuccessful)
                         {
-                            this.maxBoltDiameterforProofIsSuccessful = Linear.Create(minBoltDiameterforProofIsSuccessful.Value[Linear.mm], Linear.mm);
+                            this.maxBoltDiameterforProofIsSuccessful = Linear.Create(minBoltDiameterforProofIsSuccessful[Linear.mm], Linear.mm);
                         }
                     }
                     // The governing utilisation of a proof is the largest of the tension, shear
@@ -154,12 +154,12 @@ namespace VALDEZO.Calculation
                         // the higher utilisation wins, so the governing load needs the largest
                         // bolt and, among equal bolts, is the most utilised.
                         if (selectedProofDiameter < proof.BoltDiameter ||
-                            (System.Math.Abs(selectedProofDiameter.Value[Linear.mm] - proof.BoltDiameter.Value[Linear.mm]) < 0.0001 && temporaryValue > maxValueFound))
+                            (System.Math.Abs(selectedProofDiameter[Linear.mm] - proof.BoltDiameter[Linear.mm]) < 0.0001 && temporaryValue > maxValueFound))
                         {
                             selectedProof = proof;
                             selectedProofDiameter.ValueSI = selectedProof.BoltDiameter.ValueSI;
                             selectedProofIndex = i;
-                            if (System.Math.Abs(selectedProofDiameter.Value[Linear.mm] - proof.BoltDiameter.Value[Linear.mm]) < 0.0001)
+                            if (System.Math.Abs(selectedProofDiameter[Linear.mm] - proof.BoltDiameter[Linear.mm]) < 0.0001)
                             {
                                 maxValueFound = temporaryValue;
                             }
@@ -202,7 +202,7 @@ namespace VALDEZO.Calculation
                 isSuccessful = true;
                 // After a successful run this property holds the governing diameter, not a
                 // minimum.
-                this.minBoltDiameterforProofIsSuccessful = Linear.Create(selectedProof.BoltDiameter.Value[Linear.mm], Linear.mm);
+                this.minBoltDiameterforProofIsSuccessful = Linear.Create(selectedProof.BoltDiameter[Linear.mm], Linear.mm);
             }
         }
         bool isSuccessful = false;

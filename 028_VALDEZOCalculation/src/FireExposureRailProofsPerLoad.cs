@@ -21,7 +21,7 @@ namespace VALDEZO.Calculation
             selectedProof = null;
             // Copies the load position into a fresh instance, so later changes to the load's x do
             // not reach the proofs.
-            _x.Value[Linear.mm] = load.x[Linear.mm];
+            _x[Linear.mm] = load.x[Linear.mm];
             
             foreach (Linear boltDiameter in boltsDiameter)
             {
@@ -74,7 +74,7 @@ namespace VALDEZO.Calculation
                 {
                     // Diameters are compared in mm with a 0.0001 tolerance rather than by
                     // equality, to absorb rounding from unit conversion.
-                    if(System.Math.Abs(proofs[i].BoltDiameter.Value[Linear.mm] - diameter.Value[Linear.mm]) < 0.0001)
+                    if(System.Math.Abs(proofs[i].BoltDiameter[Linear.mm] - diameter[Linear.mm]) < 0.0001)
                     {
                         result = proofs[i];
                         break;

@@ -52,7 +52,7 @@ namespace VALDEZO.Calculation
             // Partial safety factor applied to the characteristic lip resistances.
             gammaMs_l = 1.8;
             // -1 mm shows that no bolt distance has been set.
-            boltDistance.Value[Linear.mm] = -1;
+            boltDistance[Linear.mm] = -1;
             // Without a neighbouring bolt the spacing is unlimited, so the spacing check passes by
             // default.
             ssl.ValueSI = double.MaxValue;
@@ -83,7 +83,7 @@ namespace VALDEZO.Calculation
         {
             get
             {
-                return s_sl.Value[Linear.mm] >= min_s_s.Value[Linear.mm] && s_sr.Value[Linear.mm] >= min_s_s.Value[Linear.mm];
+                return s_sl[Linear.mm] >= min_s_s[Linear.mm] && s_sr[Linear.mm] >= min_s_s[Linear.mm];
             }
         }
 
@@ -144,13 +144,13 @@ namespace VALDEZO.Calculation
             {
                 // A zero resistance gives -1 instead of dividing by zero; IsSuccessful treats any
                 // negative value as failed.
-                if(nRd_s_l.Value[Pointload.kN] == 0)
+                if(nRd_s_l[Pointload.kN] == 0)
                 {
                     return -1;
                 }
                 // The sign of the load is dropped, so a negative Nd counts as a positive tension
                 // utilisation.
-                return System.Math.Abs(nd.Value[Pointload.kN] / nRd_s_l.Value[Pointload.kN]);
+                return System.Math.Abs(nd[Pointload.kN] / nRd_s_l[Pointload.kN]);
             }
         }
 
@@ -158,11 +158,11 @@ namespace VALDEZO.Calculation
         {
             get
             {
-                if (vRd_s_l.Value[Pointload.kN] == 0)
+                if (vRd_s_l[Pointload.kN] == 0)
                 {
                     return -1;
                 }
-                return Math.Abs(vd.Value[Pointload.kN] / vRd_s_l.Value[Pointload.kN]);
+                return Math.Abs(vd[Pointload.kN] / vRd_s_l[Pointload.kN]);
             }
         }
 

@@ -39,18 +39,18 @@ namespace VALDEZO.Calculation {
         /// once to find the larger load change.
         /// </summary>
         public RailProofPointDIBtLoadPair(double b1, IDesignLoad load1, double p, IDesignLoad load2, double b2) {
-            this.m_b1.Value[Linear.mm] = b1;
+            this.m_b1[Linear.mm] = b1;
             this.load1 = load1;
 
-            this.m_p.Value[Linear.mm] = p;
+            this.m_p[Linear.mm] = p;
             this.load2 = load2;
 
-            this.m_b2.Value[Linear.mm] = b2;
+            this.m_b2[Linear.mm] = b2;
 
             // The larger change is picked by comparing in newtons, then stored in kilonewtons; on
             // a tie load1 wins. Only the value is copied, so later changes to either load are not
             // seen.
-            _DeltaNmax.Value[Pointload.kN] = load1.Delta_N[Pointload.N] >= load2.Delta_N[Pointload.N] ? load1.Delta_N[Pointload.kN] : load2.Delta_N[Pointload.kN];
+            _DeltaNmax[Pointload.kN] = load1.Delta_N[Pointload.N] >= load2.Delta_N[Pointload.N] ? load1.Delta_N[Pointload.kN] : load2.Delta_N[Pointload.kN];
         }
         #endregion Public Constructors
 
@@ -150,10 +150,10 @@ namespace VALDEZO.Calculation {
             get {
                 // Below 0.001 N the change counts as none and yields 0 without dividing, so a zero
                 // allowed change does not matter when there is no load change.
-                if (Math.Abs(this._DeltaNmax.Value[Pointload.N]) < 0.001) {
+                if (Math.Abs(this._DeltaNmax[Pointload.N]) < 0.001) {
                     return 0;
                 }
-                return this._DeltaNmax.Value[Pointload.N] / this._zulDeltaN.Value[Pointload.N];
+                return this._DeltaNmax[Pointload.N] / this._zulDeltaN[Pointload.N];
             }
         }
 

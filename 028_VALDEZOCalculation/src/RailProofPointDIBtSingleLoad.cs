@@ -48,7 +48,7 @@ namespace VALDEZO.Calculation {
                 if (System.Math.Abs(this.load.Delta_N[Pointload.N]) < 0.001) {
                     return 0;
                 }
-                return this.load.Delta_N[Pointload.N] / this._zulDeltaN.Value[Pointload.N];
+                return this.load.Delta_N[Pointload.N] / this._zulDeltaN[Pointload.N];
             }
         }
 

@@ -81,7 +81,7 @@ namespace VALDEZO.Calculation
                 if (position.Geometry.RailPairMargin[Linear.mm] < minDist - 0.001)
                 {
                     this.messageList.Add(new ValidationMessage(
-                        EValidationMessageID.WrongProfileArrangement, EValidationMessageType.Error,
+                        EValidationMessageID.RailpairDistanceToSnmall, EValidationMessageType.Error,
                         this.FloorBreakMessage(CommonResources.RailPairDistance, minDist, Linear.mm.Symbol)));
                 }
             }
@@ -91,7 +91,7 @@ namespace VALDEZO.Calculation
             double minC = this.valueKernel.getCmin_s(rail.Profile.Name, position.Geometry.RailPairUsed, position.Material.IsReinforcedConcrete);
             if (position.Geometry.EdgeC11 && (position.Geometry.c11[Linear.mm] + tolerance) < minC)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C11TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c11littleCmin_s, EValidationMessageType.Error, string.Format(
                     CommonResources.TheValue0IsTooSmall1203403,
                     "ar1",
                     "ar1",
@@ -102,7 +102,7 @@ namespace VALDEZO.Calculation
 
             if (position.Geometry.EdgeC12 && (position.Geometry.c12[Linear.mm] + tolerance) < minC)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C12TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c12littleCmin_s, EValidationMessageType.Error, string.Format(
                     CommonResources.TheValue0IsTooSmall1203403,
                     "ar2",
                     "ar2",
@@ -119,7 +119,7 @@ namespace VALDEZO.Calculation
                 // The C12TooSmall ID is reused for the edge distances at the rail ends. Only the
                 // text identifies ae1 or ae2.
                 this.messageList.Add(new ValidationMessage(
-                    EValidationMessageID.C12TooSmall, 
+                    EValidationMessageID.c12littleCmin_s, 
                     EValidationMessageType.Error,
                     string.Format(
                         CommonResources.TheValue0IsTooSmall1203403,
@@ -133,7 +133,7 @@ namespace VALDEZO.Calculation
             if (position.Geometry.EdgeE2 && (position.Geometry.e2[Linear.mm] + tolerance) < minE)
             {
                 this.messageList.Add(new ValidationMessage(
-                    EValidationMessageID.C12TooSmall, 
+                    EValidationMessageID.c12littleCmin_s, 
                     EValidationMessageType.Error, 
                     string.Format(
                         CommonResources.TheValue0IsTooSmall1203403,
@@ -149,7 +149,7 @@ namespace VALDEZO.Calculation
                 double minAc = this.m_valueService.ValidationValueProvider.GetMinimumComponentThickness(rail, position).Value(Linear.mm);
                 if (position.Geometry.ComponentThickness[Linear.mm] + tolerance < minAc)
                 {
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.ComponentThicknessInsufficient, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.minComponentThickness, EValidationMessageType.Error, string.Format(
                         CommonResources.TheComponentThicknessHasToBeAtLeast001, 
                         Linear.Convert(minAc, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));
@@ -158,12 +158,12 @@ namespace VALDEZO.Calculation
 
             // Point loads are checked only for local load input. Other input types skip the check
             // for loads placed outside the anchors.
-            if (position.Loads.LoadInputType == ELoadInputType.LocalLoad && position.Loads.Pointloads.Count > 0)
+            if (position.Loads.LoadInputType == ELoadInputType.Complex && position.Loads.Pointloads.Count > 0)
             {
                 if (position.Loads.Pointloads[0].x[Linear.mm] + tolerance < rail.Anchors[0].x.Value(Linear.mm))
                 {
                     double dim = rail.Anchors[0].x.Value(Linear.mm);
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LastLoadDistanceToRailTooSmall, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.Load0xLTAnchor0x, EValidationMessageType.Error, string.Format(
                         CommonResources.TheLastDistanceToTheTopOfTheRailMustBeAtLeast01Be,
                         Linear.Convert(dim, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));
@@ -174,7 +174,7 @@ namespace VALDEZO.Calculation
                 if (position.Loads.Pointloads[position.Loads.Pointloads.Count - 1].x[Linear.mm] - tolerance > rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm))
                 {
                     double dim = rail.Properties.Length.Value(Linear.mm) - rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm);
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LastLoadToEndOfTheRailTooSmall, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LoadNxLTAnchorNx, EValidationMessageType.Error, string.Format(
                         CommonResources.TheDistanceFromTheLoadEndOfTheRailMustBeAtLeast01Be,
                         Linear.Convert(dim, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));

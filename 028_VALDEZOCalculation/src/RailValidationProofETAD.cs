@@ -64,17 +64,17 @@ namespace VALDEZO.Calculation
             // passes.
             double tolerance = 0.0001;
 
-            if (rail.RailType != ERailType.I)
+            if (rail.RailType != ERailType.VALDEZO)
             {
                 if (this.calculationModel.Pointloads.Any(n => Math.Abs(n.Nxd.ValueSI) > 0.001))
                 {
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LongitudinalForceNotAllowed, EValidationMessageType.Error, "Longitudinal force is not permitted."));
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LongitudinalForceIsNotPermitted, EValidationMessageType.Error, "Longitudinal force is not permitted."));
                 }
             }
 
             if (position.Geometry.EdgeC11 && (position.Geometry.c11[Linear.mm] + tolerance) < minC)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C11TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c11littleCmin_s, EValidationMessageType.Error, string.Format(
                     CommonResources.TheValue0IsTooSmall1203403,
                     "c11",
                     "c11",
@@ -85,7 +85,7 @@ namespace VALDEZO.Calculation
 
             if (position.Geometry.EdgeC12 && (position.Geometry.c12[Linear.mm] + tolerance) < minC)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C12TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c12littleCmin_s, EValidationMessageType.Error, string.Format(
                     CommonResources.TheValue0IsTooSmall1203403,
                     "c12",
                     "c12",
@@ -101,7 +101,7 @@ namespace VALDEZO.Calculation
             {
                 // The C12TooSmall ID is reused here. The message text still tells the user that
                 // the failing value is e1 (shown as c21).
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C12TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c21littleCmin_s, EValidationMessageType.Error, string.Format(
                     CommonResources.TheValue0IsTooSmall1203403,
                     "e1",
                     "c21",
@@ -114,7 +114,7 @@ namespace VALDEZO.Calculation
             // For example, 1000 mm − 975 mm + 50 mm = 75 mm.
             if (position.Geometry.EdgeE2 && ((position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm) + position.Geometry.e2[Linear.mm]) + tolerance) < minC)
             {
-                this.messageList.Add(new ValidationMessage(EValidationMessageID.C12TooSmall, EValidationMessageType.Error, string.Format(
+                this.messageList.Add(new ValidationMessage(EValidationMessageID.c22littleCmin_s, EValidationMessageType.Error, string.Format(
                 CommonResources.TheValue0IsTooSmall1203403,
                 "e2",
                 "c22",
@@ -130,7 +130,7 @@ namespace VALDEZO.Calculation
                 double minAc = this.m_valueService.ValidationValueProvider.GetMinimumComponentThickness(rail, position).Value(Linear.mm);
                 if (position.Geometry.ComponentThickness[Linear.mm] + tolerance < minAc)
                 {
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.ComponentThicknessInsufficient, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.minComponentThickness, EValidationMessageType.Error, string.Format(
                         CommonResources.TheComponentThicknessHasToBeAtLeast001,
                         Linear.Convert(minAc, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));
@@ -145,7 +145,7 @@ namespace VALDEZO.Calculation
                 if (this.calculationModel.Pointloads[0].x[Linear.mm] + tolerance < rail.Anchors[0].x.Value(Linear.mm))
                 {
                     double dim = rail.Anchors[0].x.Value(Linear.mm);
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LastLoadDistanceToRailTooSmall, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.Load0xLTAnchor0x, EValidationMessageType.Error, string.Format(
                         CommonResources.TheLastDistanceToTheTopOfTheRailMustBeAtLeast01Be,
                         Linear.Convert(dim, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));
@@ -158,7 +158,7 @@ namespace VALDEZO.Calculation
                     // The message reports the overhang beyond the last anchor (rail length minus
                     // last anchor x), not the position of the load.
                     double dim = rail.Properties.Length.Value(Linear.mm) - rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm);
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LastLoadToEndOfTheRailTooSmall, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.LoadNxLTAnchorNx, EValidationMessageType.Error, string.Format(
                         CommonResources.TheDistanceFromTheLoadEndOfTheRailMustBeAtLeast01Be,
                         Linear.Convert(dim, Linear.mm, this.measurementService.MainLinearUnit),
                         this.measurementService.MainLinearUnit.Symbol)));
@@ -173,7 +173,7 @@ namespace VALDEZO.Calculation
                 if (rail.ViolatesAnchorStartDistance())
                 {
                     IAnchor firstAnchor = rail.Anchors.First();
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.AnchorPositionFirstBolt, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.AnchorStartDistance, EValidationMessageType.Error, string.Format(
                         CommonResources.TheAnchorSpacingOfTheFirstAnchorX00X1IsNot,
                         firstAnchor.x.Value(this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol,
                         firstAnchor.Properties.x.Value(this.measurementService.MainLinearUnit))));
@@ -185,7 +185,7 @@ namespace VALDEZO.Calculation
                     // The end distance is rail length minus the last anchor position. For example,
                     // 1000 mm − 975 mm = 25 mm.
                     Linear breakpoint = (Linear)rail.Properties.Length - lastAnchor.x;
-                    this.messageList.Add(new ValidationMessage(EValidationMessageID.AnchorPositionLastBolt, EValidationMessageType.Error, string.Format(
+                    this.messageList.Add(new ValidationMessage(EValidationMessageID.AnchorEndDistance, EValidationMessageType.Error, string.Format(
                         CommonResources.TheAnchorSpacingOfTheLastAnchorX00X1IsNotR,
                         breakpoint.Value(this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol,
                         lastAnchor.Properties.x.Value(this.measurementService.MainLinearUnit))));

@@ -33,6 +33,11 @@ namespace VALDEZO.Calculation
         public Linear a { get { return _a; } }
         public Linear ds { get { return _ds; } }
         public Linear dx { get { return _dx; } }
+        /// <summary>
+        /// Tangential and normal shear are taken together at dx, so both locations are this proof.
+        /// </summary>
+        public IAnchorProofMaxEffect LocationParallelTan => this;
+        public IAnchorProofMaxEffect LocationParallelNorm => this;
         #region Operations
         public abstract double Beta { get; }
         public abstract bool IsSuccessful { get; }

@@ -63,14 +63,14 @@ namespace VALDEZO.Calculation
         {
             var suppReinforcement = new SupplementaryReinforcementETAD();
 
-            IPosition pos = applicationService.GetService<IViewController>().Model as IPosition;
+            IPosition pos = applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
 
             // End anchors take the distance to their only neighbour; inner anchors take half the
             // span between both neighbours. Needs at least two anchors.
             double anchorSpacing;
-            if (anchorIndex == 0) anchorSpacing = rail.Anchors[anchorIndex + 1].x.mm - rail.Anchors[anchorIndex].x.mm;
-            else if (anchorIndex == rail.Anchors.Count - 1) anchorSpacing = rail.Anchors[anchorIndex].x.mm - rail.Anchors[anchorIndex - 1].x.mm;
-            else anchorSpacing = (rail.Anchors[anchorIndex + 1].x.mm - rail.Anchors[anchorIndex - 1].x.mm) / 2;
+            if (anchorIndex == 0) anchorSpacing = rail.Anchors[anchorIndex + 1].x[Linear.mm] - rail.Anchors[anchorIndex].x[Linear.mm];
+            else if (anchorIndex == rail.Anchors.Count - 1) anchorSpacing = rail.Anchors[anchorIndex].x[Linear.mm] - rail.Anchors[anchorIndex - 1].x[Linear.mm];
+            else anchorSpacing = (rail.Anchors[anchorIndex + 1].x[Linear.mm] - rail.Anchors[anchorIndex - 1].x[Linear.mm]) / 2;
 
             double maxNaEd = 0;
 
@@ -87,8 +87,8 @@ namespace VALDEZO.Calculation
             c1 = pos.Geometry.c11[Linear.mm];
 
             a_s = Math.PI / 4 * Math.Pow(ds, 2);
-            bch = rail.Properties.Bch.mm;
-            hch = rail.Properties.Hch.mm;
+            bch = rail.Properties.Bch[Linear.mm];
+            hch = rail.Properties.Hch[Linear.mm];
 
             h = pos.Geometry.ComponentThickness[Linear.mm];
             hef = rail.Properties.hef[Linear.mm];
@@ -185,7 +185,7 @@ namespace VALDEZO.Calculation
                 else
                 {
                     n__ = standardSupplementaryReinforcement.n;
-                    a = Math.Max(aMin, Math.Min(standardSupplementaryReinforcement.a.mm, aMax));
+                    a = Math.Max(aMin, Math.Min(standardSupplementaryReinforcement.a[Linear.mm], aMax));
                 }
 
                 // Rounding keeps floor(anchorSpacing / a) from losing a bar to floating-point

@@ -325,11 +325,11 @@ namespace VALDEZO.Calculation
         /// <returns></returns>
         public double Psi_reN(double hef, EEdgeReinforcementType edgeReinforcement)
         {
-            if (edgeReinforcement == EEdgeReinforcementType.NoSufficientEdge)
+            if (edgeReinforcement == EEdgeReinforcementType.compact)
             {
                 return 1;
             }
-            if (edgeReinforcement == EEdgeReinforcementType.SufficientEdge)
+            if (edgeReinforcement == EEdgeReinforcementType.normal)
             {
                 // For example, hef=100 gives 1.0. Small hef values get a reduction down toward
                 // 0.5.
@@ -344,13 +344,13 @@ namespace VALDEZO.Calculation
         /// <returns></returns>
         public double Psi_ucr_N(ECrackedConcreteType crackedConcrete)
         {
-            if (crackedConcrete == ECrackedConcreteType.Cracking)
+            if (crackedConcrete == ECrackedConcreteType.Cracked)
             {
                 // Despite the name, the Cracking state returns the larger factor 1.4, and every
                 // other state returns 1.
                 return 1.4;
             }
-            if (crackedConcrete == ECrackedConcreteType.notCracking)
+            if (crackedConcrete == ECrackedConcreteType.NonCracked)
             {
                 return 1;
             }
@@ -427,30 +427,30 @@ namespace VALDEZO.Calculation
             proof.GammaM_sc = gammaM_sc;
             proof.GammaM_c = gammaM_c;
             proof.GammaM_cp = gammaM_cp;
-            proof.NaEd.Value = anchorTensionLoads[anchorIndex];
-            proof.NRk_pC12_15.Value = nRk_pC12_15;
-            proof.NRk_cp.Value = nRk_cp;
+            proof.NaEd[Pointload.N] = anchorTensionLoads[anchorIndex];
+            proof.NRk_pC12_15[Pointload.N] = nRk_pC12_15;
+            proof.NRk_cp[Pointload.N] = nRk_cp;
             // The pull-out check uses the same partial factor as concrete failure.
-            proof.NRd_cp.Value = nRk_cp / gammaM_cp;
-            proof.N0Rk_c.Value = n0Rk_c;
-            proof.NRk_sc.Value = nRk_sc;
-            proof.NRd_sc.Value = nRk_sc / gammaM_sc;
+            proof.NRd_cp[Pointload.N] = nRk_cp / gammaM_cp;
+            proof.N0Rk_c[Pointload.N] = n0Rk_c;
+            proof.NRk_sc[Pointload.N] = nRk_sc;
+            proof.NRd_sc[Pointload.N] = nRk_sc / gammaM_sc;
             proof.Alfa_ch = alpha_ch;
             proof.Alfa_sN = alfa_sN;
             proof.Alfa_eN = alfa_eN;
             proof.Alfa_cN = alfa_cN;
             proof.Psi_reN = psi_reN;
             proof.Psi_ucr_N = psi_ucr_N;
-            proof.Hef.Value = hef;
-            proof.S_cr_N.Value = s_cr_N;
-            proof.C_cr_N.Value = c_cr_N;
-            proof.NRk_c.Value = nRk_c;
-            proof.NRd_c.Value = nRk_c / gammaM_c;
+            proof.Hef[Linear.mm] = hef;
+            proof.S_cr_N[Linear.mm] = s_cr_N;
+            proof.C_cr_N[Linear.mm] = c_cr_N;
+            proof.NRk_c[Pointload.N] = nRk_c;
+            proof.NRd_c[Pointload.N] = nRk_c / gammaM_c;
             // A division by a 0 resistance gives infinity, or NaN when the load is also 0, and
             // IsSuccessful reads either as a failure.
-            proof.Beta_N_c = proof.NaEd.Value / proof.NRd_c.Value;
-            proof.Beta_N_cp = proof.NaEd.Value / proof.NRd_cp.Value;
-            proof.Beta_N_sc = proof.NaEd.Value / proof.NRd_sc.Value;
+            proof.Beta_N_c = proof.NaEd[Pointload.N] / proof.NRd_c[Pointload.N];
+            proof.Beta_N_cp = proof.NaEd[Pointload.N] / proof.NRd_cp[Pointload.N];
+            proof.Beta_N_sc = proof.NaEd[Pointload.N] / proof.NRd_sc[Pointload.N];
             return proof;
         }
     }

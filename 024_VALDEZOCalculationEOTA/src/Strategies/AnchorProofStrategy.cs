@@ -53,8 +53,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
             // Under the FIB model code there is no cube strength lookup, so fck_cube is 0. The
             // cylinder strength is then taken from the numeric value of the concrete setting
             // itself.
-            var fck_cube = pos.Common.DesignCode == EDesignCode.FIBModelcode2010 ? 0 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[pos.Material.Concrete].FckCube.Value(Distributedload.N_mm2);
-            var fck_cyl = pos.Common.DesignCode == EDesignCode.FIBModelcode2010 ? Convert.ToDouble(pos.Material.Concrete) : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[pos.Material.Concrete].FckCyl.Value(Distributedload.N_mm2);
+            var fck_cube = pos.Common.DesignCode == EDesignCode.ETACN ? 0 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[pos.Material.Concrete].FckCube.Value(Distributedload.N_mm2);
+            var fck_cyl = pos.Common.DesignCode == EDesignCode.ETACN ? Convert.ToDouble(pos.Material.Concrete) : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[pos.Material.Concrete].FckCyl.Value(Distributedload.N_mm2);
             var anchorPositions = new List<double>();
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
@@ -93,7 +93,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
 
             // In fire design the concrete partial factor is fixed at 1.2. Otherwise it is GammaMc
             // of the first concrete of the design code, whatever concrete is selected.
-            var concreteSafetyFactorAnchor = pos.Common.Loading.Loading == ELoading.Fire ? 1.2 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[0].GammaMc;
+            var concreteSafetyFactorAnchor = pos.Common.Loading.Loading == ELoading.Accidential ? 1.2 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[0].GammaMc;
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
@@ -123,7 +123,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                     // In cracked concrete with no edge failure type set, an existing reinforcement
                     // entry for this anchor raises psi_re,V to 1.2. ExistingReinforcement is
                     // indexed like rail.Anchors.
-                    if (pos.Material.CrackedConcrete== ECrackedConcreteType.Cracked && pos.Material.ConcreteAllEdgeFailureType == EConcreteEdgeFailureType.Undefined && pos.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.None&&ExistingReinforcement!=null&& ExistingReinforcement[i]!=null)
+                    if (pos.Material.CrackedConcrete== ECrackedConcreteType.Cracked && pos.Material.ConcreteAllEdgeFailureType == EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement && pos.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement&&ExistingReinforcement!=null&& ExistingReinforcement[i]!=null)
                     {
                         psi_reV_pe = 1.2;
                     }
@@ -272,7 +272,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 if (pos.Geometry.EdgeC12)
                     c12 = pos.Geometry.c12[Linear.mm];
 
-                var concreteSafetyFactorAnchor = pos.Common.Loading.Loading == ELoading.Fire ? 1.2 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[0].GammaMc;
+                var concreteSafetyFactorAnchor = pos.Common.Loading.Loading == ELoading.Accidential ? 1.2 : applicationService.GetService<IDesignCodeService>()[pos.Common.DesignCode].Concretes[0].GammaMc;
 
                 // In this call the end distance takes the first edge slot, and c11 and c12 follow.
                 // The last argument marks the parallel-to-edge case.

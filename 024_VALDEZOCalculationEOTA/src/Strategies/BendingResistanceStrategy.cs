@@ -36,12 +36,12 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse);
             // Under temporary loading the characteristic resistance is taken from the same kernel
             // value as M0Rk_s_flex_eq, so both fields then hold the same number.
-            proof.MRk_s_flex[PointMoment.Nm] = position.Common.Loading.Loading == ELoading.TemporaryLoading ? kernel.getM0Rk_s_flex_eq(rail.Profile.Name, rail.Properties.Material,
+            proof.MRk_s_flex[PointMoment.Nm] = position.Common.Loading.Loading == ELoading.Seismic ? kernel.getM0Rk_s_flex_eq(rail.Profile.Name, rail.Properties.Material,
                 position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse) :
                 kernel.getMRk_s_flex(rail.Profile.Name, rail.Properties.Material, position.Common.Loading.IntendedUse);
             // Characteristic loading takes no partial factor; any other loading divides by 1.15,
             // e.g. 1.15 kNm characteristic gives 1.0 kNm design.
-            proof.Gamma_Ms_flex = position.Common.Loading.Loading == ELoading.CharacteristicLoading ? 1 : 1.15;
+            proof.Gamma_Ms_flex = position.Common.Loading.Loading == ELoading.Accidential ? 1 : 1.15;
             proof.MRd_s_flex[PointMoment.kNm] = proof.MRk_s_flex[PointMoment.kNm] / proof.Gamma_Ms_flex;
 
             (rail.Proof as IRailProofEOTA).BendingResistance = proof as IBendingResistanceChannelProofEOTA;

@@ -30,8 +30,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
             if (CalculationService.CancellationPending) { return; }
             IPosition position = applicationService.GetService<IViewController>().Model as IPosition;
 
-            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureLoadWithFactorPsiInf &&
-                position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureLoadWithFactorPsiSup) { return; }
+            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR60 &&
+                position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR90) { return; }
 
             IAnchorProofEOTA anchorProof;
 

@@ -25,8 +25,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
 
             // Both fire cases, with the inferior or superior psi factor, go through the same rail
             // proof.
-            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureLoadWithFactorPsiInf &&
-                position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureLoadWithFactorPsiSup) { return; }
+            if (position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR60 &&
+                position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR90) { return; }
 
             FireExposureRailProofTotal proof = new FireExposureRailProofTotal(applicationService);
             proof.Calculate(position, rail, boltsDiameter, model);

@@ -37,7 +37,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
             // from them instead of taking them as arguments.
             this.position = position;         
             this.calculationModel = model;
-            this.gammaMs_l = position.Common.Loading.Loading == ELoading.fatigue ? 1.6 : 1.8;
+            this.gammaMs_l = position.Common.Loading.Loading == ELoading.Accidential ? 1.6 : 1.8;
             // A fresh total is attached to the rail before the loop, so an earlier result is
             // replaced even when there are no point loads.
             LocalFlexureOfLipsProofTotal lipsProof = new LocalFlexureOfLipsProofTotal();
@@ -56,7 +56,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
         /// </summary>
         internal double Gamma_Inst(string profileType, ERailMaterial railMaterial)
         {          
-            bool coldRolled = railMaterial == ERailMaterial.steel_S450;
+            bool coldRolled = railMaterial == ERailMaterial.HCR;
 
             switch (profileType)
             {
@@ -114,7 +114,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
             // comes only from impactOfGap, which halves the shear values and leaves tension
             // unchanged.
             double Alpha_gap = 1.0;
-            double impactOfGap = (position.Common.Loading.Loading == ELoading.seismic && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1;
+            double impactOfGap = (position.Common.Loading.Loading == ELoading.Seismic && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1;
 
             double N0Rk_s_l_eq = kernel.getN0Rk_s_l_eq(rail.Profile.Name, rail.Properties.Material, position.Common.Loading.PerformanceCategory, position.Common.Loading.IntendedUse);//N_Rk,s,l,eq
             double NRk_s_l_eq = N0Rk_s_l_eq * Alpha_gap;//N_Rk,s,l,eq(red)
@@ -144,14 +144,14 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 // MaxValue marks a side that has no neighbouring load.
                 double prov_s_bcor = double.MaxValue;
                 double prov_s_bcol = double.MaxValue;
-                LocalFlexureOfLipsBoltProofEOTA lipsProofDiameter = viewPosition.Common.DesignCode == EDesignCode.AS5216 ? new LocalFlexureOfLipsBoltProofEOTAAUS() : new LocalFlexureOfLipsBoltProofEOTA(viewPosition.Common.Loading.Loading == ELoading.seismic, gammaMs_l);
+                LocalFlexureOfLipsBoltProofEOTA lipsProofDiameter = viewPosition.Common.DesignCode == EDesignCode.EOTAAUS ? new LocalFlexureOfLipsBoltProofEOTAAUS() : new LocalFlexureOfLipsBoltProofEOTA(viewPosition.Common.Loading.Loading == ELoading.Seismic, gammaMs_l);
                 lipsBoltProofs.Add(lipsProofDiameter);
 
                 lipsProofDiameter.Nd[Pointload.kN] = Math.Abs(this.calculationModel.Pointloads[i].Nd[Pointload.kN]);
                 lipsProofDiameter.Vd[Pointload.kN] = Math.Abs(this.calculationModel.Pointloads[i].Vd[Pointload.kN]);
                 lipsProofDiameter.Vcb_Ed_x[Pointload.kN] = Math.Abs(this.calculationModel.Pointloads[i].Nxd[Pointload.kN]);
 
-                if (position.Common.Loading.Loading == ELoading.seismic)
+                if (position.Common.Loading.Loading == ELoading.Seismic)
                 {
                     lipsProofDiameter.Alpha_gap = impactOfGap;
                     lipsProofDiameter.N0Rk_s_l_eq[Pointload.N] = N0Rk_s_l_eq;//N_Rk,s,l,eq
@@ -244,7 +244,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 lipsProofDiameter.VRd_s_l[Pointload.N] = VRd_s_l;
                 lipsProofDiameter.red_VRd_s_l[Pointload.N] = Math.Min(NRd_s_l, VRd_s_l);
 
-                if (position.Common.Loading.Loading == ELoading.seismic)
+                if (position.Common.Loading.Loading == ELoading.Seismic)
                 {
                     // The seismic values are scaled from the unreduced totals worked out before
                     // the loop. VRdsl_x_eq is not reduced by Psi_1.

@@ -27,9 +27,9 @@ namespace VALDEZO.Calculation.EOTA.Strategies
         {
             if (CalculationService.CancellationPending) return;
 
-            IPosition position = (applicationService.GetService<IViewController>() as IController).Model as IPosition;
+            IPosition position = (applicationService.GetService<VALDEZO.Contracts.IViewController>() as IController).Model as IPosition;
             //Only required for 3-sided edges and edge failure type in steel.
-            if (!position.Geometry.EdgeC11 || position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.Steel)
+            if (!position.Geometry.EdgeC11 || position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
                 return;
 
             #region Find max stress utilization according to anchor proof

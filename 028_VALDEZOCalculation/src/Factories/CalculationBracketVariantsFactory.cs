@@ -22,32 +22,32 @@ namespace VALDEZO.Calculation.Factories
 
             switch(position.Common.DesignCode)
             {
-                case EDesignCode.ETAD1998:
+                case EDesignCode.ETAD:
                     {
                         strategy = new CalculationETADBracketVariantsFactory(applicationService);
                     }
                     break;
-                case EDesignCode.ICCES1193:
+                case EDesignCode.ICC:
                     {
                         strategy = new ICC.Factories.CalculationICCBracketVariantsFactory(applicationService);
                     }
                     break;
-                case EDesignCode.HILTI:
+                case EDesignCode.ETACN:
                     {
                         strategy = new CalculationETADBracketVariantsFactory(applicationService);
                     }
                     break;
-                case EDesignCode.EOTAINTERNAL:
+                case EDesignCode.EOTA:
                     {
                         strategy = new EOTA.Factories.CalculationEOTABracketVariantsFactory(applicationService);
                     }
                     break;
-                case EDesignCode.ALINTERNAL:
+                case EDesignCode.ETAAUS:
                     {
                         strategy = new CalculationETADBracketVariantsFactory(applicationService);
                     }
                     break;
-                case EDesignCode.EOTAEXTERNAL:
+                case EDesignCode.EOTAAUS:
                     {
                         strategy = new EOTA.Factories.CalculationEOTABracketVariantsFactory(applicationService);
                     }

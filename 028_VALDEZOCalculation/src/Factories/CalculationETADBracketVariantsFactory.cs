@@ -61,38 +61,38 @@ namespace VALDEZO.Calculation.Factories
                 // bracket number shown to the user.
                 for (int i = 0; i < results.Count; i++)
                 {
-                    if (results[i]!= EBiaxialBedendingCalculationsError.NoError)
+                    if (results[i]!= EBiaxialBedendingCalculationsError.None)
                     {
                         EValidationMessageID id;
                         // The message id is looked up by name from the error value. Any error
                         // without a matching id falls back to the cross-section message.
                         if (!Enum.TryParse("BiaxialBedendingCalculations_" + results[i].ToString(), out id))
                         {
-                            id = EValidationMessageID.CalculationbracketsNoValidQuerCrossSection;
+                            id = EValidationMessageID.BiaxialBedendingCalculations_UnknownError;
                         }
                         string description = string.Empty;
 
                         switch (results[i])
                         {
-                            case EBiaxialBedendingCalculationsError.IterationStopped:
+                            case EBiaxialBedendingCalculationsError.NoEquilibriumFound:
                                 description = string.Format("{0} Bracket #{1}: Internal calculation error: Iteration stopped. No equilibrium found.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.Points4ofPlate:
+                            case EBiaxialBedendingCalculationsError.FourPointsOfPlateIsRequired:
                                 description = string.Format("{0} Bracket #{1}: 4 points of plate is required.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.PlateNotARectangle:
+                            case EBiaxialBedendingCalculationsError.PlateIsNotARectangle:
                                 description = string.Format("{0} Bracket #{1}: Plate is not a rectangle.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.PointofAnchorNotFound:
+                            case EBiaxialBedendingCalculationsError.NoPointOfAnchorFound:
                                 description = string.Format("{0} Bracket #{1}: No point of anchor found.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.InvaildPointLoadsofAnchor:
+                            case EBiaxialBedendingCalculationsError.InvaildPointsOfAnchor:
                                 description = string.Format("{0} Bracket #{1}: Invaild points of anchor.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.AnchorSectionLessOrEqual0:
+                            case EBiaxialBedendingCalculationsError.InvaildAnchorSection:
                                 description = string.Format("{0} Bracket #{1}: Invaild anchor section, it must be > 0.", rail.Name, i + 1);
                                 break;
-                            case EBiaxialBedendingCalculationsError.NoBalancePossible:
+                            case EBiaxialBedendingCalculationsError.SystemIsUnstable:
                                 description = string.Format("{0} Bracket #{1}: No balance possible.", rail.Name, i + 1);
                                 break;
                             default:
@@ -102,7 +102,7 @@ namespace VALDEZO.Calculation.Factories
 
                         // NoBalancePossible is reported only as a warning. Every other non-NoError
                         // result is reported as an error.
-                        validationService.AddCalculationMessage(new ValidationMessage(id, results[i]== EBiaxialBedendingCalculationsError.NoBalancePossible ? EValidationMessageType.Warning : EValidationMessageType.Error, description));
+                        validationService.AddCalculationMessage(new ValidationMessage(id, results[i]== EBiaxialBedendingCalculationsError.SystemIsUnstable ? EValidationMessageType.Warning : EValidationMessageType.Error, description));
                     }
                 }
                     
@@ -144,9 +144,9 @@ namespace VALDEZO.Calculation.Factories
             {
                 switch (bracket.Type)
                 {
-                    case EFixture.FixedClampingBracketWithAnchorNut:
-                    case EFixture.ADBracket:
-                    case EFixture.SlottedClampBracket:
+                    case EFixture.TOS_Bottom:
+                    case EFixture.TOS:
+                    case EFixture.TOS_Top:
                         {
                             var tempBracketGeometry = bracket.Geometry;
 
@@ -240,7 +240,7 @@ namespace VALDEZO.Calculation.Factories
                         }
                         break;
                     //Feste Schelle mit Anschlagwinkel
-                    case EFixture.FixedClampingBracketWithStopAngle:
+                    case EFixture.FOS:
                         {
                             // The as-cast yields null if the geometry is not an
                             // IBracketGeometryFrontEnd, and the next use then throws.

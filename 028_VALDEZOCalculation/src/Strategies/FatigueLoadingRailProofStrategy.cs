@@ -32,7 +32,7 @@ namespace VALDEZO.Calculation.Strategies
             IPosition position = applicationService.GetService<IViewController>().Model as IPosition;
             // The old result is cleared before this check, so for every other case the rail ends
             // with no fatigue result.
-            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.Unterwind)
+            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading)
                 return;
 
             FatigueLoadingRailProofTotal flrp = new FatigueLoadingRailProofTotal(applicationService);

@@ -32,7 +32,7 @@ namespace VALDEZO.Calculation.Strategies
 
             // When no fire case applies, every anchor still gets placeholder CSV columns so the
             // report columns stay aligned.
-            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.Brand && position.Loads.AdditionalLoadProof != EAdditionalLoadProof.BrandUndUnterwind)
+            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR60 && position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR90)
             {
                 for(int boltIndex = 0; boltIndex < rail.Anchors.Count; boltIndex++)
                     CSVProtocol(boltIndex, rail.Anchors.Count, null);

@@ -29,7 +29,7 @@ namespace VALDEZO.Calculation.Strategies
             ((IRailProofETAD)rail.Proof).FireExposureRailProofTotal = null;
 
             IPosition position = applicationService.GetService<IViewController>().Model as IPosition;
-            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.Brand && position.Loads.AdditionalLoadProof != EAdditionalLoadProof.BrandUndUnterwind)
+            if(position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR60 && position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FireExposureR90)
                 return;
 
             FireExposureRailProofTotal fire = new FireExposureRailProofTotal(applicationService);

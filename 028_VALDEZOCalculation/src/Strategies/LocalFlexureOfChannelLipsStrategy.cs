@@ -56,7 +56,7 @@ namespace VALDEZO.Calculation.Strategies
             int i;
             IValueKernelETA valueKernelETA = applicationService.GetService<IValueService>().GetKernel<IValueKernelETA>();
 
-            double min_s_s = valueKernelETA.getSmin_s((int)boltsDiameter.Value[Linear.mm]);
+            double min_s_s = valueKernelETA.getSmin_s((int)boltsDiameter[Linear.mm]);
             double NRk_s_l = (double)valueKernelETA.getNRk_s_l(rail.Profile.Name);
             // Design resistance is the characteristic value divided by the partial factor 1.8,
             // e.g. 18000 N gives 10000 N.
@@ -86,17 +86,17 @@ namespace VALDEZO.Calculation.Strategies
                 proof.Add(boltProof);
 
                 // Loads are stored as magnitudes, so a load's sign does not affect the proof.
-                boltProof.Nd.Value[Pointload.kN] = Math.Abs(calculationModel.Pointloads[i].Nd[Pointload.kN]);
-                boltProof.Vd.Value[Pointload.kN] = Math.Abs(calculationModel.Pointloads[i].Vd[Pointload.kN]);
-                boltProof.min_s_s.Value[Linear.mm] = min_s_s;
-                boltProof.NRk_s_l.Value[Pointload.N] = NRk_s_l;
-                boltProof.NRd_s_l.Value[Pointload.N] = NRd_s_l;
-                boltProof.VRk_s_l.Value[Pointload.N] = VRk_s_l;
-                boltProof.VRd_s_l.Value[Pointload.N] = VRd_s_l;
-                boltProof.NRk_s_c.Value[Pointload.N] = NRk_s_c;
-                boltProof.s_slb.Value[Linear.mm] = s_slb;
-                boltProof.BoltDiameter.Value[Linear.mm] = boltsDiameter.Value[Linear.mm];
-                boltProof.x.Value[Linear.mm] = calculationModel.Pointloads[i].x[Linear.mm];
+                boltProof.Nd[Pointload.kN] = Math.Abs(calculationModel.Pointloads[i].Nd[Pointload.kN]);
+                boltProof.Vd[Pointload.kN] = Math.Abs(calculationModel.Pointloads[i].Vd[Pointload.kN]);
+                boltProof.min_s_s[Linear.mm] = min_s_s;
+                boltProof.NRk_s_l[Pointload.N] = NRk_s_l;
+                boltProof.NRd_s_l[Pointload.N] = NRd_s_l;
+                boltProof.VRk_s_l[Pointload.N] = VRk_s_l;
+                boltProof.VRd_s_l[Pointload.N] = VRd_s_l;
+                boltProof.NRk_s_c[Pointload.N] = NRk_s_c;
+                boltProof.s_slb[Linear.mm] = s_slb;
+                boltProof.BoltDiameter[Linear.mm] = boltsDiameter[Linear.mm];
+                boltProof.x[Linear.mm] = calculationModel.Pointloads[i].x[Linear.mm];
 
                 // With a single load there is no neighbour, so the one bolt keeps the unreduced
                 // resistances and the method ends.
@@ -106,15 +106,15 @@ namespace VALDEZO.Calculation.Strategies
                 {
                     // End bolts take half the gap to their only neighbour plus half of s_slb as
                     // their distance.
-                    BoltDistance = (calculationModel.Pointloads[i + 1].x[Linear.mm] - calculationModel.Pointloads[i].x[Linear.mm] + boltProof.s_slb.Value[Linear.mm]) / 2;
+                    BoltDistance = (calculationModel.Pointloads[i + 1].x[Linear.mm] - calculationModel.Pointloads[i].x[Linear.mm] + boltProof.s_slb[Linear.mm]) / 2;
                     s_sr = calculationModel.Pointloads[i + 1].x[Linear.mm] - calculationModel.Pointloads[i].x[Linear.mm];
-                    boltProof.s_sr.Value[Linear.mm] = s_sr;
+                    boltProof.s_sr[Linear.mm] = s_sr;
                 }
                 else if (i == calculationModel.Pointloads.Count - 1)
                 {
-                    BoltDistance = (calculationModel.Pointloads[i].x[Linear.mm] - calculationModel.Pointloads[i - 1].x[Linear.mm] + boltProof.s_slb.Value[Linear.mm]) / 2;
+                    BoltDistance = (calculationModel.Pointloads[i].x[Linear.mm] - calculationModel.Pointloads[i - 1].x[Linear.mm] + boltProof.s_slb[Linear.mm]) / 2;
                     s_sl = calculationModel.Pointloads[i].x[Linear.mm] - calculationModel.Pointloads[i - 1].x[Linear.mm];
-                    boltProof.s_sl.Value[Linear.mm] = s_sl;
+                    boltProof.s_sl[Linear.mm] = s_sl;
                 }
                 else
                 {
@@ -122,18 +122,18 @@ namespace VALDEZO.Calculation.Strategies
                     BoltDistance = (calculationModel.Pointloads[i + 1].x[Linear.mm] - calculationModel.Pointloads[i - 1].x[Linear.mm]) / 2;
                     s_sl = calculationModel.Pointloads[i].x[Linear.mm] - calculationModel.Pointloads[i - 1].x[Linear.mm];
                     s_sr = calculationModel.Pointloads[i + 1].x[Linear.mm] - calculationModel.Pointloads[i].x[Linear.mm];
-                    boltProof.s_sl.Value[Linear.mm] = s_sl;
-                    boltProof.s_sr.Value[Linear.mm] = s_sr;
+                    boltProof.s_sl[Linear.mm] = s_sl;
+                    boltProof.s_sr[Linear.mm] = s_sr;
                 }
-                boltProof.BoltDistance.Value[Linear.mm] = BoltDistance;
+                boltProof.BoltDistance[Linear.mm] = BoltDistance;
                 // Scales the catalogue lip resistance by the share of the slb width each neighbour
                 // gap covers, capped at the full value. Example: s_slb = 100, s_sl = 60, s_sr
                 // unset (MaxValue) gives 0.5 * (0.6 + 1.0) = 0.8 of NRk_s_l_tmp.
                 NRk_s_l = Math.Min(0.5 * (Math.Min(s_sl, s_slb) / s_slb + Math.Min(s_sr, s_slb) / s_slb) * NRk_s_l_tmp, NRk_s_l_tmp);
                 NRd_s_l = NRk_s_l / gammaMs_l;
 
-                boltProof.NRk_s_l.Value[Pointload.N] = NRk_s_l;
-                boltProof.NRd_s_l.Value[Pointload.N] = NRd_s_l;
+                boltProof.NRk_s_l[Pointload.N] = NRk_s_l;
+                boltProof.NRd_s_l[Pointload.N] = NRd_s_l;
             }
         }
         #endregion Methods

@@ -67,7 +67,7 @@ namespace VALDEZO.Calculation.Strategies
                 case "64/44":
                     singleLoad.FRd[Pointload.kN] = 37.8;
                     singleLoad.zulDeltaN[Pointload.kN] = 15;
-                    if (rail.Properties.Material != ERailMaterial.Steel)
+                    if (rail.Properties.Material != ERailMaterial.fv)
                     {
                         singleLoad.zulDeltaN[Pointload.kN] = 11;
                     }
@@ -76,7 +76,7 @@ namespace VALDEZO.Calculation.Strategies
                 case "53/34":
                     singleLoad.FRd[Pointload.kN] = 30.8;
                     singleLoad.zulDeltaN[Pointload.kN] = 6;
-                    if (rail.Properties.Material != ERailMaterial.Steel)
+                    if (rail.Properties.Material != ERailMaterial.fv)
                     {
                         singleLoad.FRd[Pointload.kN] = 26.6;
                         singleLoad.zulDeltaN[Pointload.kN] = 4;
@@ -86,7 +86,7 @@ namespace VALDEZO.Calculation.Strategies
                 case "38/23":
                     singleLoad.FRd[Pointload.kN] = 16.8;
                     singleLoad.zulDeltaN[Pointload.kN] = 3;
-                    if (rail.Properties.Material != ERailMaterial.Steel)
+                    if (rail.Properties.Material != ERailMaterial.fv)
                     {
                         singleLoad.zulDeltaN[Pointload.kN] = 2.4;
                     }
@@ -95,7 +95,7 @@ namespace VALDEZO.Calculation.Strategies
                 case "29/20":
                     singleLoad.FRd[Pointload.kN] = 11.2;
                     singleLoad.zulDeltaN[Pointload.kN] = 2;
-                    if (rail.Properties.Material != ERailMaterial.Steel)
+                    if (rail.Properties.Material != ERailMaterial.fv)
                     {
                         singleLoad.zulDeltaN[Pointload.kN] = 1.8;
                     }
@@ -215,7 +215,7 @@ namespace VALDEZO.Calculation.Strategies
                         // 1.4, so FRd = 37.8 / 1.4 = 27.0 kN.
                         loadPair.FRd[Pointload.kN] = 37.8 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         loadPair.zulDeltaN[Pointload.kN] = 15 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
-                        if (rail.Properties.Material != ERailMaterial.Steel)
+                        if (rail.Properties.Material != ERailMaterial.fv)
                         {
                             loadPair.zulDeltaN[Pointload.kN] = 11 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         }
@@ -231,7 +231,7 @@ namespace VALDEZO.Calculation.Strategies
                     case "53/34":
                         loadPair.FRd[Pointload.kN] = 30.8 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         loadPair.zulDeltaN[Pointload.kN] = 6 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
-                        if (rail.Properties.Material != ERailMaterial.Steel)
+                        if (rail.Properties.Material != ERailMaterial.fv)
                         {
                             // Non-steel rails are capped at the single-load value of 26.6 kN, but
                             // only when the spacing reduction leaves more than that.
@@ -248,7 +248,7 @@ namespace VALDEZO.Calculation.Strategies
                     case "38/23":
                         loadPair.FRd[Pointload.kN] = 16.8 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         loadPair.zulDeltaN[Pointload.kN] = 3 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
-                        if (rail.Properties.Material != ERailMaterial.Steel)
+                        if (rail.Properties.Material != ERailMaterial.fv)
                         {
                             loadPair.zulDeltaN[Pointload.kN] = 2.4 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         }
@@ -265,7 +265,7 @@ namespace VALDEZO.Calculation.Strategies
                         d150mm = 200;
                         loadPair.FRd[Pointload.kN] = 11.2 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         loadPair.zulDeltaN[Pointload.kN] = 2 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
-                        if (rail.Properties.Material != ERailMaterial.Steel)
+                        if (rail.Properties.Material != ERailMaterial.fv)
                         {
                             loadPair.zulDeltaN[Pointload.kN] = 1.8 / Math.Max((1 + ((d150mm - loadPair.p[Linear.mm]) / d150mm)), 1);
                         }

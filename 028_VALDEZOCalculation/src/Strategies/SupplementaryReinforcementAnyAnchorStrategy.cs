@@ -2,7 +2,6 @@ namespace VALDEZO.Calculation.Strategies
 {
     using SellaVia.Common;
     using SellaVia.Measurement;
-    using VALDEZO.Calculation.EOTA;
     using VALDEZO.Calculation.ICC;
     using VALDEZO.Contracts;
     using System;
@@ -38,11 +37,11 @@ namespace VALDEZO.Calculation.Strategies
                 return;
             }
 
-            IPosition position = ((IController)this.applicationService.GetService<IViewController>()).Model as IPosition;
+            IPosition position = ((IController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
             IPlusService plusService = applicationService.GetService<IPlusService>() as IPlusService;
             // Supplementary reinforcement is only considered for a concrete edge with EdgeC11 set
             // and the edge failure type WithLinkEffects_4_5.
-            if (position.Geometry.EdgeC11 == false || position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.WithLinkEffects_4_5)
+            if (position.Geometry.EdgeC11 == false || position.Material.ConcreteEdgeFailureType != EConcreteEdgeFailureType.CalculatedReinforcement)
             {
                 return;
             }
@@ -77,10 +76,10 @@ namespace VALDEZO.Calculation.Strategies
             }
 
             // test which ReinforcementType should be used
-            EReinforcementType reinforcementType = EReinforcementType.AccordingToETADSelect;
+            EReinforcementType reinforcementType = EReinforcementType.Auto;
             // A reinforcement type other than the automatic selection is only honoured while the
             // plus service is present and enabled.
-            if (plusService != null && plusService.Enabled == true && position.Reinforcement.Type != EReinforcementType.AccordingToETADSelect)
+            if (plusService != null && plusService.Enabled == true && position.Reinforcement.Type != EReinforcementType.Auto)
             {
                 reinforcementType = position.Reinforcement.Type;
             }
@@ -101,7 +100,7 @@ namespace VALDEZO.Calculation.Strategies
             // whatever type was selected.
             if (hasCEN == true)
             {
-                reinforcementType = EReinforcementType.ICC_CEN;
+                reinforcementType = EReinforcementType.CEN;
             }
 
             #region Reset the proof to k5 = 1.5 for failed anchors
@@ -128,7 +127,7 @@ namespace VALDEZO.Calculation.Strategies
             #endregion
             #endregion
             #region ETAD proof
-            if (reinforcementType == EReinforcementType.AccordingToETADSelect || reinforcementType == EReinforcementType.ETAD_a)
+            if (reinforcementType == EReinforcementType.Auto || reinforcementType == EReinforcementType.ETA)
             {
                 SupplementaryReinforcementETADStrategy etad = new SupplementaryReinforcementETADStrategy(this.applicationService, this.CalculationModel);
                 #region Select smallest a
@@ -189,14 +188,14 @@ namespace VALDEZO.Calculation.Strategies
                 }
                 // Only the automatic selection falls back to CEN; when ETAD_a is chosen
                 // explicitly, a failed re-check keeps the ETAD results.
-                if (isETADProofPositive == false && reinforcementType == EReinforcementType.AccordingToETADSelect)
+                if (isETADProofPositive == false && reinforcementType == EReinforcementType.Auto)
                 {
-                    reinforcementType = EReinforcementType.ICC_CEN;
+                    reinforcementType = EReinforcementType.CEN;
                 }
             }
             #endregion
             #region CEN proof
-            if (reinforcementType == EReinforcementType.ICC_CEN)
+            if (reinforcementType == EReinforcementType.CEN)
             {
                 SupplementaryReinforcementCENStrategy cen = new SupplementaryReinforcementCENStrategy(this.applicationService, this.CalculationModel);
                 #region Select smallest a
@@ -310,7 +309,7 @@ namespace VALDEZO.Calculation.Strategies
                     // above 1e-4.
                     if (tensionAnchorProof.Beta_N_c > 1e-4 && shearAnchorProof.Beta_V_cp > 1e-4)
                     {
-                        AnchorProofETADTensionShearInteraction betaShearTension = new AnchorProofETADTensionShearInteraction(((this.applicationService.GetService<IViewController>() as IController).Model as IPosition).Loads.IsSmoothRotation, tensionAnchorProof, shearAnchorProof);
+                        AnchorProofETADTensionShearInteraction betaShearTension = new AnchorProofETADTensionShearInteraction(((this.applicationService.GetService<VALDEZO.Contracts.IViewController>() as IController).Model as IPosition).Loads.IsSmoothRotation, tensionAnchorProof, shearAnchorProof);
                         if (maxProof.Nc_Vcp_Interaction == null || maxProof.Nc_Vcp_Interaction.MinimumBeta_BetaNc15_BetaVcp15_AND_BetaNc_BetaVcp_Div_1dot2 < betaShearTension.MinimumBeta_BetaNc15_BetaVcp15_AND_BetaNc_BetaVcp_Div_1dot2)
                         {
                             maxProof.Nc_Vcp_Interaction = betaShearTension;
