@@ -52,7 +52,7 @@ namespace VALDEZO.ViewModel
     /// Typed view of the same content; the base stores it as object, so both properties always read
     /// the same value.
     /// </summary>
-    public class CheckBoxViewModel<ContentType> : CheckBoxViewModel, IContentViewModel<ContentType>
+    public class CheckBoxViewModel<ContentType> : CheckBoxViewModel, FentaVan.Windows.ViewModels.IContentViewModel<ContentType>
     {
         public CheckBoxViewModel()
         {

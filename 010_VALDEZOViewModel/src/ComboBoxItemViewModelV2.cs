@@ -67,7 +67,7 @@ namespace VALDEZO.ViewModel
     /// <summary>
     /// Typed item; Content casts the stored object, so a value of another type throws on read.
     /// </summary>
-    public class ComboBoxItemViewModelV2<T> : ComboBoxItemViewModelV2, IContentViewModel<T>
+    public class ComboBoxItemViewModelV2<T> : ComboBoxItemViewModelV2, FentaVan.Windows.ViewModels.IContentViewModel<T>
     {
         public ComboBoxItemViewModelV2()
         {

@@ -50,7 +50,7 @@ namespace VALDEZO.ViewModel
     /// Typed wrapper; the base stores objects, so assigning an incompatible type through the base
     /// makes the typed getters throw.
     /// </summary>
-    public class InputViewModel<HeaderType, ContentType> : InputViewModel, IContentViewModel<ContentType>
+    public class InputViewModel<HeaderType, ContentType> : InputViewModel, FentaVan.Windows.ViewModels.IContentViewModel<ContentType>
     {
         public InputViewModel()
         {

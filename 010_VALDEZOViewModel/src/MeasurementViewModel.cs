@@ -1,5 +1,4 @@
 using FentaVan.Bindings;
-using FentaVan.ViewModels;
 using FentaVan.Windows.ViewModels;
 using FentaVan.WPF.Controls;
 using SellaVia.Measurement;

@@ -1,5 +1,4 @@
 using FentaVan.Windows.ViewModels;
-using SellaVia.Extensions;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using FentaVan.ViewModels;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

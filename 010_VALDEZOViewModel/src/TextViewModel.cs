@@ -1,5 +1,4 @@
 using FentaVan.Bindings;
-using FentaVan.Windows.Bindings;
 using SellaVia.WPF.Controlls;
 using FentaVan.Extensions;
 using System;

@@ -39,6 +39,24 @@ namespace VALDEZO.Contracts
             return GetValue<T>(this, dp);
         }
 
+        /// <summary>
+        /// Sets this object's value of dp, from any thread.
+        /// </summary>
+        [DebuggerStepThrough]
+        protected void SetValue<T>(DependencyProperty dp, T value)
+        {
+            SetValue<T>(this, dp, value);
+        }
+
+        /// <summary>
+        /// Sets this object's value of a read-only property through its key, from any thread.
+        /// </summary>
+        [DebuggerStepThrough]
+        protected void SetValue<T>(DependencyPropertyKey dpk, T value)
+        {
+            SetValue<T>(this, dpk, value);
+        }
+
         [DebuggerStepThrough]
         protected static T GetValue<T>(DependencyObject obj, DependencyProperty dp)
         {

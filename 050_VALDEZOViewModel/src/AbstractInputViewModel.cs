@@ -1,9 +1,7 @@
 using FentaVan.Bindings;
 using FentaVan.Extensions;
 using VALDEZO.BusinessModel;
-using VALDEZO.BusinessModel.Component;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.ComponentPresentation;
 using VALDEZO.ViewModel.Input;
 using VALDEZO.ViewModel.Loads;
 using System.ComponentModel;

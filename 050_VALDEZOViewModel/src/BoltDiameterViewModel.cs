@@ -2,7 +2,6 @@ using System;
 using FentaVan.Extensions;
 using FentaVan.WPF.Controls.Measurement;
 using SellaVia.Measurement;
-using VALDEZO.BusinessModel.Services;
 using VALDEZO.ViewModel.Resources;
 
 namespace VALDEZO.ViewModel

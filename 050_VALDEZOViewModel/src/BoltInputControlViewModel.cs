@@ -389,7 +389,7 @@ namespace VALDEZO.ViewModel
           // A project material of None is shown as Steel4_6, because outside the USA code the
           // filter hides None.
           if (Position.Bolt.Material == EBoltMaterial.None)
-            this.Materials.SelectedItem = EBoltMaterial.Steel4_6;
+            this.Materials.SelectedItem = EBoltMaterial.GV;
           else
             this.Materials.SelectedItem = Position.Bolt.Material;
 
@@ -589,12 +589,12 @@ namespace VALDEZO.ViewModel
     private bool OnFilterBoltMaterial(object material)
     {
       ComboBoxItemViewModel<EBoltMaterial> vm = (ComboBoxItemViewModel<EBoltMaterial>)material;
-      if (Position.Common.DesignCode == EDesignCode.USA_Eisenbahnbrücken)
+      if (Position.Common.DesignCode == EDesignCode.ICC)
       {
-        if (Position.Rail.RailProfileType == ERailProfileType.Cast)
-          return !Equals(vm.Content, EBoltMaterial.CastBridgeBolt) && !Equals(vm.Content, EBoltMaterial.CastBridgeBolt1);
+        if (Position.Rail.RailProfileType == ERailProfileType.Toothed)
+          return !Equals(vm.Content, EBoltMaterial.A2) && !Equals(vm.Content, EBoltMaterial.HCR);
 
-        return !Equals(vm.Content, EBoltMaterial.CastBridgeBolt1);
+        return !Equals(vm.Content, EBoltMaterial.HCR);
       }
       return vm.Content != EBoltMaterial.None;
     }
@@ -628,7 +628,7 @@ namespace VALDEZO.ViewModel
 
       // Under this design code a cast rail profile gets a fixed list of the auto entry plus 12, 16
       // and 20 mm. The bolts from the provider are not used in that case.
-      if (Position.Common.DesignCode == EDesignCode.USA_Eisenbahnbrücken && Position.Rail.RailProfileType == ERailProfileType.Cast)
+      if (Position.Common.DesignCode == EDesignCode.ICC && Position.Rail.RailProfileType == ERailProfileType.Toothed)
       {
         m_boltDiameters.Items = new[] { Linear.Create(m_auto), Linear.Create(12, Linear.mm), Linear.Create(16, Linear.mm), Linear.Create(20, Linear.mm) };
         return;
@@ -689,7 +689,7 @@ namespace VALDEZO.ViewModel
       // Writes the selected diameter to the model in the list's unit, then raises the change on
       // BoltDiameters for bound views.
       Position.Bolt.Diameter[this.m_boltDiameters.Unit] = this.m_boltDiameters.SelectedItem[this.m_boltDiameters.Unit];
-      base.OnPropertyChanged(this.BoltDiameters, new PropertyChangedEventArgs("SelectedItem"));
+      this.firePropertyChangedEvent(nameof(this.BoltDiameters));
     }
 
     private void OnPlusServiceChanged(object sender, PropertyChangedEventArgs e)

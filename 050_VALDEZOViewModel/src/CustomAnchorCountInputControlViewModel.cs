@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using System.Runtime.Remoting.Messaging;
 using System.Linq.Expressions;
 
 using FentaVan.Bindings;
@@ -251,7 +250,7 @@ namespace VALDEZO.ViewModel
         {
             // The input is offered only when the design code is not SOD, the rail is not standard
             // length, and the plus service is present and enabled.
-            IsVisible = Position.Common.DesignCode != EDesignCode.SOD && IsStandardLength_Value == false && PlusService != null && PlusService.Enabled;
+            IsVisible = Position.Common.DesignCode != EDesignCode.DiBt && IsStandardLength_Value == false && PlusService != null && PlusService.Enabled;
 
             if (m_isVisible == false)
             {

@@ -2,7 +2,6 @@ using FentaVan.Formula;
 using SellaVia.Measurement;
 using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.ComponentPresentation;
 using VALDEZO.ViewModel.Resources;
 using System;
 using System.Collections.Generic;

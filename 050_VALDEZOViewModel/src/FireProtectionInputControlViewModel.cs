@@ -114,17 +114,17 @@ namespace VALDEZO.ViewModel
             m_FireResistanceCollection.Clear();
 
             m_FireResistanceCollection.Add(EFireResistance.None);
-            m_FireResistanceCollection.Add(EFireResistance.DoubleSided);
-            m_FireResistanceCollection.Add(EFireResistance.SingleSided);
+            m_FireResistanceCollection.Add(EFireResistance.F90);
+            m_FireResistanceCollection.Add(EFireResistance.F60);
         }
 
         private void fillFireExposureCollection()
         {
             m_FireExposureCollection.Clear();
 
-            m_FireExposureCollection.Add(EFireExposure.Hydrocarbon);
-            m_FireExposureCollection.Add(EFireExposure.Standard);
-            m_FireExposureCollection.Add(EFireExposure.Ambient);
+            m_FireExposureCollection.Add(EFireExposure.ThreeSidedFireExposure);
+            m_FireExposureCollection.Add(EFireExposure.OneSidedFireExposure);
+            m_FireExposureCollection.Add(EFireExposure.FourSidedFireExposure);
         }
         #endregion
     }

@@ -53,7 +53,7 @@ namespace VALDEZO.ViewModel
             };
 
             // PERIODIC is the first value shown before rebind links the combo to the model.
-            InspectionInterval_Value = ViewModelFactory.CreateComboBox(Convert,null, EInspectionInterval.PERIODIC);
+            InspectionInterval_Value = ViewModelFactory.CreateComboBox(Convert,null, EInspectionInterval.Periodic);
             m_bindings = new BindingCollection();
         }
 
@@ -146,10 +146,10 @@ namespace VALDEZO.ViewModel
         /// The loading section and its enabled flags depend only on the design code; intended use
         /// also requires the plus edition.
         /// </summary>
-        public Boolean IsLoadingVisible => Position.Common.DesignCode == EDesignCode.CUSTOMER_SPECIFICATION;
+        public Boolean IsLoadingVisible => Position.Common.DesignCode == EDesignCode.EOTA;
 
         public Boolean IsIntendedUseVisible => 
-            Position.Common.DesignCode == EDesignCode.CUSTOMER_SPECIFICATION && 
+            Position.Common.DesignCode == EDesignCode.EOTA && 
             IsPlusVersionEnabled();
 
         // LoadingStatic
@@ -159,8 +159,8 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                return Position.Common.Loading.Loading == ELoading.PermanentAndTransientDesignSituations
-                       || Position.Common.Loading.Loading == ELoading.SpecialCaseFireOnly;
+                return Position.Common.Loading.Loading == ELoading.Static
+                       || Position.Common.Loading.Loading == ELoading.Accidential;
             }
             // Setting false is ignored, because radio buttons in a group send false to the one
             // being cleared and that must not overwrite the loading chosen by the newly checked
@@ -172,8 +172,8 @@ namespace VALDEZO.ViewModel
                     // Restores whichever static sub-choice was active before, using the flag that
                     // RefreshRadioButtons kept through a seismic selection.
                     if (m_IsLoadingAccidential)
-                        Position.Common.Loading.Loading = ELoading.SpecialCaseFireOnly;
-                    else Position.Common.Loading.Loading = ELoading.PermanentAndTransientDesignSituations;
+                        Position.Common.Loading.Loading = ELoading.Accidential;
+                    else Position.Common.Loading.Loading = ELoading.Static;
                     // The flags are refreshed before the change events fire, so the getters bound
                     // to those events read the new state.
                     RefreshRadioButtons();
@@ -197,7 +197,7 @@ namespace VALDEZO.ViewModel
             {
                 if (value)
                 {
-                    Position.Common.Loading.Loading = ELoading.PermanentAndTransientDesignSituations;
+                    Position.Common.Loading.Loading = ELoading.Static;
                     RefreshRadioButtons();
                     firePropertyChangedEvent(nameof(IsLoadingStatic));
                     firePropertyChangedEvent(nameof(IsLoadingAccidential));
@@ -236,7 +236,7 @@ namespace VALDEZO.ViewModel
             get
             {
                 return Position.Common.Loading.Loading == ELoading.Seismic
-                    && Position.Common.Loading.IntendedUse != EIntendedUse.AccEta;
+                    && Position.Common.Loading.IntendedUse != EIntendedUse.ETA;
             }
             set
             {
@@ -250,7 +250,7 @@ namespace VALDEZO.ViewModel
             }
         }
 
-        public bool IsLoadingSeismicEnabled => Position.Common.DesignCode.Equals(EDesignCode.CUSTOMER_SPECIFICATION);
+        public bool IsLoadingSeismicEnabled => Position.Common.DesignCode.Equals(EDesignCode.EOTA);
 
         // LoadingSpecialCaseFire
         public String Loading_Accidential => GeneralResource.LoadingAccidential;
@@ -262,7 +262,7 @@ namespace VALDEZO.ViewModel
             {
                 if (value)
                 {
-                    Position.Common.Loading.Loading = ELoading.SpecialCaseFireOnly;
+                    Position.Common.Loading.Loading = ELoading.Accidential;
                     RefreshRadioButtons();
                     firePropertyChangedEvent(nameof(IsLoadingAccidential));
                     firePropertyChangedEvent(nameof(IsPermanentAndTransientDesignSituations));
@@ -271,7 +271,7 @@ namespace VALDEZO.ViewModel
                 }
             }
         }
-        public bool IsLoadingAccidentialEnabled => Position.Common.DesignCode.Equals(EDesignCode.CUSTOMER_SPECIFICATION);
+        public bool IsLoadingAccidentialEnabled => Position.Common.DesignCode.Equals(EDesignCode.EOTA);
 
         public String Loading_Category => GeneralResource.LoadingCategory;
 
@@ -319,12 +319,12 @@ namespace VALDEZO.ViewModel
 
         public Boolean IsLoading_AccordingCENTTR
         {
-            get { return Position.Common.Loading.LoadsOnAnchors == ELoadsOnAnchors.ACCORDING_CEN_TR; }
+            get { return Position.Common.Loading.LoadsOnAnchors == ELoadsOnAnchors.acc_CENTR17080; }
             set
             {
                 if (value)
                 {
-                    Position.Common.Loading.LoadsOnAnchors = ELoadsOnAnchors.ACCORDING_CEN_TR;
+                    Position.Common.Loading.LoadsOnAnchors = ELoadsOnAnchors.acc_CENTR17080;
                     firePropertyChangedEvent(nameof(IsLoading_AccordingCENTTR));
                 }
             }
@@ -334,18 +334,18 @@ namespace VALDEZO.ViewModel
 
         public Boolean IsLoading_AccordingFibBulletin
         {
-            get { return Position.Common.Loading.LoadsOnAnchors == ELoadsOnAnchors.ACCORDING_FIB_BULLETIN; }
+            get { return Position.Common.Loading.LoadsOnAnchors == ELoadsOnAnchors.acc_fibBulletin58; }
             set
             {
                 if (value)
                 {
-                    Position.Common.Loading.LoadsOnAnchors = ELoadsOnAnchors.ACCORDING_FIB_BULLETIN;
+                    Position.Common.Loading.LoadsOnAnchors = ELoadsOnAnchors.acc_fibBulletin58;
                     firePropertyChangedEvent(nameof(IsLoading_AccordingFibBulletin));
                 }
             }
         }
 
-        public Boolean IsLoadingLoadsOnAnchorsEnabled => Position.Common.DesignCode.Equals(EDesignCode.CUSTOMER_SPECIFICATION);
+        public Boolean IsLoadingLoadsOnAnchorsEnabled => Position.Common.DesignCode.Equals(EDesignCode.EOTA);
 
         //Intended Use: C1, Acc.ETA, C2
         public string IntendedUse_Header => GeneralResource.IntendedUse;
@@ -358,12 +358,12 @@ namespace VALDEZO.ViewModel
         /// </summary>
         public bool IsAcc_ETA
         {
-            get { return Position.Common.Loading.IntendedUse == EIntendedUse.AccEta; }
+            get { return Position.Common.Loading.IntendedUse == EIntendedUse.ETA; }
             set
             {
                 if (value)
                 {
-                    Position.Common.Loading.IntendedUse = EIntendedUse.AccEta;
+                    Position.Common.Loading.IntendedUse = EIntendedUse.ETA;
                     firePropertyChangedEvent(nameof(IsAcc_ETA_AdditionallySeismicPerformanceCategoryC2));
                     // Raises the Konrad description rather than IsGermanyProjectRelatedKonrad2, so
                     // that option's checked state is updated only when the model reports
@@ -379,12 +379,12 @@ namespace VALDEZO.ViewModel
 
         public bool IsAcc_ETA_AdditionallySeismicPerformanceCategoryC2
         {
-            get { return Position.Common.Loading.IntendedUse == EIntendedUse.AccEtaSeismicC2; }
+            get { return Position.Common.Loading.IntendedUse == EIntendedUse.EvaluationReport; }
             set
             {
                 if (value)
                 {
-                    Position.Common.Loading.IntendedUse = EIntendedUse.AccEtaSeismicC2;
+                    Position.Common.Loading.IntendedUse = EIntendedUse.EvaluationReport;
                     firePropertyChangedEvent(nameof(IsAcc_ETA));
                     firePropertyChangedEvent(nameof(GermanyProjectRelatedKonrad2_Description));
                     firePropertyChangedEvent(nameof(IsLoadingSeismicC2));
@@ -396,12 +396,12 @@ namespace VALDEZO.ViewModel
 
         public bool IsGermanyProjectRelatedKonrad2
         {
-            get { return Position.Common.Loading.IntendedUse == EIntendedUse.NuclearWasteStorageKonrad2; }
+            get { return Position.Common.Loading.IntendedUse == EIntendedUse.ZiE; }
             set
             {
                 if (value)
                 {
-                    Position.Common.Loading.IntendedUse = EIntendedUse.NuclearWasteStorageKonrad2;
+                    Position.Common.Loading.IntendedUse = EIntendedUse.ZiE;
                     firePropertyChangedEvent(nameof(IsAcc_ETA));
                     firePropertyChangedEvent(nameof(IsAcc_ETA_AdditionallySeismicPerformanceCategoryC2));
                     firePropertyChangedEvent(nameof(IsLoadingSeismicC2));
@@ -481,8 +481,8 @@ namespace VALDEZO.ViewModel
                     // Assigning false does nothing because the setters ignore false, so for
                     // customer specification the earlier loading and loads-on-anchors values stay
                     // in place.
-                    IsLoadingStatic = !Position.Common.DesignCode.Equals(EDesignCode.CUSTOMER_SPECIFICATION);
-                    IsLoading_AccordingFibBulletin = !Position.Common.DesignCode.Equals(EDesignCode.CUSTOMER_SPECIFICATION);
+                    IsLoadingStatic = !Position.Common.DesignCode.Equals(EDesignCode.EOTA);
+                    IsLoading_AccordingFibBulletin = !Position.Common.DesignCode.Equals(EDesignCode.EOTA);
                     break;
                 }
                 case "Name":
@@ -581,7 +581,7 @@ namespace VALDEZO.ViewModel
         {
             if (!IsPlusVersionEnabled())
             {
-                Position.Common.Loading.IntendedUse = EIntendedUse.AccEta;
+                Position.Common.Loading.IntendedUse = EIntendedUse.ETA;
                 Position.Common.Loading.PerformanceCategory = EPerformanceCategory.C1; 
             }
         }
@@ -639,11 +639,11 @@ namespace VALDEZO.ViewModel
         {
             switch (interval)
             {
-                case EInspectionInterval.PERIODIC:
+                case EInspectionInterval.Periodic:
                 {
                     return GeneralResource.InspectionInterval_Periodic;
                 }
-                case EInspectionInterval.CONTINUOUS:
+                case EInspectionInterval.Continuous:
                 {
                     return GeneralResource.InspectionInterval_Continuous;
                 }
@@ -665,20 +665,20 @@ namespace VALDEZO.ViewModel
             m_bindings.AddTwoWay(
                 Expr.Property(() => Position.Common.InspectionInterval),
                 Expr.Property(() => InspectionInterval_Value.SelectedItem),
-                EInspectionInterval.PERIODIC
+                EInspectionInterval.Periodic
             ).ForceTargetUpdate();
 
             // The inspection interval label and combo are shown only for the OSHA design code.
             m_bindings.AddOneWay(
                 Expr.Property(() => Position.Common.DesignCode),
                 Expr.Property(() => InspectionInterval_Description.IsVisible),
-                designCode => designCode == EDesignCode.OSHA
+                designCode => designCode == EDesignCode.ICC
             ).ForceTargetUpdate();
 
             m_bindings.AddOneWay(
                 Expr.Property(() => Position.Common.DesignCode),
                 Expr.Property(() => InspectionInterval_Value.IsVisible),
-                designCode => designCode == EDesignCode.OSHA
+                designCode => designCode == EDesignCode.ICC
             ).ForceTargetUpdate();
         }
         /// <summary>
@@ -692,12 +692,12 @@ namespace VALDEZO.ViewModel
             // Only non-seismic loadings rewrite the flags; for example SpecialCaseFireOnly gives
             // Permanent=false and Accidential=true, and a later Seismic keeps that pair.
             if (Position.Common.Loading.Loading != ELoading.Seismic)
-                m_IsPermanentAndTransientDesignSituations = Position.Common.Loading.Loading != ELoading.SpecialCaseFireOnly;
+                m_IsPermanentAndTransientDesignSituations = Position.Common.Loading.Loading != ELoading.Accidential;
             if (Position.Common.Loading.Loading != ELoading.Seismic)
-                m_IsLoadingAccidential = Position.Common.Loading.Loading == ELoading.SpecialCaseFireOnly;
+                m_IsLoadingAccidential = Position.Common.Loading.Loading == ELoading.Accidential;
             // The AccEta intended use always forces performance category C1, so any setter that
             // changes IntendedUse or Loading and calls this method also resets C2 to C1.
-            if (Position.Common.Loading.IntendedUse == EIntendedUse.AccEta)
+            if (Position.Common.Loading.IntendedUse == EIntendedUse.ETA)
                 Position.Common.Loading.PerformanceCategory = EPerformanceCategory.C1;
         }
 

@@ -122,7 +122,7 @@ namespace VALDEZO.ViewModel
         public String EdgeC11_Description
         {
             [DebuggerStepThrough]
-            get { return Position.Common.DesignCode == EDesignCode.NewDS805 ? GeometryResource.AR1 : GeometryResource.C11; }
+            get { return Position.Common.DesignCode == EDesignCode.ICC ? GeometryResource.AR1 : GeometryResource.C11; }
         }
 
         public IOperand C11
@@ -174,7 +174,7 @@ namespace VALDEZO.ViewModel
         public String EdgeC12_Description
         {
             [DebuggerStepThrough]
-            get { return Position.Common.DesignCode == EDesignCode.NewDS805 ? GeometryResource.AR2 : GeometryResource.C12; }
+            get { return Position.Common.DesignCode == EDesignCode.ICC ? GeometryResource.AR2 : GeometryResource.C12; }
         }
 
         public IOperand C12
@@ -220,7 +220,7 @@ namespace VALDEZO.ViewModel
         public String EdgeE1_Description
         {
             [DebuggerStepThrough]
-            get { return Position.Common.DesignCode == EDesignCode.NewDS805 ? GeometryResource.AE1 : GeometryResource.E1; }
+            get { return Position.Common.DesignCode == EDesignCode.ICC ? GeometryResource.AE1 : GeometryResource.E1; }
         }
 
         public IOperand E1
@@ -265,7 +265,7 @@ namespace VALDEZO.ViewModel
         public String EdgeE2_Description
         {
             [DebuggerStepThrough]
-            get { return Position.Common.DesignCode == EDesignCode.NewDS805 ? GeometryResource.AE2 : GeometryResource.E2; }
+            get { return Position.Common.DesignCode == EDesignCode.ICC ? GeometryResource.AE2 : GeometryResource.E2; }
         }
 
         public IOperand E2
@@ -321,8 +321,8 @@ namespace VALDEZO.ViewModel
             set { SetValue(ConcreteCoverBackProperty, value); }
         }
 
-        public ICommand GotFocusCommand { get; protected set; }
-        public ICommand LostFocusCommand { get; protected set; }
+        public System.Windows.Input.ICommand GotFocusCommand { get; protected set; }
+        public System.Windows.Input.ICommand LostFocusCommand { get; protected set; }
         #endregion
 
         #region Public Functions
@@ -656,7 +656,7 @@ namespace VALDEZO.ViewModel
                 C12 = VarNameService["Geometry.C12"].AsOperand();
                 // Under Custom1062 the e1 and e2 symbols are shown as "e1 = E1 - x" and "e2 = E2 -
                 // x" instead of the bare variable names.
-                if (Position.Common.DesignCode == EDesignCode.Custom1062)
+                if (Position.Common.DesignCode == EDesignCode.ETAD)
                 {
                     E1 = new Operation
                     {

@@ -28,13 +28,13 @@ namespace VALDEZO.ViewModel
                 {
                     // Some design codes use fixed standard names while others use localized
                     // resources; codes not listed here fall back to ToString.
-                    case EDesignCode.CTC: return "CEN/TS 1992-4";
+                    case EDesignCode.ETAD: return "CEN/TS 1992-4";
                     case EDesignCode.DiBt: return Resources.GeneralResource.DiBt;
                     case EDesignCode.ICC: return Resources.GeneralResource.ICC;
                     case EDesignCode.ETACN: return Resources.GeneralResource.ETACN;
-                    case EDesignCode.EN: return "EN 1992-4";
-                    case EDesignCode.AS5216: return "AS 5216";
-                    case EDesignCode.CTC_AUS: return "CEN/TS 1992-4 AUS";
+                    case EDesignCode.EOTA: return "EN 1992-4";
+                    case EDesignCode.EOTAAUS: return "AS 5216";
+                    case EDesignCode.ETAAUS: return "CEN/TS 1992-4 AUS";
                     default: return code.ToString();
                 }
             }

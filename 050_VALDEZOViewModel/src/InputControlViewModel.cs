@@ -171,12 +171,12 @@ namespace VALDEZO.ViewModel
             // When new positions are set to overwrite the current position, the global New
             // Position toolbar command is swapped for the copy command. The previous command was
             // saved just above so it can be restored later.
-            if (this.optionsService != null && this.optionsService.CreatePositions.Value == ECreatePositionsWith.OverwriteCurrentPosition)
+            if (this.optionsService != null && this.optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
                 ToolBarCommands.NewPosition = this.CopyPositionCommand;
         }
 
         private IOptionService optionsService;
-        private ICommand oldToolBarCommandsNewPosition;
+        private System.Windows.Input.ICommand oldToolBarCommandsNewPosition;
 
         public double? MaxHeight
         {
@@ -250,7 +250,7 @@ namespace VALDEZO.ViewModel
         public string[] WorkPlaces => m_workPlaces;
 
         public Visibility SeperateButton_Visibility => this.optionsService != null
-            ? (this.optionsService.CreatePositions.Value == ECreatePositionsWith.OverwriteCurrentPosition
+            ? (this.optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton
                 ? Visibility.Visible
                 : Visibility.Collapsed)
             : Visibility.Collapsed;
@@ -259,7 +259,7 @@ namespace VALDEZO.ViewModel
         /// hidden.
         /// </summary>
         public Visibility NonSeperateButton_Visibility => this.optionsService != null
-            ? (this.optionsService.CreatePositions.Value != ECreatePositionsWith.OverwriteCurrentPosition
+            ? (this.optionsService.CreatePositions.Value != ECreatePositionsWith.SeperateButton
                 ? Visibility.Visible
                 : Visibility.Collapsed)
             : Visibility.Visible;
@@ -276,7 +276,7 @@ namespace VALDEZO.ViewModel
             {
                 // This keeps the toolbar command in step with the option at runtime. Switching
                 // away from overwrite mode restores the command captured in the constructor.
-                if (this.optionsService != null && this.optionsService.CreatePositions.Value == ECreatePositionsWith.OverwriteCurrentPosition)
+                if (this.optionsService != null && this.optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
                     ToolBarCommands.NewPosition = this.CopyPositionCommand;
                 else
                     ToolBarCommands.NewPosition = oldToolBarCommandsNewPosition;
@@ -290,7 +290,7 @@ namespace VALDEZO.ViewModel
                 // In overwrite mode there has to be a current position to overwrite, so an empty
                 // root list is seeded with the controller's model. If the model is not a
                 // StructureElement, the `as` cast passes null to Add.
-                if (optionsService.CreatePositions.Value == ECreatePositionsWith.OverwriteCurrentPosition)
+                if (optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
                 {
                     IDataElementService dataElementService = ApplicationServices.getService<IDataElementService>();
                     if (dataElementService.Root.RootComponent.List.Count == 0)
@@ -382,8 +382,8 @@ namespace VALDEZO.ViewModel
         {
             // Load input and bracket input exclude each other: loads show only when the fixture
             // type is NotRequired, and the bracket input shows for every other fixture type.
-            m_loadViewModel.IsVisible = this.Position.Common.BracketType == EFixture.NotRequired;
-            m_bracket.IsVisible = this.Position.Common.BracketType != EFixture.NotRequired;
+            m_loadViewModel.IsVisible = this.Position.Common.BracketType == EFixture.None;
+            m_bracket.IsVisible = this.Position.Common.BracketType != EFixture.None;
 
             // Only the tab view model's selection is checked here; if the selected tab belongs to
             // the hidden input, the selection falls back to index 0 so that no empty tab stays

@@ -20,7 +20,7 @@ namespace VALDEZO.ViewModel
         /// profile.
         /// </summary>
         private static readonly EDesignCode[] XValueDesignCodes =
-            new[] {EDesignCode.AustriaRvE, EDesignCode.AustriaRvK};
+            new[] {EDesignCode.ETAD, EDesignCode.DiBt};
         #endregion
         #region [---Private Memebers---]
         /// <summary>
@@ -170,33 +170,33 @@ namespace VALDEZO.ViewModel
 
         public bool IsNd_Visible
         {
-            get { return Position.Loads.LoadType.Equals(ELoadType.PointloadOnly); }
+            get { return Position.Loads.LoadType.Equals(ELoadType.design); }
         }
 
         public bool IsNxd_Visible
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PointloadOnly) && XValuesVisible &&
+                return Position.Loads.LoadType.Equals(ELoadType.design) && XValuesVisible &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
 
         public bool IsNGk_Visible
         {
-            get { return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable); }
+            get { return Position.Loads.LoadType.Equals(ELoadType.characteristic); }
         }
 
         public bool IsNQk_Visible
         {
-            get { return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable); }
+            get { return Position.Loads.LoadType.Equals(ELoadType.characteristic); }
         }
 
         public bool IsNxGk_Visible
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable) && XValuesVisible &&
+                return Position.Loads.LoadType.Equals(ELoadType.characteristic) && XValuesVisible &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
@@ -205,7 +205,7 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable) && XValuesVisible &&
+                return Position.Loads.LoadType.Equals(ELoadType.characteristic) && XValuesVisible &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
@@ -214,7 +214,7 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PointloadOnly) &&
+                return Position.Loads.LoadType.Equals(ELoadType.design) &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
@@ -223,7 +223,7 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable) &&
+                return Position.Loads.LoadType.Equals(ELoadType.characteristic) &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
@@ -232,7 +232,7 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                return Position.Loads.LoadType.Equals(ELoadType.PermanentAndVariable) &&
+                return Position.Loads.LoadType.Equals(ELoadType.characteristic) &&
                        (!Position.Geometry.RailPairUsed);
             }
         }
@@ -248,13 +248,13 @@ namespace VALDEZO.ViewModel
             get
             {
                 return Position != null &&
-                       (Position.Rail.RailProfileType == ERailProfileType.UIC || XValueDesignCodes.Contains(Position.Common.DesignCode));
+                       (Position.Rail.RailProfileType == ERailProfileType.Toothed || XValueDesignCodes.Contains(Position.Common.DesignCode));
             }
         }
 
         public bool DeltaNVisible
         {
-            get { return m_loads != null && m_loads.AdditionalLoadProof == EAdditionalLoadProof.DeltaN; }
+            get { return m_loads != null && m_loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading; }
         }
 
         public IVarNameWrapper Nd
@@ -604,7 +604,7 @@ namespace VALDEZO.ViewModel
         /// </summary>
         private IDesignLoad createLoad()
         {
-            return m_loads.LoadType != ELoadType.PointloadOnly
+            return m_loads.LoadType != ELoadType.design
                 ? FactoryService.createCharacteristicLoad()
                 : FactoryService.createDesignLoad();
         }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using VALDEZO.ViewModel.Resources;
 using System.Resources;
 using SellaVia.Data.WPF;
-using VALDEZO.ViewModel.Core;
 using VALDEZO.BusinessModel;
 using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
@@ -50,7 +49,7 @@ namespace VALDEZO.ViewModel
         {
             // The psi unit label appears only for this one design code; for every other code the
             // label is empty.
-            get { return Position.Common.DesignCode == EDesignCode.EN1992_2___NCI___SN___DIN___CENTS_EN_12390_17_annex_NA_2015_02___DE____NA_to_BIB_AT_v2_1___NA_to_BIB_CZ_v1_0
+            get { return Position.Common.DesignCode == EDesignCode.EOTA
                       ? $"[{((MeasurementUnit)Measurement.Distributedload.psi).Symbol}]"
                       : string.Empty;
             }
@@ -65,11 +64,11 @@ namespace VALDEZO.ViewModel
         [Obsolete("-> ConcreteInput")]
         public bool IsCracked_Value 
         {
-            get { return Position.Material.CrackedConcrete == ECrackedConcreteType.CrackedConcrete; }
+            get { return Position.Material.CrackedConcrete == ECrackedConcreteType.Cracked; }
             // This setter only acts on true, because the cracked and not-cracked radio buttons
             // each write their own state. Setting false does nothing, so the opposite button is
             // what clears the value.
-            set { if (value == true) Position.Material.CrackedConcrete = ECrackedConcreteType.CrackedConcrete; }
+            set { if (value == true) Position.Material.CrackedConcrete = ECrackedConcreteType.Cracked; }
         }
 
         [Obsolete("-> ConcreteInput")]
@@ -81,8 +80,8 @@ namespace VALDEZO.ViewModel
         [Obsolete("-> ConcreteInput")]
         public bool IsNotCracked_Value
         {
-            get { return Position.Material.CrackedConcrete == ECrackedConcreteType.Notcracked; }
-            set { if (value == true) Position.Material.CrackedConcrete = ECrackedConcreteType.Notcracked; }
+            get { return Position.Material.CrackedConcrete == ECrackedConcreteType.NonCracked; }
+            set { if (value == true) Position.Material.CrackedConcrete = ECrackedConcreteType.NonCracked; }
         }
 
         public string EdgeReinforcementType_Description
@@ -103,11 +102,11 @@ namespace VALDEZO.ViewModel
         public bool IsEdgeReinforcementType_Visibility
         {
             get { return 
-                        Position.Common.DesignCode == EDesignCode.EN1992_1_1___AUT ||
-                        Position.Common.DesignCode == EDesignCode.EN1992_1_1___NA2015__DE ||
-                        Position.Common.DesignCode == EDesignCode.ÖBB_25_10___Eurocode_NAD ||
-                        Position.Common.DesignCode == EDesignCode.SIA_262_2016_1_1____Europaen_Code ||
-                        Position.Common.DesignCode == EDesignCode.SIA_262_2016_1_1____national;
+                        Position.Common.DesignCode == EDesignCode.EOTA ||
+                        Position.Common.DesignCode == EDesignCode.EOTA ||
+                        Position.Common.DesignCode == EDesignCode.EOTA ||
+                        Position.Common.DesignCode == EDesignCode.EOTA ||
+                        Position.Common.DesignCode == EDesignCode.EOTA;
             }
         }
 
@@ -116,12 +115,12 @@ namespace VALDEZO.ViewModel
             get
             {
                 return
-                    Position.Common.DesignCode == EDesignCode.EN1992_1_1___AUT ||
-                    Position.Common.DesignCode == EDesignCode.EN1992_1_1___NA2015__DE ||
-                    Position.Common.DesignCode == EDesignCode.EN1992_2___NCI___SN___DIN___CENTS_EN_12390_17_annex_NA_2015_02___DE____NA_to_BIB_AT_v2_1___NA_to_BIB_CZ_v1_0 ||
-                    Position.Common.DesignCode == EDesignCode.ÖBB_25_10___Eurocode_NAD ||
-                    Position.Common.DesignCode == EDesignCode.SIA_262_2016_1_1____Europaen_Code ||
-                    Position.Common.DesignCode == EDesignCode.SIA_262_2016_1_1____national;
+                    Position.Common.DesignCode == EDesignCode.EOTA ||
+                    Position.Common.DesignCode == EDesignCode.EOTA ||
+                    Position.Common.DesignCode == EDesignCode.EOTA ||
+                    Position.Common.DesignCode == EDesignCode.EOTA ||
+                    Position.Common.DesignCode == EDesignCode.EOTA ||
+                    Position.Common.DesignCode == EDesignCode.EOTA;
             }
         }
 
@@ -146,7 +145,7 @@ namespace VALDEZO.ViewModel
         public bool IsReinforcedConcrete_Visibility
         {
             // The reinforced-concrete option is shown only for SN_B4200_12.
-            get { return Position.Common.DesignCode == EDesignCode.SN_B4200_12; }
+            get { return Position.Common.DesignCode == EDesignCode.DiBt; }
         }
 
         public AbstractModelProvider<ConcreteInputModel> ConcreteInput
@@ -204,7 +203,7 @@ namespace VALDEZO.ViewModel
                 case "Common.Loading":
                     // A standing loading forces cracked concrete. Nothing resets the value when
                     // the loading changes to something else.
-                    if(Position.Common.Loading.Loading == ELoading.Standing)
+                    if(Position.Common.Loading.Loading == ELoading.Static)
                     {
                         IsCracked_Value = true;
                     }

@@ -383,7 +383,7 @@ namespace VALDEZO.ViewModel
         #endregion
 
         #region CSv Protocol Commands
-        public ICommand CSVProtocolEnabledCommand { get; protected set; }
+        public System.Windows.Input.ICommand CSVProtocolEnabledCommand { get; protected set; }
         #endregion
 
         #region methods

@@ -62,7 +62,7 @@ namespace VALDEZO.ViewModel
             get { return Resources.GeneralResource.PositionExistsWarning1; }
         }
 
-        public ICommand ApplyCommand
+        public System.Windows.Input.ICommand ApplyCommand
         {
             get;
             set;
@@ -73,7 +73,7 @@ namespace VALDEZO.ViewModel
             get { return Resources.GeneralResource.Apply; }
         }
 
-        public ICommand DiscardCommand
+        public System.Windows.Input.ICommand DiscardCommand
         {
             get;
             set;
@@ -84,7 +84,7 @@ namespace VALDEZO.ViewModel
             get { return Resources.GeneralResource.Discard; }
         }
 
-        public ICommand CancelCommand
+        public System.Windows.Input.ICommand CancelCommand
         {
             get;
             set;

@@ -93,8 +93,8 @@ namespace VALDEZO.ViewModel
             {
                 Description = Resources.MaterialResource.Concrete,
                 IsEnabled = Equals(VALDEZO.Contracts.ProgramProperties.ProgramMode, EProgramMode.BASIC),
-                IsEditable = Equals(Model.Common.DesignCode, EDesignCode.RvE2003Suisse) ||
-                             Equals(Model.Common.DesignCode, EDesignCode.RC),
+                IsEditable = Equals(Model.Common.DesignCode, EDesignCode.ICC) ||
+                             Equals(Model.Common.DesignCode, EDesignCode.EOTAAUS),
                 Source = concretes,
                 Symbol = new VarnameOperand() {Name = varname.Name, Index = varname.Index},
                 Input = Model.Material.Concrete,
@@ -102,12 +102,12 @@ namespace VALDEZO.ViewModel
 
             if (concreteSelection.IsEditable)
             {
-                if (Equals(Model.Common.DesignCode, EDesignCode.RvE2003Suisse))
+                if (Equals(Model.Common.DesignCode, EDesignCode.ICC))
                 {
                     concreteSelection.Unit = String.Format("[{0}]", Distributedload.psi.Symbol);
                 }
 
-                if (Equals(Model.Common.DesignCode, EDesignCode.RC))
+                if (Equals(Model.Common.DesignCode, EDesignCode.EOTAAUS))
                 {
                     concreteSelection.Unit = String.Format("[{0}]", Distributedload.MPa.Symbol);
                 }

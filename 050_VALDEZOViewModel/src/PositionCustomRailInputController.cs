@@ -1,6 +1,5 @@
 using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Rail;
 using VALDEZO.ViewModel.Rail;
 using VALDEZO.Windows.Commands;
 using System;
@@ -104,10 +103,10 @@ namespace VALDEZO.ViewModel
             {
                 // The input is visible only for a custom channel with one of these four design
                 // codes; in every other case it stays collapsed.
-                if (this.Model.Common.DesignCode == EDesignCode.Platte_Platte_BO_Schubdruck ||
-                    this.Model.Common.DesignCode == EDesignCode.Total_Platte_BO_Schubdruck ||
-                    this.Model.Common.DesignCode == EDesignCode.Platte_Total_BO_Schubdruck ||
-                    this.Model.Common.DesignCode == EDesignCode.Total_Total_BO_Schubdruck)
+                if (this.Model.Common.DesignCode == EDesignCode.ETACN ||
+                    this.Model.Common.DesignCode == EDesignCode.ETACN ||
+                    this.Model.Common.DesignCode == EDesignCode.ETACN ||
+                    this.Model.Common.DesignCode == EDesignCode.ETAAUS)
                 {
                     visibility = Visibility.Visible;
                 }

@@ -1,10 +1,7 @@
 using FentaVan.Extensions;
 using VALDEZO.BusinessModel;
-using VALDEZO.BusinessModel.Component;
-using VALDEZO.BusinessModel.Formatted;
 using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
-using VALDEZO.ViewModel.Native;
 using VALDEZO.ViewModel.Rail;
 using VALDEZO.Windows.Commands;
 using System;
@@ -101,11 +98,11 @@ namespace VALDEZO.ViewModel
         {
             // These three design codes have no rolling type, so any earlier choice is cleared; the
             // fourth "Total_Total" code is not in this list.
-            if (this.Model.Common.DesignCode == EDesignCode.Platte_Platte_BO_Schubdruck ||
-                this.Model.Common.DesignCode == EDesignCode.Total_Platte_BO_Schubdruck ||
-                this.Model.Common.DesignCode == EDesignCode.Platte_Total_BO_Schubdruck)
+            if (this.Model.Common.DesignCode == EDesignCode.ETACN ||
+                this.Model.Common.DesignCode == EDesignCode.ETACN ||
+                this.Model.Common.DesignCode == EDesignCode.ETACN)
             {
-                this.Model.Rail.RolledType = ERolledType.UndefRolledType;
+                this.Model.Rail.RolledType = default(ERolledType);
             }
         }
 
@@ -177,7 +174,8 @@ namespace VALDEZO.ViewModel
         }
 
         /// <summary>
-        /// The list is built once and reused, in the order Smooth, Toothed, NoRailProfileType.
+        /// The list is built once and reused, in the order Smooth, Toothed (the former "no profile
+        /// type" entry is Smooth).
         /// </summary>
         private ObservableCollection<ERailProfileType> RebuildProfileTypes()
         {
@@ -186,7 +184,6 @@ namespace VALDEZO.ViewModel
                 this.m_railProfileTypes = new ObservableCollection<ERailProfileType>();
                 this.m_railProfileTypes.Add(ERailProfileType.Smooth);
                 this.m_railProfileTypes.Add(ERailProfileType.Toothed);
-                this.m_railProfileTypes.Add(ERailProfileType.NoRailProfileType);
             }
             return this.m_railProfileTypes;
         }
@@ -196,11 +193,11 @@ namespace VALDEZO.ViewModel
             var model = this.Model;
             switch (((ComboBoxItemViewModel<ERailProfileType>)item).Content)
             {
-                // "No profile type" is offered only for the three plate design codes; Toothed only
-                // for Oben_Unten; Smooth for all the remaining codes.
-                case ERailProfileType.NoRailProfileType: return object.Equals(model.Common.DesignCode, EDesignCode.Platte_Platte_BO_Schubdruck) || object.Equals(model.Common.DesignCode, EDesignCode.Total_Platte_BO_Schubdruck) || object.Equals(model.Common.DesignCode, EDesignCode.Platte_Total_BO_Schubdruck);
-                case ERailProfileType.Toothed: return object.Equals(model.Common.DesignCode, EDesignCode.Oben_Unten_BO_Schubdruck);
-                default: return !object.Equals(model.Common.DesignCode, EDesignCode.Oben_Unten_BO_Schubdruck) && !object.Equals(model.Common.DesignCode, EDesignCode.Platte_Platte_BO_Schubdruck) && !object.Equals(model.Common.DesignCode, EDesignCode.Total_Platte_BO_Schubdruck) && !object.Equals(model.Common.DesignCode, EDesignCode.Platte_Total_BO_Schubdruck);
+                // Toothed only for DiBt; Smooth (which stands for "no profile type" under ETACN)
+                // for all the remaining codes.
+                case ERailProfileType.Smooth: return !object.Equals(model.Common.DesignCode, EDesignCode.DiBt);
+                case ERailProfileType.Toothed: return object.Equals(model.Common.DesignCode, EDesignCode.DiBt);
+                default: return !object.Equals(model.Common.DesignCode, EDesignCode.DiBt) && !object.Equals(model.Common.DesignCode, EDesignCode.ETACN) && !object.Equals(model.Common.DesignCode, EDesignCode.ETACN) && !object.Equals(model.Common.DesignCode, EDesignCode.ETACN);
             }
         }
 

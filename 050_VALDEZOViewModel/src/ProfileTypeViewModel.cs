@@ -9,19 +9,16 @@ namespace VALDEZO.ViewModel
 		}
 
 		/// <summary>
-		/// Maps the enum to localized labels. Both is labelled Smooth, and SerratedFirst gets a
-		/// combined label.
+		/// Maps the enum to localized labels; Toothed is labelled Serrated.
 		/// </summary>
 		protected override string getString(ERailProfileType item)
 		{
 			switch (item)
 			{
-				case ERailProfileType.Both:
+				case ERailProfileType.Smooth:
 					return Resources.RailResource.Smooth;
-				case ERailProfileType.Serrated:
+				case ERailProfileType.Toothed:
 					return Resources.RailResource.Serrated;
-				case ERailProfileType.SerratedFirst:
-					return $"{Resources.RailResource.Serrated} + {Resources.RailResource.Smooth}";
 				default:
 					return base.getString(item);
 			}

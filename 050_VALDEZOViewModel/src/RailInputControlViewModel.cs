@@ -1,5 +1,4 @@
 using FentaVan.DataModel;
-using FentaVan.Formula.Core;
 using FentaVan.WPF.Controls;
 using FentaVan.WPF.Controls.Measurement;
 using FentaVan.Windows.ViewModels;
@@ -11,7 +10,6 @@ using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
 using VALDEZO.Project.Rail;
 using VALDEZO.Services;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.ViewModel.Resources;
 using VALDEZO.Windows.Commands;
 using System;
@@ -285,7 +283,7 @@ namespace VALDEZO.ViewModel
 		{
 			get
 			{
-				if (Position.Rail.RailProfileType == ERailProfileType.Tooth)
+				if (Position.Rail.RailProfileType == ERailProfileType.Toothed)
 					return "/VALDEZO.Windows.Commands;component/Images/Rail/HotRailTooth.png";
 				return "/VALDEZO.Windows.Commands;component/Images/Rail/HotRailSmooth.png";
 			}
@@ -296,7 +294,7 @@ namespace VALDEZO.ViewModel
 		{
 			get
 			{
-				if (Position.Rail.RailProfileType == ERailProfileType.Tooth)
+				if (Position.Rail.RailProfileType == ERailProfileType.Toothed)
 					return "/VALDEZO.Windows.Commands;component/Images/Rail/ColdRailTooth.png";
 				return "/VALDEZO.Windows.Commands;component/Images/Rail/ColdRailSmooth.png";
 			}
@@ -320,7 +318,7 @@ namespace VALDEZO.ViewModel
 		{
 			// Cold-rolled profiles cannot be chosen while the additional load proof is
 			// SM1DoublePoint.
-			get { return Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.SM1DoublePoint; }
+			get { return Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading; }
 		}
 
 		[Obsolete]
@@ -433,9 +431,9 @@ namespace VALDEZO.ViewModel
 			{
 				// The fixture input is shown only for single-sided brackets under the
 				// BearingCorbelFFP design code.
-				if(Position.Common.BracketType.Equals(EFixture.SingleSided))
+				if(Position.Common.BracketType.Equals(EFixture.TOS))
 				{
-					return Position.Common.DesignCode.Equals(EDesignCode.BearingCorbelFFP);
+					return Position.Common.DesignCode.Equals(EDesignCode.ETAAUS);
 				}
 				return false;
 			}
@@ -593,9 +591,9 @@ namespace VALDEZO.ViewModel
 		#endregion
 
 
-		public ICommand GotFocusCommand { get; protected set; }
+		public System.Windows.Input.ICommand GotFocusCommand { get; protected set; }
 
-		public ICommand LostFocusCommand { get; protected set; }
+		public System.Windows.Input.ICommand LostFocusCommand { get; protected set; }
 
 		#region Double Channels
 		public string UseRailPair_Header
@@ -746,7 +744,7 @@ namespace VALDEZO.ViewModel
 				// A whole new model is in place, so every bound value is re-read from it.
 				case "IModel":
 					refreshLists();
-					m_manualhNom.IsVisible = Position.Common.DesignCode == EDesignCode.Grouting;
+					m_manualhNom.IsVisible = Position.Common.DesignCode == EDesignCode.ETAAUS;
 					m_manualhNom.IsEnabled = Position.Rail.IsManualhNom;
 					m_manualhNom.Content.Model = Position.Rail.ManualhNom;
 					firePropertyChangedEvent("ProfileType_Selected");
@@ -755,10 +753,10 @@ namespace VALDEZO.ViewModel
 					firePropertyChangedEvent("IsColdProfile_Enabled");
 					firePropertyChangedEvent("Material_Selected");
 					RailPairMargin_Value = Position.Geometry.RailPairMargin[MainLinearUnit];
-					UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DoubleSided) ? Visibility.Visible : Visibility.Collapsed;
+					UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DiBt) ? Visibility.Visible : Visibility.Collapsed;
 					// When the design code is not DoubleSided, rail pairs are switched off in the
 					// model as well as hidden.
-					UseRailPair_IsChecked = (Position.Common.DesignCode == EDesignCode.DoubleSided) ? UseRailPair_IsChecked : false;
+					UseRailPair_IsChecked = (Position.Common.DesignCode == EDesignCode.DiBt) ? UseRailPair_IsChecked : false;
 					firePropertyChangedEvent("UseRailPair_IsChecked");
 					m_railLengthOption.SelectedItem = Position.Rail.IsStandardLength;
 					firePropertyChangedEvent("RailRotation90_Value");
@@ -774,10 +772,10 @@ namespace VALDEZO.ViewModel
 					updateLength();
 					break;
 				case "Common.DesignCode":
-					m_manualhNom.IsVisible = Position.Common.DesignCode == EDesignCode.Grouting;
+					m_manualhNom.IsVisible = Position.Common.DesignCode == EDesignCode.ETAAUS;
 					refreshLists();
-					UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DoubleSided) ? Visibility.Visible : Visibility.Collapsed;
-					UseRailPair_IsChecked = (Position.Common.DesignCode == EDesignCode.DoubleSided) ? UseRailPair_IsChecked : false;
+					UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DiBt) ? Visibility.Visible : Visibility.Collapsed;
+					UseRailPair_IsChecked = (Position.Common.DesignCode == EDesignCode.DiBt) ? UseRailPair_IsChecked : false;
 					firePropertyChangedEvent(nameof(IsFixtureVisible));
 					break;
 				case "Common.BracketType":
@@ -840,7 +838,7 @@ namespace VALDEZO.ViewModel
 			if (ViewController != null)
 			{
 				m_railLengthCollection.SelectedItem = Linear.Create(Position.Rail.Length[RailLinearUnit], RailLinearUnit);
-				UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DoubleSided) ? Visibility.Visible : Visibility.Collapsed;
+				UseRailPair_Visibility = (Position.Common.DesignCode == EDesignCode.DiBt) ? Visibility.Visible : Visibility.Collapsed;
 				RailPairMargin_Value = Position.Geometry.RailPairMargin[MainLinearUnit];
 
 				FixtureThickness = Position.Reinforcement.TFix[MainLinearUnit];
@@ -985,12 +983,12 @@ namespace VALDEZO.ViewModel
 			// code is one of those listed here.
 			if (PlusService != null && PlusService.Enabled)
 			{
-				if (Position.Common.DesignCode == EDesignCode.Trapezoid ||
-					Position.Common.DesignCode == EDesignCode.BearingCorbelFFP ||
-					Position.Common.DesignCode == EDesignCode.DoubleSidedFIC ||
-					Position.Common.DesignCode == EDesignCode.BaseplateFFPIF ||
-					Position.Common.DesignCode == EDesignCode.DoubleSidedFFF ||
-					Position.Common.DesignCode == EDesignCode.Grouting
+				if (Position.Common.DesignCode == EDesignCode.ETACN ||
+					Position.Common.DesignCode == EDesignCode.ETAAUS ||
+					Position.Common.DesignCode == EDesignCode.ETACN ||
+					Position.Common.DesignCode == EDesignCode.ETACN ||
+					Position.Common.DesignCode == EDesignCode.ETACN ||
+					Position.Common.DesignCode == EDesignCode.ETAAUS
 					)
 				{
 					
@@ -1073,15 +1071,13 @@ namespace VALDEZO.ViewModel
 			{
 				switch (Position.Common.DesignCode)
 				{
-					case EDesignCode.DoubleSided:
-						result.Add(ERailProfileType.Tooth);
+					case EDesignCode.DiBt:
+						result.Add(ERailProfileType.Toothed);
 						break;
 
-					case EDesignCode.Trapezoid:
-					case EDesignCode.Grouting:
-					case EDesignCode.BaseplateFFPIF:
-					case EDesignCode.DoubleSidedFFF:
-						result.Add(ERailProfileType.Standard);
+					case EDesignCode.ETACN:
+					case EDesignCode.ETAAUS:
+						result.Add(ERailProfileType.Smooth);
 						break;
 
 					default:
@@ -1095,12 +1091,12 @@ namespace VALDEZO.ViewModel
 		{
 			ObservableCollection<ERailMaterial> result = new ObservableCollection<ERailMaterial>();
 
-			result.Add(ERailMaterial.R260);
-			result.Add(ERailMaterial.St52_3);
+			result.Add(ERailMaterial.fv);
+			result.Add(ERailMaterial.A4);
 
 			// St37_3 is left out for the DoubleSided design code.
-			if (Position.Common.DesignCode != EDesignCode.DoubleSided)
-				result.Add(ERailMaterial.St37_3);
+			if (Position.Common.DesignCode != EDesignCode.DiBt)
+				result.Add(ERailMaterial.A2);
 
 			return result;
 		}
@@ -1248,7 +1244,7 @@ namespace VALDEZO.ViewModel
 		#endregion
 
 		#region IFocusableCommandProvider
-		IFocusService IFocusableCommandProvider.FocusService
+		IFocusService FocusService
 		{
 			get
 			{

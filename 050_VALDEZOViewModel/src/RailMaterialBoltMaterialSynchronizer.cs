@@ -1,6 +1,5 @@
 using FentaVan.Extensions;
 using VALDEZO.BusinessModel;
-using VALDEZO.BusinessModel.Component;
 using VALDEZO.Contracts;
 using System;
 using System.ComponentModel;
@@ -45,19 +44,19 @@ namespace VALDEZO.ViewModel
         {
             switch (sender.ThrowIfNull("sender").SelectedItem)
             {
-                case ERailMaterial.Material16Mo3: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
+                case ERailMaterial.D4: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
                     // Q_T and BLANK are both accepted for 16Mo3; only any other bolt material is
                     // replaced by Q_T.
-                    setBoltMaterialIfNot(EBoltMaterial.Q_T, EBoltMaterial.Q_T, EBoltMaterial.BLANK);
+                    setBoltMaterialIfNot(EBoltMaterial.A2, EBoltMaterial.A2, EBoltMaterial.None);
                     break;
-                case ERailMaterial.MaterialSchmideberg: // Für Rail Schmideberg werden die 6D Schrauben zur Auswahl gestellt
-                    setBoltMaterialIfNot(EBoltMaterial.Material6D, EBoltMaterial.Material6D);
+                case ERailMaterial.A2: // Für Rail Schmideberg werden die 6D Schrauben zur Auswahl gestellt
+                    setBoltMaterialIfNot(EBoltMaterial.A4, EBoltMaterial.A4);
                     break;
-                case ERailMaterial.MaterialCrossley: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
-                    setBoltMaterialIfNot(EBoltMaterial.Material4_6_ZE, EBoltMaterial.Material4_6_ZE);
+                case ERailMaterial.HCR: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
+                    setBoltMaterialIfNot(EBoltMaterial.GV, EBoltMaterial.GV);
                     break;
-                case ERailMaterial.MaterialCrossleySpecial: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
-                    setBoltMaterialIfNot(EBoltMaterial._13Mo4, EBoltMaterial._13Mo4);
+                case ERailMaterial.A4: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
+                    setBoltMaterialIfNot(EBoltMaterial.HCR, EBoltMaterial.HCR);
                     break;
             }
         }

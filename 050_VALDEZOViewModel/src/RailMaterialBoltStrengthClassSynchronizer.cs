@@ -1,6 +1,5 @@
 using FentaVan.Extensions;
 using VALDEZO.BusinessModel;
-using VALDEZO.BusinessModel.Component;
 using VALDEZO.Contracts;
 using System;
 using System.ComponentModel;
@@ -43,16 +42,16 @@ namespace VALDEZO.ViewModel
         {
             switch (sender.ThrowIfNull("sender").SelectedItem)
             {
-                case ERailMaterial.Material16Mo3: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
+                case ERailMaterial.D4: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
                     // Rail8 counts as acceptable next to Q_T, so it is not replaced.
-                    setBoltStrengthClassIfNot(EBoltStrengthClass.Q_T, EBoltStrengthClass.Q_T, EBoltStrengthClass.Rail8);
+                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8);
                     break;
-                case ERailMaterial.MaterialCrossley: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
+                case ERailMaterial.HCR: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
                     // G520 is also accepted for Crossley; any other class becomes G460.
-                    setBoltStrengthClassIfNot(EBoltStrengthClass.G460, EBoltStrengthClass.G460, EBoltStrengthClass.G520);
+                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSC4_6, EBoltStrengthClass.BSC4_6, EBoltStrengthClass.BSC8_8);
                     break;
-                case ERailMaterial.MaterialCrossleySpecial: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
-                    setBoltStrengthClassIfNot(EBoltStrengthClass.G570, EBoltStrengthClass.G570);
+                case ERailMaterial.A4: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
+                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8);
                     break;
             }
         }

@@ -337,10 +337,10 @@ namespace VALDEZO.ViewModel
             set { SetValue(MainLinearUnitProperty, value); }
         }
 
-        public bool IsDesignLoad => Position.Loads.LoadType == ELoadType.DesignLoad;
-        public bool IsCharacteristicLoad => Position.Loads.LoadType == ELoadType.CharacteristicLoad;
+        public bool IsDesignLoad => Position.Loads.LoadType == ELoadType.design;
+        public bool IsCharacteristicLoad => Position.Loads.LoadType == ELoadType.characteristic;
 
-        public bool IsDelta_N_Visible => Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.True;
+        public bool IsDelta_N_Visible => Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading;
 
         /// <summary>
         /// Shear and horizontal normal fields show only without a rail pair, and only for the

@@ -53,12 +53,12 @@ namespace VALDEZO.ViewModel
 
         public string Window_Header
         {
-            get { return SplashScreenResource.DalnonoChannelVALDEZO; }
+            get { return VALDEZO.ViewModel.Resources.SplashScreenResource.DalnonoChannelVALDEZO; }
         }
 
         public string Start_Description
         {
-            get { return SplashScreenResource.Start; }
+            get { return VALDEZO.ViewModel.Resources.SplashScreenResource.Start; }
         }
 
         public int SelectedCountryIndex

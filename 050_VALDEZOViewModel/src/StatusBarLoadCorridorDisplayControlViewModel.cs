@@ -38,11 +38,11 @@ namespace VALDEZO.ViewModel
                 ELoadCorridorType type = Position.Loads.LoadCorridor.LoadCorridorType;
                 // A linear corridor shows "0" for both values, and a "Load" corridor shows "..."
                 // for the maximum shift. Only other corridor types read the stored values.
-                if (type == ELoadCorridorType.Linear)
+                if (type == ELoadCorridorType.DefinedAdjustment)
                 {
                     return "0";
                 }
-                else if (type == ELoadCorridorType.Load)
+                else if (type == ELoadCorridorType.FullVariability)
                 {
                     return "...";
                 }
@@ -56,11 +56,11 @@ namespace VALDEZO.ViewModel
             get
             {
                 ELoadCorridorType type = Position.Loads.LoadCorridor.LoadCorridorType;
-                if (type == ELoadCorridorType.Linear)
+                if (type == ELoadCorridorType.DefinedAdjustment)
                 {
                     return "0";
                 }
-                else if (type == ELoadCorridorType.Load)
+                else if (type == ELoadCorridorType.FullVariability)
                 {
                     // For a "Load" corridor the interval is fixed at 10 mm, converted to the main
                     // unit; for example, 10 mm is shown as 1 when the unit is cm.

@@ -6,7 +6,6 @@ using System.Windows.Media;
 using VALDEZO.Contracts;
 using System.Linq;
 using SellaVia.Measurement;
-using VALDEZO.ViewModel.Contracts;
 using FentaVan.Extensions;
 using SellaVia.Common;
 
@@ -430,7 +429,7 @@ namespace VALDEZO.ViewModel
             {
                 // A new model and a change of the common design code both change the design code
                 // text.
-                case nameof(ViewController.IModel):
+                case "IModel":
                     firePropertyChangedEvent(nameof(this.DesignCode));
                     break;
                 case "Common.DesignCode":
@@ -444,7 +443,7 @@ namespace VALDEZO.ViewModel
         {
             IPlusService ipservice = (IPlusService)sender;
 
-            if (e.PropertyName == nameof(ipservice.IsActive))
+            if (e.PropertyName == "IsActive")
             {
                 // The event is filtered on IsActive but the value is read from Enabled; both name
                 // and background follow Enabled.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Windows.Input;
 using SellaVia.Common;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.Windows.Commands;
 
 namespace VALDEZO.ViewModel
@@ -30,9 +29,9 @@ namespace VALDEZO.ViewModel
         #region public properties
 
 
-        public ICommand UndoCommand { get; private set; }
+        public System.Windows.Input.ICommand UndoCommand { get; private set; }
 
-        public ICommand RedoCommand { get; private set; }
+        public System.Windows.Input.ICommand RedoCommand { get; private set; }
 
         /// <summary>
         /// Gets one of <see cref="IReadOnlyMemory"/> object to be used for undo operations.

@@ -12,7 +12,7 @@ namespace VALDEZO.ViewModel
     public abstract class ViewControllerAttachedViewModel : ViewModelBase, IView
     {
         protected static readonly DependencyPropertyKey ViewControllerKey
-            = AHTAObject.RegisterReadOnly<IViewController, ViewControllerAttachedViewModel>("ViewController", null, OnPropertyChanged);
+            = AHTAObject.RegisterReadOnly<VALDEZO.Contracts.IViewController, ViewControllerAttachedViewModel>("ViewController", null, OnPropertyChanged);
 
         public static readonly DependencyProperty ViewControllerProperty
             = ViewControllerKey.DependencyProperty;
@@ -26,10 +26,10 @@ namespace VALDEZO.ViewModel
                 this.ViewController = base.ViewController;
         }
 
-        public override IViewController ViewController
+        public override VALDEZO.Contracts.IViewController ViewController
         {
-            get { return GetValue<IViewController>(ViewControllerProperty); }
-            protected set { SetValue<IViewController>(ViewControllerKey, value); }
+            get { return GetValue<VALDEZO.Contracts.IViewController>(ViewControllerProperty); }
+            protected set { SetValue<VALDEZO.Contracts.IViewController>(ViewControllerKey, value); }
         }
 
         public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -45,11 +45,11 @@ namespace VALDEZO.ViewModel
             {
                 // Detaching from the old controller before attaching to the new one keeps this
                 // instance registered with at most one controller.
-                if ((IViewController)args.OldValue != null)
-                    ((IViewController)args.OldValue).Detach(this);
+                if ((VALDEZO.Contracts.IViewController)args.OldValue != null)
+                    ((VALDEZO.Contracts.IViewController)args.OldValue).Detach(this);
 
-                if ((IViewController)args.NewValue != null)
-                    ((IViewController)args.NewValue).Attach(this);
+                if ((VALDEZO.Contracts.IViewController)args.NewValue != null)
+                    ((VALDEZO.Contracts.IViewController)args.NewValue).Attach(this);
             }
 
             base.OnPropertyChanged(args);

@@ -16,7 +16,7 @@ namespace VALDEZO.ViewModel
     /// Base view model: raises PropertyChanged for dependency property changes and looks up
     /// application services.
     /// </summary>
-    public abstract class ViewModelBase : AHTAObject, IViewModel
+    public abstract class ViewModelBase : AHTAObject, IViewModel, INotifyPropertyChanged
     {
         public event PropertyChangedEventHandler PropertyChanged;
         public event EventHandler Update;

@@ -28,6 +28,20 @@ namespace FentaVan.Bindings
         /// but calling <see cref="IBindingNode" />.<see cref="IBindingNode.ForceTargetUpdate()"/> 
         /// will trigger an update.
         /// </summary>
-        Manual
+        Manual,
+
+
+        /// <summary>
+        /// Like <see cref="Manual"/>: the target is written only when 
+        /// <see cref="IBindingNode" />.<see cref="IBindingNode.ForceTargetUpdate()"/> is called.
+        /// </summary>
+        OnTargetUpdated,
+
+
+        /// <summary>
+        /// The target is written once when the node enters this mode, and afterwards only by
+        /// <see cref="IBindingNode" />.<see cref="IBindingNode.ForceTargetUpdate()"/>.
+        /// </summary>
+        OneTime
     }
 }

@@ -12,5 +12,13 @@ namespace FentaVan.Extensions
         {
             return Math.Round(value / factor, MidpointRounding.AwayFromZero) * factor;
         }
+
+        /// <summary>
+        /// False for NaN, which stands for a value not set (e.g. an automatic bolt diameter).
+        /// </summary>
+        public static bool IsDefined(this double value)
+        {
+            return !double.IsNaN(value);
+        }
     }
 }

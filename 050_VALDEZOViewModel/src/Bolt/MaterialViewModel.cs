@@ -23,10 +23,10 @@ namespace VALDEZO.ViewModel.Bolt
         {
             switch (item)
             {
-                case EBoltMaterial.ZincCoated:
+                case EBoltMaterial.GV:
                     return MaterialResource.ZincCoated;
 
-                case EBoltMaterial.GalvanisedHotDip:
+                case EBoltMaterial.FV:
                     // Shares the ZincCoated label, so the two entries cannot be told apart in the
                     // list.
                     return MaterialResource.ZincCoated;

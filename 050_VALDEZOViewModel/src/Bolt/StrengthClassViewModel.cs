@@ -24,19 +24,19 @@ namespace VALDEZO.ViewModel.Bolt
         {
             switch (item)
             {
-                case EBoltStrengthClass.HotDip_46:
+                case EBoltStrengthClass.BSC4_6:
                     return BoltResource.Steel46;
 
-                case EBoltStrengthClass.HotDip_88:
+                case EBoltStrengthClass.BSC8_8:
                     return BoltResource.Steel88;
 
-                case EBoltStrengthClass.Stainless_50:
+                case EBoltStrengthClass.BSCA4_50:
                     return BoltResource.StainlessSteel50;
 
-                case EBoltStrengthClass.Stainless_70:
+                case EBoltStrengthClass.BSCA4_70:
                     return BoltResource.StainlessSteel70;
 
-                case EBoltStrengthClass.Stainless_HCR_50:
+                case EBoltStrengthClass.BSCHCR_50:
                     return BoltResource.StainlessSteelHCR50;
 
                 default:

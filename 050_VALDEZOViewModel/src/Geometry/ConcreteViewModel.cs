@@ -8,7 +8,7 @@ namespace VALDEZO.ViewModel.Geometry
     /// Holds thickness, edge distances and back cover, each shown with a localized description. The
     /// measurement model and focus provider are injected later by GeometryFactory.
     /// </summary>
-    public class ConcreteViewModel : AbstractControlViewModel
+    public class ConcreteViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel
     {
         private readonly DescribableContentViewModel<double> m_componentThickness;
         private readonly DescribableContentViewModel<ConcreteEdgeDistancesViewModel> m_edgeDistances;

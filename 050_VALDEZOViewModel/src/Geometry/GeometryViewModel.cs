@@ -6,7 +6,7 @@ using System.Linq.Expressions;
 
 namespace VALDEZO.ViewModel.Geometry
 {
-    public class GeometryViewModel : AbstractControlViewModel, IViewModel
+    public class GeometryViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel, VALDEZO.Contracts.IViewModel
     {
         private readonly DescribableContentViewModel<ConcreteViewModel> m_concrete;
 

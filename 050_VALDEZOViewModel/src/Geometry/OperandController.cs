@@ -99,7 +99,7 @@ namespace VALDEZO.ViewModel.Geometry
 
                     // Under these two design codes the edge labels read as a formula, e1 = E1 - x
                     // and e2 = E2 - x. Every other code shows the plain E1 and E2 names.
-                    if (position.Common.DesignCode == EDesignCode.AS_3600_2009 || position.Common.DesignCode == EDesignCode.AS_5100_5_2017)
+                    if (position.Common.DesignCode == EDesignCode.EOTAAUS || position.Common.DesignCode == EDesignCode.EOTAAUS)
                     {
                         viewModel.E1.Operand = new Operation()
                         {

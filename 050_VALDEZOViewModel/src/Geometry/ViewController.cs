@@ -189,9 +189,9 @@ namespace VALDEZO.ViewModel.Geometry
             // thickness is allowed.
             switch (positionProvider.Model.Common.BracketType)
             {
-                case EFixture.Edge:
-                case EFixture.Top:
-                case EFixture.Combination:
+                case EFixture.TOS_Top:
+                case EFixture.TOS_Bottom:
+                case EFixture.TOS:
                     // For these fixtures c11 is always active and c12 always inactive, and neither
                     // can be toggled.
                     concreteEdgeDistancesViewModel.C11.IsEnabled = false;
@@ -208,7 +208,7 @@ namespace VALDEZO.ViewModel.Geometry
                     }
                     break;
 
-                case EFixture.Invisible:
+                case EFixture.None:
                     // Invisible fixtures force both c11 and c12 active and offer the infinity
                     // button for thickness.
                     concreteEdgeDistancesViewModel.C11.IsEnabled = false;
@@ -218,7 +218,7 @@ namespace VALDEZO.ViewModel.Geometry
                     concreteViewModel.InfinityButton.IsVisible = true;
                     break;
 
-                case EFixture.General:
+                case EFixture.FOS:
                 default:
                     // General and unknown fixtures let the user toggle c11 and c12, starting from
                     // the model's flags.

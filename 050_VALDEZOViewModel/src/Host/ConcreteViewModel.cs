@@ -8,11 +8,7 @@ using VALDEZO.Contracts;
 using VALDEZO.Windows.Commands;
 using VALDEZO.Project.Rail;
 using FentaVan.Bindings;
-using VALDEZO.ViewModel.Contracts;
-using VALDEZO.Windows.Commands.ApplicationCommands;
-using VALDEZO.ViewModel.Configurations;
 using FentaVan.Extensions;
-using VALDEZO.ViewModel.Configurations.Helper;
 using SellaVia.WPF.Controlls;
 using System.Windows.Controls;
 using SellaVia.Common;
@@ -32,7 +28,7 @@ namespace VALDEZO.ViewModel.Host
         /// <summary>
         /// Used design code
         /// </summary>
-        private EDesignCode m_designCode = EDesignCode.None;
+        private EDesignCode m_designCode = default(EDesignCode);
 
         /// <summary>
         /// Concrete Name
@@ -253,16 +249,16 @@ namespace VALDEZO.ViewModel.Host
 
             switch (item)
             {
-                case EConcreteEdgeFailureType.CalculationReinforcement:
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
                     return ReinforcementResource.CalculationReinforcement;
-                case EConcreteEdgeFailureType.StraightEdge:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     // Every design code other than MethodICC, including None, gets the non-ICC
                     // label.
-                    return DesignCode != EDesignCode.MethodICC ? ReinforcementResource.StraightEdge : ReinforcementResource.StraightEdgeICC;
-                case EConcreteEdgeFailureType.WithoutReinforcement:
-                    return DesignCode != EDesignCode.MethodICC ? ReinforcementResource.WithoutReinforcement : ReinforcementResource.WithoutReinforcementICC;
-                case EConcreteEdgeFailureType.Stirrups:
-                    return DesignCode != EDesignCode.MethodICC ? ReinforcementResource.Stirrups : ReinforcementResource.StirrupsICC;
+                    return DesignCode != EDesignCode.ICC ? ReinforcementResource.StraightEdge : ReinforcementResource.StraightEdgeICC;
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
+                    return DesignCode != EDesignCode.ICC ? ReinforcementResource.WithoutReinforcement : ReinforcementResource.WithoutReinforcementICC;
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
+                    return DesignCode != EDesignCode.ICC ? ReinforcementResource.Stirrups : ReinforcementResource.StirrupsICC;
                 // A value outside the four listed cases throws an ArgumentException, so any new
                 // enum member has to be given a case here before it can be shown in the combo box.
                 default:

@@ -7,10 +7,8 @@ using SellaVia.Measurement;
 using SellaVia.WPF.Controlls;
 using VALDEZO.BusinessModel;
 using VALDEZO.BusinessModel.Synchronisation;
-using VALDEZO.BusinessModel.Validators;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
-using VALDEZO.ViewModel.Measurement;
 using VALDEZO.ViewModel.Reinforcement;
 using System;
 using System.Collections.Generic;
@@ -86,22 +84,22 @@ namespace VALDEZO.ViewModel.Host
                     Input = new ReinforcementOptionViewModel()
                     {
                         Items = GetItemsForReinforcementEota(ECrackedConcreteType.Cracked),
-                        DesignCode = EDesignCode.SIA
+                        DesignCode = EDesignCode.ETAD
                     }
                 };
             m_varNameService = ApplicationServices.getService<IVarNameService>();
 
             // The position provider and all bindings are created only outside the designer, so in
             // design mode m_positionProvider stays null.
-            if (!IsDesignMode)
+            if (!ViewModelBase.IsDesignMode)
             {
-                var viewController = ApplicationServices.getService<IViewController>();
+                var viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
                 m_positionProvider = new PositionProvider(viewController);
                 m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.CrackedConcrete, () => ConcreteCondition.SelectedItem, ECrackedConcreteType.Cracked);
-                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.EdgeReinforcement, () => m_edgeReinforcementType.SelectedItem, EEdgeReinforcementType.Normal);
+                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.EdgeReinforcement, () => m_edgeReinforcementType.SelectedItem, EEdgeReinforcementType.normal);
                 m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.IsReinforcedConcrete, () => m_reinforcedConcrete.SelectedItem, false);
-                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteWeight, () => ConcreteWeight.SelectedItem, EConcreteWeight.NormalWeightConcrete);
-                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteWeightLight, () => ConcreteWeightLight.SelectedItem, EConcreteWeightLight.AllLightweight);
+                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteWeight, () => ConcreteWeight.SelectedItem, EConcreteWeight.Normal);
+                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteWeightLight, () => ConcreteWeightLight.SelectedItem, EConcreteWeightLight.AllLightWeight);
                 m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ModificationFactorLambda, () => Lambda.Content.Value, 0.0);
 
                 // When the lightweight type changes, the model lambda is rewritten from it. For
@@ -117,7 +115,7 @@ namespace VALDEZO.ViewModel.Host
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Material.ConcreteWeight,
                     () => m_positionProvider.Model.Material.ModificationFactorLambda,
                     modeldata =>
-                        modeldata == EConcreteWeight.NormalWeightConcrete ?
+                        modeldata == EConcreteWeight.Normal ?
                         1.0 :
                         ConvertConcreteWeightLightToLambda(m_positionProvider.Model.Material.ConcreteWeightLight), 0.0
                 );
@@ -127,22 +125,22 @@ namespace VALDEZO.ViewModel.Host
                 // whatever edge failure type the model held.
                 m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteEdgeFailureType,
                     () => AdditionalReinforcementY.IsChecked,
-                    modelData => modelData == EConcreteEdgeFailureType.Y90,
-                    viewModelData => viewModelData ? EConcreteEdgeFailureType.Y90 : EConcreteEdgeFailureType.None,
+                    modelData => modelData == EConcreteEdgeFailureType.CrackedConcreteAndReinforcement,
+                    viewModelData => viewModelData ? EConcreteEdgeFailureType.CrackedConcreteAndReinforcement : EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement,
                     false);
                 // Uncracked concrete offers only None. Cracked concrete also offers X90 and XY90.
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Material.CrackedConcrete, () => ReinforcementOptionsEota.Input.Items, GetItemsForReinforcementEota);
-                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteAllEdgeFailureType, () => ReinforcementOptionsEota.Input.SelectedItem, EConcreteEdgeFailureType.None);
+                m_bindings.AddTwoWay(() => m_positionProvider.Model.Material.ConcreteAllEdgeFailureType, () => ReinforcementOptionsEota.Input.SelectedItem, EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement);
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode,
                                      () => m_edgeReinforcementType.IsVisible,
                                      modelData =>
                                      {
                                          switch (modelData)
                                          {
-                                             case EDesignCode.DINFB:
-                                             case EDesignCode.SIA:
-                                             case EDesignCode.DINMV5:
-                                             case EDesignCode.EN:
+                                             case EDesignCode.DiBt:
+                                             case EDesignCode.ETAD:
+                                             case EDesignCode.ETACN:
+                                             case EDesignCode.EOTA:
                                                  return true;
 
                                              default:
@@ -152,19 +150,19 @@ namespace VALDEZO.ViewModel.Host
 
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode,
                                      () => m_reinforcedConcrete.IsVisible,
-                                     modelData => modelData == EDesignCode.AISC);
+                                     modelData => modelData == EDesignCode.ICC);
 
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode,
                                      () => m_materialInput.ConcreteInput.Model.ConcreteSelection.IsConcreteUnitVisible,
-                                     modelData => modelData == EDesignCode.EC || modelData == EDesignCode.EN);
+                                     modelData => modelData == EDesignCode.ICC || modelData == EDesignCode.EOTA);
 
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode,
                                     () => m_materialInput.ConcreteInput.Model.ConcreteSelection.IsConcreteUnitVisible,
-                                    modelData => modelData == EDesignCode.EC || modelData == EDesignCode.EN);
+                                    modelData => modelData == EDesignCode.ICC || modelData == EDesignCode.EOTA);
 
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode,
                                     () => ConcreteWeight.IsVisible,
-                                    modelData => modelData == EDesignCode.EC);
+                                    modelData => modelData == EDesignCode.ICC);
 
                 // The lightweight selector needs two conditions: the weight combo must be visible
                 // and lightweight must be selected. Each of the two bindings fires on one of these
@@ -172,11 +170,11 @@ namespace VALDEZO.ViewModel.Host
                 // either source updates the visibility.
                 m_bindings.AddOneWay(() => ConcreteWeight.IsVisible,
                                      () => ConcreteWeightLight.IsVisible,
-                                     modelData => modelData && ConcreteWeight.SelectedItem == EConcreteWeight.LightWeightConcrete);
+                                     modelData => modelData && ConcreteWeight.SelectedItem == EConcreteWeight.Light);
 
                 m_bindings.AddOneWay(() => ConcreteWeight.SelectedItem,
                                      () => ConcreteWeightLight.IsVisible,
-                                     modelData => modelData == EConcreteWeight.LightWeightConcrete && ConcreteWeight.IsVisible);
+                                     modelData => modelData == EConcreteWeight.Light && ConcreteWeight.IsVisible);
 
                 // The visibility of the header and the content is tied both ways to
                 // Lambda.IsVisible, so hiding the input hides both parts.
@@ -189,48 +187,48 @@ namespace VALDEZO.ViewModel.Host
                 // triggers an update.
                 m_bindings.AddOneWay(() => ConcreteWeight.IsVisible,
                                      () => Lambda.IsVisible,
-                                     modelData => modelData && ConcreteWeight.SelectedItem == EConcreteWeight.LightWeightConcrete, false);
+                                     modelData => modelData && ConcreteWeight.SelectedItem == EConcreteWeight.Light, false);
 
                 m_bindings.AddOneWay(() => ConcreteWeight.SelectedItem,
                                      () => Lambda.IsVisible,
-                                     modelData => modelData == EConcreteWeight.LightWeightConcrete && ConcreteWeight.IsVisible, false);
+                                     modelData => modelData == EConcreteWeight.Light && ConcreteWeight.IsVisible, false);
 
                 // Lambda can be edited only for UserDefined. The fixed factors of the other
                 // lightweight types are shown read-only.
                 m_bindings.AddOneWay(() => ConcreteWeightLight.SelectedItem,
                                      () => Lambda.Content.IsEnabled,
-                                     modelData => modelData == EConcreteWeightLight.UserDefined, false);
+                                     modelData => modelData == EConcreteWeightLight.Userdefined, false);
                 // The Y-direction supplementary reinforcement checkbox appears only for SIA or EN
                 // with cracked concrete. This binding reacts to the design code, and the next one
                 // reacts to the concrete condition.
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode, () => AdditionalReinforcementY.IsVisible, modelData =>
                 {
                     return
-                    (modelData == EDesignCode.SIA || modelData == EDesignCode.EN) &&
+                    (modelData == EDesignCode.ETAD || modelData == EDesignCode.EOTA) &&
                     ConcreteCondition.SelectedItem == ECrackedConcreteType.Cracked;
                 }, false);
 
                 m_bindings.AddOneWay(() => ConcreteCondition.SelectedItem, () => AdditionalReinforcementY.IsVisible, modelData =>
                 {
                     return
-                    (m_positionProvider.Model.Common.DesignCode == EDesignCode.SIA || m_positionProvider.Model.Common.DesignCode == EDesignCode.EN) &&
+                    (m_positionProvider.Model.Common.DesignCode == EDesignCode.ETAD || m_positionProvider.Model.Common.DesignCode == EDesignCode.EOTA) &&
                     modelData == ECrackedConcreteType.Cracked;
                 }, false);
 
                 // The concrete condition can be changed only when the loading is not Normal.
                 m_bindings.AddOneWay(() => m_positionProvider.Model.Common.Loading.Loading, () => ConcreteCondition.IsEnabled, modelData =>
                 {
-                    return modelData != ELoading.Normal;
+                    return modelData != ELoading.Static;
                 });
 
-                m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode, () => ReinforcementOptionsEota.IsVisible, modelData => modelData == EDesignCode.SIA || modelData == EDesignCode.EN, false);
+                m_bindings.AddOneWay(() => m_positionProvider.Model.Common.DesignCode, () => ReinforcementOptionsEota.IsVisible, modelData => modelData == EDesignCode.ETAD || modelData == EDesignCode.EOTA, false);
 
                 // The concrete label unit depends on the design code: EC shows psi, and every
                 // other code shows MPa.
                 m_bindings.AddOneWay(
                     () => m_positionProvider.Model.Common.DesignCode,
                     () => m_materialInput.ConcreteInput.Model.ConcreteSelection.ConcreteUnit,
-                    modelData => modelData == EDesignCode.EC ? $"{m_varNameService["Material.Concrete"]}[{Distributedload.psi.Symbol}]" : $"{m_varNameService["Material.Concrete"]}[{Distributedload.MPa.Symbol}]"
+                    modelData => modelData == EDesignCode.ICC ? $"{m_varNameService["Material.Concrete"]}[{Distributedload.psi.Symbol}]" : $"{m_varNameService["Material.Concrete"]}[{Distributedload.MPa.Symbol}]"
                 );
 
                 // This forces every binding registered so far to push its model value to the view.
@@ -381,7 +379,7 @@ namespace VALDEZO.ViewModel.Host
                 case ECrackedConcreteType.Cracked:
                     return Resources.MaterialResource.CrackedConcrete;
 
-                case ECrackedConcreteType.Uncracked:
+                case ECrackedConcreteType.NonCracked:
                     return Resources.MaterialResource.UncrackedConcrete;
 
                 default:
@@ -393,10 +391,10 @@ namespace VALDEZO.ViewModel.Host
         {
             switch (type)
             {
-                case EEdgeReinforcementType.Normal:
+                case EEdgeReinforcementType.normal:
                     return Resources.ReinforcementResource.NormalReinforcement;
 
-                case EEdgeReinforcementType.Dense:
+                case EEdgeReinforcementType.compact:
                     return Resources.ReinforcementResource.DenseReinforcement;
 
                 default:
@@ -412,10 +410,10 @@ namespace VALDEZO.ViewModel.Host
         {
             switch (value)
             {
-                case EConcreteWeight.NormalWeightConcrete:
+                case EConcreteWeight.Normal:
                     return Resources.MaterialResource.NormalweightConcrete;
 
-                case EConcreteWeight.LightWeightConcrete:
+                case EConcreteWeight.Light:
                     return Resources.MaterialResource.LightweightConcrete;
 
                 default:
@@ -427,13 +425,13 @@ namespace VALDEZO.ViewModel.Host
         {
             switch (value)
             {
-                case EConcreteWeightLight.AllLightweight:
+                case EConcreteWeightLight.AllLightWeight:
                     return Resources.MaterialResource.AllLightweight;
 
-                case EConcreteWeightLight.SandLightweight:
+                case EConcreteWeightLight.SandLightWeight:
                     return Resources.MaterialResource.SandLightweight;
 
-                case EConcreteWeightLight.UserDefined:
+                case EConcreteWeightLight.Userdefined:
                     return Resources.MaterialResource.UserDefined;
 
                 default:
@@ -450,12 +448,12 @@ namespace VALDEZO.ViewModel.Host
         {
             switch (value)
             {
-                case EConcreteWeightLight.AllLightweight:
+                case EConcreteWeightLight.AllLightWeight:
                     return 0.75;
 
-                case EConcreteWeightLight.SandLightweight:
+                case EConcreteWeightLight.SandLightWeight:
                     return 0.85;
-                case EConcreteWeightLight.UserDefined:
+                case EConcreteWeightLight.Userdefined:
                     return m_positionProvider.Model.Material.ModificationFactorLambda;
                 default:
                     throw new ArgumentException("Ungültiger Enumwert", nameof(value));
@@ -468,11 +466,11 @@ namespace VALDEZO.ViewModel.Host
         /// </summary>
         private IEnumerable<EConcreteEdgeFailureType> GetItemsForReinforcementEota(ECrackedConcreteType concreteCondition)
         {
-            if (concreteCondition == ECrackedConcreteType.Uncracked)
+            if (concreteCondition == ECrackedConcreteType.NonCracked)
             {
-                return new[] { EConcreteEdgeFailureType.None };
+                return new[] { EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement };
             }
-            return new[] { EConcreteEdgeFailureType.None, EConcreteEdgeFailureType.X90, EConcreteEdgeFailureType.XY90 };
+            return new[] { EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement, EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance, EConcreteEdgeFailureType.CalculatedReinforcement };
         }
 
         #endregion Private Methods

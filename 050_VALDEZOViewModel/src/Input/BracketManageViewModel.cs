@@ -18,7 +18,7 @@ namespace VALDEZO.ViewModel.Input
 	/// Manages the brackets of a structure: add a bracket of the chosen type, copy or remove one,
 	/// and pick one from a numbered list.
 	/// </summary>
-	public class BracketManageViewModel : AbstractControlViewModel
+	public class BracketManageViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel
 	{
 		/// <summary>
 		/// Path to ADD-Image

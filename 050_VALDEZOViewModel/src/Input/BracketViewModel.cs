@@ -1,31 +1,15 @@
-using FentaVan.Bindings.Contracts;
 using FentaVan.Bindings.Managers;
 using FentaVan.Extensions;
-using FentaVan.Extensions.Contracts;
 using FentaVan.Formula;
 using FentaVan.Windows.ViewModels;
 using SellaVia.Data.WPF;
 using SellaVia.Measurement;
 using SellaVia.WPF.Controlls;
 using VALDEZO.BusinessModel;
-using VALDEZO.BusinessModel.Model.Alignment;
-using VALDEZO.BusinessModel.Model.Anchor;
-using VALDEZO.BusinessModel.Model.Channel;
-using VALDEZO.BusinessModel.Model.Feedback;
-using VALDEZO.BusinessModel.Model.Geometry;
-using VALDEZO.BusinessModel.Model.IccBolt;
-using VALDEZO.BusinessModel.Model.Loads;
-using VALDEZO.BusinessModel.Model.Settings;
 using VALDEZO.BusinessModel.Synchronisation;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
-using VALDEZO.ViewModel.Customer;
-using VALDEZO.ViewModel.Input.Contracts;
-using VALDEZO.ViewModel.Products;
 using VALDEZO.ViewModel.Resources;
-using VALDEZO.Windows.Controls.Controllers;
-using VALDEZO.Windows.Structure.Controllers;
-using VALDEZO.Windows.Structure.ViewModels.Converter;
 using Microsoft.Win32;
 using System;
 using System.Collections;
@@ -52,11 +36,11 @@ namespace VALDEZO.ViewModel.Input
     /// Specific fixtures offered for the channel-type brackets (top, bottom and cantilever
     /// channel).
     /// </summary>
-    private readonly EFixture[] m_tosFixtures = new EFixture[] { EFixture.TopFlange, EFixture.TopWeb };
+    private readonly EFixture[] m_tosFixtures = new EFixture[] { EFixture.TOS_Top, EFixture.TOS_Bottom };
     /// <summary>
     /// Specific fixtures offered for a front-face bracket.
     /// </summary>
-    private readonly EFixture[] m_fosFixtures = new EFixture[] { EFixture.FrontFace, };
+    private readonly EFixture[] m_fosFixtures = new EFixture[] { EFixture.FOS, };
 
     private readonly LocalizationBindingManager m_bindings;
     private readonly CultureChangeController m_cultureChangeController;
@@ -209,17 +193,17 @@ namespace VALDEZO.ViewModel.Input
     {
       switch (bracketTypeCommon)
       {
-        case EFixture.ThroughBolt:
+        case EFixture.None:
         {
           return Enumerable.Empty<EFixture>();
         }
-        case EFixture.FrontFace:
+        case EFixture.FOS:
         {
           return m_fosFixtures;
         }
-        case EFixture.TopChannel:
-        case EFixture.BottomChannel:
-        case EFixture.CantileverChannel:
+        case EFixture.TOS_Top:
+        case EFixture.TOS_Bottom:
+        case EFixture.TOS:
         {
           return m_tosFixtures;
         }
@@ -243,11 +227,11 @@ namespace VALDEZO.ViewModel.Input
     {
       switch (type)
       {
-        case EFixture.TopChannel:
+        case EFixture.TOS_Top:
           {
             return Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
           }
-        case EFixture.BottomChannel:
+        case EFixture.TOS_Bottom:
           {
             return -Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
           }
@@ -265,11 +249,11 @@ namespace VALDEZO.ViewModel.Input
     {
       switch (type)
       {
-        case EFixture.TopChannel:
+        case EFixture.TOS_Top:
           {
             return Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
           }
-        case EFixture.BottomChannel:
+        case EFixture.TOS_Bottom:
           {
             return -Manage.BracketSelector.SelectedItem.Model.Geometry.Height.ValueSI;
           }
@@ -394,7 +378,7 @@ namespace VALDEZO.ViewModel.Input
       // Each step uses a null-conditional access, so a missing provider, model or common section
       // falls back to the general loads header. Only the Icc design code gets the Icc-specific
       // header.
-      return (PositionProvider?.Model?.Common?.DesignCode == EDesignCode.Icc)
+      return (PositionProvider?.Model?.Common?.DesignCode == EDesignCode.ICC)
         ? LoadResource.LoadsHeaderIcc
         : LoadResource.LoadsHeader;
     }

@@ -98,9 +98,9 @@ namespace VALDEZO.ViewModel.Loads
             return new ObservableCollection<EAdditionalLoadProof>()
             {
                 EAdditionalLoadProof.None,
-                EAdditionalLoadProof.Tension,
-                EAdditionalLoadProof.ShearEdge,
-                EAdditionalLoadProof.ShearMembrane
+                EAdditionalLoadProof.FatigueLoading,
+                EAdditionalLoadProof.FireExposureR60,
+                EAdditionalLoadProof.FireExposureR90
             };
         }
         #endregion

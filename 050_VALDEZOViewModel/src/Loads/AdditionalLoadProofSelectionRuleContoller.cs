@@ -65,8 +65,8 @@ namespace VALDEZO.ViewModel.Loads {
 
         private void OnAdditionalLoadProofChanged(IPosition sender, PropertyChangedEventArgs args) {            
             // Only Fatigue clears the load type; FireAndFatigue leaves it unchanged.
-            if(sender.Loads.AdditionalLoadProof == EAdditionalLoadProof.Fatigue) {                
-                sender.Loads.LoadType = ELoadType.None;
+            if(sender.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading) {                
+                sender.Loads.LoadType = ELoadType.characteristic;
             }            
         }        
     }

@@ -17,11 +17,11 @@ namespace VALDEZO.ViewModel.Loads {
         /// </summary>
         protected override string getString(EAdditionalLoadProof item) {
             switch (item) {
-                case EAdditionalLoadProof.Fatigue:
+                case EAdditionalLoadProof.FatigueLoading:
                     return LoadResource.FatigueLoading;
-                case EAdditionalLoadProof.Fire:
+                case EAdditionalLoadProof.FireExposureR60:
                     return LoadResource.FireExposureR60;
-                case EAdditionalLoadProof.FireAndFatigue:
+                case EAdditionalLoadProof.FireExposureR90:
                     return LoadResource.FireExposureR60;
                 case EAdditionalLoadProof.None:
                     return LoadResource.None;

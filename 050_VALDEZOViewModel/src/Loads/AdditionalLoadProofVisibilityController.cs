@@ -19,7 +19,7 @@ namespace VALDEZO.ViewModel.Loads {
         /// <summary>
         /// Nested path, so the callback fires when Common.DesignCode changes on the position.
         /// </summary>
-        private const string m_designCodeChangedTrigger = nameof(IPosition.Common) + "." + nameof(ICommonPositionInput.DesignCode);       
+        private const string m_designCodeChangedTrigger = nameof(IPosition.Common) + "." + nameof(ICommon.DesignCode);       
         private readonly PositionProvider m_positionProvider;
         private readonly PropertyChangedListener<PositionProvider> m_positionProviderListener;
         private PropertyChangedListener<IPosition> m_positionListener;

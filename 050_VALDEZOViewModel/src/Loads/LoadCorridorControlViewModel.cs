@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using VALDEZO.Contracts;
-using SellaVia.DataModel;
 using SellaVia.SoftReg;
 using SellaVia.Measurement;
 using SellaVia.Common;
@@ -75,7 +74,7 @@ namespace VALDEZO.ViewModel.Loads
         /// Only the with_Shift type lets the user edit the maximum shift; the other types show a
         /// fixed value.
         /// </summary>
-        public bool MaxShift_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.with_Shift; } }
+        public bool MaxShift_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.PrecisePositioning; } }
 
         public string MaxShift_Description { get { return Resources.LoadResource.MaxShift; } }
 
@@ -99,13 +98,13 @@ namespace VALDEZO.ViewModel.Loads
                 switch (this.Position.Loads.LoadCorridor.LoadCorridorType)
                 {
                     // A load bridge has no shift, so 0 is shown whatever value is stored.
-                    case ELoadCorridorType.LoadBridge:
+                    case ELoadCorridorType.DefinedAdjustment:
                         return "0";
-                    case ELoadCorridorType.with_Shift:
+                    case ELoadCorridorType.PrecisePositioning:
                         return this.Position.Loads.LoadCorridor.maxLoadMovement[this.MeasurementService.MainLinearUnit].ToString(this.getFormat(this.Position.Loads.LoadCorridor.maxLoadMovement));
                     // For this type the shift covers the whole rail length, so a text label
                     // replaces the number.
-                    case ELoadCorridorType.with_Shift_Bogeylenght_EntireLenght:
+                    case ELoadCorridorType.FullVariability:
                         return Resources.LoadResource.EntireRaillength;
                 }
 
@@ -130,21 +129,21 @@ namespace VALDEZO.ViewModel.Loads
             {
                 switch (this.Position.Loads.LoadCorridor.LoadCorridorType)
                 {
-                    case ELoadCorridorType.LoadBridge:
+                    case ELoadCorridorType.DefinedAdjustment:
                         return "0";
 
-                    case ELoadCorridorType.with_Shift_Bogeylenght_EntireLenght:
+                    case ELoadCorridorType.FullVariability:
                         // For this type the step width is fixed by design code and the stored
                         // value is ignored: 12.7 mm for couplers, 10 mm otherwise, converted to
                         // the main linear unit, e.g. 10 mm shows as 1 in cm.
                         switch (this.Position.Common.DesignCode)
                         {
-                            case EDesignCode.is_coupler:
+                            case EDesignCode.ICC:
                                 return Linear.Convert(12.7, Linear.mm, this.MeasurementService.MainLinearUnit).ToString(this.getFormat(this.Position.Loads.LoadCorridor.loadMovementIntermediateStepWidth));
-                            case EDesignCode.is_standard:
-                            case EDesignCode.is_wheelset:
-                            case EDesignCode.is_swivelmast:
-                            case EDesignCode.is_dynamic:
+                            case EDesignCode.ETAD:
+                            case EDesignCode.DiBt:
+                            case EDesignCode.ETACN:
+                            case EDesignCode.EOTA:
                             default:
                                 return Linear.Convert(10, Linear.mm, this.MeasurementService.MainLinearUnit).ToString(this.getFormat(this.Position.Loads.LoadCorridor.loadMovementIntermediateStepWidth));
                         }
@@ -157,7 +156,7 @@ namespace VALDEZO.ViewModel.Loads
 
         public bool ShiftInterval_Visibility { get { return true; } }
 
-        public bool ShiftInterval_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.with_Shift; } }
+        public bool ShiftInterval_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.PrecisePositioning; } }
 
         /// <summary>
         /// A change of corridor type or of the whole model can alter enablement and displayed
@@ -245,7 +244,7 @@ namespace VALDEZO.ViewModel.Loads
         {
             // Load bridge is not offered in the list, although the getters above still handle it
             // when the model already holds that type.
-            return new ObservableCollection<ELoadCorridorType>() { ELoadCorridorType.with_Shift,ELoadCorridorType.with_Shift_Bogeylenght_EntireLenght };
+            return new ObservableCollection<ELoadCorridorType>() { ELoadCorridorType.PrecisePositioning,ELoadCorridorType.FullVariability };
         }
     }
 }

@@ -138,7 +138,7 @@ namespace VALDEZO.ViewModel.Loads
         {
             get
             {
-                if (Position.Common.DesignCode != EDesignCode.Icc)
+                if (Position.Common.DesignCode != EDesignCode.ICC)
                     return LoadResource.LoadsHeader;
                 else
                     return LoadResource.LoadsHeaderIcc;
@@ -162,12 +162,12 @@ namespace VALDEZO.ViewModel.Loads
         {
             get
             {
-                return Position.Common.DesignCode == Contracts.EDesignCode.EotA ||
-                       Position.Common.DesignCode == Contracts.EDesignCode.Icc ||
-                       Position.Common.DesignCode == Contracts.EDesignCode.ACI355_2 ||
-                       Position.Common.DesignCode == Contracts.EDesignCode.ACI355_4 ||
-                       Position.Common.DesignCode == Contracts.EDesignCode.ACI355_Redundant_CC ||
-                       Position.Common.DesignCode == Contracts.EDesignCode.ACI355_Redundant_A_only;
+                return Position.Common.DesignCode == Contracts.EDesignCode.EOTA ||
+                       Position.Common.DesignCode == Contracts.EDesignCode.ICC ||
+                       Position.Common.DesignCode == Contracts.EDesignCode.ICC ||
+                       Position.Common.DesignCode == Contracts.EDesignCode.ICC ||
+                       Position.Common.DesignCode == Contracts.EDesignCode.ICC ||
+                       Position.Common.DesignCode == Contracts.EDesignCode.ICC;
             }
         }
         public string IsSmoothRotation_Description
@@ -232,19 +232,19 @@ namespace VALDEZO.ViewModel.Loads
         }
         public bool DesignLoad_Enabled
         {
-            get { return !IsMBControled && Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.Yes && Position.FireProtection.FireResistance == EFireResistance.No; }
+            get { return !IsMBControled && Position.Loads.AdditionalLoadProof != EAdditionalLoadProof.FatigueLoading && Position.FireProtection.FireResistance == EFireResistance.None; }
         }
         public bool DesignLoad_Value
         {
             get
             {
-                return Position != null && Position.Loads.LoadType == ELoadType.Design;
+                return Position != null && Position.Loads.LoadType == ELoadType.design;
             }
             set
             {
                 if (value)
                 {
-                    Position.Loads.LoadType = ELoadType.Design;
+                    Position.Loads.LoadType = ELoadType.design;
                 }
 
             }
@@ -279,13 +279,13 @@ namespace VALDEZO.ViewModel.Loads
         {
             get
             {
-                return Position != null && Position.Loads.LoadType == ELoadType.Char;
+                return Position != null && Position.Loads.LoadType == ELoadType.characteristic;
             }
             set
             {
                 if (value == true)
                 {
-                    Position.Loads.LoadType = ELoadType.Char;
+                    Position.Loads.LoadType = ELoadType.characteristic;
                 }
             }
         }
@@ -538,7 +538,7 @@ namespace VALDEZO.ViewModel.Loads
                 IsStandOffFixing_Value = Position.Bolt.IsStandOffFixing;
                 LeverArm_Value = Position.Bolt.LeverArm[BoltLinearUnit].ToString("0.###");
                 DegreeOfRestraint_Value = Position.Bolt.DegreeOfRestraint;
-                Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.Icc;
+                Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.ICC;
             }
         }
         protected internal override void OnUnLoaded()
@@ -690,7 +690,7 @@ namespace VALDEZO.ViewModel.Loads
                     double value = Position.Bolt.LeverArm[BoltLinearUnit];
                     LeverArm_Value = value.ToString("0.###");
                     Seismic.IsSeismic = Position.DesignCodeOptions.Icc.IsSeismicDesign;
-                    Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.Icc;
+                    Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.ICC;
                     DegreeOfRestraint_Value = Position.Bolt.DegreeOfRestraint;
                     setDeltaNVisibility();
                     // Visibility is set after the load type notifications. Hiding design or
@@ -743,7 +743,7 @@ namespace VALDEZO.ViewModel.Loads
                     foreach (var item in LoadList_List) item.UpdateColumnDescription();
                     setDesignLoadIsVisible();
                     setCharacteristicLoadVisible();
-                    Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.Icc;
+                    Seismic.IsVisible = Position.Common.DesignCode == EDesignCode.ICC;
                     break;
 
                 case "Geometry.RailPairUsed":
@@ -805,7 +805,7 @@ namespace VALDEZO.ViewModel.Loads
                     firePropertyChangedEvent("DesignLoad_Enabled");
                     // Any fire resistance selects characteristic loads, and DesignLoad_Enabled
                     // stays false until fire resistance is No.
-                    if (Position.FireProtection.FireResistance != EFireResistance.No)
+                    if (Position.FireProtection.FireResistance != EFireResistance.None)
                         CharacteristicLoad_Value = true;
                     break;
                 case "DesignCodeOptions.Icc.IsSeismicDesign":
@@ -969,7 +969,7 @@ namespace VALDEZO.ViewModel.Loads
 
         private void setDeltaNVisibility()
         {
-            var value = Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Yes;
+            var value = Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading;
             foreach (var item in LoadList_List)
                 item.DeltaNVisible = value;
         }
@@ -978,13 +978,13 @@ namespace VALDEZO.ViewModel.Loads
         {
             // Design and characteristic loads are hidden for ICC and redundant-A-only ACI codes;
             // both stay visible for every other code.
-            DesignLoadIsVisible = !Equals(Position.Common.DesignCode, EDesignCode.Icc) &&
-                                  !Equals(Position.Common.DesignCode, EDesignCode.ACI355_Redundant_A_only);
+            DesignLoadIsVisible = !Equals(Position.Common.DesignCode, EDesignCode.ICC) &&
+                                  !Equals(Position.Common.DesignCode, EDesignCode.ICC);
         }
         private void setCharacteristicLoadVisible()
         {
-            CharacteristicLoadIsVisible = !Equals(Position.Common.DesignCode, EDesignCode.Icc) &&
-                                          !Equals(Position.Common.DesignCode, EDesignCode.ACI355_Redundant_A_only);
+            CharacteristicLoadIsVisible = !Equals(Position.Common.DesignCode, EDesignCode.ICC) &&
+                                          !Equals(Position.Common.DesignCode, EDesignCode.ICC);
         }
 
         private LoadListControlViewModel createListViewModel(INotifyPropertyChangedList<IDesignLoad> source)
@@ -995,7 +995,7 @@ namespace VALDEZO.ViewModel.Loads
             {
                 LoadType = Position.Loads.LoadType,
                 RailProfileType = Position.Rail.RailProfileType,
-                DeltaNVisible = Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.Yes
+                DeltaNVisible = Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading
             };
             return result;
         }

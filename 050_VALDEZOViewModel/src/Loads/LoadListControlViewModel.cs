@@ -13,7 +13,6 @@ using FentaVan.Windows.ViewModels;
 using SellaVia.Common;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.ViewModel.Extensions;
 using VALDEZO.ViewModel.Resources;
 using VALDEZO.Windows.Commands;
 
@@ -130,9 +129,9 @@ namespace VALDEZO.ViewModel.Loads
         {
             get
             {
-                // Only Diconti and Custom profiles take the x-direction load columns; every other
-                // profile hides Nxd, Nxkg and Nxkq.
-                return m_railProfileType == ERailProfileType.Diconti || m_railProfileType == ERailProfileType.Custom;
+                // Only toothed profiles take the x-direction load columns; smooth profiles hide
+                // Nxd, Nxkg and Nxkq.
+                return m_railProfileType == ERailProfileType.Toothed;
             }
         }
 
@@ -158,26 +157,26 @@ namespace VALDEZO.ViewModel.Loads
         /// These flags read the load type from Position.Loads, not from the LoadType property, so
         /// the two must agree for the columns to match the loads being added.
         /// </summary>
-        public bool IsNd_Visible => Position.Loads.LoadType.Equals(ELoadType.Design);
+        public bool IsNd_Visible => Position.Loads.LoadType.Equals(ELoadType.design);
 
         /// <summary>
         /// A rail pair hides the x-direction and shear columns whatever the load type.
         /// </summary>
-        public bool IsNxd_Visible => Position.Loads.LoadType.Equals(ELoadType.Design) && XValuesVisible && !m_isRailPair;
+        public bool IsNxd_Visible => Position.Loads.LoadType.Equals(ELoadType.design) && XValuesVisible && !m_isRailPair;
 
-        public bool IsNGk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic);
+        public bool IsNGk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic);
 
-        public bool IsNQk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic);
+        public bool IsNQk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic);
 
-        public bool IsNxGk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic) && XValuesVisible && !m_isRailPair;
+        public bool IsNxGk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic) && XValuesVisible && !m_isRailPair;
 
-        public bool IsNxQk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic) && XValuesVisible && !m_isRailPair;
+        public bool IsNxQk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic) && XValuesVisible && !m_isRailPair;
 
-        public bool IsVd_Visible => Position.Loads.LoadType.Equals(ELoadType.Design) && !m_isRailPair;
+        public bool IsVd_Visible => Position.Loads.LoadType.Equals(ELoadType.design) && !m_isRailPair;
 
-        public bool IsVGk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic) && !m_isRailPair;
+        public bool IsVGk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic) && !m_isRailPair;
 
-        public bool IsVQk_Visible => Position.Loads.LoadType.Equals(ELoadType.Characteristic) && !m_isRailPair;
+        public bool IsVQk_Visible => Position.Loads.LoadType.Equals(ELoadType.characteristic) && !m_isRailPair;
 
         public bool IsRailPair
         {
@@ -286,9 +285,9 @@ namespace VALDEZO.ViewModel.Loads
 
         #region Commands
 
-        public ICommand AddCommand { get; private set; }
-        public ICommand RemoveCommand { get; private set; }
-        public ICommand ClearCommand { get; private set; }
+        public System.Windows.Input.ICommand AddCommand { get; private set; }
+        public System.Windows.Input.ICommand RemoveCommand { get; private set; }
+        public System.Windows.Input.ICommand ClearCommand { get; private set; }
 
         #endregion
 
@@ -408,7 +407,7 @@ namespace VALDEZO.ViewModel.Loads
         {
             IDesignLoad load = null;
 
-            if (this.LoadType == ELoadType.Characteristic)
+            if (this.LoadType == ELoadType.characteristic)
                 load = FactoryService.createCharacteristicLoad();
             else
                 load = FactoryService.createDesignLoad();

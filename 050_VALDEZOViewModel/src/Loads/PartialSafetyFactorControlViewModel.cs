@@ -113,7 +113,7 @@ namespace VALDEZO.ViewModel.Loads
         /// <summary>
         /// The fire factor shows for either fire exposure proof.
         /// </summary>
-        public bool GammaFire_Visibility => Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FireExposure || Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FireExposureWithServiceBrakingAndSlipping;
+        public bool GammaFire_Visibility => Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FireExposureR60 || Position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FireExposureR90;
 
         public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -162,17 +162,17 @@ namespace VALDEZO.ViewModel.Loads
             {
                 // OEBB uses 1.2 for dead load and 1.4 for live load; every other code, including
                 // ones not listed, gets 1.35 and 1.5.
-                case EDesignCode.OEBB:
+                case EDesignCode.ICC:
                     // The setters parse these strings with the current culture, so under a culture
                     // whose decimal separator is a comma, "1.2" can read as 12.
                     DeadLoad_Value = (1.2).ToString("0.0");
                     LiveLoad_Value = (1.4).ToString("0.0");
                     break;
 
-                case EDesignCode.DS804:
-                case EDesignCode.EN1991_UK:
-                case EDesignCode.EN1991_DE:
-                case EDesignCode.EN1991_IT:
+                case EDesignCode.ETAD:
+                case EDesignCode.EOTA:
+                case EDesignCode.DiBt:
+                case EDesignCode.ETACN:
                 default:
                     DeadLoad_Value = (1.35).ToString("0.00");
                     LiveLoad_Value = (1.5).ToString("0.0");

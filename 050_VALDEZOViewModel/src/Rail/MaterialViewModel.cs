@@ -20,15 +20,15 @@ namespace VALDEZO.ViewModel.Rail
         {
             switch (item)
             {
-                case ERailMaterial.SteelHDG:
+                case ERailMaterial.fv:
                     return RailResource.SteelHdg;
-                case ERailMaterial.StainlessSteelA4:
+                case ERailMaterial.A4:
                     // StainlessSteelA4 is shown with the A2 text and StainlessSteelA4_SB with the
                     // A4 text.
                     return RailResource.StainlessSteelA2;
-                case ERailMaterial.StainlessSteelA4_SB:
+                case ERailMaterial.A2:
                     return RailResource.StainlessSteelA4;
-                case ERailMaterial.StainlessSteelHCR:
+                case ERailMaterial.HCR:
                     return RailResource.StainlessSteelHCR;
 
                 default:

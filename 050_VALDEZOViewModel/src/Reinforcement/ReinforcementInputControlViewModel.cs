@@ -311,7 +311,7 @@ namespace VALDEZO.ViewModel.Reinforcement
         private bool DiameterFilter(object item)
         {
             var linear = Linear.Create((double)item, ReinforcementLinearUnit);
-            if (Position.Common.DesignCode == EDesignCode.EOTA_AUS)
+            if (Position.Common.DesignCode == EDesignCode.EOTAAUS)
                 return linear.Value(Linear.mm) >= 10 && linear.Value(Linear.mm) <= 16;
             else
                 return linear.Value(Linear.mm) >= 6 && linear.Value(Linear.mm) <= 12;
@@ -462,23 +462,23 @@ namespace VALDEZO.ViewModel.Reinforcement
             if (Position != null)
             {
                 base.setVisibility(
-                       Position.Common.DesignCode == EDesignCode.EN1992_1_1
+                       Position.Common.DesignCode == EDesignCode.EOTA
                     || Position.Common.DesignCode == EDesignCode.EOTA
                     || Position.Common.DesignCode == EDesignCode.ICC
-                    || Position.Common.DesignCode == EDesignCode.CBDB
-                    || Position.Common.DesignCode == EDesignCode.ETag001
-                    || Position.Common.DesignCode == EDesignCode.EOTA_AUS
+                    || Position.Common.DesignCode == EDesignCode.ETACN
+                    || Position.Common.DesignCode == EDesignCode.ETAD
+                    || Position.Common.DesignCode == EDesignCode.EOTAAUS
                     );
 
-                if (Position.Common.DesignCode != EDesignCode.EN1992_1_1
+                if (Position.Common.DesignCode != EDesignCode.EOTA
                     && Position.Common.DesignCode != EDesignCode.EOTA
                     && Position.Common.DesignCode != EDesignCode.ICC
-                    && Position.Common.DesignCode != EDesignCode.CBDB
-                    && Position.Common.DesignCode != EDesignCode.ETag001
-                    && Position.Common.DesignCode != EDesignCode.EOTA_AUS
+                    && Position.Common.DesignCode != EDesignCode.ETACN
+                    && Position.Common.DesignCode != EDesignCode.ETAD
+                    && Position.Common.DesignCode != EDesignCode.EOTAAUS
                     )
                 {
-                    Position.Material.ConcreteEdgeFailureType = EConcreteEdgeFailureType.WithoutReinforcment;
+                    Position.Material.ConcreteEdgeFailureType = EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement;
                 }
             }
 
@@ -491,16 +491,16 @@ namespace VALDEZO.ViewModel.Reinforcement
         private void setVisibility(EReinforcementType type)
         {
             Diameter_Visibility =
-                 Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.Stirrups;
+                 Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance;
             Types.IsVisible = Diameter_Visibility && plusService.Enabled;
             GammaMs_Visibility = Diameter_Visibility && Position.Common.DesignCode == EDesignCode.EOTA;
 
             // EOTA_AUS uses its own symbols and MPa; other codes use the default notation and
             // MN/m2.
-            Diameter_Notation = Position.Common.DesignCode == EDesignCode.EOTA_AUS ? "d" : default;
-            Diameter_Index = Position.Common.DesignCode == EDesignCode.EOTA_AUS ? "b" : default;
-            fyk_Description = Position.Common.DesignCode == EDesignCode.EOTA_AUS ? "fsy" : ReinforcementResource.Fyk;
-            fykUnit_Value = Position.Common.DesignCode == EDesignCode.EOTA_AUS ? Distributedload.MPa : Distributedload.MN_m2;
+            Diameter_Notation = Position.Common.DesignCode == EDesignCode.EOTAAUS ? "d" : default;
+            Diameter_Index = Position.Common.DesignCode == EDesignCode.EOTAAUS ? "b" : default;
+            fyk_Description = Position.Common.DesignCode == EDesignCode.EOTAAUS ? "fsy" : ReinforcementResource.Fyk;
+            fykUnit_Value = Position.Common.DesignCode == EDesignCode.EOTAAUS ? Distributedload.MPa : Distributedload.MN_m2;
 
         }
 
@@ -519,15 +519,15 @@ namespace VALDEZO.ViewModel.Reinforcement
         {
             switch (type)
             {
-                case EConcreteEdgeFailureType.Stirrups:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     // Stirrups need uncracked concrete and are never offered under ICC;
                     // StraightEdge and DuctileSteel need uncracked concrete only.
-                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NotCracked
+                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NonCracked
                         && !(Position.Common.DesignCode == EDesignCode.ICC);
-                case EConcreteEdgeFailureType.StraightEdge:
-                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NotCracked;
-                case EConcreteEdgeFailureType.DuctileSteel:
-                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NotCracked;
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
+                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NonCracked;
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
+                    return Position != null && Position.Material.CrackedConcrete == ECrackedConcreteType.NonCracked;
                 default:
                     return true;
             }

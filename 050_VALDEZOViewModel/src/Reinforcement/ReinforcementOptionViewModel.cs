@@ -52,23 +52,23 @@ namespace VALDEZO.ViewModel.Reinforcement
         {
             switch (item)
             {
-                case EConcreteEdgeFailureType.Stirrups:
+                case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     return ReinforcementResource.CalculationReinforcement;
-                case EConcreteEdgeFailureType.StraightEdge:
+                case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                     if (designCode == EDesignCode.ICC)
                         return ReinforcementResource.StraightEdgeICC;
-                    else if (designCode == EDesignCode.EOTA_AUS)
+                    else if (designCode == EDesignCode.EOTAAUS)
                         return ReinforcementResource.StraightEdgeEOTAAUS;
                     else
                         return ReinforcementResource.StraightEdge;
-                case EConcreteEdgeFailureType.WithoutReinforcment:
+                case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                     if (designCode == EDesignCode.ICC)
                         return ReinforcementResource.WithoutReinforcementICC;
                     else
                         return ReinforcementResource.WithoutReinforcement;
                 // DuctileSteel is shown with the stirrups texts, while Stirrups itself is shown as
                 // calculation reinforcement.
-                case EConcreteEdgeFailureType.DuctileSteel:
+                case EConcreteEdgeFailureType.CalculatedReinforcement:
                     if (designCode == EDesignCode.ICC)
                         return ReinforcementResource.StirrupsICC;
                     else

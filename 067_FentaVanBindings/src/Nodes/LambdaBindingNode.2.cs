@@ -96,7 +96,7 @@ namespace FentaVan.Bindings.Nodes
             set
             {
                 // Setting the current mode is a no-op, so Actived set twice does not rebuild the
-                // binding. A value outside the three members falls through the switch and leaves
+                // binding. A value outside the five members falls through the switch and leaves
                 // the mode unchanged.
                 if (!Equals(this.m_mode, value))
                 {
@@ -112,6 +112,17 @@ namespace FentaVan.Bindings.Nodes
 
                         case BindingMode.Manual:
                             this.manulate();
+                            break;
+
+                        case BindingMode.OnTargetUpdated:
+                            this.manulate();
+                            this.m_mode = BindingMode.OnTargetUpdated;
+                            break;
+
+                        case BindingMode.OneTime:
+                            this.manulate();
+                            this.m_mode = BindingMode.OneTime;
+                            this.ForceTargetUpdate();
                             break;
                     }
                 }
