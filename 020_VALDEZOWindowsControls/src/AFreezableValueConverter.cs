@@ -34,6 +34,14 @@ namespace VALDEZO.Windows.Controls
         /// Creates our instance
         /// </summary>
         /// <returns></returns>
+        /// <summary>
+        /// Registers a dependency property of TOwner with its default value and change callback.
+        /// </summary>
+        protected static DependencyProperty Register<TValue, TOwner>(string name, TValue defaultValue, PropertyChangedCallback propertyChangedCallback)
+        {
+            return DependencyProperty.Register(name, typeof(TValue), typeof(TOwner), new PropertyMetadata(defaultValue, propertyChangedCallback));
+        }
+
         protected override Freezable CreateInstanceCore()
         {
             // Freezable cloning calls this. Using the runtime type keeps the clone's subclass

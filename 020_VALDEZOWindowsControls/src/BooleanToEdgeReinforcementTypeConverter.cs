@@ -16,12 +16,12 @@ namespace VALDEZO.Windows.Controls
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // A null or non-enum value throws on this cast.
-            return EEdgeReinforcementType.HLNewMaterial == (EEdgeReinforcementType)value;
+            return EEdgeReinforcementType.compact == (EEdgeReinforcementType)value;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            return (bool)value? EEdgeReinforcementType.HLNewMaterial: EEdgeReinforcementType.HLAbsolute;
+            return (bool)value? EEdgeReinforcementType.compact: EEdgeReinforcementType.normal;
         }
     }
 }

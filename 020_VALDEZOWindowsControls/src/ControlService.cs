@@ -20,7 +20,7 @@ namespace VALDEZO.Windows.Controls
     /// </summary>
     class ControlService : IControlService
     {
-        IViewController m_viewController;
+        VALDEZO.Contracts.IViewController m_viewController;
         ControlReference m_positionChangeControlReference;
 
         BindingCollection m_bindings;
@@ -63,7 +63,7 @@ namespace VALDEZO.Windows.Controls
 
         Dictionary<string, ContentControl> Values { get; set; }
 
-        public IViewController ViewController
+        public VALDEZO.Contracts.IViewController ViewController
         {
             [DebuggerStepThrough]
             get
@@ -119,7 +119,7 @@ namespace VALDEZO.Windows.Controls
             // The controls are loaded before the view controller is set, so the dialog reference
             // is known before any request can arrive.
             loadControls(System.Configuration.ConfigurationManager.GetSection("Controls") as IEnumerable<ControlReference>);
-            ViewController = sender.GetService<IViewController>();
+            ViewController = sender.GetService<VALDEZO.Contracts.IViewController>();
             this.DataElementService = sender.GetService<IDataElementService>();
         }
 

@@ -83,7 +83,7 @@ namespace VALDEZO.Windows.Controls
             // must turn it into an image.
             switch ( value )
             {
-                case EFixture.NOS:
+                case EFixture.None:
                     return @"pack://application:,,,/VALDEZO.Windows.Commands;component/Images/NOS.png";
 
                 case EFixture.TOS_Top:

@@ -130,9 +130,9 @@ namespace VALDEZO.Windows.Controls
                 {
                     // The remove command receives the underlying loads, not the row view models.
                     var selectedLoads = new List<IDesignLoad>();
-                    foreach (LoadViewModel item in m_listView.SelectedItems)
+                    foreach (LoadViewModel load in m_listView.SelectedItems)
                     {
-                        selectedLoads.Add(item.Load);
+                        selectedLoads.Add(load.Load);
                     }
                     btnRemove.CommandParameter = selectedLoads;
 

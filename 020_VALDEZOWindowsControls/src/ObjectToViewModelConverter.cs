@@ -140,7 +140,7 @@ namespace VALDEZO.Windows.Controls
             case ERailProfileType.Smooth:
                 return BELMENOResource.Smooth;
 
-            case ERailProfileType.Serrated:
+            case ERailProfileType.Toothed:
                 return BELMENOResource.Serrated;
 
             default:
@@ -152,13 +152,13 @@ namespace VALDEZO.Windows.Controls
         {
             switch ( value )
             {
-            case ERailMaterial.StainlessSteelA4:
+            case ERailMaterial.A4:
                 return BELMENOResource.StainlessSteelA4;
 
-            case ERailMaterial.SteelHdg:
+            case ERailMaterial.fv:
                 return BELMENOResource.SteelHdg;
 
-            case ERailMaterial.StainlessSteelHCR:
+            case ERailMaterial.HCR:
                 return BELMENOResource.StainlessSteelHCR;
 
             default:
@@ -170,19 +170,19 @@ namespace VALDEZO.Windows.Controls
         {
             switch ( value )
             {
-            case EBoltStrengthClass.Steel_46:
+            case EBoltStrengthClass.BSC4_6:
                 return BELMENOResource.Steel46;
 
-            case EBoltStrengthClass.Steel_88:
+            case EBoltStrengthClass.BSC8_8:
                 return BELMENOResource.Steel88;
 
-            case EBoltStrengthClass.StainlessSteel_50:
+            case EBoltStrengthClass.BSCA4_50:
                 return BELMENOResource.StainlessSteel50;
 
-            case EBoltStrengthClass.StainlessSteel_70:
+            case EBoltStrengthClass.BSCA4_70:
                 return BELMENOResource.StainlessSteel70;
 
-            case EBoltStrengthClass.StainlessSteelHCR_50:
+            case EBoltStrengthClass.BSCHCR_50:
                 return BELMENOResource.StainlessSteelHCR50;
 
             default:
@@ -197,7 +197,7 @@ namespace VALDEZO.Windows.Controls
             case ELoadCorridorType.DefinedAdjustment:
                 return BELMENOResource.DefinedAdjustment;
 
-            case ELoadCorridorType.FullVariable:
+            case ELoadCorridorType.FullVariability:
                 return BELMENOResource.FullVariability;
 
             case ELoadCorridorType.PrecisePositioning:
@@ -212,16 +212,16 @@ namespace VALDEZO.Windows.Controls
         {
             switch ( value )
             {
-            case EConcreteEdgeFailureType.LocalReinforcementNecessary:
+            case EConcreteEdgeFailureType.CalculatedReinforcement:
                 return BELMENOResource.CalculationReinforcement;
 
-            case EConcreteEdgeFailureType.NoLocalReinforcementNecessary:
+            case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement:
                 return BELMENOResource.StraightEdge;
 
-            case EConcreteEdgeFailureType.NoReinforcing:
+            case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
                 return BELMENOResource.WithoutReinforcement;
 
-            case EConcreteEdgeFailureType.Stirrups:
+            case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                 return BELMENOResource.Stirrups;
 
             default:
@@ -251,12 +251,12 @@ namespace VALDEZO.Windows.Controls
             case EAdditionalLoadProof.FatigueLoading:
                 return BELMENOResource.FatigueLoading;
 
-            case EAdditionalLoadProof.Resistance_60:
+            case EAdditionalLoadProof.FireExposureR60:
                 // Under EN1993 fire ratings get the F texts, under other design codes the R texts.
-                return position.Common.DesignCode.Equals( EDesignCode.EN1993 ) ? BELMENOResource.FireExposureF60 : BELMENOResource.FireExposureR60;
+                return position.Common.DesignCode.Equals( EDesignCode.ETAD ) ? BELMENOResource.FireExposureF60 : BELMENOResource.FireExposureR60;
 
-            case EAdditionalLoadProof.Resistance_90:
-                return position.Common.DesignCode.Equals( EDesignCode.EN1993 ) ? BELMENOResource.FireExposureF90 : BELMENOResource.FireExposureR90;
+            case EAdditionalLoadProof.FireExposureR90:
+                return position.Common.DesignCode.Equals( EDesignCode.ETAD ) ? BELMENOResource.FireExposureF90 : BELMENOResource.FireExposureR90;
 
 
             default:
@@ -268,11 +268,11 @@ namespace VALDEZO.Windows.Controls
         {
             switch ( value )
             {
-            case EFireResistance.F_60:
+            case EFireResistance.F60:
                 // Plain F60 and F90 labels are not taken from the resources.
                 return "F60";
 
-            case EFireResistance.F_90:
+            case EFireResistance.F90:
                 return "F90";
 
             case EFireResistance.None:
@@ -288,13 +288,13 @@ namespace VALDEZO.Windows.Controls
         {
             switch ( value )
             {
-            case EFireExposure.FourSided:
+            case EFireExposure.FourSidedFireExposure:
                 return BELMENOResource.FireExposureFourSided;
 
-            case EFireExposure.OneSided:
+            case EFireExposure.OneSidedFireExposure:
                 return BELMENOResource.FireExposureOneSided;
 
-            case EFireExposure.ThreeSided:
+            case EFireExposure.ThreeSidedFireExposure:
                 return BELMENOResource.FireExposureThreeSided;
 
             default:

@@ -41,7 +41,7 @@ namespace VALDEZO.Windows.Controls
                 return string.Format( "{0} {1}", "VALDEZO", profile.Name );
             }
 
-            if ( profile.ProfileType == ERailProfileType.Serrated )
+            if ( profile.ProfileType == ERailProfileType.Toothed )
             {
                 return string.Format( "{0} {1}", "HZA", profile.Name );
             }

@@ -19,7 +19,7 @@ namespace VALDEZO.Windows.Controls
         /// <inheritdoc />
         public object Convert( object value, Type targetType, object parameter, CultureInfo culture )
         {
-            if ( (ERailProfileType)value == ERailProfileType.Serrated )
+            if ( (ERailProfileType)value == ERailProfileType.Toothed )
             {
                 return Brushes.PaleGoldenrod;
             }
@@ -34,7 +34,7 @@ namespace VALDEZO.Windows.Controls
             // included, reads back as Smooth.
             if ( (Brush)value == Brushes.PaleGoldenrod )
             {
-                return ERailProfileType.Serrated;
+                return ERailProfileType.Toothed;
             }
 
             return ERailProfileType.Smooth;

@@ -50,7 +50,7 @@ namespace VALDEZO.Windows.Controls
 
                         // ECO is inserted at the top, so it is always first whatever order the
                         // service uses.
-                        if (item.ID == EDesignCode.ECO)
+                        if (item.ID == EDesignCode.ETAD)
                         {
                             this.cmsCurrentDesginCode.Items.Insert(0, menuItem);
                         }
@@ -95,7 +95,7 @@ namespace VALDEZO.Windows.Controls
         private void cmsCurrentDesginCode_Click(object sender, RoutedEventArgs e)
         {
             IDesignCodeService designCodeService = VALDEZO.Services.ApplicationServices.getService<IDesignCodeService>();
-            IViewController viewController = VALDEZO.Services.ApplicationServices.getService<IViewController>();
+            VALDEZO.Contracts.IViewController viewController = VALDEZO.Services.ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
             // The clicked item is found by its header text, which must match getDesignCodeString
             // for one of the service's codes.
             MenuItem itemMenue = e.Source as MenuItem;

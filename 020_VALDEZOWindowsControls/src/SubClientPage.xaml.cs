@@ -34,7 +34,7 @@ namespace VALDEZO.Windows.Controls
 
             // Without a view controller service the page never subscribes and stays on its initial
             // content.
-            workPlaceManager = ApplicationServices.getService<IViewController>();
+            workPlaceManager = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
             if (workPlaceManager != null)
             {
                 workPlaceManager.WorkPlaceChanged += new IWorkPlace.WorkPlaceChangedEventHandler(workPlaceManager_WorkPlaceChanged);

@@ -53,18 +53,18 @@ namespace VALDEZO.Options
             {
                 if (value)
                 {
-                    createPositions = ECreatePositionsWith.AfterApplyData;
+                    createPositions = ECreatePositionsWith.ApplyButton;
                 }
                 else
                 {
-                    createPositions = ECreatePositionsWith.NewButton;
+                    createPositions = ECreatePositionsWith.SeperateButton;
                 }
                 // Both properties are raised so that the paired radio buttons stay consistent.
                 firePropertyChanged(nameof(CreatePositionWithApplyButton_Value));
                 firePropertyChanged(nameof(CreatePositionWithSeperateButtons_Value));
             }
 
-            get { return createPositions == ECreatePositionsWith.AfterApplyData; }
+            get { return createPositions == ECreatePositionsWith.ApplyButton; }
         }
 
         public string CreatePositionWithSeperateButtons_Description
@@ -78,17 +78,17 @@ namespace VALDEZO.Options
             {
                 if (value)
                 {
-                    createPositions = ECreatePositionsWith.NewButton;
+                    createPositions = ECreatePositionsWith.SeperateButton;
                 }
                 else
                 {
-                    createPositions = ECreatePositionsWith.AfterApplyData;
+                    createPositions = ECreatePositionsWith.ApplyButton;
                 }
                 firePropertyChanged(nameof(CreatePositionWithSeperateButtons_Value));
                 firePropertyChanged(nameof(CreatePositionWithApplyButton_Value));
             }
 
-            get { return createPositions == ECreatePositionsWith.NewButton; }
+            get { return createPositions == ECreatePositionsWith.SeperateButton; }
         }
 
         #endregion Properties

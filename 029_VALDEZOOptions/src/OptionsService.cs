@@ -206,7 +206,7 @@ namespace VALDEZO.Options
 
         }
 
-        public IService CreateService()
+        public SellaVia.Common.IService CreateService()
         {
             return new OptionService();
         }
@@ -324,7 +324,7 @@ namespace VALDEZO.Options
 
             #region CreatePositions...
             CreatePositions = new Option<ECreatePositionsWith>();
-            CreatePositions.Value = Setting.GetValue<ECreatePositionsWith>("Options", "CreatePositionsWith", ECreatePositionsWith.Button);
+            CreatePositions.Value = Setting.GetValue<ECreatePositionsWith>("Options", "CreatePositionsWith", ECreatePositionsWith.ApplyButton);
             // Only CreatePositions is wired to raise PropertyChanged on this service.
             CreatePositions.PropertyChanged += OptionsService_PropertyChanged;
             #endregion
@@ -367,11 +367,11 @@ namespace VALDEZO.Options
                         // CreatePositions before saving.
                         if ((positionManagementControl.DataContext as OptionPositionManagementViewModel).CreatePositionWithApplyButton_Value)
                         {
-                            CreatePositions.Value = ECreatePositionsWith.Button;
+                            CreatePositions.Value = ECreatePositionsWith.ApplyButton;
                         }
                         else
                         {
-                            CreatePositions.Value = ECreatePositionsWith.Property;
+                            CreatePositions.Value = ECreatePositionsWith.SeperateButton;
                         }
                     } 
                     #endregion

@@ -92,8 +92,8 @@ namespace VALDEZO.Windows.Controls.Behaviors
 
             // Queued on the dispatcher so selection and edit run after the grid has finished
             // processing the move; BeginEdit waits until Input priority.
-            Dispatcher.BeginInvoke(new Action(() => RadGridViewCommands.SelectCurrentUnit.Execute(null)));
-            Dispatcher.BeginInvoke(new Action(() => RadGridViewCommands.BeginEdit.Execute(null)), System.Windows.Threading.DispatcherPriority.Input, null);
+            Dispatcher.BeginInvoke(new Action(() => ((System.Windows.Input.ICommand)RadGridViewCommands.SelectCurrentUnit).Execute(null)));
+            Dispatcher.BeginInvoke(new Action(() => ((System.Windows.Input.ICommand)RadGridViewCommands.BeginEdit).Execute(null)), System.Windows.Threading.DispatcherPriority.Input, null);
         }
 
         private void HandleKeyRight(KeyEventArgs e)
