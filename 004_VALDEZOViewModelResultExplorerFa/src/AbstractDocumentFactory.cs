@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Drawing;
 using FentaVan.Documents.Extensions;
 using FentaVan.Documents.Model;
@@ -77,6 +78,14 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents
             result.AddLine(header, Color.Black, true, true, false, false, false);
             AddLines(result, lines);
             return result;
+        }
+
+        /// <summary>
+        ///     Erstellt einen <see cref="Paragraph" /> mit Zeilen als (Schlüssel, Wert)-Paare
+        /// </summary>
+        protected Paragraph createParagraph(string header, (string Key, object Value) line, params (string Key, object Value)[] lines)
+        {
+            return createParagraph(header, new[] {line}.Concat(lines).Select(l => new DictionaryEntry(l.Key, l.Value)).ToArray());
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using FentaVan.Documents.Model;
 using SellaVia.Common;
-using SellaVia.Common.RefEqComparers;
 using SellaVia.Measurement;
 using System.Collections.Generic;
 using System.Drawing;

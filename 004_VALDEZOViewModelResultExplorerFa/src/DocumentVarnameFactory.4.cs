@@ -1,23 +1,7 @@
 using FentaVan.Documents;
 using FentaVan.Extensions;
-using VALDEZO.Contracts.ApplicationManager.Services;
-using VALDEZO.Contracts.Attributes;
-using VALDEZO.Contracts.Business.Extensions;
-using VALDEZO.Contracts.Business.Services;
-using VALDEZO.Contracts.Conditions;
-using VALDEZO.Contracts.Infos;
-using VALDEZO.Contracts.Interfaces.Linq.Targets;
-using VALDEZO.Contracts.Interfaces.Verificationsets;
-using VALDEZO.Contracts.Products;
-using VALDEZO.Contracts.Services;
-using VALDEZO.Contracts.Targets;
-using VALDEZO.Factories.Conditions;
-using VALDEZO.Factories.ConditionThresholds;
-using VALDEZO.Helpers.Extensions;
-using VALDEZO.ViewModel.ResultExplorer.ViewModels;
 using SellaVia.Common;
 using SellaVia.Measurement;
-using SellaVia.Terms;
 
 namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents
 {

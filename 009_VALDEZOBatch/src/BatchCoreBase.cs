@@ -120,11 +120,11 @@ namespace VALDEZO.Batch
         {
             get
             {
-                return ( ApplicationServices.getService<IViewController>().Model as IPosition );
+                return ( ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model as IPosition );
             }
             set
             {
-                ApplicationServices.getService<IViewController>().Model = (IModel)value;
+                ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model = (IModel)value;
             }
         }
 
@@ -206,7 +206,7 @@ namespace VALDEZO.Batch
         private void backgroundWorker_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e )
         {
             this.stopwatch.Stop();
-            this.AddLog( LogItemType.information, $"Bearbeitungsdauer: {this.stopwatch.ElapsedMilliseconds / 1000.0f:0.00} s" );
+            this.AddLog( LogItemType.Info, $"Bearbeitungsdauer: {this.stopwatch.ElapsedMilliseconds / 1000.0f:0.00} s" );
             this.IsBusy = false;
             if ( this.Completed != null )
                 this.Completed( this, EventArgs.Empty );
@@ -275,8 +275,8 @@ namespace VALDEZO.Batch
 
         protected void handleException( string messageTest, Exception ex )
         {
-            this.AddLog( LogItemType.error, messageTest );
-            this.AddLog( LogItemType.error, ex.Message );
+            this.AddLog( LogItemType.Error, messageTest );
+            this.AddLog( LogItemType.Error, ex.Message );
         }
 
         /// <summary>
@@ -285,10 +285,10 @@ namespace VALDEZO.Batch
         /// </summary>
         protected void handleCalculationException( Exception ex )
         {
-            this.AddLog( LogItemType.error, "Es ist ein schwerwiegender Fehler aufgetreten!" );
+            this.AddLog( LogItemType.Error, "Es ist ein schwerwiegender Fehler aufgetreten!" );
 
             string _errorMessage = $"Error Calculation([{$"{this.currentCalculationCount}. Berechnung"}]) : {ex.Message}";
-            this.AddLog( LogItemType.error, _errorMessage );
+            this.AddLog( LogItemType.Error, _errorMessage );
         }
 
         #endregion

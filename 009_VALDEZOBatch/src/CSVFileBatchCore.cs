@@ -48,13 +48,13 @@ namespace VALDEZO.Batch
 
         private bool loadFile()
         {
-            this.AddLog( LogItemType.information, "lade Datensatz" );
+            this.AddLog( LogItemType.Info, "lade Datensatz" );
             this.calculationCount = 0;
             this.currentProgressStep = 0;
 
             if ( !File.Exists( this.sourceFile ) )
             {
-                this.AddLog( LogItemType.error, $"Datei \"{this.sourceFile}\" nicht vorhanden." );
+                this.AddLog( LogItemType.Error, $"Datei \"{this.sourceFile}\" nicht vorhanden." );
                 return false;
             }
 
@@ -72,7 +72,7 @@ namespace VALDEZO.Batch
             }
 
             this.calculationCount = this.DataElementService.Root.RootComponent.List.Count;
-            this.AddLog( LogItemType.information, $"Anzahl der Berechnungen: {this.calculationCount}" );
+            this.AddLog( LogItemType.Info, $"Anzahl der Berechnungen: {this.calculationCount}" );
             // Two steps more than the position count: one for loading and one for saving.
             this.progressSteps = this.calculationCount + 2;
             this.refreshProgress();
@@ -92,7 +92,7 @@ namespace VALDEZO.Batch
                 {
                     this.refreshProgress();
                     this.currentCalculationCount++;
-                    this.AddLog( LogItemType.information, $"{this.currentCalculationCount}. Berechnung" );
+                    this.AddLog( LogItemType.Info, $"{this.currentCalculationCount}. Berechnung" );
                     this.Position = item as IPosition;
                     this.calculationService.Start();
 
@@ -114,12 +114,12 @@ namespace VALDEZO.Batch
 
         private void Calculating()
         {
-            this.AddLog( LogItemType.information, "---------- starte Berechnung" );
+            this.AddLog( LogItemType.Info, "---------- starte Berechnung" );
             this.computing();
 
             this.ReplaceAllPositionsInData();
 
-            this.AddLog( LogItemType.information, "---------- Berechnung beendet" );
+            this.AddLog( LogItemType.Info, "---------- Berechnung beendet" );
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace VALDEZO.Batch
         {
             try
             {
-                this.AddLog( LogItemType.information, "speichere Datensatz" );
+                this.AddLog( LogItemType.Info, "speichere Datensatz" );
 
                 // auf default CultureInfo umschalten, damit das eingestellte Dezimaltrennzeichen verwendet wird
                 Thread.CurrentThread.CurrentCulture = this.defaultCulture;

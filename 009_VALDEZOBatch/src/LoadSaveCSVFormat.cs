@@ -228,7 +228,7 @@ namespace VALDEZO.Batch
 					}
 					break;
 				}
-				case ELoadType.designloads:
+				case ELoadType.design:
 				{
 					// Design Load
 					Position1 = 3;
@@ -385,7 +385,7 @@ namespace VALDEZO.Batch
 					}
 					break;
 				}
-				case ELoadType.designloads:
+				case ELoadType.design:
 				{
 					for (int i=0; i<position.Loads.Pointloads.Count; i++)
 					{

@@ -52,18 +52,18 @@ namespace VALDEZO.Batch
         {
             try
             {
-                this.AddLog( LogItemType.information, "lade Datensatz" );
+                this.AddLog( LogItemType.Info, "lade Datensatz" );
                 this.calculationCount = 0;
                 this.currentProgressStep = 0;
 
                 if ( !File.Exists( this.sourceFile ) )
                 {
-                    this.AddLog( LogItemType.error, $"Datei \"{this.sourceFile}\" nicht vorhanden." );
+                    this.AddLog( LogItemType.Error, $"Datei \"{this.sourceFile}\" nicht vorhanden." );
                     return false;
                 }
                 this.DataElementService.Root.Load( this.sourceFile );
                 this.PositionCounter( this.DataElementService.Root.RootComponent );
-                this.AddLog( LogItemType.information, $"Anzahl der Berechnungen: {this.calculationCount}" );
+                this.AddLog( LogItemType.Info, $"Anzahl der Berechnungen: {this.calculationCount}" );
                 this.progressSteps = this.calculationCount + 2;
                 this.refreshProgress();
             }
@@ -93,7 +93,7 @@ namespace VALDEZO.Batch
                 {
                     this.refreshProgress();
                     this.currentCalculationCount++;
-                    this.AddLog( LogItemType.information, $"{this.currentCalculationCount}. Berechnung" );
+                    this.AddLog( LogItemType.Info, $"{this.currentCalculationCount}. Berechnung" );
                     this.Position = element as IPosition;
                     this.calculationService.Start();
                     // Only the pair is recorded here. Replacing inside the tree while it is being
@@ -110,19 +110,19 @@ namespace VALDEZO.Batch
 
         private void Calculating()
         {
-            this.AddLog( LogItemType.information, "---------- starte Berechnung" );
+            this.AddLog( LogItemType.Info, "---------- starte Berechnung" );
             this.computing( this.DataElementService.Root.RootComponent );
 
             this.ReplaceAllPositionsInData();
 
-            this.AddLog( LogItemType.information, "---------- Berechnung beendet" );
+            this.AddLog( LogItemType.Info, "---------- Berechnung beendet" );
         }
 
         private void save()
         {
             try
             {
-                this.AddLog( LogItemType.information, "speichere Datensatz" );
+                this.AddLog( LogItemType.Info, "speichere Datensatz" );
                 // The file written here is the data after ReplaceAllPositionsInData. The optional
                 // " - Input" copy is saved from the same data, so it also contains the calculated
                 // positions.

@@ -34,7 +34,7 @@ namespace VALDEZO.TestWriter
         {
             applicationService = sender;
             
-            var controller = sender.GetService<IViewController>();
+            var controller = sender.GetService<VALDEZO.Contracts.IViewController>();
             controller?.Attach(this);
             calculationService = sender.GetService<ICalculationService>();
             calculationService?.attach(this);
@@ -72,34 +72,33 @@ namespace VALDEZO.TestWriter
         {
             // Throws if the view controller is missing or the model is not an IPosition. A design
             // code with no case keeps the previous strategy, which stays null if none was set yet.
-            switch (((applicationService.GetService<IViewController>().Model) as IPosition).Common.DesignCode)
+            switch (((applicationService.GetService<VALDEZO.Contracts.IViewController>().Model) as IPosition).Common.DesignCode)
             {
-                case EDesignCode.ETA_CN:
+                case EDesignCode.ETACN:
                     // A strategy is rebuilt only when the type changes, so switching between codes
                     // that share a strategy keeps the existing instance.
                     if (!(currentStrategy is ETA_CN_TestWriterStrategy))
                         this.currentStrategy = new ETA_CN_TestWriterStrategy(applicationService);
                     break;
-                case EDesignCode.ETA_D:
-                case EDesignCode.ETA_D_NL:
+                case EDesignCode.ETAD:
                     // Exact type match, unlike the other cases, so a subclass of
-                    // ETA_D_TestWriterStrategy is replaced; ETA_D and ETA_D_NL share one strategy.
+                    // ETA_D_TestWriterStrategy is replaced.
                     if (currentStrategy == null || !(currentStrategy.GetType() == typeof(ETA_D_TestWriterStrategy)))
                         this.currentStrategy = new ETA_D_TestWriterStrategy(applicationService);
                     break;
-                case EDesignCode.DIBt:
+                case EDesignCode.DiBt:
                     if (!(currentStrategy is DIBt_TestWriterStrategy))
                         this.currentStrategy = new DIBt_TestWriterStrategy(applicationService);
                     break;
-                case EDesignCode.ICC_Web:
+                case EDesignCode.ICC:
                     if (!(currentStrategy is ICC_Web_TestWriterStrategy))
                         this.currentStrategy = new ICC_Web_TestWriterStrategy(applicationService);
                     break;
-                case EDesignCode.ETA_D_Web:
+                case EDesignCode.EOTA:
                     if (!(currentStrategy is ETA_D_Web_TestWriterStrategy))
                         this.currentStrategy = new ETA_D_Web_TestWriterStrategy(applicationService);
                     break;
-                case EDesignCode.EOTAAUS_Web:
+                case EDesignCode.EOTAAUS:
                     if (!(currentStrategy is EOTAAUS_Web_TestWriterStrategy))
                         this.currentStrategy = new EOTAAUS_Web_TestWriterStrategy(applicationService);
                     break;

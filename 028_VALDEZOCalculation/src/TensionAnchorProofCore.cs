@@ -49,7 +49,7 @@ namespace VALDEZO.Calculation
             // This is the bearing ring area between the head and the shank, pi/4*(dh²-d²). For
             // example, dh=20 and d=10 gives about 235.6.
             var areaBolt = Math.PI / 4 * (Math.Pow(dh, 2) - Math.Pow(d, 2));
-            // The constant 6 and the crack factor scale the ring area times fck_cube. Cracked
+            // The constant 6 and the crack factor scale the ring area times fck_cube. Non-cracked
             // concrete multiplies the result by 1.4.
             return 6 * areaBolt * fck_cube * psi_ucr_N;
         }
@@ -344,13 +344,12 @@ namespace VALDEZO.Calculation
         /// <returns></returns>
         public double Psi_ucr_N(ECrackedConcreteType crackedConcrete)
         {
-            if (crackedConcrete == ECrackedConcreteType.Cracked)
+            if (crackedConcrete == ECrackedConcreteType.NonCracked)
             {
-                // Despite the name, the Cracking state returns the larger factor 1.4, and every
-                // other state returns 1.
+                // Non-cracked concrete gets the larger factor 1.4, and every other state 1.
                 return 1.4;
             }
-            if (crackedConcrete == ECrackedConcreteType.NonCracked)
+            if (crackedConcrete == ECrackedConcreteType.Cracked)
             {
                 return 1;
             }

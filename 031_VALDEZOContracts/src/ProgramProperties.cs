@@ -90,6 +90,14 @@ namespace VALDEZO.Contracts
 
         public static string DatabaseDirectory { get; set; }
 
+        /// <summary>
+        /// Short program name: names the user's settings file ("VALDEZO.cfg") and the exception report.
+        /// </summary>
+        public static string ApplicationNameShort
+        {
+            get { return "VALDEZO"; }
+        }
+
         public static double MaxStressUtilization { get; set; }
 
         public static List<string> UI_Languages { get; private set; }

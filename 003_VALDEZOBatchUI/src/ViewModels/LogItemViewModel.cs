@@ -20,7 +20,7 @@ namespace VALDEZO.Batch.UI.ViewModels
             {
                 case LogItemType.Error:
                     imageSource = "/VALDEZO.Batch.UI;component/Images/Error.ico"; break;
-                case LogItemType.Information:
+                case LogItemType.Info:
                     imageSource = "/VALDEZO.Batch.UI;component/Images/Info.ico"; break;
                 case LogItemType.Warning:
                     imageSource = "/VALDEZO.Batch.UI;component/Images/Warning.ico"; break;

@@ -78,7 +78,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
                 // Each failed condition message is printed on its own red, bold line.
                 for (int i = 0; i < proof.MessageList.Count; i++)
                 {
-                    p.AddLine(proof.MessageList[i].Message, Color.Red, bold: true);
+                    p.AddLine(proof.MessageList[i].Message, Color.Red, isBold: true);
                 }
             }
 
@@ -115,7 +115,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
             MeasurementUnit<Pointload> loadUnit = MeasurementService.MainPointloadUnit;
             // The one-sided additional load proof setting decides whether the delta-N rows and
             // their utilisation are included for both single loads and load pairs.
-            bool useAdditionalLoadProof = Position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.OneSided_AdditionalLoadProof);
+            bool useAdditionalLoadProof = Position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading);
 
             var doc = new Document();
 
@@ -123,9 +123,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
             var p = new Paragraph();
             doc.Blocks.Add(p);
             if (proofPoint.IsSuccessful)
-                p.AddLine(GeneralResource.VerificationOfProofPointSuccessful, Color.Green, bold: true);
+                p.AddLine(GeneralResource.VerificationOfProofPointSuccessful, Color.Green, isBold: true);
             else
-                p.AddLine(GeneralResource.VerificationOfProofPointNotSuccessful, Color.Red, bold: true);
+                p.AddLine(GeneralResource.VerificationOfProofPointNotSuccessful, Color.Red, isBold: true);
 
             if (proofPoint is IRailProofPointDIBtSingleLoad ppsingle)
             {
@@ -260,9 +260,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
             p = new Paragraph();
             // Start of proof
             if (boltProof.IsSuccessful)
-                p.AddLine(GeneralResource.VerificationOfScrewSuccessful, Color.Green, bold: true);
+                p.AddLine(GeneralResource.VerificationOfScrewSuccessful, Color.Green, isBold: true);
             else
-                p.AddLine(GeneralResource.VerificationOfScrewNotSuccessful, Color.Red, bold: true);
+                p.AddLine(GeneralResource.VerificationOfScrewNotSuccessful, Color.Red, isBold: true);
 
             doc.Blocks.Add(p);
 
@@ -353,9 +353,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
                 // Start of proof
                 p.AddLine();
                 if (isSuccessful)
-                    p.AddLine(GeneralResource.VerificationOfChannelLipsSuccessful, Color.Green, bold: true);
+                    p.AddLine(GeneralResource.VerificationOfChannelLipsSuccessful, Color.Green, isBold: true);
                 else
-                    p.AddLine(GeneralResource.VerificationOfChannelLipsNotSuccessful, Color.Red, bold: true);
+                    p.AddLine(GeneralResource.VerificationOfChannelLipsNotSuccessful, Color.Red, isBold: true);
 
                 // Only proofs whose bolt diameter is within 1e-4 mm of the requested one are
                 // printed. The load label still uses the position in the full list, so the third
@@ -430,9 +430,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
                 // Start of proof
                 var p = new Paragraph();
                 if (proof.IsSuccessful)
-                    p.AddLine(GeneralResource.VerificationOfBendingSuccessful, Color.Green, bold: true);
+                    p.AddLine(GeneralResource.VerificationOfBendingSuccessful, Color.Green, isBold: true);
                 else
-                    p.AddLine(GeneralResource.VerificationOfBendingNotSuccessful, Color.Red, bold: true);
+                    p.AddLine(GeneralResource.VerificationOfBendingNotSuccessful, Color.Red, isBold: true);
 
                 doc.Blocks.Add(p);
 

@@ -3,7 +3,6 @@ using FentaVan.Documents.Model;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources;
-using VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Services;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1243,6 +1242,23 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             // The key names the combined steel utilisation shown with the exponent k14.
             printBetaWithKey("BetaNsac_k14_BetaVsac_k14", specificProof.AnchorRail.Beta_X_sac, paragraph);
 
+            return paragraph;
+        }
+
+        Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
+        {
+            if (pointloadUnit == null)
+                pointloadUnit = MeasurementService.MainPointloadUnit;
+
+            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
+            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
+            AddLines(paragraph,
+                     new DictionaryEntry("NRd_c", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("NRd_p", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_c", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_cp", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
+
+            printBeta(specificProof.Concrete.Beta, paragraph);
             return paragraph;
         }
 

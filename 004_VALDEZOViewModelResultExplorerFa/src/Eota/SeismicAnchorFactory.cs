@@ -987,10 +987,25 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
             return paragraph;
         }
 
+        private Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
+        {
+            if (pointloadUnit == null)
+                pointloadUnit = MeasurementService.MainPointloadUnit;
+
+            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
+            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
+            AddLines(paragraph,
+                     new DictionaryEntry("NRd_c_eq", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("NRd_p_eq", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_c_eq", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_cp_eq", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
+
+            printBeta(specificProof.Concrete.Beta, paragraph);
+            return paragraph;
+        }
+
         private Paragraph createSupplementaryReinforcementCenParagraph(ISupplementaryReinforcementCEN supplementaryReinforcementResult, MeasurementUnit<Linear> linearUnit = null, MeasurementUnit<Pointload> pointloadUnit = null) {
-            // The cast to the concrete class is unchecked; a different implementation of the
-            // interface gives null and the first member access throws.
-            var result = supplementaryReinforcementResult as SupplementaryReinforcementCEN;
+            var result = supplementaryReinforcementResult;
 
             if (linearUnit == null) linearUnit = MeasurementService.MainLinearUnit;
             if (pointloadUnit == null) pointloadUnit = MeasurementService.MainPointloadUnit;
@@ -1032,9 +1047,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
 
         private Paragraph createSupplementaryReinforcementEotaParagraph(ISupplementaryReinforcementEOTA supplementaryReinforcementResult, MeasurementUnit<Linear> linearUnit = null,
             MeasurementUnit<Pointload> pointloadUnit = null) {
-            // The same unchecked concrete-class cast as in the CEN variant; another implementation
-            // of the interface fails at the first field read.
-            var result = supplementaryReinforcementResult as SupplementaryReinforcementEOTA;
+            var result = supplementaryReinforcementResult;
 
             if (linearUnit == null) linearUnit = MeasurementService.MainLinearUnit;
             if (pointloadUnit == null) pointloadUnit = MeasurementService.MainPointloadUnit;

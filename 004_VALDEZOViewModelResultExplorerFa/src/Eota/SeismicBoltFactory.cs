@@ -158,7 +158,7 @@ public class SeismicBoltFactory : BoltFactory
             // header.
             for (int i = 0; i < proof.ValidationProof.MessageList.Count; i++)
             {
-                paragraph.AddLine(proof.ValidationProof.MessageList[i].Message, color: Color.Red);
+                paragraph.AddLine(proof.ValidationProof.MessageList[i].Message, foreground: Color.Red);
             }
         }
 

@@ -7,7 +7,6 @@ using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
 using VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources;
-using VALDEZO.ViewModel.ResultExplorer.ResultFactories;
 using System.Drawing;
 
 namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota

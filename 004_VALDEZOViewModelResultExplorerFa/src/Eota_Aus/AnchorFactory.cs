@@ -748,7 +748,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                 // Tension paragraphs
                 content = new();
                 content.AddLine($"{"•"}{GeneralResource.VerificationsForAnchorChannelsUnderTensionLoading}{"•"}", Color.Black,
-                    bold: true, underline: true);
+                    isBold: true, isUnderline: true);
                 document.Blocks.Add(content);
 
                 if (specificProof.MaxProofs.N_p is not null)
@@ -793,7 +793,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                 // Shear paragraphs
                 content = new();
                 content.AddLine($"{"•"}{GeneralResource.VerificationsForAnchorChannelsLoadedInShear}{"•"}", Color.Black,
-                    bold: true, underline: true);
+                    isBold: true, isUnderline: true);
                 document.Blocks.Add(content);
 
                 if (specificProof.MaxProofs.V_cp is not null)
@@ -856,7 +856,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                 // Interactions
                 content = new();
                 content.AddLine($"{"•"}{GeneralResource.CombinationOfTensionAndShearLoading}{"•"}", Color.Black,
-                    bold: true, underline: true);
+                    isBold: true, isUnderline: true);
                 document.Blocks.Add(content);
 
                 if (specificProof.MaxProofs.Nsac_Vsac_Interaction is not null)
@@ -1319,6 +1319,23 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
             // fixed key. The key has to match the one the output layer expects.
             printBetaWithKey("BetaNsac_k14_BetaVsac_k14", specificProof.AnchorRail.Beta_X_sac, content);
             return content;
+        }
+
+        private Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
+        {
+            if (pointloadUnit == null)
+                pointloadUnit = MeasurementService.MainPointloadUnit;
+
+            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
+            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
+            AddLines(paragraph,
+                     new DictionaryEntry("NRd_c", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("NRd_p", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_c", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_cp", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
+
+            printBeta(specificProof.Concrete.Beta, paragraph);
+            return paragraph;
         }
 
         private Paragraph createSupplementaryReinforcementCenParagraph(

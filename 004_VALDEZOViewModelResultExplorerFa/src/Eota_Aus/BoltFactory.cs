@@ -1,5 +1,6 @@
 namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
 {
+    using FentaVan.Documents.Extensions;
     using FentaVan.Documents.Model;
     using SellaVia.Measurement;
     using VALDEZO.Contracts;

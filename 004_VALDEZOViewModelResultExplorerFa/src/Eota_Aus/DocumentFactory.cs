@@ -121,7 +121,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
 
                 for (int i = 0; i < proof.MessageList.Count; i++)
                 {
-                    paragraph.AddLine(proof.MessageList[i].Message, color: Color.Red);
+                    paragraph.AddLine(proof.MessageList[i].Message, foreground: Color.Red);
                 }
             }
             return document;
@@ -162,11 +162,11 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
 
                 if (verificationSuccess)
                 {
-                    paragraph.AddLine(GeneralResource.VerificationOfChannelLipsSuccessful, color: Color.Green);
+                    paragraph.AddLine(GeneralResource.VerificationOfChannelLipsSuccessful, foreground: Color.Green);
                 }
                 else
                 {
-                    paragraph.AddLine(GeneralResource.VerificationOfChannelLipsNotSuccessful, color: Color.Red);
+                    paragraph.AddLine(GeneralResource.VerificationOfChannelLipsNotSuccessful, foreground: Color.Red);
                 }
 
                 // Keeps only proofs whose bolt diameter matches within 0.0001 mm, so a stored
@@ -198,14 +198,14 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                         {
                             var openText = $"s_cbol = {dp.s_cbol.ToString(linearUnit)} < {dp.min_s_s.ToString(linearUnit)} = min_s_s";
                             paragraph = new Paragraph();
-                            paragraph.AddLine(openText, color: Color.Red);
+                            paragraph.AddLine(openText, foreground: Color.Red);
                             doc.Blocks.Add(paragraph);
                         }
                         if (dp.s_cbor.get_Value(Linear.mm) < dp.min_s_s.get_Value(Linear.mm))
                         {
                             var openText = $"s_cbor = {dp.s_cbor.ToString(linearUnit)} < {dp.min_s_s.ToString(linearUnit)} = min_s_s";
                             paragraph = new Paragraph();
-                            paragraph.AddLine(openText, color: Color.Red);
+                            paragraph.AddLine(openText, foreground: Color.Red);
                             doc.Blocks.Add(paragraph);
                         }
                     }
@@ -303,11 +303,11 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                 var paragraph = new Paragraph();
                 if (proof.IsSuccessful)
                 {
-                    paragraph.AddLine(GeneralResource.VerificationOfBendingSuccessful, color: Color.Green);
+                    paragraph.AddLine(GeneralResource.VerificationOfBendingSuccessful, foreground: Color.Green);
                 }
                 else
                 {
-                    paragraph.AddLine(GeneralResource.VerificationOfBendingNotSuccessful, color: Color.Red);
+                    paragraph.AddLine(GeneralResource.VerificationOfBendingNotSuccessful, foreground: Color.Red);
                 }
 
                 doc.Blocks.Add(paragraph);

@@ -116,9 +116,9 @@ namespace VALDEZO.TestWriter.Strategies
             sb.AppendLine("//Brandschutz");
             sb.AppendLine("position.FireProtection.FireResistance = EFireResistance." + position.FireProtection.FireResistance + ";");
 
-            // FireExposure is written only when a fire rating other than R0 is set. BoltsProof
+            // FireExposure is written only when a fire rating other than None is set. BoltsProof
             // uses the same condition to decide whether the fire asserts are emitted.
-            if (position.FireProtection.FireResistance != EFireResistance.R0)
+            if (position.FireProtection.FireResistance != EFireResistance.None)
             {
                 sb.AppendLine("position.FireProtection.FireExposure = EFireExposure." + position.FireProtection.FireExposure + ";");
             }
@@ -136,7 +136,7 @@ namespace VALDEZO.TestWriter.Strategies
 
             // The combined value is written as the OR of Hot and Cold rather than through its own
             // name. The generated line therefore builds the value from the two single flags.
-            if (position.Rail.RolledType == ERolledType.Hot_Cold)
+            if (position.Rail.RolledType == (ERolledType.Hot | ERolledType.Cold))
             {
                 sb.AppendLine("position.Rail.RolledType = ERolledType.Hot | ERolledType.Cold;");
             }
@@ -174,9 +174,9 @@ namespace VALDEZO.TestWriter.Strategies
             sb.AppendLine("position.Bolt.Length[Linear.mm] = " + position.Bolt.Length[Linear.mm] + ";");
             sb.AppendLine("//Schraubenfestigkeit");
 
-            // Info_na is not written by name. The generated test assigns the enum's default value
+            // None is not written by name. The generated test assigns the enum's default value
             // instead.
-            if (position.Bolt.StrengthClass == EBoltStrengthClass.Info_na)
+            if (position.Bolt.StrengthClass == EBoltStrengthClass.None)
             {
                 sb.AppendLine("position.Bolt.StrengthClass = default(EBoltStrengthClass);");
             }
@@ -211,9 +211,9 @@ namespace VALDEZO.TestWriter.Strategies
 
             // Characteristic loads carry separate permanent (g) and variable (q) parts plus
             // partial factors. The else branch writes design values (Nd, Nxd, Vd) instead.
-            if (position.Loads.LoadType == ELoadType.Characteristic)
+            if (position.Loads.LoadType == ELoadType.characteristic)
             {
-                if (position.Loads.LoadInputType == ELoadInputType.SimpleVerification)
+                if (position.Loads.LoadInputType == ELoadInputType.Simple)
                 {
                     // In simple verification there is a single load object, SimpleLoad. The
                     // generated lines cast it to the interface matching the load type before
@@ -264,7 +264,7 @@ namespace VALDEZO.TestWriter.Strategies
             else
             {
                 //Bemessungswert
-                if (position.Loads.LoadInputType == ELoadInputType.SimpleVerification)
+                if (position.Loads.LoadInputType == ELoadInputType.Simple)
                 {
                     IDesignLoad load = position.Loads.SimpleLoad;
                     sb.AppendLine("((IDesignLoad)position.Loads.SimpleLoad).Nd[Pointload.kN] = " + load.Nd[Pointload.kN] + ";");
@@ -340,7 +340,7 @@ namespace VALDEZO.TestWriter.Strategies
                 {
                     var single = point as IRailProofPointDIBtSingleLoad;
 
-                    if (position.Loads.LoadInputType == ELoadInputType.SimpleVerification)
+                    if (position.Loads.LoadInputType == ELoadInputType.Simple)
                     {
                         sb.AppendLine("Assert.AreEqual(ESimpleLoadType." + position.Loads.SimpleLoad.Type + ",position.Loads.SimpleLoad.Type);");
                     }
@@ -367,7 +367,7 @@ namespace VALDEZO.TestWriter.Strategies
                 {
                     var pair = point as IRailProofPointDIBtLoadPair;
 
-                    if (position.Loads.LoadInputType == ELoadInputType.SimpleVerification)
+                    if (position.Loads.LoadInputType == ELoadInputType.Simple)
                     {
                         sb.AppendLine("Assert.AreEqual(ESimpleLoadType." + position.Loads.SimpleLoad.Type + ",position.Loads.SimpleLoad.Type);");
                     }
@@ -438,7 +438,7 @@ namespace VALDEZO.TestWriter.Strategies
                 sb.AppendLine("Assert.AreEqual(" + selected.Load.x[Linear.mm].ToString(ci) + ",boltProof.Load.x[Linear.mm],0.001);");
 
                 //Brandschutz
-                if (position.FireProtection.FireResistance != EFireResistance.R0)
+                if (position.FireProtection.FireResistance != EFireResistance.None)
                 {
                     sb.AppendLine("//BoltProof-Brandschutz");
                     sb.AppendLine("Assert.AreEqual(" + selected.FFR[Pointload.kN].ToString(ci) + ",boltProof.FFR[Pointload.kN],0.001);");

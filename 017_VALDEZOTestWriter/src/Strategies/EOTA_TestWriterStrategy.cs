@@ -46,7 +46,7 @@ namespace VALDEZO.TestWriter.Strategies
 
             // Partial safety factors for dead and live load are emitted only for characteristic
             // loads. Design loads are written as already factored values.
-            if (position.Loads.LoadType == ELoadType.Charakteristisch)
+            if (position.Loads.LoadType == ELoadType.characteristic)
             {
                 for (int i = 0; i < position.Loads.Pointloads.Count; i++)
                 {

@@ -129,7 +129,7 @@ namespace VALDEZO.TestWriter.Strategies
             sb.AppendLine("//Schienentyp");
             // None is written as default(ERailProfileType) rather than ERailProfileType.None, so
             // the generated code does not depend on a member named None.
-            if (position.Rail.RailProfileType == ERailProfileType.None)
+            if (position.Rail.RailProfileType == default(ERailProfileType))
             {
                 sb.AppendLine("position.Rail.RailProfileType = default(ERailProfileType);");
             }
@@ -211,7 +211,7 @@ namespace VALDEZO.TestWriter.Strategies
             // Characteristic loads carry separate permanent and variable parts plus Delta_N, while
             // design loads carry only Nd/Vd. The partial factors are written only in the
             // characteristic case.
-            if (position.Loads.LoadType == ELoadType.Characteristic)
+            if (position.Loads.LoadType == ELoadType.characteristic)
             {
                 for (int i = 0; i < position.Loads.Pointloads.Count; i++)
                 {

@@ -170,7 +170,7 @@ namespace VALDEZO.TestWriter.Strategies
 
             sb.AppendLine("//Schienentyp");
             // Undefined is written as default(ERailProfileType) rather than by member name.
-            if (position.Rail.RailProfileType == ERailProfileType.Undefined)
+            if (position.Rail.RailProfileType == default(ERailProfileType))
             {
                 sb.AppendLine($"position.Rail.RailProfileType = default(ERailProfileType);");
             }
@@ -226,7 +226,7 @@ namespace VALDEZO.TestWriter.Strategies
             sb.AppendLine("//Schraubenfestigkeit");
             // Undefined is emitted as default(EBoltStrengthClass), the same as the rail profile
             // type.
-            sb.AppendLine(position.Bolt.StrengthClass == EBoltStrengthClass.Undefined
+            sb.AppendLine(position.Bolt.StrengthClass == EBoltStrengthClass.None
                 ? $"position.Bolt.StrengthClass = default(EBoltStrengthClass);"
                 : $"position.Bolt.StrengthClass = EBoltStrengthClass.{position.Bolt.StrengthClass};");
             sb.AppendLine($"position.Bolt.Material = EBoltMaterial.{position.Bolt.Material};");
@@ -260,7 +260,7 @@ namespace VALDEZO.TestWriter.Strategies
 
             // Characteristic point loads carry separate dead, live and fatigue parts plus partial
             // factors. Every other load type is written as design loads with Nd, Vd and Nxd only.
-            if (position.Loads.LoadType == ELoadType.Pointloads)
+            if (position.Loads.LoadType == ELoadType.characteristic)
             {
                 for (int i = 0; i < position.Loads.Pointloads.Count; i++)
                 {
@@ -1057,9 +1057,9 @@ namespace VALDEZO.TestWriter.Strategies
         {
             sb.AppendLine("//---- Anbauteil");
             sb.AppendLine($"position.Common.BracketType = EFixture.{position.Common.BracketType};");
-            // With an Undefined bracket type, only the type is written and no bracket list is
+            // With bracket type None, only the type is written and no bracket list is
             // generated.
-            if (!object.Equals(position.Common.BracketType, EFixture.Undefined))
+            if (!object.Equals(position.Common.BracketType, EFixture.None))
             {
                 sb.AppendLine($"IBracket bracket = null;");
                 // The list is cleared first so that the generated AddNew calls alone define the

@@ -1,8 +1,6 @@
 using SellaVia.Math;
 
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Bolts;
-using VALDEZO.Contracts.Norms;
 
 using System.Collections.Generic;
 using System.Globalization;
@@ -19,8 +17,6 @@ namespace VALDEZO.TestWriter.Strategies
     using SellaVia.Common;
     using SellaVia.Measurement;
     using SellaVia.TestWriter.Contracts;
-
-    using VALDEZO.Contracts.Norms.Ec2;
 
     /// <summary>
     /// Base for strategies that turn the open design into the source of a test method. Subclasses
@@ -54,7 +50,7 @@ namespace VALDEZO.TestWriter.Strategies
         /// </summary>
         public string GetTest()
         {
-            position = ((IController)applicationService.GetService<IViewController>()).Model as IPosition;
+            position = ((IController)applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
 
             if (position != null)
             {
@@ -507,12 +503,12 @@ namespace VALDEZO.TestWriter.Strategies
                     sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Geometry)}.{nameof(IBracketGeometry.Thickness)}[Linear.cm]", ((IBracketGeometry)bracket.Geometry).Thickness[Linear.cm]));
                     sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Geometry)}.{nameof(IBracketGeometryFrontEnd.WebSpacing)}[Linear.cm]", ((IBracketGeometryFrontEnd)bracket.Geometry).WebSpacing[Linear.cm]));
                     sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Geometry)}.{nameof(IBracketGeometry.Width)}[Linear.cm]", ((IBracketGeometry)bracket.Geometry).Width[Linear.cm]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.Fx)}[Pointload.kN]", bracket.Load.Fx[Pointload.kN]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.Fy)}[Pointload.kN]", bracket.Load.Fy[Pointload.kN]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.Fz)}[Pointload.kN]", bracket.Load.Fz[Pointload.kN]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.Mx)}[PointMoment.Nmm]", bracket.Load.Mx[PointMoment.Nmm]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.My)}[PointMoment.Nmm]", bracket.Load.My[PointMoment.Nmm]));
-                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(BracketLoad.Mz)}[PointMoment.Nmm]", bracket.Load.Mz[PointMoment.Nmm]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.Fx)}[Pointload.kN]", bracket.Load.Fx[Pointload.kN]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.Fy)}[Pointload.kN]", bracket.Load.Fy[Pointload.kN]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.Fz)}[Pointload.kN]", bracket.Load.Fz[Pointload.kN]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.Mx)}[PointMoment.Nmm]", bracket.Load.Mx[PointMoment.Nmm]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.My)}[PointMoment.Nmm]", bracket.Load.My[PointMoment.Nmm]));
+                    sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Load)}.{nameof(IBracketLoad.Mz)}[PointMoment.Nmm]", bracket.Load.Mz[PointMoment.Nmm]));
                     sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Geometry)}.{nameof(IBracketGeometryUpstand.zFx)}[Linear.cm]", ((IBracketGeometryUpstand)bracket.Geometry).zFx[Linear.cm]));
                     sb.AppendLine(string.Format(@"{0} = {1};", $"{nameof(bracket)}.{nameof(bracket.Geometry)}.{nameof(IBracketGeometryUpstand.zFy)}[Linear.cm]", ((IBracketGeometryUpstand)bracket.Geometry).zFy[Linear.cm]));
                 }

@@ -15,9 +15,10 @@ namespace VALDEZO.Tests.Start
         public void Start_creates_the_program_that_the_app_config_names_for_its_number()
         {
             // The batch program (1) is named as VALDEZO.Batch.Program in VALDEZO.Batch; the kernel
-            // goes looking for exactly that assembly.
+            // creates it, and it stops at its WPF base class (System.Windows.Application), which
+            // does not run here.
             var ex = Assert.Throws<FileNotFoundException>(() => ObjectFactory.RunApp(new string[0], 1));
-            Assert.Contains("VALDEZO.Batch", ex.Message);
+            Assert.Contains("PresentationFramework", ex.Message);
         }
 
         [Fact]
