@@ -33,6 +33,10 @@ namespace VALDEZO.Windows
       public MainWindow()
       {
          InitializeComponent();
+         // The host's view model drives the ribbon and the docking area; its commands join the window's.
+         var host = new Host.ViewModels.MainViewModel();
+         DataContext = host;
+         CommandBindings.AddRange(host.CommandBindings);
       }
 
       #endregion constructor
@@ -235,7 +239,7 @@ namespace VALDEZO.Windows
             while (calculationService.IsBusy)
                System.Windows.Forms.Application.DoEvents();
          }
-         ApplicationServices.getService<IPrintingService>().print(EPrintSubject.All);
+         ApplicationServices.getService<IPrintingService>().print(EPrintSubject.Result);
       }
 
         private void PrintPreviewCmd_Executed(object sender, ExecutedRoutedEventArgs e)
@@ -252,7 +256,7 @@ namespace VALDEZO.Windows
                 while (calculationService.IsBusy)
                     System.Windows.Forms.Application.DoEvents();
             }
-            ApplicationServices.getService<IPrintingService>().preview(EPrintSubject.All);
+            ApplicationServices.getService<IPrintingService>().preview(EPrintSubject.Result);
         }
 
       private void PrintCmd_CanExecute(object sender, CanExecuteRoutedEventArgs e)

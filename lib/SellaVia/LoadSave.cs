@@ -16,7 +16,6 @@ namespace SellaVia
 
         private readonly ILoadSave m_Owner;
         private readonly WPFRecentFileList m_RecentFiles;
-        private readonly string m_Filter;
         private string m_FileName = string.Empty;
 
         public LoadSave(ILoadSave owner, WPFRecentFileList recentFiles)
@@ -25,7 +24,7 @@ namespace SellaVia
             m_RecentFiles = recentFiles;
 
             string program = (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Name;
-            m_Filter = string.Format("{0} (*.{0})|*.{0}|*.*|*.*", program);
+            Filter = string.Format("{0} (*.{0})|*.{0}|*.*|*.*", program);
 
             // The list is stored newest first, so it is added oldest first.
             for (int i = WPFRecentFileList.MaxFiles; i >= 1; i--)
@@ -40,6 +39,11 @@ namespace SellaVia
         }
 
         /// <summary>The current data file; empty for new data.</summary>
+        /// <summary>
+        /// The open and save dialogs' file filter.
+        /// </summary>
+        public string Filter { get; set; }
+
         public string FileName
         {
             get { return m_FileName; }
@@ -76,7 +80,7 @@ namespace SellaVia
             {
                 return false;
             }
-            using (OpenFileDialog dialog = new OpenFileDialog { Filter = m_Filter })
+            using (OpenFileDialog dialog = new OpenFileDialog { Filter = Filter })
             {
                 return dialog.ShowDialog() == DialogResult.OK && LoadFile(dialog.FileName);
             }
@@ -104,7 +108,7 @@ namespace SellaVia
         /// </summary>
         public bool SaveAs()
         {
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = m_Filter, FileName = Path.GetFileName(m_FileName) })
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = Filter, FileName = Path.GetFileName(m_FileName) })
             {
                 if (dialog.ShowDialog() != DialogResult.OK)
                 {
@@ -127,7 +131,10 @@ namespace SellaVia
             }
         }
 
-        private void Load(string fileName)
+        /// <summary>
+        /// Opens the named file, after the question about unsaved changes.
+        /// </summary>
+        public void Load(string fileName)
         {
             if (SecurityQuestion())
             {

@@ -1,4 +1,3 @@
-using Citrix_TerminalServer_Config;
 using SellaVia.Common;
 using SellaVia.Contact;
 using SellaVia.Design.Images.Media;
@@ -36,7 +35,7 @@ namespace VALDEZO.Windows.Host.Controls
     public partial class MenuPage : UserControl
     {
         private MenuViewModel _viewModel;
-        private IViewController viewController;
+        private VALDEZO.Contracts.IViewController viewController;
         /// <summary>
         /// Kept in a field so the same delegate instance can be removed again from the culture
         /// command.
@@ -360,7 +359,7 @@ namespace VALDEZO.Windows.Host.Controls
             // this cast throws.
             _viewModel = (MenuViewModel)this.DataContext;
             DockinService = (Docking.DockingService)_viewModel.DockingService;
-            viewController = ApplicationServices.getService<IViewController>();
+            viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
             
             //Init Methodes in OnLoaded()
             InitLayoutDropDownList();

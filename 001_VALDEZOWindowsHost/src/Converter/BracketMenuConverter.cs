@@ -16,8 +16,8 @@ namespace VALDEZO.Windows.Host.Converter
             switch (value)
             {
                 case Contracts.EFixture.TOS:
-                case Contracts.EFixture.TOSDU:
-                case Contracts.EFixture.TOSDH:
+                case Contracts.EFixture.TOS_Top:
+                case Contracts.EFixture.TOS_Bottom:
                     return BracketResource.Menu_TOS;
                 case Contracts.EFixture.FOS:
                     return BracketResource.Menu_FOS;

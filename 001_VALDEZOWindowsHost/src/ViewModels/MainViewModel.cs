@@ -22,9 +22,6 @@ using VALDEZO.Contracts;
 using VALDEZO.Windows.Commands;
 using VALDEZO.Windows.Dialogs;
 using Application = System.Windows.Application;
-using MenuItem = VALDEZO.Contracts.MenuItem;
-using MenuItemViewModel = VALDEZO.ViewModel.MenuItemViewModel;
-using MenuViewModel = VALDEZO.ViewModel.MenuViewModel;
 using Window = System.Windows.Window;
 
 namespace VALDEZO.Windows.Host.ViewModels
@@ -40,7 +37,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
     private ILoadSaveService loadSaveService;
     StructureData AppData;
-    private IViewController viewController;
+    private VALDEZO.Contracts.IViewController viewController;
     /// <summary>
     /// This flag is <c>true</c> while title, author ... is viewed in order to force the generation of the auxiliary window before the MainWindow is generated. 
     /// </summary>
@@ -61,7 +58,7 @@ namespace VALDEZO.Windows.Host.ViewModels
       // Services are resolved once here, so services registered later are not seen by these
       // fields; several handlers re-resolve a service instead.
       AppData = ApplicationServices.getService<IDataElementService>().Root;
-      viewController = ApplicationServices.getService<IViewController>();
+      viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
       Printing = ApplicationServices.getService<IPrintingService>();
       Calculation = ApplicationServices.getService<ICalculationService>();
       m_measurementService = ApplicationServices.getService<IMeasurementService>();
@@ -102,15 +99,13 @@ namespace VALDEZO.Windows.Host.ViewModels
 
       // Class-level registration means these handlers apply to every MainViewModel-typed element,
       // not just one instance.
-      foreach (var b in CommandBindings)
+      foreach (CommandBinding b in CommandBindings)
       {
         CommandManager.RegisterClassCommandBinding(typeof(MainViewModel), b);
       }
 
-      // Requires Application.Current.MainWindow to exist already, so this view model must be
-      // constructed after the main window is assigned.
-      Application.Current.MainWindow.Closing += new CancelEventHandler(Window_Closing);
-      Application.Current.MainWindow.Loaded += new RoutedEventHandler(Window_Loaded);
+      // The main window (038) loads and closes the program itself; hooking its Loaded and Closing
+      // here too would load the start file twice and close the services twice.
       ((INotifyPropertyChanged)ViewController).PropertyChanged += new PropertyChangedEventHandler(ModelPropertyChanged);
       this.Menu = new MenuViewModel();
     }
@@ -263,7 +258,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         viewController.Clear();
         // With PerformReuse the current controller model is re-added so the new project starts
         // with the working position.
-        if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.PerformReuse)
+        if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
           ApplicationServices.getService<IDataElementService>().Add(((IController)ViewController).Model as StructureElement);
       }
     }
@@ -298,7 +293,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         // reflects current data.
         if (!PrintCanExecute && Calculation != null)
           Calculation.Start();
-        Printing.preview(EPrintSubject.Position);
+        Printing.preview(EPrintSubject.Result);
       }
     }
 
@@ -308,7 +303,7 @@ namespace VALDEZO.Windows.Host.ViewModels
       {
         if (!PrintCanExecute && Calculation != null)
           Calculation.Start();
-        Printing.print(EPrintSubject.Position);
+        Printing.print(EPrintSubject.Result);
       }
     }
 
@@ -364,7 +359,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         System.Windows.Forms.SaveFileDialog saveFileDialog = new System.Windows.Forms.SaveFileDialog();
         saveFileDialog.Filter = "PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|GIF files (*.gif)|*.gif|EMF files (*.emf)|*.emf";
         if (saveFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
-          service.PrintImage(EPrintSubject.Position, saveFileDialog.FileName);
+          service.PrintImage(EPrintSubject.Result, saveFileDialog.FileName);
       }
     }
 
@@ -514,7 +509,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         // InitSettings()  neu erst hier, da menu noch nicht erstellt ist wenn MainViewModel New() ausgeführt wird.
         InitSettings();
 
-        IViewController viewController = ApplicationServices.getService<IViewController>();
+        VALDEZO.Contracts.IViewController viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
         ((IController)viewController).Enabled = false;
         AppData.Changed = false;
         System.Windows.Forms.Application.EnableVisualStyles();
@@ -535,7 +530,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         }
         else
         {
-          if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.PerformReuse)
+          if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
             ApplicationServices.getService<IDataElementService>().Add(((IController)viewController).Model as StructureElement);
           ((IController)viewController).Enabled = true;
           ((IController)viewController).Refresh();
@@ -614,7 +609,7 @@ namespace VALDEZO.Windows.Host.ViewModels
           { 
             if (position != null)
               Setting.SetValue("Position", "Common", "DesignCode", position.Common.DesignCode.ToString()); 
-          }).Invoke(((IController)ApplicationServices.getService<IViewController>()).Model as IPosition);
+          }).Invoke(((IController)ApplicationServices.getService<VALDEZO.Contracts.IViewController>()).Model as IPosition);
 
           IPlugInService plugInService = ApplicationServices.getService<IPlugInService>();
           if (plugInService != null && plugInService.List != null && plugInService.List.Count > 0)

@@ -166,7 +166,7 @@ namespace VALDEZO.Windows.Host.ViewModels
                 // DVS1612 is moved to the front so it is the first entry in the list; the Plus
                 // switch-off handler relies on DesignCodes.First() to pick a fallback code.
                 // SingleOrDefault throws if the service holds two DVS1612 entries.
-                var germanCode = source.SingleOrDefault(dc => dc.ID == EDesignCode.DVS1612);
+                var germanCode = source.SingleOrDefault(dc => dc.ID == EDesignCode.DiBt);
                 if(germanCode != null)
                 {
                     source.Remove(germanCode);
@@ -267,8 +267,8 @@ namespace VALDEZO.Windows.Host.ViewModels
         #endregion
         #endregion
 
-        public ICommand UndoCommand { get; private set; }
-        public ICommand RedoCommand { get; private set; }
+        public System.Windows.Input.ICommand UndoCommand { get; private set; }
+        public System.Windows.Input.ICommand RedoCommand { get; private set; }
 
         public DelegateCommand PARTcommunityCommand { get; private set; }
  
@@ -304,7 +304,8 @@ namespace VALDEZO.Windows.Host.ViewModels
 
             #region m_ViewController
 
-            m_viewController = ApplicationServices.getService<IViewController>();
+            m_viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
+            DockingService = ApplicationServices.getService<IDockingService>();
             m_DesignCodeService = ApplicationServices.getService<IDesignCodeService>();
             m_Position = m_viewController.Model as IPosition;
 
@@ -366,7 +367,7 @@ namespace VALDEZO.Windows.Host.ViewModels
             FixturesHeader = BracketResource.Bracket;
             // BracketType is read before the Fixtures.SelectedItem handler is attached, so setting
             // the initial selection does not write it back into the position.
-            m_fixtures = new ModelSelector<EFixture>() { Items = new EFixture[] { EFixture.FromRail, EFixture.RailOnly, EFixture.undefined }, SelectedItem = Position.Common.BracketType };
+            m_fixtures = new ModelSelector<EFixture>() { Items = new EFixture[] { EFixture.TOS, EFixture.FOS, EFixture.None }, SelectedItem = Position.Common.BracketType };
             m_fixtures.PropertyChanged += OnFixturesChanged;
 
             Concrete = new LegacyConcreteViewModel() { MeasurementService = MeasurementService };
@@ -473,19 +474,19 @@ namespace VALDEZO.Windows.Host.ViewModels
             // The fixture selector is shown only for design codes that support brackets. For any
             // other code the bracket type is reset to undefined.
             m_fixtures.IsVisible =
-                Position.Common.DesignCode == EDesignCode.CSN_EN12591 ||
-                Position.Common.DesignCode == EDesignCode.Eurocode ||
-                Position.Common.DesignCode == EDesignCode.DVS1612 ||
-                Position.Common.DesignCode == EDesignCode.PR_EN15512 ||
-                Position.Common.DesignCode == EDesignCode.General_EN1993_1_1_and_EN1995_1_1
-                || Position.Common.DesignCode == EDesignCode.General_EN1993_1_1_and_EN1999_1_1;
+                Position.Common.DesignCode == EDesignCode.ETACN ||
+                Position.Common.DesignCode == EDesignCode.ETAD ||
+                Position.Common.DesignCode == EDesignCode.DiBt ||
+                Position.Common.DesignCode == EDesignCode.EOTA ||
+                Position.Common.DesignCode == EDesignCode.ICC
+                || Position.Common.DesignCode == EDesignCode.EOTAAUS;
 
             if(!m_fixtures.IsVisible)
             {
-                Position.Common.BracketType = EFixture.undefined;
+                Position.Common.BracketType = EFixture.None;
             }
-            else if(Position.Common.DesignCode != EDesignCode.CSN_EN12591
-                     && Position.Common.DesignCode != EDesignCode.DVS1612 && Position.Common.DesignCode != EDesignCode.PR_EN15512)
+            else if(Position.Common.DesignCode != EDesignCode.ETACN
+                     && Position.Common.DesignCode != EDesignCode.DiBt && Position.Common.DesignCode != EDesignCode.EOTA)
             {
                 foreach(IBracket bracket in Position.Brackets)
                 {
@@ -495,7 +496,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
             // The CEN hints are shown each time Eurocode becomes active, unless the user turned
             // the "ShowCENHints" setting off; it defaults to true.
-            if(SellaVia.Setting.GetValue<bool>( "UserSettings", "ShowCENHints", "true" ) && Position.Common.DesignCode == EDesignCode.Eurocode)
+            if(SellaVia.Setting.GetValue<bool>( "UserSettings", "ShowCENHints", "true" ) && Position.Common.DesignCode == EDesignCode.ETAD)
             {
                 CommandProvider.cmdShowCENHints.Execute( null, null );
             }
@@ -553,7 +554,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
         #region MenuDefaultControl-Property
 
-        public IViewModel Concrete
+        public FentaVan.WPF.Controls.IViewModel Concrete
         {
             get
             {
@@ -568,7 +569,7 @@ namespace VALDEZO.Windows.Host.ViewModels
                 }
             }
         }
-        IViewModel m_concreteViewModel;
+        FentaVan.WPF.Controls.IViewModel m_concreteViewModel;
         #endregion
 
         #region DockingService-Property
@@ -622,7 +623,7 @@ namespace VALDEZO.Windows.Host.ViewModels
         #region Controller
 
         ILoadSaveService m_loadSaveService;
-        IViewController m_viewController;
+        VALDEZO.Contracts.IViewController m_viewController;
         IPosition m_Position;
         StructureData m_htadata;
         IOptionService m_optionService;
@@ -719,7 +720,7 @@ namespace VALDEZO.Windows.Host.ViewModels
                 case nameof(IPlusService.IsUnlock):
                     firePropertyChangedEvent( "PLUSVERSION_Visibility" );
                     break;
-                case nameof(IPlusService.IsActive):
+                case nameof(IPlusService.Enabled):
                     firePropertyChangedEvent( "PLUSVERSION_IsChecked" );
                     firePropertyChangedEvent( "DesignCodes" );
 
@@ -729,11 +730,11 @@ namespace VALDEZO.Windows.Host.ViewModels
                     // code, which is DVS1612 if that code is available.
                     if(m_PlusService.Enabled)
                     {
-                        m_profileFilter.Model.ProfileSelection.Input.SourceCollection.Add( m_customProfile );
+                        ((System.Collections.IList)m_profileFilter.Model.ProfileSelection.Input.SourceCollection).Add( m_customProfile );
                     }
                     else
                     {
-                        m_profileFilter.Model.ProfileSelection.Input.SourceCollection.Remove( m_customProfile );
+                        ((System.Collections.IList)m_profileFilter.Model.ProfileSelection.Input.SourceCollection).Remove( m_customProfile );
                         SelectedDesignCode = DesignCodes.First();
                     }
                     break;
@@ -767,9 +768,9 @@ namespace VALDEZO.Windows.Host.ViewModels
                         // other than undefined is not kept on any other load type.
                         m_fixtures.SelectedItem = m_Position.Common.BracketType;
 
-                        if(m_Position.Common.BracketType != EFixture.undefined)
+                        if(m_Position.Common.BracketType != EFixture.None)
                         {
-                            m_Position.Loads.LoadType = ELoadType.SimpleLoad;
+                            m_Position.Loads.LoadType = ELoadType.characteristic;
                         }
                         firePropertyChangedEvent( nameof(SelectedDesignCode) );
                         OnPropertyChangedAll();
@@ -792,9 +793,9 @@ namespace VALDEZO.Windows.Host.ViewModels
                     // at most one bracket after this runs.
                     m_Position.Brackets.Clear();
 
-                    if (m_Position.Common.BracketType != EFixture.undefined)
+                    if (m_Position.Common.BracketType != EFixture.None)
                     {
-                        m_Position.Loads.LoadType = ELoadType.SimpleLoad;
+                        m_Position.Loads.LoadType = ELoadType.characteristic;
                         m_Position.Brackets.AddNew(m_Position.Common.BracketType, this.MeasurementService.MainLinearUnit);
                     }
 
@@ -822,12 +823,12 @@ namespace VALDEZO.Windows.Host.ViewModels
             // that also show the fixture selector.
             if(m_PlusService != null && m_PlusService.Enabled)
             {
-                if(Position.Common.DesignCode == EDesignCode.Eurocode
-                   || Position.Common.DesignCode == EDesignCode.General_EN1993_1_1_and_EN1995_1_1
-                   || Position.Common.DesignCode == EDesignCode.General_EN1993_1_1_and_EN1999_1_1
-                   || Position.Common.DesignCode == EDesignCode.PR_EN15512
-                   || Position.Common.DesignCode == EDesignCode.DVS1612
-                   || Position.Common.DesignCode == EDesignCode.CSN_EN12591   )
+                if(Position.Common.DesignCode == EDesignCode.ETAD
+                   || Position.Common.DesignCode == EDesignCode.ICC
+                   || Position.Common.DesignCode == EDesignCode.EOTAAUS
+                   || Position.Common.DesignCode == EDesignCode.EOTA
+                   || Position.Common.DesignCode == EDesignCode.DiBt
+                   || Position.Common.DesignCode == EDesignCode.ETACN   )
                 {
                     viewProfilesOfProfilefilter.Add( m_customProfile );
                 }

@@ -56,12 +56,12 @@ namespace VALDEZO.Windows.Docking.Commands
         /// <summary>
         /// The parameter passed by the caller is ignored; the stored Parameter is always used.
         /// </summary>
-        bool ICommand.CanExecute(object parameter)
+        bool System.Windows.Input.ICommand.CanExecute(object parameter)
         {
             return CanExecute();
         }
 
-        void ICommand.Execute(object parameter)
+        void System.Windows.Input.ICommand.Execute(object parameter)
         {
             Execute();
         }

@@ -42,7 +42,7 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
 
         public event EventHandler CanExecuteChanged;
 
-        bool ICommand.CanExecute(object parameter)
+        bool System.Windows.Input.ICommand.CanExecute(object parameter)
         {
             if (parameter == null)
                 return false;
@@ -62,7 +62,7 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
         /// An unrecognised parameter type loads nothing but still runs the content and header step
         /// on the current layout.
         /// </summary>
-        void ICommand.Execute(object parameter)
+        void System.Windows.Input.ICommand.Execute(object parameter)
         {
 
             if (parameter == null)

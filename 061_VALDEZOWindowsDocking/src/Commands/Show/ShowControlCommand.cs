@@ -38,12 +38,12 @@ namespace VALDEZO.Windows.Docking.Commands.Show
         /// </summary>
         public event System.EventHandler CanExecuteChanged;
 
-        bool ICommand.CanExecute(object parameter)
+        bool System.Windows.Input.ICommand.CanExecute(object parameter)
         {
             return CanExecute();
         }
 
-        void ICommand.Execute(object parameter)
+        void System.Windows.Input.ICommand.Execute(object parameter)
         {
             Execute();
         }
