@@ -9,6 +9,8 @@ using Xunit;
 
 namespace VALDEZO.Tests.Services
 {
+    using PartsList = VALDEZO.PARTcommunity.PartsList;
+
     /// <summary>
     /// The parts list (055 shows it with the view models of 012): one rail row and one bolt row per
     /// position, totals summed by part over the positions that calculated without error; the Excel
