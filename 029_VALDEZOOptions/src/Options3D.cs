@@ -35,6 +35,7 @@ namespace VALDEZO.Options
             BackgroundColorOption = factory.create<Color>(options, "Options3D.BackgroundColorOption");
             DimensionlineColor1Option = factory.create<Color>(options, "Options3D.DimensionlineColor1Option");
             DimensionlineSizeScaleOption = factory.create<double>(options, "Options3D.DimensionlineSizeScaleOption");
+            DistanceBetweenDimensionLinesOption = factory.create<double>(options, "Options3D.DistanceBetweenDimensionLinesOption");
             DimensionlineThicknessOption = factory.create<double>(options, "Options3D.DimensionlineThicknessOption");
             LoadColor1Option = factory.create<Color>(options, "Options3D.LoadColor1Option");
             LoadColor2Option = factory.create<Color>(options, "Options3D.LoadColor2Option");
@@ -95,6 +96,7 @@ namespace VALDEZO.Options
         IOption<Color> IOptions3D.BackgroundColorOption { [DebuggerStepThrough]get { return this.BackgroundColorOption; } }
         IOption<Color> IOptions3D.DimensionlineColor1Option { [DebuggerStepThrough]get { return this.DimensionlineColor1Option; } }
         IOption<double> IOptions3D.DimensionlineSizeScaleOption { [DebuggerStepThrough]get { return this.DimensionlineSizeScaleOption; } }
+        IOption<double> IOptions3D.DistanceBetweenDimensionLinesOption { [DebuggerStepThrough]get { return this.DistanceBetweenDimensionLinesOption; } }
         IOption<double> IOptions3D.DimensionlineThicknessOption { [DebuggerStepThrough]get { return this.DimensionlineThicknessOption; } }
         IOption<Color> IOptions3D.LoadColor1Option { [DebuggerStepThrough]get { return this.LoadColor1Option; } }
         IOption<Color> IOptions3D.LoadColor2Option { [DebuggerStepThrough]get { return this.LoadColor2Option; } }
@@ -299,6 +301,31 @@ namespace VALDEZO.Options
             }
         }
         private Option<double> m_dimensionlineSizeScaleOption;
+        #endregion
+
+        #region DistanceBetweenDimensionLinesOption
+        public Option<double> DistanceBetweenDimensionLinesOption
+        {
+            [DebuggerStepThrough]
+            get { return m_distanceBetweenDimensionLinesOption; }
+            internal set
+            {
+                if ((value != this.DistanceBetweenDimensionLinesOption))
+                {
+                    if ((this.DistanceBetweenDimensionLinesOption != null))
+                    {
+                        this.DistanceBetweenDimensionLinesOption.PropertyChanged -= new PropertyChangedEventHandler(this.OnDistanceBetweenDimensionLinesOptionChanged);
+                    }
+                    this.m_distanceBetweenDimensionLinesOption = value;
+                    if ((this.DistanceBetweenDimensionLinesOption != null))
+                    {
+                        this.DistanceBetweenDimensionLinesOption.PropertyChanged += new PropertyChangedEventHandler(this.OnDistanceBetweenDimensionLinesOptionChanged);
+                    }
+                    this.firePropertyChangedEvent("DistanceBetweenDimensionLinesOption");
+                }
+            }
+        }
+        private Option<double> m_distanceBetweenDimensionLinesOption;
         #endregion
 
         #region DimensionlineThicknessOption
@@ -696,6 +723,7 @@ namespace VALDEZO.Options
                     BoltColorOption = BoltColorOption.Clone(),
                     DimensionlineColor1Option = DimensionlineColor1Option.Clone(),
                     DimensionlineSizeScaleOption = DimensionlineSizeScaleOption.Clone(),
+                    DistanceBetweenDimensionLinesOption = DistanceBetweenDimensionLinesOption.Clone(),
                     DimensionlineThicknessOption = DimensionlineThicknessOption.Clone(),
                     DisplayUnitOption = DisplayUnitOption.Clone(),
                     EditFontSizeOption = EditFontSizeOption.Clone(),
@@ -772,6 +800,11 @@ namespace VALDEZO.Options
 		private void OnDimensionlineSizeScaleOptionChanged(object sender, PropertyChangedEventArgs e)
 		{
 			this.firePropertyChangedEvent("DimensionlineSizeScaleOption." + e.PropertyName);
+		}
+
+		private void OnDistanceBetweenDimensionLinesOptionChanged(object sender, PropertyChangedEventArgs e)
+		{
+			this.firePropertyChangedEvent("DistanceBetweenDimensionLinesOption." + e.PropertyName);
 		}
 
 		private void OnDimensionlineThicknessOptionChanged(object sender, PropertyChangedEventArgs e)

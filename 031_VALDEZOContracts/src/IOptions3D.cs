@@ -19,6 +19,7 @@ namespace VALDEZO.Contracts
         IOption<Color> VirtualBoxColorOption { get; }
         IOption<double> DimensionlineThicknessOption { get; }
         IOption<double> DimensionlineSizeScaleOption { get; }
+        IOption<double> DistanceBetweenDimensionLinesOption { get; }
         IOption<int> EditFontSizeOption { get; }
         IOption<Color> AnchorColorOption { get; }
         IOption<Color> BoltColorOption { get; }

@@ -4,6 +4,7 @@
 // transforms of entities change nothing (nothing is drawn).
 namespace devDept.Eyeshot.Entities
 {
+    using System;
     using System.Collections.Generic;
     using System.Drawing;
     using devDept.Geometry;
@@ -95,6 +96,12 @@ namespace devDept.Eyeshot.Entities
         public void Translate(double x, double y, double z)
         {
             this.TransformBy(new Translation(x, y, z));
+        }
+
+        /// <summary>Gets a shallow copy of the entity.</summary>
+        public virtual object Clone()
+        {
+            return this.MemberwiseClone();
         }
     }
 
@@ -195,6 +202,18 @@ namespace devDept.Eyeshot.Entities
         public Region(IList<ICurve> contours, Plane plane, bool sense)
         {
             this.Plane = plane;
+        }
+
+        /// <summary>Initializes the region bounded by <paramref name="contours"/> in <paramref name="plane"/>.</summary>
+        public Region(IList<ICurve> contours, Plane plane)
+            : this(contours, plane, true)
+        {
+        }
+
+        /// <summary>Initializes the region bounded by one closed curve in <paramref name="plane"/>.</summary>
+        public Region(ICurve contour, Plane plane)
+            : this(new List<ICurve> { contour }, plane, true)
+        {
         }
 
         /// <summary>Initializes the region bounded by one closed curve.</summary>
@@ -305,16 +324,60 @@ namespace devDept.Eyeshot.Entities
         public float GlobalWidth { get; set; }
     }
 
-    /// <summary>A linear dimension.</summary>
-    public class LinearDim : Entity
+    /// <summary>A dimension between two extension points, drawn in a plane.</summary>
+    public abstract class Dimension : Entity
     {
         /// <summary>Initializes the dimension between two extension points, drawn through <paramref name="dimLinePos"/>.</summary>
-        public LinearDim(Plane plane, Point3D extLine1, Point3D extLine2, Point3D dimLinePos, double textHeight)
+        protected Dimension(Plane plane, Point3D extLine1, Point3D extLine2, Point3D dimLinePos, double textHeight)
         {
+            this.Plane = plane;
+            this.ExtLine1 = extLine1;
+            this.ExtLine2 = extLine2;
+            this.DimLinePosition = dimLinePos;
+            this.TextHeight = textHeight;
         }
+
+        /// <summary>Gets the plane of the dimension.</summary>
+        public Plane Plane { get; private set; }
+
+        /// <summary>Gets the first extension point.</summary>
+        public Point3D ExtLine1 { get; private set; }
+
+        /// <summary>Gets the second extension point.</summary>
+        public Point3D ExtLine2 { get; private set; }
+
+        /// <summary>Gets the point the dimension line passes through.</summary>
+        public Point3D DimLinePosition { get; private set; }
+
+        /// <summary>Gets or sets the text height.</summary>
+        public double TextHeight { get; set; }
 
         /// <summary>Gets or sets the text shown instead of the measured value.</summary>
         public string TextOverride { get; set; }
+
+        /// <summary>Gets the measured value.</summary>
+        public abstract double Distance { get; }
+    }
+
+    /// <summary>A linear dimension, measured along the X axis of its plane.</summary>
+    public class LinearDim : Dimension
+    {
+        /// <summary>Initializes the dimension between two extension points, drawn through <paramref name="dimLinePos"/>.</summary>
+        public LinearDim(Plane plane, Point3D extLine1, Point3D extLine2, Point3D dimLinePos, double textHeight)
+            : base(plane, extLine1, extLine2, dimLinePos, textHeight)
+        {
+        }
+
+        /// <inheritdoc />
+        public override double Distance
+        {
+            get
+            {
+                var d = this.ExtLine2 - this.ExtLine1;
+                var x = this.Plane.AxisX;
+                return Math.Abs(d.X * x.X + d.Y * x.Y + d.Z * x.Z) / x.Length;
+            }
+        }
     }
 
     /// <summary>A text in space.</summary>
@@ -349,6 +412,16 @@ namespace devDept.Eyeshot.Entities
         {
             this.InsertionPoint = insertionPoint;
             this.BlockName = blockName;
+            this.Transformation = new Translation(insertionPoint.X, insertionPoint.Y, insertionPoint.Z);
+        }
+
+        /// <summary>Gets or sets the placement of the block (block coordinates to scene).</summary>
+        public Transformation Transformation { get; set; }
+
+        /// <summary>Applies <paramref name="transformation"/> after the placement.</summary>
+        public override void TransformBy(Transformation transformation)
+        {
+            this.Transformation = transformation * this.Transformation;
         }
 
         /// <summary>Gets the insertion point.</summary>

@@ -29,6 +29,29 @@ namespace devDept.Eyeshot
         ZoomWindow
     }
 
+    /// <summary>A standard view direction.</summary>
+    public enum viewType
+    {
+        Top,
+        Bottom,
+        Front,
+        Rear,
+        Left,
+        Right,
+        Isometric,
+        Dimetric,
+        Trimetric,
+        Other
+    }
+
+    /// <summary>The graphics renderer.</summary>
+    public enum rendererType
+    {
+        Native,
+        OpenGL,
+        Direct3D
+    }
+
     /// <summary>When silhouettes are drawn.</summary>
     public enum silhouettesDrawingType
     {
@@ -379,13 +402,21 @@ namespace devDept.Eyeshot
         }
 
         /// <summary>Gets the viewports (with their toolbars).</summary>
-        public ViewportList Viewports { get; private set; }
+        public ViewportList Viewports { get; }
 
         /// <summary>Gets the settings of the rendered display mode.</summary>
         public DisplayModeSettingsRendered Rendered { get; private set; }
 
         /// <summary>Gets the progress bar shown while work units run.</summary>
         public ProgressBar ProgressBar { get; private set; }
+
+        /// <summary>Gets or sets the view shown first (and by the home button).</summary>
+        public viewType InitialView { get; set; } = viewType.Trimetric;
+
+        /// <summary>Turns the camera to the standard view <paramref name="view"/> (no camera here).</summary>
+        public void SetView(viewType view)
+        {
+        }
 
         /// <summary>Gets or sets the renderer.</summary>
         public rendererType Renderer { get; set; }
@@ -638,7 +669,7 @@ namespace devDept.Eyeshot
         }
 
         /// <summary>Gets the toolbars.</summary>
-        public List<ToolBar> ToolBars { get; private set; }
+        public List<ToolBar> ToolBars { get; }
     }
 
     /// <summary>A toolbar of a viewport.</summary>
@@ -776,14 +807,6 @@ namespace devDept.Eyeshot
 
 namespace devDept.Graphics
 {
-    /// <summary>The graphics renderer.</summary>
-    public enum rendererType
-    {
-        Native,
-        OpenGL,
-        Direct3D
-    }
-
     /// <summary>The shadows.</summary>
     public enum shadowType
     {

@@ -41,7 +41,7 @@ namespace devDept.Geometry
         public double Y { get; set; }
 
         /// <summary>Moves the point by <paramref name="transformation"/> (taken at z = 0).</summary>
-        public void TransformBy(Transformation transformation)
+        public virtual void TransformBy(Transformation transformation)
         {
             var p = transformation.Apply(this.X, this.Y, 0, 1);
             this.X = p[0];
@@ -55,19 +55,24 @@ namespace devDept.Geometry
         }
     }
 
-    /// <summary>A point in space.</summary>
-    public class Point3D
+    /// <summary>A point in space (a plane point with a Z).</summary>
+    public class Point3D : Point2D
     {
         /// <summary>Initializes the point (0, 0, 0).</summary>
         public Point3D()
         {
         }
 
+        /// <summary>Initializes the point (x, y, 0).</summary>
+        public Point3D(double x, double y)
+            : this(x, y, 0)
+        {
+        }
+
         /// <summary>Initializes the point (x, y, z).</summary>
         public Point3D(double x, double y, double z)
+            : base(x, y)
         {
-            this.X = x;
-            this.Y = y;
             this.Z = z;
         }
 
@@ -76,12 +81,6 @@ namespace devDept.Geometry
         {
             get { return new Point3D(); }
         }
-
-        /// <summary>Gets or sets X.</summary>
-        public double X { get; set; }
-
-        /// <summary>Gets or sets Y.</summary>
-        public double Y { get; set; }
 
         /// <summary>Gets or sets Z.</summary>
         public double Z { get; set; }
@@ -99,7 +98,7 @@ namespace devDept.Geometry
         }
 
         /// <summary>Moves the point by <paramref name="transformation"/>.</summary>
-        public void TransformBy(Transformation transformation)
+        public override void TransformBy(Transformation transformation)
         {
             var p = transformation.Apply(this.X, this.Y, this.Z, 1);
             this.X = p[0];
@@ -213,6 +212,26 @@ namespace devDept.Geometry
 
         /// <summary>Gets the in-plane Y axis.</summary>
         public Vector3D AxisY { get; private set; }
+
+        /// <summary>Rotates the plane by <paramref name="angle"/> about <paramref name="axis"/> through the origin.</summary>
+        public void Rotate(double angle, Vector3D axis)
+        {
+            this.TransformBy(new Rotation(angle, axis));
+        }
+
+        /// <summary>Rotates the plane by <paramref name="angle"/> about <paramref name="axis"/> through <paramref name="center"/>.</summary>
+        public void Rotate(double angle, Vector3D axis, Point3D center)
+        {
+            this.TransformBy(new Rotation(angle, axis, center));
+        }
+
+        /// <summary>Moves the plane (origin and axes) by <paramref name="transformation"/>.</summary>
+        public void TransformBy(Transformation transformation)
+        {
+            this.Origin = transformation.Transform(this.Origin);
+            this.AxisX = transformation.Transform(this.AxisX);
+            this.AxisY = transformation.Transform(this.AxisY);
+        }
 
         /// <summary>Gets the point of plane coordinates (<paramref name="u"/>, <paramref name="v"/>).</summary>
         public Point3D PointAt(double u, double v)

@@ -17,6 +17,7 @@ namespace devDept.Eyeshot.Labels
         {
             this.AnchorPoint = anchorPoint;
             this.Visible = true;
+            this.Selectable = true;
         }
 
         /// <summary>Gets or sets the point the label is anchored to.</summary>
@@ -24,6 +25,9 @@ namespace devDept.Eyeshot.Labels
 
         /// <summary>Gets or sets whether the label is shown.</summary>
         public bool Visible { get; set; }
+
+        /// <summary>Gets or sets whether the label can be picked.</summary>
+        public bool Selectable { get; set; }
 
         /// <summary>Gets or sets whether the label is selected.</summary>
         public bool Selected { get; set; }

@@ -37,7 +37,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             // InvokeLoadElements, which marshals through Layout.Dispatcher.
             Layout = serviceProvider.GetService<ILayoutProvider>().Layout;
 
-            var controller = serviceProvider.GetService<IViewController>();
+            var controller = serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
             var measurementService = serviceProvider.GetService<IMeasurementService>();
             measurementService.attach(this);
 
@@ -123,7 +123,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 // blocks, styles and layers as well and zooms to fit, unlike the plain redraw used
                 // for the other cases.
                 case "IModel":
-                    var obj = sender as IViewController;
+                    var obj = sender as VALDEZO.Contracts.IViewController;
                     DoPositionChange(obj.Model as IPosition, true);
                     break;
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.ComponentThickness):
@@ -136,12 +136,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.e1):
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.e2):
                 case nameof(IPosition.Rail) + "." + nameof(IPositionRail.Length):
-                case nameof(IPosition.Loads) + "." + nameof(IDesignLoadList.Pointloads) + ".Count":
+                case nameof(IPosition.Loads) + "." + nameof(ILoads.Pointloads) + ".Count":
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.RailPairUsed):
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.RailPairMargin):
-                case nameof(IPosition.Loads) + "." + nameof(IDesignLoadList.LoadInputType):
-                case nameof(IPosition.Loads) + "." + nameof(IDesignLoadList.LoadType):
-                case nameof(IPosition.Common) + "." + nameof(IDesignOption.DesignCode):
+                case nameof(IPosition.Loads) + "." + nameof(ILoads.LoadInputType):
+                case nameof(IPosition.Loads) + "." + nameof(ILoads.LoadType):
+                case nameof(IPosition.Common) + "." + nameof(ICommon.DesignCode):
                 case nameof(IPosition.Bolt) + "." + nameof(IPositionBolt.Diameter):
                     position = sender as IPosition;
                     UpdateEntities(position);
@@ -149,17 +149,17 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             }
             // Any property name that starts with "Bracket", plus a change of bracket type,
             // redraws, because the view switches between channel loads and bracket entities.
-            if (e.PropertyName.StartsWith("Bracket") || e.PropertyName.Equals(nameof(IPosition.Common) + "." + nameof(IDesignOption.BracketType)))
+            if (e.PropertyName.StartsWith("Bracket") || e.PropertyName.Equals(nameof(IPosition.Common) + "." + nameof(ICommon.BracketType)))
             {
                 position = sender as IPosition;
                 UpdateEntities(position);
             }
-            if (e.PropertyName.StartsWith($"{nameof(IPosition.Loads)}.{nameof(IDesignLoadList.Pointloads)}"))
+            if (e.PropertyName.StartsWith($"{nameof(IPosition.Loads)}.{nameof(ILoads.Pointloads)}"))
             {
                 position = sender as IPosition;
                 UpdateEntities(position);
             }
-            if (e.PropertyName.StartsWith($"{nameof(IPosition.Loads)}.{nameof(IDesignLoadList.SimpleLoad)}"))
+            if (e.PropertyName.StartsWith($"{nameof(IPosition.Loads)}.{nameof(ILoads.SimpleLoad)}"))
             {
                 position = sender as IPosition;
                 UpdateEntities(position);
@@ -176,7 +176,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
         {
             if (string.Equals(propertyName, nameof(IMeasurementService.MainLinearUnit)) || string.Equals(propertyName, nameof(IMeasurementService.MainPointloadUnit)))
             {
-                var selectedModel = (m_serviceProvider.GetService<IViewController>().Model as IPosition);
+                var selectedModel = (m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition);
                 UpdateEntities(selectedModel);
             }
         }
@@ -235,7 +235,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             else if (sender is IDesignLoad)
             {
                 var load = sender as IDesignLoad;
-                var position = m_serviceProvider.GetService<IViewController>().Model as IPosition;
+                var position = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
                 bool isRailPairLoad = false;
                 // A load that is missing from Pointloads (IndexOf gives -1) is looked up in
                 // PointloadsRailPair, and its key then ends in "-True".
@@ -245,9 +245,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                     i = position.Loads.PointloadsRailPair.IndexOf(load);
                     isRailPairLoad = true;
                 }
-                // In combination input every load field highlights the items of index 0, because
+                // In simple input every load field highlights the items of index 0, because
                 // the view keys them all to the first position.
-                if (position.Loads.LoadInputType.Equals(ELoadInputType.ByCombination))
+                if (position.Loads.LoadInputType.Equals(ELoadInputType.Simple))
                 {
                     i = 0;
                 }
@@ -267,22 +267,22 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                     case nameof(IDesignLoad.Nxd):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Nxd.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Nkg):
+                    case nameof(ICharacteristicLoad.Nkg):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.NEkg.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Nkq):
+                    case nameof(ICharacteristicLoad.Nkq):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.NEkq.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Vkg):
+                    case nameof(ICharacteristicLoad.Vkg):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.VEkg.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Vkq):
+                    case nameof(ICharacteristicLoad.Vkq):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.VEkq.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Nxkg):
+                    case nameof(ICharacteristicLoad.Nxkg):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Nxkg.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
-                    case nameof(IDesignLoad.Nxkq):
+                    case nameof(ICharacteristicLoad.Nxkq):
                         nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Nxkq.ToString("f")}-{i}-{isRailPairLoad}";
                         break;
                     // The spacing s has no label. It selects a load dimension line keyed by the
@@ -301,7 +301,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                     }
                     else
                     {
-                        Loads3D.LabelList.Where(n => n.NameProp.Equals(nameProp)).FirstOrDefault().Selected = true;
+                        Loads3D.LabelList.Where(n => ((PropLabel)n).NameProp.Equals(nameProp)).FirstOrDefault().Selected = true;
                     }
                 }
             }
@@ -315,12 +315,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 // A bracket geometry or bracket load does not know its bracket, so the owning
                 // bracket is found by reference among the position's brackets. If none matches,
                 // null is passed and the helper returns.
-                var bracket = (m_serviceProvider.GetService<IViewController>()?.Model as IPosition).Brackets.Where(n => n.Geometry == sender).FirstOrDefault();
+                var bracket = (m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>()?.Model as IPosition).Brackets.Where(n => n.Geometry == sender).FirstOrDefault();
                 SetBracketDimensionLineFocus(bracket, e.PropertyName);
             }
             else if (sender is IBracketLoad)
             {
-                var bracket = (m_serviceProvider.GetService<IViewController>()?.Model as IPosition).Brackets.Where(n => n.Load == sender).FirstOrDefault();
+                var bracket = (m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>()?.Model as IPosition).Brackets.Where(n => n.Load == sender).FirstOrDefault();
                 SetBracketLabelFocus(bracket, e.PropertyName);
             }
 
@@ -342,7 +342,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
 
             // A bracket that is not in the current model (index -1) has no drawn lines, so there
             // is nothing to highlight.
-            var i = (m_serviceProvider.GetService<IViewController>()?.Model as IPosition).Brackets.IndexOf(bracket);
+            var i = (m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>()?.Model as IPosition).Brackets.IndexOf(bracket);
             if (i < 0)
             {
                 return;
@@ -355,40 +355,40 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 case nameof(IBracket.Distance):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Distance}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.FrontProtrusion):
+                case nameof(IBracketGeometryNeutral.FrontProtrusion):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_FrontProtrusion}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Length):
+                case nameof(IBracketGeometryNeutral.Length):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Length}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Height):
+                case nameof(IBracketGeometryNeutral.Height):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Height}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Width):
+                case nameof(IBracketGeometryNeutral.Width):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Width}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Thickness):
+                case nameof(IBracketGeometryNeutral.Thickness):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Thickness}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.BoltSpacing):
+                case nameof(IBracketGeometryNeutral.BoltSpacing):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_BoltSpacing}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.DistanceBracketTopChannel):
+                case nameof(IBracketGeometryNeutral.DistanceBracketTopChannel):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Distance_Top_Rail}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.WebSpacing):
+                case nameof(IBracketGeometryNeutral.WebSpacing):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Web_Spacing}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.DistanceBracketTopLoad):
+                case nameof(IBracketGeometryNeutral.DistanceBracketTopLoad):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Distance_Top_Load}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.DistanceConcreteSurfaceLoad):
+                case nameof(IBracketGeometryNeutral.DistanceConcreteSurfaceLoad):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_Distance_Load_Concrete}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.zFx):
+                case nameof(IBracketGeometryNeutral.zFx):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_zFx}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.zFy):
+                case nameof(IBracketGeometryNeutral.zFy):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.EDimensionLines.Bracket_zFy}-{i}-{isRailPairLoad}";
                     break;
             }
@@ -417,7 +417,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 return;
             }
 
-            var i = (m_serviceProvider.GetService<IViewController>()?.Model as IPosition).Brackets.IndexOf(bracket);
+            var i = (m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>()?.Model as IPosition).Brackets.IndexOf(bracket);
             if (i < 0)
             {
                 return;
@@ -427,22 +427,22 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             string nameProp = string.Empty;
             switch (propertyName)
             {
-                case nameof(IBracket.Fx):
+                case nameof(IBracketLoad.Fx):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Fx.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Fy):
+                case nameof(IBracketLoad.Fy):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Fy.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Fz):
+                case nameof(IBracketLoad.Fz):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Fz.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Mx):
+                case nameof(IBracketLoad.Mx):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Mx.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.My):
+                case nameof(IBracketLoad.My):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.My.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
-                case nameof(IBracket.Mz):
+                case nameof(IBracketLoad.Mz):
                     nameProp = $"{VALDEZO.Windows.Controls.Graphic3D.New.Enum.ELoads.Mz.ToString("f")}-{i}-{isRailPairLoad}";
                     break;
             }
@@ -451,7 +451,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 // A missing label is ignored in the same way as a missing dimension line.
                 try
                 {
-                    Brackets3D.BracketLoadList.LabelList.Where(n => n.NameProp.Equals(nameProp)).FirstOrDefault().Selected = true;
+                    Brackets3D.BracketLoadList.LabelList.Where(n => ((PropLabel)n).NameProp.Equals(nameProp)).FirstOrDefault().Selected = true;
                 }
                 catch
                 {
@@ -475,7 +475,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
         /// </summary>
         internal void LoadElements()
         {
-            var service = m_serviceProvider.GetService<IViewController>();
+            var service = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
             if (service.Model is IPosition)
             {
                 var boltProperties = GetBoltElementProperties();
@@ -506,7 +506,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
 
         private VALDEZO.Windows.Controls.Graphic3D.New.Factories.BoltElementProperties GetBoltElementProperties()
         {
-            var service = m_serviceProvider.GetService<IViewController>();
+            var service = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
             var input = service.Model;
 
             return VALDEZO.Windows.Controls.Graphic3D.New.Factories.BoltFactory.CreateBoltProperties(_bolt);
@@ -574,10 +574,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             Slab3D.Update(position, _rail);
             SimpleRail3D.Update(position, _rail);
 
-            // Channel brackets draw loads straight on the rail through Loads3D. Every other
+            // Without a bracket, loads are drawn straight on the rail through Loads3D. A bracket
             // fixture draws bracket bodies with their own loads through Brackets3D, and only one
             // of the two sets is updated and added.
-            if (position.Common.BracketType.Equals(EFixture.ChannelBracket))
+            if (position.Common.BracketType.Equals(EFixture.None))
             {
                 Loads3D.Update(position, SimpleRail3D.ChannelLipHeight, _bolt, _rail);
             }
@@ -592,7 +592,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             Slab3D.EdgeLinePaths.ForEach(View3DDataContext.Entities.Add);
             SimpleRail3D.RailMesh.ForEach(View3DDataContext.Entities.Add);
 
-            if (position.Common.BracketType.Equals(EFixture.ChannelBracket))
+            if (position.Common.BracketType.Equals(EFixture.None))
             {
                 Loads3D.ArrowMeshList.ForEach(View3DDataContext.Entities.Add);
                 Loads3D.DimensionLines.ForEach(View3DDataContext.Entities.Add);
@@ -673,7 +673,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
             // rail either, _rail becomes null.
             if (rail == null)
             {
-                var controller = m_serviceProvider.GetService<IViewController>();
+                var controller = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
 
                 if (controller != null)
                 {
@@ -696,7 +696,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
         /// </summary>
         public void SetBolt(IBolt bolt)
         {
-            var controller = m_serviceProvider.GetService<IViewController>();
+            var controller = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
 
             if (bolt == null && controller != null)
             {

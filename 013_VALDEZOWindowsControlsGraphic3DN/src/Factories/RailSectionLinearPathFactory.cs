@@ -149,7 +149,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Factories
         }
 
         /// <summary>
-        /// HZA drawing exists only for pictures 1 and 2. Pictures 3 and 4 with an HZSH or Ferrocorn
+        /// HZA drawing exists only for pictures 1 and 2. Pictures 3 and 4 with an HZA or HZADyn
         /// rail fall through to null.
         /// </summary>
         private static LinearPath CreateLinearPath_perProfile(IRail rail, string profilName)
@@ -158,7 +158,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Factories
             ERailType railType = rail.RailType;
             switch (railType)
             {
-                case ERailType.VALDEZOBlockstossfugen:
+                case ERailType.VALDEZO:
                     switch (geom.picture)
                     {
                         case 1:
@@ -171,8 +171,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Factories
                             return CreateLinearPath_perProfile_VALDEZO_4(rail, profilName);
                     }
                     break;
-                case ERailType.HZSH:
-                case ERailType.VALDEZOFerrocornstossfugen:
+                case ERailType.HZA:
+                case ERailType.HZADyn:
                     switch (geom.picture)
                     {
                         case 1:

@@ -142,9 +142,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic
         private void CreateAnchorR(IPosition position, IRail rail, double slabHeight, double x, IAnchorGeometryR geo)
         {
             double anchorHeight = geo.AnchorHeight[Linear.mm];
-            // Uses the same CWeight rule as getSlabHeight so the stud length matches the depth
+            // Uses the same lightweight-concrete rule as getSlabHeight so the stud length matches the depth
             // chosen there.
-            if (position.Material.ConcreteWeight == EConcreteWeight.CWeight)
+            if (position.Material.ConcreteWeight == EConcreteWeight.Light)
                 anchorHeight = geo.AnchorHeightLwc[Linear.mm];
 
             //shaft
@@ -173,9 +173,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic
             if (rail != null && rail.Anchors.Count > 0 && rail.Anchors[0]?.Properties?.Geometry != null && rail.Anchors[0].Properties.Geometry is IAnchorGeometryR)
             {
                 p1 = Math.Max(p1, (rail.Anchors[0].Properties.Geometry as IAnchorGeometryR).AnchorHeight[Linear.mm]);
-                // For the CWeight concrete class the Lwc height may raise the depth further; the
+                // For lightweight concrete the Lwc height may raise the depth further; the
                 // larger of the two heights wins.
-                if (position.Material.ConcreteWeight == EConcreteWeight.CWeight)
+                if (position.Material.ConcreteWeight == EConcreteWeight.Light)
                     p1 = Math.Max(p1, (rail.Anchors[0].Properties.Geometry as IAnchorGeometryR).AnchorHeightLwc[Linear.mm]);
             }
 

@@ -2,7 +2,8 @@ using FentaVan.Extensions;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Windows.Controls.Graphic3D.New.Enum;
-using VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Tracker;
+using VALDEZO.Windows.Controls.Graphic3D.New.Options;
+using VALDEZO.Windows.Controls.Graphic3D.New.Options.Handlers;
 using VALDEZO.Windows.Controls.Graphic3D.New.ViewModel;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
@@ -445,7 +446,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic
 
                 // For lightweight concrete, the separate lightweight-concrete anchor height also
                 // applies, and the larger value is kept.
-                if (position.Material.ConcreteWeight == EConcreteWeight.LightWeight)
+                if (position.Material.ConcreteWeight == EConcreteWeight.Light)
                     standardHeight = Math.Max(standardHeight, reinforcedRail.AnchorHeightLwc[Linear.mm]);
             }
 

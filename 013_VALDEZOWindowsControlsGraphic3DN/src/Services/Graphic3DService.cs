@@ -128,7 +128,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Services
             {
                 if (m_serviceContainer != null)
                 {
-                    var viewController = m_serviceContainer.GetService<IViewController>();
+                    var viewController = m_serviceContainer.GetService<VALDEZO.Contracts.IViewController>();
                     if (viewController != null)
                     {
                         return (IPosition)viewController.Model;

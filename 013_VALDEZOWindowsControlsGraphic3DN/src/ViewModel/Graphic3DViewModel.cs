@@ -25,6 +25,8 @@ using VALDEZO.Windows.Controls.Graphic3D.New;
 using VALDEZO.Windows.Controls.Graphic3D.New.Controls;
 using VALDEZO.Windows.Controls.Graphic3D.New.Graphic;
 using VALDEZO.Windows.Controls.Graphic3D.New.Enum;
+using VALDEZO.Windows.Controls.Graphic3D.New.Options;
+using VALDEZO.Windows.Controls.Graphic3D.New.Options.Handlers;
 using Application = System.Windows.Application;
 using Color = System.Drawing.Color;
 using Cursors = System.Windows.Input.Cursors;
@@ -35,7 +37,7 @@ using Point = System.Windows.Point;
 
 namespace VALDEZO.Windows.Controls.Graphic3D.New.ViewModel
 {
-    public class Graphic3DViewModel : AbstractControlViewModel, IRequestSource, IMeasurementServiceListener, IServiceListener
+    public class Graphic3DViewModel : FentaVan.Windows.ViewModels.AbstractControlViewModel, IRequestSource, IMeasurementServiceListener, IServiceListener
     {
         #region Properties and Fields
 
@@ -408,9 +410,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.ViewModel
                 {
                     Label label = viewPortLayout.Labels[labelIndex];
 
-                    // Fx labels can be edited only for the three TI_H design codes. For any other
+                    // Fx labels can be edited only for ETA-D, EOTA and ICC. For any other
                     // code the label is made unselectable before the check below.
-                    if (((PropLabel)label).NameProp.StartsWith("Fx") && _position.Common.DesignCode != EDesignCode.TI_H_k && _position.Common.DesignCode != EDesignCode.TI_H_w && _position.Common.DesignCode != EDesignCode.TI_H_dorbelia )
+                    if (((PropLabel)label).NameProp.StartsWith("Fx") && _position.Common.DesignCode != EDesignCode.ETAD && _position.Common.DesignCode != EDesignCode.EOTA && _position.Common.DesignCode != EDesignCode.ICC )
                     {
                         label.Selectable = false;
                     }
@@ -779,7 +781,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.ViewModel
                             {
                                 // For this bracket type c12 is not taken from the editor, so
                                 // non-negative input is dropped.
-                                if (_position.Common.BracketType != EFixture.SingleVBoltAndTangentialScrewBracket)
+                                if (_position.Common.BracketType != EFixture.FOS)
                                 {
                                     _position.Geometry.EdgeC12 = true;
                                     _position.Geometry.c12[_linearDisplayUnit] = val;
@@ -911,11 +913,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.ViewModel
             // input type writes nothing. With a bracket, labels address bracket loads.
             if (_position.Common.BracketType.Equals(EFixture.None))
             {
-                if (_position.Loads.LoadInputType.Equals(ELoadInputType.ComplexLoads))
+                if (_position.Loads.LoadInputType.Equals(ELoadInputType.Complex))
                 {
                     setLoadLabelValue_ComplexLoads(val, nameProp);
                 }
-                else if (_position.Loads.LoadInputType.Equals(ELoadInputType.SimpleLoads))
+                else if (_position.Loads.LoadInputType.Equals(ELoadInputType.Simple))
                 {
                     setLoadLabelValue_SimpleLoads(val, nameProp);
                 }
@@ -1292,7 +1294,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.ViewModel
 
         private void getCurrentPosition()
         {
-            var viewController = m_serviceProvider.GetService<IViewController>();
+            var viewController = m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>();
 
             _position = viewController.Model as IPosition;
         }

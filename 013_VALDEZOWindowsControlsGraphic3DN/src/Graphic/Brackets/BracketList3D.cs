@@ -11,6 +11,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets {
     using FentaVan.Extensions;
     using System.Drawing;
     using VALDEZO.Windows.Controls.Graphic3D.New.ViewModel;
+    using VALDEZO.Windows.Controls.Graphic3D.New.Options;
+    using VALDEZO.Windows.Controls.Graphic3D.New.Options.Handlers;
 
     public class BracketList3D {
 
@@ -61,7 +63,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets {
         {
             // Brackets are read from the view controller's current model, not from the position
             // passed to Update. If that model is not an IPosition, this throws.
-            return BracketFactory.CreateBracketProperties((m_serviceProvider.GetService<IViewController>().Model as IPosition).Brackets.ToList());
+            return BracketFactory.CreateBracketProperties((m_serviceProvider.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition).Brackets.ToList());
         }
 
         public void Update(IPosition position, IBolt bolt, double channelLipHeight, BoltElementProperties boltProps, IRail rail)
@@ -103,7 +105,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets {
                     // Ceiling, floor and wall brackets share one geometry builder. Flag brackets
                     // also add flags. Any other type still moves the running distance but adds
                     // nothing.
-                    if (bracket.Type.Equals(EFixture.Ceiling) || bracket.Type.Equals(EFixture.Floor) || bracket.Type.Equals(EFixture.Wall))
+                    if (bracket.Type.Equals(EFixture.TOS_Top) || bracket.Type.Equals(EFixture.TOS_Bottom) || bracket.Type.Equals(EFixture.TOS))
                     {
                         BracketTOS3D bracketTOS = new BracketTOS3D(distance,position, bracket, bolt, channelLipHeight, boltProps, n, m_serviceProvider, rail);
                         _bracketList.Add(bracketTOS.Bracket);
@@ -112,7 +114,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets {
                         _bracketLoadList.Add(bracketTOS.BracketLoadList);
                         _dimensionLines.AddRange(bracketTOS.DimensionLines);
                     }
-                    if (bracket.Type.Equals(EFixture.FlagBracket))
+                    if (bracket.Type.Equals(EFixture.FOS))
                     {
                         BracketFOS3D bracketFOS = new BracketFOS3D(distance,position, bracket, bolt, channelLipHeight, boltProps, n, m_serviceProvider, rail);
                         _bracketList.Add(bracketFOS.Bracket);

@@ -4,6 +4,7 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot.Labels;
 using devDept.Geometry;
 using SellaVia.Math.Conversion;
+using MathHelper = SellaVia.Math.Conversion.MathHelper;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Windows.Controls.Graphic3D.New.Controls;
@@ -89,15 +90,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
 
 			// If the type is none of the three styles, the body stays the empty mesh from the
 			// field initializer, and the bolt holes are cut from that empty mesh.
-			if (bracket.Type.Equals(EFixture.Bottom))
+			if (bracket.Type.Equals(EFixture.TOS_Bottom))
 			{
 				createBracketBottom(xPos, position, bracket);
 			}
-			else if (bracket.Type.Equals(EFixture.Top))
+			else if (bracket.Type.Equals(EFixture.TOS_Top))
 			{
 				createBracketTop(xPos, position, bracket);
 			}
-			else if (bracket.Type.Equals(EFixture.Ground))
+			else if (bracket.Type.Equals(EFixture.TOS))
 			{
 				createBracketFlat(xPos, position, bracket);
 			}
@@ -448,20 +449,20 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             y = -bracketGeometry.FrontProtrusion[_linearDrawUnit] - position.Geometry.c11[_linearDrawUnit] + bracketGeometry.Thickness[_linearDrawUnit] / 2;
             switch (bracket.Type)
             {
-	            case EFixture.Top:
+	            case EFixture.TOS_Top:
 			        z = _componentThickness + bracketGeometry.Height[_linearDrawUnit];
 			        break;
-		        case EFixture.Bottom:
+		        case EFixture.TOS_Bottom:
 			        z = _componentThickness - bracketGeometry.Height[_linearDrawUnit] + bracketGeometry.Thickness[_linearDrawUnit];
 			        break;
-		        case EFixture.Ground:
+		        case EFixture.TOS:
 			        z = _componentThickness + bracketGeometry.Thickness[_linearDrawUnit];
 			        break;
             }
 
             // The axis extends away from the bracket: downward for Bottom, upward otherwise.
             // Example: Top with slab 200 and height 80 runs from 280 to 280+170 = 450.
-            zmax = z + (_loadDistance + _cylLength + _coneLength * 2) *(bracket.Type == EFixture.Bottom ? -1 : 1);
+            zmax = z + (_loadDistance + _cylLength + _coneLength * 2) *(bracket.Type == EFixture.TOS_Bottom ? -1 : 1);
 			// Swaps the two values so z is the lower end, which keeps the min/max widening below
 			// correct.
 			if (zmax < z)
@@ -657,16 +658,16 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             // the lower flange.
             switch(bracket.Type)
             {
-                case EFixture.Top :
+                case EFixture.TOS_Top :
                     z = _componentThickness + bracketGeometry.Height[_linearDrawUnit] +_loadDistance;
                     break;
 
-                case EFixture.Bottom:
+                case EFixture.TOS_Bottom:
 					// For Bottom, the arrow length (cylinder plus cone) is also subtracted so the
 					// whole arrow lies below the flange.
 					z = _componentThickness - bracketGeometry.Height[_linearDrawUnit] + bracketGeometry.Thickness[_linearDrawUnit] - _cylLength - _coneLength -_loadDistance;
 					break;
-                case EFixture.Ground:
+                case EFixture.TOS:
 					z = _componentThickness + bracketGeometry.Thickness[_linearDrawUnit] + _loadDistance;
 					break;
             }
@@ -851,17 +852,17 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             y = -bracketGeometry.FrontProtrusion[_linearDrawUnit] - position.Geometry.c11[_linearDrawUnit] + bracketGeometry.Thickness[_linearDrawUnit] / 2;
             switch (bracket.Type)
             {
-                case EFixture.Top:
+                case EFixture.TOS_Top:
                     z = _componentThickness + bracketGeometry.Height[_linearDrawUnit] + _loadDistance;
                     // The Mz symbol sits on the Fz shaft. The offset is added upward in every
                     // style, and for Bottom that matches the arrow placed below the flange.
                     z = z+ (bracket.Load.Fz.ValueSI < 0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75);
                     break;
-                case EFixture.Bottom:
+                case EFixture.TOS_Bottom:
                     z = _componentThickness - bracketGeometry.Height[_linearDrawUnit] + bracketGeometry.Thickness[_linearDrawUnit] - _cylLength - _coneLength - _loadDistance;
 					z = z + (bracket.Load.Fz.ValueSI < 0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75);
 					break;
-                case EFixture.Ground:
+                case EFixture.TOS:
                     z = _componentThickness + bracketGeometry.Thickness[_linearDrawUnit] + _loadDistance;
                     z = z + (bracket.Load.Fz.ValueSI < 0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75);
                     break;
@@ -1015,7 +1016,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             currentDimension.TextOverride = $"{bracketGeometry.Thickness[_linearDisplayUnit]:0.##}";
             _dimensionLines.Add(currentDimension);
 
-            if (bracket.Type == EFixture.Top|| bracket.Type == EFixture.Bottom)
+            if (bracket.Type == EFixture.TOS_Top|| bracket.Type == EFixture.TOS_Bottom)
             {
                 Plane geometryBracketHeight = Plane.YZ;
                 geometryBracketHeight.Rotate(-MathHelper.HalfPI, Vector3D.AxisX, Point3D.Origin);
@@ -1025,8 +1026,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
 
                 // The top style measures upward from the slab top. The bottom style measures
                 // downward from one thickness above it, matching the flange placement.
-                z = _componentThickness + ((bracket.Type == EFixture.Top) ?  0 : bracketGeometry.Thickness[_linearDrawUnit]);
-                y1 = z + bracketGeometry.Height[_linearDrawUnit] * ((bracket.Type == EFixture.Top) ?1:-1);
+                z = _componentThickness + ((bracket.Type == EFixture.TOS_Top) ?  0 : bracketGeometry.Thickness[_linearDrawUnit]);
+                y1 = z + bracketGeometry.Height[_linearDrawUnit] * ((bracket.Type == EFixture.TOS_Top) ?1:-1);
 
                 currentDimension = new LinearDim(geometryBracketHeight, new Point3D(y, -position.Geometry.c11[_linearDrawUnit] - bracketGeometry.FrontProtrusion[_linearDrawUnit], z), new Point3D(y, -position.Geometry.c11[_linearDrawUnit] - bracketGeometry.FrontProtrusion[_linearDrawUnit], y1),new Point3D(y, ydimensionpos, (z + y1)/2), offset);
                 currentDimension.EntityData = $"{EDimensionLines.Bracket_Height}-{_index}-{false}";

@@ -60,10 +60,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 
             // Only these design codes get the extra longitudinal arrows; for every other code Nxkg
             // and Nxkq are not drawn.
-            if (position.Common.DesignCode.Equals(EDesignCode.EN05) || 
-                position.Common.DesignCode.Equals(EDesignCode.EN09) ||
-                position.Common.DesignCode.Equals(EDesignCode.EN13) ||
-                position.Common.DesignCode.Equals(EDesignCode.EN18))
+            if (position.Common.DesignCode.Equals(EDesignCode.DiBt) || 
+                position.Common.DesignCode.Equals(EDesignCode.ETAD) ||
+                position.Common.DesignCode.Equals(EDesignCode.EOTA) ||
+                position.Common.DesignCode.Equals(EDesignCode.EOTAAUS))
             {
                 createArrowNxkg(load.Nxkg, xPos, position, index, railPairRail);
                 createArrowNxkq(load.Nxkq, xPos, position, index, railPairRail);

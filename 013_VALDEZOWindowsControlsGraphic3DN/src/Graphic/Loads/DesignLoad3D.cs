@@ -79,10 +79,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 			{
 				// Only these design codes get the longitudinal Nxd arrow; for any other code the
 				// lists hold just the Nd and Vd arrows and labels.
-				case EDesignCode.Redcode:
-				case EDesignCode.Redcode_FR:
-				case EDesignCode.Garledor_NF:
-				case EDesignCode.Garledor:
+				case EDesignCode.DiBt:
+				case EDesignCode.ETAD:
+				case EDesignCode.EOTAAUS:
+				case EDesignCode.EOTA:
 					// Composant HBrack
 					this.createArrowNxd(load.Nxd, xPos, position, index, railPairRail);
 					break;

@@ -137,10 +137,10 @@ public class LoadList3D
 
         if (position.Loads.LoadInputType.Equals(ELoadInputType.Simple))
         {
-            if (position.Loads.LoadType.Equals(ELoadType.Point))
+            if (position.Loads.LoadType.Equals(ELoadType.characteristic))
             {
                 var load = position.Loads.SimpleLoad;
-                if (position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.Single))
+                if (position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.SingleLoad))
                 {
                     var chLoad = new CharacteristicLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
                     _arrowMeshList.AddRange(chLoad.Arrows);
@@ -169,7 +169,7 @@ public class LoadList3D
             else
             {
                 var load = position.Loads.SimpleLoad;
-                if (position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.Single))
+                if (position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.SingleLoad))
                 {
                     var chLoad = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
                     _arrowMeshList.AddRange(chLoad.Arrows);
