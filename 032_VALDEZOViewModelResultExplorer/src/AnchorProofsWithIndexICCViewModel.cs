@@ -6,7 +6,6 @@ using VALDEZO.Services;
 
 using RERes = VALDEZO.ViewModel.ResultExplorer.Resources.GeneralResource;
 using SellaVia;
-using VALDEZO.ViewModel.Contracts.Factories.ResultExplorer.Documents;
 
 namespace VALDEZO.ViewModel.ResultExplorer
 {

@@ -1,5 +1,4 @@
 using SellaVia.Measurement;
-using SellaVia.Util;
 using System.Collections.Generic;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
@@ -145,8 +144,8 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // The moment lines are only added for a stand-off fixing whose lever arm exceeds 0.001
             // in the main unit; a zero arm gives the plain shear block.
             if(Position.Bolt.IsStandOffFixing && Position.Bolt.LeverArm[unit] > 0.001) {
-                l.Add(string.Format("M0Rkss = {0:0.0##} kNm", bp.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.Value[PointMoment.kNm]));
-                l.Add(string.Format("MRkss = {0:0.0##} kNm", bp.MRkss.Value[PointMoment.kNm]));
+                l.Add(string.Format("M0Rkss = {0:0.0##} kNm", bp.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.Value(PointMoment.kNm)));
+                l.Add(string.Format("MRkss = {0:0.0##} kNm", bp.MRkss.Value(PointMoment.kNm)));
 
                 WriteFTextBlock(GeneralResource.ShearProof + " " + GeneralResource.WithLevelArm, l);
             }

@@ -7,7 +7,6 @@ using SellaVia.Log;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.ViewModel.ResultExplorer;
 using VALDEZO.ViewModel.ResultExplorer.Factories.Documents;
 using VALDEZO.ViewModel.ResultExplorer.Resources;

@@ -4,7 +4,6 @@ using System.Linq;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
 using SellaVia.Measurement;
-using SellaVia.Util;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 
 namespace VALDEZO.ViewModel.ResultExplorer
@@ -79,7 +78,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 // Entries whose diameter differs from the selected bolt by more than 0.0001 mm are
                 // skipped. Skipped entries still use up a load number, since numbering follows i.
-                if(Math.Abs(calcService.SelectedBolt.Geometry.Diameter.Value[Linear.mm] - p.BoltDiameter.Value[Linear.mm]) > 0.0001)
+                if(Math.Abs(calcService.SelectedBolt.Geometry.Diameter.Value(Linear.mm) - p.BoltDiameter.Value(Linear.mm)) > 0.0001)
                     continue;
 
                 WriteFLine(string.Format("[{0} - {1}]", p.BoltDiameter.ToString(unit), GeneralResource.ScrewDiameter));
@@ -94,9 +93,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // Only the side that falls below min_s_s is printed. If both sides do, both lines
                 // appear.
                 if(p.IsBoltDistanceSuccessful == false) {
-                    if(p.s_sl.Value[Linear.mm] < p.min_s_s.Value[Linear.mm])
+                    if(p.s_sl.Value(Linear.mm) < p.min_s_s.Value(Linear.mm))
                         WriteFLine(string.Format("s_sl = {0} &lt; {1} = min_s_s", p.s_sl.ToString(unit), p.min_s_s.ToString(unit)), "Red", true);
-                    if(p.s_sr.Value[Linear.mm] < p.min_s_s.Value[Linear.mm])
+                    if(p.s_sr.Value(Linear.mm) < p.min_s_s.Value(Linear.mm))
                         WriteFLine(string.Format("s_sr = {0} &lt; {1} = min_s_s", p.s_sr.ToString(unit), p.min_s_s.ToString(unit)), "Red", true);
                 }
                 WriteFTextBlock(GeneralResource.Influence, new List<string>() {

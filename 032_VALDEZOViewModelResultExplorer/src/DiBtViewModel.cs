@@ -2,6 +2,7 @@ using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace VALDEZO.ViewModel.ResultExplorer
@@ -73,7 +74,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             ICalculationService calculationService = ApplicationServices.getService<ICalculationService>();
             // An index beyond ProofsPerLoad throws; a rail proof that is not DIBt gives null from
             // "as" and throws on access.
-            IBoltProofDIBt Proof = (calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof as IRailProofDIBt).BoltProofTotal.ProofsPerLoad[_boltIndex].SelectedProof;
+            IBoltProofDIBt Proof = (calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof as IRailProofDIBt).BoltProofTotal.ProofsPerLoad[_boltIndex].SelectedProof;
             MeasurementUnit<Linear> U = MeasurementService.MainLinearUnit;
             IVarNameService varNameService = ApplicationServices.getService<IVarNameService>();
             MeasurementUnit<Pointload> UP = MeasurementService.MainPointloadUnit;
@@ -232,7 +233,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             InitFlowDocument();
             // With a rail proof that is not DIBt, "as" gives null and the loop below throws.
-            IRailProofDIBt Proof = ApplicationServices.getService<ICalculationService>().CalculationVariations[RailLocationIndex].SelectedRail.Proof as IRailProofDIBt;
+            IRailProofDIBt Proof = ApplicationServices.getService<ICalculationService>().CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof as IRailProofDIBt;
             bool successfull = true;
             // Any bolt with no selected proof counts as failed; the loop stops at the first
             // failure. An empty list reports success.

@@ -47,6 +47,19 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
         }
 
+        public NodeViewModel(string text, DetailViewIDType detailViewID, bool? status, object parameter)
+            : this(-1, text, detailViewID, status, parameter)
+        {
+        }
+
+        /// <summary>
+        /// A successful proof shows OK, a failed one Error, an unknown one no status.
+        /// </summary>
+        public NodeViewModel(int railLocationIndex, string text, DetailViewIDType detailViewID, bool? status, object parameter)
+            : this(railLocationIndex, text, detailViewID, status.HasValue ? (status.Value ? eStatus.OK : eStatus.Error) : (eStatus?)null, parameter)
+        {
+        }
+
         /// <summary>
         /// The main constructor, which every chaining overload reaches, with railLocationIndex -1
         /// when none is given.

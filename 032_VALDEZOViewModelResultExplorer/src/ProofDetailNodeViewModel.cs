@@ -48,6 +48,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
         }
 
+        public ProofDetailNodeViewModel(string text, DetailViewIDType detailViewID, bool? status, object parameter)
+            : base(-1, text, detailViewID, status, parameter)
+        {
+        }
+
         public eStatus? Status
         {
             get { return status; }

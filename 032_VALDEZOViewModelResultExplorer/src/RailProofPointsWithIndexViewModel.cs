@@ -62,7 +62,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // The dN lines and the dN utilisation are written only when the position's loads use
             // the DIBt proof with additional load.
             var deltaN =
-                Position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.ProofDIBtWithAdditionalLoad);
+                Position.Loads.AdditionalLoadProof.Equals(EAdditionalLoadProof.FatigueLoading);
 
             // Starts after all lookups, so a lookup that throws leaves the shared builder as it
             // was.

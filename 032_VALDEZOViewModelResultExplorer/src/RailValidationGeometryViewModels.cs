@@ -2,6 +2,7 @@ using VALDEZO.Contracts;
 using VALDEZO.ViewModel.ResultExplorer.Factories.Documents;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 using VALDEZO.Services;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace VALDEZO.ViewModel.ResultExplorer
@@ -39,7 +40,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             IRailValidationProof validationProof = null;
             // Uses the variation at RailLocationIndex, not SelectedRail, so it can show a rail
             // other than the selected one.
-            var rail = calculationService.CalculationVariations[RailLocationIndex].SelectedRail;
+            var rail = calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail;
             // Only the four proof kinds below are handled; any other kind leaves validationProof
             // null and the next access throws.
             if (rail.Proof is IRailProofETAD)

@@ -210,7 +210,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // always notifies the view even if the same list instance is assigned.
             items = null;
             List<IComposite> list = new List<IComposite>();
-            NodeViewModel nodeResultOverview = new NodeViewModel(Resources.GeneralResource.Results, DetailViewIDType.None, null)
+            NodeViewModel nodeResultOverview = new NodeViewModel(Resources.GeneralResource.Results, DetailViewIDType.None, (eStatus?)null)
             {
                 IsSelected = true
             };
@@ -256,7 +256,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 {
                     // Australia is checked before seismic loading, so an Australian seismic case
                     // uses the Australian factory.
-                    if (Position.Common.DesignCode == EDesignCode.Australia)
+                    if (Position.Common.DesignCode == EDesignCode.EOTAAUS)
                     {
                         CreateCalculatedItems<NodeFactoryEotaAus>();
                     }

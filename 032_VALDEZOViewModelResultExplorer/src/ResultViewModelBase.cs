@@ -96,19 +96,19 @@ namespace VALDEZO.ViewModel.ResultExplorer
             WriteFLine(text, "Black", false);
         }
 
-        protected void WriteFLine(string text, string color, bool bold)
+        protected void WriteFLine(string text, string color, bool isBold = false)
         {
             // Text is added as raw XAML, so callers must escape &, < and > themselves, for example
             // with ReplaceXAMLSigns.
             sb.Append("<Paragraph>");
             sb.Append(string.Format("<Span Foreground=\"{0}\">", color));
-            if (bold)
+            if (isBold)
             {
                 sb.Append("<Bold>");
             }
             sb.Append(text);
 
-            if (bold)
+            if (isBold)
             {
                 sb.Append("</Bold>");
             }
@@ -116,7 +116,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             sb.Append("</Paragraph>");
         }
 
-        protected void WriteFTextBlock(string header, List<string> lines)
+        protected void WriteFTextBlock(string header, List<string> lines = null)
         {
             sb.Append("<Paragraph>");
             sb.Append("<Underline><Bold>");

@@ -1,14 +1,11 @@
 using FentaVan.WPF.Controls;
 using SellaVia.Measurement;
-using SellaVia.Reflection;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 using System.Windows;
 using System.Windows.Media;
 using VALDEZO.Contracts;
-using VALDEZO.Resources;
 using FentaVan.Documents;
 using VALDEZO.Services;
-using FentaVan.Exceptions;
 
 namespace VALDEZO.ViewModel.ResultExplorer
 {
@@ -236,7 +233,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sc == null)
                 {
                     return new ProofStatus()
                     {
@@ -247,7 +244,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 {
                     // The proof attached to the result is expected to be an EOTA proof, because
                     // the pass check reads its MaxProofs.
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sc.Beta_N_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -264,7 +261,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sa == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sa == null)
                 {
                     return new ProofStatus()
                     {
@@ -273,7 +270,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sa.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sa.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sa.Beta_N_sa) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -286,7 +283,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sa == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_sa == null)
                 {
                     return new ProofStatus()
                     {
@@ -295,7 +292,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sa.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_sa.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_sa.Beta_V_sa) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -307,7 +304,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsa_x == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vsa_x == null)
                 {
                     return new ProofStatus()
                     {
@@ -316,7 +313,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsa_x.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vsa_x.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vsa_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -329,7 +326,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_sc == null)
                 {
                     return new ProofStatus()
                     {
@@ -338,7 +335,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_sc.Beta_V_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -351,7 +348,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsc_x == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vsc_x == null)
                 {
                     return new ProofStatus()
                     {
@@ -360,7 +357,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsc_x.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vsc_x.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vsc_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -377,7 +374,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cp == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_cp == null)
                 {
                     return new ProofStatus()
                     {
@@ -386,7 +383,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cp.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_cp.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_p.Beta_N_p) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -401,7 +398,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sp == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sp == null)
                 {
                     return new ProofStatus()
                     {
@@ -410,7 +407,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sp.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_sp.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sp.Beta_N_p) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -422,7 +419,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cb == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_cb == null)
                 {
                     return new ProofStatus()
                     {
@@ -431,7 +428,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cb.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_cb.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_cb.Ncb.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -443,7 +440,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_c == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_c == null)
                 {
                     return new ProofStatus()
                     {
@@ -452,7 +449,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_c.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.N_c.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_c.Beta_N_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -465,7 +462,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_cp == null)
                 {
                     return new ProofStatus()
                     {
@@ -474,7 +471,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_cp.Beta_V_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -486,7 +483,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcp_x == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vcp_x == null)
                 {
                     return new ProofStatus()
                     {
@@ -495,7 +492,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcp_x.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vcp_x.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vcp_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -511,7 +508,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_c == null)
                 {
                     return new ProofStatus()
                     {
@@ -520,7 +517,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_c.Proof as IAnchorProofEOTA;
                     // The failure image is chosen before the pass test; it is used only when the
                     // proof does not pass.
                     string image = IsReinforcement ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/warning.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico";
@@ -537,7 +534,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vc_x == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vc_x == null)
                 {
                     return new ProofStatus()
                     {
@@ -546,7 +543,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vc_x.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vc_x.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vc_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -563,7 +560,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_p_sp_Vc_cp_Interaction == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Nc_p_sp_Vc_cp_Interaction == null)
                 {
                     return new ProofStatus()
                     {
@@ -572,7 +569,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_p_sp_Vc_cp_Interaction.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Nc_p_sp_Vc_cp_Interaction.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Nc_p_sp_Vc_cp_Interaction.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -585,7 +582,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c_90 == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_c_90 == null)
                 {
                     return new ProofStatus()
                     {
@@ -594,7 +591,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c_90.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.V_c_90.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_c_90.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -607,7 +604,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vc90_x == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vc90_x == null)
                 {
                     return new ProofStatus()
                     {
@@ -616,7 +613,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vc90_x.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Vc90_x.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vc90_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -634,7 +631,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nsac_Vsac_Interaction == null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Nsac_Vsac_Interaction == null)
                 {
                     return new ProofStatus()
                     {
@@ -643,7 +640,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 }
                 else
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nsac_Vsac_Interaction.Proof as IAnchorProofEOTA;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofEOTA>().AnchorProofTotal.MaxLoadedAnchor.Nsac_Vsac_Interaction.Proof as IAnchorProofEOTA;
                     return new ProofStatus()
                     {
                         ImageSource = proof.MaxProofs.Nsac_Vsac_Interaction.Beta < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico"
@@ -852,7 +849,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         public PointCollection Vcp_xData { get; private set; }
 
         /// <summary>
-        /// True only for the WithReinforcement edge-failure type. It is read from the position's
+        /// True only for the CalculatedReinforcement edge-failure type. It is read from the position's
         /// material on every access, and it controls whether a failing V_c shows a warning or an
         /// error.
         /// </summary>
@@ -860,7 +857,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.WithReinforcement)
+                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement)
                     return true;
                 return false;
             }

@@ -1,9 +1,6 @@
-using FentaVan.WPF.Windows.Documents;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Resources;
 using VALDEZO.Services;
-using VALDEZO.ViewModel.Contracts;
 using System;
 using System.Windows.Media;
 
@@ -342,12 +339,12 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // SelectedRail is read here with no null check on _calculationService, unlike in
                 // GetProofData. Each read of this property queries the service again.
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sa != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sa != null)
                 {
                     // The Beta comes from that anchor's own proof, read through the same
                     // IAnchorProofICC MaxProofs members that the chart series use, so the icon
                     // agrees with the peak in the series.
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sa.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sa.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sa.Nsa.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -360,9 +357,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sc != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sc.Nsc.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -376,9 +373,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sa != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_sa != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sa.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_sa.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_sa.Vsa.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -396,9 +393,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsa_x != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vsa_x != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsa_x.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vsa_x.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vsa_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -411,9 +408,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_sc != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_sc.Vsc.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -427,9 +424,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsc_x != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vsc_x != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vsc_x.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vsc_x.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vsc_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -443,9 +440,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_p != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_p != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_p.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_p.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_p.Npn.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -458,9 +455,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cb != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_cb != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cb.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_cb.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_cb.Ncb.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -474,9 +471,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sb != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sb != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sb.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sb.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sb.Nsb.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -489,9 +486,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sb90 != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sb90 != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sb90.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.N_sb90.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.N_sb90.Nsb90.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -505,9 +502,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cp != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_cp.Vcp.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -521,9 +518,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcp_x != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcp_x != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcp_x.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcp_x.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vcp_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -537,9 +534,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcb_x != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcb_x != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcb_x.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcb_x.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vcb_x.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -553,9 +550,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcb_x1 != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcb_x1 != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Vcb_x1.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Vcb_x1.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.Vcb_x1.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -573,9 +570,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cb != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cb != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cb.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cb.Proof as IAnchorProofICC;
                     // The warning or error choice is made before the Beta is compared. It only
                     // takes effect when the check is not passed.
                     String prrof_ext = this.IsReinforcement ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/warning.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico";
@@ -592,9 +589,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cb90 != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cb90 != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cb90.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.V_cb90.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = ProofIsSuccesfull(proof.MaxProofs.V_cb90.Vcb90.Beta) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -612,9 +609,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.NsaNsc_VsaVsc_VsaxVscxInteraction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.NsaNsc_VsaVsc_VsaxVscxInteraction != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.NsaNsc_VsaVsc_VsaxVscxInteraction.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.NsaNsc_VsaVsc_VsaxVscxInteraction.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = proof.MaxProofs.NsaNsc_VsaVsc_VsaxVscxInteraction.Beta < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -632,9 +629,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nnc_Vncy_VncxInteraction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Nnc_Vncy_VncxInteraction != null)
                 {
-                    var proof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nnc_Vncy_VncxInteraction.Proof as IAnchorProofICC;
+                    var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofICC>().AnchorProofTotal.MaxLoadedAnchor.Nnc_Vncy_VncxInteraction.Proof as IAnchorProofICC;
                     return new ProofStatus() { ImageSource = proof.MaxProofs.Nnc_Vncy_VncxInteraction.Beta < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
@@ -785,7 +782,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         }
 
         /// <summary>
-        /// This is true only for the NoPrefabrication edge failure type, and it is read from
+        /// This is true only for the CalculatedReinforcement edge failure type, and it is read from
         /// Position on every call. It decides only whether a failed V_cb check shows a warning or
         /// an error.
         /// </summary>
@@ -793,7 +790,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.NoPrefabrication)
+                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     return true;
                 }

@@ -1,7 +1,6 @@
 using VALDEZO.Contracts;
 using VALDEZO.Services;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
-using VALDEZO.ViewModel.ResultExplorer.SubArea;
 using System.Windows;
 using System.Windows.Media;
 
@@ -251,11 +250,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // shows the empty image when it is missing.
             get
             {
-                if(_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc != null)
+                if(_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_sc != null)
                 {
                     // A proof that is not an IAnchorProofETAD becomes null here, and the next line
                     // then throws when it reads TensionAnchorProof.
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofETAD;
                     ProofStatus proofStatus = new ProofStatus{ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                     return proofStatus;
                 }
@@ -274,9 +273,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_sc != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofETAD;
                     ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                     return proofStatus;
                 }
@@ -295,9 +294,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cp != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_cp != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_cp.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_cp.Proof as IAnchorProofETAD;
                     ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                     return proofStatus;
                 }
@@ -316,9 +315,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_c != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_c != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.N_c.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_c.Proof as IAnchorProofETAD;
                     ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                     return proofStatus;
                 }
@@ -337,9 +336,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_cp != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofETAD;
                     ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                     return proofStatus;
                 }
@@ -358,9 +357,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_c != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_c.Proof as IAnchorProofETAD;
                     // For the V_c edge check a failure shows a warning instead of an error when
                     // the position uses supplementary reinforcement for concrete edge failure,
                     // since that case is covered by the separate reinforcement check.
@@ -383,9 +382,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vcp_Interaction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vcp_Interaction != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vcp_Interaction.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vcp_Interaction.Proof as IAnchorProofETAD;
                     // This limit is the sum of both utilizations against 1.2 times the maximum,
                     // inclusive. For example, with a maximum of 1.0, 0.7 + 0.5 = 1.2 passes. This
                     // differs from the min-based value plotted for the same mode in the curve.
@@ -407,9 +406,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vc_Interaction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vc_Interaction != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vc_Interaction.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vc_Interaction.Proof as IAnchorProofETAD;
                     string reinfImagePath = IsReinforcement ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/warning.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico";
                     // Rotationally soft proofs allow the sum up to 1.2 times the maximum,
                     // inclusive. Otherwise the sum must stay strictly below the maximum. For
@@ -443,9 +442,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c_90 != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_c_90 != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.V_c_90.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_c_90.Proof as IAnchorProofETAD;
                     // The status takes Beta_V_c from ShearParallelToEdgeAnchorProof, while the V_c
                     // status takes it from ShearAnchorProof.
                     ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearParallelToEdgeAnchorProof.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -466,9 +465,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nsc_Vsc_Interaction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nsc_Vsc_Interaction != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nsc_Vsc_Interaction.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nsc_Vsc_Interaction.Proof as IAnchorProofETAD;
                     // The interaction value is compared as it is, with a strict limit, so a value
                     // equal to the maximum is shown as failed.
                     ProofStatus proofStatus = new ProofStatus { ImageSource = a.BetaNsc2_BetaVsc2 < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -489,9 +488,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vc90_Interaction != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vc90_Interaction != null)
                 {
-                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.Nc_Vc90_Interaction.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nc_Vc90_Interaction.Proof as IAnchorProofETAD;
                     // Here the status uses the same minimum of the two interaction values as the
                     // curve, but the comparison is inclusive (<=). For example, with a maximum of
                     // 1.0, a value of exactly 1.0 passes here, whereas ProofIsSuccesfull would
@@ -515,9 +514,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                if (_calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement != null)
+                if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement != null)
                 {
-                    IAnchorProofETAD anchorProof = _calculationService.SelectedRail.Proof.AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement.Proof as IAnchorProofETAD;
+                    IAnchorProofETAD anchorProof = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement.Proof as IAnchorProofETAD;
                     // The reinforcement result is taken either as the ETAD or as the CEN variant.
                     // If it is neither, the second "as" gives null and reading Beta throws.
                     double reinfProof = anchorProof.MaxProofs.SupplementaryReinforcement is ISupplementaryReinforcementETAD ? (anchorProof.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementETAD).Beta : (anchorProof.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementCEN).Beta;
@@ -649,7 +648,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // The result depends only on the concrete edge failure type of the position's
                 // material, and it is read again each time a V_c or Nc + Vc status is evaluated.
-                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.SupplementaryReinforcement)
+                if (Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     return true;
                 }

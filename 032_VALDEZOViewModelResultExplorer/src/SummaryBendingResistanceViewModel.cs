@@ -35,7 +35,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             if (_calculationService != null)
             {
-                IBendingResistanceChannelProofETAD proof = _calculationService?.SelectedRail?.Proof?.BendingResistance;
+                IBendingResistanceChannelProofETAD proof = _calculationService?.SelectedRail?.Proof?.getAs<IRailProofETAD>().BendingResistance;
                 // Rail length and xMax are both converted with the same unit symbol, so the
                 // chart's x axis matches the axis label.
                 this.RailLength = _calculationService.SelectedRail.Properties.Length.Value(_railLinearUnit);
@@ -75,7 +75,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                var proof = _calculationService.SelectedRail.Proof.BendingResistance;
+                var proof = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().BendingResistance;
                 if (ProofIsSuccesfull(proof.BetaM_flex))
                 {
                     return new ProofStatus()

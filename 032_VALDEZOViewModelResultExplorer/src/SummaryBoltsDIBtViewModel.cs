@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Windows;
 using System.Windows.Media;
 using SellaVia.Measurement;
@@ -76,9 +77,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // Runs before the null check on _calculationService below, so a missing calculation
             // service already fails here; RailLocationIndex must be a valid index into
             // CalculationVariations.
-            IRail rail = _calculationService.CalculationVariations[RailLocationIndex].SelectedRail;
+            IRail rail = _calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail;
 
-            RailLength = rail.Properties.Length[_measurementService.RailLinearUnit.Symbol];
+            RailLength = rail.Properties.Length[_measurementService.RailLinearUnit];
 
             // A proof of another type leaves every series as it was, so BoltProofData stays empty
             // and the optional charts stay hidden.
@@ -100,8 +101,8 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     }
                 }
 
-                // Any fire resistance class other than RF0 adds the fire exposure series.
-                if (Position.FireProtection.FireResistance != EFireResistance.RF0)
+                // Any fire resistance class other than None adds the fire exposure series.
+                if (Position.FireProtection.FireResistance != EFireResistance.None)
                 {
                     _boltProofFFRData = new PointCollection();
                 }
@@ -227,7 +228,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // A direct cast, so a proof that is not IRailProofDIBt throws here instead of
                 // giving the error icon as Init would.
-                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof;
+                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof;
 
                 // Fails when no governing proof is selected as well as when it is unsuccessful.
                 if (railProofDIBt.BoltProofTotal.SelectedProof != null && railProofDIBt.BoltProofTotal.SelectedProof.IsSuccessful)
@@ -251,7 +252,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof;
+                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof;
 
                 // Passes when the governing BetaMRd is at most 10, the same value used as the cap
                 // for infinite utilisation in the plot; a missing selected proof shows the error
@@ -277,7 +278,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof;
+                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof;
 
                 if (railProofDIBt.BoltProofTotal.SelectedProof != null && railProofDIBt.BoltProofTotal.SelectedProof.BetaNEd <= 10)
                 {
@@ -300,7 +301,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof;
+                IRailProofDIBt railProofDIBt = (IRailProofDIBt)_calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof;
 
                 if (railProofDIBt.BoltProofTotal.SelectedProof != null && railProofDIBt.BoltProofTotal.SelectedProof.BetaFFR <= 10)
                 {

@@ -173,7 +173,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // Rail length and x values are read in the rail unit so the points match the
                 // x-axis label.
-                RailLength = _calculationService.SelectedRail.Properties.Length.Value[_railLinearUnit];
+                RailLength = _calculationService.SelectedRail.Properties.Length.Value(_railLinearUnit);
 
                 // The maxima start at 1, so they never fall below a utilization of 1. They are
                 // computed but not stored or used after the loop.
@@ -183,9 +183,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 foreach (var eotaResult in _diameterProof)
                 {
-                    _pullProofData.Add(new Point(eotaResult.x.Value[_railLinearUnit], eotaResult.BetaNRd_s_l));
-                    _lateralPullProofData.Add(new Point(eotaResult.x.Value[_railLinearUnit], eotaResult.BetaVRd_s_l));
-                    _interactionData.Add(new Point(eotaResult.x.Value[_railLinearUnit], eotaResult.Beta_Interaction));
+                    _pullProofData.Add(new Point(eotaResult.x.Value(_railLinearUnit), eotaResult.BetaNRd_s_l));
+                    _lateralPullProofData.Add(new Point(eotaResult.x.Value(_railLinearUnit), eotaResult.BetaVRd_s_l));
+                    _interactionData.Add(new Point(eotaResult.x.Value(_railLinearUnit), eotaResult.Beta_Interaction));
 
                     pullMax = eotaResult.BetaNRd_s_l > pullMax ? eotaResult.BetaNRd_s_l : pullMax;
                     lateralPullMax = eotaResult.BetaVRd_s_l > lateralPullMax ? eotaResult.BetaVRd_s_l : lateralPullMax;

@@ -40,7 +40,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             _calculationService = ApplicationServices.getService<ICalculationService>();
             if (_calculationService != null)
             {
-                _lipsProofs = _calculationService?.SelectedRail?.Proof?.LocalFlexureOfLipsProofTotal;
+                _lipsProofs = _calculationService?.SelectedRail?.Proof?.getAs<IRailProofETAD>().LocalFlexureOfLipsProofTotal;
                 // Only proofs for the selected bolt's diameter are kept; every chart and status
                 // below works on this filtered list.
                 _diameterProof = _lipsProofs.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);

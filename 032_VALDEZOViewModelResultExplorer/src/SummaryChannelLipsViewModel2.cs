@@ -68,6 +68,27 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 ComputeInteractionMaxUti();
             }
         }
+        /// <summary>
+        /// Puts the utilisation limit at the rail start into every series, so each chart reaches
+        /// at least the limit.
+        /// </summary>
+        private void AddMaxPoint()
+        {
+            _pullProofData.Add(new Point(0, ProgramProperties.MaxStressUtilization));
+            _lateralPullProofData.Add(new Point(0, ProgramProperties.MaxStressUtilization));
+            _interactionData.Add(new Point(0, ProgramProperties.MaxStressUtilization));
+        }
+
+        /// <summary>
+        /// Puts a zero point at the rail start into every series, so each chart starts at zero.
+        /// </summary>
+        private void AddMinPoint()
+        {
+            _pullProofData.Add(new Point(0, 0));
+            _lateralPullProofData.Add(new Point(0, 0));
+            _interactionData.Add(new Point(0, 0));
+        }
+
         private void ComputePullMaxUti()
         {
             // maxUti is worked out in these loops but not kept.

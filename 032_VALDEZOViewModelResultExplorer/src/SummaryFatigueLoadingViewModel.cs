@@ -54,6 +54,23 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     ComputePullMaxUti();
             }
         }
+        /// <summary>
+        /// Puts the utilisation limit at the rail start into the series, so the chart reaches at
+        /// least the limit.
+        /// </summary>
+        private void AddMaxPoint()
+        {
+            _pullProofData.Add(new Point(0, ProgramProperties.MaxStressUtilization));
+        }
+
+        /// <summary>
+        /// Puts a zero point at the rail start into the series, so the chart starts at zero.
+        /// </summary>
+        private void AddMinPoint()
+        {
+            _pullProofData.Add(new Point(0, 0));
+        }
+
         private void ComputePullMaxUti()
         {
             // maxUti is worked out but not stored.

@@ -38,7 +38,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
             // Unlike the other summaries, the calculation service and the selected rail are
             // dereferenced here before any null check.
-            var fireExpousureTotal = _calculationService.SelectedRail.Proof.FireExposureRailProofTotal;
+            var fireExpousureTotal = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().FireExposureRailProofTotal;
             // The proof is captured once, so later selection changes do not reach the charts or
             // the statuses.
             _proof = fireExpousureTotal.SelectedProof; 

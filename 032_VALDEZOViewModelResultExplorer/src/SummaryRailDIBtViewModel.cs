@@ -1,6 +1,7 @@
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
@@ -47,7 +48,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             // The service is dereferenced here before the null check below, so a missing
             // calculation service throws at this line.
-            var rail = _calculationService.CalculationVariations[RailLocationIndex].SelectedRail;
+            var rail = _calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail;
             var proof = rail.Proof as IRailProofDIBt;
 
             if (_calculationService != null && proof!=null)
@@ -116,7 +117,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // The hard cast throws if the proof is not an IRailProofDIBt, unlike GetProofData,
                 // which skips that case.
-                if (((IRailProofDIBt)_calculationService.CalculationVariations[RailLocationIndex].SelectedRail.Proof).IsSuccessful )
+                if (((IRailProofDIBt)_calculationService.CalculationVariations.ElementAt(RailLocationIndex).SelectedRail.Proof).IsSuccessful )
                 {
                     return new ProofStatus() { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                 }

@@ -1,6 +1,5 @@
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
-using VALDEZO.Services.Messages;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 using System;
 using System.Linq;

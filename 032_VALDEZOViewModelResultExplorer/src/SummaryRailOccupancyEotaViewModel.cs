@@ -743,7 +743,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         /// follows the current material setting.
         /// </summary>
         public bool IsReinforcement =>
-            Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.RailCorresponding;
+            Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement;
 
         #endregion ProofStatus
 

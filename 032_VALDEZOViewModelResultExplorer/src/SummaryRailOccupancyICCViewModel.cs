@@ -520,9 +520,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             get
             {
-                // True only for the Reinforcement_Computation edge failure type; every other type
+                // True only for the CalculatedReinforcement edge failure type; every other type
                 // leaves Vcb failures shown as errors.
-                return Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.Reinforcement_Computation ? true : false;
+                return Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement ? true : false;
             }
         }
 

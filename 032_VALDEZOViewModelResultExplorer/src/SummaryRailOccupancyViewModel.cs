@@ -601,7 +601,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
             {
                 // Position comes from the base class and must already be set, with its Material,
                 // when a status that uses this property is read.
-                if (this.Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.Crumble)
+                if (this.Position.Material.ConcreteEdgeFailureType == EConcreteEdgeFailureType.CalculatedReinforcement)
                 {
                     return true;
                 }

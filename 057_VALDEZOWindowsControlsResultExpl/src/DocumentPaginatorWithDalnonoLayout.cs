@@ -38,7 +38,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
             // 75.6 for the header, 1 cm gives ≈ 37.8 for the footer.
             headerHeight = 2 / 2.54 * DPI;
             footerHeight = 1 / 2.54 * DPI;
-            CompanyAddress = Resources.DALNONOCompany;
+            CompanyAddress = Properties.Resources.DALNONOCompany;
 
             m_Typeface = new Typeface("Arial");            
 
@@ -274,23 +274,23 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                 //  Seitenzahl
                 
-                double lineHeight = drawText(Resources.Page, pageRect.Right - pageFooterWidth / 2 + pageNumberTextOrigin.X, pageRect.Top + pageNumberTextOrigin.Y) + 1;
+                double lineHeight = drawText(Properties.Resources.Page, pageRect.Right - pageFooterWidth / 2 + pageNumberTextOrigin.X, pageRect.Top + pageNumberTextOrigin.Y) + 1;
                 // pageNumber is zero-based, so the printed page number is one higher.
                 drawText((pageNumber + 1).ToString(),
                     pageRect.Right - pageFooterWidth / 2 + pageNumberTextOrigin.X,
                     pageRect.Top + pageNumberTextOrigin.Y + lineHeight);
 
-                drawText(Resources.PrjNr, pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X, pageRect.Top + pageNumberTextOrigin.Y);
+                drawText(Properties.Resources.PrjNr, pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X, pageRect.Top + pageNumberTextOrigin.Y);
                 drawText(project.PrNr,
                     pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X,
                     pageRect.Top + pageNumberTextOrigin.Y + lineHeight);
 
-                drawText(Resources.Pos, pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X, pageRect.Top + headerHeight / 2 + pageNumberTextOrigin.Y);
+                drawText(Properties.Resources.Pos, pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X, pageRect.Top + headerHeight / 2 + pageNumberTextOrigin.Y);
                 drawText(position.Name,
                     pageRect.Right - pageFooterWidth + pageNumberTextOrigin.X,
                     pageRect.Top + headerHeight / 2 + pageNumberTextOrigin.Y + lineHeight);
 
-                drawText(Resources.Construct, 
+                drawText(Properties.Resources.Construct, 
                     pageRect.Left + headerWidth + pageNumberTextOrigin.X,
                     pageRect.Top + pageNumberTextOrigin.Y);
                 drawText(project.get_BP(0),

@@ -43,7 +43,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         // so that page shares state with the node.
                         return proofDetailNodeViewModel.ProofDetails;
                     }
-                    if(nodeViewModel.DetailViewID == DetailViewIDType.DefaultPage)
+                    if(nodeViewModel.DetailViewID == DetailViewIDType.None)
                     {
                         return new DefaultPageViewModel();
                     }
@@ -64,7 +64,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryOccupancy)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryRail)
                     {
                         // Builds the same view model type as the SummaryResults branch, but scoped
                         // to one rail position.
@@ -73,82 +73,82 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryOccupancyEota)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryRailEOTA)
                     {
                         var resultsViewModel = new SummaryRailEotaViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryOccupancyICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryRailICC)
                     {
                         var resultsViewModel = new SummaryRailICCViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryOccupancyDIBt)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryRailDIBt)
                     {
                         var resultsViewModel = new SummaryRailDIBtViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryValidationGeometry)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.RailValidationGeometry)
                     {
                         var resultsViewModel = new RailValidationGeometryViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBolt)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryBolts)
                     {
                         var resultsViewModel = new SummaryBoltsViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
                      
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBoltEOTA)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryBoltsEota)
                     {
                         var resultsViewModel = new SummaryBoltsEotaViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBoltDIBt)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryBoltsDIBt)
                     {
                         var resultsViewModel = new SummaryBoltsDIBtViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBoltICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryBoltsICC)
                     {
                         var resultsViewModel = new SummaryBoltsViewModelICC();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.Bolts)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltsDetails)
                     {
                         var resultsViewModel = new BoltsViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                      }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltsDIBt)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltsDIBtDetails)
                     {
                         var resultsViewModel = new BoltsDIBtViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltsICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltsICCDetails)
                     {
                         var resultsViewModel = new BoltsViewModelICC();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleBolt)//设计3-25 设计请求详细结果界面里的螺栓验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltProofsWithIndex)//设计3-25 设计请求详细结果界面里的螺栓验算
                     {
                         // The single-item branches also need an element index. It comes from the
                         // node's Parameter, which must hold a boxed Int32: a boxed long, short or
@@ -160,7 +160,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         resultsViewModel.AnchorIndex = (Int32)nodeViewModel.Parameter;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleBoltDIBt)//DIBt设计3-25 设计请求详细结果界面里的螺栓验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltProofsDIBtWithIndex)//DIBt设计3-25 设计请求详细结果界面里的螺栓验算
                     {
                         var resultsViewModel = new BoltProofsDIBtWithIndexViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -169,7 +169,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         resultsViewModel.BoltIndex = (Int32)nodeViewModel.Parameter;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleBoltICC)//设计3-25 设计请求详细结果界面里的螺栓验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BoltProofsICCWithIndex)//设计3-25 设计请求详细结果界面里的螺栓验算
                     {
                         var resultsViewModel = new BoltProofsICCWithIndexViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -178,105 +178,105 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsLip)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLips)
                     {
                         var resultsViewModel = new SummaryChannelLipsViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsLipEota)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLipsEota)
                     {
                         var resultsViewModel = new SummaryChannelLipsEotaViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsLipICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLipsICC)
                     {
                         var resultsViewModel = new SummaryChannelLipsICCViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsLip2)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLips2)
                     {
                         var resultsViewModel = new SummaryChannelLipsViewModel2();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLips)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLipsDetails)
                     {
                         var resultsViewModel = new ChannelLipsViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLipsICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ChannelLipsICCDetails)
                     {
                         var resultsViewModel = new ChannelLipsICCViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBendingResistance)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistance)
                     {
                         var resultsViewModel = new SummaryBendingResistanceViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBendingResistanceEota)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistanceEota)
                     {
                         var resultsViewModel = new SummaryBendingResistanceEotaViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsBendingResistanceICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistanceICC)
                     {
                         var resultsViewModel = new SummaryBendingResistanceICCViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistance)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistanceDetails)
                     {
                         var resultsViewModel = new BendingResistanceViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistanceICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.BendingResistanceDetailsICC)
                     {
                         var resultsViewModel = new BendingResistanceICCViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsAnchor)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryAnchorProofs)
                     {
                         var resultsViewModel = new SummaryAnchorProofsViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsAnchorEOTA)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryAnchorProofsEota)
                     {
                         var resultsViewModel = new SummaryAnchorProofsEotaViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsAnchorICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryAnchorProofsICC)
                     {
                         var resultsViewModel = new SummaryAnchorProofsICCViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorICC)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.AnchorProofsWithIndexICC)
                     {
                         var resultsViewModel = new AnchorProofsWithIndexICCViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -286,25 +286,25 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofGeneral ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofPullOut ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofBendingStress ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcretePry ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteCone ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteSco ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofFire ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofShearPry ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteEdge ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofPullOutEota ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteConeEota ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcretePryEota ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteEdgeEota ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofPullOutICC ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofConcreteConeICC ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofSplitting ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofBlowOut ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofSteelFailure ||
-                            nodeViewModel.DetailViewID == DetailViewIDType.SingleAnchorProofCombined)//设计3-25 设计请求详细结果界面里的锚杆验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_fi_a ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_cp ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_V_fi_a_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_cp ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_c ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_c_90 ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_fi_a ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_sc ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_c ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_DeltaN ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_Nc_Vc90_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_Nc_Vcp_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_Nc_Vc_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_A ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_A_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_V_re ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_V_re_Interaction ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_N_sc ||
+                            nodeViewModel.DetailViewID == DetailViewIDType.AnchorProof_Nsc_Vsc_Interaction)//设计3-25 设计请求详细结果界面里的锚杆验算
                     {
                         // All the single-anchor proof IDs above share this one view model. A new
                         // single-anchor proof ID has to be added to the condition above, or it
@@ -318,21 +318,21 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsFireExposure)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryFireExposure)
                     {
                         var resultsViewModel = new SummaryFireExposureViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FireExposure)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FireExposureDetails)
                     {
                         var resultsViewModel = new FireExposureViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleFireExposure)//设计3-25 设计请求详细结果界面里的螺栓火灾验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FireExposureWithIndex)//设计3-25 设计请求详细结果界面里的螺栓火灾验算
                     {
                         var resultsViewModel = new FireExposureWithIndexViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -340,7 +340,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         resultsViewModel.BoltIndex = (Int32)nodeViewModel.Parameter;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsFatigueLoading)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryFatigueLoading)
                     {
                         var resultsViewModel = new SummaryFatigueLoadingViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -348,7 +348,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FatigueLoading)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FatigueLoadingDetails)
                     {
                         var resultsViewModel = new FatigueLoadingViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -356,7 +356,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleFatigueLoading)//设计3-25 设计请求详细结果界面里的螺栓疲劳验算
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.FatigueLoadingWithIndex)//设计3-25 设计请求详细结果界面里的螺栓疲劳验算
                     {
                         var resultsViewModel = new FatigueLoadingWithIndexViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
@@ -365,14 +365,14 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                         resultsViewModel.BoltIndex = (Int32)nodeViewModel.Parameter;
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SummaryResultsPoint)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ProofPoints)
                     {
                         var resultsViewModel = new RailProofPointsViewModels();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;
 
                         return resultsViewModel;
                     }
-                    else if(nodeViewModel.DetailViewID == DetailViewIDType.SingleResultsPoint)
+                    else if(nodeViewModel.DetailViewID == DetailViewIDType.ProofPointsWithIndex)
                     {
                         var resultsViewModel = new RailProofPointsWithIndexViewModel();
                         resultsViewModel.RailLocationIndex = nodeViewModel.RailLocationIndex;

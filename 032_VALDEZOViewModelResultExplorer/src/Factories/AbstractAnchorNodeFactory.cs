@@ -2,7 +2,6 @@ using FentaVan;
 using FentaVan.Extensions;
 
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Documents;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 
 namespace VALDEZO.ViewModel.ResultExplorer.Factories {
@@ -13,11 +12,11 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories {
         }
 
         /// <summary>
-        /// Maps null to null, true to Successful and false to NotSuccessful, so an unknown result
+        /// Maps null to null, true to OK and false to Error, so an unknown result
         /// stays distinct from a failed one.
         /// </summary>
         protected eStatus? GetStatus(bool? status) {
-            return !status.HasValue ? null : (eStatus?)(status.Value ? eStatus.Successful : eStatus.NotSuccessful);
+            return !status.HasValue ? null : (eStatus?)(status.Value ? eStatus.OK : eStatus.Error);
         }
     }
 }

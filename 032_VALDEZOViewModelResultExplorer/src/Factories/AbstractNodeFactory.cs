@@ -6,7 +6,6 @@ using FentaVan;
 using FentaVan.Extensions;
 
 using VALDEZO.Contracts;
-using VALDEZO.Contracts.Documents;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 
 namespace VALDEZO.ViewModel.ResultExplorer.Factories {
@@ -68,7 +67,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories {
         }
 
         protected eStatus? GetStatus(bool? status) {
-            return !status.HasValue ? null : (eStatus?)(status.Value ? eStatus.Successful : eStatus.NotSuccessful);
+            return !status.HasValue ? null : (eStatus?)(status.Value ? eStatus.OK : eStatus.Error);
         }
         #endregion
     }

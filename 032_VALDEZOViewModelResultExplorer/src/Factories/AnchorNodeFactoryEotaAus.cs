@@ -487,12 +487,12 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
         public NodeViewModel CreateSupplementaryReinforcementCenProofNode(IAnchorProofEOTA proof, object parameter)
         {
           
-            // For supplementary reinforcement, A is used as the utilization value for both the
+            // For supplementary reinforcement, Beta is used as the utilization value for both the
             // header percentage and the status.
             return CreateNode<IAnchorProofEOTA, ISupplementaryReinforcement>(proof,
                                                                                 parameter,
                                                                                 p => p.MaxProofs.SupplementaryReinforcement,
-                                                                                p => p.A,
+                                                                                p => p.Beta,
                                                                                 DetailViewIDType.AnchorProof_A
                                                                                );
         }

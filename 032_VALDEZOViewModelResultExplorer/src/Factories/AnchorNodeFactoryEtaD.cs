@@ -1,6 +1,5 @@
 using FentaVan.Extensions;
 using VALDEZO.Contracts;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eta;
 using VALDEZO.ViewModel.ResultExplorer.Resources;
 using System;

@@ -1,4 +1,3 @@
-using VALDEZO.ViewModel.ResultExplorer.Commands;
 using System.Windows.Controls;
 
 namespace VALDEZO.Windows.Controls.ResultExplorer.Pages

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.ViewModel.ResultExplorer;
 using VALDEZO.Contracts;
 using VALDEZO.Services;

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using VALDEZO.Contracts;
-using VALDEZO.ViewModel.Contracts;
 using VALDEZO.ViewModel.ResultExplorer;
 using VALDEZO.Services;
 using SellaVia;

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.IO.Packaging;
 
-using FlowDocumentReader = System.Windows.Documents.FlowDocumentReader;
+using FlowDocumentReader = System.Windows.Controls.FlowDocumentReader;
 using FlowDocument = System.Windows.Documents.FlowDocument;
 using Section = System.Windows.Documents.Section;
 using Block = System.Windows.Documents.Block;

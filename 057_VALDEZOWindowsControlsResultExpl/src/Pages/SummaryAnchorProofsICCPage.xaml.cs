@@ -1,7 +1,5 @@
 using VALDEZO.ChartControll;
 using VALDEZO.Contracts;
-using VALDEZO.Documents;
-using VALDEZO.Documents.Controls;
 using VALDEZO.ViewModel;
 using VALDEZO.ViewModel.ResultExplorer;
 using System;

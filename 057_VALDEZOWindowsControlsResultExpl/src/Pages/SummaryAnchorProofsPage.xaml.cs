@@ -1,4 +1,3 @@
-using SellaVia.Utils;
 using System;
 using System.Windows;
 using System.Windows.Input;

@@ -10,7 +10,6 @@ using SellaVia.WPF.Controlls;
 
 using VALDEZO.ChartControll;
 using VALDEZO.ViewModel.ResultExplorer;
-using VALDEZO.Windows.Controls.ResultExplorer.Views;
 using Image = System.Windows.Controls.Image;
 using Duration = System.Windows.Duration;
 using Point = System.Windows.Point;
