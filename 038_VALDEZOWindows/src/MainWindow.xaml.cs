@@ -377,6 +377,9 @@ namespace VALDEZO.Windows
             }
             else
             {
+                // With ApplyButton the working position is re-added before a start file replaces the data.
+                if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
+                    ApplicationServices.getService<IDataElementService>().Add(ViewController.Model as SellaVia.Data.StructureElement);
                 ViewController.Enabled = true;
                 ViewController.Refresh();
                 // A restoration file from unsaved work takes precedence over a file named on the
@@ -395,16 +398,6 @@ namespace VALDEZO.Windows
                      m_loadSave.Load(toLoad[1]);
                    }
                 }
-
-                if (Contracts.ProgramProperties.StartWithUpdateCheck)
-                {
-                   Contracts.IOptionService optionService = Services.ApplicationServices.getService<IOptionService>();
-                  if (optionService != null && optionService.IsSearchForProgramUpdates.Value)
-                  {
-                     SellaVia.Update.WpfDialog.BackgroundUpdateCheck updateCheck = new SellaVia.Update.WpfDialog.BackgroundUpdateCheck();
-                     updateCheck.Start();
-                  }
-                }                
             }
             // at least if the program window contains the a file name the Changed property is set to true
             // by this statement the change will be removed.

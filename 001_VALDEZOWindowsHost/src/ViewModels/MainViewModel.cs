@@ -38,10 +38,6 @@ namespace VALDEZO.Windows.Host.ViewModels
     private ILoadSaveService loadSaveService;
     StructureData AppData;
     private VALDEZO.Contracts.IViewController viewController;
-    /// <summary>
-    /// This flag is <c>true</c> while title, author ... is viewed in order to force the generation of the auxiliary window before the MainWindow is generated. 
-    /// </summary>
-    private bool isWindow_Loaded;
     private IPrintingService Printing;
     private bool PrintCanExecute;
     private ICalculationService Calculation;
@@ -104,8 +100,10 @@ namespace VALDEZO.Windows.Host.ViewModels
         CommandManager.RegisterClassCommandBinding(typeof(MainViewModel), b);
       }
 
-      // The main window (038) loads and closes the program itself; hooking its Loaded and Closing
-      // here too would load the start file twice and close the services twice.
+      // The main window (038) loads the start file and shuts the services down; these handlers do
+      // only the jobs it lacks.
+      Application.Current.MainWindow.Closing += new CancelEventHandler(Window_Closing);
+      Application.Current.MainWindow.Loaded += new RoutedEventHandler(Window_Loaded);
       ((INotifyPropertyChanged)ViewController).PropertyChanged += new PropertyChangedEventHandler(ModelPropertyChanged);
       this.Menu = new MenuViewModel();
     }
@@ -493,14 +491,10 @@ namespace VALDEZO.Windows.Host.ViewModels
     /// </summary>
     private void Window_Loaded(object sender, RoutedEventArgs e) 
     {
-      // Deferred so the main window finishes loading before settings, data and dialogs are
-      // processed.
+      // Deferred so the main window (038) finishes loading, with the start file, before these
+      // steps run.
       Application.Current.Dispatcher.BeginInvoke(new Action(() =>
       {
-        // While true, Window_Closing cancels any close, so the window cannot shut down
-        // mid-initialisation.
-        isWindow_Loaded = true;
-
         //// 'Das Erstellen des MainWindow dauert gefühlte Jahrzehnte. Also Window mit wenig Elementen aufbauen und zeigen.
         //// 'Das tut richtig gut. Und im Hintergrund wird das MainWindow meist schon fertige gezeichnet bzw. ist das im Cache.
         //// 'Dann haben wir auf jeden Fall einen guten Eindruck und die ganze Zeit Ruhe für viele schöne MsgBox-Spiele.
@@ -510,43 +504,13 @@ namespace VALDEZO.Windows.Host.ViewModels
         InitSettings();
 
         VALDEZO.Contracts.IViewController viewController = ApplicationServices.getService<VALDEZO.Contracts.IViewController>();
-        ((IController)viewController).Enabled = false;
-        AppData.Changed = false;
-        System.Windows.Forms.Application.EnableVisualStyles();
         ICalculationService CalculationService = ApplicationServices.getService<ICalculationService>();
         if (CalculationService != null)
           CalculationService.attach(this);
 
-        // Under MB control the external service loads the data and restoration, command-line files
-        // and update checks are skipped.
-        if (IsMBControled)
+        // Under MB control update checks are skipped.
+        if (!IsMBControled)
         {
-          ImbAECService valdeVik = ApplicationServices.getService<ImbAECService>();
-          Application.Current.Dispatcher.BeginInvoke(new Action(() =>
-          {
-            // MainViewModel. - Window_Loaded
-            valdeVik.Load();
-          }));
-        }
-        else
-        {
-          if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
-            ApplicationServices.getService<IDataElementService>().Add(((IController)viewController).Model as StructureElement);
-          ((IController)viewController).Enabled = true;
-          ((IController)viewController).Refresh();
-
-          // A restoration file takes precedence over a file named on the command line.
-          FileInfo lastRestore = new SellaVia.Data.WPF.Restoration.Restoration().GetRestorationFileInfo(ApplicationServices.getService<IDataElementService>().Root.RestorationFiles);
-          if (lastRestore != null)
-            LoadFile(lastRestore.FullName);
-          else
-            if (Environment.GetCommandLineArgs().GetUpperBound(0) > 0)
-            {
-              string[] args = Environment.GetCommandLineArgs();
-              if (File.Exists(args[1]))
-                loadSaveService.Load(args[1]);
-            }
-
           if (ProgramProperties.StartWithUpdateCheck)
           {
             var service = ApplicationServices.getService<IOptionService>();
@@ -560,75 +524,19 @@ namespace VALDEZO.Windows.Host.ViewModels
             }
           }
         }
-        // Cleared last because the loading and reuse steps above may have set the changed flag.
-        ApplicationServices.getService<IDataElementService>().Root.Changed = false;
         StructureComponent.SpecificationForNewPosition = ((IController)viewController).Model as StructurePosition;
-        isWindow_Loaded = false;
       }));
     }
 
     /// <summary>
-    /// Dialog - Save
-    /// CancelEventArgs - Security Issues - Closing the window.
+    /// Saves the window placement once the main window has agreed to close.
     /// </summary>
     private void Window_Closing(object sender, CancelEventArgs e)
     {
-      // Closing is refused while startup work is still running.
-      if (isWindow_Loaded)
-      {
-        // Das Schließen des MainWindow vor der letzten Anzeige des SplashScreen zulassen.
-        e.Cancel = true;
-        return;
-      }
-      // View.ViewController
-      if (ViewController.HasPositionChanged())
-      {
-        MessageBoxResult r = MessageBox.Show(ViewModel.Resources.DialogResource.WorkingPositionHasChangedDialog, ViewModel.Resources.DialogResource.WorkingPositionHasChangedHeader, MessageBoxButton.YesNoCancel);
-        // Cancel aborts closing; Yes applies the position before the save question below.
-        e.Cancel = r == MessageBoxResult.Cancel;
-        if (r == MessageBoxResult.Yes)
-          CommandProvider.cmdApply.Execute(((IController)ViewController).Model);
-      }
-      // CancelEventArgs - Security Issues - Closing the window.
+      // The main window (038) has asked, saved and shut the services down before this handler
+      // runs; only the window placement is left.
       if (!e.Cancel)
-      {
-        // Moving focus off a TextBox commits its pending binding value before the data is saved.
-        UIElement focusedElement = Keyboard.FocusedElement as UIElement;
-        if (focusedElement != null && focusedElement is System.Windows.Controls.TextBox)
-        {
-          TraversalRequest request = new TraversalRequest(FocusNavigationDirection.Next);
-          focusedElement.MoveFocus(request);
-        }
-        if (IsMBControled)
-          ApplicationServices.getService<ImbAECService>().Save();
-        else
-          e.Cancel = !loadSaveService.SecurityQuestion();  
-        if (!e.Cancel)
-        {
-          new Action<IPosition>((position) => 
-          { 
-            if (position != null)
-              Setting.SetValue("Position", "Common", "DesignCode", position.Common.DesignCode.ToString()); 
-          }).Invoke(((IController)ApplicationServices.getService<VALDEZO.Contracts.IViewController>()).Model as IPosition);
-
-          IPlugInService plugInService = ApplicationServices.getService<IPlugInService>();
-          if (plugInService != null && plugInService.List != null && plugInService.List.Count > 0)
-            for (int i = 0; i < plugInService.List.Count; ++i)
-              plugInService.List[i].PlugIn.DeActivate();
-
-          // Running calculation is cancelled before services are destroyed.
-          ICalculationService calc1 = ApplicationServices.getService<ICalculationService>();
-          if (calc1 != null)
-            calc1.Cancel();
-          ApplicationServices.Destroy();
-
-          // SaveSettings reads the main window after the first Destroy, so it must not depend on
-          // destroyed services.
-          SaveSettings();
-
-          ApplicationServices.Destroy();
-        }
-      }
+        SaveSettings();
     }
 
     #region ICalculationServiceListener Members

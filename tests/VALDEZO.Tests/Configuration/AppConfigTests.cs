@@ -7,6 +7,7 @@ using System.IO;
 using System.Reflection;
 using System.Reflection.Metadata;
 using System.Reflection.PortableExecutable;
+using System.Xml;
 using SellaVia.Common;
 using Xunit;
 
@@ -35,11 +36,16 @@ namespace VALDEZO.Tests.Configuration
         /// </summary>
         private static bool Defines(string assembly, string type)
         {
+            return TypeNames(assembly).Contains(type);
+        }
+
+        private static List<string> TypeNames(string assembly)
+        {
             using (var pe = new PEReader(File.OpenRead(Path.Combine(AppContext.BaseDirectory, assembly + ".dll"))))
             {
                 var metadata = pe.GetMetadataReader();
                 return metadata.TypeDefinitions.Select(metadata.GetTypeDefinition)
-                    .Any(t => metadata.GetString(t.Namespace) + "." + metadata.GetString(t.Name) == type);
+                    .Select(t => metadata.GetString(t.Namespace) + "." + metadata.GetString(t.Name)).ToList();
             }
         }
 
@@ -70,6 +76,33 @@ namespace VALDEZO.Tests.Configuration
                 var name = ConfigurationManager.AppSettings[key].Split(',');
                 Assert.True(Defines(name[1].Trim(), name[0].Trim()), name[0]);
             });
+        }
+
+        [Fact]
+        public void Start_reads_the_options_and_the_plugins_that_the_config_names()
+        {
+            var config = new XmlDocument();
+            config.Load(Path.Combine(AppContext.BaseDirectory, "testhost.dll.config"));
+
+            // Options, through 029's handler: each becomes a typed option whose default is the
+            // config's value. The colours are WPF colours, which PresentationCore makes and which
+            // can't be created here: they are only checked to name that type.
+            var options = config.SelectSingleNode("/configuration/Options");
+            var entries = options.ChildNodes.OfType<XmlElement>().ToList();
+            var colours = entries.Where(e => e.GetAttribute("Type") == "System.Windows.Media.Color, PresentationCore").ToList();
+            colours.ForEach(c => options.RemoveChild(c));
+            var read = (IDictionary)new VALDEZO.Options.OptionsConfigHandler().Create(null, null, options);
+            Assert.Equal(entries.Count - colours.Count, read.Count);
+            Assert.All(entries.Except(colours), e => Assert.Equal(
+                Convert.ChangeType(e.GetAttribute("Value"), Type.GetType(e.GetAttribute("Type")), System.Globalization.CultureInfo.InvariantCulture),
+                read[e.GetAttribute("Name")].GetType().GetProperty("DefaultValue").GetValue(read[e.GetAttribute("Name")])));
+            Assert.Equal(10, colours.Count);
+
+            // Plug-ins, through 053's handler; the plug-in's class is found in the library it names.
+            var plugIns = config.SelectSingleNode("/configuration/PlugIns");
+            Assert.IsAssignableFrom<IEnumerable>(new VALDEZO.PlugIns.PlugInConfigHandler().Create(null, null, plugIns));
+            Assert.All(plugIns.ChildNodes.OfType<XmlElement>(), p => Assert.Contains(TypeNames(Path.GetFileNameWithoutExtension(p.GetAttribute("assembly"))),
+                t => t.EndsWith("." + p.GetAttribute("type"))));
         }
     }
 }
