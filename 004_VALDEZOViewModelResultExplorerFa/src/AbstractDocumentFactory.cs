@@ -6,8 +6,10 @@ using System.Drawing;
 using FentaVan.Documents.Extensions;
 using FentaVan.Documents.Model;
 using FentaVan.Extensions;
+using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Services;
+using VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources;
 using FentaVan.Documents;
 using VALDEZO.ViewModel.ResultExplorer.Factories;
 
@@ -213,6 +215,26 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents
 
             paragraph.AddSpan(" = ");
             paragraph.AddLine(beta.ToString("0.0##"), color, false, false, false, false, false);
+        }
+
+        /// <summary>
+        ///     The concrete interaction of an EOTA anchor: the concrete resistances in tension and shear,
+        ///     then the decisive beta. <paramref name="keySuffix" /> picks the seismic varnames ("_eq").
+        /// </summary>
+        protected Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, string keySuffix = "", MeasurementUnit<Pointload> pointloadUnit = null)
+        {
+            if (pointloadUnit == null)
+                pointloadUnit = MeasurementService.MainPointloadUnit;
+
+            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
+            AddLines(paragraph,
+                     new DictionaryEntry("NRd_c" + keySuffix, specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("NRd_p" + keySuffix, specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_c" + keySuffix, specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
+                     new DictionaryEntry("VRd_cp" + keySuffix, specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
+
+            printBeta(specificProof.Concrete.Beta, paragraph);
+            return paragraph;
         }
     }
 }

@@ -336,7 +336,6 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             return document;
         }
 
-
         public virtual FentaVan.Documents.Model.Document CreateSteelCollapseConnectionAnchorChannelVProofDocument_x(IAnchorProofEOTA proof)
         {
             var specificProof = proof.MaxProofs.Vsc_x;
@@ -1245,22 +1244,6 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             return paragraph;
         }
 
-        Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
-        {
-            if (pointloadUnit == null)
-                pointloadUnit = MeasurementService.MainPointloadUnit;
-
-            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
-            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
-            AddLines(paragraph,
-                     new DictionaryEntry("NRd_c", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("NRd_p", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_c", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_cp", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
-
-            printBeta(specificProof.Concrete.Beta, paragraph);
-            return paragraph;
-        }
 
         #endregion Tension and Shear
 

@@ -641,7 +641,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                 }
 
                 if (getProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction != null) {
-                    paragraph = createInteractionConcreteCollapseParagraph(getProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction);
+                    paragraph = createInteractionConcreteCollapseParagraph(getProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction, "_eq");
                     document.Blocks.Add(paragraph);
                 }
 
@@ -984,23 +984,6 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
             AddLines(paragraph, pairs.ToArray());
 
             printBetaWithKey("BetaNsac_BetaVsac", specificProof.AnchorRail.Beta_X_sac, paragraph);
-            return paragraph;
-        }
-
-        private Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
-        {
-            if (pointloadUnit == null)
-                pointloadUnit = MeasurementService.MainPointloadUnit;
-
-            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
-            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
-            AddLines(paragraph,
-                     new DictionaryEntry("NRd_c_eq", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("NRd_p_eq", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_c_eq", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_cp_eq", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
-
-            printBeta(specificProof.Concrete.Beta, paragraph);
             return paragraph;
         }
 

@@ -545,7 +545,6 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
             return document;
         }
 
-
         public Document CreateInteractionAnchorProofDocument(IAnchorProofEOTA proof)
         {
             IAnchorProofEOTATensionShearInteraction? specificProof = proof.MaxProofs.Nsac_Vsac_Interaction;
@@ -1321,22 +1320,6 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
             return content;
         }
 
-        private Paragraph createInteractionConcreteCollapseParagraph(IAnchorProofEOTATensionShearInteraction specificProof, MeasurementUnit<Pointload> pointloadUnit = null)
-        {
-            if (pointloadUnit == null)
-                pointloadUnit = MeasurementService.MainPointloadUnit;
-
-            // Concrete resistances in tension and shear, then the decisive beta of the concrete interaction.
-            var paragraph = createParagraph(GeneralResource.ConcreteCollapse);
-            AddLines(paragraph,
-                     new DictionaryEntry("NRd_c", specificProof.Concrete.TensionAnchorProof.NRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("NRd_p", specificProof.Concrete.TensionAnchorProof.NRd_p.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_c", specificProof.Concrete.ShearAnchorProof.VRd_c.ToString(pointloadUnit)),
-                     new DictionaryEntry("VRd_cp", specificProof.Concrete.ShearAnchorProof.VRd_cp.ToString(pointloadUnit)));
-
-            printBeta(specificProof.Concrete.Beta, paragraph);
-            return paragraph;
-        }
 
         private Paragraph createSupplementaryReinforcementCenParagraph(
             ISupplementaryReinforcementCEN specificProof,
