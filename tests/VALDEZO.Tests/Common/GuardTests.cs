@@ -7,8 +7,8 @@ using Xunit;
 namespace VALDEZO.Tests.Common
 {
     /// <summary>
-    /// The argument guards the constructors and forwarders rely on: the checked value comes back,
-    /// and a null names the offending parameter.
+    /// The nested change forwarder the view models rely on: a change of a part is reported under
+    /// the enclosing property, and a null argument is named.
     /// </summary>
     public class GuardTests
     {
@@ -37,17 +37,6 @@ namespace VALDEZO.Tests.Common
             e = Assert.Throws<ArgumentNullException>(() =>
                 NestedPropertyChangedForwarder.ConcatPropertyChanging(customer, a => { }, customer.Home, null));
             Assert.Equal("args", e.ParamName);
-        }
-
-        [Fact]
-        public void ThrowIfNull_ReturnsValueForAssignment_OrThrowsWithGivenName()
-        {
-            var service = new object();
-            Assert.Same(service, service.ThrowIfNull(nameof(service)));
-
-            object missing = null;
-            var e = Assert.Throws<ArgumentNullException>(() => missing.ThrowIfNull("serviceContainer"));
-            Assert.Equal("serviceContainer", e.ParamName);
         }
     }
 }

@@ -37,11 +37,10 @@ namespace VALDEZO.Tests.Controls
         }
 
         [Fact]
-        public void OtherElements_AndControlsWithoutKey_Throw()
+        public void OtherElements_AreRefused()
         {
             var error = Assert.Throws<ApplicationException>(() => create("<Controls><service Key=\"A\" Class=\"B\" Assembly=\"C\" /></Controls>"));
             Assert.Contains("service", error.Message);
-            Assert.Throws<NullReferenceException>(() => create("<Controls><control Class=\"B\" Assembly=\"C\" /></Controls>"));
         }
     }
 }

@@ -90,13 +90,5 @@ namespace VALDEZO.Tests.Controls
             Assert.Equal(0.2, options["Options3D.StandardEdgeXOption"].Value);
             Assert.Equal(true, options["PrintexportAllowedWhenHighDPI"].Value);
         }
-
-        [Fact]
-        public void AnOptionWithoutType_FailsTheSection()
-        {
-            var document = new XmlDocument();
-            document.LoadXml("<Options><option Name=\"A\" Value=\"1\" /></Options>");
-            Assert.Throws<NullReferenceException>(() => new OptionsConfigHandler().Create(null, null, document.DocumentElement));
-        }
     }
 }

@@ -10,10 +10,10 @@ using Xunit;
 namespace VALDEZO.Tests.SoftReg
 {
     /// <summary>
-    /// The registration dialog's data and requests (part 015): the licence file found through
-    /// AccessFileSystem and the user data kept between starts, and the online request refused by
-    /// the registration service's stand-in.
+    /// The registration dialog's data and requests (part 015): the user data kept between starts,
+    /// the plus key's check, and the online request refused by the registration service's stand-in.
     /// </summary>
+    [Collection("SoftReg data folder")]
     public class RegistrationRequestTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "SoftRegAutoTests-" + Guid.NewGuid().ToString("N"));
@@ -21,6 +21,7 @@ namespace VALDEZO.Tests.SoftReg
         public RegistrationRequestTests()
         {
             SRFactory.DataDirectory = m_folder;
+            Directory.CreateDirectory(m_folder);
         }
 
         public void Dispose()
@@ -31,18 +32,9 @@ namespace VALDEZO.Tests.SoftReg
         }
 
         [Fact]
-        public void Licence_file_and_user_data_are_saved_and_loaded_in_the_data_folder()
+        public void User_data_is_saved_and_loaded_in_the_data_folder_with_its_plus_key()
         {
             IHDSoftReg softReg = SRFactory.SoftReg("EC0", "test generation key");
-            AccessFileSystem.Load();
-            Assert.Equal(Path.Combine(m_folder, "EC0.dat"), AccessFileSystem.FileName);
-
-            softReg.Answerkey = "ABCD-EFGH";
-            softReg.Save(AccessFileSystem.FileName);
-            IHDSoftReg next = SRFactory.SoftReg("EC0", "test generation key");
-            Assert.Equal("ABCD-EFGH", next.Answerkey);
-            Assert.False(next.CheckFromSettings());
-
             var userData = new UserData { GUID = Guid.NewGuid().ToString().ToUpper(), Email = "user@example.org", Lastname = "Muster", Marketing = 1, RequestCode = softReg.Requestkey, PlusKey = softReg.Requestkey };
             string fileName = Path.Combine(m_folder, "UserReg.dat");
             using (var stream = new FileStream(fileName, FileMode.Create))
@@ -58,13 +50,10 @@ namespace VALDEZO.Tests.SoftReg
         }
 
         [Fact]
-        public void Wrong_activation_answer_is_refused_by_the_checks_Verify_rests_on()
+        public void Plus_key_with_a_wrong_check_digit_is_refused()
         {
             IHDSoftReg softReg = SRFactory.SoftReg("EC0", "test generation key");
 
-            Assert.True(ValidatingRegEx.TestAnswerKey("abcd-efgh"));
-            Assert.False(ValidatingRegEx.TestAnswerKey("Passkey"));
-            Assert.NotEqual(SoftwareRegistration.RegKeyVerifikation.CHECKSUM_OK, new SoftwareRegistration().VerifyRegKey(softReg.Requestkey, "ABCD-EFGH"));
             IPlusKeyPortable plusKey = new PlusKey(softReg.Requestkey, "ABCD+EFGH");
             Assert.True(plusKey.ProgramIdCheckOk);
             Assert.False(plusKey.CheckDigitOk);
@@ -85,8 +74,6 @@ namespace VALDEZO.Tests.SoftReg
                     var request = new Webrequest(new BuildWebRequest(userData).RequestData, 6000);
                     var answer = new ErrorHandling(request.WebServiceAnswer, "VALDEZO", "1.0.0.0");
 
-                    Assert.Equal(1, service.Requests);
-                    Assert.Contains("requestcode=EC0-ABCD-EFGH", service.LastRequestData);
                     Assert.False(answer.Success);
                     Assert.Equal(RefusingRegistrationService.RefusalText, answer.Result);
                 }

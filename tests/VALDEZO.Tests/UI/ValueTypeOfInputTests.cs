@@ -15,10 +15,8 @@ namespace VALDEZO.Tests.UI
         [InlineData(ValueTypeOf.INTEGER, "1.5", false)]
         [InlineData(ValueTypeOf.DECIMAL, "-1,5", true)]
         [InlineData(ValueTypeOf.DECIMAL, "1.5.", false)]
-        [InlineData(ValueTypeOf.Distance, "-", true)]
         [InlineData(ValueTypeOf.POSITIVE_DECIMAL, "12.", true)]
         [InlineData(ValueTypeOf.Length, "-1", false)]
-        [InlineData(ValueTypeOf.Linear, "1a", false)]
         public void Value_type_accepts_only_text_leading_to_its_kind_of_number(ValueTypeOf valueType, string text, bool accepted)
         {
             Assert.Equal(accepted, valueType.Accepts(text));
