@@ -113,8 +113,8 @@ namespace VALDEZO.PARTcommunity
       string uri = railURIs.Where(n => n.Key.Contains(values.ProfileType) && n.Key.Contains(values.MainType)).FirstOrDefault().Value;
       // Doubled braces give literal braces: a length of 150 gives "&varset={L=150}".
       string variables = String.Format("&varset={{L={0}}}", values.Length);
-      // Process.Start with a URL opens it in the default browser under .NET Framework.
-      Process.Start(uri + variables);
+      // A URL opens in the default browser through the shell.
+      Process.Start(new ProcessStartInfo(uri + variables) { UseShellExecute = true });
     }
 
     private static void OpenBolt(string bolt)
@@ -123,7 +123,7 @@ namespace VALDEZO.PARTcommunity
       string uri = boltURIs.Where(n => n.Key.Contains(values.BoltType) && n.Key.Contains(values.MainType)).FirstOrDefault().Value;
       // A diameter of 12 gives "&varset={M=M12}".
       string variables = String.Format("&varset={{M=M{0}}}", values.Diameter);
-      Process.Start(uri + variables);
+      Process.Start(new ProcessStartInfo(uri + variables) { UseShellExecute = true });
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ namespace VALDEZO.PARTcommunity
       //"53/34 - FV - 150/KF"
       //"64/44 - FV - 150/KF"
 
-      string expression = @"(?<mainType>H(T|Z)A(-CE)?(-R)?) *(?<profilType>\d\d/\d\dP?)(?<ta> *TA)? *- *\w* *- *(?<length>\d*) */ *(?<anchorCount>\d*)";
+      string expression = @"(?<mainType>(VALDEZO|H(T|Z)A)(-CE)?(-R)?) *(?<profilType>\d\d/\d\dP?)(?<ta> *TA)? *- *\w* *- *(?<length>\d*) */ *(?<anchorCount>\d*)";
       Match match = Regex.Match(rail, expression);
       if (match.Success)
       {

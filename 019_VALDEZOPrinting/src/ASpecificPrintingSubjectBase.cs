@@ -146,8 +146,7 @@ namespace VALDEZO.Printing
         public virtual void printHeader(Graphics g, int page)
         {
             IDesignCode designCode = ServiceContainer.GetService<IDesignCodeService>()[Position.Common.DesignCode];
-            // Assumes the entry assembly carries an AssemblyDescriptionAttribute; otherwise
-            // indexing [0] throws.
+            // The program's project (016) gives the entry assembly its description.
             string programVersion = (Assembly.GetEntryAssembly().GetCustomAttributes(typeof (AssemblyDescriptionAttribute),
                                                                                      false)[0] as
                                      AssemblyDescriptionAttribute).Description;

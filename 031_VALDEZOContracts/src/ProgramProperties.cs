@@ -25,7 +25,7 @@ namespace VALDEZO.Contracts
             UI_Languages = new List<string>() { "de-DE", "en-GB", "en-US", "fr-FR", "zh-CN", "ko" };
             if (Assembly.GetEntryAssembly() != null)
             {
-                // Index 0 throws when the entry assembly has no AssemblyTitleAttribute.
+                // The program's project (016) gives the entry assembly its title.
                 if (((AssemblyTitleAttribute)Assembly.GetEntryAssembly()
                                                      .GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0]).Title.Contains("VALDEZO-US"))
                 {

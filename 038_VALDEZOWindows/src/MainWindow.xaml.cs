@@ -18,6 +18,7 @@ namespace VALDEZO.Windows
     {
       #region private fields
 
+      private Host.ViewModels.MainViewModel m_host;
       private SellaVia.LoadSave m_loadSave;
       private IViewController ViewController;
       private IMeasurementService m_measurementService;
@@ -34,9 +35,10 @@ namespace VALDEZO.Windows
       {
          InitializeComponent();
          // The host's view model drives the ribbon and the docking area; its commands join the window's.
-         var host = new Host.ViewModels.MainViewModel();
-         DataContext = host;
-         CommandBindings.AddRange(host.CommandBindings);
+         // The window's own New, Open, Save and Save As bindings come first and handle these commands.
+         m_host = new Host.ViewModels.MainViewModel();
+         DataContext = m_host;
+         CommandBindings.AddRange(m_host.CommandBindings);
       }
 
       #endregion constructor
@@ -88,17 +90,17 @@ namespace VALDEZO.Windows
       private bool LoadFile(string restorationFileName) 
       {
          Cursor = Cursors.Wait;
+         IViewController viewController = ApplicationServices.getService<IViewController>();
+         SellaVia.Common.IModel model = viewController.Model;
          try
          {
-            IViewController viewController = ApplicationServices.getService<IViewController>();
             viewController.Enabled = false;
-            SellaVia.Common.IModel model = viewController.Model;
             Contracts.ICalculationService calculationService = ApplicationServices.getService<Contracts.ICalculationService>();
             if (calculationService != null)
                calculationService.Clear();
 
-            // Null here lets the load install its own model; if none is set, the previous model is
-            // restored below.
+            // Null here lets the load install its own model; if none is set, or the load fails, the
+            // previous model is restored.
             viewController.Model = null;
             if(restorationFileName.Length>0)
             {
@@ -135,6 +137,9 @@ namespace VALDEZO.Windows
          }
          catch (System.Exception)
          {
+            if (viewController.Model == null)
+               viewController.Model = model;
+            viewController.Enabled = true;
             Cursor = Cursors.Arrow;
             return false;
          }
@@ -197,6 +202,9 @@ namespace VALDEZO.Windows
              m_loadSave.FileName = "";
             SetWindowText();
              ApplicationServices.getService<IViewController>().Clear();
+             // With the separate New button the new project starts with the working position.
+             if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
+                 ApplicationServices.getService<IDataElementService>().Add(ApplicationServices.getService<IViewController>().Model as SellaVia.Data.StructureElement);
          }
       }
 
@@ -213,13 +221,14 @@ namespace VALDEZO.Windows
 
       private void SaveCmd_Executed(object sender, ExecutedRoutedEventArgs e)
       {
-         if (!IsMBControled)
+         // An empty project is saved only after the user confirms.
+         if (!IsMBControled && m_host.IsCheckNullDataOK())
             m_loadSave.Save();
       }
 
       private void SaveAsCmd_Executed(object sender, ExecutedRoutedEventArgs e)
       {
-         if (!IsMBControled)
+         if (!IsMBControled && m_host.IsCheckNullDataOK())
             m_loadSave.SaveAs();
       }
 
@@ -377,8 +386,8 @@ namespace VALDEZO.Windows
             }
             else
             {
-                // With ApplyButton the working position is re-added before a start file replaces the data.
-                if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
+                // With the separate New button the working position is added before a start file replaces the data.
+                if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
                     ApplicationServices.getService<IDataElementService>().Add(ViewController.Model as SellaVia.Data.StructureElement);
                 ViewController.Enabled = true;
                 ViewController.Refresh();
@@ -502,8 +511,7 @@ namespace VALDEZO.Windows
 
         private void SetWindowText()
         {
-            // This assumes the entry assembly carries both title and description attributes;
-            // element 0 is taken without a check.
+            // The program's project (016) gives the entry assembly its title and description.
             string programName = (Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0]as AssemblyTitleAttribute).Title;
             string programOption = (Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0]as AssemblyDescriptionAttribute).Description;
             Title = programName + " " + programOption;

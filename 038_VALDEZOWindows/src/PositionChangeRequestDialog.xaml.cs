@@ -13,12 +13,13 @@ namespace VALDEZO.Windows
         }
 
         /// <summary>
-        /// Yes, No and Cancel all share this handler, so the dialog only closes and reports no
-        /// choice.
+        /// Apply, Discard and Cancel share this handler. Each button's command (ApplyCommand,
+        /// DiscardCommand, CancelCommand of PositionChangeRequestDialogViewModel) runs after its
+        /// Click and records the choice, so the dialog closes once the command has run.
         /// </summary>
         private void OnCloseClicked(object sender, RoutedEventArgs e)
         {
-            this.Close();
+            Dispatcher.BeginInvoke(new System.Action(this.Close));
         }
     }
 }

@@ -79,29 +79,32 @@ namespace VALDEZO.Windows
             }
             else
             {
-                // Shared configuration path: the file next to the executable is used if present,
-                // otherwise an admin dialog is shown and the path is only set when it returns OK.
+                // Shared configuration path: the file next to the executable is used if present and
+                // the copy is registered; otherwise the admin dialog, which writes the file only for
+                // a registered copy, is shown, and the program ends unless it returns OK.
                 var currentPath = new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName;
                 var _CFGPathFile = string.Empty;
-                if (System.IO.File.Exists(Path.Combine(currentPath, _ConfigFileName)))
+                if (System.IO.File.Exists(Path.Combine(currentPath, _ConfigFileName)) && SRFactory.SoftReg(_programID, _genKey).CheckFromSettings())
                 {
                     _CFGPathFile = Path.Combine(currentPath, _ConfigFileName);
                 }
                 else
                 {
-                    using (var _dialog = new frmAdminConfigCustomDialog(_programID, _genKey, false))
+                    using (var _dialog = new frmAdminConfigCustomDialog(_programID, _genKey, System.IO.File.Exists(Path.Combine(currentPath, _ConfigFileName))))
                     {
                         _dialog.ShowDialog();
                         if (_dialog.DialogResult == System.Windows.Forms.DialogResult.OK)
                         {
                             _CFGPathFile = Path.Combine(currentPath, _ConfigFileName);
                         }
+                        else
+                        {
+                            Environment.Exit(0);
+                        }
                     }
                     
                 }
 
-                // An empty path means the admin dialog was cancelled; settings and the database
-                // directory are then left unchanged.
                 if (_CFGPathFile != string.Empty)
                 {
                     try

@@ -91,8 +91,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
         {
             get
             {
-                // Reads the first attribute of each kind from the entry assembly; if either
-                // attribute is missing, indexing [0] throws.
+                // The program's project (016) gives the entry assembly its title and description.
                 string shortname = ((AssemblyDescriptionAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0]).Description;
                 return ((AssemblyTitleAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0]).Title + " " + shortname;
             }

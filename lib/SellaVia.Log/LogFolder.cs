@@ -7,7 +7,7 @@ namespace SellaVia.Log
     /// <summary>
     /// Folder of the log files: Log in the program's folder of the user's local application data.
     /// </summary>
-    internal static class LogFolder
+    public static class LogFolder
     {
         /// <summary>Name of the running program.</summary>
         internal static string ProgramName
@@ -16,7 +16,7 @@ namespace SellaVia.Log
         }
 
         /// <summary>Full path of a file in the log folder; the folder is created.</summary>
-        internal static string GetFile(string fileName)
+        public static string GetFile(string fileName)
         {
             string folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ProgramName, "Log");
             Directory.CreateDirectory(folder);

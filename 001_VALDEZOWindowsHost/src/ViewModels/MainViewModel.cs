@@ -226,13 +226,12 @@ namespace VALDEZO.Windows.Host.ViewModels
     #endregion ILoadSaveDocument Members
 
     #region ApplicationCommand
-    private bool IsCheckNullDataOK()
+    internal bool IsCheckNullDataOK()
     {
       // An empty project asks for confirmation before saving; default answer is No.
       if (AppData.RootComponent.List.Count == 0)
       {
-        // Assumes the entry assembly carries both title and description attributes; a missing one
-        // throws an index error.
+        // The program's project (016) gives the entry assembly its title and description.
         var titleAttribute = (AssemblyTitleAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0];
         var descriptionAttribute = (AssemblyDescriptionAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0];
 
@@ -254,9 +253,9 @@ namespace VALDEZO.Windows.Host.ViewModels
         loadSaveService.FileName = string.Empty;
         AppData.Clear();
         viewController.Clear();
-        // With PerformReuse the current controller model is re-added so the new project starts
-        // with the working position.
-        if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.ApplyButton)
+        // With the separate New button the current controller model is re-added so the new project
+        // starts with the working position.
+        if (m_optionsService.CreatePositions.Value == ECreatePositionsWith.SeperateButton)
           ApplicationServices.getService<IDataElementService>().Add(((IController)ViewController).Model as StructureElement);
       }
     }
@@ -320,7 +319,7 @@ namespace VALDEZO.Windows.Host.ViewModels
     {
       //Ausschreibung TG-plus
       if (Thread.CurrentThread.CurrentCulture.Name.Substring(0, 2) == "de")
-        System.Diagnostics.Process.Start("http://www.ausschreiben.de/online/katalog/dalnono/dalnono.php");
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("http://www.ausschreiben.de/online/katalog/dalnono/dalnono.php") { UseShellExecute = true });
     }
 
     private void VALDEZOCommandsTenderSpecification_CanExecute(object sender, CanExecuteRoutedEventArgs e)

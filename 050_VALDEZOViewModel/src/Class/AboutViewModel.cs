@@ -11,8 +11,7 @@ namespace VALDEZO.ViewModel.Class
         {
             get
             {
-                // Needs an entry assembly with title and description attributes; without them
-                // indexing [0] throws.
+                // The program's project (016) gives the entry assembly its title and description.
                 var name = ((AssemblyTitleAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0]).Title;
                 var description = ((AssemblyDescriptionAttribute)Assembly.GetEntryAssembly().GetCustomAttributes(typeof(AssemblyDescriptionAttribute),
                     false)[0]).Description;

@@ -69,7 +69,9 @@ namespace VALDEZO.Tests.Configuration
         {
             var controls = ((IEnumerable)ConfigurationManager.GetSection("Controls")).Cast<object>().ToList();
 
-            Assert.Equal(new[] { "ResultControl", "View2D", "View3D" }, controls.Select(c => Read(c, "Key")));
+            // ControlService adds each key once, beside View3D from the 3D service, and opens the
+            // position-change dialog by its key.
+            Assert.Equal(new[] { "ResultControl", "View2D", "PositionChangeRequestDialog" }, controls.Select(c => Read(c, "Key")));
             Assert.All(controls, c => Assert.True(Defines(Read(c, "AssemblyName"), Read(c, "ClassName")), Read(c, "ClassName")));
             Assert.All(new[] { "Program.0", "Program.1" }, key =>
             {

@@ -1,5 +1,6 @@
 using System.Configuration;
 using System.IO;
+using System.Reflection;
 using SellaVia.Kernel;
 using Xunit;
 
@@ -19,6 +20,16 @@ namespace VALDEZO.Tests.Start
             // does not run here.
             var ex = Assert.Throws<FileNotFoundException>(() => ObjectFactory.RunApp(new string[0], 1));
             Assert.Contains("PresentationFramework", ex.Message);
+        }
+
+        [Fact]
+        public void Start_finds_the_title_and_description_that_the_splash_and_window_read()
+        {
+            // SplashScreenWindow and MainWindow.SetWindowText take element 0 of each from the
+            // program (the entry assembly).
+            var program = Assembly.Load("VALDEZO");
+            Assert.Equal("VALDEZO", ((AssemblyTitleAttribute)program.GetCustomAttributes(typeof(AssemblyTitleAttribute), false)[0]).Title);
+            Assert.NotEmpty(((AssemblyDescriptionAttribute)program.GetCustomAttributes(typeof(AssemblyDescriptionAttribute), false)[0]).Description);
         }
 
         [Fact]
