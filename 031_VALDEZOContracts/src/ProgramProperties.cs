@@ -36,7 +36,8 @@ namespace VALDEZO.Contracts
 
             // Each switch matches after trimming, with an optional leading slash or space and an
             // optional dash, case sensitive; for example "/t", "-t" and "t" all match. The options
-            // t, u, c and l turn a start step off, while v and ?/Help turn a behavior on.
+            // u, c and l turn a start step off, while v and ?/Help turn a behavior on. t is read,
+            // but the start checks the registration whatever the switches say.
             StartWithSoftReg = !Environment.GetCommandLineArgs()
                                            .Where((n) => Regex.IsMatch(n.Trim(), @"\A(\/| )?-?t\z"))
                                            .Any();

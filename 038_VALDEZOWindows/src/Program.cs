@@ -70,10 +70,8 @@ namespace VALDEZO.Windows
                 {
                     Setting.Load(string.Empty, "Default");
                 }
-                if (ProgramProperties.StartWithSoftReg == true)
-                {
-                    SRFactory.SoftReg(_programID, _genKey);
-                }
+                // The registration is checked at every start; no start switch leaves it out.
+                SRFactory.SoftReg(_programID, _genKey);
                 // for local mode database files are located in the same directory as the directory of exe-file
                 ProgramProperties.DatabaseDirectory = new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName;
             }

@@ -26,11 +26,6 @@ namespace VALDEZO.Windows
         SplashScreenViewModel m_viewModel;
 
         /// <summary>
-        /// startWithSoftReg indicates, whether SoftReg has to be started, if dialog will be closed
-        /// </summary>
-        private bool startWithSoftReg;
-
-        /// <summary>
         /// localEnvironment indicates, whether the application runs in the local runtime environment
         /// </summary>
         private bool localEnvironment = Environments.GetTypeOfRuntimeEnvironment().Equals("Local");
@@ -66,11 +61,9 @@ namespace VALDEZO.Windows
         private void CheckVersionLimit()
         {
 
-            // Any argument matching "/-t" suppresses the registration check.
-            startWithSoftReg = !Environment.GetCommandLineArgs().Where(n => Regex.IsMatch(n, @"\/-t")).Any();
-
-            // The registration area is never shown outside the local environment.
-            if ((startWithSoftReg == false) || localEnvironment == false)
+            // The registration area is never shown outside the local environment, where the
+            // terminal server's admin dialog checks the registration. No start switch leaves it out.
+            if (localEnvironment == false)
             {
                 DalnonoRegistrationBorder.Visibility = Visibility.Collapsed;
                 return;
