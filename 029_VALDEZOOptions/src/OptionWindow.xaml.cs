@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 
 namespace VALDEZO.Options
@@ -10,6 +11,10 @@ namespace VALDEZO.Options
         public OptionWindow()
         {
             InitializeComponent();
+
+            // The 3D page's view model listens to the options and the measurement service until
+            // it is disposed.
+            Closed += (sender, e) => ((IDisposable)Option3DControl.DataContext).Dispose();
         }
 
         /// <summary>

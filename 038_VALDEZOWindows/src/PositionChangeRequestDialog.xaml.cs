@@ -13,8 +13,8 @@ namespace VALDEZO.Windows
         }
 
         /// <summary>
-        /// Yes, No and Cancel all share this handler, so the dialog only closes and reports no
-        /// choice.
+        /// Apply, Discard and Cancel all share this handler to close the dialog; each button's
+        /// command then records the choice.
         /// </summary>
         private void OnCloseClicked(object sender, RoutedEventArgs e)
         {

@@ -8,8 +8,8 @@ using System.ComponentModel;
 namespace VALDEZO.MergedPrinting
 {
     /// <summary>
-    /// Page-numbering settings (prefix, start number, suffix) live on PrintOption.PrintSideNotation
-    /// of the shared service; this class keeps no copies.
+    /// Page-numbering settings (on/off, prefix, start number, suffix) live on
+    /// PrintOption.PrintSideNotation of the shared service; this class keeps no copies.
     /// </summary>
     internal class PrintSideNotationViewModel : INotifyPropertyChanged, IPrintSideNotation
     {
@@ -96,11 +96,18 @@ namespace VALDEZO.MergedPrinting
             }
         }
 
-        /// <summary>
-        /// Enabled raises no change notification, so a binding only sees the value present when it
-        /// reads.
-        /// </summary>
-        public bool Enabled { get; set; }
+        public bool Enabled
+        {
+            get { return MergedPrintingService.PrintOption.PrintSideNotation.Enabled; }
+            set
+            {
+                if (value != Enabled)
+                {
+                    MergedPrintingService.PrintOption.PrintSideNotation.Enabled = value;
+                    firePropertyChangedEvent("Enabled");
+                }
+            }
+        }
 
         public int SideStartMinimum
         {
