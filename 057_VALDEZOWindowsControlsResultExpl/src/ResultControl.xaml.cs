@@ -41,13 +41,24 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
         #region Print
 
+        /// <summary>
+        /// Prints the document of the page shown in the detail host.
+        /// </summary>
+        private readonly System.Windows.Input.ICommand m_printCommand = new Commands.PrintFlowDocumentCommand();
+
         private void ContentElement_ContentChanged(object sender, RoutedEventArgs e)
         {
-          
+            // Only pages with a document (flow document text or a structured document) can be
+            // printed; the document itself is built on the click.
+            bnPrint.IsEnabled = ContentElement.Content is IFlowDocumentTextViewModel || ContentElement.Content is IDocumentViewModel;
         }
 
         private void bnPrint_Click(object sender, RoutedEventArgs e)
         {
+            if (m_printCommand.CanExecute(ContentElement.Content))
+            {
+                m_printCommand.Execute(ContentElement.Content);
+            }
         }
         #endregion
 

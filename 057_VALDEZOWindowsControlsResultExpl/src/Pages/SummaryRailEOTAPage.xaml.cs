@@ -13,7 +13,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
     /// <summary>
     /// Interaction logic for SummaryRailEOTAPage.xaml
     /// </summary>
-    public partial class SummaryRailEOTAPage : InputControlBase<SummaryRailViewModel>
+    public partial class SummaryRailEOTAPage : InputControlBase<SummaryRailEotaViewModel>
     {
         #region Field
         /// <summary>
