@@ -79,6 +79,11 @@ namespace VALDEZO.Windows.Commands
         public static readonly RoutedUICommand cmdShowCENHints = new RoutedUICommand("CENHints", "cmdShowCENHints", typeof(CommandProvider));
 
         /// <summary>
+        /// Opens the tender texts; the host's view model handles it for German cultures.
+        /// </summary>
+        public static readonly RoutedUICommand cmdTenderSpecification = new RoutedUICommand("TenderSpecification", "cmdTenderSpecification", typeof(CommandProvider));
+
+        /// <summary>
         /// The file, print, delete and help commands are the framework's application commands, the
         /// ones the host's view model binds for the same jobs, so their key gestures apply too. The
         /// main window handles them; help reaches the class binding of the help file.

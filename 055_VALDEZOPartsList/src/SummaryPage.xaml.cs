@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using VALDEZO.PARTcommunity;
+using VALDEZO.Contracts;
+using VALDEZO.Services;
 using System.Windows.Input;
 
 namespace VALDEZO.PartsList
@@ -83,6 +85,24 @@ namespace VALDEZO.PartsList
         private void _statusIcon_MouseLeave(object sender, MouseEventArgs e)
         {
             _tooltip.IsOpen = false;
+        }
+
+        /// <summary>
+        /// Writes the list shown here (the parts list service's last list) to an Excel file through
+        /// the export service.
+        /// </summary>
+        private void ExportButton_Click(object sender, RoutedEventArgs e)
+        {
+            IExportService exportService = ApplicationServices.getService<IExportService>();
+            IPartsListService partsListService = ApplicationServices.getService<IPartsListService>();
+            if (exportService == null || partsListService == null || partsListService.PartsList == null)
+                return;
+
+            Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel (*.xlsx)|*.xlsx" };
+            if (dialog.ShowDialog() == true)
+            {
+                exportService.GetExporter(partsListService.PartsList).ExportTo(dialog.FileName);
+            }
         }
     }
 }

@@ -2,10 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Windows;
+using System.Windows.Input;
 using SellaVia;
 using Telerik.Windows.Controls;
 using VALDEZO.Contracts;
+using VALDEZO.Windows.Commands;
 using VALDEZO.Windows.Docking.Commands.Layout;
+using VALDEZO.Windows.Docking.Commands.Show;
 using VALDEZO.Windows.Docking.Config;
 using VALDEZO.Windows.Docking.Controllers;
 using VALDEZO.Windows.Docking.Controls;
@@ -68,6 +72,9 @@ namespace VALDEZO.Windows.Docking
             m_dock = new RadDocking();
             m_layoutController = new LayoutController();
             m_viewMenuItemController = new ViewMenuItemController(m_dock, m_layoutController);
+            // The menu's view commands show the project explorer and the project pane again.
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(CommandProvider.cmdShowProjectExplorer, (s, e) => new ShowControlCommand(m_dock, m_layoutController.ProjectExplorer).Execute()));
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(CommandProvider.cmdShowProject, (s, e) => new ShowControlCommand(m_dock, m_layoutController.ProjectPage).Execute()));
 
             // The "-l" start option skips the saved layout.
             var command = createLoadLayoutCommand();

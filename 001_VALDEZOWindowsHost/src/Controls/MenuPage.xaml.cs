@@ -53,6 +53,7 @@ namespace VALDEZO.Windows.Host.Controls
         public MenuPage()
         {
             InitializeComponent();
+            CommandBindings.Add(new CommandBinding(HostingCommands.Theme, OnThemeExecuted));
         }
 
         public Docking.DockingService DockinService
@@ -118,6 +119,34 @@ namespace VALDEZO.Windows.Host.Controls
             DockinService.ViewMenuItems.ToList().ForEach(n => contextMenu.Items.Add(NewRadMenuItem2(n)));
 
             radDropDownButtonElementView.DropDownContent = contextMenu;
+        }
+
+        /// <summary>
+        /// One item per theme of the theme service; its CommandParameter is the theme name, which
+        /// the menu's Opening handler compares with the current theme. The drop-down is not part of
+        /// this control's tree, so the command is sent to this control.
+        /// </summary>
+        private void CreateThemeMenu()
+        {
+            IThemeService themeService = ApplicationServices.getService<IThemeService>();
+            ThemeRadContextMenu.Items.Clear();
+            if (themeService != null)
+            {
+                foreach (string theme in themeService.Themes)
+                {
+                    ThemeRadContextMenu.Items.Add(new RadMenuItem { Header = theme, Command = HostingCommands.Theme, CommandParameter = theme, CommandTarget = this });
+                }
+            }
+        }
+
+        private void OnThemeExecuted(object sender, ExecutedRoutedEventArgs e)
+        {
+            IThemeService themeService = ApplicationServices.getService<IThemeService>();
+            if (themeService != null)
+            {
+                themeService.TelerikTheme = (string)e.Parameter;
+                themeService.Theme = (string)e.Parameter;
+            }
         }
 
         private void CreateLanguageMenu()
@@ -364,6 +393,7 @@ namespace VALDEZO.Windows.Host.Controls
             //Init Methodes in OnLoaded()
             InitLayoutDropDownList();
             CreateLanguageMenu();
+            CreateThemeMenu();
             //This Method sets the status of the RadiobuttonTab
             InitButtonEvents();
             CreatePlugInMenuItems();

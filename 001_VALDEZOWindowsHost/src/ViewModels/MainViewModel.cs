@@ -77,6 +77,7 @@ namespace VALDEZO.Windows.Host.ViewModels
           new CommandBinding(CommandProvider.cmdPrintExport, VALDEZOCommandsPrintExport_Executed),
           new CommandBinding(CommandProvider.cmdpageSettings, VALDEZOCommandsPageSettings_Executed),
           new CommandBinding(CommandProvider.cmdPartsList, VALDEZOCommandsPartsList_Executed),
+          new CommandBinding(CommandProvider.cmdTenderSpecification, VALDEZOCommandsTenderSpecification_Executed, VALDEZOCommandsTenderSpecification_CanExecute),
 
           new CommandBinding(CommandProvider.cmdCalculation, VALDEZOCommandsCalculation_Executed, VALDEZOCommandsCalculation_CanExecute),
           new CommandBinding(ApplicationCommands.Delete, VALDEZOCommandsDeleteCalculation_Executed, VALDEZOCommandsDeleteCalculation_CanExecute),

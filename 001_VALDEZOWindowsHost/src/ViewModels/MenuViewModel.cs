@@ -134,6 +134,9 @@ namespace VALDEZO.Windows.Host.ViewModels
         public ProfileFilterModel ChannelProfileModel { get; private set; }
 
         public string CEPlusHints_Description { get { return "CE Plus Info"; } }
+        public string CENHints_Description { get { return "CEN/TS 1992-4 Info"; } }
+        public string NewPosition_Description { get { return GeneralResource.NewPosition; } }
+        public string LoadWizard_Description { get { return "Load wizard"; } }
 
         public string PARTcommunityExport_Description { get { return Text.PARTcommunityExport; } }
 

@@ -41,6 +41,7 @@ namespace VALDEZO.Windows.Docking.Commands
             setHeader(parameter, "VIEWRESULTS", Resources.VIEW_PRINTING_HEADER);
             setHeader(parameter, "INPUT", Resources.VIEW_INPUT_HEADER);
             setHeader(parameter, "PROJECTEXPLORER", Resources.VIEW_PROJECTEXPLORER_HEADER);
+            setHeader(parameter, "PROJECT", VALDEZO.ViewModel.Resources.GeneralResource.Project);
             setHeader(parameter, "VIEWRESULTEXPLORER", Resources.VIEW_RESULTEXPLORER_HEADER);
         }
 

@@ -9,6 +9,7 @@ namespace VALDEZO.Tests.SoftReg
     /// The licence check of the start (SRFactory.SoftReg, splash screen, activation tab): a wrong
     /// answer key is refused and the copy stays unregistered, also after saving and loading it.
     /// </summary>
+    [Collection("SRFactory.DataDirectory")]
     public class LicenceCheckTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "SoftRegTests-" + Guid.NewGuid().ToString("N"));

@@ -14,6 +14,7 @@ namespace VALDEZO.Tests.SoftReg
     /// AccessFileSystem and the user data kept between starts, and the online request refused by
     /// the registration service's stand-in.
     /// </summary>
+    [Collection("SRFactory.DataDirectory")]
     public class RegistrationRequestTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "SoftRegAutoTests-" + Guid.NewGuid().ToString("N"));

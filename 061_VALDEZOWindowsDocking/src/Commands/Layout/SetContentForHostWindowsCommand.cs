@@ -33,6 +33,7 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
             // not found is skipped.
             DockControl(parameter, "INPUT", m_layoutController.InputPage);
             DockControl(parameter, "PROJECTEXPLORER", m_layoutController.ProjectExplorer);
+            DockControl(parameter, "PROJECT", m_layoutController.ProjectPage);
             DockControl(parameter, "VIEW2D", m_layoutController.View2DPage);
             DockControl(parameter, "VIEW3D", m_layoutController.View3DPage);
             DockControl(parameter, "INFOAREAVALIDATION", m_layoutController.InfoAreaValidation);
