@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 
 namespace SellaVia.Formulas
 {
@@ -10,7 +9,7 @@ namespace SellaVia.Formulas
     /// </summary>
     internal class FormulaBox
     {
-        private readonly List<Action<Graphics, float, float, Pen, Brush>> m_Parts = new List<Action<Graphics, float, float, Pen, Brush>>();
+        private readonly List<Action<IFormulaCanvas, float, float>> m_Parts = new List<Action<IFormulaCanvas, float, float>>();
 
         public float Width { get; set; }
 
@@ -24,7 +23,7 @@ namespace SellaVia.Formulas
         }
 
         /// <summary>Adds a drawing step; it gets the left end and baseline of this box.</summary>
-        public void Add(Action<Graphics, float, float, Pen, Brush> part)
+        public void Add(Action<IFormulaCanvas, float, float> part)
         {
             m_Parts.Add(part);
         }
@@ -33,17 +32,17 @@ namespace SellaVia.Formulas
         public void Append(FormulaBox box, float rise)
         {
             float offset = Width;
-            Add((g, x, y, pen, brush) => box.Draw(g, x + offset, y - rise, pen, brush));
+            Add((canvas, x, y) => box.Draw(canvas, x + offset, y - rise));
             Width += box.Width;
             Ascent = Math.Max(Ascent, box.Ascent + rise);
             Descent = Math.Max(Descent, box.Descent - rise);
         }
 
-        public void Draw(Graphics g, float x, float baseline, Pen pen, Brush brush)
+        public void Draw(IFormulaCanvas canvas, float x, float baseline)
         {
             foreach (var part in m_Parts)
             {
-                part(g, x, baseline, pen, brush);
+                part(canvas, x, baseline);
             }
         }
     }

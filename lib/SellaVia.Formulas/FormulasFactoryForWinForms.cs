@@ -5,24 +5,24 @@ using System.Drawing.Drawing2D;
 namespace SellaVia.Formulas
 {
     /// <summary>
-    /// Draws LaTeX formulas with GDI+. Sizes are in the units of the Graphics (3.5 units font
-    /// height at scale 1, i.e. 3.5 mm on a millimetre page). The origin of a formula is its left
-    /// end at its vertical centre.
+    /// Draws LaTeX formulas with GDI+ or onto any formula canvas. Sizes are in the units of the
+    /// Graphics: the scale is the font's em height, so scale 3.25 on a millimetre page gives
+    /// 3.25 mm (about a 9 pt text font). The origin of a formula is its left end at its vertical
+    /// centre.
     /// </summary>
     public class FormulasFactoryForWinForms
     {
         /// <summary>Font height at scale 1.</summary>
-        private const float BaseSize = 3.5f;
+        private const float BaseSize = 1f;
 
-        private static readonly Graphics m_Measure = CreateMeasureGraphics();
+        private static readonly Lazy<Graphics> m_Measure = new Lazy<Graphics>(CreateMeasureGraphics);
 
         /// <summary>
         /// Returns the bounds of the formula relative to its origin (left end, vertical centre).
         /// </summary>
         public RectangleF GetBounds(string latex, double scale, string fontName)
         {
-            FormulaBox box = Layout(m_Measure, latex, scale, fontName);
-            return new RectangleF(0f, -box.Height / 2f, box.Width, box.Height);
+            return GetBounds(new GdiFormulaCanvas(m_Measure.Value, fontName, null, null), latex, scale);
         }
 
         /// <summary>
@@ -31,17 +31,32 @@ namespace SellaVia.Formulas
         /// </summary>
         public void Draw(Graphics g, string latex, Pen pen, double scale, string fontName)
         {
-            FormulaBox box = Layout(g, latex, scale, fontName);
-            float baseline = -box.Height / 2f + box.Ascent;
             using (Brush brush = new SolidBrush(pen.Color))
             {
-                box.Draw(g, 0f, baseline, pen, brush);
+                Draw(new GdiFormulaCanvas(g, fontName, pen, brush), latex, scale, 0f, 0f);
             }
         }
 
-        private static FormulaBox Layout(Graphics g, string latex, double scale, string fontName)
+        /// <summary>
+        /// Returns the bounds of the formula on canvas relative to its origin (left end, vertical
+        /// centre).
+        /// </summary>
+        public RectangleF GetBounds(IFormulaCanvas canvas, string latex, double scale)
         {
-            return new LaTeXLayout(g, fontName).Layout(latex ?? string.Empty, BaseSize * (float)scale);
+            FormulaBox box = Layout(canvas, latex, scale);
+            return new RectangleF(0f, -box.Height / 2f, box.Width, box.Height);
+        }
+
+        /// <summary>Draws the formula onto canvas with its origin at x, y.</summary>
+        public void Draw(IFormulaCanvas canvas, string latex, double scale, float x, float y)
+        {
+            FormulaBox box = Layout(canvas, latex, scale);
+            box.Draw(canvas, x, y - box.Height / 2f + box.Ascent);
+        }
+
+        private static FormulaBox Layout(IFormulaCanvas canvas, string latex, double scale)
+        {
+            return new LaTeXLayout(canvas).Layout(latex ?? string.Empty, BaseSize * (float)scale);
         }
 
         private static Graphics CreateMeasureGraphics()

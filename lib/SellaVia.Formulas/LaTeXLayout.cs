@@ -33,15 +33,13 @@ namespace SellaVia.Formulas
             { ",", 0.17f }, { ":", 0.22f }, { ";", 0.28f }, { " ", 0.33f }, { "quad", 1f }, { "qquad", 2f }, { "!", -0.17f },
         };
 
-        private readonly Graphics m_Graphics;
-        private readonly string m_FontName;
+        private readonly IFormulaCanvas m_Canvas;
         private string m_Text;
         private int m_Pos;
 
-        public LaTeXLayout(Graphics graphics, string fontName)
+        public LaTeXLayout(IFormulaCanvas canvas)
         {
-            m_Graphics = graphics;
-            m_FontName = fontName;
+            m_Canvas = canvas;
         }
 
         /// <summary>Lays out latex at font height size.</summary>
@@ -216,16 +214,12 @@ namespace SellaVia.Formulas
 
         private FormulaBox Text(string text, float size, bool italic)
         {
-            FontStyle style = italic ? FontStyle.Italic : FontStyle.Regular;
-            Font font = new Font(m_FontName, size, style, GraphicsUnit.World);
-            FontFamily family = font.FontFamily;
-            float em = family.GetEmHeight(style);
-            float ascent = size * family.GetCellAscent(style) / em;
-            float descent = size * family.GetCellDescent(style) / em;
-            float width = m_Graphics.MeasureString(text, font, PointF.Empty, StringFormat.GenericTypographic).Width;
+            float ascent = m_Canvas.Ascent(size, italic);
+            float descent = m_Canvas.Descent(size, italic);
+            float width = m_Canvas.MeasureWidth(text, size, italic);
 
             FormulaBox box = new FormulaBox { Width = width, Ascent = ascent, Descent = descent };
-            box.Add((g, x, y, pen, brush) => g.DrawString(text, font, brush, x, y - ascent, StringFormat.GenericTypographic));
+            box.Add((canvas, x, y) => canvas.DrawText(text, size, italic, x, y));
             return box;
         }
 
@@ -242,11 +236,11 @@ namespace SellaVia.Formulas
                 Ascent = axis + gap + numerator.Height,
                 Descent = Math.Max(0f, gap + denominator.Height - axis),
             };
-            box.Add((g, x, y, pen, brush) =>
+            box.Add((canvas, x, y) =>
             {
-                g.DrawLine(pen, x, y - axis, x + width, y - axis);
-                numerator.Draw(g, x + (width - numerator.Width) / 2, y - axis - gap - numerator.Descent, pen, brush);
-                denominator.Draw(g, x + (width - denominator.Width) / 2, y - axis + gap + denominator.Ascent, pen, brush);
+                canvas.DrawLines(new[] { new PointF(x, y - axis), new PointF(x + width, y - axis) });
+                numerator.Draw(canvas, x + (width - numerator.Width) / 2, y - axis - gap - numerator.Descent);
+                denominator.Draw(canvas, x + (width - denominator.Width) / 2, y - axis + gap + denominator.Ascent);
             });
             return box;
         }
@@ -261,11 +255,11 @@ namespace SellaVia.Formulas
                 Ascent = radicand.Ascent + gap,
                 Descent = radicand.Descent,
             };
-            box.Add((g, x, y, pen, brush) =>
+            box.Add((canvas, x, y) =>
             {
                 float top = y - radicand.Ascent - gap;
                 float bottom = y + radicand.Descent;
-                g.DrawLines(pen, new[]
+                canvas.DrawLines(new[]
                 {
                     new PointF(x, bottom - sign * 0.5f),
                     new PointF(x + sign * 0.3f, bottom - sign * 0.6f),
@@ -273,7 +267,7 @@ namespace SellaVia.Formulas
                     new PointF(x + sign, top),
                     new PointF(x + sign + radicand.Width + gap, top),
                 });
-                radicand.Draw(g, x + sign, y, pen, brush);
+                radicand.Draw(canvas, x + sign, y);
             });
             return box;
         }

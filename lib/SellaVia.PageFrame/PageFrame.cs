@@ -26,12 +26,14 @@ namespace SellaVia
         private PageFont m_font = new PageFont("Arial", 9f, false, false, false);
         private Font m_gdiFont;
         private float m_x;
+        private float m_rowHeight;
 
         public PageFrame()
         {
             Row = 1;
             Page = 1;
             Formulas = new PageFormulas(this);
+            m_rowHeight = RowHeightOf(m_font);
             Init(m_printer);
         }
 
@@ -46,8 +48,11 @@ namespace SellaVia
         /// <summary>Page being drawn now, starting at 1.</summary>
         public int Page { get; set; }
 
-        /// <summary>Height of one row, millimetres, from the font size.</summary>
-        public float HeightRow => m_font.Size * 25.4f / 72f * 1.5f;
+        /// <summary>
+        /// Height of one row, millimetres, from the font given to Init; a font set later (a
+        /// shrunk table, a title) does not move the rows.
+        /// </summary>
+        public float HeightRow => m_rowHeight;
 
         /// <summary>Rows that fit into ClientBound.</summary>
         public int RowsPerPage => Math.Max(1, (int)(ClientBound.Height / HeightRow));
@@ -117,6 +122,7 @@ namespace SellaVia
         public void Init(Print_PHYSICAL printer, Font font)
         {
             Font = font;
+            m_rowHeight = RowHeightOf(m_font);
             Init(printer);
         }
 
@@ -297,11 +303,23 @@ namespace SellaVia
 
         /// <summary>
         /// Starts the current Page anew with its frame: header with logo, project and object
-        /// text, footer with page text and address, and the watermark when visible.
+        /// text, footer with page text and address, and the watermark when visible. The subject
+        /// then lays out its content from row 1 again. g is drawn on in millimetres (turned for a
+        /// landscape sheet as the subject is) and left in its own units.
         /// </summary>
         public void Draw(Graphics g, string pageText, string objectText)
         {
             m_pages.Remove(Page);
+            Row = 1;
+            m_x = 0;
+            var state = g?.Save();
+            if (g != null)
+            {
+                g.PageUnit = GraphicsUnit.Millimeter;
+                g.PageScale = 1;
+                if (m_printer.PrintDocument != null && m_printer.PrintDocument.DefaultPageSettings.Landscape)
+                    m_printer.Drive270(ref g);
+            }
             var m = m_printer.Margins;
             float left = m.Left, right = m_printer.PaperWidth - m.Right;
             float top = m.Top, bottom = ClientBound.Bottom + FooterHeight;
@@ -326,9 +344,16 @@ namespace SellaVia
             if (WaterMarkVisible && !string.IsNullOrEmpty(WaterMarkText))
             {
                 var mark = m_font.With(m_font.Size * 3, true);
-                float x = ClientBound.Left + (ClientBound.Width - Measure(WaterMarkText, mark)) / 2;
-                Record(g, new PageText { X = x, Y = ClientBound.Top + ClientBound.Height / 2, Text = WaterMarkText, Font = mark, Color = ColorBlackWhite ? Color.LightGray : Color.LightPink });
+                // A text given with line breaks is written line under line.
+                var lines = WaterMarkText.Replace("\r", "").Split('\n');
+                for (int i = 0; i < lines.Length; i++)
+                {
+                    float x = ClientBound.Left + (ClientBound.Width - Measure(lines[i], mark)) / 2;
+                    Record(g, new PageText { X = x, Y = ClientBound.Top + ClientBound.Height / 2 + i * RowHeightOf(mark), Text = lines[i], Font = mark, Color = ColorBlackWhite ? Color.LightGray : Color.LightPink });
+                }
             }
+            if (g != null)
+                g.Restore(state);
         }
 
         #endregion
@@ -362,6 +387,23 @@ namespace SellaVia
         }
 
         internal PageFont PageFont => m_font;
+
+        /// <summary>Ends text written up to right: the next row, or the row stays open behind it.</summary>
+        internal void EndText(float right, bool nextRow)
+        {
+            if (nextRow)
+            {
+                m_x = 0;
+                Row++;
+            }
+            else
+                m_x = right - ClientBound.Left;
+        }
+
+        private static float RowHeightOf(PageFont font)
+        {
+            return font.Size * 25.4f / 72f * 1.5f;
+        }
 
         /// <summary>Keeps item on the current page and draws it onto g if there is one.</summary>
         internal void Record(Graphics g, PageItem item)

@@ -30,7 +30,27 @@ namespace SellaVia
             {
                 if (s_measure == null)
                     s_measure = XGraphics.CreateMeasureContext(new XSize(2000, 2000), XGraphicsUnit.Point, XPageDirection.Downwards);
-                return (float)(s_measure.MeasureString(text, ToXFont(font)).Width / PointsPerMillimetre);
+                return (float)(s_measure.MeasureString(text, ToXFont(font, text)).Width / PointsPerMillimetre);
+            }
+        }
+
+        /// <summary>Height of font above its baseline, millimetres.</summary>
+        internal static float Ascent(PageFont font)
+        {
+            lock (Sync)
+            {
+                var xFont = ToXFont(font, string.Empty);
+                return (float)(font.Size * xFont.CellAscent / xFont.Metrics.UnitsPerEm / PointsPerMillimetre);
+            }
+        }
+
+        /// <summary>Depth of font below its baseline, millimetres.</summary>
+        internal static float Descent(PageFont font)
+        {
+            lock (Sync)
+            {
+                var xFont = ToXFont(font, string.Empty);
+                return (float)(font.Size * xFont.CellDescent / xFont.Metrics.UnitsPerEm / PointsPerMillimetre);
             }
         }
 
@@ -59,7 +79,7 @@ namespace SellaVia
                 case PageText t:
                     // Fonts are given in points; the page is scaled to millimetres.
                     var f = t.Font;
-                    var font = ToXFont(new PageFont(f.Family, (float)(f.Size / PointsPerMillimetre), f.Bold, f.Italic, f.Underline));
+                    var font = ToXFont(new PageFont(f.Family, (float)(f.Size / PointsPerMillimetre), f.Bold, f.Italic, f.Underline), t.Text);
                     gfx.DrawString(t.Text, font, new XSolidBrush(ToXColor(t.Color)), t.X, t.Y, XStringFormats.TopLeft);
                     break;
                 case PageLine l:
@@ -79,14 +99,21 @@ namespace SellaVia
             }
         }
 
-        private static XFont ToXFont(PageFont font)
+        private static XFont ToXFont(PageFont font, string text)
         {
             var style = font.Bold ? (font.Italic ? XFontStyleEx.BoldItalic : XFontStyleEx.Bold)
                 : (font.Italic ? XFontStyleEx.Italic : XFontStyleEx.Regular);
             if (font.Underline)
                 style |= XFontStyleEx.Underline;
-            // WinAnsi keeps the text readable in the content stream.
-            return new XFont(font.Family, font.Size, style, new XPdfFontOptions(PdfFontEncoding.WinAnsi));
+            // WinAnsi keeps the text readable in the content stream; Greek letters, signs and
+            // arrows need Unicode.
+            var encoding = text.All(IsWinAnsi) ? PdfFontEncoding.WinAnsi : PdfFontEncoding.Unicode;
+            return new XFont(font.Family, font.Size, style, new XPdfFontOptions(encoding));
+        }
+
+        private static bool IsWinAnsi(char c)
+        {
+            return c < 0x80 || (c >= 0xA0 && c <= 0xFF) || "€‚ƒ„…†‡ˆ‰Š‹ŒŽ‘’“”•–—˜™š›œžŸ".IndexOf(c) >= 0;
         }
 
         private static XColor ToXColor(System.Drawing.Color color)

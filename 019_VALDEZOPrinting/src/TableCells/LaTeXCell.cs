@@ -10,7 +10,8 @@ namespace VALDEZO.Printing.TableCells
     /// </summary>
     internal class LaTeXCell : FormatCell
     {
-        public static double DefaultScale = 1.0;
+        // Formula font height in millimetres, as the print jobs set it (the merged print sets none).
+        public static double DefaultScale = 3.25;
 
         public double scale { get; set; } = DefaultScale;
 

@@ -1,57 +1,15 @@
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using PdfSharp.Pdf;
-using PdfSharp.Pdf.Content;
-using PdfSharp.Pdf.Content.Objects;
-using PdfSharp.Pdf.IO;
 using SellaVia;
 using Xunit;
 
 namespace VALDEZO.Tests.Printing
 {
     /// <summary>
-    /// PDF export of a report: the page frame is drawn page by page as the print job does
-    /// (Page set, frame drawn, subject drawn from row 1), then its kept pages go into a PDF.
+    /// The page frame's text rows: formatted text (tags, tabs, symbols, roots) and typeset formulas,
+    /// kept on the page as what the graphics and the PDF draw.
     /// </summary>
     public class PageFramePdfExportTests
     {
-        private const int LoadRows = 70;
-
-        [Fact]
-        public void PdfExport_WritesEveryPageWithFrameTextAndTableRows()
-        {
-            var frame = new PageFrame();
-            frame.Init(new Print_PHYSICAL());
-            int pageCount = 1;
-            for (int page = 1; page <= pageCount; page++)
-            {
-                frame.Page = page;
-                frame.Row = 1;
-                frame.Draw(null, $"Seite {page}", "Position 1");
-                DrawLoadTable(frame);
-                pageCount = frame.get_PageOfRow(frame.Row - 1);
-            }
-
-            var stream = new MemoryStream();
-            frame.RenderPdf(stream);
-            var pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
-
-            Assert.Equal(2, pdf.PageCount);
-            string first = PageText(pdf.Pages[0]);
-            string second = PageText(pdf.Pages[1]);
-            Assert.Contains("Position 1", first);
-            Assert.Contains("Seite 1", first);
-            Assert.Contains("Loads", first);
-            Assert.Contains("Load 1", first);
-            Assert.Contains("Seite 2", second);
-            Assert.Contains($"Load {LoadRows}", second);
-            Assert.DoesNotContain($"Load {LoadRows}", first);
-            // The heading and the grid line under it stay on the first page only.
-            Assert.DoesNotContain("Loads", second);
-            Assert.Equal(1, frame.Pages[0].Items.OfType<PageLine>().Count(l => l.Width == 0.5f));
-        }
-
         [Fact]
         public void OutTextRowf_OpenRowContinuesBehindTextAndTabsFromTheLeftEdge()
         {
@@ -70,34 +28,26 @@ namespace VALDEZO.Tests.Printing
             Assert.Equal(3, frame.Row);
         }
 
-        private static void DrawLoadTable(PageFrame frame)
+        [Fact]
+        public void SymbolTagsAndFormulas_AreDrawnAsTheySay_NotAsTheirSource()
         {
-            frame.OutTextRowf(null, "</BOLD/Loads/>");
-            if (frame.Page == frame.PageOfRow(frame.Row))
-                frame.DrawLine(null, 0.5f, frame.ClientBound.Left, frame.Current.Y, frame.ClientBound.Right, frame.Current.Y);
-            frame.OutTextRowf(null, "Nr</TAB/30/>N [kN]</TAB/60/>V [kN]");
-            frame.LineRow(null);
-            for (int i = 1; i <= LoadRows; i++)
-                frame.OutTextRowf(null, $"Load {i}</TAB/30/>{i * 1.5:0.00}</TAB/60/>{i * 0.5:0.00}");
-        }
+            var frame = new PageFrame();
+            frame.OutTextRowf(null, "</SYM/b/> </SYM/#163/> </Segoe_UI_Symbol_Bold/#8678/> </SQR/2/>x</SQR/E/>");
+            frame.Formulas.Scale = 3.25;
+            frame.Formulas.OutTextRow(null, @"\frac{a}{\gamma_{M}}");
 
-        private static string PageText(PdfPage page)
-        {
-            var texts = new List<string>();
-            Collect(ContentReader.ReadContent(page), texts);
-            return string.Join("|", texts);
-        }
-
-        private static void Collect(CObject obj, List<string> texts)
-        {
-            if (obj is CString s)
-                texts.Add(s.Value);
-            else if (obj is COperator op)
-                foreach (var operand in op.Operands)
-                    Collect(operand, texts);
-            else if (obj is CSequence seq)
-                foreach (var item in seq)
-                    Collect(item, texts);
+            var items = frame.Pages[0].Items;
+            var texts = items.OfType<PageText>().ToList();
+            Assert.Equal(new[] { "β", " ", "≤", " ", "⇦", " ", "x", "a", "γ", "M" }, texts.Select(t => t.Text));
+            Assert.Equal("Segoe UI Symbol", texts[4].Font.Family);
+            Assert.True(texts[4].Font.Bold);
+            // Three strokes of the root sign and its bar, then the fraction bar in the formula pen.
+            Assert.Equal(4, items.OfType<PageLine>().Count(l => l.Width > 0.01f));
+            var bar = items.OfType<PageLine>().Single(l => l.Width == 0.01f);
+            // The formula is typeset about 3.25 mm high: "a" above the bar, "γ" below it, on its row.
+            Assert.True(texts[7].Y < bar.Y1 && texts[8].Y > bar.Y1);
+            Assert.InRange(texts[7].Font.Size * 25.4f / 72f, 2.5f, 3.25f);
+            Assert.Equal(3, frame.Row);
         }
     }
 }

@@ -6,8 +6,11 @@ using System.Reflection;
 using PdfSharp.Pdf.IO;
 using SellaVia;
 using SellaVia.Measurement;
+using FentaVan.Formula;
 using VALDEZO.Contracts;
 using VALDEZO.Printing;
+using VALDEZO.Printing.Overview;
+using VALDEZO.Printing.Resources;
 using Xunit;
 
 namespace VALDEZO.Tests.Printing
@@ -60,6 +63,68 @@ namespace VALDEZO.Tests.Printing
             Assert.True(content.Contains("750.00") || content.Contains("750,00"));
         }
 
+        [Fact]
+        public void EtaDReport_LongerThanAPage_GoesToPdfWithEveryLoadOnceAndTheResultsOnTheLastPage()
+        {
+            var loads = Fake<ILoads>(new Dictionary<string, object>
+            {
+                ["LoadType"] = ELoadType.design,
+                ["Pointloads"] = List(Enumerable.Range(1, 80).Select(i => Load(i * 10, 1000.25 + i, 0.5)).ToArray()),
+            });
+            var units = Fake<IMeasurementService>(new Dictionary<string, object> { ["MainLinearUnit"] = Linear.mm, ["MainPointloadUnit"] = Pointload.kN });
+            var decisive = Fake<IUtilizationProof>(new Dictionary<string, object> { ["Utilization"] = 0.87, ["IsSuccessful"] = true, ["Symbol"] = new VarnameOperand() });
+            var proofs = Fake<IProofProviderEta>(new Dictionary<string, object>
+            {
+                ["GetDecisiveProof"] = decisive,
+                ["GetUtilizationOfBoltProof_Nss"] = decisive,
+                ["GetUtilizationOfAnchorProof_Nc"] = Fake<IUtilizationProof>(new Dictionary<string, object> { ["Utilization"] = 1.126 }),
+            });
+            var format = new PageFrameFormatProvider();
+            var frame = new PageFrame();
+            var table = new PrintingLoadTable(loads, units, 150);
+            var overview = new PrintingProofOverviewEtaD(frame, proofs);
+            frame.Formulas.Scale = 3.25;
+
+            // As PrintingItem.OnPrintPage: frame, then the subject from its start, until the page
+            // count the subject reached (APrintingSubject.PageCount) is printed.
+            int page = 0, pageCount;
+            do
+            {
+                frame.Page = ++page;
+                frame.Draw(null, page.ToString(), "Position 1");
+                frame.OutTextRowf(null, format.Bold(GeneralResource.InputData));
+                frame.OutTextRowf(null, $"{ResultResource.ShearForce}</TAB/40/>{format.Var(format.Symbol("a"), "M")} {format.Symbol("#163")} {format.Root("2", 2)}");
+                table.print(frame, null);
+                frame.OutTextRow(true);
+                frame.Formulas.OutTextRow(null, @"V_{Rd,s,M} = \frac{V_{Rk,s,M}}{\gamma_{Ms}}");
+                frame.OutTextRow(false);
+                frame.OutTextRowf(null, $"{ResultResource.Utilisation}: {UtilizationFormater.Format(decisive)}");
+                overview.Print(null);
+                pageCount = frame.get_PageOfRow(frame.Row - 1);
+            } while (page < pageCount && page < 10);
+
+            var stream = new MemoryStream();
+            frame.RenderPdf(stream);
+            var pdf = PdfReader.Open(new MemoryStream(stream.ToArray()), PdfDocumentOpenMode.Import);
+            var pages = pdf.Pages.Cast<PdfSharp.Pdf.PdfPage>().Select(p => Strings(PdfSharp.Pdf.Content.ContentReader.ReadContent(p)).ToList()).ToList();
+            var all = pages.SelectMany(p => p).ToList();
+
+            Assert.Equal(pageCount, page);
+            Assert.Equal(page, pdf.PageCount);
+            Assert.True(page > 1);
+            foreach (int i in Enumerable.Range(1, 80))
+                Assert.Single(all, t => t == (1000.25 + i).ToString("0.00"));
+            Assert.All(pages, p => Assert.Contains("Position 1", p));
+            Assert.Contains(all, t => t.EndsWith(": 87%"));
+            Assert.Contains("113%", pages.Last());
+            Assert.Contains(ResultResource.OverviewOfProofs, pages.Last());
+            // Text in Unicode (Greek, signs) is glyph numbers here, which spell none of these.
+            Assert.DoesNotContain(all, t => new[] { "</", "SYM", "SQR", "#8678", "#163", "\\frac", "\\gamma", "_{" }.Any(t.Contains));
+            var drawn = frame.Pages.SelectMany(p => p.Items).ToList();
+            Assert.Contains(drawn, t => t is PageText text && text.Text == "⇦");
+            Assert.Contains(drawn, t => t is PageLine line && line.Width == 0.01f);
+        }
+
         private static IDesignLoad Load(double s, double nd, double vd)
         {
             var sp = new MeasurementProperty<Linear>("s");
@@ -105,7 +170,7 @@ namespace VALDEZO.Tests.Printing
             return (T)proxy;
         }
 
-        /// <summary>Answers property reads from a table and other calls from a backing object.</summary>
+        /// <summary>Answers property reads and calls from a table by name, others from a backing object.</summary>
         public class FakeProxy : DispatchProxy
         {
             internal Dictionary<string, object> Properties;
@@ -113,7 +178,8 @@ namespace VALDEZO.Tests.Printing
 
             protected override object Invoke(MethodInfo targetMethod, object[] args)
             {
-                if (targetMethod.Name.StartsWith("get_") && Properties.TryGetValue(targetMethod.Name.Substring(4), out var value))
+                string name = targetMethod.Name.StartsWith("get_") ? targetMethod.Name.Substring(4) : targetMethod.Name;
+                if (Properties.TryGetValue(name, out var value))
                     return value;
                 if (Backing != null)
                 {
