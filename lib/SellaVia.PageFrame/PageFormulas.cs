@@ -36,10 +36,10 @@ namespace SellaVia
             Write(g, m_frame.Current.X, latex, nextRow, Scale * scale);
         }
 
-        /// <summary>Writes latex at x millimetres from the left of ClientBound.</summary>
+        /// <summary>Writes latex at x on the page, as PageFrame.OutTextRowf's x (Current.X for the open row).</summary>
         public void OutTextRow(Graphics g, double x, string latex, bool nextRow = true)
         {
-            Write(g, m_frame.ClientBound.Left + (float)x, latex, nextRow, Scale);
+            Write(g, (float)x, latex, nextRow, Scale);
         }
 
         private void Write(Graphics g, float x, string latex, bool nextRow, double scale)
