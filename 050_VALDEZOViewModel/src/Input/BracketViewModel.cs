@@ -46,6 +46,81 @@ namespace VALDEZO.ViewModel.Input
     private readonly CultureChangeController m_cultureChangeController;
     private readonly SelectFirstAfterAddBehavior<BracketComboBoxItem> m_bracketBehavior;
 
+    /// <summary>
+    /// PositionProvider, MeasurementService and FocusService are set after construction, so every
+    /// part reaches them through bindings that follow their change.
+    /// </summary>
+    public BracketViewModel()
+    {
+      m_bindings = new LocalizationBindingManager();
+      m_bracketBehavior = new SelectFirstAfterAddBehavior<BracketComboBoxItem>();
+
+      Manage = new BracketManageViewModel();
+      Geometry = new BracketGeometryViewModel();
+      Loads = new BracketLoadsViewModel();
+      Seismic = new SeismicIccViewModel();
+      StandOffFixing = new StandOffFixingViewModel();
+
+      // Texts follow the UI culture; UpdateCulture hands a culture change on to these bindings.
+      m_bindings.AddCultureBinding(() => Header, () => BracketResource.Bracket);
+      m_bindings.AddCultureBinding(() => Loads.Header, GetLoadsHeader);
+      m_bindings.AddCultureBinding(() => Manage.ButtonDescription, () => BracketResource.Bracket);
+      m_bindings.AddCultureBinding(() => Manage.CurrentBracketDescription, () => BracketResource.CurrentBracket);
+      m_bindings.AddCultureBinding(() => Manage.BracketType.Header.Description, () => BracketResource.TypeOfBracket);
+      m_bindings.AddCultureBinding(() => Manage.Distance.Header.Description, () => BracketResource.Distance);
+      m_bindings.AddCultureBinding(() => Geometry.Header, () => BracketResource.Geometry);
+      m_bindings.AddCultureBinding(() => StandOffFixing.IsStandOffFixing.Content, () => BoltResource.ShearloadWithLevelArm);
+      m_bindings.AddCultureBinding(() => StandOffFixing.LeverArm.Header.Description, () => BoltResource.LeverArm);
+      m_bindings.AddCultureBinding(() => StandOffFixing.DegreeOfRestraint.Header.Description, () => BoltResource.DegreeOfRestraint);
+
+      // The position's brackets fill the selector. The behaviour selects the last bracket of a new
+      // list and each bracket added later; a selection made by the user goes back to it.
+      m_bindings.AddOneWay(() => PositionProvider.Model.Brackets, () => Manage.BracketCollection);
+      m_bindings.AddOneWay(() => Manage.BracketCollection, () => Manage.BracketSelector.Items,
+        c => (IEnumerable<BracketComboBoxItem>)Manage.ConvertBracketCollectionToBracketViewModelCollection(c));
+      m_bindings.AddOneWay(() => Manage.BracketSelector.Items, () => m_bracketBehavior.Source, items => items as INotifyCollectionChanged);
+      m_bindings.AddTwoWay(() => m_bracketBehavior.Bracket, () => Manage.BracketSelector.SelectedItem);
+
+      // The selected bracket is the one whose distance, geometry and load are edited.
+      m_bindings.AddOneWay(() => Manage.BracketSelector.SelectedItem.Model.Distance, () => Manage.Distance.Content.Model);
+      m_bindings.AddOneWay(() => Manage.BracketSelector.SelectedItem.Model.Geometry, () => Geometry.Geometry);
+      m_bindings.AddOneWay(() => Manage.BracketSelector.SelectedItem.Model.Load, () => Loads.Content.LoadsSource, load => new[] { load });
+
+      // A new bracket takes the common bracket type, as the ribbon's first one does; the specific
+      // types of the common type are offered for the selected bracket.
+      m_bindings.AddOneWay(() => PositionProvider.Model.Common.BracketType, () => Manage.NewBracketType);
+      m_bindings.AddOneWay(() => PositionProvider.Model.Common.BracketType, () => Manage.BracketType.Content.Items, GetSpecificBracketTypes);
+      m_bindings.AddTwoWay(() => Manage.BracketSelector.SelectedItem.Model.Type, () => Manage.BracketType.Content.SelectedItem);
+      m_bindings.AddOneWay(() => Manage.BracketSelector.SelectedItem, () => Manage.BracketType.IsEnabled, CanEditBracketType);
+      m_bindings.AddOneWay(() => Manage.BracketSelector.SelectedItem, () => Manage.BracketType.IsVisible, CanShowBracketType);
+
+      // The seismic option and the Icc loads header belong to the Icc design code.
+      m_bindings.AddOneWay(() => PositionProvider.Model.Common.DesignCode, () => Loads.Header, c => GetLoadsHeader(), LoadResource.LoadsHeader);
+      m_bindings.AddOneWay(() => PositionProvider.Model.Common.DesignCode, () => Seismic.IsVisible, c => c == EDesignCode.ICC, false);
+      m_bindings.AddTwoWay(() => PositionProvider.Model.DesignCodeOptions.Icc.IsSeismicDesign, () => Seismic.IsSeismic);
+      m_bindings.AddOneWay(() => PositionProvider.Model, () => StandOffFixing.Position);
+
+      // Units and number formats come from the measurement service.
+      m_bindings.AddOneWay(() => MeasurementService.MainLinearUnit, () => Manage.Distance.Unit);
+      m_bindings.AddOneWay(() => MeasurementService.MainLinearUnit, () => Manage.Distance.Content.NumberFormat, FormatDistance);
+      m_bindings.AddOneWay(() => MeasurementService.MainLinearUnit, () => Geometry.LinearUnit);
+      m_bindings.AddOneWay(() => MeasurementService.MainLinearUnit, () => Geometry.LinearFormat, FormatLinear);
+      m_bindings.AddOneWay(() => MeasurementService.BoltLinearUnit, () => StandOffFixing.LeverArm.Unit);
+      m_bindings.AddOneWay(() => MeasurementService.BoltLinearUnit, () => StandOffFixing.LeverArm.Content.NumberFormat, FormatLength);
+      m_bindings.AddOneWay(() => MeasurementService.MainPointloadUnit, () => Loads.Content.PointLoadUnit);
+      m_bindings.AddOneWay(() => MeasurementService.MainPointloadUnit, () => Loads.Content.PointLoadFormat, FormatPointload);
+      m_bindings.AddOneWay(() => MeasurementService.MainPointMomentUnit, () => Loads.Content.PointMomentUnit);
+      m_bindings.AddOneWay(() => MeasurementService.MainPointMomentUnit, () => Loads.Content.PointMomentFormat, FormatPointMoment);
+
+      m_bindings.AddOneWay(() => FocusService, () => Manage.FocusCommandProvider.FocusService);
+      m_bindings.AddOneWay(() => FocusService, () => Geometry.FocusCommandProvider.FocusService);
+      m_bindings.AddOneWay(() => FocusService, () => Loads.Content.FocusCommandProvider.FocusService);
+
+      // Started last, so a culture change only reaches parts that are already built.
+      m_cultureChangeController = new CultureChangeController(UpdateCulture);
+      m_cultureChangeController.Start();
+    }
+
     private string m_header;
     /// <summary>
     /// The event args are cached once per type so each change notification does not rebuild them.
