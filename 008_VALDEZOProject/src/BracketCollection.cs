@@ -5,6 +5,7 @@ using VALDEZO.Contracts;
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using FentaVan.Extensions;
 using System.ComponentModel;
@@ -23,6 +24,15 @@ namespace VALDEZO.Project
         /// Default constructor, nothing more to that...
         /// </summary>
         public BracketCollection() : base(() => new Bracket()) { }
+
+        /// <summary>
+        /// A copy gets the item generator back, which is not serialized.
+        /// </summary>
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            m_itemGenerator = () => new Bracket();
+        }
 
         #region Logic
 

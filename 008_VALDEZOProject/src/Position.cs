@@ -50,15 +50,22 @@ namespace VALDEZO.Project
         private IResults m_results;
         private EPositionStatus status;
         private BracketCollection m_brackets;
+        // The listeners, the event handlers and the user factory are not serialized; the
+        // deserialization constructor builds the listeners again through Brackets and the factory
+        // through its initializer.
+        [NonSerialized]
         private ObservableCollectionPropertyChangingListener<IBracket> m_bracketsChangingListener;
+        [NonSerialized]
         private ObservableCollectionPropertyChangedListener<IBracket> m_bracketsChangedListener;
         private DesignCodeOptions m_designCodeOptions;
 
+        [field: NonSerialized]
         public event PropertyChangingEventHandler PropertyChanging;
 
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
+        [NonSerialized]
         private UserFactory m_UserFactory = new UserFactory();
 
         #endregion

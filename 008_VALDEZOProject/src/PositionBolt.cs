@@ -218,9 +218,10 @@ namespace VALDEZO.Project
                 // or LeverArm becomes 0.
                 this.ClampingLength[Linear.mm] = XML.GetAttributes(nodeBolt.SelectSingleNode("ClampingLength"), "value", this.ClampingLength[Linear.mm]);
 
-                // The material is set on the field directly, so no change notification fires for
-                // it, and StrengthClass itself is never assigned from the XML.
+                // The strength class and the material are set on their fields directly, so no
+                // change notification fires for them.
                 var boltStrengthClass = XML.ParseEnum(nodeBolt.SelectSingleNode("StrengthClass"), "value", m_strengthClass);
+                this.m_strengthClass = boltStrengthClass;
 
                 // When there is no strength class the stored material is used; otherwise the
                 // material is derived from the class and any stored Material value is ignored.

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using SellaVia.Common;
@@ -13,7 +14,7 @@ namespace VALDEZO.Project.Bolt
     /// Bolt service. Bolts stays null until OnApplicationServiceLoadFinished runs, and Filter needs
     /// that call first because it reads the unfiltered list and the position provider set there.
     /// </summary>
-    internal class BoltProvider : NotifyPropertyChanged, IBoltProvider
+    internal class BoltProvider : NotifyPropertyChanged, IBoltProvider, IBoltFilter
     {
         private static readonly PropertyChangedEventArgs m_boltsArgs = new PropertyChangedEventArgs("Bolts");
         private PositionProvider m_positionProvider;
@@ -76,6 +77,21 @@ namespace VALDEZO.Project.Bolt
             PositionRailFilterModelController railFilterModelController = new PositionRailFilterModelController(filter, m_positionProvider);
 
             return new RailFilterRepository(m_unfilteredBolts, filter, railFilterModelController);
+        }
+
+        /// <summary>
+        /// Handed on to the database's bolt list, which filters by design code, profile and class.
+        /// </summary>
+        [Obsolete("Methode sollte nicht verwendet werden, da sie nur für den Datenbankumbau benötigt wird")]
+        public IEnumerable<IBolt> Filter(EDesignCode designCode, string railProfile, EBoltStrengthClass bsc)
+        {
+            return ((IBoltFilter)m_unfilteredBolts).Filter(designCode, railProfile, bsc);
+        }
+
+        [Obsolete("Methode sollte nicht verwendet werden, da sie nur für den Datenbankumbau benötigt wird")]
+        public IEnumerable<IBolt> Filter(EDesignCode designCode, string railProfile)
+        {
+            return ((IBoltFilter)m_unfilteredBolts).Filter(designCode, railProfile);
         }
     }
 }

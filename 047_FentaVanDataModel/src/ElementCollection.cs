@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using FentaVan.Extensions;
 
 namespace FentaVan.DataModel
@@ -17,9 +18,11 @@ namespace FentaVan.DataModel
         private static readonly bool m_allowActivator;
 
         /// <summary>
-        /// Defines the m_itemGenerator
+        /// Defines the m_itemGenerator. A delegate is not serialized; a copy gets its generator
+        /// back in OnDeserialized (a derived collection sets its own there).
         /// </summary>
-        protected readonly Func<T> m_itemGenerator;
+        [NonSerialized]
+        protected Func<T> m_itemGenerator;
 
         /// <summary>
         /// Initializes static members of the <see cref="ElementCollection{T}"/> class.
@@ -54,6 +57,13 @@ namespace FentaVan.DataModel
         public ElementCollection(Func<T> itemGenerator)
         {
             m_itemGenerator = itemGenerator.ThrowIfNull(nameof(itemGenerator));
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            if (m_allowActivator)
+                m_itemGenerator = Activator.CreateInstance<T>;
         }
 
         /// <summary>

@@ -44,19 +44,19 @@ namespace VALDEZO.ViewModel
         {
             switch (sender.ThrowIfNull("sender").SelectedItem)
             {
-                case ERailMaterial.D4: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
-                    // Q_T and BLANK are both accepted for 16Mo3; only any other bolt material is
-                    // replaced by Q_T.
+                case ERailMaterial.D4: // Für Schiene D4 werden die A2-Schrauben zur Auswahl gestellt
+                    // A2 and no material are both accepted for a D4 channel; any other bolt
+                    // material is replaced by A2.
                     setBoltMaterialIfNot(EBoltMaterial.A2, EBoltMaterial.A2, EBoltMaterial.None);
                     break;
-                case ERailMaterial.A2: // Für Rail Schmideberg werden die 6D Schrauben zur Auswahl gestellt
+                case ERailMaterial.A2: // Für Schiene A2 (angezeigt als nichtrostender Stahl A4) werden die A4-Schrauben zur Auswahl gestellt
                     setBoltMaterialIfNot(EBoltMaterial.A4, EBoltMaterial.A4);
                     break;
-                case ERailMaterial.HCR: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
-                    setBoltMaterialIfNot(EBoltMaterial.GV, EBoltMaterial.GV);
-                    break;
-                case ERailMaterial.A4: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
+                case ERailMaterial.HCR: // Für Schiene HCR werden die HCR-Schrauben zur Auswahl gestellt
                     setBoltMaterialIfNot(EBoltMaterial.HCR, EBoltMaterial.HCR);
+                    break;
+                case ERailMaterial.A4: // Für Schiene A4 werden die A4-Schrauben zur Auswahl gestellt
+                    setBoltMaterialIfNot(EBoltMaterial.A4, EBoltMaterial.A4);
                     break;
             }
         }

@@ -42,16 +42,15 @@ namespace VALDEZO.ViewModel
         {
             switch (sender.ThrowIfNull("sender").SelectedItem)
             {
-                case ERailMaterial.D4: // Für Rail 16Mo3 werden die Q/T Schrauben zur Auswahl gestellt
-                    // Rail8 counts as acceptable next to Q_T, so it is not replaced.
+                case ERailMaterial.D4: // Für Schiene D4 werden die Schrauben 8.8 zur Auswahl gestellt
                     setBoltStrengthClassIfNot(EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8);
                     break;
-                case ERailMaterial.HCR: // Für Rail Crossley werden die 4.6 ZE Schrauben zur Auswahl gestellt
-                    // G520 is also accepted for Crossley; any other class becomes G460.
-                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSC4_6, EBoltStrengthClass.BSC4_6, EBoltStrengthClass.BSC8_8);
+                case ERailMaterial.HCR: // Für Schiene HCR werden die Schrauben HCR-50 zur Auswahl gestellt
+                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSCHCR_50, EBoltStrengthClass.BSCHCR_50);
                     break;
-                case ERailMaterial.A4: // Für Rail Crossley Spezial werden die 13Mo4 ZE Schrauben zur Auswahl gestellt
-                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSC8_8, EBoltStrengthClass.BSC8_8);
+                case ERailMaterial.A4: // Für Schiene A4 werden die Schrauben A4-50 und A4-70 zur Auswahl gestellt
+                    // A4-70 is also accepted for an A4 channel; any other class becomes A4-50.
+                    setBoltStrengthClassIfNot(EBoltStrengthClass.BSCA4_50, EBoltStrengthClass.BSCA4_50, EBoltStrengthClass.BSCA4_70);
                     break;
             }
         }

@@ -40,10 +40,11 @@ namespace VALDEZO.Tests.Project
             public IFireProtection FireProtection = Create<IFireProtection>("VALDEZO.Project.FireProtection");
             public ILoads Loads = Create<ILoads>("VALDEZO.Project.PointLoads");
             public IPositionRail Rail = Create<IPositionRail>("VALDEZO.Project.PositionRail");
+            public IPositionBolt Bolt = Create<IPositionBolt>("VALDEZO.Project.PositionBolt");
 
             private IEnumerable<IDataXMLValues> Parts
             {
-                get { return new object[] { Loading, Material, FireProtection, Loads, Rail }.Cast<IDataXMLValues>(); }
+                get { return new object[] { Loading, Material, FireProtection, Loads, Rail, Bolt }.Cast<IDataXMLValues>(); }
             }
 
             public string GetXMLValues()
@@ -75,6 +76,7 @@ namespace VALDEZO.Tests.Project
             first.Rail.RailType = ERailType.HZA;
             first.Rail.Profil = "38/17";
             first.Rail.Length[Linear.mm] = 1050;
+            first.Bolt.StrengthClass = EBoltStrengthClass.BSCA4_70;
 
             var second = new PositionParts();
             second.Loads.LoadInputType = ELoadInputType.Simple;
@@ -103,6 +105,8 @@ namespace VALDEZO.Tests.Project
             Assert.Equal(ERailType.HZA, loaded[0].Rail.RailType);
             Assert.Equal("38/17", loaded[0].Rail.Profil);
             Assert.Equal(1050, loaded[0].Rail.Length[Linear.mm]);
+            Assert.Equal(EBoltStrengthClass.BSCA4_70, loaded[0].Bolt.StrengthClass);
+            Assert.Equal(EBoltMaterial.A4, loaded[0].Bolt.Material);
 
             // The second position keeps the parts' defaults: static loading, design loads, a
             // galvanized smooth VALDEZO rail 800 mm long, one-sided fire exposure.
