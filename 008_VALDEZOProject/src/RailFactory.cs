@@ -93,7 +93,7 @@ namespace VALDEZO.Project
 		}
 		public IEnumerable<IRailProfile> createRailProfiles(IDataBaseConnection connection)
 		{
-			Contract.Requires<ArgumentNullException>(connection != null);
+			if (connection == null) throw new ArgumentNullException(nameof(connection));
 
 			var retList = new List<IRailProfile>();
 			var profileDataTbl = connection.readDataTable(connection.getRailProfileQuery(), "profiles");
@@ -107,7 +107,7 @@ namespace VALDEZO.Project
 
 		public IRail createRail(IDataBaseConnection connection, EDesignCode designCode, IRailProfile profile)
 		{
-			Contract.Requires<ArgumentNullException>(connection != null);
+			if (connection == null) throw new ArgumentNullException(nameof(connection));
 
 			var dt = connection.readDataTable(connection.getRailQuery(designCode, profile.Name), "rail");
 			if (dt != null && dt.Rows.Count > 0)
@@ -154,13 +154,13 @@ namespace VALDEZO.Project
 		}
 		public virtual IEnumerable<LinearSI> createRailLengths(IPosition position)
 		{
-			Contract.Requires<ArgumentNullException>(position != null);
+			if (position == null) throw new ArgumentNullException(nameof(position));
 
 			return createRailLengths(position, position.Rail.Profil);
 		}
 		protected IEnumerable<LinearSI> createRailLengths(IPosition position, string overwrittenProfile)
 		{
-			Contract.Requires<ArgumentNullException>(position != null);
+			if (position == null) throw new ArgumentNullException(nameof(position));
 
 			// Any material other than fv (galvanized) counts as stainless steel.
 			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
@@ -178,7 +178,7 @@ namespace VALDEZO.Project
 
 		public IEnumerable<IRail> createRails(IDataBaseConnection connection, EDesignCode designCode, IEnumerable<IRailProfile> profiles)
 		{
-			Contract.Requires<ArgumentNullException>(connection != null);
+			if (connection == null) throw new ArgumentNullException(nameof(connection));
 
 			var names = new Dictionary<string, IRail>();
 			foreach (var profile in profiles)
@@ -207,7 +207,7 @@ namespace VALDEZO.Project
 		}
 		public IEnumerable<IRail> createRails(IDataBaseConnection connection, string profileName, EDesignCode designCode, ERolledType rolledType, ERailProfileType railProfileType, IMeasurementProperty<LinearSI> length, bool isStainlessSteel, ERailMaterial material)
 		{
-			Contract.Requires<ArgumentNullException>(connection != null);
+			if (connection == null) throw new ArgumentNullException(nameof(connection));
 
 
 			var dt = connection.readDataTable(connection.getFullRailQuery(designCode, profileName, rolledType, railProfileType, length != null ? length[LinearSI.mm] : 0, isStainlessSteel, material), "FullRails");
@@ -271,7 +271,7 @@ namespace VALDEZO.Project
 		}
 		public virtual IEnumerable<IRail> createNonStandardRails(IDataBaseConnection connection, EDesignCode designCode, IPositionRail railTemplate, ICreateRailOptions options)
 		{
-			Contract.Requires<ArgumentNullException>(connection != null);
+			if (connection == null) throw new ArgumentNullException(nameof(connection));
 
 			var profile = railTemplate.Profil;
 			if (options.ThrowIfNull("options").IsProfilOverridden)
@@ -325,7 +325,7 @@ namespace VALDEZO.Project
 
 		public virtual IEnumerable<IRail> createRails(IPosition position)
 		{
-			Contract.Requires<ArgumentNullException>(position != null);
+			if (position == null) throw new ArgumentNullException(nameof(position));
 
 			IEnumerable<IRail> rails = Enumerable.Empty<IRail>();
 			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
@@ -342,7 +342,7 @@ namespace VALDEZO.Project
 	
 		public virtual IEnumerable<IRail> createRails(IPosition position, ICreateRailOptions options)
 		{
-			Contract.Requires<ArgumentNullException>(position != null);
+			if (position == null) throw new ArgumentNullException(nameof(position));
 
 			IEnumerable<IRail> rails = Enumerable.Empty<IRail>();
 			var profile = position.Rail.Profil;
@@ -545,14 +545,14 @@ namespace VALDEZO.Project
 		}
 		protected IRailProfile createRailProfile(DataRow row)
 		{
-			Contract.Requires<ArgumentNullException>(row != null);
+			if (row == null) throw new ArgumentNullException(nameof(row));
 
 
 			return new RailProfile(row["ProfileName"].ToString(), (ERolledType)row["RolledType"], (EFigure)row["Figure"], (ERailProfileType)row["ProfileType"]);
 		}
 		protected IRailProperties getRailProperties(DataRow row)
 		{
-			Contract.Requires<ArgumentNullException>(row != null);
+			if (row == null) throw new ArgumentNullException(nameof(row));
 
 
 			var hef = new MeasurementProperty<LinearSI>("hef");
@@ -581,7 +581,7 @@ namespace VALDEZO.Project
 
 		protected Rail createRail(DataRow row, IMeasurementProperty<LinearSI> length)
 		{
-			Contract.Requires<ArgumentNullException>(row != null);
+			if (row == null) throw new ArgumentNullException(nameof(row));
 
 			var profile = createRailProfile(row);
 			var properties = getRailProperties(row);
@@ -651,8 +651,8 @@ namespace VALDEZO.Project
 		}
 		protected Rail createRail(DataRow row, IPositionRail railTemplate)
 		{
-			Contract.Requires<ArgumentNullException>(row != null);
-			Contract.Requires<ArgumentNullException>(railTemplate != null);
+			if (row == null) throw new ArgumentNullException(nameof(row));
+			if (railTemplate == null) throw new ArgumentNullException(nameof(railTemplate));
 
 
 			var length = railTemplate.Length;

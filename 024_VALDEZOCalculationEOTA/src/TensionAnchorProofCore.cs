@@ -1011,9 +1011,9 @@ namespace VALDEZO.Calculation.EOTA
         public ITensionAnchorProofEOTA Proof(IRail rail, double gammaM_c, ECrackedConcreteType crackedConcrete, EEdgeReinforcementType edgeReinforcement, double fck_cube, double c11, double c12, double c21, double c22, List<double> anchorPositions, List<double> anchorTensionLoads, int anchorIndex, double h, double fck_cyl, ELoading loading, EPerformanceCategory performanceCategory, EIntendedUse eIntendedUse)
         {
 
-            // Concrete-side results (pull-out, cone) are only computed when no validation has run
-            // or when it requires a T-anchor. Otherwise they are set to 0.
-            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == (int)ValidationMessageID.TAnchorRequired).Any() ;
+            // Concrete-side results (pull-out, cone) are computed when no validation has run or it
+            // holds no message ID 4 (component too thin). Otherwise they are set to 0.
+            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ;
 
             var proof = new TensionAnchorProof();
 
@@ -1251,7 +1251,7 @@ namespace VALDEZO.Calculation.EOTA
                 return;
             }
 
-            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == (int)ValidationMessageID.TAnchorRequired).Any();
+            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
 
 
             // Fills in the splitting proof object that already exists on tensionProof instead of

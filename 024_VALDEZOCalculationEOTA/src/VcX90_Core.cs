@@ -50,7 +50,7 @@ namespace VALDEZO.Calculation.EOTA
 
             double hEf = rail.Properties.hef[Linear.mm];
             // 获取混凝土强度
-            double fck_cyl = position.Common.DesignCode == EDesignCode.EOTA ? Convert.ToDouble(position.Material.Concrete) : applicationService.GetService<IDesignCodeService>()[position.Common.DesignCode].Concretes[position.Material.Concrete].FckCyl[Distributedload.N_mm2]; ;
+            double fck_cyl = position.Common.DesignCode == EDesignCode.ETACN ? Convert.ToDouble(position.Material.Concrete) : applicationService.GetService<IDesignCodeService>()[position.Common.DesignCode].Concretes[position.Material.Concrete].FckCyl[Distributedload.N_mm2]; ;
 
             // Characteristic spacing for a default edge distance when no edge is set; the second
             // term wins once hEf exceeds about 300 mm. Example: hEf = 180 gives max(2·1.5·180,

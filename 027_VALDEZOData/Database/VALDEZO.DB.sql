@@ -181,22 +181,24 @@ INSERT INTO SavedQueries (QueryName, QuerySql) VALUES
 INSERT INTO DesignCodes VALUES
 (1, 'ETA-D (sample)', 49, 'mm', 'kN', 'C20/25', 1),
 (2, 'DIBt (sample)', 49, 'mm', 'kN', 'C20/25', 1),
-(3, 'ICC (sample)', 1, 'mm', 'kN', '2500 psi', 1),
+(3, 'ICC (sample)', 1, 'mm', 'kN', '2500', 1),
 (5, 'EOTA (sample)', 44, 'mm', 'kN', 'C20/25', 1),
-(7, 'EOTA-AUS (sample)', 61, 'mm', 'kN', 'N25', 1);
+(7, 'EOTA-AUS (sample)', 61, 'mm', 'kN', '25', 1);
 
--- fck,cyl / fck,cube and E modulus in N/mm².
+-- fck,cyl / fck,cube and E modulus in N/mm². ICC and EOTA-AUS name a concrete by its strength as
+-- the code reads it, a number (ICC f'c in psi, EOTA-AUS f'c in MPa).
 INSERT INTO Concretes (DesignCodeID, Description, EModul, FckCyl, FckCube, IsEnabled) VALUES
 (1, 'C12/15', 27000, 12, 15, 1), (1, 'C20/25', 30000, 20, 25, 1), (1, 'C30/37', 33000, 30, 37, 1), (1, 'C50/60', 37000, 50, 60, 0),
 (2, 'C20/25', 30000, 20, 25, 1), (2, 'C30/37', 33000, 30, 37, 1),
-(3, '2500 psi', 23700, 17.2, 21.5, 1), (3, '4000 psi', 30000, 27.6, 34.5, 1),
+(3, '2500', 23700, 17.2, 21.5, 1), (3, '4000', 30000, 27.6, 34.5, 1),
 (5, 'C20/25', 30000, 20, 25, 1), (5, 'C30/37', 33000, 30, 37, 1), (5, 'C40/50', 35000, 40, 50, 1),
-(7, 'N25', 26700, 25, 31, 1), (7, 'N32', 30100, 32, 40, 1);
+(7, '25', 26700, 25, 31, 1), (7, '32', 30100, 32, 40, 1);
 
--- Anchor profiles: one per channel profile and design code. AnchorType is EAnchorType.
+-- Anchor profiles: one per channel profile and design code. AnchorType is EAnchorType. DIBt has
+-- the profiles of its tables (ValueKernelDIBt, RailProofStrategyDIBt, BoltProofDIBt): 29/20, 38/23.
 INSERT INTO AnchorProfiles VALUES
 (11, 1, 'A 28/15', 1), (12, 1, 'A 38/17', 2),
-(21, 2, 'A 28/15', 1), (22, 2, 'A 38/17', 2),
+(21, 2, 'A 29/20', 1), (22, 2, 'A 38/23', 2),
 (31, 3, 'A 28/15', 1), (32, 3, 'A 38/17', 2),
 (51, 5, 'A 28/15', 1), (52, 5, 'A 38/17', 2),
 (71, 7, 'A 28/15', 1), (72, 7, 'A 38/17', 2);
@@ -204,7 +206,7 @@ INSERT INTO AnchorProfiles VALUES
 -- Round anchors (B6) and I anchors; AnchorHeight NULL keeps the geometry's default.
 INSERT INTO AnchorGeometries VALUES
 (11, 4.0, 12.0, 60.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 64.0), (12, 5.0, 20.0, 80.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL),
-(21, 4.0, 12.0, 60.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 64.0), (22, 5.0, 20.0, 80.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL),
+(21, 4.0, 12.0, 56.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 60.0), (22, 5.0, 20.0, 68.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL),
 (31, 4.0, 12.0, 60.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 64.0), (32, 5.0, 20.0, 80.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL),
 (51, 4.0, 12.0, 60.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 64.0), (52, 5.0, 20.0, 80.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL),
 (71, 4.0, 12.0, 60.0, 6.0, 2.0, NULL, NULL, NULL, NULL, 64.0), (72, 5.0, 20.0, 80.0, NULL, NULL, 5.0, 10.0, NULL, NULL, NULL);
@@ -214,8 +216,8 @@ INSERT INTO AnchorGeometries VALUES
 INSERT INTO AnchorProperties VALUES
 (11, 12, 6, 1, 6, 4, 60, 50, 200, 25, 64, 113.1, 84.8, 28.3, 360, 235, 400, 275),
 (12, 20, 10, 1, 10, 5, 80, 50, 250, 25, 85, 200.0, 150.0, 50.0, 360, 235, 400, 275),
-(21, 12, 6, 1, 6, 4, 60, 50, 200, 25, 64, 113.1, 84.8, 28.3, 360, 235, 400, 275),
-(22, 20, 10, 1, 10, 5, 80, 50, 250, 25, 85, 200.0, 150.0, 50.0, 360, 235, 400, 275),
+(21, 12, 6, 1, 6, 4, 56, 50, 200, 25, 60, 113.1, 84.8, 28.3, 360, 235, 400, 275),
+(22, 20, 10, 1, 10, 5, 68, 50, 250, 25, 73, 200.0, 150.0, 50.0, 360, 235, 400, 275),
 (31, 12, 6, 1, 6, 4, 60, 50, 200, 25, 64, 113.1, 84.8, 28.3, 360, 235, 400, 275),
 (32, 20, 10, 1, 10, 5, 80, 50, 250, 25, 85, 200.0, 150.0, 50.0, 360, 235, 400, 275),
 (51, 12, 6, 1, 6, 4, 60, 50, 200, 25, 64, 113.1, 84.8, 28.3, 360, 235, 400, 275),
@@ -224,12 +226,13 @@ INSERT INTO AnchorProperties VALUES
 (72, 20, 10, 1, 10, 5, 80, 50, 250, 25, 85, 200.0, 150.0, 50.0, 360, 235, 400, 275);
 
 -- 28/15 cold rolled, smooth; 38/17 hot rolled, toothed. bch, hch, t (mm); Wpl mm³; Iy mm⁴;
--- cmin, hef, x (mm). hef = hch + anchor height.
+-- cmin, hef, x (mm). hef = hch + anchor height. DIBt 29/20 and 38/23 in their place: cmin is the
+-- table's single-rail edge distance (100, 150), hef the table's hmin less the cover (80, 96).
 INSERT INTO RailProfiles VALUES
 (101, '28/15', 1, 2, 1, 1, 0, 28, 15, 2.3, 2.3, 12, 6, 820, 4060, 50, 79, 25, 11),
 (102, '38/17', 1, 1, 2, 2, 0, 38, 17, 3.0, 3.0, 18, 8, 1520, 8920, 75, 97, 25, 12),
-(201, '28/15', 2, 2, 1, 1, 0, 28, 15, 2.3, 2.3, 12, 6, 820, 4060, 50, 79, 25, 21),
-(202, '38/17', 2, 1, 2, 2, 0, 38, 17, 3.0, 3.0, 18, 8, 1520, 8920, 75, 97, 25, 22),
+(201, '29/20', 2, 2, 1, 1, 0, 29, 20, 2.5, 2.5, 13, 6, 1100, 7100, 100, 80, 25, 21),
+(202, '38/23', 2, 1, 2, 2, 0, 38, 23, 3.0, 3.0, 18, 8, 2050, 14300, 150, 96, 25, 22),
 (301, '28/15', 3, 2, 1, 1, 0, 28, 15, 2.3, 2.3, 12, 6, 820, 4060, 50, 79, 25, 31),
 (302, '38/17', 3, 1, 2, 2, 0, 38, 17, 3.0, 3.0, 18, 8, 1520, 8920, 75, 97, 25, 32),
 (501, '28/15', 5, 2, 1, 1, 0, 28, 15, 2.3, 2.3, 12, 6, 820, 4060, 50, 79, 25, 51),
@@ -266,23 +269,29 @@ INSERT INTO BoltValuesIcc VALUES
 ('HS 38/17', 1, 12, 33700, 16900, 52300, 0.75, 0.65, 0.75), ('HS 38/17', 2, 12, 67400, 33700, 104700, 0.75, 0.65, 0.75),
 ('HS 38/17', 1, 16, 62800, 31400, 133000, 0.75, 0.65, 0.75), ('HS 38/17', 2, 16, 125600, 62800, 265900, 0.75, 0.65, 0.75);
 
+-- The DIBt bolt proof reads its bolt profile names as the channel profiles of its tables.
 INSERT INTO BoltProfiles (ID, DesignCodeID, BoltProfileName, RailProfile)
-SELECT d.ID * 10 + 1, d.ID, 'HS 28/15', '28/15' FROM DesignCodes d UNION ALL
-SELECT d.ID * 10 + 2, d.ID, 'HS 38/17', '38/17' FROM DesignCodes d;
+SELECT d.ID * 10 + 1, d.ID, 'HS 28/15', '28/15' FROM DesignCodes d WHERE d.ID <> 2 UNION ALL
+SELECT d.ID * 10 + 2, d.ID, 'HS 38/17', '38/17' FROM DesignCodes d WHERE d.ID <> 2 UNION ALL
+SELECT 21, 2, '29/20', '29/20' UNION ALL SELECT 22, 2, '38/23', '38/23';
 
 -- Geometry type 1: diameter, length, head widths b1 and b2, head height k (mm); b3 unused (0).
+-- Names as the bolt factory reads them: "HS 38/17 M12 x 40" (it cuts the length at " x").
 INSERT INTO Bolts (BoltProfileID, BoltName, BoltGeometryTypeID, BoltGeometryDiameter, BoltGeometryLength,
                    BoltGeometryB1, BoltGeometryB2, BoltGeometryB3, BoltGeometryK, StrengthClassID, Material,
                    MetamaterialFV46, MetamaterialGV46, MetamaterialFV88, MetamaterialGV88,
                    "MetamaterialA4-50", "MetamaterialA4-70", MetamaterialHCR)
-SELECT bp.ID, bp.BoltProfileName || ' M' || CAST(g.Diameter AS INTEGER) || 'x' || CAST(g.Length AS INTEGER),
+SELECT bp.ID, 'HS ' || bp.RailProfile || ' M' || CAST(g.Diameter AS INTEGER) || ' x ' || CAST(g.Length AS INTEGER),
        1, g.Diameter, g.Length, g.B1, g.B2, 0, g.K, s.StrengthClassID, 1,
        s.StrengthClassID = 1, s.StrengthClassID = 1, s.StrengthClassID = 2, s.StrengthClassID = 2, 0, 0, 0
 FROM BoltProfiles bp,
      (SELECT '28/15' AS RailProfile, 10.0 AS Diameter, 30.0 AS Length, 14.0 AS B1, 30.0 AS B2, 6.0 AS K
       UNION ALL SELECT '28/15', 10.0, 50.0, 14.0, 30.0, 6.0
       UNION ALL SELECT '38/17', 12.0, 40.0, 17.0, 40.0, 8.0
-      UNION ALL SELECT '38/17', 16.0, 60.0, 17.0, 40.0, 10.0) g,
+      UNION ALL SELECT '38/17', 16.0, 60.0, 17.0, 40.0, 10.0
+      UNION ALL SELECT '29/20', 12.0, 40.0, 15.0, 30.0, 8.0
+      UNION ALL SELECT '38/23', 12.0, 40.0, 17.0, 40.0, 8.0
+      UNION ALL SELECT '38/23', 16.0, 60.0, 17.0, 40.0, 10.0) g,
      (SELECT 1 AS StrengthClassID UNION ALL SELECT 2) s
 WHERE g.RailProfile = bp.RailProfile;
 

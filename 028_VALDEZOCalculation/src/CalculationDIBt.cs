@@ -182,7 +182,7 @@ namespace VALDEZO.Calculation
 
             // Design load = dead factor × permanent part + live factor × variable part. For
             // example, with factors 1.35 and 1.5, Nkg 10 and Nkq 4 give Nd 19.5 kN.
-            if (this.position.Loads.LoadType == ELoadType.design)
+            if (this.position.Loads.LoadType == ELoadType.characteristic)
             {
                 double deadLoadFactor = this.position.Loads.DeadLoadFactor;
                 double liveLoadFactor = this.position.Loads.LiveLoadFactor;
@@ -226,7 +226,7 @@ namespace VALDEZO.Calculation
                 }
 
 
-                if (position.Loads.LoadType == ELoadType.design)
+                if (position.Loads.LoadType == ELoadType.characteristic)
                 {
                     double DF = this.position.Loads.DeadLoadFactor;
                     double LF = this.position.Loads.LiveLoadFactor;

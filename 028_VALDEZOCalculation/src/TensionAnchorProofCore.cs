@@ -392,9 +392,8 @@ namespace VALDEZO.Calculation
             bool checkInThisConcrete;
             if (railProofETAD.ValidationProof != null)
             {
-                // ID 4 present means the anchor is checked in this concrete. If it is absent, the
-                // concrete resistances below become 0.
-                checkInThisConcrete = railProofETAD.ValidationProof.MessageList.Where(n => n.ID == 4/*JudgementValue.InThisConcrete*/).Any();
+                // ID 4 (component too thin) present: no concrete resistances (0) below.
+                checkInThisConcrete = !railProofETAD.ValidationProof.MessageList.Where(n => n.ID == 4).Any();
             }
             else
             {

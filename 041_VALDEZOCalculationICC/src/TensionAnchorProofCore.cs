@@ -107,9 +107,9 @@ namespace VALDEZO.Calculation.ICC
                         break;
                 }
 
-                // Pull-out capacity is computed only when a validation proof exists and holds a
-                // message with ID 4. Otherwise Npn is 0.
-                bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
+                // Pull-out capacity is computed when no validation proof exists or it holds no
+                // message with ID 4 (component too thin). Otherwise Npn is 0.
+                bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
                 ((NpnProof)proof.Npn).Phi_pn = 0.7;
 
                 ((NpnProof)proof.Npn).Abrg[Surface.mm2] = valueKernel.getAbrg(rail.Profile.Name, rail.Properties.Material).Value(Surface.mm2);
@@ -350,9 +350,9 @@ namespace VALDEZO.Calculation.ICC
                 return;
             }
 
-            // Breakout capacity is computed only when a validation proof with message ID 4 exists.
+            // Breakout capacity is computed unless a validation proof holds message ID 4.
             // Otherwise Ncb is 0.
-            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
+            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
 
             proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
             proof.Phi_Ncb = valueKernel.getPhiNcb(rail.Profile.Name, rail.Properties.Material);
@@ -427,7 +427,7 @@ namespace VALDEZO.Calculation.ICC
                 return;
             }
 
-            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
+            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
 
             proof.Nua[Pointload.N] = anchorTensionLoads[anchorIndex];
             proof.Phi_Nc = valueKernel.getPhiNcb(rail.Profile.Name, rail.Properties.Material);
@@ -550,7 +550,7 @@ namespace VALDEZO.Calculation.ICC
                 return;
             }
 
-            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ? false : true;
+            bool validation = rail.Proof.getAs<IRailProofICC>().ValidationProof == null || !rail.Proof.getAs<IRailProofICC>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
 
             NsbProof90 proof = tensionProof.Nsb90 as NsbProof90;
 

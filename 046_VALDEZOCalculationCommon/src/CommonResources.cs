@@ -16,10 +16,7 @@ namespace VALDEZO.Calculation.Common
         public static string RailPairDistance { get { return Properties.Resources.RailPairDistance; } }
 
         public static string X0HasToBeAtLeastX1X2 { get { return Properties.Resources.X0HasToBeAtLeastX1X2; } }
-        /// <summary>
-        /// Returns the same resource as X0HasToBeAtLeastX1X2, not a separate "at most" text.
-        /// </summary>
-        public static string X0HasToBeAtMostX1X2 { get { return Properties.Resources.X0HasToBeAtLeastX1X2; } }
+        public static string X0HasToBeAtMostX1X2 { get { return Properties.Resources.X0HasToBeAtMostX1X2; } }
         public static string TheAnchorSpacingOfTheFirstAnchorX00X1IsNot { get { return Properties.Resources.TheAnchorSpacingOfTheFirstAnchorX00X1IsNot; } }
         public static string TheAnchorSpacingOfTheLastAnchorX00X1IsNotR { get { return Properties.Resources.TheAnchorSpacingOfTheLastAnchorX00X1IsNotR; } }
         public static string TheExistingAnchorSpacingOfX00X1IsLessThanT { get { return Properties.Resources.TheExistingAnchorSpacingOfX00X1IsLessThanT; } }

@@ -476,7 +476,6 @@ namespace VALDEZO.Windows.Host.ViewModels
             m_fixtures.IsVisible =
                 Position.Common.DesignCode == EDesignCode.ETACN ||
                 Position.Common.DesignCode == EDesignCode.ETAD ||
-                Position.Common.DesignCode == EDesignCode.DiBt ||
                 Position.Common.DesignCode == EDesignCode.EOTA ||
                 Position.Common.DesignCode == EDesignCode.ICC
                 || Position.Common.DesignCode == EDesignCode.EOTAAUS;

@@ -6,8 +6,9 @@ using VALDEZO.Contracts;
 namespace VALDEZO.Calculation.EOTA.Factories
 {
     /// <summary>
-    /// Calculation variants for brackets under EOTA: the bracket loads are put on each rail as
-    /// for ETA-D, and each rail's model is then calculated by its own CalculationEOTA.
+    /// Calculation variants for brackets under EOTA and EOTA-AUS: the bracket loads are put on each
+    /// rail as for ETA-D, and each rail's model is then calculated by its own CalculationEOTA (or
+    /// CalculationEOTAAUS).
     /// </summary>
     public class CalculationEOTABracketVariantsFactory : ICalculationVariantsFactory
     {
@@ -32,7 +33,9 @@ namespace VALDEZO.Calculation.EOTA.Factories
 
             return variants.Select(variant =>
             {
-                CalculationEOTA calculationEOTA = new CalculationEOTA(applicationService, 0);
+                CalculationEOTA calculationEOTA = position.Common.DesignCode == EDesignCode.EOTAAUS
+                    ? new CalculationEOTAAUS(applicationService, 0)
+                    : new CalculationEOTA(applicationService, 0);
                 calculationEOTA.CalculationModel = ((CalculationBase)variant).CalculationModel;
                 return (ICalculationVariant)calculationEOTA;
             }).ToList();

@@ -48,7 +48,7 @@ namespace VALDEZO.Calculation.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to RailPairDistance.
+        ///   Looks up a localized string similar to Rail pair distance.
         /// </summary>
         internal static string RailPairDistance {
             get {
@@ -102,7 +102,7 @@ namespace VALDEZO.Calculation.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The existing anchor spacing of X0 = {0} / X1 = {1} is greater than the anchor spacing of the movement load → anchor spacing is reduced to {0} m..
+        ///   Looks up a localized string similar to The existing anchor spacing of {0} {1} is greater than the maximum anchor spacing of {2} {1}..
         /// </summary>
         internal static string TheExistingAnchorSpacingOfX00X1IsGreaterTh {
             get {
@@ -111,7 +111,7 @@ namespace VALDEZO.Calculation.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The existing anchor spacing of X0 = {0} / X1 = {1} is less than the anchor spacing of the movement loads → anchor spacing is increased to {0} m..
+        ///   Looks up a localized string similar to The existing anchor spacing of {0} {1} is less than the minimum anchor spacing of {2} {1}..
         /// </summary>
         internal static string TheExistingAnchorSpacingOfX00X1IsLessThanT {
             get {
@@ -129,7 +129,7 @@ namespace VALDEZO.Calculation.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The value {0} is too small! Calculate with the window focus on it.
+        ///   Looks up a localized string similar to The value {0} is too small: {1} = {2} {3} &lt; {4} {3}..
         /// </summary>
         internal static string TheValue0IsTooSmall1203403 {
             get {

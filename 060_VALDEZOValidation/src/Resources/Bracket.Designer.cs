@@ -49,7 +49,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Fehler im Bracket {0} Die Position des oberen Dübelrands zum oberen Lastrand muss größer als 95 mm sein ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The distance between the bracket top and the top load edge ähnelt.
         /// </summary>
         internal static string BracketDistanceTopLoad {
             get {
@@ -121,9 +121,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die The value of the following bracket is to small:
-        ///
-        ///{0} ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The value of the following brackets is too small ({0}) ähnelt.
         /// </summary>
         internal static string ValueOfTheFollowingBracketsIsToSmall_Format {
             get {

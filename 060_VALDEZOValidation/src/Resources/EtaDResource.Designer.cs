@@ -58,7 +58,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Load {0} should be located between the rail end and the first load ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The last anchor is not at its end distance from the rail end. ähnelt.
         /// </summary>
         public static string AnchorDistanceValidationEnd {
             get {
@@ -67,7 +67,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Load {0} should be located between load {1} and load {2} ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The anchor spacing lies outside the minimum and maximum anchor spacing. ähnelt.
         /// </summary>
         public static string AnchorDistanceValidationIntermediate {
             get {
@@ -76,7 +76,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Load {0} should be located between rail start and the second load ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The first anchor is not at its end distance from the rail start. ähnelt.
         /// </summary>
         public static string AnchorDistanceValidationStart {
             get {
@@ -139,7 +139,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at least 12mm° is too small ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at least {1} {2}. ähnelt.
         /// </summary>
         public static string HasToBeAtLeast12Format {
             get {
@@ -148,7 +148,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at least 12mm, if Load is not at the end of a rail. ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at least {1} {2} at load {3}. ähnelt.
         /// </summary>
         public static string HasToBeAtLeast12FormatAtLoad3 {
             get {
@@ -157,7 +157,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at least 12mm° is too large ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at most {1} {2}. ähnelt.
         /// </summary>
         public static string HasToBeAtMost12Format {
             get {
@@ -166,7 +166,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be max. 12mm, if Load is not at the end of a rail. ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die '{0}' has to be at most {1} {2} at load {3}. ähnelt.
         /// </summary>
         public static string HasToBeAtMost12FormatAtLoad3 {
             get {
@@ -184,7 +184,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Load {0} is located beyond the end of a rail, please check rail end and raillength ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die A load is located beyond the end of the rail; please check the load distances and the rail length. ähnelt.
         /// </summary>
         public static string LoadBeyondRail {
             get {
@@ -283,7 +283,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die Pointload ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die Point load ähnelt.
         /// </summary>
         public static string Pointload {
             get {

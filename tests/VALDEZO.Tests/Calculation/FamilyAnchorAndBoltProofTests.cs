@@ -1,23 +1,36 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using SellaVia.DataBase;
 using SellaVia.Measurement;
 using VALDEZO.Calculation;
+using VALDEZO.Calculation.Common;
 using VALDEZO.Calculation.EOTA;
+using VALDEZO.Calculation.EOTA.Factories;
+using VALDEZO.Calculation.ICC.Factories;
 using VALDEZO.Contracts;
 using VALDEZO.Contracts.Enum;
+using VALDEZO.Data;
+using VALDEZO.Project;
 using Xunit;
-using EotaTensionCore = VALDEZO.Calculation.EOTA.TensionAnchorProofCore;
-using EtadTensionCore = VALDEZO.Calculation.TensionAnchorProofCore;
+using Fake = VALDEZO.Tests.Services.Fake;
 
 namespace VALDEZO.Tests.Calculation
 {
     /// <summary>
-    /// The deepest WPF-free calculation of each family (024 and 028, one assembly VALDEZO.Calculation)
-    /// fed with the shipped database's sample rows: EOTA and ETA-D anchor tension proofs, the EOTA-AUS
-    /// supplementary reinforcement, the DIBt bolt proof and its selection over load cases. Shared
-    /// sample: channel 28/15 (hef 79 mm, bch 28, hch 15), 300 mm with 3 anchors at 25, 150, 275 mm.
+    /// Each family's calculation core (024, 028, 041) run on the sample position: channel 28/15 of
+    /// the shipped database (DIBt: 29/20), 300 mm with 3 anchors at 25, 150, 275 mm, the design
+    /// code's default concrete (C20/25, EOTA-AUS 25, ICC 2500 psi), cracked, member 200 mm, no
+    /// edges, design loads N 6 kN + V 2 kN at x = 100 and N 4 kN at x = 200, precise positioning.
+    /// The services are the program's own (008's FactoryService with its value kernels and design
+    /// codes, 062's ValueService) on 027's connection to the shipped database. The core runs the
+    /// stages of its background run: Init (rails, validation) and RailProof (load distribution and
+    /// the anchor cores). Start pumps WinForms, and the bolt proofs and the rail selection read
+    /// ProgramProperties (WPF): those stay out. The rail is built from its shipped row as
+    /// RailFactory.createRail builds it, whose bolt cache list is a WPF weak event listener.
     /// </summary>
     public class FamilyAnchorAndBoltProofTests
     {
@@ -45,6 +58,38 @@ namespace VALDEZO.Tests.Calculation
             }
         }
 
+        /// <summary>
+        /// 027's DataBaseService without its constructor (it reads ProgramProperties): the
+        /// connection's members go to the connection, the repositories are the service's own.
+        /// </summary>
+        public class DataBaseService : DispatchProxy
+        {
+            private object m_connection, m_anchors, m_bolts;
+
+            public static IDataBaseService Of(IDataBaseConnection connection)
+            {
+                var service = Create<IDataBaseService, DataBaseService>();
+                var proxy = (DataBaseService)(object)service;
+                proxy.m_connection = connection;
+                proxy.m_anchors = create("VALDEZO.Data.Repositories.Anchors.LazyProperties", connection);
+                proxy.m_bolts = create("VALDEZO.Data.Repositories.Bolts.LazyBolts", connection);
+                return service;
+            }
+
+            protected override object Invoke(MethodInfo targetMethod, object[] args)
+            {
+                if (targetMethod.DeclaringType.IsInstanceOfType(m_connection))
+                    return targetMethod.Invoke(m_connection, args);
+                return targetMethod.Name == "get_AnchorProperties" ? m_anchors : targetMethod.Name == "get_Bolts" ? m_bolts : null;
+            }
+        }
+
+        private static object create(string typeName, params object[] args)
+        {
+            Assembly assembly = typeName.StartsWith("VALDEZO.Data") ? typeof(VarNameWrapper).Assembly : typeof(FactoryServiceFactory).Assembly;
+            return Activator.CreateInstance(assembly.GetType(typeName, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
         private static IApplicationService services(params object[] services) =>
             Stub.Of<IApplicationService>(("GetService", (Func<MethodInfo, object>)(m => services.FirstOrDefault(m.ReturnType.IsInstanceOfType))));
 
@@ -52,97 +97,151 @@ namespace VALDEZO.Tests.Calculation
 
         private static MeasurementProperty<Pointload> kN(double value) { var p = new MeasurementProperty<Pointload>("kN"); p[Pointload.kN] = value; return p; }
 
-        /// <summary>
-        /// Shipped rail row 28/15 of a design code (hef 79 mm) with its three anchors.
-        /// </summary>
-        private static IRail rail28_15(string profileName = "28/15", IRailValidationProof validation = null)
-        {
-            var railProof = Stub.Of<IRailProofEOTA>(("ValidationProof", validation));
-            var railProofEtad = Stub.Of<IRailProofETAD>(("ValidationProof", validation));
-            return Stub.Of<IRail>(
-                ("Profile", Stub.Of<IRailProfile>(("Name", profileName))),
-                ("Properties", Stub.Of<IRailProperties>(("hef", mm(79)), ("Material", ERailMaterial.fv), ("Bch", Linear.Create(28, Linear.mm)), ("Hch", Linear.Create(15, Linear.mm)))),
-                ("Proof", Stub.Of<IRailProof>(("getAs", (Func<MethodInfo, object>)(m => m.ReturnType == typeof(IRailProofETAD) ? railProofEtad : railProof)))),
-                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }));
-        }
-
         private static IAnchor anchorAt(double x, IAnchorProof proof = null) => Stub.Of<IAnchor>(("x", Linear.Create(x, Linear.mm)), ("Proof", proof));
 
-        private static readonly List<double> s_positions = new List<double> { 25, 150, 275 };
-        private static readonly List<double> s_loads = new List<double> { 4000, 8000, 4000 };
-
-        [Fact]
-        public void Eota_TensionProofOfMiddleAnchor()
+        /// <summary>
+        /// The sample position of a design code calculated by its core; returns the rail.
+        /// </summary>
+        private static IRail calculate(EDesignCode code, string profile, double vd = 2, double c11 = -1)
         {
-            // EOTA 28/15, C20/25 (fck,cyl 20, fck,cube 25), non-cracked, normal edge reinforcement,
-            // no edges (-1), NaEd = 4, 8, 4 kN, gammaM,c 1.5, static:
-            // alpha_ch = round((79/180)^0.15, 3) = round(0.883798, 3) = 0.884; k1 = round(12.7·0.884, 1) = 11.2
-            // N0Rk,c = 11.2·√20·79^1.5 = 11.2·4.472136·702.16736 = 35170.10 N
-            // s_cr,N = max(2·(2.8 - 1.3·79/180)·79, 3·79) = 352.2522 mm, c_cr,N = 176.1261 mm
-            // psi_ch,s,N = 1 / (1 + 2·(1 - 125/352.2522)^1.5·4/8) = 1 / 1.518181 = 0.658683
-            // psi_re,N = 0.5 + 79/200 = 0.895; NRk,c = 35170.10·0.658683·0.895 = 20733.52 N,
-            // NRd,c = 13822.35 N, Beta = 8000/13822.35 = 0.578773
-            // NRk,p = 10.6 kN (C12/15, non-cracked)·20/12 = 17666.67 N; NRd,p = /1.5 = 11777.78 N
-            // NRk,s,a = NRk,s,c = 9 kN (galvanized), gammaM,s = 1.8: NRd = 5000 N, Beta = 1.6
-            var core = new EotaTensionCore(services(Stub.Of<IValueService>(("GetKernel", Stub.Of<VALDEZO.Contracts.ValueKernels.IValueKernelEOTA>()))));
-            ITensionAnchorProofEOTA proof(IRail rail, ELoading loading = ELoading.Static) => core.Proof(rail, 1.5, ECrackedConcreteType.NonCracked, EEdgeReinforcementType.normal,
-                25, -1, -1, -1, -1, s_positions, s_loads, 1, 300, 20, loading, EPerformanceCategory.C1, EIntendedUse.ETA);
+            var connection = (DataBaseReader)create("VALDEZO.Data.DataBaseConnection", Path.Combine(AppContext.BaseDirectory, "VALDEZO.DB.mdb"),
+                DataBaseTypes.ACCESS, DataBaseSecurityLevel.TRUST, new UserInfo("Admin", string.Empty), (Func<bool>)(() => false));
+            (connection.KeepOpen, connection.ThrowException) = (true, true);
+            IDataBaseService db = DataBaseService.Of((IDataBaseConnection)connection);
 
-            var result = proof(rail28_15());
-            Assert.Equal((0.884, 11.2), (result.Alfa_ch, result.k1));
-            Assert.Equal(35170.10, result.N0Rk_c[Pointload.N], 2);
-            Assert.Equal(352.2522, result.S_cr_N[Linear.mm], 4);
-            Assert.Equal(176.1261, result.C_cr_N[Linear.mm], 4);
-            Assert.Equal(0.658683, result.Psi_ch_sN, 6);
-            Assert.Equal((1.0, 1.0, 0.895), (result.Psi_ch_eN, result.Psi_ch_cN, result.Psi_reN));
-            Assert.Equal(20733.52, result.NRk_c[Pointload.N], 2);
-            Assert.Equal(0.578773, result.Beta_N_c, 6);
-            Assert.Equal(11777.78, result.NRd_p[Pointload.N], 2);
-            Assert.Equal((5000.0, 5000.0, 1.6), (Math.Round(result.NRd_sa[Pointload.N], 9), Math.Round(result.NRd_sc[Pointload.N], 9), Math.Round(result.Beta_N_sa, 9)));
-            Assert.Null(result.Nsp);
-            Assert.Null(result.Ncb);
+            var pointloads = (INotifyPropertyChangedList<IDesignLoad>)create("VALDEZO.Project.NotifyPropertyChangedList`1[[VALDEZO.Contracts.IDesignLoad, VALDEZO.Contracts]]");
+            foreach (var (nd, v) in new[] { (6.0, vd), (4.0, 0.0) })
+            {
+                var load = (IDesignLoad)create("VALDEZO.Project.DesignLoad");
+                load.s[Linear.mm] = 100;
+                (load.Nd[Pointload.kN], load.Vd[Pointload.kN]) = (nd, v);
+                pointloads.Add(load);
+            }
+            var factory = (IFactoryService)new FactoryServiceFactory().CreateService();
+            IDesignCode designCode = factory.DesignCodeFactory.createDesignCodes(db).Single(d => d.ID == code);
+            var rail = Fake.Of<IPositionRail>(new Dictionary<string, object> { { "Profil", profile }, { "Material", ERailMaterial.fv }, { "IsStandardLength", true } });
+            rail.Length[Linear.mm] = 300;
+            var geometry = Fake.Of<IGeometry>(new Dictionary<string, object> { { "EdgeC11", c11 >= 0 } });
+            (geometry.ComponentThickness[Linear.mm], geometry.c11[Linear.mm]) = (200, c11);
+            var position = Fake.Of<IPosition>(new Dictionary<string, object>
+            {
+                { "Common", Fake.Of<ICommon>(new Dictionary<string, object> { { "DesignCode", code } }) },
+                { "Rail", rail }, { "Geometry", geometry },
+                { "Material", Fake.Of<IMaterial>(new Dictionary<string, object> { { "Concrete", designCode.DefaultConcrete } }) },
+                { "Loads", Fake.Of<ILoads>(new Dictionary<string, object> { { "LoadType", ELoadType.design }, { "LoadInputType", ELoadInputType.Complex }, { "Pointloads", pointloads },
+                    { "LoadCorridor", Fake.Of<ILoadCorridor>(new Dictionary<string, object> { { "LoadCorridorType", ELoadCorridorType.PrecisePositioning } }) } }) },
+            });
 
-            // A profile outside the tables and dynamic loading of a non-PS profile have no steel
-            // resistance: the utilisation is infinite.
-            Assert.Equal(double.PositiveInfinity, proof(rail28_15("99/99")).Beta_N_sa);
-            Assert.Equal(0, proof(rail28_15(), ELoading.Accidential).NRk_sa[Pointload.N]);
+            var values = (IValueService)new VALDEZO.Services.ValueServiceFactory().CreateService();
+            var app = Fake.Of<IApplicationService>(new Dictionary<string, object>
+            {
+                { "IViewController", Fake.Of<IViewController>(new Dictionary<string, object> { { "Model", position } }) },
+                { "IDataBaseService", db }, { "IFactoryService", factory }, { "IValueService", values }, { "ICalculationService", Fake.Of<ICalculationService>() },
+                { "IDesignCodeService", Fake.Of<IDesignCodeService>(new Dictionary<string, object> { { "Item" + code, designCode } }) },
+                { "IMeasurementService", Fake.Of<IMeasurementService>(new Dictionary<string, object> { { "MainLinearUnit", Linear.mm }, { "MainPointloadUnit", Pointload.kN } }) },
+                { "IPlusService", null }, { "ICSVReportingService", null }, { "IBoltProvider", null }, { "IValidationService", null },
+            });
+            factory.OnApplicationServiceLoadFinished(app);
+            values.OnApplicationServiceLoadFinished(app);
+
+            // The rail of the shipped row, as RailFactory.createRail builds it.
+            DataRow row = db.readDataTable(db.getFullRailQuery(code, profile, 300, ERailMaterial.fv), "FullRail").Rows[0];
+            object fromRow(string method) => factory.RailFactory.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(DataRow) }, null)
+                                                    .Invoke(factory.RailFactory, new object[] { row });
+            var channel = (IRail)create("VALDEZO.Project.Rail", new DefaultRailNameProvider((string)row["Name"]), fromRow("createRailProfile"), ERailType.VALDEZO);
+            channel.Properties = (IRailProperties)fromRow("getRailProperties");
+            channel.GetType().GetProperty("Anchors").SetValue(channel, new LazyAnchorCollection(new LazyAnchorCollection.AnchorCollectionParameter
+            {
+                count = (int)row["RailProfileNa"], length = 300, startDistance = (double)row["RailProfileX"], propertyId = (int)row["AnchorProfileId"],
+                propertyResolver = (IDataElementFilter<IAnchorProperties>)db.AnchorProperties, smin = (double)row["AnchorProfileSmin"], smax = (double)row["AnchorProfileSmax"],
+            }));
+            channel.Proof = (IRailProof)(code == EDesignCode.DiBt ? create("VALDEZO.Project.RailProofDIBt") : code == EDesignCode.ICC ? create("VALDEZO.Project.RailProofICC", channel)
+                : create(code == EDesignCode.ETAD ? "VALDEZO.Project.RailProofETAD" : "VALDEZO.Project.RailProofEOTA", channel.Anchors));
+
+            var core = (ICalculationCore)(code == EDesignCode.ETAD ? new CalculationETAD(app, 0) : code == EDesignCode.DiBt ? new CalculationDIBt(app, 0)
+                : code == EDesignCode.EOTA ? CalculationEOTAFactory.CreateCalculationEOTA(app, 0) : code == EDesignCode.EOTAAUS ? CalculationEOTAFactory.CreateCalculationEOTAAUS(app, 0)
+                : CalculationICCFactory.CreateCalculationICC(app, 0));
+            core.CalculationModel = new CalculationModel { Rails = new List<IRail> { channel } };
+            core.CalculationModel.Pointloads.AddRange(pointloads);
+            (pointloads[0].x[Linear.mm], pointloads[1].x[Linear.mm]) = (100, 200);
+            void stage(string name, params object[] args)
+            {
+                var types = new List<Type>();
+                for (Type type = core.GetType(); type != null; type = type.BaseType)
+                    types.Add(type);
+                types.ForEach(type => type.GetField("position", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)?.SetValue(core, position));
+                types.Select(type => type.GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Select(_ => typeof(IRail)).ToArray(), null))
+                     .First(method => method != null).Invoke(core, args);
+            }
+            // DIBt takes its rails from the factory in Init; its loads are set up in InitLoads.
+            stage(code == EDesignCode.DiBt ? "InitLoads" : "Init");
+            stage("RailProof", channel);
+            return channel;
         }
 
         [Fact]
         public void EtaD_TensionProofOfMiddleAnchor()
         {
-            // ETA-D 28/15, C20/25 (fck,cube 25), same anchors and loads:
-            // alpha_ch = round((79/180)^0.15, 2) = 0.88; N0Rk,c = 0.88·8.5·√25·79^1.5 = 26261.06 N
-            // alpha_s,N = 1/1.518181 = 0.658683 (s_cr,N 352.2522 mm), alpha_e,N = alpha_c,N = 1,
-            // psi_re,N = 0.895; NRk,s,c = 9 kN, gammaM,s,c 1.8: NRd = 5000 N, Beta = 1.6;
-            // NRk,p(C12/15) = 7600 N.
-            // psi_ucr,N: 1.4 for non-cracked concrete only (as EN 1992-4 and the EOTA sibling give it).
-            var core = new EtadTensionCore(services(Stub.Of<IValueService>()));
-            ITensionAnchorProofETAD proof(IRail rail) => core.Proof(rail, 1.5, ECrackedConcreteType.Cracked, EEdgeReinforcementType.normal,
-                25, -1, -1, -1, -1, s_positions, s_loads, 1);
+            // Anchor loads by the influence triangle (li = 220.2 mm): 2917, 4720, 2363 N.
+            // N0Rk,c = 0.88·8.5·√25·79^1.5 = 26261.06 N; alpha_s,N = 1/(1 + (1 - 125/352.25)^1.5
+            // ·(2917 + 2363)/4720) = 0.633; NRk,c = 26261·0.633·0.895 (psi_re,N) = 14879 N,
+            // NRd,c = /1.5 = 9919.09 N, beta_N,c = 4720/9919 = 0.476.
+            var proof = ((IAnchorProofETAD)calculate(EDesignCode.ETAD, "28/15").Anchors[1].Proof).MaxProofs.N_c;
+            Assert.Equal(26261.06, proof.N0Rk_c[Pointload.N], 2);
+            Assert.Equal(9919.09, proof.NRd_c[Pointload.N], 2);
+            Assert.Equal(0.476, proof.Beta_N_c, 3);
+        }
 
-            var result = proof(rail28_15());
-            Assert.Equal(0.88, result.Alfa_ch);
-            Assert.Equal(26261.06, result.N0Rk_c[Pointload.N], 2);
-            Assert.Equal(0.658683, result.Alfa_sN, 6);
-            Assert.Equal(352.2522, result.S_cr_N[Linear.mm], 4);
-            Assert.Equal((1.0, 1.0, 0.895), (result.Alfa_eN, result.Alfa_cN, result.Psi_reN));
-            Assert.Equal(7600, result.NRk_pC12_15[Pointload.N]);
-            Assert.Equal((1.0, 1.4), (core.Psi_ucr_N(ECrackedConcreteType.Cracked), core.Psi_ucr_N(ECrackedConcreteType.NonCracked)));
-            Assert.Equal((5000.0, 1.6), (Math.Round(result.NRd_sc[Pointload.N], 9), Math.Round(result.Beta_N_sc, 9)));
+        [Fact]
+        public void Eota_TensionProofOfMiddleAnchor()
+        {
+            // Cracked: k1 = round(8.9·0.884, 1) = 7.9; N0Rk,c = 7.9·√20·79^1.5 = 24807.48 N;
+            // NRk,c = 24807·0.633 (psi_ch,s,N)·0.895 = 14055.09 N; beta_N,c = 4720/(14055/1.5) = 0.504.
+            var proof = ((IAnchorProofEOTA)calculate(EDesignCode.EOTA, "28/15").Anchors[1].Proof).MaxProofs.N_c;
+            Assert.Equal(24807.48, proof.N0Rk_c[Pointload.N], 2);
+            Assert.Equal(14055.09, proof.NRk_c[Pointload.N], 2);
+            Assert.Equal(0.504, proof.Beta_N_c, 3);
+        }
 
-            // Validation without message 4 (anchor checked in this concrete): no concrete resistance.
-            var otherMessage = Stub.Of<IValidationMessage>(("ID", 3));
-            var validation = Stub.Of<IRailValidationProof>(("MessageList", new List<IValidationMessage> { otherMessage }));
-            Assert.Equal((0.0, 0.0), (proof(rail28_15(validation: validation)).NRk_c[Pointload.N], proof(rail28_15(validation: validation)).NRk_cp[Pointload.N]));
-            // A profile outside the table has no steel resistance.
-            Assert.Equal(double.PositiveInfinity, proof(rail28_15("99/99")).Beta_N_sc);
+        [Fact]
+        public void EotaAus_TensionProofOfMiddleAnchor()
+        {
+            // f'c = 25: N0Rk,c = 7.9·√25·79^1.5 = 27735.61 N; NRk,c = 15714.07 N; beta_N,c = 0.451.
+            var proof = ((IAnchorProofEOTA)calculate(EDesignCode.EOTAAUS, "28/15").Anchors[1].Proof).MaxProofs.N_c;
+            Assert.Equal(27735.61, proof.N0Rk_c[Pointload.N], 2);
+            Assert.Equal(15714.07, proof.NRk_c[Pointload.N], 2);
+            Assert.Equal(0.451, proof.Beta_N_c, 3);
+        }
+
+        [Fact]
+        public void Icc_ConcreteBreakoutOfMiddleAnchor()
+        {
+            // The tension loads only: with shear as well, the ICC steel interaction reads
+            // ProgramProperties. f'c = 2500 psi = 17.24 MPa; Nb = 10·0.88·√17.24·79^1.5 = 25654.32 N;
+            // psi_s,N = 0.633: Ncb = 16240.09 N; phi 0.7: 11368.06 N; beta = 4720/11368 = 0.415.
+            var proof = ((IAnchorProofICC)calculate(EDesignCode.ICC, "28/15", vd: 0).Anchors[1].Proof).MaxProofs.N_cb.Ncb;
+            Assert.Equal(16240.09, proof.Ncb[Pointload.N], 2);
+            Assert.Equal(0.415, proof.Beta, 3);
+        }
+
+        [Fact]
+        public void DIBt_DesignLoadPairOnTableProfile()
+        {
+            // Design loads are taken as entered. The loads 100 mm apart form a pair on 29/20:
+            // FRd = round(11.2/(1 + (200 - 100)/200), 1) = 7.5 kN; FEd = √(6² + 2²) = 6.3246 kN;
+            // beta = 0.843. An edge c11 = 50 mm lies below the table's 100 mm + 30 % (plain concrete).
+            var proof = (IRailProofDIBt)calculate(EDesignCode.DiBt, "29/20", c11: 50).Proof;
+            var pair = Assert.IsAssignableFrom<IRailProofPointDIBtLoadPair>(Assert.Single(proof.ProofPoints));
+            Assert.Equal(7.5, pair.FRd[Pointload.kN], 9);
+            Assert.Equal(6.3246, pair.FEdmax[Pointload.kN], 4);
+            Assert.Equal(0.843, pair.BetaFRd, 3);
+            Assert.Equal("The value ar1 is too small: ar1 = 50 mm < 130 mm.", Assert.Single(proof.ValidationProof.MessageList).Message);
         }
 
         [Fact]
         public void EotaAus_SupplementaryReinforcementOfMiddleAnchor()
         {
-            // EOTA-AUS 28/15 (bch 28, hch 15, hef 79), concrete N25 (fc 25), FOS fixture tfix 10,
+            // EOTA-AUS 28/15 (bch 28, hch 15, hef 79), concrete 25 (f'c 25 MPa), FOS fixture tfix 10,
             // bars ds 10 fsy 500, cover 30, c11 150, member 200; one load Vd 10 kN (VaEd 5 kN);
             // standard layout 2 bars at 100. Middle anchor: ls = (275 - 25)/2 = 125.
             // as = 0.5·10 + max(15, 30) + 5 = 40; cs = 35; cs2 = min(200 - 35, 2·79, 2·150) = 158;
@@ -192,8 +291,8 @@ namespace VALDEZO.Tests.Calculation
         [Fact]
         public void DIBt_BoltProofAndGoverningLoadCase()
         {
-            // Shipped DIBt bolt HS 38/17 M16x60 (class 4.6, no FV/GV in its name): its profile 38/17 lies
-            // outside the DIBt tables (29/20, 38/23, 41/22, 53/34, 64/44), so FRd = MRd = 0.
+            // A bolt M16 (class 4.6, no FV/GV in its name) of profile 38/17, outside the DIBt tables
+            // (29/20, 38/23, 41/22, 53/34, 64/44), has FRd = MRd = 0.
             // In table profile 38/23 the same bolt has FRd 33 kN, MRd 116.6 Nm; M12 there has none (0).
             // Load Nd 10, Nxd 0, Vd 5 kN: FEd = √125 = 11.1803 kN, Beta_FRd = 11.1803/33 = 0.338798,
             // angle to Nxd 90°; no stand-off: NRd = 33, Beta_NEd = 10/33 = 0.303030, Beta = 0.338798.

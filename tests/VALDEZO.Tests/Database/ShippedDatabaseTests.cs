@@ -88,11 +88,23 @@ namespace VALDEZO.Tests.Database
 
             // The bolts of the rail's profile: ETA-D bolts carry their resistances, EOTA's only class and material.
             var bolts = create<IBoltFilter>("VALDEZO.Data.Repositories.Bolts.LazyBolts", connection);
-            var bolt = Assert.Single(bolts.Filter(EDesignCode.ETAD, "28/15", EBoltStrengthClass.BSC4_6), b => b.Name == "HS 28/15 M10x30");
+            var bolt = Assert.Single(bolts.Filter(EDesignCode.ETAD, "28/15", EBoltStrengthClass.BSC4_6), b => b.Name == "HS 28/15 M10 x 30");
             Assert.Equal(10, Assert.IsType<Geometry1>(bolt.Geometry).Diameter[Linear.mm], 9);
             var values = Assert.IsType<BoltValuesEta>(bolt.Values);
             Assert.Equal((EBoltMaterial.GV, 23.2, 11.6, 2.0), (values.Material, Math.Round(values.NRkss[Pointload.kN], 9), Math.Round(values.VRkss[Pointload.kN], 9), values.GammaNMss));
             Assert.All(bolts.Filter(EDesignCode.EOTA, "28/15"), b => Assert.IsType<BoltValues>(b.Values));
+        }
+
+        [Fact]
+        public void BoltsOfAProfile_KeepEveryDiameter()
+        {
+            // 008's bolt factory cuts the length from a name at " x" ("HS 38/17 M16 x 60" gives
+            // "HS 38/17 M16"), then adds coating and class; bolts of the same name count once.
+            var factory = (IBoltFactory)Activator.CreateInstance(typeof(VALDEZO.Project.FactoryServiceFactory).Assembly.GetType("VALDEZO.Project.BoltFactory", true),
+                                                                 Services.Fake.Of<IApplicationService>());
+            var rail = Services.Fake.Of<IRail>(new Dictionary<string, object> { { "Profile", Services.Fake.Of<IRailProfile>(new Dictionary<string, object> { { "Name", "38/17" } }) } });
+            Assert.Equal(new[] { "HS 38/17 M12 FV/GV-S 4.6", "HS 38/17 M12 FV/GV-S 8.8", "HS 38/17 M16 FV/GV-S 4.6", "HS 38/17 M16 FV/GV-S 8.8" },
+                         factory.createBolts(openConnection(), EDesignCode.EOTA, rail, EBoltMaterial.GV, null).Select(bolt => bolt.Name));
         }
 
         [Fact]
