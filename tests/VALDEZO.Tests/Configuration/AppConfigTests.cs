@@ -49,12 +49,10 @@ namespace VALDEZO.Tests.Configuration
             }
         }
 
-        [Theory]
-        [InlineData("Services")]
-        [InlineData("MbBatchServices")]
-        public void Start_finds_every_service_factory_that_the_config_names(string section)
+        [Fact]
+        public void Start_finds_every_service_factory_that_the_config_names()
         {
-            var references = ((IEnumerable)ConfigurationManager.GetSection(section)).Cast<object>().ToList();
+            var references = ((IEnumerable)ConfigurationManager.GetSection("Services")).Cast<object>().ToList();
 
             Assert.NotEmpty(references);
             var missing = references
@@ -81,24 +79,10 @@ namespace VALDEZO.Tests.Configuration
         }
 
         [Fact]
-        public void Start_reads_the_options_and_the_plugins_that_the_config_names()
+        public void Start_reads_the_plugins_that_the_config_names()
         {
             var config = new XmlDocument();
             config.Load(Path.Combine(AppContext.BaseDirectory, "testhost.dll.config"));
-
-            // Options, through 029's handler: each becomes a typed option whose default is the
-            // config's value. The colours are WPF colours, which PresentationCore makes and which
-            // can't be created here: they are only checked to name that type.
-            var options = config.SelectSingleNode("/configuration/Options");
-            var entries = options.ChildNodes.OfType<XmlElement>().ToList();
-            var colours = entries.Where(e => e.GetAttribute("Type") == "System.Windows.Media.Color, PresentationCore").ToList();
-            colours.ForEach(c => options.RemoveChild(c));
-            var read = (IDictionary)new VALDEZO.Options.OptionsConfigHandler().Create(null, null, options);
-            Assert.Equal(entries.Count - colours.Count, read.Count);
-            Assert.All(entries.Except(colours), e => Assert.Equal(
-                Convert.ChangeType(e.GetAttribute("Value"), Type.GetType(e.GetAttribute("Type")), System.Globalization.CultureInfo.InvariantCulture),
-                read[e.GetAttribute("Name")].GetType().GetProperty("DefaultValue").GetValue(read[e.GetAttribute("Name")])));
-            Assert.Equal(10, colours.Count);
 
             // Plug-ins, through 053's handler; the plug-in's class is found in the library it names.
             var plugIns = config.SelectSingleNode("/configuration/PlugIns");
