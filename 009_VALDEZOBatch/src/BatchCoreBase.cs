@@ -141,8 +141,8 @@ namespace VALDEZO.Batch
         #region Methodes
 
         /// <summary>
-        /// Resets state for a new run and marks the core as busy. IsBusy goes back to false only in
-        /// the completion handler.
+        /// Resets state for a new run, empties the project and marks the core as busy. IsBusy goes
+        /// back to false only in the completion handler.
         /// </summary>
         protected virtual void Clear()
         {
@@ -152,6 +152,9 @@ namespace VALDEZO.Batch
             this.isCancled = false;
             this.IsBusy = true;
             this.replacementDictionary.Clear();
+            // Each job runs on an empty project, so a CSV job calculates and writes only its own
+            // positions.
+            this.DataElementService.Root.Clear();
             // Listeners get this pseudo property name as the signal that the log list was emptied.
             this.firePropertyChangedEvent( "Logs.Clear" );
         }

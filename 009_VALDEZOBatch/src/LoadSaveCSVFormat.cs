@@ -197,6 +197,10 @@ namespace VALDEZO.Batch
 
 			position.Loads.LoadType = ParseEnum<ELoadType>(mParam[29]);
 
+			// A new position holds a default load; s counts from the load before, so the row's
+			// loads replace it, as the valdeVik exchange clears the loads before filling them.
+			position.Loads.Pointloads.Clear();
+
 			// Punktlasten
 			int  Position1;
 			int  anzPointloads;

@@ -107,7 +107,13 @@ namespace VALDEZO.Batch
 					}
 
 					ApplicationServices.getService<IViewController>().Enabled = true;
+
+					// The next job starts only after this one completed; meanwhile the dispatcher
+					// runs, so the core's messages and its completion reach this thread.
+					var frame = new System.Windows.Threading.DispatcherFrame();
+					batchCore.Completed += (sender, e) => frame.Continue = false;
 					batchCore.Start();
+					System.Windows.Threading.Dispatcher.PushFrame(frame);
 
 					foreach (var log in batchCore.Logs)
 					{

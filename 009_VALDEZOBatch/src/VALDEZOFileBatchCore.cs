@@ -96,9 +96,23 @@ namespace VALDEZO.Batch
                     this.AddLog( LogItemType.Info, $"{this.currentCalculationCount}. Berechnung" );
                     this.Position = element as IPosition;
                     this.calculationService.Start();
+
+                    // The rail, bolts and status are written as PositionApplyCommand.RefreshResults
+                    // writes them, on a copy: a change of the view controller's model clears the
+                    // calculation service.
+                    IPosition calculated = this.Position.Clone();
+                    calculated.Results.Rail = this.calculationService.SelectedRail != null ? this.calculationService.SelectedRail.Name : string.Empty;
+                    calculated.Results.Bolts = this.calculationService.SelectedBolt != null ? this.calculationService.SelectedBolt.Name : string.Empty;
+                    if ( this.calculationService.SelectedRail == null && this.calculationService.SelectedBolt == null )
+                        calculated.Status = EPositionStatus.None;
+                    else if ( this.calculationService.IsSuccessful )
+                        calculated.Status = EPositionStatus.OK;
+                    else
+                        calculated.Status = EPositionStatus.NotErrorFree;
+
                     // Only the pair is recorded here. Replacing inside the tree while it is being
                     // enumerated would break the foreach.
-                    this.replacementDictionary.Add( (StructurePosition)element, (StructurePosition)this.Position );
+                    this.replacementDictionary.Add( (StructurePosition)element, (StructurePosition)calculated );
                 }
             }
             catch ( Exception ex )

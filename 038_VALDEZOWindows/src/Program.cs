@@ -139,12 +139,12 @@ namespace VALDEZO.Windows
             }
 
             // Initialize AEC Service Component
-            if (ProgramProperties.ProgramMode == EProgramMode.CENPlus)
+            if (ProgramProperties.ProgramMode == EProgramMode.CENPlus || ProgramProperties.ProgramMode == EProgramMode.MB)
             {
                 // Initialize AEC
                 ImbAECService aecService = ApplicationServices.getService<ImbAECService>();
-                // In CENPlus mode the service receives the command-line arguments and supplies the
-                // culture.
+                // In CENPlus and MB mode the service receives the command-line arguments (the
+                // exchange file that the main window loads and saves) and supplies the culture.
                 aecService.Init(args);
 
                 // Change culture
