@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
 using VALDEZO.Windows.Commands;
 using Xunit;
+using Fake = VALDEZO.Tests.Services.Fake;
 
 namespace VALDEZO.Tests.Commands
 {
@@ -14,28 +14,11 @@ namespace VALDEZO.Tests.Commands
     /// </summary>
     public class CustomRailLengthTests
     {
-        /// <summary>A position's parts that the command reads; a Position itself needs WPF here.</summary>
-        public class Parts : DispatchProxy
-        {
-            public Dictionary<string, object> Values;
-
-            protected override object Invoke(MethodInfo method, object[] args)
-            {
-                return Values[method.Name.Substring("get_".Length)];
-            }
-
-            public static T Of<T>(Dictionary<string, object> values)
-            {
-                T parts = DispatchProxy.Create<T, Parts>();
-                ((Parts)(object)parts).Values = values;
-                return parts;
-            }
-        }
-
+        /// <summary>The position's parts that the command reads; a Position itself needs WPF here.</summary>
         private static IPosition Position(EDesignCode designCode, IPositionRail rail)
         {
-            var common = Parts.Of<ICommon>(new Dictionary<string, object> { { "DesignCode", designCode } });
-            return Parts.Of<IPosition>(new Dictionary<string, object> { { "Common", common }, { "Rail", rail } });
+            var common = Fake.Of<ICommon>(new Dictionary<string, object> { { "DesignCode", designCode } });
+            return Fake.Of<IPosition>(new Dictionary<string, object> { { "Common", common }, { "Rail", rail } });
         }
 
         [Theory]
