@@ -151,6 +151,10 @@ namespace VALDEZO.Windows
                 CommandProvider.cmdCultureChange.Execute(aecService.Culture);
             }
             
+            // The services load before the main window: its input area reads the commands of
+            // CommandProvider, whose constructors look the services up.
+            ApplicationServices.getService<IApplicationService>();
+
             // Create main window
             mainWindow = new MainWindow();
 

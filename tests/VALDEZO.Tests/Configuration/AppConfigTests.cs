@@ -63,6 +63,24 @@ namespace VALDEZO.Tests.Configuration
         }
 
         [Fact]
+        public void Start_loads_the_services_in_an_order_whose_load_steps_find_what_they_ask_for()
+        {
+            // ApplicationServices runs the load steps in list order, and one that throws skips the
+            // rest: the rail provider's step builds its rails, which ask the bolt provider's filter
+            // (RailFactory.createRail), set up in the bolt provider's own step. The headless
+            // calculation run (MbBatchServices) prints, and printing asks the 3D service for its
+            // image provider, whose step reads the focus service.
+            foreach (string section in new[] { "Services", "MbBatchServices" })
+            {
+                var types = ((IEnumerable)ConfigurationManager.GetSection(section)).Cast<object>().Select(r => Read(r, "KeyTypename")).ToList();
+                Assert.True(types.IndexOf("VALDEZO.Contracts.IBoltProvider") < types.IndexOf("VALDEZO.Contracts.IRailProvider"), section);
+                Assert.True(types.IndexOf("VALDEZO.Contracts.IBoltSelection") < types.IndexOf("VALDEZO.Contracts.IRailProvider"), section);
+                Assert.Contains("VALDEZO.Contracts.IGraphic3DService", types);
+                Assert.Contains("VALDEZO.Contracts.IFocusService", types);
+            }
+        }
+
+        [Fact]
         public void Start_finds_every_control_and_program_that_the_config_names()
         {
             var controls = ((IEnumerable)ConfigurationManager.GetSection("Controls")).Cast<object>().ToList();
