@@ -296,8 +296,8 @@ FROM BoltProfiles bp,
 WHERE g.RailProfile = bp.RailProfile;
 
 INSERT INTO DWGBlocks VALUES
-('VALDEZO 28-15 mm.dwg', 'RAIL_28_15', 'ANCHOR_CONNECTION_28_15', 'ANCHOR_B6', 1, 150, 9.0),
-('VALDEZO 38-17 mm.dwg', 'RAIL_38_17', 'ANCHOR_CONNECTION_38_17', 'ANCHOR_I', 1, 150, 11.0);
+('VALDEZO-CE_28_15-FV-100-KF.dwg', 'RAIL_28_15', 'ANCHOR_CONNECTION_28_15', 'ANCHOR_B6', 1, 150, 9.0),
+('VALDEZO-CE_38_17-FV-100-KF.dwg', 'RAIL_38_17', 'ANCHOR_CONNECTION_38_17', 'ANCHOR_I', 1, 150, 11.0);
 
 -- Fatigue resistances (kN) under 2·10⁶ cycles for ETA-D and EOTA.
 INSERT INTO FatigueLoading

@@ -38,7 +38,7 @@ namespace VALDEZO.ViewModel
                 ELoadCorridorType type = Position.Loads.LoadCorridor.LoadCorridorType;
                 // A linear corridor shows "0" for both values, and a "Load" corridor shows "..."
                 // for the maximum shift. Only other corridor types read the stored values.
-                if (type == ELoadCorridorType.DefinedAdjustment)
+                if (type == ELoadCorridorType.PrecisePositioning)
                 {
                     return "0";
                 }
@@ -56,7 +56,7 @@ namespace VALDEZO.ViewModel
             get
             {
                 ELoadCorridorType type = Position.Loads.LoadCorridor.LoadCorridorType;
-                if (type == ELoadCorridorType.DefinedAdjustment)
+                if (type == ELoadCorridorType.PrecisePositioning)
                 {
                     return "0";
                 }

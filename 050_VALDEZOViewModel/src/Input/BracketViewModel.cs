@@ -97,6 +97,7 @@ namespace VALDEZO.ViewModel.Input
       // The seismic option and the Icc loads header belong to the Icc design code.
       m_bindings.AddOneWay(() => PositionProvider.Model.Common.DesignCode, () => Loads.Header, c => GetLoadsHeader(), LoadResource.LoadsHeader);
       m_bindings.AddOneWay(() => PositionProvider.Model.Common.DesignCode, () => Seismic.IsVisible, c => c == EDesignCode.ICC, false);
+      m_bindings.AddOneWay(() => PositionProvider.Model.Common.DesignCode, () => Loads.Content.DisableFx, c => c == EDesignCode.ETAD || c == EDesignCode.ICC || c == EDesignCode.EOTAAUS, false);
       m_bindings.AddTwoWay(() => PositionProvider.Model.DesignCodeOptions.Icc.IsSeismicDesign, () => Seismic.IsSeismic);
       m_bindings.AddOneWay(() => PositionProvider.Model, () => StandOffFixing.Position);
 

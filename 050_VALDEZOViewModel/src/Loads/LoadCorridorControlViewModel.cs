@@ -74,7 +74,7 @@ namespace VALDEZO.ViewModel.Loads
         /// Only the with_Shift type lets the user edit the maximum shift; the other types show a
         /// fixed value.
         /// </summary>
-        public bool MaxShift_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.PrecisePositioning; } }
+        public bool MaxShift_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.DefinedAdjustment; } }
 
         public string MaxShift_Description { get { return Resources.LoadResource.MaxShift; } }
 
@@ -98,9 +98,9 @@ namespace VALDEZO.ViewModel.Loads
                 switch (this.Position.Loads.LoadCorridor.LoadCorridorType)
                 {
                     // A load bridge has no shift, so 0 is shown whatever value is stored.
-                    case ELoadCorridorType.DefinedAdjustment:
-                        return "0";
                     case ELoadCorridorType.PrecisePositioning:
+                        return "0";
+                    case ELoadCorridorType.DefinedAdjustment:
                         return this.Position.Loads.LoadCorridor.maxLoadMovement[this.MeasurementService.MainLinearUnit].ToString(this.getFormat(this.Position.Loads.LoadCorridor.maxLoadMovement));
                     // For this type the shift covers the whole rail length, so a text label
                     // replaces the number.
@@ -129,7 +129,7 @@ namespace VALDEZO.ViewModel.Loads
             {
                 switch (this.Position.Loads.LoadCorridor.LoadCorridorType)
                 {
-                    case ELoadCorridorType.DefinedAdjustment:
+                    case ELoadCorridorType.PrecisePositioning:
                         return "0";
 
                     case ELoadCorridorType.FullVariability:
@@ -156,7 +156,7 @@ namespace VALDEZO.ViewModel.Loads
 
         public bool ShiftInterval_Visibility { get { return true; } }
 
-        public bool ShiftInterval_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.PrecisePositioning; } }
+        public bool ShiftInterval_IsEnabled { get { return this.Position.Loads.LoadCorridor.LoadCorridorType == ELoadCorridorType.DefinedAdjustment; } }
 
         /// <summary>
         /// A change of corridor type or of the whole model can alter enablement and displayed
@@ -244,7 +244,7 @@ namespace VALDEZO.ViewModel.Loads
         {
             // Load bridge is not offered in the list, although the getters above still handle it
             // when the model already holds that type.
-            return new ObservableCollection<ELoadCorridorType>() { ELoadCorridorType.PrecisePositioning,ELoadCorridorType.FullVariability };
+            return new ObservableCollection<ELoadCorridorType>() { ELoadCorridorType.DefinedAdjustment,ELoadCorridorType.FullVariability };
         }
     }
 }
