@@ -112,7 +112,7 @@ namespace VALDEZO.Validation.Resources {
         }
         
         /// <summary>
-        ///   Sucht eine lokalisierte Zeichenfolge, die The value of the following brackets is too large ({0}) ähnelt.
+        ///   Sucht eine lokalisierte Zeichenfolge, die The value of the following bracket is too large ähnelt.
         /// </summary>
         internal static string ValueOfTheFollowingBracketsIsTooLarge {
             get {
