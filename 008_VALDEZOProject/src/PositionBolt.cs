@@ -208,14 +208,14 @@ namespace VALDEZO.Project
 
             if (nodeBolt != null)
             {
-                // Length is written but never read back, so it keeps its current value after
-                // loading.
                 this.m_diameter[Linear.mm] = XML.GetAttributes(nodeBolt.SelectSingleNode("Diameter"), "value", 0.0d);
+
+                this.m_length[Linear.mm] = XML.GetAttributes(nodeBolt.SelectSingleNode("Length"), "value", this.m_length[Linear.mm]);
 
                 IsClampingLength = XML.GetAttributes(nodeBolt.SelectSingleNode("IsClampingLength"), "value", false);
 
-                // A missing ClampingLength node keeps the current value, while a missing Diameter
-                // or LeverArm becomes 0.
+                // A missing Length or ClampingLength node keeps the current value, while a missing
+                // Diameter or LeverArm becomes 0.
                 this.ClampingLength[Linear.mm] = XML.GetAttributes(nodeBolt.SelectSingleNode("ClampingLength"), "value", this.ClampingLength[Linear.mm]);
 
                 // The strength class and the material are set on their fields directly, so no

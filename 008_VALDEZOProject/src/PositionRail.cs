@@ -278,12 +278,14 @@ namespace VALDEZO.Project
 			m_angle[Degree.DEG] = XML.GetAttributes(xmlNode.SelectSingleNode("Angle"), "value", 0d);
 
 			m_length[Linear.mm] = XML.GetAttributes(xmlNode.SelectSingleNode("Length"), "value", 0d);
-			// These flags keep their current value when the element is missing.
+			// These keep their current value when the element is missing.
 			IsStandardLength = XML.GetAttributes(xmlNode.SelectSingleNode("IsStandardLength"), "value", IsStandardLength);
+			IsManualhNom = XML.GetAttributes(xmlNode.SelectSingleNode("IsManualhNom"), "value", IsManualhNom);
+			ManualhNom[Linear.mm] = XML.GetAttributes(xmlNode.SelectSingleNode("ManualhNom"), "value", ManualhNom[Linear.mm]);
 			// Assigned to the fields directly, so no change notification is raised for these
-			// values.
+			// values; only the profile goes through its setter, which also sets IsCustomRail.
 			m_material = XML.ParseEnum(xmlNode.SelectSingleNode("Material"), "value", ERailMaterial.fv);
-			m_profil = XML.GetAttributes(xmlNode.SelectSingleNode("Profil"), "value", string.Empty);
+			Profil = XML.GetAttributes(xmlNode.SelectSingleNode("Profil"), "value", string.Empty);
 			m_railProfileType = XML.ParseEnum(xmlNode.SelectSingleNode("RailProfileType"), "value", ERailProfileType.Smooth);
 			m_railType = XML.ParseEnum(xmlNode.SelectSingleNode("RailType"), "value", ERailType.VALDEZO);
 			m_rolledType = XML.ParseEnum(xmlNode.SelectSingleNode("RolledType"), "value", (ERolledType.Hot | ERolledType.Cold));

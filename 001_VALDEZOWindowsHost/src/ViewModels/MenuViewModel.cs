@@ -766,13 +766,13 @@ namespace VALDEZO.Windows.Host.ViewModels
                         #endregion
 
                         setDesignCode();
-                        // Brackets force a simple load type, since a position with a bracket type
+                        // Brackets force design loads, since a position with a bracket type
                         // other than undefined is not kept on any other load type.
                         m_fixtures.SelectedItem = m_Position.Common.BracketType;
 
                         if(m_Position.Common.BracketType != EFixture.None)
                         {
-                            m_Position.Loads.LoadType = ELoadType.characteristic;
+                            m_Position.Loads.LoadType = ELoadType.design;
                         }
                         firePropertyChangedEvent( nameof(SelectedDesignCode) );
                         OnPropertyChangedAll();
@@ -797,7 +797,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
                     if (m_Position.Common.BracketType != EFixture.None)
                     {
-                        m_Position.Loads.LoadType = ELoadType.characteristic;
+                        m_Position.Loads.LoadType = ELoadType.design;
                         m_Position.Brackets.AddNew(m_Position.Common.BracketType, this.MeasurementService.MainLinearUnit);
                     }
 
