@@ -50,17 +50,17 @@ namespace VALDEZO.Calculation.EOTA
             var gammas = 0.85;
 
             var Tfix = 0.0;
-            // Angle-type fixtures take the thickest bracket as tfix, T fixtures take the
-            // reinforcement setting. Any other fixture type throws.
+            // Bracket fixtures take the thickest bracket as tfix, a position without brackets
+            // takes the reinforcement setting. Any other fixture type throws.
             switch (position.Common.BracketType)
             {
                 case EFixture.TOS_Top:
                 case EFixture.TOS_Bottom:
                 case EFixture.TOS:
-                case EFixture.None:
+                case EFixture.FOS:
                     Tfix = position.Brackets.Max(m=>m.Geometry.Thickness[Linear.mm]);
                     break;
-                case EFixture.FOS:
+                case EFixture.None:
                     Tfix = position.Reinforcement.TFix[Linear.mm];
                     break;
                 default:

@@ -12,7 +12,7 @@ namespace VALDEZO.Validation
     using VALDEZO.Validation.ETAD;
     using VALDEZO.Validation.ICC;
 
-    class ValidationService : AHTAObject, IValidationService, IView, ICalculationServiceListener
+    class ValidationService : AHTAObject, IValidationService, IView, ICalculationClearedListener
     {
         #region DependencyProperties
         public static readonly DependencyProperty ViewControllerProperty = Register<IViewController, ValidationService>("ViewController", null, OnPropertyChanged);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using VALDEZO.Calculation.Factories;
 using VALDEZO.Contracts;
+using VALDEZO.Contracts.ValueKernels;
 
 namespace VALDEZO.Calculation.EOTA.Factories
 {
@@ -19,7 +20,7 @@ namespace VALDEZO.Calculation.EOTA.Factories
         public CalculationEOTABracketVariantsFactory(IApplicationService applicationService)
         {
             this.applicationService = applicationService;
-            this.bracketLoadsFactory = new CalculationETADBracketVariantsFactory(applicationService);
+            this.bracketLoadsFactory = new CalculationETADBracketVariantsFactory(applicationService) { getEA = applicationService.GetService<IValueService>().GetKernel<IValueKernelEOTA>().getEA };
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace VALDEZO.Calculation.Factories
 
         private IFactoryService factoryService;
 
-        private IValueKernelETA valueKernel;
+        internal Func<string, double> getEA;
 
         private IValidationService validationService;
 
@@ -30,7 +30,7 @@ namespace VALDEZO.Calculation.Factories
 
             factoryService = applicationService.GetService<IFactoryService>();
 
-            valueKernel = applicationService.GetService<IValueService>().GetKernel<IValueKernelETA>();
+            getEA = applicationService.GetService<IValueService>().GetKernel<IValueKernelETA>().getEA;
 
             validationService = applicationService.GetService<IValidationService>();
         }
@@ -203,7 +203,7 @@ namespace VALDEZO.Calculation.Factories
 
                             // The stiffness is taken from the first rail only; the caller always
                             // supplies exactly one.
-                            var profileEA = valueKernel.getEA(calculationModel.Rails[0].Profile.Name);
+                            var profileEA = getEA(calculationModel.Rails[0].Profile.Name);
 
                             // This is an equivalent bolt diameter from EA = Es·π·d²/4. Example: EA
                             // 21,000,000 N gives d = √(100·4/π) ≈ 11.3 mm.
@@ -288,7 +288,7 @@ namespace VALDEZO.Calculation.Factories
                             tempModel.Ec[Distributedload.N_mm2] = 30000;
                             tempModel.Es[Distributedload.N_mm2] = 210000;
 
-                            var profileEA = valueKernel.getEA(calculationModel.Rails[0].Profile.Name);
+                            var profileEA = getEA(calculationModel.Rails[0].Profile.Name);
 
                             tempModel.BoltDiameter[Linear.mm] = Math.Sqrt(profileEA / tempModel.Es[Distributedload.N_mm2] * 4 / Math.PI);
 

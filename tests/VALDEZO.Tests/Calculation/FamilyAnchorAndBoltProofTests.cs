@@ -241,7 +241,7 @@ namespace VALDEZO.Tests.Calculation
         [Fact]
         public void EotaAus_SupplementaryReinforcementOfMiddleAnchor()
         {
-            // EOTA-AUS 28/15 (bch 28, hch 15, hef 79), concrete 25 (f'c 25 MPa), FOS fixture tfix 10,
+            // EOTA-AUS 28/15 (bch 28, hch 15, hef 79), concrete 25 (f'c 25 MPa), no bracket: tfix 10,
             // bars ds 10 fsy 500, cover 30, c11 150, member 200; one load Vd 10 kN (VaEd 5 kN);
             // standard layout 2 bars at 100. Middle anchor: ls = (275 - 25)/2 = 125.
             // as = 0.5·10 + max(15, 30) + 5 = 40; cs = 35; cs2 = min(200 - 35, 2·79, 2·150) = 158;
@@ -263,7 +263,7 @@ namespace VALDEZO.Tests.Calculation
             fyk[Distributedload.MPa] = 500;
             var position = Stub.Of<IPosition>(
                 ("Reinforcement", Stub.Of<IReinforcement>(("Diameter", mm(10)), ("Fyk", fyk), ("TFix", mm(10)))),
-                ("Common", Stub.Of<ICommon>(("BracketType", EFixture.FOS), ("DesignCode", EDesignCode.EOTAAUS))),
+                ("Common", Stub.Of<ICommon>(("BracketType", EFixture.None), ("DesignCode", EDesignCode.EOTAAUS))), ("Brackets", new BracketCollection()),
                 ("Geometry", Stub.Of<IGeometry>(("ConcreteCoverBack", mm(30)), ("c11", mm(150)), ("ComponentThickness", mm(200)))),
                 ("Material", Stub.Of<IMaterial>(("Concrete", "25"))));
             var concretes = Stub.Of<IReadOnlyConcreteCollection>(("Item", Stub.Of<IConcrete>(("GammaMc", 1.5))));
