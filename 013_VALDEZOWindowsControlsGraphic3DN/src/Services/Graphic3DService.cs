@@ -91,7 +91,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Services
                 var imageLayout = m_serviceContainer.GetService<ILayoutProvider>().Layout;
                 // The layout takes the main window's handle as its owner; before a main window exists
                 // (services load first, and a headless run has none) the handle is zero.
-                var windowsHandle = Application.Current?.MainWindow == null ? IntPtr.Zero : new WindowInteropHelper(Application.Current.MainWindow).Handle;
+                var windowsHandle = Application.Current.MainWindow == null ? IntPtr.Zero : new WindowInteropHelper(Application.Current.MainWindow).Handle;
                 imageLayout.windowHandle = windowsHandle;
                 imageLayout.CreateControl();
                 // Reflections, silhouettes and shadows are turned off for image output.
