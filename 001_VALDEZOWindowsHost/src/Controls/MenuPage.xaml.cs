@@ -49,6 +49,7 @@ namespace VALDEZO.Windows.Host.Controls
         private bool is2DPaneActive = true;
         private bool is3DPaneActive = true;
         private bool isPrintingPaneActive = true;
+        private bool isLayoutClickAttached = false;
 
         public MenuPage()
         {
@@ -93,9 +94,12 @@ namespace VALDEZO.Windows.Host.Controls
             contextMenuView.Items.Add(NewRadMenuItem(_viewModel.LoadLayout_Description, () => DockinService.LoadUserLayout(), Images_16x16.Open, true));
             contextMenuView.Items.Add(NewRadMenuItem(_viewModel.SaveLayout_Description, () => DockinService.SaveUserLayout(), Images_16x16.Save, true));
 
-            // Each rebuild adds another Click handler, so after repeated updates one click resets
-            // the layout several times.
-            radSplitButtonElementDefaultLayout.Click += delegate { DockinService.ResetLayout(); };
+            // The Click handler is added only on the first build, so one click resets the layout once.
+            if (!isLayoutClickAttached)
+            {
+                radSplitButtonElementDefaultLayout.Click += delegate { DockinService.ResetLayout(); };
+                isLayoutClickAttached = true;
+            }
             radSplitButtonElementDefaultLayout.DropDownContent = contextMenuView;
 
         }
@@ -358,8 +362,9 @@ namespace VALDEZO.Windows.Host.Controls
         {
             if (_viewModel != null)
             {
-                // The same listener is also added in OnLoaded, so after attach it can be
-                // subscribed twice and DoUpdate runs twice per culture change.
+                // The same listener is also added in OnLoaded, so it is removed first to keep a
+                // single subscription.
+                VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange.CanExecuteChanged -= m_languageChangedEventListener;
                 VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange.CanExecuteChanged += m_languageChangedEventListener;
                 _viewModel.Update += OnViewModelUpdate;
             }
@@ -402,6 +407,7 @@ namespace VALDEZO.Windows.Host.Controls
             m_languageChangedEventListener = this.OnLanguageChanged;
             // Culture changes are observed through CanExecuteChanged of the culture command, which
             // triggers DoUpdate.
+            VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange.CanExecuteChanged -= m_languageChangedEventListener;
             VALDEZO.Windows.Commands.CommandProvider.cmdCultureChange.CanExecuteChanged += m_languageChangedEventListener;
 
             // This tries to make the setup run once, but the removed delegate is a new instance,
