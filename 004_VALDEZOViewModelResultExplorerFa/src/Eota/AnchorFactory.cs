@@ -144,7 +144,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             var specificProof = proof.MaxProofs.N_cb;
             var document = new FentaVan.Documents.Model.Document();
 
-            if (specificProof != null)
+            if (specificProof?.Ncb != null)
             {
 
                 var linearUnit = MeasurementService.MainLinearUnit;
@@ -226,7 +226,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             var specificProof = proof.MaxProofs.N_sp;
             var document = new FentaVan.Documents.Model.Document();
 
-            if (specificProof != null)
+            if (specificProof?.Nsp != null)
             {
                 var linearUnit = MeasurementService.MainLinearUnit;
                 var pointloadUnit = MeasurementService.MainPointloadUnit;
@@ -723,7 +723,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
                     paragraph = createConcreteCollapseConcreteConeFailureParagraph(specificProof.MaxProofs.N_c);
                     root.Blocks.Add(paragraph);
                 }
-                if (specificProof.MaxProofs.N_sp != null)
+                if (specificProof.MaxProofs.N_sp?.Nsp != null)
                 {
                     paragraph = createConcreteCollapseConcreteSplittingFailureParagraph(specificProof.MaxProofs.N_sp);
                     root.Blocks.Add(paragraph);
@@ -1010,8 +1010,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
             if (pointloadUnit == null)
                 pointloadUnit = MeasurementService.MainPointloadUnit;
 
-            // The title switches on Nsp being null, but every entry below reads through Nsp. A
-            // null Nsp therefore throws a NullReferenceException before the title is used.
+            // Every entry below reads through Nsp; callers pass only proofs whose Nsp is set.
             var title = (specificProof.Nsp == null) ? GeneralResource.PryOutFailure : GeneralResource.ConcreteSplitting;
             var paragraph = createParagraph(title,
                                new DictionaryEntry("N0Rk", specificProof.Nsp.N0Rk.ToString(pointloadUnit)),
