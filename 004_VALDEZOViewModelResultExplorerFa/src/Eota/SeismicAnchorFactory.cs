@@ -132,8 +132,10 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
 
                 // The blow-out values live in the nested Ncb object, so that object is passed on
                 // instead of the outer proof.
-                paragraph = createConcreteBlowOutFailureParagraph(specificProof.Ncb, null);
-                document.Blocks.Add(paragraph);
+                if (specificProof.Ncb != null) {
+                    paragraph = createConcreteBlowOutFailureParagraph(specificProof.Ncb, null);
+                    document.Blocks.Add(paragraph);
+                }
             }
 
             return document;
