@@ -1081,12 +1081,16 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
                 pointloadUnit = MeasurementService.MainPointloadUnit;
             }
 
-            // The title depends on whether Nsp is null, but every entry below dereferences
-            // specificProof.Nsp. Keep that in mind before changing this condition or the entries
-            // that follow it.
+            // The title depends on whether Nsp is null; with a null Nsp only the title is shown,
+            // as every entry below dereferences specificProof.Nsp.
             string failureTitle = specificProof.Nsp is null
                  ? GeneralResource.PryOutFailure
                 : GeneralResource.ConcreteSplitting;
+
+            if (specificProof.Nsp is null)
+            {
+                return createParagraph(failureTitle);
+            }
 
             Paragraph content = createParagraph(failureTitle,
 
