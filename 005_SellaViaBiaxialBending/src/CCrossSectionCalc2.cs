@@ -595,7 +595,7 @@ namespace SellaVia.BiaxialBending
                     m_arrPressed.Add(new Point(platePts[0].X, platePts[0].Y));
                     m_arrPressed.Add(new Point(platePts[1].X, platePts[1].Y));
                     m_arrPressed.Add(new Point(platePts[2].X, platePts[2].Y));
-                    m_arrPressed.Add(new Point(platePts[3].X - cutX, platePts[1].Y));
+                    m_arrPressed.Add(new Point(platePts[3].X + cutX, platePts[3].Y));
                     m_arrPressed.Add(new Point(platePts[0].X, platePts[3].Y - cutY));
                 }
                 else if (caseNr == 2)
