@@ -1622,9 +1622,12 @@ namespace SellaVia.BiaxialBending
                 }
             }
 
-            // If no bolt is in tension, dcountermid is zero and both coordinates become NaN.
-            midAnchorX = midAnchorX / dcountermid;
-            midAnchorY = midAnchorY / dcountermid;
+            // If no bolt is in tension, dcountermid is zero and both coordinates stay zero.
+            if (dcountermid > 0)
+            {
+                midAnchorX = midAnchorX / dcountermid;
+                midAnchorY = midAnchorY / dcountermid;
+            }
             // m_Nsres is set again from the reported forces (kN back to N) so the bolt moments
             // match the reported group force.
             m_pCS.m_Nsres = RSNedGroup * 1000.0;
