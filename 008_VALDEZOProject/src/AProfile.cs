@@ -17,9 +17,9 @@ namespace VALDEZO.Project
         }
         public override int GetHashCode()
         {
-            // Equality is by Name, but the hash stays per instance, so equal profiles can fall
-            // into different hash buckets.
-            return base.GetHashCode();
+            // Equality is by Name, so the hash is taken from Name as well and equal profiles
+            // fall into the same hash bucket.
+            return Name == null ? 0 : Name.GetHashCode();
         }
         public bool Equals(AProfile obj)
         {
