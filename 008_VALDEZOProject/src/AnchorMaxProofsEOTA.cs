@@ -443,6 +443,10 @@ namespace VALDEZO.Project
             Vcp_x = null;
             Vc_x = null;
             Vc90_x = null;
+            _V_sa = null;
+            _N_sp = null;
+            N_cb = null;
+            _Nc_Vc90_Interaction = null;
         }
 
         /// <summary>
