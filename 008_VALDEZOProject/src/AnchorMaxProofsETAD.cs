@@ -95,9 +95,10 @@ namespace VALDEZO.Project
         public void Clear()
         {
             RemoveMaxProofsWithoutXDirection();
+            _Nc_Vc90_Interaction = null;
         }
         /// <summary>
-        /// _Nc_Vc90_Interaction is not cleared here, so a value set before survives Clear.
+        /// _Nc_Vc90_Interaction is not cleared here; Clear resets it separately.
         /// </summary>
         public void RemoveMaxProofsWithoutXDirection()
         {
