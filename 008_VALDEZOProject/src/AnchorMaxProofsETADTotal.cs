@@ -130,6 +130,7 @@ namespace VALDEZO.Project
                     (SupplementaryReinforcement != null && !((IAnchorProofETAD)SupplementaryReinforcement.Proof).MaxProofs.IsSuccessful) ||
                     (V_c != null && !((IAnchorProofETAD)V_c.Proof).MaxProofs.IsSuccessful) ||
                     (V_c_90 != null && !((IAnchorProofETAD)V_c_90.Proof).MaxProofs.IsSuccessful) ||
+                    (Nc_Vc90_Interaction != null && !((IAnchorProofETAD)Nc_Vc90_Interaction.Proof).MaxProofs.IsSuccessful) ||
                     (V_cp != null && !((IAnchorProofETAD)V_cp.Proof).MaxProofs.IsSuccessful) ||
                     (V_fi_a != null && !((IAnchorProofETAD)V_fi_a.Proof).MaxProofs.IsSuccessful) ||
                     (V_sc != null && !((IAnchorProofETAD)V_sc.Proof).MaxProofs.IsSuccessful) 
