@@ -59,6 +59,8 @@ namespace VALDEZO.Project
                     res = false;
                 if (N_sc != null && N_sc.Nsc.Beta > maxUt)
                     res = false;
+                if (N_sa != null && N_sa.Nsa.Beta > maxUt)
+                    res = false;
                 if (V_cb != null && V_cb.Vcb.Beta > maxUt)
                     res = false;
                 if (V_cp != null && V_cp.Vcp.Beta > maxUt)
