@@ -71,6 +71,7 @@ namespace VALDEZO.Project
                  supplementaryReinforceSuccessful &&
                  tensionProof.IsSuccessful &&
                  shearProof.Beta_V_cp < ProgramProperties.MaxStressUtilization &&
+                 shearProof.Beta_V_sc < ProgramProperties.MaxStressUtilization &&
                  Math.Min(BetaNc15_BetaVcp15, BetaNc_BetaVcp_Div_1dot2) < ProgramProperties.MaxStressUtilization + TOL &&
                  BetaNsc2_BetaVsc2 < ProgramProperties.MaxStressUtilization + TOL &&
                  (fireExposureAnchorProof == null || fireExposureAnchorProof.IsSuccessful) &&
