@@ -30,11 +30,10 @@ namespace VALDEZO.Project
         {
             get
             {
-                // With no anchors isSuccessful stays unset, so reading Value throws
-                // InvalidOperationException instead of returning true or false.
+                // With no anchors isSuccessful stays unset, and the rail is reported as failed.
                 if (anchors.Count > 0 && !isSuccessful.HasValue) { SetAnchorsIsSuccessful(); }
 
-                return isSuccessful.Value;
+                return isSuccessful ?? false;
             }
         }
         public IAnchor MaxShearAnchor
