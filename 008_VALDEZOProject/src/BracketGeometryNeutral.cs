@@ -427,8 +427,8 @@ namespace VALDEZO.Project
                 // Files written without a Length element store it as FrontProtrusion + Backend +
                 // c11, where c11 is read from the Geometry element three levels above this node.
                 // Example: 50 + 120 + 80 gives 330 mm. This walk assumes that nesting depth; if a
-                // parent is missing, ParentNode returns null and the chained call throws.
-                var Base = xmlNode.ParentNode.ParentNode.ParentNode.SelectSingleNode("Geometry").SelectSingleNode("c11");
+                // parent or element is missing, or there is no Backend element, Base stays null.
+                var Base = Backend == null ? null : xmlNode.ParentNode?.ParentNode?.ParentNode?.SelectSingleNode("Geometry")?.SelectSingleNode("c11");
                 // Length keeps its current value, the constructor default of 250 mm, unless both
                 // source elements exist. A missing "value" attribute falls back to NaN, and the
                 // NaN then carries through the sum into Length.
