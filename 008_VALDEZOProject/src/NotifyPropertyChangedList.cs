@@ -306,11 +306,10 @@ namespace VALDEZO.Project
         {
             info.SetType(this.GetType());
 
-            foreach (var item in this)
+            for (var i = 0; i < this.internalList.Count; i++)
             {
-                // The key is the item's index from IndexOf, so duplicate items give the same key
-                // and AddValue throws.
-                info.AddValue(this.IndexOf(item).ToString(), item);
+                // The key is the item's position in the list, so duplicate items get distinct keys.
+                info.AddValue(i.ToString(), this.internalList[i]);
             }
         }
 
