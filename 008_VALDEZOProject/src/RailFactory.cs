@@ -302,7 +302,7 @@ namespace VALDEZO.Project
 					foreach (DataRow row in dt.Rows)
 					{
 						if (!retRails.ContainsKey(row["Name"].ToString()))
-							retRails.Add(row["Name"].ToString(), createRail(row, length));
+							retRails.Add(row["Name"].ToString(), createRail(row, railTemplate));
 					}
 				}
 			}
@@ -350,12 +350,11 @@ namespace VALDEZO.Project
 				profile = options.Profil;
 			var isStainlessSteel = position.Rail.Material != ERailMaterial.fv;
 			// Standard lengths come from the full rail query. Any other length comes from the
-			// non-standard query using the position's own profile, so an overridden profile in
-			// options does not reach that path.
+			// non-standard query, which also honours an overridden profile in options.
 			if(position.Rail.IsStandardLength) 		
 				rails = createRails(position.Common.DesignCode, profile, position.Rail.RolledType, position.Rail.RailProfileType, position.Rail.Length, isStainlessSteel, position.Rail.Material);	
 			else
-				rails = createNonStandardRails(DataContext, position.Common.DesignCode, position.Rail);
+				rails = createNonStandardRails(DataContext, position.Common.DesignCode, position.Rail, options);
 
 			// A ManualHnom set in options overrides the default rule. The default filters by hNom
 			// only for ICC positions with a manual hNom.
