@@ -728,9 +728,9 @@ namespace VALDEZO.Project
 
             StructureComponent.SpecificationForNewPosition = iPosition;
 
-            // The template becomes both the model and the baseline, so a freshly cleared position
+            // The template becomes the model and a copy of it the baseline, so a freshly cleared position
             // does not report unsaved changes.
-            m_orginalPositionBuffer = iPosition;
+            m_orginalPositionBuffer = ((IPosition)iPosition).Clone();
 
             Model = iPosition;
             // The project tree is marked unchanged after a template load.
@@ -877,7 +877,7 @@ namespace VALDEZO.Project
             // Loads with the controller disabled, so no views are notified while it is being
             // constructed.
             LoadTemplate(false);
-            StructureComponent.SpecificationForNewPosition = iPosition;
+            StructureComponent.SpecificationForNewPosition = Model as StructurePosition;
             m_dataControler.SelectedElementChanging += this.DataSelectedElementChanging;
             m_dataControler.SelectedElementChanged += this.DataSelectedElementChanged;
             m_dataControler.SelectedElementTypeChanged += OnDataSelectedElementTypeChanged;
