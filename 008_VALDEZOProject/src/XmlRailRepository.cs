@@ -93,6 +93,7 @@ namespace VALDEZO.Project
         /// <param name="item"> The item. </param>
         public void Insert(Rail item)
         {
+            if (this.Rails == null) { this.Rails = new List<Rail>(); }
             this.Rails.Add(item);
         }
 
