@@ -69,6 +69,7 @@ namespace VALDEZO.Batch
             {
                 // wenn auf einem anderen thread gearbeitet wird, diese Zwischenstufe
                 Application.Current.Dispatcher.Invoke( new MessageExceptionDelegate( this.handleException ), "Fehler beim Einlesen der Datei!", ex );
+                return false;
             }
 
             this.calculationCount = this.DataElementService.Root.RootComponent.List.Count;
