@@ -90,7 +90,7 @@ namespace VALDEZO.ViewModel
                     }
 
                     // Rebuilds before notifying, so bindings to Items see a view that already
-                    // matches. A null value makes ToList throw in createView.
+                    // matches. A null value yields an empty view.
                     createView();
 
                     firePropertyChangedEvent(m_itemsArgs);
@@ -152,7 +152,7 @@ namespace VALDEZO.ViewModel
         {
             // Copies the source into a fresh list so the view is detached from later source
             // mutations until the next rebuild.
-            var items = m_items.ToList().ConvertAll(createComboBoxItem);
+            var items = (m_items ?? Enumerable.Empty<T>()).ToList().ConvertAll(createComboBoxItem);
 
             View = CreateNewView(items, SelectedItem);
         }
