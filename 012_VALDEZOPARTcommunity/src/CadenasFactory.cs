@@ -167,7 +167,7 @@ namespace VALDEZO.PARTcommunity
         // Convert.ToInt32 throws FormatException on an empty group, so a name with no digits in
         // that place fails here rather than returning null.
         values.Length = Convert.ToInt32(match.Groups["length"].Value);
-        values.AnchorCount = Convert.ToInt32(match.Groups["anchorCount"].Value);
+        values.AnchorCount = string.IsNullOrEmpty(match.Groups["anchorCount"].Value) ? 0 : Convert.ToInt32(match.Groups["anchorCount"].Value);
         return values;
       }
       else
@@ -198,7 +198,8 @@ namespace VALDEZO.PARTcommunity
       RailValues values = GetRailValuesFromString(name);
       // "-R" and "-TA" variants parse but are refused, as the catalogue table holds only the base
       // and "-CE"/"-PS" profiles.
-      if (values != null && values.MainType != "HZA-R" && values.MainType != "HZA-TA" && values.MainType != "VALDEZO-R" && values.MainType != "VALDEZO-TA")
+      if (values != null && values.MainType != "HZA-R" && values.MainType != "HZA-TA" && values.MainType != "VALDEZO-R" && values.MainType != "VALDEZO-TA"
+          && railURIs.Keys.Any(k => k.Contains(values.ProfileType) && k.Contains(values.MainType)))
       {
         return true;
       }
