@@ -88,6 +88,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
                 AssociatedObject.AddHandler(Controls.View3DViewportLayout.DisposedEvent, new RoutedEventHandler(OnDisposed));
             }
 
+            if (this.Blocks != null)
+            {
+                this.Blocks.CollectionChanged -= OnBlocksChanged;
+                this.Blocks.CollectionChanged += OnBlocksChanged;
+            }
+
             // Initial sync for collections bound before attaching; this runs even if Blocks is
             // null, which just clears the viewer.
             ResetBlocksChange();
@@ -97,6 +103,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
         protected override void OnDetaching()
         {
+            if (this.Blocks != null)
+            {
+                this.Blocks.CollectionChanged -= OnBlocksChanged;
+            }
+
             AssociatedObject.Blocks.Clear();
 
             AssociatedObject.RemoveHandler(Controls.View3DViewportLayout.DisposingEvent, new RoutedEventHandler(OnDisposing));
@@ -165,6 +176,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
         /// <param name="e"></param>
         private void OnBlocksChangedCore(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (AssociatedObject == null)
+            {
+                return;
+            }
+
             var items = Blocks;
             // When Blocks is unset but the sender is a block collection, the sender is mirrored
             // instead.
