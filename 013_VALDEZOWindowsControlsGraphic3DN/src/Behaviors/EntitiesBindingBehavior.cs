@@ -86,6 +86,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
                 AssociatedObject.AddHandler(Controls.View3DViewportLayout.DisposedEvent, new RoutedEventHandler(OnDisposed));
             }
 
+            if (this.Entities != null)
+            {
+                this.Entities.CollectionChanged -= OnEntitiesChanged;
+                this.Entities.CollectionChanged += OnEntitiesChanged;
+            }
+
             // Initial sync for collections bound before attaching; it does nothing while the model
             // has no render context.
             ResetEntitiesChange();
@@ -95,6 +101,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
         protected override void OnDetaching()
         {
+            if (this.Entities != null)
+            {
+                this.Entities.CollectionChanged -= OnEntitiesChanged;
+            }
+
             AssociatedObject.Entities.Clear();
 
             AssociatedObject.RemoveHandler(Controls.View3DViewportLayout.DisposingEvent, new RoutedEventHandler(OnDisposing));
@@ -166,7 +177,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
             // Changes arriving before a render context exists are dropped, not queued; a later
             // reset, such as rebinding or a Disposed event with HandleDisposed, is needed to load
             // them.
-            if (AssociatedObject.renderContext == null)
+            if (AssociatedObject == null || AssociatedObject.renderContext == null)
             {
                 return;
             }
