@@ -86,6 +86,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
                 AssociatedObject.AddHandler(Controls.View3DViewportLayout.DisposedEvent, new RoutedEventHandler(OnDisposed));
             }
 
+            if (this.Labels != null)
+            {
+                this.Labels.CollectionChanged -= OnLabelsChanged;
+                this.Labels.CollectionChanged += OnLabelsChanged;
+            }
+
             // Initial sync for collections bound before attaching; it does nothing while the model
             // has no viewports.
             ResetLabelsChange();
@@ -95,6 +101,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
         protected override void OnDetaching()
         {
+            if (this.Labels != null)
+            {
+                this.Labels.CollectionChanged -= OnLabelsChanged;
+            }
+
             AssociatedObject.Labels.Clear();
 
             AssociatedObject.RemoveHandler(Controls.View3DViewportLayout.DisposingEvent, new RoutedEventHandler(OnDisposing));
@@ -171,7 +182,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
             // With no viewports, every change is dropped, not queued; a later reset is needed to
             // load the labels.
-            if (AssociatedObject.Viewports.Count == 0)
+            if (AssociatedObject == null || AssociatedObject.Viewports.Count == 0)
             {
                 return;
             }
