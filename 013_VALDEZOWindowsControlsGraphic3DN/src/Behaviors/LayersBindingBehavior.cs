@@ -101,6 +101,14 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
             if (HandleDisposed)
                 AssociatedObject.AddHandler(View3DViewportLayout.DisposedEvent, new RoutedEventHandler(OnDisposed));
 
+            // Watches the bound collection again after a detach; removing first keeps a collection
+            // set before attaching from being watched twice.
+            if (Layers != null)
+            {
+                Layers.CollectionChanged -= OnLayersChanged;
+                Layers.CollectionChanged += OnLayersChanged;
+            }
+
             // Copies whatever Layers holds at attach time; if the binding has not delivered a
             // value yet, the reset only clears the viewer.
             ResetLayersChange();
@@ -110,9 +118,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
         protected override void OnDetaching()
         {
-            // Detaching clears the viewer's entities, not its layers; the bound layers stay in the
-            // viewer.
-            AssociatedObject.Entities.Clear();
+            if (Layers != null)
+                Layers.CollectionChanged -= OnLayersChanged;
+
+            // Detaching clears the viewer's layers, not its entities; the bound collection itself
+            // is left untouched.
+            AssociatedObject.Layers.Clear();
             AssociatedObject.RemoveHandler(View3DViewportLayout.DisposingEvent, new RoutedEventHandler(OnDisposing));
 
             if (HandleDisposed)
@@ -171,6 +182,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
         /// <param name="e"></param>
         void OnLayersChangedCore(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (AssociatedObject == null)
+                return;
+
             var layersLocal = Layers;
 
             // Falls back to the sender when Layers is still null, so a reset raised by the
