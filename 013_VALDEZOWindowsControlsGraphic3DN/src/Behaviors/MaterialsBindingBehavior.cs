@@ -57,7 +57,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
                     ((ObservableCollection<Material>)e.OldValue).CollectionChanged -= OnMaterialsChanged; ;
 
-                if (e.NewValue != null)
+                if (e.NewValue != null && AssociatedObject != null)
                 {
                     ((ObservableCollection<Material>)e.NewValue).CollectionChanged += OnMaterialsChanged;
 
@@ -85,6 +85,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
                 AssociatedObject.AddHandler(View3DViewportLayout.DisposedEvent, new RoutedEventHandler(OnDisposed));
             // Copies the bound materials into the viewer at attach time; a null Materials only
             // clears it.
+            if (Materials != null)
+                Materials.CollectionChanged += OnMaterialsChanged;
             ResetMaterialChange();
             base.OnAttached();
         }
@@ -95,6 +97,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
             // other code are kept.
             if (Materials != null)
             {
+                Materials.CollectionChanged -= OnMaterialsChanged;
                 foreach (Material item in Materials)
                     if (AssociatedObject.Materials.Contains(item.Name))
                         AssociatedObject.Materials.Remove(item.Name);
