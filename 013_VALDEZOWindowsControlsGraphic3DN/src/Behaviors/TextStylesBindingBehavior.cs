@@ -73,7 +73,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
                     ((ObservableCollection<TextStyle>)e.OldValue).CollectionChanged -= OnTextStylesChanged;
 
-                if (e.NewValue != null)
+                if (e.NewValue != null && AssociatedObject != null)
                 {
                     ((ObservableCollection<TextStyle>)e.NewValue).CollectionChanged += OnTextStylesChanged;
 
@@ -102,6 +102,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
 
             // Text styles present in the bound collection at attach time are copied into the
             // viewer.
+            if (TextStyles != null)
+                TextStyles.CollectionChanged += OnTextStylesChanged;
             ResetTextStylesChange();
 
             base.OnAttached();
@@ -113,6 +115,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Behaviors
             // remain in the viewer.
             if (TextStyles != null)
             {
+                TextStyles.CollectionChanged -= OnTextStylesChanged;
                 foreach (TextStyle item in TextStyles)
                     if (AssociatedObject.TextStyles.Contains(item.Name))
                         AssociatedObject.TextStyles.Remove(item.Name);
