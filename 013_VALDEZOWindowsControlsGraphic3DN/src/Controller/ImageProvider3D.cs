@@ -316,8 +316,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 {
                     csIcon.Visible = true;
                 }
-                // The layout is left at 1x1 rather than prevSize after rendering.
-                viewportLayout.Size = new Size(1, 1);
+                // The layout is returned to prevSize after rendering.
+                viewportLayout.Size = prevSize;
                 viewportLayout.Invalidate();
             }
 
