@@ -130,12 +130,17 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controls
                         // file is written.
                         factory.CreateWorkUnit(acadParam, sfd.FileName).DoWork();
                     });
-                    // This continuation runs even when the task faults and does not go through the
-                    // dispatcher.
+                    // This continuation runs even when the task faults; the storyboard is stopped and
+                    // any error is shown through the dispatcher.
                     tTask.ContinueWith(n =>
                     {
                         acadParam.NativeInstance.Layers.TurnOff("Labeltext");
-                        SaveStoryboard?.Stop();
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            SaveStoryboard?.Stop();
+                            if (n.IsFaulted)
+                                MessageBox.Show(n.Exception.GetBaseException().Message);
+                        }));
                     });
                     tTask.Start();
                 }
@@ -170,7 +175,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controls
                     });
                     tTask.ContinueWith(n => {
                         pdfParam.NativeInstance.Layers.TurnOff("Labeltext");
-                        SaveStoryboard?.Stop();
+                        this.Dispatcher.Invoke(new Action(() =>
+                        {
+                            SaveStoryboard?.Stop();
+                            if (n.IsFaulted)
+                                MessageBox.Show(n.Exception.GetBaseException().Message);
+                        }));
                     });
 
                     tTask.Start();
