@@ -179,19 +179,19 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.DWG
 
         protected override void WorkCompleted(devDept.Eyeshot.Environment environment)
         {
-            if (_ra == null) return;
+            if (_ra == null || RailElementProperties == null) return;
 
             if (m_viewportLayout is null || m_viewportLayout.renderContext is null)
                 return;
+
+            // The clear runs before AddToScene, so only the entities of this run stay visible. Block
+            // definitions stay, so the colouring below still finds them.
+            environment.Entities.Clear();
 
             foreach (var r in _ra)
             {
                 r.AddToScene(environment);
             }
-
-            // The clear runs after AddToScene, so the entities just added are removed again. Block
-            // definitions stay, so the colouring below still finds them.
-            environment.Entities.Clear();
 
             // der Name des Block aus der DWG Datei
             SetBlockColor(RailElementProperties.RailBlock,
