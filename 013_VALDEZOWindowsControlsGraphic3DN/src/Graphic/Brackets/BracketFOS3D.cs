@@ -681,8 +681,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
 
         /// <summary>
         /// Builds the dimension lines. Positions are in the draw unit, and the displayed texts are
-        /// converted to the display unit. This requires _bolt to be non-null, because the bolt
-        /// diameter sets the first offset.
+        /// converted to the display unit. When _bolt is set, the bolt diameter sets the first
+        /// offset.
         /// </summary>
         protected void createBracketDimLines(
             double xPos,
@@ -699,7 +699,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             LinearDim entity = null;
             // The bolt-spacing dimension starts just outside the shank: half the diameter plus the
             // gap. With a diameter of 16, that is 13, and the dimension line sits at 113.
-            double num4 = _bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) / 2.0 + num3;
+            double num4 = (_bolt != null ? _bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) / 2.0 : 0.0) + num3;
             double num5 = num4 + num2;
             double num6 = _componentThickness + geometry.Thickness[_linearDrawUnit] + 20.0;
             double num7 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - (geometry.NumberOfBolts - 1) * geometry.BoltSpacing[_linearDrawUnit] / 2.0;
