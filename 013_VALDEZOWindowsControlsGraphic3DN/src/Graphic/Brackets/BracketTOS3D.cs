@@ -921,8 +921,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         /// <summary>
         /// Builds the labelled dimensions: bolt spacing, width, length, front protrusion,
         /// thickness, height (top and bottom styles only), rail distance, zFx and zFy. Positions
-        /// are in mm, and the text uses the display unit. The bolt diameter is read here, so a bolt
-        /// must be given.
+        /// are in mm, and the text uses the display unit. The bolt diameter is read here when a
+        /// bolt is given.
         /// </summary>
         protected void createBracketDimLines(double xPos, IPosition position, IBracket bracket,IOptions3D options3D)
         {
@@ -934,7 +934,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
 			double capdistance = 5;
 			LinearDim currentDimension = null;
 
-			double y = this._bolt.Geometry.Diameter[_linearDrawUnit] / 2 + capdistance; //placed on distance in front of protrusion + beam width /2
+			double y = (this._bolt != null ? this._bolt.Geometry.Diameter[_linearDrawUnit] / 2 : 0) + capdistance; //placed on distance in front of protrusion + beam width /2
             double ydimensionpos = y + capdim;
             double z = _componentThickness + bracketGeometry.Thickness[_linearDrawUnit] + 5;//placed on beam upper level 
 			// This is the same centred start as the bolts, shifted by half the rail length the way
