@@ -358,7 +358,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
             {
 
                 double x = xPos - position.Rail.Length[SellaVia.Measurement.Linear.mm] / 2;
-                double y = position.Geometry.RailPairUsed ? railPairRail ? -position.Geometry.RailPairMargin[SellaVia.Measurement.Linear.mm] / 2 : position.Geometry.RailPairMargin[SellaVia.Measurement.Linear.mm] / 2 : 0 + _coneLength + _cylLength;
+                double y = (position.Geometry.RailPairUsed ? railPairRail ? -position.Geometry.RailPairMargin[SellaVia.Measurement.Linear.mm] / 2 : position.Geometry.RailPairMargin[SellaVia.Measurement.Linear.mm] / 2 : 0) + _coneLength + _cylLength;
                 double z = _componentThickness+ _coneLength + _cylLength + _coneRadius / 2;
 
                 Mesh arrowNkx = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64);
