@@ -161,9 +161,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic
                 var region = new Region(new List<ICurve> { linearPath }, Plane.XY);
                 // The recess is made slightly larger than the channel so that the channel fits
                 // inside the cut without touching faces.
-                double holeLength = rail.Properties.Length[Linear.mm] + 0.1;  // 0.1mm as offset
-                double holeBch = rail.Properties.Bch[Linear.mm] + 0.1;  // 0.1mm as offset
-                double holeHch = rail.Properties.Hch[Linear.mm] + 0.05;  // 0.05mm as offset or displacement sizing in z-direction
+                double holeLength = (rail?.Properties.Length[Linear.mm] ?? 0) + 0.1;  // 0.1mm as offset
+                double holeBch = (rail?.Properties.Bch[Linear.mm] ?? 0) + 0.1;  // 0.1mm as offset
+                double holeHch = (rail?.Properties.Hch[Linear.mm] ?? 0) + 0.05;  // 0.05mm as offset or displacement sizing in z-direction
                 Solid holeSolid = new Region(new CompositeCurve(new ICurve[]
                                              {
                                                  new Line(Plane.XY, -holeLength / 2, -holeBch / 2, holeLength / 2, -holeBch / 2),
