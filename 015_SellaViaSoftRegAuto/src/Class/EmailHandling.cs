@@ -74,7 +74,8 @@ namespace SellaVia.SoftReg.Auto.Class
 
         /// <summary>
         /// Opens the default mail client through the shell with a mailto URL built from address +
-        /// "?subject=..." + "&amp;body=...". Returns false on any failure.
+        /// "?subject=..." + "&amp;body=...". A Win32Exception (no mail client) is passed on to the
+        /// caller; any other failure returns false.
         /// </summary>
         private static bool SendEmailWithRequestForRegistrationExtracted(string _mailBody, string _mailSubject, Process aMailApp)
         {
@@ -88,6 +89,10 @@ namespace SellaVia.SoftReg.Auto.Class
                 _mailClient.Start();
 
                 return true;
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                throw;
             }
             catch (Exception exc)
             {
