@@ -258,9 +258,9 @@ namespace SellaVia.SoftReg.Auto.Class
 
             if (fi.Exists)
             {
-                // GetOwner with IIdentity yields the owner as an account name; this can throw
+                // GetOwner with NTAccount yields the owner as an account name; this can throw
                 // IdentityNotMappedException if the SID cannot be translated.
-                return fi.GetAccessControl().GetOwner(typeof(System.Security.Principal.IIdentity)).Value.ToString();
+                return fi.GetAccessControl().GetOwner(typeof(System.Security.Principal.NTAccount)).Value.ToString();
             }
             else
             {
@@ -287,8 +287,9 @@ namespace SellaVia.SoftReg.Auto.Class
         /// <param name="_log">logging object</param>
         static public void XMLSerialize(object _Obj, string FileName, Logging _log = null)
         {
-            var serializer = new XmlSerializer(_Obj.GetType());
+            var serializer = _Obj != null ? new XmlSerializer(_Obj.GetType()) : null;
             var utf8Wr = new UTF8Encoding();
+            _SuccessfullyWritten = false;
 
 
             if (string.IsNullOrEmpty(FileName))
@@ -369,8 +370,8 @@ namespace SellaVia.SoftReg.Auto.Class
                         _log.WriteLogEntry("XMLSerializer is null - file: " + FileName, Logging.LogEntryType.Error_, "");
                 }
 
-                // _SuccessfullyWritten is static and never reset, so after one successful write in
-                // the process this fallback is skipped for every later call, even a failed one.
+                // _SuccessfullyWritten is reset at the start of each call, so this fallback runs
+                // whenever the write above did not succeed.
                 if (_SuccessfullyWritten == false)
                 {
                     WroteNewFile(FileName, _log);
@@ -670,6 +671,7 @@ namespace SellaVia.SoftReg.Auto.Class
                 catch (Exception ex)
                 {
                     _log.WriteLogEntry("Try to read UserReg.dat " + ex.Message, Logging.LogEntryType.Exception_, "");
+                    return;
                 }
 
                 if (this.UserData != null)
@@ -712,6 +714,7 @@ namespace SellaVia.SoftReg.Auto.Class
                     _log.WriteLogEntry("An errror occured during xmlDeSerializing. UserData is nothing.", Logging.LogEntryType.Error_, "");
                     // AssignDefaultDataToUserData always generates a new GUID, so a file that
                     // could not be read loses its former user ID here.
+                    this.UserData = new UserData();
                     this.AssignDefaultDataToUserData(_SoftReg);
                     HandleUserData.XMLSerialize(this.UserData, _FileName_UserRegData, _log);
 
