@@ -594,6 +594,8 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 
 		Class.UserData _UserData;
 
+		bool _UserDataRebuildTried = false;
+
 		bool _isEmailOk = false;
 
 		private Boolean IsWithoutGracePeriod
@@ -917,7 +919,7 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 										{
 											case System.Windows.Forms.DialogResult.Yes:
 												ActivateButtonCommand_Execute(null);
-												break;
+												return;
 
 											case System.Windows.Forms.DialogResult.No:
 												return;
@@ -932,10 +934,11 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 									else
 									{
 										ActivateButtonCommand_Execute(null);
+										return;
 									}
-									// This call also runs after the Yes case and after the call
-									// for 3 or fewer days. ActivateButtonCommand_Execute skips a
-									// second run only while IsRequestingWebservice is set.
+									// This call runs only when the dialog returned neither Yes nor
+									// No. ActivateButtonCommand_Execute skips a second run only
+									// while IsRequestingWebservice is set.
 									ActivateButtonCommand_Execute(null);
 								}
 								else //No permission for check
@@ -1030,8 +1033,8 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 				catch (Exception) { }
 
 				// If the file exists but yields no object, it is deleted, rebuilt by
-				// InitAutoSoftReg and read again by recursion. If rebuilding keeps failing, this
-				// recursion does not end.
+				// InitAutoSoftReg and read again by recursion. The recursion runs at most once per
+				// instance, so a rebuild that keeps failing does not repeat.
 				if (_UserData is not null)
 				{
 					ActivationTabContent.UserData = _UserData;
@@ -1045,7 +1048,11 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 					Class.MessageDisplay.Show(string.Format(Properties.Resources.Msg_UserDataFailedToRead, Environment.NewLine, Properties.Resources.Email_SoftwareRegistration_DE) , Properties.Resources.MsgBox_Caption + " - CheckUserData", MessageBoxButton.OK, MessageBoxImage.Error);
 					File.Delete(_FileName_UserRegData);
 					_ = new Class.InitAutoSoftReg(_SoftReg, _GlobalEnvironment.ProgramName, _ListOfSatelliteAssemlies, false, false);
-					CheckUserData();
+					if (!_UserDataRebuildTried)
+					{
+						_UserDataRebuildTried = true;
+						CheckUserData();
+					}
 				}
 				IsEmailOk();
 			}
@@ -1054,7 +1061,11 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 				// The InitAutoSoftReg instance is thrown away. It is created only for its side
 				// effect of writing the user data file, which the recursive call then reads.
 				_ = new Class.InitAutoSoftReg(_SoftReg, _GlobalEnvironment.ProgramName, _ListOfSatelliteAssemlies, false, false);
-				CheckUserData();
+				if (!_UserDataRebuildTried)
+				{
+					_UserDataRebuildTried = true;
+					CheckUserData();
+				}
 			}
 		}
 
@@ -1214,8 +1225,8 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 				}
 			}
 
-			// Without registration consent the request stops here. The Activate button stays
-			// disabled in that case.
+			// Without registration consent the request stops here. The Activate button is
+			// enabled again in that case.
 			if (_DataDSVGO is not null)
 			{
 				if (_DataDSVGO.IsConsentRegistration)
@@ -1223,6 +1234,7 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 				else
 				{
 					Class.HandleDSGVO.Msg_NoRegistrationWithoutConsent();
+					ActivateButton_IsEnabled = true;
 					return;
 				}
 			}
@@ -1244,6 +1256,7 @@ namespace SellaVia.SoftReg.Auto.ViewModels
 				else
 				{
 					Show_Edit_UserData();
+					ActivateButton_IsEnabled = true;
 				}
 			}
 		}
