@@ -517,8 +517,8 @@ namespace VALDEZO.TestWriter.Strategies
                 boltProofETAD = boltProofTotal.BoltProofsPerLoad[index].GetBoltProof(boltProofETAD.Bolt);
 
                 sb.AppendLine("boltProof = boltProofTotal.BoltProofsPerLoad[index].GetBoltProof(boltProof.Bolt);");
-                // This expected value is concatenated with the default double-to-string conversion
-                // and not with ci.
+                // This expected value is concatenated with the default double-to-string conversion,
+                // which GetTest runs under the invariant culture ci.
                 sb.AppendLine("Assert.AreEqual(" + boltProofETAD.BetaNd_s + ", boltProof.BetaNd_s, 0.0001);");
 
                 sb.AppendLine("");
@@ -631,7 +631,8 @@ namespace VALDEZO.TestWriter.Strategies
             int index = lipsProofTotal.GetMaxBeta_Nsl_BoltIndex(calculation.SelectedBolt.Geometry.Diameter);
             sb.AppendLine("int index = LipsProofs.GetMaxBeta_Nsl_BoltIndex(calculation.SelectedBolt.Geometry.Diameter);");
             sb.AppendLine("Assert.AreEqual(" + index + ", index);");
-            // These expected values use the default double-to-string conversion and not ci.
+            // These expected values use the default double-to-string conversion, which GetTest
+            // runs under the invariant culture ci.
             sb.AppendLine("Assert.AreEqual(" + lipsProofs[index].BetaNRd_s_l + ", diameterProof[index].BetaNRd_s_l, 0.0001);");
 
             sb.AppendLine("");
@@ -1303,14 +1304,14 @@ namespace VALDEZO.TestWriter.Strategies
             if (N_fi_a != null)
             {
                 sb.AppendLine("Assert.IsNotNull(N_fi_a);");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.dx.Value(Linear.mm).ToString(ci) + ", N_fia_a.dx[Linear.mm], 0.0001); //[mm]");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaNdfia2_BetaVdfia2.ToString(ci) + ", N_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaNRd_fi_a.ToString(ci) + ", N_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaVRd_fi_a.ToString(ci) + ", N_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.Nad.Value(Pointload.kN).ToString(ci) + ", N_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.Vad.Value(Pointload.kN).ToString(ci) + ", N_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_fi_a.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.dx.Value(Linear.mm).ToString(ci) + ", N_fi_a.dx[Linear.mm], 0.0001); //[mm]");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaNdfia2_BetaVdfia2.ToString(ci) + ", N_fi_a.BetaNdfia2_BetaVdfia2, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaNRd_fi_a.ToString(ci) + ", N_fi_a.BetaNRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.BetaVRd_fi_a.ToString(ci) + ", N_fi_a.BetaVRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.Nad.Value(Pointload.kN).ToString(ci) + ", N_fi_a.Nad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_fi_a.NRd_fi_a[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.Vad.Value(Pointload.kN).ToString(ci) + ", N_fi_a.Vad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_fi_a.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_fi_a.VRd_fi_a[Pointload.kN], 0.0001); //[kN]");
             }
             else
             {
@@ -1325,14 +1326,14 @@ namespace VALDEZO.TestWriter.Strategies
             if (V_fi_a != null)
             {
                 sb.AppendLine("Assert.IsNotNull(V_fi_a);");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.dx.Value(Linear.mm).ToString(ci) + ", V_fia_a.dx[Linear.mm], 0.0001); //[mm]");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaNdfia2_BetaVdfia2.ToString(ci) + ", V_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaNRd_fi_a.ToString(ci) + ", V_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaVRd_fi_a.ToString(ci) + ", V_fia_a.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.Nad.Value(Pointload.kN).ToString(ci) + ", V_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", V_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.Vad.Value(Pointload.kN).ToString(ci) + ", V_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + V_fi_a.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", V_fia_a.dx[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.dx.Value(Linear.mm).ToString(ci) + ", V_fi_a.dx[Linear.mm], 0.0001); //[mm]");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaNdfia2_BetaVdfia2.ToString(ci) + ", V_fi_a.BetaNdfia2_BetaVdfia2, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaNRd_fi_a.ToString(ci) + ", V_fi_a.BetaNRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.BetaVRd_fi_a.ToString(ci) + ", V_fi_a.BetaVRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.Nad.Value(Pointload.kN).ToString(ci) + ", V_fi_a.Nad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", V_fi_a.NRd_fi_a[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.Vad.Value(Pointload.kN).ToString(ci) + ", V_fi_a.Vad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + V_fi_a.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", V_fi_a.VRd_fi_a[Pointload.kN], 0.0001); //[kN]");
             }
             else
             {
@@ -1348,13 +1349,13 @@ namespace VALDEZO.TestWriter.Strategies
             {
                 sb.AppendLine("Assert.IsNotNull(N_V_fi_a_Interaction);");
                 sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.dx.Value(Linear.mm).ToString(ci) + ", N_V_fi_a_Interaction.dx[Linear.mm], 0.0001); //[mm]");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaNdfia2_BetaVdfia2.ToString(ci) + ", N_V_fi_a_Interaction.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaNRd_fi_a.ToString(ci) + ", N_V_fi_a_Interaction.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaVRd_fi_a.ToString(ci) + ", N_V_fi_a_Interaction.dx, 0.0001); ");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.Nad.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.Vad.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.dx[Pointload.kN], 0.0001); //[kN]");
-                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.dx[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaNdfia2_BetaVdfia2.ToString(ci) + ", N_V_fi_a_Interaction.BetaNdfia2_BetaVdfia2, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaNRd_fi_a.ToString(ci) + ", N_V_fi_a_Interaction.BetaNRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.BetaVRd_fi_a.ToString(ci) + ", N_V_fi_a_Interaction.BetaVRd_fi_a, 0.0001); ");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.Nad.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.Nad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.NRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.NRd_fi_a[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.Vad.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.Vad[Pointload.kN], 0.0001); //[kN]");
+                sb.AppendLine("Assert.AreEqual(" + N_V_fi_a_Interaction.VRd_fi_a.Value(Pointload.kN).ToString(ci) + ", N_V_fi_a_Interaction.VRd_fi_a[Pointload.kN], 0.0001); //[kN]");
             }
             else
             {
