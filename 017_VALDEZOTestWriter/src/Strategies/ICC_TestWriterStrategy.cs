@@ -952,7 +952,7 @@ namespace VALDEZO.TestWriter.Strategies
                 sb.AppendLine($"Assert.AreEqual({boltProof.Phi_Nss.ToString(ci)}, boltProof.Phi_Nss, 0.0001);");
                 sb.AppendLine($"Assert.AreEqual({boltProof.Phi_x_Nss.Value(Pointload.kN).ToString(ci)}, boltProof.Phi_x_Nss[Pointload.kN], 0.0001);");
                 sb.AppendLine($"Assert.AreEqual({boltProof.Phi_Nss.ToString(ci)}, boltProof.Phi_Nss, 0.0001);");
-                sb.AppendLine($"Assert.AreEqual({boltProof.BetaN_ss.ToString("N5")}, boltProof.BetaN_ss, 0.0001);");
+                sb.AppendLine($"Assert.AreEqual({boltProof.BetaN_ss.ToString(ci)}, boltProof.BetaN_ss, 0.0001);");
 
                 sb.AppendLine("");
                 sb.AppendLine("//Nachweis auf Querzug");
