@@ -40,10 +40,10 @@ namespace FentaVan.Printing.GDI.Export
                 throw new System.ArgumentNullException( "pages" );
             }
 
-            // A bare file name yields an empty folder, so the exists check fails; the result is
-            // handed to CreateDirectory unchanged.
+            // A bare file name yields an empty folder, which means the current folder; only a
+            // non-empty folder is handed to CreateDirectory.
             var destinationFolder = Path.GetDirectoryName( destination );
-            if( !Directory.Exists( destinationFolder ) )
+            if( !string.IsNullOrEmpty( destinationFolder ) && !Directory.Exists( destinationFolder ) )
             {
                 Directory.CreateDirectory( destinationFolder );
             }
