@@ -227,9 +227,9 @@ namespace VALDEZO.Printing.Long
 
                 this.PrintBoltProof(g, proof);
 
-                // The fire block reads the selected bolt proof without a null check. The block
-                // runs whenever the position has a fire resistance other than None.
-                if (this.Position.FireProtection.FireResistance != VALDEZO.Contracts.EFireResistance.None)
+                // The fire block reads the selected bolt proof. The block runs when a bolt proof
+                // is selected and the position has a fire resistance other than None.
+                if (this.Position.FireProtection.FireResistance != VALDEZO.Contracts.EFireResistance.None && proof.BoltProofTotal.SelectedProof != null)
                 {
                     this.PageFrame.OutTextRow(false);
                     var boltProof = proof.BoltProofTotal.SelectedProof;
@@ -328,9 +328,9 @@ namespace VALDEZO.Printing.Long
                 }
             }
 
-            // This block does not check boltProof for null. The moment and resistance values are
-            // read from the selected proof directly.
-            if (this.Position.Bolt.IsStandOffFixing)
+            // This block runs only when a bolt proof is selected. The moment and resistance values
+            // are read from the selected proof directly.
+            if (boltProof != null && this.Position.Bolt.IsStandOffFixing)
             {
                 // The lever-arm block is printed only when the stand-off fixing has a lever arm
                 // above 0.001 in the main linear unit. A zero lever arm skips it entirely.
