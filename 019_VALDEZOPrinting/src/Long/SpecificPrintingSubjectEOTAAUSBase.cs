@@ -163,7 +163,8 @@ namespace VALDEZO.Printing.Long
             Loads = new PrintingLoadTableWrapper(serviceContainer, pageFrame);
             Loads.Reset(Position.Loads);
 
-            if (_calculationService.SelectedRail != null && _calculationService.SelectedBolt != null)
+            // The overview needs the proof provider; without one it stays null and is skipped.
+            if (_calculationService.SelectedRail != null && _calculationService.SelectedBolt != null && m_proofProvider != null)
             {
                 ProofOverview = new VALDEZO.Printing.Overview.PrintingProofOverviewEotaAUS(PageFrame, m_proofProvider);
             }
@@ -463,7 +464,7 @@ namespace VALDEZO.Printing.Long
         /// </summary>
         protected void PrintUtilization(Graphics g)
         {
-            var packer = m_proofProvider.GetDecisiveProof();
+            var packer = m_proofProvider?.GetDecisiveProof();
 
             if (packer != null)
             {
@@ -572,14 +573,14 @@ namespace VALDEZO.Printing.Long
         }
 
         /// <summary>
-        /// The total bolt proof is cast to the EOTA type without a check; the steel proofs are
+        /// The total bolt proof is read through the EOTA type, if it is one; the steel proofs are
         /// printed only when a bolt proof is selected, tension first and then shear.
         /// </summary>
         protected virtual void PrintSteelProofs(Graphics g)
         {
             var boltProofTotalEota = _calculationService.BoltProofTotal as VALDEZO.Contracts.IBoltProofTotalEOTA;
 
-            var proof = boltProofTotalEota.SelectedBoltProof;
+            var proof = boltProofTotalEota?.SelectedBoltProof;
 
             if (proof != null)
             {
