@@ -184,8 +184,8 @@ namespace VALDEZO.Printing.Long
                 for (int i = 0; i < table.Colums; i++) table.Cells[0, i].IsDrawCellFrame = false;
                 // Every x-direction value is printed as N/A when its result object is null.
                 table.Cells[0, 0].Content = new ValueCell(eota_concrete.Vcp_x == null ? "N/A" : eota_concrete.Vcp_x.VaEd_x.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                table.Cells[0, 1].Content = new ValueCell(eota_concrete.Vcp_x == null ? "N/A" : eota_concrete.Vcp_x.VRd_cp_x.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                table.Cells[0, 2].Content = new ValueCell(eota_concrete.Vc90_x == null ? "N/A" : eota_concrete.Vc90_x.VRdc_x90.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
+                table.Cells[0, 2].Content = new ValueCell(eota_concrete.Vcp_x == null ? "N/A" : eota_concrete.Vcp_x.VRd_cp_x.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
+                table.Cells[0, 1].Content = new ValueCell(eota_concrete.Vc90_x == null ? "N/A" : eota_concrete.Vc90_x.VRdc_x90.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
 
                 // The governing x resistance is the smaller of pry-out and the 90° edge value. It
                 // stays null, and prints N/A, whenever the pry-out result is missing, even if the
