@@ -203,9 +203,9 @@ namespace VALDEZO.Printing.Long
 				table.Cells[ 0, 1 ].Content = new ValueCell( interactionConcrete.ShearAnchorProof.VRd_c.ToString( _pointloadUnit, _mainPointloadUnitFormat, false ), PageFrame.Font );
 				table.Cells[ 0, 2 ].Content = new ValueCell( interactionConcrete.ShearAnchorProof.VRd_cp.ToString( _pointloadUnit, _mainPointloadUnitFormat, false ), PageFrame.Font );
 
-				// Both the governing column and the c column print VRd_c, while the ratio shown is
+				// The governing column prints VRd_cp, matching the ratio shown, which is
 				// Beta_V_cp.
-				table.Cells[ 0, 5 ].Content = new ValueCell( interactionConcrete.ShearAnchorProof.VRd_c.ToString( _pointloadUnit, _mainPointloadUnitFormat, false ), PageFrame.Font );
+				table.Cells[ 0, 5 ].Content = new ValueCell( interactionConcrete.ShearAnchorProof.VRd_cp.ToString( _pointloadUnit, _mainPointloadUnitFormat, false ), PageFrame.Font );
 				table.Cells[ 0, 6 ].Content = new FormatCell( GetStressText(
 					interactionConcrete.ShearAnchorProof.Beta_V_cp
 				) , PageFrame.Font );
