@@ -346,7 +346,7 @@ namespace VALDEZO.Printing.Long
 				table.Cells[0, 3].Content = new TableCells.ValueCell($"1/{(boltProof.GammaMs_l * boltProof.GammaInst).ToString("0.00")}", PageFrame.Font);
 
 				table.Cells[0, 4].Content = new TableCells.FormatCell(boltProof.Vcb_Ed_x.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-				table.Cells[0, 5].Content = new TableCells.FormatCell(getCompareSign(boltProof.Vd.ValueSI, boltProof.VRd_s_l.ValueSI), PageFrame.Font);
+				table.Cells[0, 5].Content = new TableCells.FormatCell(getCompareSign(boltProof.Vcb_Ed_x.ValueSI, boltProof.VRdsl_x.ValueSI), PageFrame.Font);
 				table.Cells[0, 6].Content = new TableCells.FormatCell(boltProof.VRdsl_x.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
 				table.Cells[0, 7].Content = new TableCells.FormatCell(GetStressText(boltProof.BetaVsl_x, ProgramProperties.MaxStressUtilization), PageFrame.Font);
 			}
