@@ -136,7 +136,7 @@ namespace VALDEZO.Printing.Long
                     tableValdezoConeFailure.Cells[0, i].IsDrawCellFrame = false;
 
                 tableValdezoConeFailure.Cells[0, 0].Content = new ValueCell(maxProof.NRk_c.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                tableValdezoConeFailure.Cells[0, 1].Content = new ValueCell(maxProof.GammaM_cp.ToString("0.00"), PageFrame.Font);
+                tableValdezoConeFailure.Cells[0, 1].Content = new ValueCell(maxProof.GammaM_c.ToString("0.00"), PageFrame.Font);
                 tableValdezoConeFailure.Cells[0, 3].Content = new ValueCell(maxProof.NaEd.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
                 // The comparison sign is picked from the SI values so unit conversion or rounding
                 // in the displayed strings cannot change it.
