@@ -58,7 +58,7 @@ namespace VALDEZO.Printing.Long
 
             CheckPagination(2);
             this.PageFrame.OutTextRow(true);
-            PageFrame.Formulas.OutTextRow(g, $"V_{{Rd,cp,y}} = k_8 \\cdot N_{{Rk,c}}");
+            PageFrame.Formulas.OutTextRow(g, $"V_{{Rk,cp,y}} = k_8 \\cdot N_{{Rk,c}}");
 
             // Reserve five rows so the header and the value row of the table stay together on one
             // page.
