@@ -166,10 +166,10 @@ namespace VALDEZO.Printing.Long
         protected void PrintSteelProofs_ShearLoad_CombinedLoading(Graphics g, IBoltProofTotalEOTA totalProof, IBoltProofEOTA proof)
         {
             var bolt = _calculationService.SelectedBolt;
-            // The bolt index is taken from the shear ranking, not the tension one, so the combined
-            // check shows the same bolt as the shear table above it. That bolt need not be the one
-            // with the highest combined utilisation.
-            var index = totalProof.GetMaxBeta_Vss_BoltIndex(bolt);
+            // The bolt index is taken from the combined ranking, so the combined check shows the
+            // bolt with the highest combined utilisation. That bolt need not be the one shown in
+            // the shear table above it.
+            var index = totalProof.GetMaxBeta_Nss_Vss_Interaction_BoltIndex(bolt);
             proof = totalProof.BoltProofsPerLoad[index].GetBoltProof(bolt);
 
 
