@@ -341,7 +341,7 @@ namespace VALDEZO.Printing.Long
                 // example, 1.80 · 1.20 = 2.16, rounded to two decimals.
                 table.Cells[0, 3].Content = new ValueCell((proofOfBestBolt.GammaMs_l * proofOfBestBolt.GammaInst).ToString("0.00"), PageFrame.Font);
                 table.Cells[0, 4].Content = new FormatCell(proofOfBestBolt.Vcb_Ed_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
-                table.Cells[0, 5].Content = new FormatCell(getCompareSign(proofOfBestBolt.Vd.ValueSI, proofOfBestBolt.VRd_s_l.ValueSI), PageFrame.Font);
+                table.Cells[0, 5].Content = new FormatCell(getCompareSign(proofOfBestBolt.Vcb_Ed_x.ValueSI, proofOfBestBolt.VRdsl_x.ValueSI), PageFrame.Font);
 
                 table.Cells[0, 6].Content = new FormatCell(proofOfBestBolt.VRdsl_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 table.Cells[0, 7].Content = new FormatCell(GetStressText(proofOfBestBolt.BetaVsl_x, ProgramProperties.MaxStressUtilization), PageFrame.Font);
