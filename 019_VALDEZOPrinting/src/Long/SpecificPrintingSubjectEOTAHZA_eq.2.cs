@@ -132,9 +132,9 @@ namespace VALDEZO.Printing.Long
             PageFrame.OutTextRowf(g, $"{ResultResource.CombinedLoading}: {ResultResource.Screw} {boltindex + 1}");
             PageFrame.OutTextRowf(g, $"</TAB/{PageFrame.ClientBound.Width - distanceToRightEdge}/>{"EN 1992-4, 7.4.3.1"}");
 
-            // The fail flag uses the square-root interaction value. The table below prints
-            // BetaNds_BetaVds_eq.
-            if (proof.Sqrt_BetaNds2_BetaVds2 > ProgramProperties.MaxStressUtilization)
+            // The fail flag uses the linear interaction value BetaNds_BetaVds_eq, which the table
+            // below prints.
+            if (proof.BetaNds_BetaVds_eq > ProgramProperties.MaxStressUtilization)
                 PageFrame.OutTextRowf(g, $"</BOLD/{ResultResource.ProofOfTheBoltIsNotFulfilled}/>", true, Color.Red);
             CheckPagination(2);
             PageFrame.OutTextRow();
