@@ -41,13 +41,11 @@ namespace VALDEZO.Printing.Long
             int boltMaxIndex = flexure.GetMaxBeta_Vsl_BoltIndex(_calculationService.SelectedBolt.Geometry.Diameter);
             ILocalFlexureOfLipsBoltProofEOTA boltMax = proofs[boltMaxIndex];
 
+            FentaVan.Printing.Table.Table table;
             // A zero utilisation for the most loaded bolt is taken to mean the transverse lip
-            // check does not apply, so the whole section, including the longitudinal part, is
-            // skipped.
-            if (boltMax.BetaVRd_s_l == 0d)
+            // check does not apply, so only the transverse part is skipped.
+            if (boltMax.BetaVRd_s_l != 0d)
             {
-                return;
-            }
 
             PageFrame.OutTextRow(false);
             // Reserves room for the heading, the standard reference and the possible failure note
@@ -76,7 +74,7 @@ namespace VALDEZO.Printing.Long
             this.CheckPagination(5);
             // The table starts 1.5 units above the current position and is inset by 1 on each
             // side, matching the width of 2 less used for the column widths.
-            FentaVan.Printing.Table.Table table = new FentaVan.Printing.Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1, columWidths);
+            table = new FentaVan.Printing.Table.Table(PageFrame.ClientBound.Left + 1, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2, 1, columWidths);
             table.EmptyLinesUnderTheTable = this.emptyLinesUnderTheTable;
             table.HeaderCells.ToList().ForEach(n => n.IsDrawCellFrame = false);
             table.HeaderHeight = tableRowHeight;
@@ -147,13 +145,14 @@ namespace VALDEZO.Printing.Long
             table.Cells[0, 7].Content = new FormatCell(GetStressText(boltMax.BetaVRd_s_l, ProgramProperties.MaxStressUtilization), PageFrame.Font);
 
             table.Draw(g, PageFrame);
+            }
 
             // The longitudinal check may be governed by a different bolt than the transverse one,
             // so the index is looked up again and boltMax is replaced.
             boltMaxIndex = flexure.GetMaxBeta_Vsl_x_BoltIndex(_calculationService.SelectedBolt.Geometry.Diameter);
             boltMax = proofs[boltMaxIndex];
-            // A zero longitudinal utilisation ends the section here; the transverse part above has
-            // already been printed.
+            // A zero longitudinal utilisation ends the section here; the transverse part above is
+            // handled on its own.
             if (boltMax.BetaVsl_x == 0d)
             {
                 return;
