@@ -101,9 +101,9 @@ namespace VALDEZO.Printing.Long
                     // Only the smaller of the two design resistances phi times V is shown, because
                     // the weaker steel failure mode governs.
                     table3.Cells[0, 5].Content = new ValueCell(MaxAnchorProofInteraction.ShearAnchorProof.Vsc.Phi_x_Vsc_red.ValueSI < MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Phi_x_Vsa_red.ValueSI ? MaxAnchorProofInteraction.ShearAnchorProof.Vsc.Phi_x_Vsc_red.ToString(_pointloadUnit, _mainPointloadUnitFormat, false) : MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Phi_x_Vsa_red.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                    // The comparison sign sets the V_sc design resistance against the applied
-                    // shear, even when the V_sa value is the one shown in column 5.
-                    table3.Cells[0, 6].Content = new FormatCell(getCompareSign(MaxAnchorProofInteraction.ShearAnchorProof.Vsc.Phi_x_Vsc_red.Value(_pointloadUnit), MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Vua.Value(_pointloadUnit)), PageFrame.Font);
+                    // The comparison sign sets the smaller design resistance, the one shown in
+                    // column 5, against the applied shear.
+                    table3.Cells[0, 6].Content = new FormatCell(getCompareSign(Math.Min(MaxAnchorProofInteraction.ShearAnchorProof.Vsc.Phi_x_Vsc_red.Value(_pointloadUnit), MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Phi_x_Vsa_red.Value(_pointloadUnit)), MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Vua.Value(_pointloadUnit)), PageFrame.Font);
 
                     table3.Cells[0, 7].Content = new ValueCell(MaxAnchorProofInteraction.ShearAnchorProof.Vsa.Vua.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
                     // The utilisation cell shows the larger of the two reduced shear utilisations
