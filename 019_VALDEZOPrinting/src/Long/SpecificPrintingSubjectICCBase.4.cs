@@ -38,6 +38,7 @@ namespace VALDEZO.Printing.Long
       if (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction != null && anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Proof is IAnchorProofICC)
       {
         IAnchorProofICC proof = anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Proof as IAnchorProofICC;
+        num = proof.MaxProofs.Nnc_Vncy_VncxInteraction.Beta;
         this.PageFrame.OutTextRow(false);
         // Reserves 12 rows so the heading, formulas and both tables are not split across a page
         // break.
@@ -67,8 +68,8 @@ namespace VALDEZO.Printing.Long
             /*4*/(object) (int) (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Index + 1)),
             (num < ProgramProperties.MaxStressUtilization)
         );
-        // num stays 0.0 in this method, so this branch and the flag passed above depend only on
-        // the sign of ProgramProperties.MaxStressUtilization, not on the anchor's utilization.
+        // num holds the interaction utilization of the governing anchor, so this branch and the
+        // flag passed above depend on that utilization.
         if (num > ProgramProperties.MaxStressUtilization)
         {
           this.PageFrame.OutTextRowf(g, this.PageFrame.Current.X, this.PageFrame.Row, string.Format("  </BOLD/{0}/>", (object)Printing.Resources.ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
