@@ -12,9 +12,13 @@ namespace VALDEZO.Options
         {
             InitializeComponent();
 
-            // The 3D page's view model listens to the options and the measurement service until
-            // it is disposed.
-            Closed += (sender, e) => ((IDisposable)Option3DControl.DataContext).Dispose();
+            // The 3D and calculation pages' view models listen to the options (the 3D one also to
+            // the measurement service) until they are disposed.
+            Closed += (sender, e) =>
+            {
+                ((IDisposable)Option3DControl.DataContext).Dispose();
+                ((IDisposable)CalculationControl.DataContext).Dispose();
+            };
         }
 
         /// <summary>

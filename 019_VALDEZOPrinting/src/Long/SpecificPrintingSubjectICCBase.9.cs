@@ -144,7 +144,7 @@ namespace VALDEZO.Printing.Long
                 new ValueCell(V_sc.Vsc.Vsc.ToString(this._pointloadUnit, this._mainPointloadUnitFormat), PageFrame.Font);
             layoutTable.Cells[0, 3].Content = new ValueCell(V_sc.Vsc.Phi_Vsc.ToString(this.m_phiFormatString), PageFrame.Font);
             layoutTable.Cells[0, 5].Content =
-                new ValueCell(V_sc.Vsa.Phi_x_Vsa.ToString(this._pointloadUnit, this._mainPointloadUnitFormat),
+                new ValueCell(V_sa.Vsa.Phi_x_Vsa.ToString(this._pointloadUnit, this._mainPointloadUnitFormat),
                     PageFrame.Font);
             // The narrow column 6 holds only the comparison sign between the factored resistance
             // and the anchor shear load.
