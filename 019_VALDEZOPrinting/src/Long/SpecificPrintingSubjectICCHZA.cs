@@ -165,7 +165,7 @@ namespace VALDEZO.Printing.Long
                 table.Cells[0, 3].Content = new ValueCell(m_maxProof.Vua_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 table.Cells[0, 4].Content = new ValueCell(m_maxProof.Vbua.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 table.Cells[0, 5].Content = new ValueCell(m_maxProof.Phi_x_Vss.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
-                table.Cells[0, 6].Content = new FormatCell(getCompareSign(m_maxProof.Phi_x_Vss.Value(_pointloadUnit),m_maxProof.Vua.Value(_pointloadUnit)), PageFrame.Font);
+                table.Cells[0, 6].Content = new FormatCell(getCompareSign(m_maxProof.Phi_x_Vss.Value(_pointloadUnit),m_maxProof.Vbua.Value(_pointloadUnit)), PageFrame.Font);
                 table.Cells[0, 7].Content = new ValueCell(m_maxProof.Vbua.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 table.Cells[0, 8].Content = new FormatCell(GetStressText(m_maxProof.BetaV_ss), PageFrame.Font);
 
@@ -524,8 +524,12 @@ namespace VALDEZO.Printing.Long
             ILocalFlexureOfLipsBoltProofICC maxProof = null;
             Int32 index = -1;
 
-            // Unlike the other lip tables, this one is not gated on an empty proof list: the
-            // governing index is used directly.
+            // An empty proof list skips the whole section; otherwise the governing index is used
+            // directly.
+            if (table.Count == 0)
+            {
+                return;
+            }
             var m_index = m_lipsProof.GetMaxBeta_Nsl_Vsl_Interaction_BoltIndex(_calculationService.SelectedBolt.Geometry.Diameter);
             index = m_index;
             maxProof = table[m_index];
@@ -777,7 +781,7 @@ namespace VALDEZO.Printing.Long
                 m_table.Cells[0, 2].Content = new ValueCell(vsc_x.Vsc_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 m_table.Cells[0, 3].Content = new ValueCell(vsc_x.Phi_Vsc_x.ToString(m_phiFormatString), PageFrame.Font);
                 m_table.Cells[0, 5].Content = new ValueCell(vsa_x.Phi_x_Vsa_x <= vsc_x.Phi_x_Vsc_x ? vsa_x.Phi_x_Vsa_x.ToString(_pointloadUnit, _mainPointloadUnitFormat) : vsc_x.Phi_x_Vsc_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
-                m_table.Cells[0, 6].Content = new FormatCell(getCompareSign(vsa_x.Phi_x_Vsa_x.Value(_pointloadUnit), vsa_x.Vua_x.Value(_pointloadUnit)), PageFrame.Font);
+                m_table.Cells[0, 6].Content = new FormatCell(getCompareSign(Math.Min(vsa_x.Phi_x_Vsa_x.Value(_pointloadUnit), vsc_x.Phi_x_Vsc_x.Value(_pointloadUnit)), vsa_x.Vua_x.Value(_pointloadUnit)), PageFrame.Font);
                 m_table.Cells[0, 7].Content = new ValueCell(vsa_x.Vua_x.ToString(_pointloadUnit, _mainPointloadUnitFormat), PageFrame.Font);
                 m_table.Cells[0, 8].Content = new FormatCell(GetStressText(Math.Max(vsa_x.Beta, vsc_x.Beta)), PageFrame.Font);
 
@@ -1371,6 +1375,7 @@ namespace VALDEZO.Printing.Long
             if (m_anchorProof.Nnc_Vncy_VncxInteraction != null && m_anchorProof.Nnc_Vncy_VncxInteraction.Proof is IAnchorProofICC)
             {
                 IAnchorProofICC maxProof = m_anchorProof.Nnc_Vncy_VncxInteraction.Proof as IAnchorProofICC;
+                m_betaMax = maxProof.MaxProofs.Nnc_Vncy_VncxInteraction.Beta;
 
                 PageFrame.OutTextRow(false);
                 CheckPagination(12);
