@@ -21,9 +21,10 @@ namespace VALDEZO.Printing
 
             // Address is read from the stored settings. When no value is stored, it falls back to
             // the culture name after its first three characters, for example "de-DE" gives "DE". A
-            // culture name shorter than three characters makes Substring throw.
+            // culture name of three characters or fewer gives an empty string.
+            string cultureName = System.Threading.Thread.CurrentThread.CurrentCulture.Name;
             Address = SellaVia.Setting.GetValue<string>("Culture", "Address", 
-                (object)System.Threading.Thread.CurrentThread.CurrentCulture.Name.Substring(3));
+                (object)(cultureName.Length > 3 ? cultureName.Substring(3) : string.Empty));
         }
         #endregion
         #region Properties
