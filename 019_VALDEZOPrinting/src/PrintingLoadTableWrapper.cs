@@ -194,14 +194,14 @@ namespace VALDEZO.Printing
    }                                                                                                                       ;
    // ---------------------------------------------------------------                                                     ;
    Loads = loads;                                                                                                          ;
-   // Each flag adds one column: fatigue adds ΔN, and DIBt or a toothed rail under Icc, EOTA or
-   // EOTA_AUS adds Nx. For example, design loads under Icc with a toothed rail give 4 + 1 = 5
+   // Each flag adds one column: fatigue adds ΔN, and DIBt, a toothed rail under EOTA, or a toothed
+   // rail with design loads under Icc or EOTA_AUS adds Nx. For example, design loads under Icc with a toothed rail give 4 + 1 = 5
    // columns: index, s, Nd, Vd, Nxd.
    if (IsFatigueLoading) ColumnCount++;                                                                                    ;
    if (IsDIBt) ColumnCount++;                                                                                              ;
-   if (IsIcc && IsToothedRail) ColumnCount++;                                                                              ;
+   if (IsIcc && IsToothedRail && !IsCharacteristicLoad) ColumnCount++;                                                                              ;
    if (IsEOTA && IsToothedRail) ColumnCount++;                                                                             ;
-   if (IsEOTAAUS && IsToothedRail) ColumnCount++;                                                                          ;
+   if (IsEOTAAUS && IsToothedRail && !IsCharacteristicLoad) ColumnCount++;                                                                          ;
    if (IsRailPair == false)
    {
     // Characteristic loads carry Nx as two values, Nxkg and Nxkq. DIBt, and EOTA with a toothed
@@ -221,11 +221,11 @@ namespace VALDEZO.Printing
       // The branch order matters because the conditions overlap. The DIBt cases are tested before
       // EOTA, so EOTA columns are never combined with DIBt ones. The first column is the 1-based
       // position of the load in the list.
-      if (IsFatigueLoading && !IsDIBt)//                                                                                    ;
+      if (IsFatigueLoading && !IsDIBt && !(IsEOTA && IsToothedRail))//                                                                                    ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, dl.Delta_N);//                                               ;
       else if (!IsFatigueLoading && IsDIBt)//                                                                               ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq);//                                         ;
-      else if (IsFatigueLoading && IsDIBt)//                                                                                ;
+      else if (IsFatigueLoading && (IsDIBt || IsEOTA && IsToothedRail))//                                                                                ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq, dl.Delta_N);//                             ;
       else if (IsEOTA && IsToothedRail)//                                                                                   ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq);//                                         ;
@@ -264,11 +264,11 @@ namespace VALDEZO.Printing
      {
       var pl = (VALDEZO.Contracts.ICharacteristicLoad)loads.PointloadsRailPair[i];                                               ;
       var dl = (VALDEZO.Contracts.IDesignLoad)pl;                                                                                ;
-      if (IsFatigueLoading && !IsDIBt)//                                                                                    ;
+      if (IsFatigueLoading && !IsDIBt && !(IsEOTA && IsToothedRail))//                                                                                    ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, dl.Delta_N);//                                               ;
       else if (!IsFatigueLoading && IsDIBt)//                                                                               ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq);//                                         ;
-      else if (IsFatigueLoading && IsDIBt)//                                                                                ;
+      else if (IsFatigueLoading && (IsDIBt || IsEOTA && IsToothedRail))//                                                                                ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq, dl.Delta_N);//                             ;
       else if (IsEOTA && IsToothedRail)//                                                                                   ;
        this.addRow(i + 1, dl.s, pl.Nkg, pl.Nkq, pl.Vkg, pl.Vkq, pl.Nxkg, pl.Nxkq);//                                         ;
@@ -369,19 +369,19 @@ namespace VALDEZO.Printing
      // These header branches mirror the column order used by setContent for characteristic rows.
      // Columns 6 to 8 hold ΔN, or Nxkg and Nxkq, or all three. In the Nx branch, EOTA with a
      // toothed rail shares the DIBt layout.
-     if (IsFatigueLoading && !IsDIBt)//                                                                                     ;
+     if (IsFatigueLoading && !IsDIBt && !(IsEOTA && IsToothedRail))//                                                                                     ;
      {
       this.TableL.fTextMatrix(ref g, 0, 6, $"{S("D") + "N"}", FontStyle.Regular);                                          ;
       this.TableL.fTextMatrix(ref g, 1, 6, string.Format("[{0}]", this.MeasurementService.MainPointloadUnit.Symbol), FontStyle.Regular);//;
      }
-     else if (IsDIBt && !IsFatigueLoading || IsEOTA && IsToothedRail)//                                                     ;
+     else if (!IsFatigueLoading && (IsDIBt || IsEOTA && IsToothedRail))//                                                     ;
      {
       this.TableL.fTextMatrix(ref g, 0, 6, $"{V(lib["Loads.Nxkg"].Name, lib["Loads.Nxkg"].Index)}", FontStyle.Regular);    ;
       this.TableL.fTextMatrix(ref g, 0, 7, $"{V(lib["Loads.Nxkq"].Name, lib["Loads.Nxkq"].Index)}", FontStyle.Regular);    ;
       this.TableL.fTextMatrix(ref g, 1, 6, string.Format("[{0}]", this.MeasurementService.MainPointloadUnit.Symbol), FontStyle.Regular);//;
       this.TableL.fTextMatrix(ref g, 1, 7, string.Format("[{0}]", this.MeasurementService.MainPointloadUnit.Symbol), FontStyle.Regular);//;
      }
-     else if (IsDIBt && IsFatigueLoading)//                                                                                 ;
+     else if (IsFatigueLoading && (IsDIBt || IsEOTA && IsToothedRail))//                                                                                 ;
      {
       this.TableL.fTextMatrix(ref g, 0, 6, $"{V(lib["Loads.Nxkg"].Name, lib["Loads.Nxkg"].Index)}", FontStyle.Regular);    ;
       this.TableL.fTextMatrix(ref g, 0, 7, $"{V(lib["Loads.Nxkq"].Name, lib["Loads.Nxkq"].Index)}", FontStyle.Regular);    ;
