@@ -69,8 +69,7 @@ namespace VALDEZO.Printing
             // The point moment symbol comes from the field default, not from the measurement
             // service.
             _pointMomentUnitSymbol = $"[{_pointMomentUnit.Symbol}]";
-            _surfaceUnitSymbol = $"[{_measurementService.MainSurfaceUnit.Symbol}]";
-            _surfaceUnitSymbol = $"[{_measurementService.MainSurfaceUnit.Symbol}]";
+            _surfaceUnitSymbol = $"[{_surfaceUnit.Symbol}]";
 
             _formatProvider = new PageFrameFormatProvider();
 
@@ -341,7 +340,7 @@ namespace VALDEZO.Printing
                     tableResultant.Cells[0, j].IsDrawCellFrame = false;
                 }
                 tableResultant.Cells[0, 3].Content = new ValueCell(reinforcement.NhEd_re.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                tableResultant.Cells[0, 4].Content = new ValueCell(getCompareSign(reinforcement.NaEd.ValueSI, reinforcement.NRd_a.ValueSI), PageFrame.Font);
+                tableResultant.Cells[0, 4].Content = new ValueCell(getCompareSign(reinforcement.NhEd_re.ValueSI, reinforcement.NRd_a.ValueSI), PageFrame.Font);
                 tableResultant.Cells[0, 5].Content = new ValueCell(reinforcement.NRd_a.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
                 tableResultant.Cells[0, 6].Content = new FormatCell(GetStressText(reinforcement.BetaA, ProgramProperties.MaxStressUtilization), PageFrame.Font);
             }
