@@ -356,7 +356,7 @@ namespace VALDEZO.Printing
                 table.Cells[0, 1].Content = new ValueCell(reinforcement.Alpha_gap.ToString(), PageFrame.Font);
                 table.Cells[0, 2].Content = new ValueCell(reinforcement.Alpha_eq_NRd_a.ToString(), PageFrame.Font);
                 table.Cells[0, 5].Content = new ValueCell(((ISupplementaryReinforcementCEN)reinforcement).NhEd_re.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
-                table.Cells[0, 6].Content = new ValueCell(getCompareSign(((ISupplementaryReinforcementCEN)reinforcement).NaEd.ValueSI, ((ISupplementaryReinforcementCEN)reinforcement).NRd_a.ValueSI), PageFrame.Font);
+                table.Cells[0, 6].Content = new ValueCell(getCompareSign(((ISupplementaryReinforcementCEN)reinforcement).NhEd_re.ValueSI, ((ISupplementaryReinforcementCEN)reinforcement).NRd_a.ValueSI), PageFrame.Font);
                 table.Cells[0, 7].Content = new ValueCell(((ISupplementaryReinforcementCEN)reinforcement).NRd_a.ToString(_pointloadUnit, _mainPointloadUnitFormat, false), PageFrame.Font);
                 table.Cells[0, 8].Content = new FormatCell(GetStressText(((ISupplementaryReinforcementCEN)reinforcement).BetaA, ProgramProperties.MaxStressUtilization), PageFrame.Font);
             }
