@@ -606,15 +606,15 @@ namespace VALDEZO.Printing
 
       //ProofLocalArticulationOfLips
       var localArticulationOfLipsProofETADs = railProofETAD.LocalFlexureOfLipsProofTotal.GetProofOfDiameter(diameter);
-      int nsl_BoltIndex = railProofETAD.LocalFlexureOfLipsProofTotal.GetMaxBeta_Nsl_BoltIndex(diameter);
-      if (nsl_BoltIndex >= 0)
+      int vsl_BoltIndex = railProofETAD.LocalFlexureOfLipsProofTotal.GetMaxBeta_Vsl_BoltIndex(diameter);
+      if (vsl_BoltIndex >= 0)
       {
-        var localArticulationOfLipsProofETAD = localArticulationOfLipsProofETADs[nsl_BoltIndex];
+        var localArticulationOfLipsProofETAD = localArticulationOfLipsProofETADs[vsl_BoltIndex];
         if (localArticulationOfLipsProofETAD != null)
         {
           if (localArticulationOfLipsProofETAD.BetaVRd_s_l > utilisation)
           {
-            index = nsl_BoltIndex;
+            index = vsl_BoltIndex;
             xs = localArticulationOfLipsProofETAD.x;
             proofDescription = ResultResource.ChannelLipsFailureShort;
             effect = localArticulationOfLipsProofETAD.Vd;
