@@ -394,7 +394,7 @@ namespace VALDEZO.Printing
             }
 
             // N_PR
-            anchor = railProofICC.AnchorProofTotal.MaxLoadedAnchor.N_cb;
+            anchor = railProofICC.AnchorProofTotal.MaxLoadedAnchor.N_p;
             if (anchor != null)
             {
                 IAnchorProofICC proof = anchor.Proof as IAnchorProofICC;
@@ -430,7 +430,7 @@ namespace VALDEZO.Printing
                         effect = n_sc.Nsc.Nua;
                         resistance = n_sc.Nsc.Nsc;
                         utilisation = n_sc.Nsc.Beta;
-                        successfully = ((IProof)n_sc).IsSuccessful;
+                        successfully = ((IProof)n_sc.Nsc).IsSuccessful;
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace VALDEZO.Printing
 
             // lokale Biegung
             IList<ILocalFlexureOfLipsBoltProofICC> localFlexureOfLipsBoltProofs = railProofICC.LocalFlexureOfLipsProofTotal.GetProofOfDiameter(diameter);
-            int index_beta_Vsl = railProofICC.LocalFlexureOfLipsProofTotal.GetMaxBeta_Nsl_BoltIndex(diameter);
+            int index_beta_Vsl = railProofICC.LocalFlexureOfLipsProofTotal.GetMaxBeta_Vsl_BoltIndex(diameter);
             if (index_beta_Vsl >= 0)
             {
                 ILocalFlexureOfLipsBoltProofICC beta_Vsl = localFlexureOfLipsBoltProofs[index_beta_Vsl];
