@@ -346,7 +346,7 @@ namespace VALDEZO.Printing
                 index++;
                 //EMFストリームの作成
                 Metafile emf = null;
-                using (MemoryStream mss = new MemoryStream())
+                MemoryStream mss = new MemoryStream();
                 {
                     // A screen device context is used only as the reference device that sets the
                     // metafile resolution.
@@ -405,6 +405,7 @@ namespace VALDEZO.Printing
 
                 CopyEnhMetaFile(hemf, string.Format("{0}{1}{2}.emf", path, prefix, index));
                 DeleteEnhMetaFile(hemf);//不要なストリームを削除
+                mss.Dispose();
             }
             stopwatch.Stop();
         }
