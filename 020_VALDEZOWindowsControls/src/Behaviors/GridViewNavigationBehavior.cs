@@ -82,10 +82,9 @@ namespace VALDEZO.Windows.Controls.Behaviors
                     currentCell = GridView.CurrentCell;
             }
 
-            if ((GridView.CurrentCell == null) || (GridView.CurrentCell.IsEnabled == false) || (GridView.CurrentCell.Column.IsReadOnly == true))
+            if ((saveCell != null) && ((GridView.CurrentCell == null) || (GridView.CurrentCell.IsEnabled == false) || (GridView.CurrentCell.Column.IsReadOnly == true)))
             {
-                // Assumes a current cell existed before the move, since saveCell is dereferenced
-                // here.
+                // Restores the cell that was current before the move, when there was one.
                 GridView.CurrentCellInfo = new GridViewCellInfo(saveCell);
                 saveCell.Focus();
             }
