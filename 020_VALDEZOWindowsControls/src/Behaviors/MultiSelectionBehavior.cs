@@ -23,6 +23,8 @@ namespace VALDEZO.Windows.Controls.Behaviors
 
         
         private bool m_selectionChangedInProgress = false;
+
+        private NotifyCollectionChangedEventHandler m_collectionChangedHandler;
         
         #region Constructor
 
@@ -44,7 +46,12 @@ namespace VALDEZO.Windows.Controls.Behaviors
         /// </summary>
         private static void PropertyChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            NotifyCollectionChangedEventHandler handler = SelectedItemsChanged;
+            MultiSelectionBehavior behavior = (MultiSelectionBehavior)sender;
+            if (behavior.m_collectionChangedHandler == null)
+            {
+                behavior.m_collectionChangedHandler = (s, e) => SelectedItemsChanged(behavior, e);
+            }
+            NotifyCollectionChangedEventHandler handler = behavior.m_collectionChangedHandler;
             
             if (args.OldValue != null && typeof(ObservableCollection<Object>).IsAssignableFrom(args.OldValue.GetType()))
             {
@@ -60,9 +67,9 @@ namespace VALDEZO.Windows.Controls.Behaviors
         private static void SelectedItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
 
-            // The sender here is the collection raising CollectionChanged, so this branch acts
-            // only when that sender is itself a behavior.
-            if (sender is MultiSelectionBehavior)
+            // The sender here is the behavior whose bound collection raised CollectionChanged; a
+            // behavior that is not attached has no control to update.
+            if (sender is MultiSelectionBehavior && ((MultiSelectionBehavior)sender).AssociatedObject != null)
             {
                 MultiSelectionBehavior behavior = sender as MultiSelectionBehavior;
                 var items = behavior.AssociatedObject.SelectedItems;
