@@ -9,6 +9,7 @@ namespace VALDEZO.Windows.Controls
     public class InputControlBase<ViewModelType> : ControlBase<ViewModelType> where ViewModelType : ViewModelBase, new()
     {
         private bool m_cultureChangedAttached;
+        private CultureInfo m_unloadedCulture;
         #region Constructor
         /// <summary>
         /// The parameterless form always creates a view model, so a control built from XAML has one
@@ -21,6 +22,19 @@ namespace VALDEZO.Windows.Controls
         public InputControlBase(bool viewModelAutoInstance = false) : base(viewModelAutoInstance)
         {
             this.Loaded += OnLoaded;
+            this.Unloaded += OnUnloadedDetachCulture;
+        }
+
+        private void OnUnloadedDetachCulture(object sender, RoutedEventArgs e)
+        {
+            if (m_cultureChangedAttached)
+            {
+                CommandProvider.cmdCultureChange.Executed -= OnCultureChanged;
+                m_cultureChangedAttached = false;
+                // Remembered so that a culture change missed while unloaded is caught up on the
+                // next Loaded.
+                m_unloadedCulture = CommandProvider.cmdCultureChange.CurrentCulture;
+            }
         }
 
         #endregion
@@ -84,6 +98,12 @@ namespace VALDEZO.Windows.Controls
                 // than once.
                 CommandProvider.cmdCultureChange.Executed += OnCultureChanged;
                 m_cultureChangedAttached = true;
+
+                var culture = CommandProvider.cmdCultureChange.CurrentCulture;
+                if (m_unloadedCulture != null && !m_unloadedCulture.Equals(culture))
+                {
+                    OnCultureChanged(CommandProvider.cmdCultureChange, culture, m_unloadedCulture);
+                }
             }
         }
 
