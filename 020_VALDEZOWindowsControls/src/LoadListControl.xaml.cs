@@ -138,8 +138,9 @@ namespace VALDEZO.Windows.Controls
 
                     var item = m_listView.SelectedItem;
                     // The container can be null for a virtualized or not yet generated row, and
-                    // the cast would then fail.
-                    var tb = ((ListViewItem)m_listView.ItemContainerGenerator.ContainerFromItem(item)).FindByName("sTextBox") as TextBox;
+                    // no box is focused then.
+                    var container = m_listView.ItemContainerGenerator.ContainerFromItem(item) as ListViewItem;
+                    var tb = container != null ? container.FindByName("sTextBox") as TextBox : null;
 
                     if (tb != null)
                     {
