@@ -38,8 +38,8 @@ namespace VALDEZO.Windows.Controls
             InitializeComponent();
             if (this.ViewModel != null)
             {
-                // Page_Loaded calls CreateThemeMenuItems again without clearing MnuThemes, so when
-                // ViewModel is already set here each theme appears twice in the menu.
+                // Page_Loaded calls CreateThemeMenuItems again; it clears MnuThemes first, so each
+                // theme still appears once in the menu.
                 this.CreateThemeMenuItems();
             }
         }
@@ -176,6 +176,7 @@ namespace VALDEZO.Windows.Controls
             // With no ViewModel no theme items are created.
             if (this.ViewModel != null)
             {
+                this.MnuThemes.Items.Clear();
                 foreach (var theme in this.ViewModel.Themes)
                 {
                     var item = new MenuItem();
