@@ -120,7 +120,8 @@ namespace SellaVia.UndoRedo
         public ObjectType Undo(ObjectType obj)
         {
             // The current object is converted and handed over so a later redo can restore it.
-            return ConvertFrom(Provider.Undo(ConvertTo(obj)));
+            BufferType buffer = Provider.Undo(ConvertTo(obj));
+            return buffer == null ? default(ObjectType) : ConvertFrom(buffer);
         }
 
         /// <summary>
@@ -130,7 +131,8 @@ namespace SellaVia.UndoRedo
         /// <returns>저장된 다음 개체</returns>
         public ObjectType Redo(ObjectType obj)
         {
-            return ConvertFrom(Provider.Redo(ConvertTo(obj)));
+            BufferType buffer = Provider.Redo(ConvertTo(obj));
+            return buffer == null ? default(ObjectType) : ConvertFrom(buffer);
         }
 
         /// <summary>
