@@ -26,6 +26,7 @@ namespace SellaVia.Excel
 
             multiRows.ForEach(g => {
                 Row newRow = new Row() { RowIndex = (uint)g.Key };
+                element.InsertBefore(newRow, g.First());
                 g.ToList().ForEach(r => {
                     for (int i = 0; i < r.ChildElements.Count; i++)
                     {
@@ -33,12 +34,10 @@ namespace SellaVia.Excel
                         // being removed.
                         newRow.Append(new OpenXmlElement[] { r.ChildElements[i].CloneNode(true) });
                     }
-                    // Each combined row is appended at the end of the element, after all the rows
-                    // that were not touched. Rows are therefore no longer in RowIndex order when
-                    // any duplicates existed.
+                    // Each combined row takes the place of the first row of its group, so rows
+                    // keep their RowIndex order.
                     element.RemoveChild(r);
                 });
-                element.Append(new OpenXmlElement[] { newRow });
             });
         }
 
