@@ -47,7 +47,7 @@ namespace SellaVia.Excel
                     // Width is the header length plus 5. For example, a "Name" header gives a
                     // width of 9.
                     int length = (int)headers.ElementAt(x).Length + 5;
-                    S.Column column = new CustomColumn((uint)x + 1, (uint)columnCount + 1, length);
+                    S.Column column = new CustomColumn((uint)x + 2, (uint)x + 2, length);
                     cols.Append(new X.OpenXmlElement[] { column });
                 }
                 worksheet.Append(new X.OpenXmlElement[] { cols });
@@ -96,10 +96,10 @@ namespace SellaVia.Excel
         {
             if (objects != null)
             {
-                // Column letters are A to Z only. With the column offset of 1, GetRange throws if
-                // there are more than 25 headers.
-                List<char> letters = new List<char>(Enumerable.Range(65, 26).Select(i => (char)i).ToArray());
-                List<char> cells = letters.GetRange(0, m_headers.Count() + m_offset.ColumnOffset);
+                // Column names are produced for every header and the column offset, continuing
+                // past Z as AA, AB and so on.
+                List<string> letters = new List<string>(Enumerable.Range(0, m_headers.Count() + m_offset.ColumnOffset).Select(ColumnName));
+                List<string> cells = letters.GetRange(0, m_headers.Count() + m_offset.ColumnOffset);
                 // objects is enumerated again by Count and by every ElementAt, so a lazily
                 // computed sequence is evaluated many times.
                 int rowCount = objects.Count();
@@ -192,6 +192,16 @@ namespace SellaVia.Excel
             }
 
             return sheetData;
+        }
+
+        private static string ColumnName(int index)
+        {
+            string name = "";
+            for (int n = index + 1; n > 0; n = (n - 1) / 26)
+            {
+                name = (char)('A' + (n - 1) % 26) + name;
+            }
+            return name;
         }
     }
 
