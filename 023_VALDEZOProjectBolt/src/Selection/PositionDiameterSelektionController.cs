@@ -70,16 +70,15 @@ namespace VALDEZO.Project.Bolt.Selection
             {
                 if (m_position != value)
                 {
-                    // The position is watched only while there is a bolt list. If the position is
-                    // set before the bolts, the diameter change is not subscribed.
-                    if (m_bolts != null && m_position != null)
+                    // The position is watched whether or not there is a bolt list yet.
+                    if (m_position != null)
                     {
                         PropertyChangedEventManager.RemoveListener(m_position, this,"Bolt.Diameter");
                     }
 
                     m_position = value;
 
-                    if (m_bolts != null && m_position != null)
+                    if (m_position != null)
                     {
                         PropertyChangedEventManager.AddListener(m_position, this,"Bolt.Diameter");
                     }
