@@ -171,8 +171,10 @@ namespace VALDEZO.Calculation.EOTA
 
             if (boltlist.Count == 0)
             {
-                // An empty bolt list returns without touching isSuccessful, so its earlier value
-                // stays.
+                // An empty bolt list returns unsuccessful, with no successful diameters.
+                isSuccessful = false;
+                minBoltDiameterforProofIsSuccessful = null;
+                maxBoltDiameterforProofIsSuccessful = null;
                 return;
             }
             else
