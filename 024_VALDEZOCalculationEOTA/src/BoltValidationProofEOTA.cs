@@ -93,7 +93,7 @@ namespace VALDEZO.Calculation.EOTA
             // Compares gaps to both neighbours, assuming loads are sorted by x; the 0.01 mm
             // tolerance lets a gap of exactly bdis pass.
             if ((index > 0 && (model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm]) < (bdis-0.01)) ||
-                 (index < (model.Pointloads.Count - 1) && (model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm]) < (bdis-0.01)))
+                 (index < (model.Pointloads.Count - 1) && (model.Pointloads[index + 1].x[Linear.mm] - (index >= 0 ? model.Pointloads[index].x[Linear.mm] : x.get_Value(Linear.mm))) < (bdis-0.01)))
             {
                 // The message is typed Error though its ID is CONFIG_OK; the type alone decides
                 // failure below.
