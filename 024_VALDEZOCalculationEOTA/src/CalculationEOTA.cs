@@ -166,7 +166,7 @@ namespace VALDEZO.Calculation.EOTA
             // A "52/34 -" channel is kept only when its Q variant matches the additional load
             // proof setting. Names without "52/34" pass both filters unchanged.
             if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading)
-                rails = rails.Where(n => (false == Regex.Match(n.Name, @"52/34 *- *(?!Q)").Success)).ToList();
+                rails = rails.Where(n => (false == Regex.Match(n.Name, @"52/34 *- *(?! *Q)").Success)).ToList();
             else
                 rails = rails.Where(n => (false == Regex.Match(n.Name, @"52/34 *- *Q").Success)).ToList();
 
