@@ -58,7 +58,9 @@ namespace VALDEZO.Calculation.EOTA
                 // Only a higher utilisation replaces the stored maximum.
                 if (AnchorMaxEffects.DeltaN == null || AnchorMaxEffects.DeltaN.BetaDeltaNRd_a < fatigueLoadingAnchorProof.BetaDeltaNRd_a)
                     AnchorMaxEffects.DeltaN = fatigueLoadingAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_DeltaN = fatigueLoadingAnchorProof.BetaDeltaNRd_a;
+                var occupancyRate = rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA;
+                if (!(occupancyRate.Beta_DeltaN >= fatigueLoadingAnchorProof.BetaDeltaNRd_a))
+                    occupancyRate.Beta_DeltaN = fatigueLoadingAnchorProof.BetaDeltaNRd_a;
             }
         }
     }
