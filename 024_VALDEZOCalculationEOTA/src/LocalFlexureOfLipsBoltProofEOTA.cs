@@ -294,7 +294,7 @@ namespace VALDEZO.Calculation.EOTA
                     {
                         // Seismic design sums tension or lip bending, shear and lip shear
                         // linearly.
-                        return Math.Max(Nd.ValueSI / NRd_s_l.ValueSI, BetaMRds_flex) + BetaVRd_s_l + BetaVsl_x;
+                        return Math.Max(Nd.ValueSI / NRd_s_l_eq.ValueSI, BetaMRds_flex) + BetaVRd_s_l + BetaVsl_x;
                     }
 
                     // Takes the k13-th root of the combined tension and shear term and adds lip
