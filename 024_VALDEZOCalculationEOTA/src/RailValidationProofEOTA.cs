@@ -116,11 +116,11 @@ namespace VALDEZO.Calculation.EOTA
             }
 
             // E1/E2
-            if (position.Geometry.EdgeE1)
+            if (position.Geometry.EdgeE1 && rail.Anchors.Count > 0)
             {
                 // The end edge distance is measured to the first anchor, not the rail end: e1 plus
                 // the anchor's x. For example e1 = 50 mm and x = 25 mm give 75 mm against CMin.
-                // Needs at least one anchor.
+                // A rail without anchors skips it.
                 if (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x.Value(Linear.mm) + tolerance < minDistEdge)
                 {
                     messageList.Add(new ValidationMessage(
@@ -139,7 +139,7 @@ namespace VALDEZO.Calculation.EOTA
                 }
             }
 
-            if (position.Geometry.EdgeE2)
+            if (position.Geometry.EdgeE2 && rail.Anchors.Count > 0)
             {
                 // Same rule at the other end: rail length minus the last anchor's x, plus e2. For
                 // example 1000 - 975 + 50 gives 75 mm.
@@ -190,7 +190,7 @@ namespace VALDEZO.Calculation.EOTA
             // DIN Fb: Chapter 6.4.1-Closing Dimensions der Lasteinleitung
             // Closing Dimension of the Load bearing beam (1)
 
-            if (calculationModel.Pointloads.Count > 0)
+            if (calculationModel.Pointloads.Count > 0 && rail.Anchors.Count > 0)
             {
                 // left
                 if (calculationModel.Pointloads[0].x[Linear.mm] + tolerance <
