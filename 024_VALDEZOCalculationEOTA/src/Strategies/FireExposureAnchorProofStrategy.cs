@@ -57,9 +57,9 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     anchorProof.TempProofs.FireExposureAnchorProof = proof;
                 }
-                // Runs with the stored governing proof, so the occupancy rates reflect the worst
-                // case so far, not just this shift.
-                SetMaxEffectProof(rail, anchorProof, anchorProof.TempProofs.FireExposureAnchorProof);
+                // Runs with this shift's proof, so each component maximum and the occupancy rates
+                // see this shift's own rates.
+                SetMaxEffectProof(rail, anchorProof, proof);
             }
         }
 
