@@ -90,8 +90,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
         private void checkLips(IRail rail, Linear boltsDiameter, LocalFlexureOfLipsProofTotal lipsProof)
         {
             // The design code and loading type for the per-load proof object come from the
-            // position shown in the view, not from the position passed to Proof.
-            IPosition viewPosition = (this.applicationService.GetService<IViewController>().Model as IPosition);
+            // position passed to Proof.
+            IPosition viewPosition = this.position;
 
             // With no point loads the per-diameter list is not cleared, so any entries already
             // held for this diameter stay.
