@@ -218,9 +218,8 @@ namespace VALDEZO.Calculation.EOTA
                     len_Sum2 += hi;
                     this.neff_ += 1;
                 }
-                // The steel resistance uses neff, the bar count before any bars were skipped,
-                // while bond uses only the bars counted in neff_.
-                double NRd_Nstel = this.neff * this.a_s * this._fyk * alpha_eq_NRk_re * alpha_gap / this.gammaMs_re;
+                // The steel resistance and bond both use only the bars counted in neff_.
+                double NRd_Nstel = this.neff_ * this.a_s * this._fyk * alpha_eq_NRk_re * alpha_gap / this.gammaMs_re;
                 NRd_a = Math.Min(NRd_a, NRd_Nstel);
                 // When NRd_a is 0, BetaA becomes infinity. The check below treats that as a reason
                 // to stop.
@@ -240,8 +239,8 @@ namespace VALDEZO.Calculation.EOTA
                 supplementaryReinforcementCEN.Alpha_eq_NRk_re = alpha_eq_NRd_re;
                 supplementaryReinforcementCEN.Alpha_gap = alpha_gap;
 
-                supplementaryReinforcementCEN.NRk_re[Pointload.N] = this.neff * this.a_s * this._fyk * alpha_eq_NRk_re * alpha_gap;
-                supplementaryReinforcementCEN.N0Rk_re[Pointload.N] = this.neff * this.a_s * this._fyk;
+                supplementaryReinforcementCEN.NRk_re[Pointload.N] = this.neff_ * this.a_s * this._fyk * alpha_eq_NRk_re * alpha_gap;
+                supplementaryReinforcementCEN.N0Rk_re[Pointload.N] = this.neff_ * this.a_s * this._fyk;
                 supplementaryReinforcementCEN.NRd_re[Pointload.N] = supplementaryReinforcementCEN.NRk_re[Pointload.N] / supplementaryReinforcementCEN.GammaMs_re;
                 supplementaryReinforcementCEN.As_edge[Surface.mm2] = NhEd_re / (this._fyk / supplementaryReinforcementCEN.GammaMs_re);
                 supplementaryReinforcementCEN.VaEd_x[Pointload.N] = VaEd_x;
