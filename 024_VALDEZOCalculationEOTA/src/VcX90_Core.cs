@@ -133,9 +133,9 @@ namespace VALDEZO.Calculation.EOTA
                     // counts as the full 1.5·c1.
                     double e11 = position.Geometry.EdgeE1 ? edge1 + rail.Anchors[i].x[Linear.mm] : 1.5 * c1;
                     double e22 = position.Geometry.EdgeE2 ? edge2 + rail.Properties.Length[Linear.mm] - rail.Anchors[i + eo - 1].x[Linear.mm] : 1.5 * c1;
-                    // Width of the area is the clipped side distance plus the group span plus
+                    // Width of the area is the group span plus each side distance clipped to
                     // 1.5·c1, and its height is capped at 1.5·c1 by the thickness.
-                    ac[i] = (Math.Min(Math.Min(e11, e22), 1.5 * c1) + (eo - 1) * k11 + 1.5 * c1) * Math.Min(t, 1.5 * c1);
+                    ac[i] = (Math.Min(e11, 1.5 * c1) + (eo - 1) * k11 + Math.Min(e22, 1.5 * c1)) * Math.Min(t, 1.5 * c1);
                 }
 
                 // Sized by anchor count but filled only up to fc, so later entries stay 0.
