@@ -50,7 +50,7 @@ namespace VALDEZO.Calculation.EOTA
 
             if (!rail.Name.Contains("HZA-R"))
             {
-                Math.Min(hef, 8 * d);
+                hef = Math.Min(hef, 8 * d);
             }
 
             // A value of -1 marks "no side edge". Later branches test for < 0 rather than reading
