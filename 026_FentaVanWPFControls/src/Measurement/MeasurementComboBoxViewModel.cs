@@ -107,7 +107,7 @@ namespace FentaVan.WPF.Controls.Measurement
         {
             // Each item gets the current unit. Items created before Unit is set get the unit later
             // through OnUnitChanged.
-            List<MeasurementComboBoxItemViewModel<MeasurementType>> items = m_items.ToList().ConvertAll(this.createComboBoxItem);
+            List<MeasurementComboBoxItemViewModel<MeasurementType>> items = (m_items ?? Enumerable.Empty<MeasurementType>()).ToList().ConvertAll(this.createComboBoxItem);
             View = CreateNewView(items, SelectedItem);
         }
 
