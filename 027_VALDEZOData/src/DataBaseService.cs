@@ -188,6 +188,7 @@ namespace VALDEZO.Data
             // Resolved only after every service is registered, because the plus service may not
             // exist while this constructor runs.
             this.PlusService = sender.GetService<IPlusService>();
+            OnPlusServiceChanged(this, new PropertyChangedEventArgs("IsActive"));
         }
 
         #endregion
