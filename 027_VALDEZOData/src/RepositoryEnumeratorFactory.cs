@@ -27,7 +27,7 @@ namespace VALDEZO.Data
             // Searches every type in the interface's assembly; Single throws unless exactly one
             // type implements the mapper, and Activator needs a public parameterless constructor.
             return (from type in interfaceType.Assembly.GetTypes()
-                    where type.GetInterface(interfaceType.Name, true) != null
+                    where interfaceType.IsAssignableFrom(type)
                     select (IDataRecordMapper<EntityType>)Activator.CreateInstance(type)).Single();
 
 
