@@ -85,12 +85,18 @@ namespace VALDEZO.Data
         }
 
         /// <summary>
-        /// Hash code is the object's reference hash, so two instances that are Equal can still land
-        /// in different hash buckets.
+        /// Hash code is built from property name, name and index, the same values Equals compares.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (m_propertyName != null ? m_propertyName.GetHashCode() : 0);
+                hash = hash * 31 + (m_name != null ? m_name.GetHashCode() : 0);
+                hash = hash * 31 + (m_index != null ? m_index.GetHashCode() : 0);
+                return hash;
+            }
         }
     }
 }
