@@ -55,7 +55,7 @@ namespace VALDEZO.Calculation
                 maxValue = Math.Max(maxValue, BetaNsc2_BetaVsc2);
 
                 // Only consulted when the four-argument constructor got a parallel-to-edge proof;
-                // it takes part in Beta but not in IsSuccessful.
+                // it takes part in Beta and in IsSuccessful.
                 if (shearParallelToEdgeAnchorProof != null)
                 {
                     maxValue = Math.Max(maxValue, shearParallelToEdgeAnchorProof.Beta_V_c);
@@ -212,6 +212,7 @@ namespace VALDEZO.Calculation
             {
                 return tensionProof.IsSuccessful &&
                 shearProof.IsSuccessful &&
+                (shearParallelToEdgeAnchorProof == null || shearParallelToEdgeAnchorProof.IsSuccessful) &&
                 MinimumBeta_BetaNc15_BetaVc15_AND_BetaNc_BetaVc_Div_1dot2 < ProgramProperties.MaxStressUtilization &&
                 MinimumBeta_BetaNc15_BetaVcp15_AND_BetaNc_BetaVcp_Div_1dot2 < ProgramProperties.MaxStressUtilization &&
                 BetaNsc2_BetaVsc2 < ProgramProperties.MaxStressUtilization;
