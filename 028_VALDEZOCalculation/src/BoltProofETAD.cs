@@ -122,8 +122,8 @@ namespace VALDEZO.Calculation
 
         public bool IsCalculationSuccessful
         {
-            // All three utilisations must stay strictly below the limit; equal to the limit fails.
-            get { return BetaNd_s < ProgramProperties.MaxStressUtilization && BetaVd_s < ProgramProperties.MaxStressUtilization && BetaNds2_BetaVds2 < ProgramProperties.MaxStressUtilization; }
+            // All utilisations must stay strictly below the limit; equal to the limit fails.
+            get { return BetaNd_s < ProgramProperties.MaxStressUtilization && BetaNxd_s < ProgramProperties.MaxStressUtilization && BetaVd_s < ProgramProperties.MaxStressUtilization && BetaNds2_BetaVds2 < ProgramProperties.MaxStressUtilization; }
         }
         #endregion
 
