@@ -209,6 +209,8 @@ namespace VALDEZO.Calculation
             this.selectedProof = null;
             this.selectedProofDiameter.ValueSI = 0;
             this.selectedProofIndex = -1;
+            this.minBoltDiameterforProofIsSuccessful = null;
+            this.maxBoltDiameterforProofIsSuccessful = null;
         }
 
         /// <summary>
@@ -225,8 +227,8 @@ namespace VALDEZO.Calculation
             // Stored for IsSuccessful, which reads the load lists later.
             this.position = position;
 
-            // Clear leaves the min and max diameter fields alone, so values from an earlier call
-            // can carry over.
+            // Clear also resets the min and max diameter fields, so no values from an earlier call
+            // carry over.
             this.Clear();
 
             if (position.Loads.LoadInputType == ELoadInputType.Complex)
