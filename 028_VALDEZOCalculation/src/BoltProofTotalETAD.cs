@@ -194,9 +194,12 @@ namespace VALDEZO.Calculation
             this.Clear();
             IList<IBolt> boltList = GetBoltList(rails);
             // With no candidate bolts, the per-load list stays empty and the selection stays
-            // cleared. isSuccessful keeps whatever value it had before.
+            // cleared. isSuccessful is reset to false and the diameter range is cleared.
             if (boltList.Count == 0)
             {
+                this.isSuccessful = false;
+                this.minBoltDiameterforProofIsSuccessful = null;
+                this.maxBoltDiameterforProofIsSuccessful = null;
                 return;
             }
             for (int n = 0; n < this.calculationModel.Pointloads.Count; n++)
