@@ -62,7 +62,7 @@ namespace VALDEZO.Calculation
 
             int index = -1;
             // Finds the load at the bolt's position, within 0.001 mm. If none matches, index stays
-            // -1 and only the forward check below can run, against load 0.
+            // -1 and neither spacing check below runs.
             for (int i = 0; i < model.Pointloads.Count; i++)
             {
                 if (Math.Abs(model.Pointloads[i].x[Linear.mm] - x.get_Value(Linear.mm)) < 0.001)
@@ -110,7 +110,7 @@ namespace VALDEZO.Calculation
             }
             // The neighbours are taken by list position, so this assumes Pointloads is sorted by
             // x. The 0.01 mm tolerance keeps an exact minimum spacing from being flagged.
-            if (index > 0 && model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm] < distance - 0.01 || index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < distance - 0.01)
+            if (index > 0 && model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm] < distance - 0.01 || index >= 0 && index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < distance - 0.01)
             {
                 this.messageList.Add(new ValidationMessage(default(EValidationMessageID), EValidationMessageType.Warning, string.Format(CommonResources.TheBoltDistanceBetweenTheBoltsMustBeAtLeas, Linear.Convert(distance, Linear.mm, this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol)));
             }
