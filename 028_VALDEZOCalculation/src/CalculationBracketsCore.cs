@@ -306,7 +306,7 @@ namespace VALDEZO.Calculation
         /// </summary>
         public void Cancel()
         {
-            for (int i = 0; i < this.calculations.Count - 1; i++)
+            for (int i = 0; i < this.calculations.Count; i++)
             {
                 this.calculations[i].Cancel();
             }
