@@ -566,9 +566,17 @@ namespace VALDEZO.Calculation
             isBusy = false;
             isCleared = false;
 
-            // Results are announced only for a run that was not cancelled. isBusy is reset in both
-            // cases, so Start can run again.
-            if (!e.Cancelled)
+            // Results are announced only for a run that was not cancelled and did not fail. isBusy
+            // is reset in every case, so Start can run again. A failed run is logged, its partial
+            // results are cleared and the calculation service is cancelled, so the run ends
+            // there as a cancelled one.
+            if (e.Error != null)
+            {
+                SellaVia.Log.LogWriter.Write(SellaVia.Log.ELogType.Error, e.Error);
+                Clear();
+                applicationService.GetService<ICalculationService>()?.Cancel();
+            }
+            else if (!e.Cancelled)
             {
                 fireCalculated();
             }
