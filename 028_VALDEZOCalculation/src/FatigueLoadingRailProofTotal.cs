@@ -153,12 +153,14 @@ namespace VALDEZO.Calculation
 			selectedProof = null;
 			selectedProofDiameter.ValueSI = 0;
 			selectedProofIndex = -1;
+			minBoltDiameterforProofIsSuccessful = null;
+			maxBoltDiameterforProofIsSuccessful = null;
 		}
 		public void Calculate(IPosition position, IRail rail, IEnumerable<Linear> boltsDiameter, ICalculationModel model)
 		{
 			this.position = position;
 			calculationModel = model;
-			// Clear runs after the model is stored and does not reset the min/max diameter range.
+			// Clear runs after the model is stored and resets the min/max diameter range.
 			this.Clear();
 			for (int i = 0; i < model.Pointloads.Count; i++)
 			{
