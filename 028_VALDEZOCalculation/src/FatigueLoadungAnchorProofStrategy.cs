@@ -1,6 +1,7 @@
 using SellaVia.ExcelReport.Contracts;
 using SellaVia.Measurement;
 using VALDEZO.Contracts;
+using System;
 using System.Collections.Generic;
 
 namespace VALDEZO.Calculation
@@ -81,7 +82,8 @@ namespace VALDEZO.Calculation
                     // RailOccupancyRateETAD.
                     maxProof.DeltaN = fatigueLoadingAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_DeltaN = fatigueLoadingAnchorProof.BetaDeltaNRd_a;
+                var occupancyRate = rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD;
+                occupancyRate.Beta_DeltaN = Math.Max(occupancyRate.Beta_DeltaN, fatigueLoadingAnchorProof.BetaDeltaNRd_a);
             };
         }
 
