@@ -91,13 +91,15 @@ namespace VALDEZO.Calculation
             selectedProof = null;
             selectedProofDiameter.ValueSI = 0;
             selectedProofIndex = -1;
+            minBoltDiameterforProofIsSuccessful = null;
+            maxBoltDiameterforProofIsSuccessful = null;
         }
 
         public void Calculate(IPosition position, IRail rail, IEnumerable<Linear> boltsDiameter, ICalculationModel model)
         {
             this.position =  position;
             calculationModel = model;
-            // Clear does not reset the min and max successful diameters, so those can keep values
+            // Clear also resets the min and max successful diameters, so no values are kept
             // from an earlier run.
             Clear();
             for (int i = 0; i < model.Pointloads.Count; i++)
