@@ -224,9 +224,8 @@ namespace VALDEZO.Calculation
 
                 }
 
-                // Steel capacity uses neff, which can exceed neff_, the number of bars actually
-                // anchored.
-                var NRk = neff * a_s * _fyk ;
+                // Steel capacity uses neff_, the number of bars actually anchored.
+                var NRk = neff_ * a_s * _fyk ;
 
                 // Design resistance is the lower of bond and steel failure. If NRd is 0, betaS
                 // becomes infinity and the loop ends.
@@ -246,7 +245,7 @@ namespace VALDEZO.Calculation
 
             proof.NhEd_re.Value(Pointload.N, existingNHeEd);
             proof.NRd_a.Value(Pointload.N, NRd);
-            proof.NRk_re.Value(Pointload.N, this.neff * this.a_s * this._fyk);
+            proof.NRk_re.Value(Pointload.N, this.neff_ * this.a_s * this._fyk);
             proof.NRd_re.Value(Pointload.N, proof.NRk_re.Value(Pointload.N) / proof.GammaMs_re);
             proof.As_edge.Value(Surface.mm2, existingNHeEd / (this._fyk / proof.GammaMs_re));
             // li holds only the anchorage length of the last evaluated bar, not a sum over all
