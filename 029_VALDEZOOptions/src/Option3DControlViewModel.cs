@@ -896,8 +896,6 @@ namespace VALDEZO.Options
                 {
                     Options.Use2DInsteadOf3DWhenPrintingOption.Value = value;
                 }
-                // Dieser Wert darf immer gesetzt werden!
-                Options.Use2DInsteadOf3DWhenPrintingOption.Value = value;
             }
         }
 
