@@ -108,6 +108,8 @@ namespace VALDEZO.Options
 
         public void Dispose()
         {
+            if (optionService != null)
+                optionService.OptionsCalculation.PropertyChanged -= OptionsCalculation_PropertyChanged;
         }
 
         #endregion
