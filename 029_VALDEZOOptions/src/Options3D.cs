@@ -708,8 +708,8 @@ namespace VALDEZO.Options
 
         /// <summary>
         /// Builds a new object whose options are copies made by each option's Clone.
-        /// ServiceContainer stays shared with this object, and AskForDirect3DLevel9_3 is not set on
-        /// the copy. Every option listed must be non-null, because Clone is called on each one.
+        /// ServiceContainer stays shared with this object, and AskForDirect3DLevel9_3 is carried over
+        /// to the copy. Every option listed must be non-null, because Clone is called on each one.
         /// </summary>
         public Options3D Clone()
         {
@@ -740,7 +740,8 @@ namespace VALDEZO.Options
                     VirtualBoxColorOption = VirtualBoxColorOption.Clone(),
                     RendererTypeOption = this.RendererTypeOption.Clone(),
                     RendererTypeForPrintOption = this.RendererTypeForPrintOption.Clone(),
-                    Use2DInsteadOf3DWhenPrintingOption = this.Use2DInsteadOf3DWhenPrintingOption.Clone()
+                    Use2DInsteadOf3DWhenPrintingOption = this.Use2DInsteadOf3DWhenPrintingOption.Clone(),
+                    AskForDirect3DLevel9_3 = this.AskForDirect3DLevel9_3 is Option<bool> ? ((Option<bool>)this.AskForDirect3DLevel9_3).Clone() : this.AskForDirect3DLevel9_3
                 };
         }
         #endregion
