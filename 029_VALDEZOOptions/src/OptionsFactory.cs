@@ -52,7 +52,7 @@ namespace VALDEZO.Options
 
             foreach (XmlNode node in section.ChildNodes)
             {
-                if (node.NodeType != XmlNodeType.Comment)
+                if (node.NodeType == XmlNodeType.Element)
                 {
                     string name = string.Empty;
                     XmlAttribute attribute = node.Attributes["Name"];
@@ -94,7 +94,7 @@ namespace VALDEZO.Options
                             }
                             else
                             {
-                                value = converter.ConvertFromString(null, CultureInfo.InvariantCulture, Setting.GetValue("Option", name, typedValue).ToString());
+                                value = converter.ConvertFromString(null, CultureInfo.InvariantCulture, Convert.ToString(Setting.GetValue("Option", name, typedValue), CultureInfo.InvariantCulture));
                             }
                         }
 
