@@ -45,8 +45,8 @@ namespace VALDEZO.ViewModel.ResultExplorer {
             get => detailViewType;
             set {
                 detailViewType = value;
-                firePropertyChangedEvent("AnchorIndex");
-                firePropertyChangedEvent("HeaderText");
+                firePropertyChangedEvent("DetailViewType");
+                firePropertyChangedEvent("Text");
             }
         }
 
