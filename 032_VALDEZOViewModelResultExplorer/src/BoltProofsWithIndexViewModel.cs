@@ -80,10 +80,10 @@ namespace VALDEZO.ViewModel.ResultExplorer
             IBoltProofETAD bp = calcService.BoltProofTotal.getAs<IBoltProofTotalETAD>().BoltProofsPerLoad[boltIndex].GetBoltProof(calcService.SelectedBolt);
             IVarNameService vns = ApplicationServices.getService<IVarNameService>();
 
-            // Without a proof, the builder is returned before InitFlowDocument, so whatever it
-            // already holds is handed back unchanged.
+            // Without a proof, an empty text is returned before InitFlowDocument, so nothing the
+            // builder already holds is handed back.
             if(bp == null)
-                return sb.ToString();
+                return string.Empty;
 
             // Every Write call must fall between InitFlowDocument and ExitFlowDocument so the
             // written markup is wrapped as one document.
