@@ -64,8 +64,8 @@ namespace VALDEZO.ViewModel.ResultExplorer
             WriteFLine(string.Format("[{0} - {1}]", calcService.SelectedBolt.Geometry.Diameter.ToString(_dUnit), GeneralResource.ScrewDiameter));
 
             // The overall verdict is green only if no bolt proof reports failure. With an empty
-            // list nothing is tested, so the green line is written.
-            bool succFull = boltProofs.Count >= 0;
+            // list nothing is tested, so the red line is written.
+            bool succFull = boltProofs.Count > 0;
             for (int i = 0; i < boltProofs.Count; i++)
             {
                 if (!boltProofs[i].IsSuccessful)
