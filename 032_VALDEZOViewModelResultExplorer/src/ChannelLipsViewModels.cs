@@ -53,9 +53,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
             IVarNameService vns = ApplicationServices.getService<IVarNameService>();
 
             WriteFLine(string.Format("[{0} - {1}]", calcService.SelectedBolt.Geometry.Diameter.ToString(unit), GeneralResource.ScrewDiameter));
-            // Count is never below zero, so this always starts as true. An empty proof list
-            // therefore reports the channel lips as successful.
-            bool kl_lips = diameterProofs.Count >= 0 ? true : false;
+            // Starts as true only when there is at least one proof. An empty proof list
+            // therefore reports the channel lips as not successful.
+            bool kl_lips = diameterProofs.Count > 0 ? true : false;
 
             // One failed load position is enough to mark the whole channel lip verification as
             // failed.
