@@ -23,10 +23,10 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 
         public override NodeViewModel CreateViewModel(IRail rail, int calculationVariant)
         {
-            // The cast and the MaxLoadedAnchor access happen before the null check on rail below,
-            // so a null rail fails here. The summary status comes from the rail's most loaded
+            // The cast and the MaxLoadedAnchor access only run for a non-null rail; a null rail
+            // gives an unsuccessful summary. The summary status comes from the rail's most loaded
             // anchor, not from the per-anchor results built afterwards.
-            var node = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofs, ((IRailProofETAD)(rail.Proof)).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
+            var node = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofs, rail != null ? ((IRailProofETAD)(rail.Proof)).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful : false);
 
             if (rail != null)
             {
