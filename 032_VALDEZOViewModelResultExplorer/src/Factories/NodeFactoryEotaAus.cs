@@ -167,9 +167,8 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
                 if (localFlexureOfLipsProofTotalEOTA != null)
                 {
                     var lipFlexureProofs = localFlexureOfLipsProofTotalEOTA.GetProofOfDiameter(calculationService.SelectedBolt.Geometry.Diameter);
-                    // This is true for any non-null list, so the status only reflects a proof once
-                    // a max index is found below.
-                    lipFlexureSuccess = lipFlexureProofs.Count >= 0;
+                    // The status stays failed until a governing proof is found below.
+                    lipFlexureSuccess = false;
                     var lipFlexureMaxIndex = localFlexureOfLipsProofTotalEOTA.GetMaxProofBoltIndex(calculationService.SelectedBolt.Geometry.Diameter);
                     // A negative max index means no governing proof for this diameter, so the
                     // default status is kept.
