@@ -96,10 +96,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 				if (localFlexureOfLipsOfChannelProofTotal != null)
 				{
 					var localFlexureOfLipsOfChannelProofOfDiameter = localFlexureOfLipsOfChannelProofTotal.GetProofOfDiameter(calculationService.SelectedBolt.Geometry.Diameter);
-					// A count is never negative, so this sets the flag to true whenever the list
-					// exists; the actual status comes from the governing bolt below when an index
-					// is found.
-					isProofLocalFlexureOfLipsSuccessful = localFlexureOfLipsOfChannelProofOfDiameter.Count >= 0;
+					// The status stays failed until a governing bolt is found below; then that
+					// bolt's own result decides it.
+					isProofLocalFlexureOfLipsSuccessful = false;
 					var index = localFlexureOfLipsOfChannelProofTotal.GetMaxProofBoltIndex(calculationService.SelectedBolt.Geometry.Diameter);
 					if (localFlexureOfLipsOfChannelProofOfDiameter != null && index >= 0)
 						isProofLocalFlexureOfLipsSuccessful = localFlexureOfLipsOfChannelProofOfDiameter[index].IsSuccessful;
@@ -228,9 +227,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 				if (localFlexureOfLipsOfChannelProofTotal != null)
 				{
 					var localFlexureOfLipsOfChannelProofOfDiameter = localFlexureOfLipsOfChannelProofTotal.GetProofOfDiameter(calculationService.SelectedBolt.Geometry.Diameter);
-					// The flag stays true unless a governing bolt index is found, in which case
+					// The status stays failed until a governing bolt index is found, in which case
 					// that bolt's own result decides the lip status.
-					isProofLocalFlexureOfLipsSuccessful = localFlexureOfLipsOfChannelProofOfDiameter.Count >= 0;
+					isProofLocalFlexureOfLipsSuccessful = false;
 					var index = localFlexureOfLipsOfChannelProofTotal.GetMaxProofBoltIndex(calculationService.SelectedBolt.Geometry.Diameter);
 					if (localFlexureOfLipsOfChannelProofOfDiameter != null && index >= 0)
 						isProofLocalFlexureOfLipsSuccessful = localFlexureOfLipsOfChannelProofOfDiameter[index].IsSuccessful;
@@ -254,7 +253,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 			{
 				HeaderText = GeneralResource.BendingResistanceProof,
 				Text = $"{BetaPercent(railProof.BendingResistance.BetaM_flex)} {GeneralResource.Details}",
-				DetailViewID = DetailViewIDType.BendingResistance,
+				DetailViewID = DetailViewIDType.BendingResistanceDetails,
 				Status = GetStatus(railProof.BendingResistance.IsSuccessful),
 				Document = m_documentFactory.CreateBendingResistanceProofDocument(railProof.BendingResistance),
 				Parameter = nodeRoot.Parameter
@@ -636,6 +635,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 		/// </summary>
 		private double GetBetaChannelLips(IRailProofETAD railProof, Linear boltDiameter)
 		{
+			if (railProof.LocalFlexureOfLipsProofTotal == null)
+				return 9999d;
+
 			int index_Nsl = railProof.LocalFlexureOfLipsProofTotal.GetMaxBeta_Nsl_BoltIndex(boltDiameter);
 			int index_Vsl = railProof.LocalFlexureOfLipsProofTotal.GetMaxBeta_Vsl_BoltIndex(boltDiameter);
 			int index_Nsl_Vsl = railProof.LocalFlexureOfLipsProofTotal.GetMaxBeta_Nsl_Vsl_Interaction_BoltIndex(boltDiameter);
