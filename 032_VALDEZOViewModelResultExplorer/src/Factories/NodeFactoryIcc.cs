@@ -53,9 +53,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
         if (channelLip != null)
         {
           var channelLipBoltProof = channelLip.GetProofOfDiameter(calculationService.SelectedBolt.Geometry.Diameter);
-          // A count is never negative, so this sets true whenever the list exists; only the
-          // indexed proof below can turn it false.
-          isChannelLipSuccessful = channelLipBoltProof.Count >= 0;
+          // The status stays failed until a governing proof is found below; then that proof's
+          // own result decides it.
+          isChannelLipSuccessful = false;
           var selectedChannelLipProofIndex = channelLip.GetMaxProofBoltIndex(calculationService.SelectedBolt.Geometry.Diameter);
           // A negative index means no governing proof for this diameter, and the status stays as
           // set above.
