@@ -201,6 +201,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
         {
             // Assumes CalculationService is present; the constructor and OnLoaded check for null,
             // this does not.
+            CalculationService.PropertyChanged -= calculationService_PropertyChanged;
             CalculationService.detach(this);
         }
 
