@@ -95,7 +95,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                     // The NEd series is created only inside the stand-off branch and only when the
                     // governing proof has a positive BetaNEd, so NEd never shows without MRd.
-                    if (proof.BoltProofTotal.SelectedProof.BetaNEd > 0)
+                    if (proof.BoltProofTotal.SelectedProof != null && proof.BoltProofTotal.SelectedProof.BetaNEd > 0)
                     {
                         _boltProofNEdData = new PointCollection();
                     }
