@@ -172,8 +172,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
             get
             {
                 var boltProofTotal = _calculationService.BoltProofTotal.getAs<IBoltProofTotalICC>();
-                // This status is always based on BetaV_ss, even when the chart plotted BetaV_ssM.
-                if (boltProofTotal.SelectedBoltProof != null && ProofIsSuccesfull(boltProofTotal.SelectedBoltProof.BetaV_ss))
+                // This status uses the same shear value as the chart: BetaV_ssM, or BetaV_ss when BetaV_ssM is below 0.001.
+                if (boltProofTotal.SelectedBoltProof != null && ProofIsSuccesfull((boltProofTotal.SelectedBoltProof.BetaV_ssM < 0.001)
+                    ? boltProofTotal.SelectedBoltProof.BetaV_ss : boltProofTotal.SelectedBoltProof.BetaV_ssM))
                 {
                     return new ProofStatus() { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                 }
