@@ -43,7 +43,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 _lipsProofs = _calculationService?.SelectedRail?.Proof?.getAs<IRailProofETAD>().LocalFlexureOfLipsProofTotal;
                 // Only proofs for the selected bolt's diameter are kept; every chart and status
                 // below works on this filtered list.
-                _diameterProof = _lipsProofs.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
+                _diameterProof = _lipsProofs != null
+                    ? _lipsProofs.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter)
+                    : new List<ILocalFlexureOfLipsBoltProofETAD>();
             }
             GetProofData();
 
