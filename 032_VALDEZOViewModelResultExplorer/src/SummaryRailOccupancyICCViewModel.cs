@@ -312,7 +312,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // 0 or below means the check produced no utilisation anywhere along the rail,
                     // so it shows as not applicable rather than passed. Peaks 0.0, 0.0 and 0.0
                     // give Empty.png, while 0.0, 0.3 and 0.0 give OK.ico.
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_cb) > 0) ? 
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_cb).DefaultIfEmpty().Max() > 0) ? 
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : 
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -327,7 +327,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_N_sb >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_sb) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_sb).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -344,7 +344,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // of Nsb.
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_N_sb90 >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_sb90) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_sb90).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -359,7 +359,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_N_p >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_p) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_p).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -374,7 +374,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_N_sa >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_sa) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_sa).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -389,7 +389,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_N_sc >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_N_sc) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_N_sc).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -412,7 +412,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // exceeded case differs.
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_V_cb >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_V_cb) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_V_cb).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -427,7 +427,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_V_cp >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_V_cp) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_V_cp).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -442,7 +442,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_V_sa >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_V_sa) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_V_sa).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -457,7 +457,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var railOccupancyRates = m_calculationService.SelectedRail.OccupancyRate;
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_V_sc >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_V_sc) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_V_sc).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -474,7 +474,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // checks.
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_NsaNsc_VsaVsc_VsaxVscxInteraction >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_NsaNsc_VsaVsc_VsaxVscxInteraction) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_NsaNsc_VsaVsc_VsaxVscxInteraction).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -491,7 +491,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // checks.
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_Nnc_Vncy_VncxInteraction >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_Nnc_Vncy_VncxInteraction) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_Nnc_Vncy_VncxInteraction).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
@@ -508,7 +508,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // to Vcb.
                 if (railOccupancyRates.OfType<IRailOccupancyRateICC>().Where(p => (p.Beta_V_cb90 >= ProgramProperties.MaxStressUtilization)).Count().Equals(0))
                 {
-                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Max(p => p.Beta_V_cb90) > 0) ?
+                    return (railOccupancyRates.OfType<IRailOccupancyRateICC>().Select(p => p.Beta_V_cb90).DefaultIfEmpty().Max() > 0) ?
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } :
                             new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
