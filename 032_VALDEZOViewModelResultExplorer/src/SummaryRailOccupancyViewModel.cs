@@ -319,7 +319,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 {
                     // The test is max > 0, not >= 0, so a check whose values are all zero shows as
                     // not applicable rather than passed.
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_N_c) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_N_c).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -334,7 +334,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_N_cp >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_N_cp) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_N_cp).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -349,7 +349,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_N_sc >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_N_sc) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_N_sc).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -372,7 +372,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_V_c >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_V_c) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_V_c).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 // This returns warning.ico or error.ico, depending on IsReinforcement.
@@ -388,7 +388,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_V_cp >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_V_cp) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_V_cp).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -403,7 +403,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_V_sc >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_V_sc) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_V_sc).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -422,7 +422,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_Nc_Vcp_Interaction >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_Nc_Vcp_Interaction) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_Nc_Vcp_Interaction).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -445,7 +445,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_Nc_Vc_Interaction >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_Nc_Vc_Interaction) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_Nc_Vc_Interaction).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = warning };
@@ -460,7 +460,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_Nsc_Vsc_Interaction >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_Nsc_Vsc_Interaction) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_Nsc_Vsc_Interaction).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -479,7 +479,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_V_c_90 >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_V_c_90) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_V_c_90).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -494,7 +494,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_Nc_Vc90_Interaction >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_Nc_Vc90_Interaction) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_Nc_Vc90_Interaction).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -513,7 +513,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_N_fi_a >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_N_fi_a) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_N_fi_a).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -528,7 +528,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_V_fi_a >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_V_fi_a) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_V_fi_a).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -543,7 +543,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_N_V_fi_a_Interaction >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_N_V_fi_a_Interaction) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_N_V_fi_a_Interaction).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -562,7 +562,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_DeltaN >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_DeltaN) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_DeltaN).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
@@ -581,7 +581,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
 
                 if (occupancyRates.OfType<IRailOccupancyRateETAD>().Where(p => p.Beta_SupplementaryReinforcement >= ProgramProperties.MaxStressUtilization).Count().Equals(0))
                 {
-                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Max(p => p.Beta_SupplementaryReinforcement) > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
+                    return occupancyRates.OfType<IRailOccupancyRateETAD>().Select(p => p.Beta_SupplementaryReinforcement).DefaultIfEmpty().Max() > 0 ? new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" } : new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
 
                 return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
