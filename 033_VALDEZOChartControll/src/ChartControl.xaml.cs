@@ -35,9 +35,8 @@ namespace VALDEZO.ChartControll
         }
 
         /// <summary>
-        /// Draws right away, while _xSize and _ySize are still 0, so the scale factors come out as
-        /// 0 and every tick and bar sits at the origin. Setting XSize and YSize later does not
-        /// redraw.
+        /// Draws right away, while _xSize and _ySize are still 0, so the scale factors use the
+        /// fallback sizes from XSize and YSize. Setting XSize and YSize later redraws.
         /// </summary>
         public ChartControl(PointCollection points) : this()
         {
@@ -63,8 +62,8 @@ namespace VALDEZO.ChartControll
             }
 
             // Units per data unit. Example: _xSize 500 with max X 250 gives 2.
-            _xFactor = _xSize / GetMaxX();
-            _yFactor = _ySize / GetMaxY();
+            _xFactor = XSize / GetMaxX();
+            _yFactor = YSize / GetMaxY();
 
             DrawRaster();
             DrawArrows();
@@ -95,6 +94,7 @@ namespace VALDEZO.ChartControll
             set
             {
                 _xSize = value;
+                DrawChart();
             }
         }
 
@@ -113,6 +113,7 @@ namespace VALDEZO.ChartControll
             set
             {
                 _ySize = value;
+                DrawChart();
             }
         }
 
