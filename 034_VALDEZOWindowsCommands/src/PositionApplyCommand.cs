@@ -40,8 +40,11 @@ namespace VALDEZO.Windows.Commands
 
         public bool CanExecute(object parameter)
         {
-            // The object overload always allows execution; the rules sit in the typed overload.
-            return true;
+            // The object overload resolves the element like Execute and applies the typed rules.
+            if (parameter == null)
+                parameter = ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model;
+
+            return CanExecute(parameter as StructureElement);
         }
 
         public void Execute(object parameter)
@@ -56,8 +59,9 @@ namespace VALDEZO.Windows.Commands
 
         public void ModelPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            // Only a rename re-queries, since the typed CanExecute depends on the element text.
-            if (e.PropertyName == "PositionName" && CanExecuteChanged != null)
+            // A rename or a new model re-queries, since the typed CanExecute depends on the element
+            // text.
+            if ((e.PropertyName == "Name" || e.PropertyName == "IModel") && CanExecuteChanged != null)
                 CanExecuteChanged(this, EventArgs.Empty);
         }
 
