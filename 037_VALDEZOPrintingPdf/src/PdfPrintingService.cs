@@ -136,6 +136,9 @@ namespace VALDEZO.Printing.Pdf
                     var controller = (PdfRunController)sender;
                     controller.Finished -= OnRunFinished;
                     controller.Dispose();
+                    // A failed run wrote no file, so the user is told why.
+                    if (controller.Error != null)
+                        System.Windows.MessageBox.Show(controller.Error.Message, "PDF", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                 }
                 else if (typeof(MergedPrintingService).IsAssignableFrom(sender.GetType()))
                 {

@@ -26,6 +26,12 @@ namespace VALDEZO.Printing.Pdf.Controller
     internal sealed class PdfRunController : IDisposable
     {
         public event EventHandler Finished;
+
+        /// <summary>
+        /// Error of the last run, or null when it succeeded; read it when Finished is raised.
+        /// </summary>
+        public Exception Error { get; private set; }
+
         public PdfRunController(IApplicationService serviceContainer)
         {
             m_serviceContainer = serviceContainer.ThrowIfNull(nameof(serviceContainer));
@@ -141,8 +147,8 @@ namespace VALDEZO.Printing.Pdf.Controller
         }
 
         /// <summary>
-        /// Cancelled runs do not raise Finished; failed runs are only traced and still raise
-        /// Finished.
+        /// Cancelled runs do not raise Finished; failed runs are traced, keep their error in Error
+        /// for the caller to show, and raise Finished as well.
         /// </summary>
         private void OnRunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -150,7 +156,10 @@ namespace VALDEZO.Printing.Pdf.Controller
                 return;
 
            if (e.Error != null)
+            {
                 Trace.WriteLine(e.Error.Message);
+                Error = e.Error;
+            }
 
             fireFinished();
         }
@@ -176,6 +185,7 @@ namespace VALDEZO.Printing.Pdf.Controller
                 Model = model.ThrowIfNull(nameof(model))
             };
             
+            Error = null;
             m_worker.RunWorkerAsync(args);
         }
 
