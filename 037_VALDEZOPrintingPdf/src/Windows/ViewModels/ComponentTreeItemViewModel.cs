@@ -47,6 +47,7 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
             // Every node subscribes to the shared position list, so a change anywhere recomputes
             // the tristate of every component.
             m_serviceProvider.GetService<DialogModel>().Positions.CollectionChanged += OnPositionCollectionChanged;
+            OnPositionCollectionChanged(null, null);
         }
 
         public StructureComponent Component => m_component;
