@@ -41,8 +41,8 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
             // A printer choice is offered only when there are two or more printers to pick from.
             IsPrinterChooseable = PrinterList.Count > 1;
             // A stored name that is empty or no longer installed is replaced by the first printer,
-            // or by null when the list is empty. With a null stored name the Length check throws.
-            if (DialogModel.SystemPdfPrinterName.Length <= 0
+            // or by null when the list is empty. A null stored name is treated as empty.
+            if (string.IsNullOrEmpty(DialogModel.SystemPdfPrinterName)
                 || !PrinterList.Any(n => n == DialogModel.SystemPdfPrinterName))
             {
                 DialogModel.SystemPdfPrinterName = PrinterList.FirstOrDefault();
