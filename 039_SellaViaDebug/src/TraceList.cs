@@ -41,7 +41,7 @@ namespace SellaVia.Debug
 				s = " :" + s;
 
 			// Add new item to list box
-			string[] LvEntries = s.Split(Conversions.ToChar(":"));
+			string[] LvEntries = s.Split(new char[] { Conversions.ToChar(":") }, 2);
 			var LvItem = new ListViewItem(LvEntries[0]);
 			LvItem.SubItems.Add(LvEntries[1]);
 			TraceListBox.Items.Add(LvItem);
@@ -61,7 +61,7 @@ namespace SellaVia.Debug
 			// colorize list items by level
 			foreach (ListViewItem item in TraceListBox.Items)
 			{
-				string l = item.SubItems[1].Text;
+				string l = item.SubItems[0].Text;
 				switch (l)
 				{
 					case "Critical":
@@ -116,8 +116,8 @@ namespace SellaVia.Debug
 		private void TraceList_NewTraceItem(object sender, EventArgs e)
 		{
 			// The Count check avoids reading index -1 on an empty list; IsDisposed stops posting
-			// to a closed window.
-			if (_traceListener.TraceList.Count > 0 & !IsDisposed)
+			// to a closed window. Lines written before the handle exists are shown by Load.
+			if (_traceListener.TraceList.Count > 0 & !IsDisposed & IsHandleCreated)
 			{
 				TraceListBox.SuspendLayout();
 
