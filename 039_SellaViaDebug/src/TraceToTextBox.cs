@@ -30,6 +30,11 @@ namespace SellaVia.Debug
 		// Since this is a public routine, the call may be coming from another thread.
 		public override void Write(string message)
 		{
+			if (TraceTextBox.InvokeRequired)
+			{
+				TraceTextBox.BeginInvoke(new Action<string>(Write), message);
+				return;
+			}
 			TraceTextBox.Text += message;
 			// Moving the caret to the end and scrolling keeps the newest text visible.
 			TraceTextBox.Select(TraceTextBox.Text.Length, 0);   // Select end of text
@@ -38,6 +43,11 @@ namespace SellaVia.Debug
 
 		public override void WriteLine(string message)
 		{
+			if (TraceTextBox.InvokeRequired)
+			{
+				TraceTextBox.BeginInvoke(new Action<string>(WriteLine), message);
+				return;
+			}
 			// With IndentLevel 2 and IndentSize 4 each line gets 8 leading spaces; Write adds no
 			// indent. Checked throws on overflow instead of wrapping.
 			string i_indentString = new string(' ', checked(IndentLevel * IndentSize));
