@@ -120,7 +120,12 @@ namespace VALDEZO.Calculation.ICC
 
             IList<IBolt> boltList = GetBoltList(rails);
             if (boltList.Count == 0)
+            {
+                isSuccessful = false;
+                minBoltDiameterforProofIsSuccessful = null;
+                maxBoltDiameterforProofIsSuccessful = null;
                 return;
+            }
 
             for (int index = 0; index < calculationModel.Pointloads.Count; index++)
             {
