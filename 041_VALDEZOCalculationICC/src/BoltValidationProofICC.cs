@@ -43,10 +43,10 @@ namespace VALDEZO.Calculation.ICC
 
             // Abstand der Schaubenköpfe unterschreitet den Mindestabstand von 2,6667*d
             double min = 2.6666666666666665 * bolt.Geometry.Diameter.Value(Linear.mm);
-            // If no load matches x, index stays -1. The second clause then compares Pointloads[0]
-            // with Pointloads[-1] and throws.
+            // If no load matches x, index stays -1. Both clauses then skip the spacing
+            // check.
             if (index > 0 && model.Pointloads[index].x[Linear.mm] - model.Pointloads[index - 1].x[Linear.mm] < min - 0.01
-                || index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < min - 0.01)
+                || index >= 0 && index < model.Pointloads.Count - 1 && model.Pointloads[index + 1].x[Linear.mm] - model.Pointloads[index].x[Linear.mm] < min - 0.01)
             {
                 Linear m = Linear.Create(min, Linear.mm);
                 messageList.Add(new ValidationMessage((EValidationMessageID)(-1), EValidationMessageType.Error,
