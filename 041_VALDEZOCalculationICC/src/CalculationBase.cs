@@ -371,7 +371,7 @@ namespace VALDEZO.Calculation.ICC
             backgroundWorker.ReportProgress(100);
         }
 
-        /// <summary> Checks if the calculation is canceled, else fire the calculated event. </summary>
+        /// <summary> Checks if the calculation is canceled or failed, else fire the calculated event. </summary>
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             isBusy = false;
@@ -379,7 +379,15 @@ namespace VALDEZO.Calculation.ICC
             // happens after a cancelled run.
             isCleared = false;
 
-            if (!e.Cancelled) fireCalculated();
+            // A failed run is logged, its partial results are cleared and the calculation service
+            // is cancelled, so the run ends there as a cancelled one.
+            if (e.Error != null)
+            {
+                SellaVia.Log.LogWriter.Write(SellaVia.Log.ELogType.Error, e.Error);
+                Clear();
+                applicationService.GetService<ICalculationService>()?.Cancel();
+            }
+            else if (!e.Cancelled) fireCalculated();
         }
 
         /// <summary> Reports a progress change of the calculation. </summary>
