@@ -95,15 +95,16 @@ namespace VALDEZO.Calculation.ICC
 
             #region NsaNsc + VsaVsc + VsaxVscx
 
-            // The null checks above do not cover this block. It dereferences tensionProof,
-            // shearProof, their Nsa/Nsc/Vsa/Vsc members and maxProofs directly. The interaction is
+            // The interaction needs both proofs with their Nsa/Nsc/Vsa/Vsc members; without them
+            // it is left out. maxProofs is dereferenced directly. The interaction is
             // only evaluated when at least two of the paired actions exceed the 0.0001 threshold.
-            if ((tensionProof.Nsa.Beta > 0.0001 && shearProof.Vsa.Beta > 0.0001)
+            if (tensionProof?.Nsa is not null && tensionProof.Nsc is not null && shearProof?.Vsa is not null && shearProof.Vsc is not null
+                && ((tensionProof.Nsa.Beta > 0.0001 && shearProof.Vsa.Beta > 0.0001)
                 || (tensionProof.Nsa.Beta > 0.0001 && maxProofs.Vsa_x is not null && maxProofs.Vsa_x.Beta > 0.0001)
                 || (shearProof.Vsa.Beta > 0.0001 && maxProofs.Vsa_x is not null && maxProofs.Vsa_x.Beta > 0.0001)
                 || (tensionProof.Nsc.Beta > 0.0001 && shearProof.Vsc.Beta > 0.0001)
                 || (tensionProof.Nsc.Beta > 0.0001 && maxProofs.Vsc_x is not null && maxProofs.Vsc_x.Beta > 0.0001)
-                || (shearProof.Vsc.Beta > 0.0001 && maxProofs.Vsc_x is not null && maxProofs.Vsc_x.Beta > 0.0001))
+                || (shearProof.Vsc.Beta > 0.0001 && maxProofs.Vsc_x is not null && maxProofs.Vsc_x.Beta > 0.0001)))
             {
                 AnchorProofICCNsaNsc_VsaVsc_VsaxVscxInteraction anchorProof =
                     new AnchorProofICCNsaNsc_VsaVsc_VsaxVscxInteraction(tensionProof, shearProof, maxProofs.Vsa_x, maxProofs.Vsc_x, occupancyRate.IsSeismicDesign);
@@ -115,6 +116,10 @@ namespace VALDEZO.Calculation.ICC
 
 
             #region Nnc + Vncy + Vncx
+
+            // This interaction needs both proofs; without one of them it is left out.
+            if (tensionProof is null || shearProof is null)
+                return;
 
             // This interaction object is always built. Its Beta is only taken when at least two of
             // the tension, shear-Y and shear-X loads are non-zero.
