@@ -37,9 +37,10 @@ namespace VALDEZO.Calculation.ICC
         public Pointload Va_ua => vua;
 
         /// <summary>
-        /// Only the Vsc result decides the overall outcome; the other checks are not combined in.
+        /// The overall outcome succeeds only when the Vsc, Vsa, Vcp, Vcb and Vcb90 checks all
+        /// succeed; a check that is not present (null) is left out.
         /// </summary>
-        public bool IsSuccessful => Vsc.IsSuccessful;
+        public bool IsSuccessful => Vsc.IsSuccessful && Vsa.IsSuccessful && (Vcp == null || Vcp.IsSuccessful) && (Vcb == null || Vcb.IsSuccessful) && (Vcb90 == null || Vcb90.IsSuccessful);
 
         public Linear dx { get; private set; }
     }
