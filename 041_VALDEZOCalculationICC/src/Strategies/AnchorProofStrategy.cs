@@ -128,13 +128,13 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 var tensionProofMaxEffect = tensionLoadsConcreteProofCore.Proof(rail, position.Material.CrackedConcrete,
                                                 position.Material.EdgeReinforcement, temp, c1, c2,
                                                 e1 + rail.Anchors[i].x.Value_mm, e2 + rail.Properties.Length.Value_mm - rail.Anchors[i].x.Value_mm,
-                                                position.Geometry.ComponentThickness.Value_mm, positions, shearAnchorReactions,
+                                                position.Geometry.ComponentThickness.Value_mm, positions, gTnullShearAnchorReactions,
                                                 i,
                                                 position.DesignCodeOptions.Icc.IsSeismicDesign, lambdaValue);
                 var shearProof = shearLoadsConcreteProofCore.Proof(position, rail, position.Material.CrackedConcrete, tensionProofMaxEffect.Ncb,
                                                 temp, position.Geometry.ComponentThickness.Value_mm,
                                                  hef, c1, e1 + rail.Anchors[i].x.Value_mm, e2 + rail.Properties.Length.Value_mm - rail.Anchors[i].x.Value_mm,
-                                                 0, 0, positions, shearAnchorReactions, i,
+                                                 0, 0, positions, absShearAnchorReactions, i,
                                                  position.Material.ConcreteEdgeFailureType, lambdaValue);
                 shearProof.dx.Value_mm = dx;
                 // Occupancy is updated before SetMaxProof, so it sees MaxProofs as they stood
