@@ -385,10 +385,12 @@ namespace VALDEZO.Calculation.ICC
                 // set very high value in case of no edge distance in direction from rail anchor to the edge
                 double val_c11 = c11 < 0 ? 1E305 : c11;
                 double val_c12 = c12 < 0 ? 1E305 : c12;
+                double val_c21 = c21 < 0 ? 1E305 : c21;
+                double val_c22 = c22 < 0 ? 1E305 : c22;
                 double val_x = 3 * hef;
                 // Psi_cpN is capped at 1 and is never below c_cr_N / 3hef. For hef = 100 that
                 // lower bound is 207.8 / 300, about 0.69.
-                proof.Psi_cpN = Math.Min(1, Math.Max(c_cr_N / val_x, Math.Min(Math.Min(Math.Min(val_c11, val_c12), c21), c22) / val_x));
+                proof.Psi_cpN = Math.Min(1, Math.Max(c_cr_N / val_x, Math.Min(Math.Min(Math.Min(val_c11, val_c12), val_c21), val_c22) / val_x));
             }
 
             proof.Ncb[Pointload.N] = (validation == true ? proof.Nb.Value(Pointload.N) * proof.Psi_sN * proof.Psi_edN * proof.Psi_coN * proof.Psi_cN * proof.Psi_cpN : 0);
@@ -442,9 +444,9 @@ namespace VALDEZO.Calculation.ICC
 
             // This count includes the anchor itself, so nbAnchor is at least 1.
             int nbAnchor = anchorPositions.Where(n => Math.Abs(n - anchorPositions[anchorIndex]) < s_cr_Nb).Count();
-            // The spacing is taken to the previous anchor. For the first anchor the list needs at
-            // least two positions, or indexing position 1 throws.
-            double s = anchorIndex > 0 ? anchorPositions[anchorIndex] - anchorPositions[anchorIndex - 1] : anchorPositions[1] - anchorPositions[0];
+            // The spacing is taken to the previous anchor. For a single anchor the spacing is 0,
+            // which does not affect Psi_g_Nb.
+            double s = anchorIndex > 0 ? anchorPositions[anchorIndex] - anchorPositions[anchorIndex - 1] : anchorPositions.Count > 1 ? anchorPositions[1] - anchorPositions[0] : 0;
 
             // Example: three anchors at s = 100 mm with s_cr_Nb = 200 give 1.732 - 0.732 * 0.5,
             // about 1.37. A single anchor gives exactly 1.
