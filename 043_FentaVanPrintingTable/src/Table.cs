@@ -113,13 +113,16 @@ namespace FentaVan.Printing.Table
             if (maxRows < 1)
             {
                 pageFrame.NewPage();
-                // If a row is taller than a whole page this stays 0 and r_end becomes r_start - 1,
-                // so no row is drawn and the loop does not advance.
+                // If a row is taller than a whole page this stays 0, and the loop then draws that
+                // row alone on the page.
                 maxRows = GetmaxRowsOnPage(pageFrame.ClientBound.Top + pageFrame.ClientBound.Height - pageFrame.Current.Y - HeaderHeight, r_start);
                 Top = pageFrame.ClientBound.Top;
             }
             while (r_start <= r_end_max)
             {
+                // A row taller than a whole page is still drawn, one on its own page.
+                if (maxRows < 1)
+                    maxRows = 1;
                 // Page holds fewer rows than remain, so stop at the last row that fits; otherwise
                 // draw to the end.
                 if (maxRows <= r_end_max - r_start)
