@@ -195,7 +195,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
         public override Document CreateConcreteCollapseConcreteSplittingFailureProofDocument(IAnchorProofEOTA proof) {
             var specificProof = proof.MaxProofs.N_sp;
             var document = new Document();
-            if (specificProof != null) {
+            if (specificProof?.Nsp != null) {
                 var currentLinearUnit = MeasurementService.MainLinearUnit;
                 var currentPointloadUnit = MeasurementService.MainPointloadUnit;
 
@@ -571,7 +571,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.N_sp != null) {
+                if (getProof.MaxProofs.N_sp?.Nsp != null) {
                     paragraph = createConcreteCollapseConcreteSplittingFailureParagraph(getProof.MaxProofs.N_sp);
                     document.Blocks.Add(paragraph);
                 }
@@ -802,8 +802,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
         private Paragraph createConcreteCollapseConcreteSplittingFailureParagraph(ITensionAnchorProofEOTA specificProof, MeasurementUnit<Pointload> pointloadUnit = null) {
             if (pointloadUnit == null) pointloadUnit = MeasurementService.MainPointloadUnit;
 
-            // A null Nsp selects the pry-out caption, but the lines below still read Nsp's
-            // members, so a null Nsp cannot reach this method without failing.
+            // The lines below read Nsp's members; callers pass only proofs whose Nsp is set.
             string caption = specificProof.Nsp == null ? GeneralResource.PryOutFailure : GeneralResource.ConcreteSplitting;
 
             var paragraph = createParagraph(caption,
