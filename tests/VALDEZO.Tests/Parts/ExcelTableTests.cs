@@ -96,13 +96,39 @@ namespace VALDEZO.Tests.Parts
         }
 
         [Fact]
-        public void SimpleTable_WithMoreHeadersThanLettersBToZ_Throws()
+        public void SimpleTable_WithMoreHeadersThanLettersBToZ_ContinuesWithAA()
         {
             string file = TempFile();
             try
             {
                 string[] headers = Enumerable.Range(1, 26).Select(i => "H" + i).ToArray();
-                Assert.Throws<ArgumentException>(() => new SimpleTable().Create(file, headers, new[] { 1 }, (h, o) => o));
+                new SimpleTable().Create(file, headers, new[] { 1 }, (h, o) => o);
+
+                using (SpreadsheetDocument doc = SpreadsheetDocument.Open(file, false))
+                {
+                    Cell[] cells = doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Cell>().ToArray();
+                    Assert.Equal("H26", cells.Single(c => c.CellReference == "AA2").InlineString.Text.Text);
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void SimpleTable_GivesEachHeaderItsOwnColumnFromB()
+        {
+            string file = TempFile();
+            try
+            {
+                new SimpleTable().Create(file, new[] { "Name", "Count", "Price" }, new[] { 1 }, (h, o) => o);
+
+                using (SpreadsheetDocument doc = SpreadsheetDocument.Open(file, false))
+                {
+                    Column[] columns = doc.WorkbookPart.WorksheetParts.Single().Worksheet.Descendants<Column>().ToArray();
+                    Assert.Equal(new[] { "2:2", "3:3", "4:4" }, columns.Select(c => c.Min.Value + ":" + c.Max.Value));
+                }
             }
             finally
             {
@@ -163,8 +189,8 @@ namespace VALDEZO.Tests.Parts
             data.MergeRows();
 
             Row[] rows = data.Elements<Row>().ToArray();
-            Assert.Equal(new uint[] { 2U, 1U }, rows.Select(r => r.RowIndex.Value));
-            Assert.Equal(new[] { "A1", "B1" }, rows[1].Elements<Cell>().Select(c => c.CellReference.Value));
+            Assert.Equal(new uint[] { 1U, 2U }, rows.Select(r => r.RowIndex.Value));
+            Assert.Equal(new[] { "A1", "B1" }, rows[0].Elements<Cell>().Select(c => c.CellReference.Value));
         }
     }
 }
