@@ -27,11 +27,10 @@ namespace VALDEZO.Project
         {
             get 
             {
-                // With no anchors isSuccessful stays null and .Value throws
-                // InvalidOperationException, so callers must not ask before anchors exist.
+                // With no anchors isSuccessful stays null, and the rail is reported as failed.
                 if (anchors.Count > 0 && !isSuccessful.HasValue)
                     this.SetAnchorsIsSuccessful();
-                return isSuccessful.Value;
+                return isSuccessful ?? false;
             }
         }
 
