@@ -23,8 +23,8 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// The result is computed once and cached. With no anchors the cache stays null, and
-        /// isSuccessful.Value then throws.
+        /// The result is computed once and cached. With no anchors the cache stays null, and the
+        /// rail is reported as failed.
         /// </summary>
         public bool IsSuccessful
         {
@@ -36,7 +36,7 @@ namespace VALDEZO.Project
                 {
                     SetAnchorsIsSuccessful();
                 }
-                return isSuccessful.Value;
+                return isSuccessful ?? false;
             }
         }
 
