@@ -122,12 +122,12 @@ namespace VALDEZO.Project
                 {
                     foreach (System.Data.DataRow row in table.Rows)
                     {
-                        // This pass keys on the Name column and builds from the length, unlike the
-                        // first pass, which keys on ProfileName and builds from the template.
+                        // This pass keys on the Name column, unlike the first pass, which keys on
+                        // ProfileName; both build from the template.
                         if (railDict.ContainsKey(row["Name"].ToString()) == false)
                         {
                             railDict.Add(row["Name"].ToString(),
-                                         createRail(row, length));
+                                         createRail(row, railTemplate));
                         }
                     }
                 }
