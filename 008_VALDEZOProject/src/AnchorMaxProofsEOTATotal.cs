@@ -33,6 +33,7 @@ namespace VALDEZO.Project
                 if (SupplementaryReinforcement != null && SupplementaryReinforcement.Proof.MaxProofs.IsSuccessful == false) return false;
                 if (V_c != null && V_c.Proof.MaxProofs.IsSuccessful == false) return false;
                 if (V_c_90 != null && V_c_90.Proof.MaxProofs.IsSuccessful == false) return false;
+                if (Nc_Vc90_Interaction != null && Nc_Vc90_Interaction.Proof.MaxProofs.IsSuccessful == false) return false;
                 if (V_cp != null && V_cp.Proof.MaxProofs.IsSuccessful == false) return false;
                 if (V_fi_a != null && V_fi_a.Proof.MaxProofs.IsSuccessful == false) return false;
                 if (V_sc != null && V_sc.Proof.MaxProofs.IsSuccessful == false) return false;
@@ -75,8 +76,7 @@ namespace VALDEZO.Project
         }
 
         /// <summary>
-        /// N_sa, V_sa, N_sp, N_cb and Nc_Vc90_Interaction are stored but not checked in
-        /// IsSuccessful.
+        /// N_sa, V_sa, N_sp and N_cb are stored but not checked in IsSuccessful.
         /// </summary>
         IAnchor _N_sa;
         public IAnchor N_sa
