@@ -225,6 +225,17 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void EtaD_AnchorTotalFailsWhenOnlyTheNinetyDegreeInteractionAnchorFails()
+        {
+            // The end anchor that governs the interaction with the 90° edge proof fails its max
+            // proofs; no other slot is set. (Its own max proofs read ProgramProperties: a stand-in.)
+            var failing = Stub.Of<IAnchorProofETAD>(("MaxProofs", Stub.Of<IAnchorMaxProofsETAD>(("IsSuccessful", false))));
+            var total = (IAnchorMaxProofsETADTotal)create("VALDEZO.Project.AnchorMaxProofsETADTotal");
+            total.Nc_Vc90_Interaction = anchorAt(275, failing);
+            Assert.False(total.IsSuccessful);
+        }
+
+        [Fact]
         public void DIBt_DesignLoadPairOnTableProfile()
         {
             // Design loads are taken as entered. The loads 100 mm apart form a pair on 29/20:
