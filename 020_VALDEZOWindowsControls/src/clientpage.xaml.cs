@@ -21,6 +21,7 @@ namespace VALDEZO.Windows.Controls
             // Each page owns its own ClientViewModel; DoUpdate relies on this instance staying the
             // DataContext.
             DataContext = new ClientViewModel();
+            Unloaded += (s, e) => CommandProvider.cmdCultureChange.Executed -= new SellaVia.WPF.Controlls.LanguageChangeEventHandler(OnCultureChanged);
         }
 
         private void OnShowProjectExplorerExecuted(object sender, ExecutedRoutedEventArgs e)
@@ -38,8 +39,9 @@ namespace VALDEZO.Windows.Controls
 
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // Subscribes on every Loaded, so loading the page again adds another handler and
-            // DoUpdate then runs more than once per change.
+            // Subscribes on every Loaded and unsubscribes on Unloaded, so the page holds one
+            // handler only while loaded; the DoUpdate below catches up a change missed meanwhile.
+            CommandProvider.cmdCultureChange.Executed -= new SellaVia.WPF.Controlls.LanguageChangeEventHandler(OnCultureChanged);
             CommandProvider.cmdCultureChange.Executed += new SellaVia.WPF.Controlls.LanguageChangeEventHandler(OnCultureChanged);
             // Under IsMBControled both project panels start hidden.
             if (((ViewModelBase)DataContext).IsMBControled)
