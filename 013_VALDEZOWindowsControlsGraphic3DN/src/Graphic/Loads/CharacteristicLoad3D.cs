@@ -104,12 +104,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 
         /// <summary>
         /// Builds the bolt shaft and, if bolt element properties were given, its head, both placed
-        /// at the fastening point. Does nothing when there is no rail or the rail name contains
-        /// "Dummy", so Bolt and BoltHead then stay null.
+        /// at the fastening point. Does nothing when there is no bolt, no rail or the rail name
+        /// contains "Dummy", so Bolt and BoltHead then stay null.
         /// </summary>
         protected void createBolt(double xPos,IPosition position, int index, bool railPairRail, IBolt bolt, IRail rail)
         {
-            if (rail == null || rail.Name.Contains("Dummy"))
+            if (bolt == null || rail == null || rail.Name.Contains("Dummy"))
                 return;
             double x = 0;
             double y = 0;
