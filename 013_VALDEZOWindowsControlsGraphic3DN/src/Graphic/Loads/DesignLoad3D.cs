@@ -140,9 +140,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 		/// <param name="rail"></param>
 		protected void createBolt(double xPos, IPosition position,int index, bool railPairRail,IBolt bolt, IRail rail)
 		{
-			// No bolt is made for a missing or "Dummy" rail, so Bolt and BoltHead stay null and
-			// callers must allow for that.
-			if (rail == null || rail.Name.Contains("Dummy"))
+			// No bolt is made without a bolt or for a missing or "Dummy" rail, so Bolt and BoltHead
+			// stay null and callers must allow for that.
+			if (bolt == null || rail == null || rail.Name.Contains("Dummy"))
 				return;
 
 			double deltapX;
