@@ -392,8 +392,8 @@ namespace VALDEZO.Printing.Long
             PageFrame.Formulas.OutTextRow(g, @"V^a_{Ed,x} \le V_{Rd,cp,x} = \frac{V_{Rk,cp,x} }{ \gamma_{Mc}}");
             CheckPagination(2);
             PageFrame.OutTextRow(true);
-            // The design pry-out resistance is printed as k8 times N_Rk,c.
-            PageFrame.Formulas.OutTextRow(g, @"V_{Rd,cp,x} = k_8 \cdot N_{Rk,c}");
+            // The characteristic pry-out resistance is printed as k8 times N_Rk,c.
+            PageFrame.Formulas.OutTextRow(g, @"V_{Rk,cp,x} = k_8 \cdot N_{Rk,c}");
 
             CheckPagination(5);
             var table = new Table(PageFrame.ClientBound.Left + 1f, PageFrame.Current.Y - 1.5, PageFrame.ClientBound.Width - 2f, 1, colWidths)
