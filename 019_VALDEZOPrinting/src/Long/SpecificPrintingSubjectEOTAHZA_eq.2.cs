@@ -117,13 +117,16 @@ namespace VALDEZO.Printing.Long
 
 
         /// <summary>
-        /// Prints the tension/shear interaction for the same bolt that had the maximum shear
-        /// utilisation.
+        /// Prints the tension/shear interaction for the bolt with the highest linear interaction
+        /// value BetaNds_BetaVds_eq.
         /// </summary>
         protected void PrintSteelProofs_ShearLoad_CombinedLoading(Graphics g, IBoltProofTotalEOTA totalProof, IBoltProofEOTA proof)
         {
             var selectedBolt = _calculationService.SelectedBolt;
-            var boltindex = totalProof.GetMaxBeta_Vss_BoltIndex(selectedBolt);
+            var boltindex = totalProof.BoltProofsPerLoad
+                .Select((p, i) => new { Index = i, Beta = p.GetBoltProof(selectedBolt).BetaNds_BetaVds_eq })
+                .OrderByDescending(x => x.Beta)
+                .First().Index;
             proof = totalProof.BoltProofsPerLoad[boltindex].GetBoltProof(selectedBolt);
             // A zero interaction value means there is nothing to verify, so no heading or tables
             // are printed.
