@@ -63,8 +63,7 @@ namespace VALDEZO.Printing
             // measurement service.
             _pointMomentUnitSymbol = $"[{_pointMomentUnit.Symbol}]";
             
-            _surfaceUnitSymbol = $"[{_measurementService.MainSurfaceUnit.Symbol}]";
-            _surfaceUnitSymbol = $"[{_measurementService.MainSurfaceUnit.Symbol}]";
+            _surfaceUnitSymbol = $"[{_surfaceUnit.Symbol}]";
             
             _formatProvider = new PageFrameFormatProvider();
             // The current model must be an IPosition. If it is not, the cast yields null and the
