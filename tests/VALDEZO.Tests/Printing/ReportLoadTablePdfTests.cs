@@ -64,6 +64,56 @@ namespace VALDEZO.Tests.Printing
         }
 
         [Fact]
+        public void LongReportLoadTable_OfCharacteristicFatigueLoadsOnAToothedEotaRail_GetsAColumnForEachValue()
+        {
+            // EOTA, toothed rail, characteristic loads with fatigue: Nkg, Nkq, Vkg, Vkq, Nxkg, Nxkq
+            // and ΔN after the index and s.
+            var position = Fake<IPosition>(new Dictionary<string, object>
+            {
+                ["Common"] = Fake<ICommon>(new Dictionary<string, object> { ["DesignCode"] = EDesignCode.EOTA }),
+                ["Rail"] = Fake<IPositionRail>(new Dictionary<string, object> { ["RailProfileType"] = ERailProfileType.Toothed }),
+            });
+            var services = new System.ComponentModel.Design.ServiceContainer();
+            services.AddService(typeof(IViewController), Fake<IViewController>(new Dictionary<string, object> { ["Model"] = position }));
+            services.AddService(typeof(IMeasurementService), Fake<IMeasurementService>(new Dictionary<string, object>
+            {
+                ["MainLinearUnit"] = Linear.mm,
+                ["MainPointloadUnit"] = Pointload.kN,
+                ["Format"] = "0.00",
+            }));
+            var loads = Fake<ILoads>(new Dictionary<string, object>
+            {
+                ["LoadType"] = ELoadType.characteristic,
+                ["AdditionalLoadProof"] = EAdditionalLoadProof.FatigueLoading,
+                ["Pointloads"] = List(Fake<ICharacteristicLoad>(new Dictionary<string, object>()), Fake<ICharacteristicLoad>(new Dictionary<string, object>())),
+            });
+            var table = new PrintingLoadTableWrapper(services, new PageFrame());
+            // The rows as Reset starts them; Reset itself also takes GDI fonts, which do not run here.
+            var rows = new List<string[]>();
+            typeof(PrintingLoadTableWrapper).GetProperty("Rows", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(table, rows);
+
+            table.setContent(loads);
+
+            Assert.Equal(2, rows.Count);
+            Assert.All(rows, row => Assert.Equal(9, row.Length));
+        }
+
+        [Fact]
+        public void ReportTable_WithARowTallerThanAPage_IsLaidOutOnItsOwnPageAndEnds()
+        {
+            var frame = new PageFrame();
+            // Page 1 is laid out, not drawn (the report draws one page at a time; no GDI here).
+            frame.Page = 2;
+            var table = new FentaVan.Printing.Table.Table(frame.ClientBound.Left, frame.Current.Y, frame.ClientBound.Width, 1, 1, 1);
+            table.RowHeight = frame.ClientBound.Height + 10;
+
+            var draw = System.Threading.Tasks.Task.Run(() => table.Draw(null, frame));
+
+            Assert.True(draw.Wait(TimeSpan.FromSeconds(10)));
+            Assert.True(frame.Row > frame.RowsPerPage);
+        }
+
+        [Fact]
         public void EtaDReport_LongerThanAPage_GoesToPdfWithEveryLoadOnceAndTheResultsOnTheLastPage()
         {
             var loads = Fake<ILoads>(new Dictionary<string, object>
