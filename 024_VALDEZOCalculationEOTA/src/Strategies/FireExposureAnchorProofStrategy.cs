@@ -64,8 +64,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
         }
 
         /// <summary>
-        /// Records the highest tension, shear and interaction rates per anchor and writes them to
-        /// the last occupancy rate entry of the rail.
+        /// Records the highest tension, shear and interaction rates per anchor and raises the last
+        /// occupancy rate entry of the rail to at least them.
         /// </summary>
         private void SetMaxEffectProof(IRail rail, IAnchorProofEOTA anchorProof, IFireExposureAnchorProof fireExposureAnchorProof)
         {
@@ -80,7 +80,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.N_fi_a = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_fi_a = fireExposureAnchorProof.BetaNRd_fi_a;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_fi_a =
+                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
             }
 
             if (fireExposureAnchorProof.BetaVRd_fi_a > 0.0001)
@@ -90,7 +91,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.V_fi_a = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_V_fi_a = fireExposureAnchorProof.BetaVRd_fi_a;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_V_fi_a =
+                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
             }
 
             if (fireExposureAnchorProof.BetaNdfia2_BetaVdfia2 > 0.0001)
@@ -100,7 +102,8 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.N_V_fi_a_Interaction = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_V_fi_a_Interaction = fireExposureAnchorProof.BetaNdfia2_BetaVdfia2;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_V_fi_a_Interaction =
+                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
             }
         }
     }
