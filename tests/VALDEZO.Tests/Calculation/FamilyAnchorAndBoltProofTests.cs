@@ -299,6 +299,73 @@ namespace VALDEZO.Tests.Calculation
             Assert.Null(strategy.Proof(rail, 1, 0, standard));
         }
 
+        /// <summary>
+        /// The stubs of the longitudinal concrete edge cores (VcX, VcX90): EOTA C20/25 (fck 20),
+        /// cracked, the given geometry, rail 28/15 (hef 79) 300 mm with 3 anchors of an 8 mm round
+        /// shaft at 25, 150, 275 mm, one load Nxd -6 kN.
+        /// </summary>
+        private static (IRail rail, IApplicationService app, ICalculationModel model) edgeRail(IGeometry geometry)
+        {
+            var concretes = Stub.Of<IReadOnlyConcreteCollection>(("Item", Stub.Of<IConcrete>(("FckCyl", Distributedload.Create(20, Distributedload.N_mm2)))));
+            var position = Stub.Of<IPosition>(("Common", Stub.Of<ICommon>(("DesignCode", EDesignCode.EOTA), ("Loading", Stub.Of<ILoading>()))),
+                ("Material", Stub.Of<IMaterial>(("Concrete", "C20/25"))), ("Geometry", geometry));
+            var kernel = Stub.Of<VALDEZO.Contracts.ValueKernels.IValueKernelEOTA>(("getPsi_reV", 1.0));
+            var app = services(Stub.Of<IValueService>(("GetKernel", kernel)), Stub.Of<IDesignCodeService>(("Item", Stub.Of<IDesignCode>(("Concretes", concretes)))),
+                Stub.Of<IViewController>(("Model", position)));
+            var shaft = Stub.Of<IAnchorProperties>(("Geometry", Stub.Of<IAnchorGeometryR>(("ShaftDiameter", Linear.Create(8, Linear.mm)))));
+            var anchors = new[] { 25.0, 150, 275 }.Select(x => Stub.Of<IAnchor>(("x", Linear.Create(x, Linear.mm)), ("Properties", shaft),
+                ("Proof", Stub.Of<IAnchorProofEOTA>(("MaxProofs", create("VALDEZO.Project.AnchorMaxProofsEOTA")))))).ToList();
+            var rail = Stub.Of<IRail>(("Name", "28/15"), ("Anchors", anchors),
+                ("Properties", Stub.Of<IRailProperties>(("hef", mm(79)), ("Length", Linear.Create(300, Linear.mm)))));
+            var model = Stub.Of<ICalculationModel>(("Pointloads", new List<IDesignLoad> { Stub.Of<IDesignLoad>(("Nxd", kN(-6))) }));
+            return (rail, app, model);
+        }
+
+        [Fact]
+        public void Eota_LongitudinalEdgeBreakoutCapsEmbedmentAtEightShaftDiameters()
+        {
+            // d = 8: hef = min(79, 8·8) = 64, lf = min(64, 12·8) = 64. First anchor c2 = 100 + 25 = 125:
+            // V0Rk,c = 1.7·8^(0.1·√(64/125))·64^(0.1·(8/125)^0.2)·√20·125^1.5 = 15674.00 N (areas and
+            // psi 1); VRd = /1.5; VEd = 6000 N toward e1 on the first anchor: beta = 0.574199.
+            var (rail, app, model) = edgeRail(Stub.Of<IGeometry>(("EdgeE1", true), ("e1", mm(100)), ("ComponentThickness", mm(200))));
+            new VcX_Core(app).Proof(rail, model);
+            var proof = ((IAnchorProofEOTA)rail.Anchors[0].Proof).MaxProofs.Vc_x;
+            Assert.Equal(64, proof.lf[Linear.mm], 9);
+            Assert.Equal(15674.00, proof.VRk_c_xx[Pointload.N], 2);
+            Assert.Equal(0.574199, proof.Beta, 6);
+        }
+
+        [Fact]
+        public void Eota_LongitudinalEdgeBreakoutParallelToEdgeClipsBothChannelEnds()
+        {
+            // Side edge c11 = 100 mm (c1); anchors 125 apart (< 3·c1) form one area of all three.
+            // Both ends 20 + 25 = 45 mm from the outer anchors: Ac = (45 + 2·125 + 45)·min(200, 150)
+            // = 51000 mm² (A0 = 4.5·100² = 45000); psi = 0.7 + 0.3·45/150 = 0.79; V0 = 2.4·8^(0.1·√0.79)
+            // ·79^(0.1·0.08^0.2)·√20·100^1.5 = 16807.41 N; VRk = 2·V0·(51000/45000)·0.79/3 =
+            // 10032.16 N per anchor; beta = (6000/3)/(10032.16/1.5) = 0.299038.
+            var (rail, app, model) = edgeRail(Stub.Of<IGeometry>(("EdgeE1", true), ("e1", mm(20)), ("EdgeE2", true), ("e2", mm(20)),
+                ("EdgeC11", true), ("c11", mm(100)), ("ComponentThickness", mm(200))));
+            new VcX90_Core(app).Proof(rail, model);
+            var proof = ((IAnchorProofEOTA)rail.Anchors[1].Proof).MaxProofs.Vc90_x;
+            Assert.Equal(51000, proof.Acv90[Surface.mm2], 6);
+            Assert.Equal(10032.16, proof.VRkc_x90[Pointload.N], 2);
+            Assert.Equal(0.299038, proof.Beta, 6);
+        }
+
+        [Fact]
+        public void Eota_SeismicLipInteractionUsesSeismicTensionResistance()
+        {
+            // Seismic: Nd 10 kN on NRd,s,l,eq 20 kN (0.5), Vd 4 kN on VRd,s,l,y,eq 10 kN (0.4), no lip
+            // bending and no longitudinal shear: beta_x = max(0.5, 0) + 0.4 + 0 = 0.9.
+            var proof = new LocalFlexureOfLipsBoltProofEOTA(true, 1.2);
+            proof.Nd[Pointload.kN] = 10;
+            proof.NRd_s_l_eq[Pointload.kN] = 20;
+            proof.Vd[Pointload.kN] = 4;
+            proof.VRdsl_y_eq[Pointload.kN] = 10;
+            proof.MRd_s_flex[PointMoment.Nm] = 100;
+            Assert.Equal(0.9, proof.Beta_x, 9);
+        }
+
         [Fact]
         public void DIBt_BoltProofAndGoverningLoadCase()
         {
