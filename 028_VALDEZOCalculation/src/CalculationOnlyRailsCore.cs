@@ -166,12 +166,16 @@ namespace VALDEZO.Calculation
             selectedBolt = null;
         }
 
+        /// <summary>
+        /// Ends the run: a cancelled variant may never report back, so isBusy is reset here.
+        /// </summary>
         public void Cancel()
         {
             for (int i = 0; i < calculations.Count; i++)
             {
                 calculations[i].Cancel();
             }
+            isBusy = false;
         }
 
         /// <summary>
