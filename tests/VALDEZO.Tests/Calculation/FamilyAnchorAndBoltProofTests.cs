@@ -367,6 +367,42 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void EtaD_CenReinforcement_SteelCountsOnlyTheAnchoredBars()
+        {
+            // ETA-D, channel bch 28, hch 15, hef 79, anchors at 0, 250, 500 (middle: 250 mm
+            // available); bars ds 6, fyk 500, gammaMs 1.15, cover 20, c11 160, member 200;
+            // fbd 4.35 N/mm²; standard layout 5 bars at 50. eMax = min(125, 260, 0.75·160) = 120:
+            // bars at e = 25, 25, 75, 75 are anchored (li 140, 140, 116.5, 116.5), the fifth at
+            // 125 is not, so neff = 4. Bond 513·π·6·4.35/0.7 = 60091.04 N; steel
+            // 4·28.2743·500 = 56548.67 N, /1.15 = 49172.75 N governs.
+            // NhEd = 10 kN·(23/134.3 + 1) = 11712.58 N; BetaA = 0.238193.
+            var anchorProof = Stub.Of<IAnchorProofETAD>(("VaEd", Pointload.Create(5, Pointload.kN)), ("NaEd", Pointload.Create(0, Pointload.kN)),
+                ("TensionAnchorProof", Stub.Of<ITensionAnchorProofETAD>()));
+            anchorProof = Stub.Of<IAnchorProofETAD>(("getAs", anchorProof));
+            var rail = Stub.Of<IRail>(
+                ("Properties", Stub.Of<IRailProperties>(("hef", mm(79)), ("Bch", Linear.Create(28, Linear.mm)), ("Hch", Linear.Create(15, Linear.mm)))),
+                ("Anchors", new List<IAnchor> { anchorAt(0), anchorAt(250, anchorProof), anchorAt(500) }));
+            var fyk = new MeasurementProperty<Distributedload>("fyk");
+            fyk[Distributedload.MPa] = 500;
+            var position = Stub.Of<IPosition>(
+                ("Reinforcement", Stub.Of<IReinforcement>(("Diameter", mm(6)), ("Fyk", fyk), ("GammaMs", 1.15))),
+                ("Common", Stub.Of<ICommon>(("DesignCode", EDesignCode.ETAD))),
+                ("Geometry", Stub.Of<IGeometry>(("ConcreteCoverBack", mm(20)), ("c11", mm(160)), ("ComponentThickness", mm(200)))),
+                ("Material", Stub.Of<IMaterial>(("Concrete", "C50/60"))));
+            var concretes = Stub.Of<IReadOnlyConcreteCollection>(("Item", Stub.Of<IConcrete>(("GammaMc", 1.5), ("Fbd", Distributedload.Create(4.35, Distributedload.N_mm2)))));
+            var designCodes = Stub.Of<IDesignCodeService>(("Item", Stub.Of<IDesignCode>(("Concretes", concretes))));
+            var app = services(designCodes, Stub.Of<IViewController>(("Model", position)), Stub.Of<IValueService>());
+            var model = Stub.Of<ICalculationModel>(("Pointloads", new List<IDesignLoad> { Stub.Of<IDesignLoad>(("Vd", kN(10))) }));
+            var standard = Stub.Of<ISupplementaryReinforcementCEN>(("n", 5), ("a", Linear.Create(50, Linear.mm)));
+
+            var result = new VALDEZO.Calculation.SupplementaryReinforcementCENStrategy(app, model).Proof(rail, 1, 0, standard);
+            Assert.Equal((5, 4), (result.n, result.neff));
+            Assert.Equal(56548.67, result.NRk_re[Pointload.N], 2);
+            Assert.Equal(49172.75, result.NRd_a[Pointload.N], 2);
+            Assert.Equal(0.238193, result.BetaA, 6);
+        }
+
+        [Fact]
         public void DIBt_BoltProofAndGoverningLoadCase()
         {
             // A bolt M16 (class 4.6, no FV/GV in its name) of profile 38/17, outside the DIBt tables
