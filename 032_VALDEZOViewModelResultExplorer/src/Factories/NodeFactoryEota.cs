@@ -100,14 +100,15 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 				if (localFlexProof != null)
 				{
 					IList<ILocalFlexureOfLipsBoltProofEOTA> channelLipPorofs = localFlexProof.GetProofOfDiameter(calculationService.SelectedBolt.Geometry.Diameter);
-					channelLipsSuccessful = channelLipPorofs.Count >= 0;
+					// The status stays failed until a governing proof is found below.
+					channelLipsSuccessful = false;
 					// The lip status comes from the same governing index that GetBetaChannelLips
 					// uses, so the status and the shown percentage refer to one proof.
 					int maxChannelLipsIndex = localFlexProof.GetMaxProofBoltIndex(calculationService.SelectedBolt.Geometry.Diameter);
 					if (channelLipPorofs != null && maxChannelLipsIndex >= 0)
 					{
 						// This overrides the initial value only when a governing proof exists;
-						// otherwise the node stays marked successful.
+						// otherwise the node stays marked failed.
 						channelLipsSuccessful = channelLipPorofs[maxChannelLipsIndex].IsSuccessful;
 					}
 				}
