@@ -32,11 +32,11 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 
         public override NodeViewModel CreateViewModel(IRail rail, int calculationVariant)
         {
-            // The summary status comes from the rail's most loaded anchor and is read before the
-            // null check on rail, so rail must not be null here.
+            // The summary status comes from the rail's most loaded anchor; a null rail gives an
+            // unsuccessful summary.
             var anchorNode = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs,
                 DetailViewIDType.SummaryAnchorProofsEota,
-                this.GetStatus(
+                this.GetStatus(rail != null &&
                     ((rail.Proof as IRailProofEOTA).AnchorProofTotal.MaxLoadedAnchor as IAnchorMaxProofsEOTATotal)
                     .IsSuccessful));
             if (rail != null)
