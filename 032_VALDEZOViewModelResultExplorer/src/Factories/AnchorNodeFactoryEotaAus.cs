@@ -47,11 +47,11 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
         public override NodeViewModel CreateViewModel(IRail rail, int calculationVariant)
         {
             // The summary node's status reflects only the success flag of the rail's maximum
-            // loaded anchor.
+            // loaded anchor; a null rail gives an unsuccessful summary.
             var result = new NodeViewModel(calculationVariant,
                                           ResultExplorer.Resources.GeneralResource.AnchorProofs,
                                           DetailViewIDType.SummaryAnchorProofsEota,
-                                          ((IRailProofEOTA)rail.Proof).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
+                                          rail != null && ((IRailProofEOTA)rail.Proof).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
 
             if (rail != null)
             {
