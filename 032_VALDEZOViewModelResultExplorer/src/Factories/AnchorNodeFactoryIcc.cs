@@ -26,9 +26,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
 
         public NodeViewModel CreateViewModel(IRail rail, int calculationVariant)
         {
-            // The rail is dereferenced here, before the null check below, so a null rail throws at
-            // this point. The proof must be an IRailProofICC or the cast throws.
-            var anchorsProof = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofsICC, ((IRailProofICC)rail.Proof).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
+            // A null rail gives an unsuccessful summary. The proof must be an IRailProofICC or
+            // the cast throws.
+            var anchorsProof = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofsICC, rail != null && ((IRailProofICC)rail.Proof).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
 
             if (rail != null)
             {
