@@ -341,7 +341,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 {
                     // A largest value of zero or less means the check produced no utilisation at
                     // any position. It is then shown with the empty icon rather than as passed.
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_c) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_c).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     // Empty uses a .png, while OK, warning and error use .ico files.
@@ -361,7 +361,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_p >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_p) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_p).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -380,7 +380,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_sa >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_sa) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_sa).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -399,7 +399,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_sc >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_sc) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_sc).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -429,7 +429,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 // to the limit fails.
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_c >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_c) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_c).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -449,7 +449,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_sp >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_sp) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_sp).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -468,7 +468,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_cb >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_cb) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_cb).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -487,7 +487,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_cp >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_cp) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_cp).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -506,7 +506,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_sa >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_sa) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_sa).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -524,7 +524,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_sc >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_sc) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_sc).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -547,7 +547,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_Nc_p_sp_Vc_cp_Interaction >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_Nc_p_sp_Vc_cp_Interaction) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_Nc_p_sp_Vc_cp_Interaction).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -570,7 +570,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_Nsac_Vsac_Interaction >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_Nsac_Vsac_Interaction) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_Nsac_Vsac_Interaction).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -593,7 +593,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_c_90 >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_c_90) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_c_90).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -615,7 +615,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_Nc_Vc90_Interaction >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_Nc_Vc90_Interaction) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_Nc_Vc90_Interaction).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -637,7 +637,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_fi_a >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_fi_a) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_fi_a).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -659,7 +659,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_V_fi_a >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_V_fi_a) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_V_fi_a).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -681,7 +681,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_N_V_fi_a_Interaction >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_N_V_fi_a_Interaction) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_N_V_fi_a_Interaction).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -703,7 +703,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_DeltaN >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_DeltaN) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_DeltaN).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
@@ -726,7 +726,7 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 var proofs = m_calculationService.SelectedRail.OccupancyRate;
                 if ((proofs.OfType<IRailOccupancyRateEOTA>().Where(p => p.Beta_SupplementaryReinforcement >= ProgramProperties.MaxStressUtilization).Count()).Equals(0))
                 {
-                    if (proofs.OfType<IRailOccupancyRateEOTA>().Max(p => p.Beta_SupplementaryReinforcement) > 0)
+                    if (proofs.OfType<IRailOccupancyRateEOTA>().Select(p => p.Beta_SupplementaryReinforcement).DefaultIfEmpty().Max() > 0)
                         return new ProofStatus
                         { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" };
                     return new ProofStatus
