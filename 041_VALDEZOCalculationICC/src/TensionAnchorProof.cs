@@ -33,9 +33,10 @@ namespace VALDEZO.Calculation.ICC
 		public Pointload Na_ua => nua;
 
 		/// <summary>
-		/// Overall success follows the Nsc check alone; the other modes do not affect it.
+		/// The overall outcome succeeds only when the Nsc, Nsa, Ncb, Npn, Nsb and Nsb90 checks all
+		/// succeed; a check that is not present (null) is left out.
 		/// </summary>
-		public bool IsSuccessful => Nsc.IsSuccessful;
+		public bool IsSuccessful => Nsc.IsSuccessful && Nsa.IsSuccessful && (Ncb == null || Ncb.IsSuccessful) && (Npn == null || Npn.IsSuccessful) && (Nsb == null || Nsb.IsSuccessful) && (Nsb90 == null || Nsb90.IsSuccessful);
 
 		public Linear dx { get; private set; }
 	}
