@@ -42,6 +42,32 @@ namespace VALDEZO.Tests.ResultExplorer
             nodes.Cast<NodeViewModel>().SelectMany(n => new[] { n }.Concat(all(n.Items)));
 
         [Fact]
+        public void IccPosition_LipNodeFailsWhenTheSelectedDiameterHasNoLipProof()
+        {
+            // 041's lip proof total of a run whose proofs were made for other diameters: asked for
+            // the selected M10 bolt it gives an empty list and no governing index.
+            var lips = (ILocalFlexureOfLipsProofTotalICC)Activator.CreateInstance(
+                typeof(VALDEZO.Calculation.ICC.Factories.CalculationICCFactory).Assembly.GetType("VALDEZO.Calculation.ICC.LocalFlexureOfLipsProofTotal", true));
+            IRailProofICC railProof = null;
+            railProof = Stub.Of<IRailProofICC>(("IsSuccessful", true), ("getAs", (Func<MethodInfo, object>)(m => railProof)),
+                ("ValidationProof", Stub.Of<IRailValidationProof>(("IsSuccessful", true))), ("LocalFlexureOfLipsProofTotal", lips),
+                ("BendingResistance", Stub.Of<IBendingResistanceChannelProofICC>(("IsSuccessful", true))),
+                ("AnchorProofTotal", Stub.Of<IAnchorProofTotalICC>(("MaxLoadedAnchor", Stub.Of<IAnchorMaxProofsICCTotal>(("IsSuccessful", true))))));
+            var rail = Stub.Of<IRail>(("Proof", railProof), ("OccupancyRate", new List<IRailOccupancyRate>()), ("Anchors", new List<IAnchor>()));
+            var bolt = Stub.Of<IBolt>(("Geometry", Stub.Of<IBoltGeometry>(("Diameter", Linear.Create(10, Linear.mm)))));
+            IBoltProofTotalICC total = null;
+            total = Stub.Of<IBoltProofTotalICC>(("IsSuccessful", true), ("getAs", (Func<MethodInfo, object>)(m => total)), ("BoltProofsPerLoad", new List<IBoltProofsPerLoadICC>()));
+            var variant = Stub.Of<ICalculationVariant>(("SelectedRail", rail), ("BoltProofTotal", total));
+            var calculation = Stub.Of<ICalculationService>(("CalculationVariations", new List<ICalculationVariant> { variant }),
+                ("SelectedRail", rail), ("SelectedBolt", bolt), ("BoltProofTotal", total));
+
+            var lipNode = all(new NodeFactoryIcc().GetNodes(calculation)).Single(n => n.DetailViewID == DetailViewIDType.ChannelLipsICC);
+
+            // No lip proof was made for this diameter, so the node must not show it as passed.
+            Assert.Equal("Error.ico", lipNode.StatusImageSource.Split('/').Last());
+        }
+
+        [Fact]
         public void IccPosition_ResultTreeHasANodePerProofWithItsPage()
         {
             // The proofs of an ICC position as stand-ins (041's ICC proofs read ProgramProperties,
