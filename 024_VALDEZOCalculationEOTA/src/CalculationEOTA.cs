@@ -788,8 +788,16 @@ namespace VALDEZO.Calculation.EOTA
         {
             isBusy = false;
             isCleared = false;
-            // A cancelled run still clears isBusy but raises no calculated event.
-            if (!e.Cancelled)
+            // A cancelled run still clears isBusy but raises no calculated event. A failed run is
+            // logged, its partial results are cleared and the calculation service is cancelled,
+            // so the run ends there as a cancelled one.
+            if (e.Error != null)
+            {
+                SellaVia.Log.LogWriter.Write(SellaVia.Log.ELogType.Error, e.Error);
+                Clear();
+                applicationService.GetService<ICalculationService>()?.Cancel();
+            }
+            else if (!e.Cancelled)
                 fireCalculated();
         }
 
