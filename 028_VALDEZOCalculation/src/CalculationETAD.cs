@@ -179,7 +179,7 @@ namespace VALDEZO.Calculation
                 rails = new List<IRail>(factoryService.createRails());
             // DLIB-1918
             if (position.Loads.AdditionalLoadProof == EAdditionalLoadProof.FatigueLoading)
-                rails = rails.Where(n => { return !System.Text.RegularExpressions.Regex.Match(n.Name, "52/34 *- *(?!Q)").Success; }).ToList();
+                rails = rails.Where(n => { return !System.Text.RegularExpressions.Regex.Match(n.Name, "52/34 *- *(?! *Q)").Success; }).ToList();
             else
                 rails = rails.Where(n => { return !System.Text.RegularExpressions.Regex.Match(n.Name, "52/34 *- *Q").Success; }).ToList();
 
