@@ -53,17 +53,17 @@ namespace VALDEZO.Calculation.Strategies
                 if(ap.FireExposureAnchorProof == null || Math.Max(Math.Max(ap.FireExposureAnchorProof.BetaNRd_fi_a, ap.FireExposureAnchorProof.BetaVRd_fi_a), ap.FireExposureAnchorProof.BetaNdfia2_BetaVdfia2) < Math.Max(Math.Max(fireExposureAnchorProof.BetaNRd_fi_a, fireExposureAnchorProof.BetaVRd_fi_a), fireExposureAnchorProof.BetaNdfia2_BetaVdfia2))
                     ap.FireExposureAnchorProof = fireExposureAnchorProof;
 
-                // Passes the stored governing proof, not the one just computed, so the max-effect
-                // tracking sees the retained worst case.
-                SetMaxEffectProof(rail, ap, ap.FireExposureAnchorProof);
+                // Passes the proof just computed, so each component maximum and the occupancy
+                // rates see this shift's own rates.
+                SetMaxEffectProof(rail, ap, fireExposureAnchorProof);
 
                 CSVProtocol(boltIndex, rail.Anchors.Count, fireExposureAnchorProof);
             }
         }
 
         /// <summary>
-        /// Updates the per-anchor maxima for each ratio and writes it into the rail's last
-        /// occupancy-rate entry; ratios at or below 0.0001 are treated as absent.
+        /// Updates the per-anchor maxima for each ratio and raises the rail's last occupancy-rate
+        /// entry to at least it; ratios at or below 0.0001 are treated as absent.
         /// </summary>
         private void SetMaxEffectProof(IRail rail, IAnchorProofETAD anchorProof, IFireExposureAnchorProof fireExposureAnchorProof)
         {
@@ -73,21 +73,24 @@ namespace VALDEZO.Calculation.Strategies
             {
                 if(maxProofs.N_fi_a == null || maxProofs.N_fi_a.BetaNRd_fi_a < fireExposureAnchorProof.BetaNRd_fi_a)
                     maxProofs.N_fi_a = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_fi_a = fireExposureAnchorProof.BetaNRd_fi_a;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_fi_a =
+                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
             }
 
             if(fireExposureAnchorProof.BetaVRd_fi_a > 0.0001)
             {
                 if(maxProofs.V_fi_a == null || maxProofs.V_fi_a.BetaVRd_fi_a < fireExposureAnchorProof.BetaVRd_fi_a)
                     maxProofs.V_fi_a = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_V_fi_a = fireExposureAnchorProof.BetaVRd_fi_a;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_V_fi_a =
+                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
             }
 
             if(fireExposureAnchorProof.BetaNdfia2_BetaVdfia2 > 0.0001)
             {
                 if(maxProofs.N_V_fi_a_Interaction == null || maxProofs.N_V_fi_a_Interaction.BetaNdfia2_BetaVdfia2 < fireExposureAnchorProof.BetaNdfia2_BetaVdfia2)
                     maxProofs.N_V_fi_a_Interaction = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_V_fi_a_Interaction = fireExposureAnchorProof.BetaNdfia2_BetaVdfia2;
+                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_V_fi_a_Interaction =
+                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
             }
         }
 
