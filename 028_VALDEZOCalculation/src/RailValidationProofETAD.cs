@@ -96,8 +96,8 @@ namespace VALDEZO.Calculation
 
             // The edge distance at the rail start counts from the first anchor, not from the rail
             // end. For example, e1 = 50 mm plus a first anchor at x = 25 mm gives 75 mm, which is
-            // checked against minC. This assumes at least one anchor exists.
-            if (position.Geometry.EdgeE1 && (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x.Value(Linear.mm) + tolerance) < minC)
+            // checked against minC. A rail without anchors skips it.
+            if (position.Geometry.EdgeE1 && rail.Anchors.Count > 0 && (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x.Value(Linear.mm) + tolerance) < minC)
             {
                 // The C12TooSmall ID is reused here. The message text still tells the user that
                 // the failing value is e1 (shown as c21).
@@ -112,7 +112,7 @@ namespace VALDEZO.Calculation
 
             // The edge distance at the rail end is rail length minus the last anchor's x, plus e2.
             // For example, 1000 mm − 975 mm + 50 mm = 75 mm.
-            if (position.Geometry.EdgeE2 && ((position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm) + position.Geometry.e2[Linear.mm]) + tolerance) < minC)
+            if (position.Geometry.EdgeE2 && rail.Anchors.Count > 0 && ((position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count - 1].x.Value(Linear.mm) + position.Geometry.e2[Linear.mm]) + tolerance) < minC)
             {
                 this.messageList.Add(new ValidationMessage(EValidationMessageID.c22littleCmin_s, EValidationMessageType.Error, string.Format(
                 CommonResources.TheValue0IsTooSmall1203403,
@@ -138,9 +138,8 @@ namespace VALDEZO.Calculation
             }
 
             // Point loads are read as ordered by x, so only the first and the last loads are
-            // compared with the outermost anchors. These checks index Anchors[0] without the count
-            // guard used above.
-            if (this.calculationModel.Pointloads.Count > 0)
+            // compared with the outermost anchors. A rail without anchors skips these checks.
+            if (this.calculationModel.Pointloads.Count > 0 && rail.Anchors.Count > 0)
             {
                 if (this.calculationModel.Pointloads[0].x[Linear.mm] + tolerance < rail.Anchors[0].x.Value(Linear.mm))
                 {
