@@ -157,8 +157,8 @@ namespace VALDEZO.Calculation
             }
 
             // Point loads are checked only for local load input. Other input types skip the check
-            // for loads placed outside the anchors.
-            if (position.Loads.LoadInputType == ELoadInputType.Complex && position.Loads.Pointloads.Count > 0)
+            // for loads placed outside the anchors, and so does a rail without anchors.
+            if (position.Loads.LoadInputType == ELoadInputType.Complex && position.Loads.Pointloads.Count > 0 && rail.Anchors.Count > 0)
             {
                 if (position.Loads.Pointloads[0].x[Linear.mm] + tolerance < rail.Anchors[0].x.Value(Linear.mm))
                 {
