@@ -75,16 +75,16 @@ namespace VALDEZO.Calculation
             }
 
             // The c21 distance is e1 plus the first anchor's x along the rail. Example: e1 40 and
-            // first anchor at 100 gives 140, compared with CMin.
-            if (position.Geometry.EdgeE1 && (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x[Linear.mm] + tolFloat < cminMM) )
+            // first anchor at 100 gives 140, compared with CMin. A rail without anchors skips it.
+            if (position.Geometry.EdgeE1 && rail.Anchors.Count > 0 && (position.Geometry.e1[Linear.mm] + rail.Anchors[0].x[Linear.mm] + tolFloat < cminMM) )
             {
                 messageList.Add(new ValidationMessage(EValidationMessageID.c21littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e1", "c21", position.Geometry.e1[measurementService.MainLinearUnit] + rail.Anchors[0].x[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
             }
 
             // The c22 distance is the rail overhang past the last anchor plus e2. Example: length
-            // 1200, last anchor at 1100, e2 50 gives 150, compared with CMin. Fails on an empty
-            // anchor list.
-            if (position.Geometry.EdgeE2 && (position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count-1].x[Linear.mm] + position.Geometry.e2[Linear.mm] + tolFloat < cminMM) )
+            // 1200, last anchor at 1100, e2 50 gives 150, compared with CMin. A rail without
+            // anchors skips it.
+            if (position.Geometry.EdgeE2 && rail.Anchors.Count > 0 && (position.Rail.Length[Linear.mm] - rail.Anchors[rail.Anchors.Count-1].x[Linear.mm] + position.Geometry.e2[Linear.mm] + tolFloat < cminMM) )
             {
                 messageList.Add(new ValidationMessage(EValidationMessageID.c22littleCmin_s, EValidationMessageType.Error, string.Format(Common.CommonResources.TheValue0IsTooSmall1203403,"e2", "c22", position.Rail.Length[measurementService.MainLinearUnit] - rail.Anchors[rail.Anchors.Count - 1].x[measurementService.MainLinearUnit] + position.Geometry.e2[measurementService.MainLinearUnit], measurementService.MainLinearUnit.Symbol, Linear.mm.Convert(cminMM, measurementService.MainLinearUnit))));
             }
@@ -98,11 +98,10 @@ namespace VALDEZO.Calculation
             }
 
             // Check pointload distance 
-            if (calculationModel.Pointloads.Count > 0)
+            if (calculationModel.Pointloads.Count > 0 && rail.Anchors.Count > 0)
             {
                 // Compares only the first point load with the first anchor, so this relies on the
-                // point loads being ordered by x. Rail.Anchors must be non-empty here, unlike the
-                // guarded thickness check.
+                // point loads being ordered by x. A rail without anchors skips these checks.
                 if ( calculationModel.Pointloads[0].x[Linear.mm] + tolFloat < rail.Anchors[0].x.Value(Linear.mm))
                 {
                     var xinmm = rail.Anchors[0].x.Value(Linear.mm);
