@@ -236,6 +236,37 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void EtaD_FireOccupancyKeepsEachShiftsHighestAnchorRates()
+        {
+            // R60, NRd,fi = VRd,fi = 10 kN. Shift 0: anchor A N 6 kN, anchor B N 2 kN: the entry
+            // keeps A's 0.6, not the last anchor's 0.2. Shift 10: A N 1, V 5 kN (0.1, 0.5, 0.26 < its
+            // stored 0.6), B unchanged: the entry and A's shear maximum take this shift's V rate 0.5.
+            var kernel = Stub.Of<VALDEZO.Contracts.ValueKernels.IValueKernelETA>(("getNRd_fi_a", 10000.0), ("getVRd_fi_a", 10000.0));
+            var position = Stub.Of<IPosition>(("Loads", Stub.Of<ILoads>(("AdditionalLoadProof", EAdditionalLoadProof.FireExposureR60))));
+            var app = services(Stub.Of<IViewController>(("Model", position)), Stub.Of<IValueService>(("GetKernel", kernel)));
+            IAnchorProofETAD proof(Pointload n, Pointload v)
+            {
+                var ap = (IAnchorProofETAD)create("VALDEZO.Project.AnchorProofETAD");
+                (ap.TensionAnchorProof, ap.ShearAnchorProof) = (Stub.Of<ITensionAnchorProofETAD>(("NaEd", n)), Stub.Of<IShearAnchorProofETAD>(("VaEd", v)));
+                return ap;
+            }
+            var (nA, vA) = (Pointload.Create(6, Pointload.kN), Pointload.Create(0, Pointload.kN));
+            var a = proof(nA, vA);
+            var rates = new List<IRailOccupancyRate> { new RailOccupancyRateETAD() };
+            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "28/15"))), ("OccupancyRate", rates),
+                ("Anchors", new List<IAnchor> { anchorAt(25, a), anchorAt(275, proof(Pointload.Create(2, Pointload.kN), Pointload.Create(0, Pointload.kN))) }));
+            var strategy = new VALDEZO.Calculation.Strategies.FireExposureAnchorProofStrategy(app);
+
+            strategy.Proof(rail, 0);
+            (nA[Pointload.kN], vA[Pointload.kN]) = (1, 5);
+            rates.Add(new RailOccupancyRateETAD());
+            strategy.Proof(rail, 10);
+            Assert.Equal(0.6, ((RailOccupancyRateETAD)rates[0]).Beta_N_fi_a, 9);
+            Assert.Equal(0.5, ((RailOccupancyRateETAD)rates[1]).Beta_V_fi_a, 9);
+            Assert.Equal(0.5, a.MaxProofs.V_fi_a.BetaVRd_fi_a, 9);
+        }
+
+        [Fact]
         public void DIBt_DesignLoadPairOnTableProfile()
         {
             // Design loads are taken as entered. The loads 100 mm apart form a pair on 29/20:
