@@ -222,9 +222,9 @@ namespace VALDEZO.Printing.Long
             //Berechnung kombinierte Belastung
             IBolt boltUse = _calculationService.SelectedBolt;
 
-            // The bolt with the largest shear utilisation is selected, so the tension values shown
-            // come from that bolt, not from the bolt with the largest tension.
-            int boltIndex = totalProof.GetMaxBeta_Vss_BoltIndex(boltUse);
+            // The bolt with the largest combined utilisation is selected, so the combined check
+            // shows the governing bolt, which need not be the one in the shear table above.
+            int boltIndex = totalProof.GetMaxBeta_Nss_Vss_Interaction_BoltIndex(boltUse);
             proof = totalProof.BoltProofsPerLoad[boltIndex].GetBoltProof(boltUse);
 
             // If the combined utilisation is zero, the whole combined section is skipped.
