@@ -146,6 +146,11 @@ namespace VALDEZO.Printing.Long
         {
             ILocalFlexureOfLipsProofTotalICC proof = ((IRailProofICC)_calculationService.SelectedRail.Proof).LocalFlexureOfLipsProofTotal;
             IList<ILocalFlexureOfLipsBoltProofICC> BoltsProof = proof.GetProofOfDiameter(_calculationService.SelectedBolt.Geometry.Diameter);
+            // With no lip proofs for the selected diameter there is no spacing to report.
+            if (BoltsProof.Count == 0)
+            {
+                return;
+            }
             int maxBoltNslIndex = proof.GetMaxBeta_Nsl_BoltIndex(_calculationService.SelectedBolt.Geometry.Diameter);
             ILocalFlexureOfLipsBoltProofICC boltProof = BoltsProof[maxBoltNslIndex];
             // Failing bolts are counted first so that the page break is decided before any warning
