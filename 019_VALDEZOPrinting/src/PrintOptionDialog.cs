@@ -245,9 +245,10 @@ namespace VALDEZO.Printing
             
             var imageList = new System.Windows.Forms.ImageList();
             LanguageImageComboBox.ImageList = imageList;
-            // Falls back to the culture name from index 3 on, e.g. "de-CH" gives "CH". Throws for
-            // culture names shorter than 3 characters.
-            string languagePath = Setting.GetValue<String>("Culture", "Address", Thread.CurrentThread.CurrentCulture.Name.Substring(3));
+            // Falls back to the culture name from index 3 on, e.g. "de-CH" gives "CH". Culture
+            // names of 3 characters or fewer give an empty string.
+            string cultureName = Thread.CurrentThread.CurrentCulture.Name;
+            string languagePath = Setting.GetValue<String>("Culture", "Address", cultureName.Length > 3 ? cultureName.Substring(3) : string.Empty);
             int selectionIndex = -1;
             for (int i = 0; i <= country.Count - 1; i++)
             {
