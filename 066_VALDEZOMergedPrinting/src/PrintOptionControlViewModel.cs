@@ -238,8 +238,9 @@ namespace VALDEZO.MergedPrinting
             LanguageCollector lc = new LanguageCollector();
             // The fallback passed to the setting lookup is the current culture name from the
             // fourth character on. For example, "de-CH" gives "CH", which is then compared with
-            // each CountryID.
-            String culture = Setting.GetValue<String>("Culture", "Address", Thread.CurrentThread.CurrentCulture.Name.Substring(3));
+            // each CountryID. Culture names of three characters or fewer give an empty string.
+            String cultureName = Thread.CurrentThread.CurrentCulture.Name;
+            String culture = Setting.GetValue<String>("Culture", "Address", cultureName.Length > 3 ? cultureName.Substring(3) : String.Empty);
 
             int findSelectedCountryAsFallback = -1;
             ImageSource iSource = null;
