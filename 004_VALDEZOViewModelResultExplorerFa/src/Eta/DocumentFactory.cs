@@ -172,9 +172,8 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eta
             document.Blocks.Add(paragraph);
 
             var lists = proof.GetProofOfDiameter(boltDiameter);
-            // Count is never negative, so the first test always holds and only All() decides. An
-            // empty list counts as successful, because All() on an empty sequence returns true.
-            var successful = (lists.Count >= 0) && (lists.All(p => p.IsSuccessful));
+            // An empty list counts as not successful; otherwise every proof must succeed.
+            var successful = (lists.Count > 0) && (lists.All(p => p.IsSuccessful));
 
             paragraph.AddLine();
 
