@@ -153,9 +153,8 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
                 paragraph.AddLine($"[{boltDiameter.ToString(linearUnit)} - {GeneralResource.ScrewDiameter}]");
                 document.Blocks.Add(paragraph);
                 var pLocalBending = proof.GetProofOfDiameter(boltDiameter);
-                // Count is never negative, so the first test always holds and success rests on
-                // All, which is true for an empty list as well.
-                var proofSuccessful = (pLocalBending.Count >= 0 && (pLocalBending.All((p) => p.IsSuccessful)));
+                // An empty list counts as not successful; otherwise every proof must succeed.
+                var proofSuccessful = (pLocalBending.Count > 0 && (pLocalBending.All((p) => p.IsSuccessful)));
                 paragraph.AddLine();
                 if (proofSuccessful)
                 {
