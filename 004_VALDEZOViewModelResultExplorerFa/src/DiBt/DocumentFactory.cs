@@ -348,7 +348,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
 
                 var dps = proof.GetProofOfDiameter(boltDiameter);
 
-                bool isSuccessful = dps.Count >= 0 && dps.All(bp => bp.IsSuccessful);
+                bool isSuccessful = dps.Count > 0 && dps.All(bp => bp.IsSuccessful);
 
                 // Start of proof
                 p.AddLine();
