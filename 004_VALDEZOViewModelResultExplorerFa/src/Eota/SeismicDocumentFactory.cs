@@ -56,9 +56,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota
 
                 var dataPoints = proof.GetProofOfDiameter(boltDiameter);
 
-                // Count is never negative, so this test reduces to All(IsSuccessful); an empty
-                // proof list therefore reports the lips as successful.
-                if (dataPoints.Count >= 0 && dataPoints.All(dp => dp.IsSuccessful))
+                // An empty proof list reports the lips as not successful; otherwise every proof
+                // must succeed.
+                if (dataPoints.Count > 0 && dataPoints.All(dp => dp.IsSuccessful))
                 {
                     p.AddLine();
                     p.AddLine(GeneralResource.VerificationOfChannelLipsSuccessful, Color.Green,
