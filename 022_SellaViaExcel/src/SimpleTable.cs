@@ -98,8 +98,7 @@ namespace SellaVia.Excel
             {
                 // Column names are produced for every header and the column offset, continuing
                 // past Z as AA, AB and so on.
-                List<string> letters = new List<string>(Enumerable.Range(0, m_headers.Count() + m_offset.ColumnOffset).Select(ColumnName));
-                List<string> cells = letters.GetRange(0, m_headers.Count() + m_offset.ColumnOffset);
+                List<string> cells = Enumerable.Range(0, m_headers.Count() + m_offset.ColumnOffset).Select(ColumnName).ToList();
                 // objects is enumerated again by Count and by every ElementAt, so a lazily
                 // computed sequence is evaluated many times.
                 int rowCount = objects.Count();

@@ -89,14 +89,7 @@ namespace VALDEZO.Data
         /// </summary>
         public override int GetHashCode()
         {
-            unchecked
-            {
-                int hash = 17;
-                hash = hash * 31 + (m_propertyName != null ? m_propertyName.GetHashCode() : 0);
-                hash = hash * 31 + (m_name != null ? m_name.GetHashCode() : 0);
-                hash = hash * 31 + (m_index != null ? m_index.GetHashCode() : 0);
-                return hash;
-            }
+            return HashCode.Combine(m_propertyName, m_name, m_index);
         }
     }
 }

@@ -157,21 +157,20 @@ namespace VALDEZO.Calculation
 
         private void backgroundWorker_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
         {
+            this.isBusy = false;
+            this.isCleared = false;
+
             if (e.Error != null)
             {
                 // A failed run is logged and leaves no results behind; the calculation service is
                 // cancelled, so the run ends there as a cancelled one.
                 LogWriter.Write(ELogType.Error, e.Error);
-                this.isBusy = false;
-                this.isCleared = false;
                 this.Clear();
                 this.applicationService.GetService<ICalculationService>()?.Cancel();
                 return;
             }
 
             // Runs after a cancelled run as well, so observers get Calculated in both cases.
-            this.isBusy = false;
-            this.isCleared = false;
             this.fireCalculated();
         }
 

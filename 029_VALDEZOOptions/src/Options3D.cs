@@ -741,7 +741,7 @@ namespace VALDEZO.Options
                     RendererTypeOption = this.RendererTypeOption.Clone(),
                     RendererTypeForPrintOption = this.RendererTypeForPrintOption.Clone(),
                     Use2DInsteadOf3DWhenPrintingOption = this.Use2DInsteadOf3DWhenPrintingOption.Clone(),
-                    AskForDirect3DLevel9_3 = this.AskForDirect3DLevel9_3 is Option<bool> ? ((Option<bool>)this.AskForDirect3DLevel9_3).Clone() : this.AskForDirect3DLevel9_3
+                    AskForDirect3DLevel9_3 = this.AskForDirect3DLevel9_3 is Option<bool> askOption ? askOption.Clone() : this.AskForDirect3DLevel9_3
                 };
         }
         #endregion

@@ -70,6 +70,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
         private void SetMaxEffectProof(IRail rail, IAnchorProofEOTA anchorProof, IFireExposureAnchorProof fireExposureAnchorProof)
         {
             IAnchorMaxProofsEOTA maxProofs = anchorProof.MaxProofs;
+            var occupancyRate = rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA;
 
             // Rates of 0.0001 or less count as no action, so they neither replace a maximum nor
             // overwrite the occupancy rate.
@@ -80,8 +81,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.N_fi_a = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_fi_a =
-                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
+                occupancyRate.Beta_N_fi_a = Math.Max(occupancyRate.Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
             }
 
             if (fireExposureAnchorProof.BetaVRd_fi_a > 0.0001)
@@ -91,8 +91,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.V_fi_a = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_V_fi_a =
-                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
+                occupancyRate.Beta_V_fi_a = Math.Max(occupancyRate.Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
             }
 
             if (fireExposureAnchorProof.BetaNdfia2_BetaVdfia2 > 0.0001)
@@ -102,8 +101,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 {
                     maxProofs.N_V_fi_a_Interaction = fireExposureAnchorProof;
                 }
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateEOTA).Beta_N_V_fi_a_Interaction =
-                    Math.Max((rail.OccupancyRate.Last() as RailOccupancyRateEOTA).Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
+                occupancyRate.Beta_N_V_fi_a_Interaction = Math.Max(occupancyRate.Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
             }
         }
     }

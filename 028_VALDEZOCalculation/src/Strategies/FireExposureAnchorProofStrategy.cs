@@ -68,29 +68,27 @@ namespace VALDEZO.Calculation.Strategies
         private void SetMaxEffectProof(IRail rail, IAnchorProofETAD anchorProof, IFireExposureAnchorProof fireExposureAnchorProof)
         {
             IAnchorMaxProofsETAD maxProofs = anchorProof.MaxProofs;
+            var occupancyRate = rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD;
 
             if(fireExposureAnchorProof.BetaNRd_fi_a > 0.0001)
             {
                 if(maxProofs.N_fi_a == null || maxProofs.N_fi_a.BetaNRd_fi_a < fireExposureAnchorProof.BetaNRd_fi_a)
                     maxProofs.N_fi_a = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_fi_a =
-                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
+                occupancyRate.Beta_N_fi_a = Math.Max(occupancyRate.Beta_N_fi_a, fireExposureAnchorProof.BetaNRd_fi_a);
             }
 
             if(fireExposureAnchorProof.BetaVRd_fi_a > 0.0001)
             {
                 if(maxProofs.V_fi_a == null || maxProofs.V_fi_a.BetaVRd_fi_a < fireExposureAnchorProof.BetaVRd_fi_a)
                     maxProofs.V_fi_a = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_V_fi_a =
-                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
+                occupancyRate.Beta_V_fi_a = Math.Max(occupancyRate.Beta_V_fi_a, fireExposureAnchorProof.BetaVRd_fi_a);
             }
 
             if(fireExposureAnchorProof.BetaNdfia2_BetaVdfia2 > 0.0001)
             {
                 if(maxProofs.N_V_fi_a_Interaction == null || maxProofs.N_V_fi_a_Interaction.BetaNdfia2_BetaVdfia2 < fireExposureAnchorProof.BetaNdfia2_BetaVdfia2)
                     maxProofs.N_V_fi_a_Interaction = fireExposureAnchorProof;
-                (rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_V_fi_a_Interaction =
-                    Math.Max((rail.OccupancyRate[rail.OccupancyRate.Count - 1] as RailOccupancyRateETAD).Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
+                occupancyRate.Beta_N_V_fi_a_Interaction = Math.Max(occupancyRate.Beta_N_V_fi_a_Interaction, fireExposureAnchorProof.BetaNdfia2_BetaVdfia2);
             }
         }
 

@@ -26,7 +26,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories
             // The cast and the MaxLoadedAnchor access only run for a non-null rail; a null rail
             // gives an unsuccessful summary. The summary status comes from the rail's most loaded
             // anchor, not from the per-anchor results built afterwards.
-            var node = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofs, rail != null ? ((IRailProofETAD)(rail.Proof)).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful : false);
+            var node = new NodeViewModel(calculationVariant, GeneralResource.AnchorProofs, DetailViewIDType.SummaryAnchorProofs, rail != null && ((IRailProofETAD)(rail.Proof)).AnchorProofTotal.MaxLoadedAnchor.IsSuccessful);
 
             if (rail != null)
             {
