@@ -101,7 +101,14 @@ namespace VALDEZO.PartsList
             Microsoft.Win32.SaveFileDialog dialog = new Microsoft.Win32.SaveFileDialog { Filter = "Excel (*.xlsx)|*.xlsx" };
             if (dialog.ShowDialog() == true)
             {
-                exportService.GetExporter(partsListService.PartsList).ExportTo(dialog.FileName);
+                try
+                {
+                    exportService.GetExporter(partsListService.PartsList).ExportTo(dialog.FileName);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
     }

@@ -57,12 +57,13 @@ namespace VALDEZO.Export.Excel
             try
             {
                 // Any exception from creating the file, including one thrown by createSheetData,
-                // is logged and swallowed, so callers never see a failed export.
+                // is logged and passed on to the caller.
                 Create(fileName);
             }
             catch (Exception ex)
             {
                 LogWriter.Write(ELogType.Error, ex);
+                throw;
             }
         }
         /// <summary>
