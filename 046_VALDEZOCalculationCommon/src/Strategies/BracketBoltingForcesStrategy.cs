@@ -94,8 +94,8 @@ namespace VALDEZO.Calculation.Common.Strategies
             }
 
             // The load point for bending is the centre point from the polar moment step; with one
-            // bolt this comes from an object that was never calculated.
-            BiaxialBedendingCalculation(pivotEulerLoad.CenterPoint);
+            // bolt it is the bolt location itself.
+            BiaxialBedendingCalculation(m_model.BoltCoordinates.Count > 1 ? pivotEulerLoad.CenterPoint : m_model.BoltCoordinates[0]);
         }
 
 #pragma warning disable IDE1006 // Benennungsstile
