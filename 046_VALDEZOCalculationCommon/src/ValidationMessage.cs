@@ -25,9 +25,15 @@ namespace VALDEZO.Calculation.Common
 
         public override int GetHashCode()
         {
-            // Keeps the reference-based hash, so two messages that Equals calls equal can still
-            // land in different hash buckets.
-            return base.GetHashCode();
+            // Combines the same fields that Equals compares, so equal messages share a hash.
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 23 + Type.GetHashCode();
+                hash = hash * 23 + ID;
+                hash = hash * 23 + (Message != null ? Message.GetHashCode() : 0);
+                return hash;
+            }
         }
 
         public override bool Equals(object obj)
