@@ -84,10 +84,11 @@ namespace FentaVan.DataModel
                                 .Where(p => p.CanRead)
                                 .Where(p => p.GetGetMethod(true) != null)
                                 .Where(p => p.PropertyType.IsAssignableFrom(value.GetType()))
+                                .Where(p => p.GetIndexParameters().Length == 0)
                                 .Where(p => p.GetValue(instance, null) == value).SingleOrDefault();
 
             // The lookup uses the static type T, so properties declared only on a derived runtime
-            // type are never considered. Each call reads every public readable property whose type
+            // type are never considered. Each call reads every public readable non-indexed property whose type
             // accepts the sender and compares the results by reference. Two properties holding the
             // same object make SingleOrDefault throw InvalidOperationException. A sender held only
             // in a field yields an empty name.
