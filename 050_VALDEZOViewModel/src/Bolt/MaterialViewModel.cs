@@ -17,7 +17,7 @@ namespace VALDEZO.ViewModel.Bolt
         }
 
         /// <summary>
-        /// ZincCoated and GalvanisedHotDip show the same text; unlisted values use the base text.
+        /// GalvanisedHotDip shows the hot-dip galvanised text; unlisted values use the base text.
         /// </summary>
         protected override string getString(EBoltMaterial item)
         {
@@ -27,9 +27,9 @@ namespace VALDEZO.ViewModel.Bolt
                     return MaterialResource.ZincCoated;
 
                 case EBoltMaterial.FV:
-                    // Shares the ZincCoated label, so the two entries cannot be told apart in the
-                    // list.
-                    return MaterialResource.ZincCoated;
+                    // Uses the hot-dip galvanised text so it is distinct from the ZincCoated entry
+                    // in the list.
+                    return RailResource.SteelHdg;
 
                 case EBoltMaterial.A4:
                     return MaterialResource.A4;
