@@ -222,7 +222,7 @@ namespace VALDEZO.ViewModel
       {
         double clampingLength = 0.0;
         // Input that cannot be parsed leaves the model's clamping length unchanged.
-        if (MeasurementConverter.TryParse(value, MeasurementService.MainLinearUnit, out clampingLength))
+        if (MeasurementConverter.TryParse(value, BoltLinearUnit, out clampingLength))
           Position.Bolt.ClampingLength[BoltLinearUnit] = clampingLength;
       }
     }
@@ -509,7 +509,10 @@ namespace VALDEZO.ViewModel
       {
         double leverArm = 0.0;
         // Text that cannot be parsed in the bolt unit leaves the model's lever arm unchanged.
-        if (MeasurementConverter.TryParse((string)args.NewValue, BoltLinearUnit, out leverArm))
+        // Text equal to the model value as shown is not written back, so the three-decimal
+        // display does not round the model.
+        if (MeasurementConverter.TryParse((string)args.NewValue, BoltLinearUnit, out leverArm) &&
+            (string)args.NewValue != Position.Bolt.LeverArm[BoltLinearUnit].ToString("0.###"))
           Position.Bolt.LeverArm[(BoltLinearUnit)] = leverArm;
       }
       else if (args.Property == DegreeOfRestraintValueProperty)
