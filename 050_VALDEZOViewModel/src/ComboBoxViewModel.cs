@@ -53,7 +53,7 @@ namespace VALDEZO.ViewModel
 					}
 
 					// Rebuilding before raising the event means listeners already see the new
-					// View; a null Items would make createView throw.
+					// View; a null Items yields an empty View.
 					createView();
 					firePropertyChangedEvent(m_itemsArgs);
 				}
@@ -110,7 +110,7 @@ namespace VALDEZO.ViewModel
 		{
 			// Every rebuild creates new item objects, which drops texts set earlier;
 			// RefreshLanguage then applies to the new items.
-			var itemsViewModel = m_items.ToList().ConvertAll(createComboBoxItem);
+			var itemsViewModel = (m_items ?? Enumerable.Empty<T>()).ToList().ConvertAll(createComboBoxItem);
 
 			View = CreateNewView(itemsViewModel, SelectedItem);
 		}
