@@ -80,7 +80,10 @@ namespace VALDEZO.ViewModel
         {
             // The weak listener is registered on the current selection and then pushed once, so
             // the position matches straight away.
-            PropertyChangedEventManager.AddListener(Model.ConcreteSelection, this, "Input");
+            if (Model.ConcreteSelection != null)
+            {
+                PropertyChangedEventManager.AddListener(Model.ConcreteSelection, this, "Input");
+            }
 
             OnConcreteChanged(Model.ConcreteSelection, EventArgs.Empty);
             
