@@ -264,6 +264,7 @@ namespace VALDEZO.ViewModel
                 {
                     Position.Common.Loading.Loading = ELoading.Accidential;
                     RefreshRadioButtons();
+                    firePropertyChangedEvent(nameof(IsLoadingStatic));
                     firePropertyChangedEvent(nameof(IsLoadingAccidential));
                     firePropertyChangedEvent(nameof(IsPermanentAndTransientDesignSituations));
                     firePropertyChangedEvent(nameof(IsLoadingSeismic));
@@ -451,6 +452,11 @@ namespace VALDEZO.ViewModel
                     firePropertyChangedEvent(nameof(Count_Value));
                     firePropertyChangedEvent(nameof(FireProtection_Visibility));
                     firePropertyChangedEvent(nameof(IsLoadingSeismicEnabled));
+                    firePropertyChangedEvent(nameof(IsLoadingVisible));
+                    firePropertyChangedEvent(nameof(IsIntendedUseVisible));
+                    firePropertyChangedEvent(nameof(Loading_Seismic));
+                    firePropertyChangedEvent(nameof(IsLoadingLoadsOnAnchorsEnabled));
+                    firePropertyChangedEvent(nameof(IsLoadingAccidentialEnabled));
                     firePropertyChangedEvent(nameof(IsLoadingSeismic));
                     firePropertyChangedEvent(nameof(IsLoadingSeismicC2));
                     firePropertyChangedEvent(nameof(IsLoadingStatic));
