@@ -81,12 +81,14 @@ namespace VALDEZO.ViewModel.Geometry
         {
             if (m_isRunning)
             {
-                // The position provider callback stays registered, so selecting a new position
-                // still rebuilds the listener after Stop.
+                // Both provider callbacks are removed and the current position is detached; Start
+                // registers and attaches them again.
+                m_positionProviderListener.DeregisterCallback(m_positionChangedTrigger);
                 m_measurementListener.DeregisterCallback(m_measurementUnitTrigger);
-                // Runs while the flag is still true, so the current position is attached and
-                // synced once more before stopping.
-                OnPositionChanged(m_provider.GetService<PositionProvider>(), new PropertyChangedEventArgs(m_positionChangedTrigger));
+                if (m_positionListener != null)
+                {
+                    detachAll();
+                }
                 m_isRunning = false;
             }
         }
@@ -114,6 +116,11 @@ namespace VALDEZO.ViewModel.Geometry
 
         private void OnMeasurementChanged(MeasurementModel sender, PropertyChangedEventArgs args)
         {
+            if (m_provider.GetService<PositionProvider>().Model == null)
+            {
+                return;
+            }
+
             updateAll();
         }
 
