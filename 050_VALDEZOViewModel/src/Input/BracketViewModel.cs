@@ -340,19 +340,19 @@ namespace VALDEZO.ViewModel.Input
       }
     }
      /// <summary>
-     /// Needs a non-null item, and the current common bracket type must map to more than two
-     /// specific fixtures.
+     /// Needs a non-null item, and the current common bracket type must map to more than one
+     /// specific fixture.
      /// </summary>
      private bool CanEditBracketType(BracketComboBoxItem i)
     {
-      return i != null && 2 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
+      return i != null && 1 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
     }
      /// <summary>
      /// Uses the same condition as CanEditBracketType.
      /// </summary>
      private bool CanShowBracketType(BracketComboBoxItem i)
     {
-      return i != null && 2 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
+      return i != null && 1 < GetSpecificBracketTypes(PositionProvider.Model.Common.BracketType).Count();
     }
     /// <summary>
     /// Keeps Bracket pointing at a recently offered item. Assigning a source selects its last
