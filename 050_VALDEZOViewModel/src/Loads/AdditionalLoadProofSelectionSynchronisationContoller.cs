@@ -80,6 +80,9 @@ namespace VALDEZO.ViewModel.Loads {
         /// assume a position exists.
         /// </summary>
         private void OnPositionChanged(AbstractModelProvider<IPosition> sender, PropertyChangedEventArgs args) {
+            if (m_isRunning && m_positionListener != null) {
+                m_positionListener.DeregisterCallback(m_additionalLoadProofChangedTrigger);
+            }
             if (sender.Model == null) {
                 m_positionListener = null;
                 m_position = null;
@@ -101,8 +104,11 @@ namespace VALDEZO.ViewModel.Loads {
         }
 
         private void OnSelectedItemChanged(AdditionalLoadProofViewModel sender, PropertyChangedEventArgs args) {
-            // Throws if the selection changes while no position is loaded, because m_position is
+            // Nothing is written while no position is loaded, because m_position is
             // null then.
+            if (m_position == null) {
+                return;
+            }
             m_position.Loads.AdditionalLoadProof = sender.SelectedItem;            
         }
 
