@@ -77,6 +77,9 @@ namespace VALDEZO.ViewModel.Loads {
         /// listener, so Start and Stop then skip registration.
         /// </summary>
         private void OnPositionChanged(AbstractModelProvider<IPosition> sender, PropertyChangedEventArgs args) {
+            if (m_isRunning && m_positionListener != null) {
+                m_positionListener.DeregisterCallback(m_designCodeChangedTrigger);
+            }
             if (sender.Model == null) {
                 m_positionListener = null;
                 return;
