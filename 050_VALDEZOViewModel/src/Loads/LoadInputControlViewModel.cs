@@ -615,7 +615,10 @@ namespace VALDEZO.ViewModel.Loads
                 var value = 0.0;
                 // Input that does not parse in the current bolt unit leaves the model lever arm
                 // unchanged; the text box keeps what was typed until the model reports a change.
-                if (MeasurementConverter.TryParse((string)args.NewValue, BoltLinearUnit, out value))
+                // Text equal to the model value as shown is not written back, so the three-decimal
+                // display does not round the model.
+                if (MeasurementConverter.TryParse((string)args.NewValue, BoltLinearUnit, out value) &&
+                    (string)args.NewValue != Position.Bolt.LeverArm[BoltLinearUnit].ToString("0.###"))
                 {
                     Position.Bolt.LeverArm[BoltLinearUnit] = value;
                 }
@@ -685,7 +688,7 @@ namespace VALDEZO.ViewModel.Loads
 
                     // Pushing the model values into the dependency properties writes them back to
                     // the model through OnPropertyChanged. That write is the same value, except
-                    // the degree of restraint, which gets clamped.
+                    // the degree of restraint, which gets clamped; the lever arm is not written.
                     IsStandOffFixing_Value = Position.Bolt.IsStandOffFixing;
                     double value = Position.Bolt.LeverArm[BoltLinearUnit];
                     LeverArm_Value = value.ToString("0.###");
