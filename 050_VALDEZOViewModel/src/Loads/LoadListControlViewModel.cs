@@ -382,6 +382,9 @@ namespace VALDEZO.ViewModel.Loads
             if (this.MeasurementService != null)
                 this.MeasurementService.detach(this);
 
+            if (this.ListSource != null)
+                ((INotifyPropertyChanged)this.ListSource).PropertyChanged -= OnSourceChanged;
+
             if (this.Load_List != null && this.Load_List is LoadViewModelCollection)
                 ((LoadViewModelCollection)this.Load_List).Dispose();
         }
