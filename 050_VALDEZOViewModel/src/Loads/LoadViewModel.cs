@@ -194,9 +194,9 @@ namespace VALDEZO.ViewModel.Loads
             set
             {
                 double L;
-                if (double.TryParse(value, out L))
+                // Input is dropped while Delta_N is null, as there is no value to write into.
+                if (double.TryParse(value, out L) && Load.Delta_N != null)
                 {
-                    // The getter allows for a null Delta_N, but the setter does not check for it.
                     Load.Delta_N[MeasurementService.MainPointloadUnit] = L;
                     firePropertyChangedEvent("DeltaN");
                 }
@@ -408,7 +408,7 @@ namespace VALDEZO.ViewModel.Loads
             }
         }
         /// <summary>
-        /// A linear-unit change refreshes only S and not X. A point-load change refreshes just the
+        /// A linear-unit change refreshes S and X. A point-load change refreshes DeltaN and the
         /// inputs that belong to the current load kind.
         /// </summary>
         public void OnMeasurementUnitChanged(object sender, string propertyName, MeasurementUnit unit)
@@ -417,6 +417,7 @@ namespace VALDEZO.ViewModel.Loads
             {
                 case "MainLinearUnit":
                     firePropertyChangedEvent("S");
+                    firePropertyChangedEvent("X");
                     return;
                 case "MainPointloadUnit":
                     if (IsCharacteristicLoad)
@@ -427,10 +428,6 @@ namespace VALDEZO.ViewModel.Loads
                         firePropertyChangedEvent("Nxkq");
                         firePropertyChangedEvent("Vkg");
                         firePropertyChangedEvent("Vkq");
-
-                        // DeltaN is refreshed only for characteristic loads, even though its
-                        // getter shows a value for design loads too.
-                        firePropertyChangedEvent("DeltaN");
                     }
                     else
                     {
@@ -438,6 +435,8 @@ namespace VALDEZO.ViewModel.Loads
                         firePropertyChangedEvent("Nxd");
                         firePropertyChangedEvent("Vd");
                     }
+                    // DeltaN is shown for both load kinds, so it is refreshed for both.
+                    firePropertyChangedEvent("DeltaN");
                     return;
                 default:
                     return;
@@ -492,8 +491,7 @@ namespace VALDEZO.ViewModel.Loads
                         firePropertyChangedEvent("Vkq");
                     break;
                 case "Delta_N":
-                    if (IsCharacteristicLoad)
-                        firePropertyChangedEvent("DeltaN");
+                    firePropertyChangedEvent("DeltaN");
                     break;
                 default:
                     break;
