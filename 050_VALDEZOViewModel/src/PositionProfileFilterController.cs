@@ -89,7 +89,8 @@ namespace VALDEZO.ViewModel
         {
             // The rolling type is reset before the rebuild, so the hot and cold check boxes are
             // built from the adjusted value.
-            SetRailRolledType();
+            if (this.Model != null)
+                SetRailRolledType();
             this.RebuildTarget();
             base.OnTargetChanged();
         }
