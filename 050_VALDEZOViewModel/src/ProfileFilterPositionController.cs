@@ -115,9 +115,8 @@ namespace VALDEZO.ViewModel
 						System.ComponentModel.CurrentChangedEventManager.AddListener(
 							this.Model.ProfileType.Input.View,
 							this);
+						OnProfileTypeChanged(this.Model.ProfileType.Input.View, e);
 					}
-
-					OnProfileTypeChanged(this.Model.ProfileType.Input.View, e);
 					return true;
 				}
 
@@ -135,11 +134,15 @@ namespace VALDEZO.ViewModel
 
 				if (this.Model.Material == sender)
 				{
-					if (this.Model.Material.Input.View != null)
+					if (this.Model.Material.Input != null)
 					{
-						System.ComponentModel.CurrentChangedEventManager.AddListener(
-							this.Model.Material.Input.View,
-							this);
+						System.ComponentModel.PropertyChangedEventManager.AddListener(this.Model.Material.Input, this, "View");
+						if (this.Model.Material.Input.View != null)
+						{
+							System.ComponentModel.CurrentChangedEventManager.AddListener(
+								this.Model.Material.Input.View,
+								this);
+						}
 					}
 
 					return true;
@@ -183,13 +186,13 @@ namespace VALDEZO.ViewModel
 			}
 			else if (typeof(System.ComponentModel.CurrentChangedEventManager).IsAssignableFrom(managerType))
 			{
-				if (this.Model.ProfileType.Input.View == sender)
+				if (this.Model.ProfileType.Input != null && this.Model.ProfileType.Input.View == sender)
 				{
 					OnProfileTypeChanged(this.Model.ProfileType.Input.View, e);
 					return true;
 				}
 
-				if (this.Model.Material.Input.View == sender)
+				if (this.Model.Material.Input != null && this.Model.Material.Input.View == sender)
 				{
 					OnMaterialChanged(this.Model.Material.Input.View, e);
 					return true;
@@ -253,10 +256,16 @@ namespace VALDEZO.ViewModel
 			if (this.Target != null
 				&& this.Model != null)
 			{
-				OnProfileTypeChanged(this.Model.ProfileType.Input.View, EventArgs.Empty);
+				if (this.Model.ProfileType.Input != null)
+				{
+					OnProfileTypeChanged(this.Model.ProfileType.Input.View, EventArgs.Empty);
+				}
 				OnIsHotProfileChanged(this.Model.IsHotProfile, EventArgs.Empty);
 				OnIsColdProfileChanged(this.Model.IsColdProfile, EventArgs.Empty);
-				OnMaterialChanged(this.Model.Material.Input.View, EventArgs.Empty);
+				if (this.Model.Material.Input != null)
+				{
+					OnMaterialChanged(this.Model.Material.Input.View, EventArgs.Empty);
+				}
 				if (this.Model.ProfileSelection.Input != null)
 				{
 					OnProfileSelectionChanged(this.Model.ProfileSelection.Input, EventArgs.Empty);
