@@ -145,7 +145,7 @@ namespace VALDEZO.ViewModel
             if (obj.CheckAccess())
                 obj.SetValue(dpk, value);
             else
-                _ = obj.Dispatcher.Invoke(DispatcherPriority.Normal, new SetValueDelegate<T>(SetValue), obj, [dpk, value]);
+                _ = obj.Dispatcher.Invoke(DispatcherPriority.Normal, new Action<DependencyObject, DependencyPropertyKey, T>(SetValue), obj, [dpk, value]);
         }
 
         /// <summary>
