@@ -294,7 +294,8 @@ namespace VALDEZO.ViewModel
             {
                 double val = 0.0;
 
-                if (double.TryParse(value, out val))
+                // Input is dropped while Delta_N is null, as there is no value to write into.
+                if (double.TryParse(value, out val) && Position.Loads.SimpleLoad.Delta_N != null)
                     Position.Loads.SimpleLoad.Delta_N[MainPointloadUnit] = val;
             }
         }
@@ -545,6 +546,8 @@ namespace VALDEZO.ViewModel
 
                 firePropertyChangedEvent("Vkg_Value");
                 firePropertyChangedEvent("Vkq_Value");
+
+                firePropertyChangedEvent("DeltaN_Value");
             }
             else if (args.Property == MainLinearUnitProperty)
             {
