@@ -59,11 +59,8 @@ namespace VALDEZO.ViewModel
                     if (WorkPlaceManager != null)
                     {
                         WorkPlaceManager.WorkPlaceChanged += OnWorkPlaceChanged;
+                        setWorkPlace();
                     }
-
-                    // Throws if the value just set is null, because setWorkPlace dereferences the
-                    // manager.
-                    setWorkPlace();
                 }
             }
         }
