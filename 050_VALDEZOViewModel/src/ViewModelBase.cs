@@ -316,8 +316,8 @@ namespace VALDEZO.ViewModel
         /// <returns></returns>
         protected bool isValidIndex(int value, int max)
         {
-            // The upper bound is inclusive: for a list of 3 items, value 3 passes although valid
-            // indexes are 0 to 2.
+            // The upper bound is inclusive: max is the last valid index, so for a list of 3 items
+            // max is 2.
             return (value >= 0 && value <= max);
         }
 
@@ -329,7 +329,7 @@ namespace VALDEZO.ViewModel
         /// <returns></returns>
         protected bool isValidIndex(int value, IList list)
         {
-            return this.isValidIndex(value, list.Count);
+            return this.isValidIndex(value, list.Count - 1);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace VALDEZO.ViewModel
         /// <returns></returns>
         protected bool isValidIndex(int value, Array array)
         {
-            return this.isValidIndex(value, array.Length);
+            return this.isValidIndex(value, array.Length - 1);
         }
 
         protected virtual void setVisibility(bool arg)
