@@ -213,7 +213,7 @@ namespace VALDEZO.Validation.Rail.Controllers
         /// </summary>
         internal void Validate()
         {
-            List<AbstractValidationRuleProvider> validations = m_validations.ToList();
+            List<AbstractValidationRuleProvider> validations = (m_validations ?? Enumerable.Empty<AbstractValidationRuleProvider>()).ToList();
             // Thread-pool threads do not take on the caller's culture, so it is captured here and
             // applied inside each task. This keeps formatted numbers and resource strings in the
             // caller's language.
