@@ -149,7 +149,7 @@ namespace VALDEZO.Project.Rail.Selection.ViewModel
       if (typeof(System.ComponentModel.PropertyChangedEventManager).IsAssignableFrom(managerType))
       {
         Header = Properties.Resources.AvailableAtSelectedAnchorChannelLength;
-        View.SourceCollection.OfType<EntryController>().ToList().ForEach(entry => entry.ToolTip.ValidationContext.Validate());
+        View?.SourceCollection.OfType<EntryController>().ToList().ForEach(entry => entry.ToolTip.ValidationContext?.Validate());
         return true;
       }
 
