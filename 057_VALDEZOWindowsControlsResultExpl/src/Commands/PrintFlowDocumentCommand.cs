@@ -199,10 +199,12 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Commands
                 new TextRange(from.ContentStart, from.ContentEnd);
             MemoryStream memory = new MemoryStream();
             XamlWriter.Save(contents, memory);
-            // Only the XamlPackage data written here is loaded back below; the stream is read from
-            // its current position.
+            // Only the XamlPackage data written here is loaded back below, read from where it
+            // starts.
+            long packageStart = memory.Position;
             contents.Save(memory, System.Windows.DataFormats.XamlPackage);
             TextRange range2 = new TextRange(to.ContentEnd, to.ContentEnd);
+            memory.Position = packageStart;
             range2.Load(memory, System.Windows.DataFormats.XamlPackage);
         }
 
