@@ -47,7 +47,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
                 // Creating printer settings can throw when no printer is set up, so the fallback
                 // below uses an A4 size of about 793.7 by 1122.5 units.
                 PrinterSettings settings = new PrinterSettings();
-                m_PageSize = new Size(settings.DefaultPageSettings.PrintableArea.Width,settings.DefaultPageSettings.PrintableArea.Height);
+                m_PageSize = new Size(settings.DefaultPageSettings.PrintableArea.Width / 100 * DPI, settings.DefaultPageSettings.PrintableArea.Height / 100 * DPI);
             }
             catch
             {
