@@ -58,12 +58,16 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 if (theElement.GetType() == typeof(Rectangle) || theElement.GetType() == typeof(Image))
                     theElement.Opacity = 0.7d;
                 else theElement.Opacity = 1.00d;
-                theElement.IsEnabled = true;
             }
         }
 
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            // The thumbnails accept clicks again only once the overlay has fully shrunk.
+            foreach (UIElement theElement in _layoutGrid.Children) {
+                theElement.IsEnabled = true;
+            }
+
             var translateTransform = new TranslateTransform();
             _thumbnail.RenderTransform = translateTransform;
 
