@@ -74,15 +74,26 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
 
 
         /// <summary>
-        /// Sends changes made through the dependency property to the CLR setter, which moves the
-        /// Executed subscription; the setter does nothing when the value is the same.
+        /// Moves the Executed subscription from the old command to the new one whenever the
+        /// dependency property changes.
         /// </summary>
         private static void LanguageCommand(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             ResultControl tbl = d as ResultControl;
             if (tbl != null)
             {
-                tbl.LanguageChangeCommand = e.NewValue as ILanguageChangeCommand;
+                ILanguageChangeCommand oldCommand = e.OldValue as ILanguageChangeCommand;
+                if (oldCommand != null)
+                {
+                    // Removes the handler from the old command before subscribing to the new
+                    // one, so no command keeps a handler that triggers extra refreshes.
+                    oldCommand.Executed -= tbl.m_languageChangedEventHandler;
+                }
+                ILanguageChangeCommand newCommand = e.NewValue as ILanguageChangeCommand;
+                if (newCommand != null)
+                {
+                    newCommand.Executed += tbl.m_languageChangedEventHandler;
+                }
             }
         }
 
@@ -93,17 +104,8 @@ namespace VALDEZO.Windows.Controls.ResultExplorer
             {
                 if (value != LanguageChangeCommand)
                 {
-                    if (LanguageChangeCommand != null)
-                    {
-                        // Removes the handler from the old command before subscribing to the new
-                        // one, so no command keeps a handler that triggers extra refreshes.
-                        LanguageChangeCommand.Executed -= m_languageChangedEventHandler;
-                    }
+                    // The property changed callback moves the Executed subscription.
                     SetValue(LanguageChangeCommandProperty, value);
-                    if (value != null)
-                    {
-                        value.Executed += m_languageChangedEventHandler;
-                    }
                 }
             }
         }
