@@ -423,6 +423,7 @@ namespace VALDEZO.Validation
                 checkDeltaN,
                 checkBoltsInRail,
                 checkBoltsInBracket,
+                checkBracketMinMaxWebSpacingFos,
                 checkBracketMinWidth,
                 checkBracketDistance,
                 checkBracketBoltEdgeDistances,
@@ -660,7 +661,9 @@ namespace VALDEZO.Validation
                 Remove(EValidationMessageID.BracketBoltOutOfBracketMax);
                 return;
             }
-            else foreach (var bracket in Position.Brackets)
+            Remove(EValidationMessageID.BracketBoltOutOfBracketMin);
+            Remove(EValidationMessageID.BracketBoltOutOfBracketMax);
+            foreach (var bracket in Position.Brackets)
             {
                 var i = Position.Brackets.IndexOf(bracket);
 
@@ -669,16 +672,12 @@ namespace VALDEZO.Validation
                 var minValue = bracket.Geometry.Width[Linear.mm];
 
                 // evaluate
-                if (bracket.Geometry.BoltSpacing[Linear.mm] > boltDiameter || bracket.Geometry.NumberOfBolts < 2)
-                    Remove(EValidationMessageID.BracketBoltOutOfBracketMin);
-                else
+                if (!(bracket.Geometry.BoltSpacing[Linear.mm] > boltDiameter || bracket.Geometry.NumberOfBolts < 2))
                     Add(EValidationMessageType.Warning, EValidationMessageID.BracketBoltOutOfBracketMin, string.Format(EtaDResource.ValidationKernelCore_checkBoltsInBracket_BracketBoltDistanceIsTooSmallBracket0, i + 1));
 
-                // The spacing must stay below the bracket width. As above, the bracket processed
-                // last decides the final state of the ID.
-                if (bracket.Geometry.BoltSpacing[Linear.mm] < minValue || bracket.Geometry.NumberOfBolts < 2)
-                    Remove(EValidationMessageID.BracketBoltOutOfBracketMax);
-                else
+                // The spacing must stay below the bracket width. As above, any failing bracket
+                // keeps the message.
+                if (!(bracket.Geometry.BoltSpacing[Linear.mm] < minValue || bracket.Geometry.NumberOfBolts < 2))
                     Add(EValidationMessageType.Warning, EValidationMessageID.BracketBoltOutOfBracketMax, string.Format(EtaDResource.ValidationKernelCore_checkBoltsInBracket_BracketBoltDistanceIsGreaterThanBracketBracket0, i + 1));
             }
         }
@@ -802,6 +801,8 @@ namespace VALDEZO.Validation
                 return;
             }
             var unitWidth = MeasurementService.MainLinearUnit;
+            Remove(EValidationMessageID.BracketBoltDistanceHorizontal);
+            Remove(EValidationMessageID.BracketBoltDistanceVertical);
             foreach (var bracket in brackets)
             {
 
@@ -810,15 +811,10 @@ namespace VALDEZO.Validation
                 // Example: 3 bolts at 50 mm give 50 × 2 + 40 = 140 mm.
                 var neededWidth = bracket.Geometry.BoltSpacing[Linear.mm] * (bracket.Geometry.NumberOfBolts - 1) + 2 * _boltEdgeDistance.Value(Linear.mm);
                 // For two or more bolts, the spacing must also exceed the 20 mm edge distance. As
-                // in the other per-bracket loops, the bracket processed last decides the message
-                // state.
-                if (bracket.Geometry.Width[Linear.mm] >= neededWidth &&
+                // in the other per-bracket loops, any failing bracket keeps the message.
+                if (!(bracket.Geometry.Width[Linear.mm] >= neededWidth &&
                         (bracket.Geometry.NumberOfBolts < 2 ||
-                        bracket.Geometry.BoltSpacing[Linear.mm] > _boltEdgeDistance.Value(Linear.mm)))
-                {
-                    Remove(EValidationMessageID.BracketBoltDistanceHorizontal);
-                }
-                else
+                        bracket.Geometry.BoltSpacing[Linear.mm] > _boltEdgeDistance.Value(Linear.mm))))
                 {
                     Add(EValidationMessageType.Warning, EValidationMessageID.BracketBoltDistanceHorizontal, string.Format(EtaDResource.ValidationKernelCore_checkBracketBoltEdgeDistances_BracketBoltDistanceShouldBeMin1MmBetweenBracketsAndToBracketEdgeBracket0, i + 1, _boltEdgeDistance.Value(Linear.mm)));
                 }
@@ -826,12 +822,8 @@ namespace VALDEZO.Validation
                 var neededHeight = bracket.Geometry.Height[Linear.mm] + 2 * _boltEdgeDistance.Value(Linear.mm);
                 // The geometry is cast to the front-end type for every bracket, so this check
                 // expects front-end geometry.
-                if (bracket.Geometry.Height[Linear.mm] >= neededHeight ||
-                        ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[Linear.mm] > _boltEdgeDistance.Value(Linear.mm))
-                {
-                    Remove(EValidationMessageID.BracketBoltDistanceVertical);
-                }
-                else
+                if (!(bracket.Geometry.Height[Linear.mm] >= neededHeight ||
+                        ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[Linear.mm] > _boltEdgeDistance.Value(Linear.mm)))
                 {
                     Add(EValidationMessageType.Warning, EValidationMessageID.BracketBoltDistanceVertical, string.Format(EtaDResource.ValidationKernelCore_checkBracketBoltEdgeDistances_BracketBoltDistanceShouldBeMin1MmToBracketEdgeBracket0, i + 1, _boltEdgeDistance.Value(Linear.mm)));
                 }
