@@ -57,8 +57,8 @@ namespace VALDEZO.Services
 
 			//Initialize units.
 			MainLinearUnitRoundingValue = 1d;
-			// If the saved symbol matches no unit, FirstOrDefault leaves the main linear unit
-			// null, and the Set calls below read its Name and Symbol.
+			// If the saved symbol matches no unit, the main linear unit falls back to mm, because
+			// the Set calls below read its Name and Symbol.
 			m_mainLinearUnit = Linear.GetUnits().Where(n =>
 			{
 				string symbol = Setting.GetValue<string>("MeasurementUnit", "MainLinearUnit", m_mainLinearUnit.Symbol);
@@ -67,12 +67,12 @@ namespace VALDEZO.Services
 				if (symbol.Equals("inch") || symbol.Equals("in."))
 				{ symbol = Linear.Inch.Symbol; }
 				return n.Symbol == symbol;
-			}).FirstOrDefault();
+			}).FirstOrDefault() ?? Linear.mm;
 			// Rail and bolt units start equal to the main linear unit and follow it whenever it
 			// changes.
 			m_railLinearUnit = m_mainLinearUnit;
 			m_boltLinearUnit = m_mainLinearUnit;
-			m_mainPointloadUnit = Pointload.GetUnits().Where(n => n.Symbol == Setting.GetValue<string>("MeasurementUnit", "MainPointloadUnit", m_mainPointloadUnit.Symbol)).FirstOrDefault();
+			m_mainPointloadUnit = Pointload.GetUnits().Where(n => n.Symbol == Setting.GetValue<string>("MeasurementUnit", "MainPointloadUnit", m_mainPointloadUnit.Symbol)).FirstOrDefault() ?? Pointload.kN;
 			// These must run after both units are loaded, because surface and moment units are
 			// derived from them.
 			SetMainLinearUnitRoundingValue();
@@ -114,8 +114,8 @@ namespace VALDEZO.Services
 					fireUnitChanged("BoltLinearUnit", m_boltLinearUnit);
 					m_railLinearUnit = value;
 					fireUnitChanged("RailLinearUnit", m_railLinearUnit);
-					// The surface unit is set without notification; only the moment unit goes
-					// through its setter and can raise an event.
+					// The surface and moment units go through their setters and raise an event
+					// when they change.
 					SetMainSurfaceUnit();
 					
 					SetMainPointMomentUnit();
@@ -377,8 +377,8 @@ namespace VALDEZO.Services
 			// The surface symbol is built from the linear symbol with dots removed plus "²", for
 			// example "in." gives "in²"; if none matches, mm² is used.
 			MeasurementUnit<Surface> unit = Surface.GetUnits().Where(n => n.Symbol == (m_mainLinearUnit.Symbol.Replace(".", string.Empty) + "²")).FirstOrDefault();
-			if (unit != null) { m_MainSurfaceUnit = unit; }
-			else { m_MainSurfaceUnit = Surface.mm2; }
+			if (unit != null) { MainSurfaceUnit = unit; }
+			else { MainSurfaceUnit = Surface.mm2; }
 		}
 
 		private void SetMainPointMomentUnit()
