@@ -246,6 +246,7 @@ namespace FentaVan.IO
                     // Only FileNotFoundException is caught here; any other exception reaches the
                     // caller.
                     bool retVal = loadSaveDocument.LoadFile();
+                    if (!retVal) return false;
 
                     // Add recentfilelist
                     if (recentFileListService != null)
@@ -287,7 +288,7 @@ namespace FentaVan.IO
                     {
                         FileName = openFileDialog.FileName;
 
-                        loadSaveDocument.LoadFile();
+                        if (!loadSaveDocument.LoadFile()) return false;
 
                         // Add recentfilelist
                         if (recentFileListService != null)
@@ -328,7 +329,7 @@ namespace FentaVan.IO
                     {
                         FileName = openFileDialog.FileName;
 
-                        loadSaveDocument.LoadFile();
+                        if (!loadSaveDocument.LoadFile()) return false;
 
                         // Add recentfilelist
                         if (recentFileListService != null)
@@ -359,7 +360,7 @@ namespace FentaVan.IO
             // No Filename -> SaveAs;
             if (String.IsNullOrEmpty(fileName)) return SaveAs();
 
-            loadSaveDocument.SaveFile();
+            if (!loadSaveDocument.SaveFile()) return false;
 
             // Add recentfilelist
             if (recentFileListService != null)
@@ -384,7 +385,7 @@ namespace FentaVan.IO
                 // Set before SaveFile so the new name is current while the document saves.
                 FileName = saveFileDialog.FileName;
 
-                loadSaveDocument.SaveFile();
+                if (!loadSaveDocument.SaveFile()) return false;
 
                 // Add recentfilelist
                 if (recentFileListService != null)
