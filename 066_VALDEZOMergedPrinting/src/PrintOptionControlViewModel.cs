@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Interop;
 using System.Windows.Media;
@@ -288,15 +289,27 @@ namespace VALDEZO.MergedPrinting
         {
             if (source != null)
             {
-                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                                source.GetHbitmap(),
-                                IntPtr.Zero,
-                                 System.Windows.Int32Rect.Empty,
-                                BitmapSizeOptions.FromEmptyOptions()
-                                );
+                IntPtr hBitmap = source.GetHbitmap();
+                try
+                {
+                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                                    hBitmap,
+                                    IntPtr.Zero,
+                                     System.Windows.Int32Rect.Empty,
+                                    BitmapSizeOptions.FromEmptyOptions()
+                                    );
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
             }
             return null;
         }
+
+        [DllImport("gdi32.dll")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
     }
