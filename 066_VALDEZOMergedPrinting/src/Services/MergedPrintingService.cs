@@ -861,8 +861,10 @@ namespace VALDEZO.MergedPrinting.Services
 
                 
 
+                int index = -1;
                 foreach (IPosition position in this.Positions)
                 {
+                    index++;
                     // Works on a clone so the model set for calculation does not write back into
                     // the project's position.
                     IPosition droplicate = position.Clone();
@@ -916,9 +918,9 @@ namespace VALDEZO.MergedPrinting.Services
                         MergedPrintingService.DoEvents();
                     }
 
-                    // Uses the index of the original position, not the clone, because the list
-                    // holds the originals; with duplicates IndexOf returns the first match.
-                    this.PrintingObject.HasNextPosition = Positions.IndexOf(position) + 1 < Positions.Count;
+                    // Uses the loop index, so a position listed more than once is counted at its
+                    // own place in the list.
+                    this.PrintingObject.HasNextPosition = index + 1 < Positions.Count;
 
                     if (!IsTestRecord)
                     {
@@ -1202,6 +1204,10 @@ namespace VALDEZO.MergedPrinting.Services
                         this.PageFrame.Page = 1;
 
                         this.PrintingItem.init(this.Position, PRINT_SUBJECT, PrintOptions,this.PageFrame);
+
+                        // Marked as printing before the wait is released, so iterate waits until
+                        // the page thread has finished this position.
+                        this.IsPrinting = !this.IsCanceled;
                     }
 
                     // Always cleared, even for null, so a pending wait is released when the
