@@ -89,5 +89,14 @@ namespace VALDEZO.Tests.Services
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void ExcelExport_ThatFails_ReachesTheCaller()
+        {
+            var exporter = new VALDEZO.Export.ExportServiceFactory().CreateService() as IExportService;
+            string file = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString(), "missing folder.xlsx");
+
+            Assert.ThrowsAny<IOException>(() => exporter.GetExporter(new PartsList(Project, EPartsListView.RailAndBolts)).ExportTo(file));
+        }
     }
 }
