@@ -67,5 +67,23 @@ namespace VALDEZO.Tests.Core
             Assert.Equal(new[] { false, true }, restored.RecentDocuments.Select(d => d.IsAttached));
             Assert.Equal(folder, restored.RecentPlaces.Single().DirectoryInfo.FullName);
         }
+
+        private sealed class UnsavableDocument : ILoadSaveDocument
+        {
+            public bool LoadFile() { return false; }
+            public bool SaveFile() { return false; }
+            public bool DataChanged() { return true; }
+        }
+
+        [Fact]
+        public void Save_ThatTheDocumentFails_ReportsTheFailure()
+        {
+            Setting.Load(m_File, "Default");
+            Type serviceType = typeof(Factory).Assembly.GetType("FentaVan.IO.LoadSaveService");
+            var service = (ILoadSaveService)Activator.CreateInstance(serviceType, new object[] { new UnsavableDocument() });
+            service.FileName = Path.Combine(Directory.CreateDirectory(Path.GetDirectoryName(m_File)).FullName, "project.valdezo");
+
+            Assert.False(service.Save());
+        }
     }
 }
