@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using FentaVan.IO;
 using SellaVia;
+using SellaVia.Measurement;
+using VALDEZO.Contracts;
 using Xunit;
 
 namespace VALDEZO.Tests.Core
@@ -84,6 +86,20 @@ namespace VALDEZO.Tests.Core
             service.FileName = Path.Combine(Directory.CreateDirectory(Path.GetDirectoryName(m_File)).FullName, "project.valdezo");
 
             Assert.False(service.Save());
+        }
+
+        [Fact]
+        public void SavedUnitsThatMatchNoUnit_GiveTheDefaultUnits()
+        {
+            Setting.Load(m_File, "Default");
+            Setting.SetValue("MeasurementUnit", "MainLinearUnit", "ft");
+            Setting.SetValue("MeasurementUnit", "MainPointloadUnit", "kgf");
+            Setting.Save();
+
+            var units = (IMeasurementService)new VALDEZO.Services.MeasurementServiceFactory().CreateService();
+
+            Assert.Same(Linear.mm, units.MainLinearUnit);
+            Assert.Same(Pointload.kN, units.MainPointloadUnit);
         }
     }
 }
