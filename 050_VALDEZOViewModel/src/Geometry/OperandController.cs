@@ -50,6 +50,8 @@ namespace VALDEZO.ViewModel.Geometry
             if (m_isRunning)
             {
                 this.m_positionProviderListener.DeregisterCallback(m_positionChangedTrigger);
+                if (m_positionListener != null)
+                    m_positionListener.DeregisterCallback(m_designCodeChangedTrigger);
                 this.m_isRunning = false;
             }
         }
