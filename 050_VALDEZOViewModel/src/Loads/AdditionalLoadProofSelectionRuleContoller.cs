@@ -51,6 +51,9 @@ namespace VALDEZO.ViewModel.Loads {
         }
 
         private void OnPositionChanged(AbstractModelProvider<IPosition> sender, PropertyChangedEventArgs args) {
+            if (m_isRunning && m_positionListener != null) {
+                m_positionListener.DeregisterCallback(m_additionalLoadProofChangedTrigger);
+            }
             if (sender.Model == null) {
                 m_positionListener = null;
                 return;
