@@ -67,7 +67,7 @@ namespace VALDEZO.ViewModel
             set
             {
                 // Out-of-range values are ignored, and the previous selection is kept.
-                if (isValidIndex(value, this.countries.Count))
+                if (isValidIndex(value, this.countries))
                 {
                     if (value != this.selectedCountryIndex)
                     {
@@ -182,7 +182,7 @@ namespace VALDEZO.ViewModel
 
         public Boolean Start()
         {
-            if (isValidIndex(this.SelectedCountryIndex, this.countries.Count)
+            if (isValidIndex(this.SelectedCountryIndex, this.countries)
               && this.countries[this.selectedCountryIndex].CultureInfo != null)
             {
                 return true;
