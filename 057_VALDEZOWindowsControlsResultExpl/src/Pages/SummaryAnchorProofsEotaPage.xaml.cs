@@ -704,7 +704,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     item.Opacity = 1.0;
                 }
-                item.IsEnabled = true;
             }
         }
 
@@ -739,6 +738,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement item in this._layoutGrid.Children)
+            {
+                item.IsEnabled = true;
+            }
+
             TranslateTransform translateTransform = new TranslateTransform();
             _thumbnail.RenderTransform = translateTransform;
             DoubleAnimation moveAnimation = new DoubleAnimation(
