@@ -485,7 +485,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                     child.Opacity = 0.7;
                 else
                     child.Opacity = 1;
-                child.IsEnabled = true;
             }
         }
 
@@ -518,6 +517,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement child in _layoutGrid.Children)
+            {
+                child.IsEnabled = true;
+            }
+
             // Move thumbnail back to original position
             TranslateTransform trans = new TranslateTransform();
             _thumbnail.RenderTransform = trans;
