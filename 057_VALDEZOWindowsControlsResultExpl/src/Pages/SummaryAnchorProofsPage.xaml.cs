@@ -414,8 +414,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     child.Opacity = 1;
                 }
-
-                child.IsEnabled = true;
             }
         }
 
@@ -447,6 +445,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 
         void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement child in _layoutGrid.Children)
+            {
+                child.IsEnabled = true;
+            }
+
             // A fresh transform starts at offset 0, so the move-back animation needs an explicit
             // From equal to the outward offset to avoid a jump.
             TranslateTransform moveBackTransform = new TranslateTransform();
