@@ -304,8 +304,6 @@ public partial class SummaryBoltsDIBtPage : InputControlBase<SummaryBoltsDIBtVie
                             {
                                 childItem.Opacity = 1;
                             }
-
-                            childItem.IsEnabled = true;
                         }
                     }
 
@@ -333,6 +331,11 @@ public partial class SummaryBoltsDIBtPage : InputControlBase<SummaryBoltsDIBtVie
 
                     private void zoomAnimation_Completed(object sender, EventArgs e)
                     {
+                        foreach(UIElement childItem in _layoutGrid.Children)
+                        {
+                            childItem.IsEnabled = true;
+                        }
+
                         // A new transform replaces the animated one, and the animation starts from
                         // the same centre offset, so the tile returns from the page centre to its
                         // grid cell without a jump.
