@@ -183,8 +183,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                     element.Opacity = 0.7;
                 else
                     element.Opacity = 1.0;
-
-                element.IsEnabled = true;
             }
         }
 
@@ -210,6 +208,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform trans = new TranslateTransform();
             this._thumbnail.RenderTransform = trans;
             DoubleAnimation xAnimation = new DoubleAnimation(_rootMid.X - _thumbnailMid.X,
