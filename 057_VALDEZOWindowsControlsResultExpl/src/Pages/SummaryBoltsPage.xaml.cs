@@ -201,7 +201,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     element.Opacity = 1;
                 }
-                element.IsEnabled = true;
             }
         }
 
@@ -234,6 +233,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         }
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in _layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform xlate = new TranslateTransform();
             _thumbnail.RenderTransform = xlate;
 
