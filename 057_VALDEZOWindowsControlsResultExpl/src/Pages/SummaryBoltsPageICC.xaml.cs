@@ -201,7 +201,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     item.Opacity = 1;
                 }
-                item.IsEnabled = true;
             }
         }
 
@@ -237,6 +236,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement item in _layoutGrid.Children)
+            {
+                item.IsEnabled = true;
+            }
+
             // A new transform replaces the one from opening. It starts at the border's middle and
             // returns to offset 0, the thumbnail's own place.
             TranslateTransform trans = new TranslateTransform();
