@@ -178,8 +178,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         {
           ((UIElement)control).Opacity = 1;
         }
-
-        ((UIElement)control).IsEnabled = true;
       }
     }
 
@@ -214,6 +212,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
     /// </summary>
     void zoomAnimation_Completed(object sender, EventArgs e)
     {
+      foreach (var control in _layoutGrid.Children)
+      {
+        ((UIElement)control).IsEnabled = true;
+      }
+
       TranslateTransform transform = new TranslateTransform();
      
       _thumbnail.RenderTransform = transform;
