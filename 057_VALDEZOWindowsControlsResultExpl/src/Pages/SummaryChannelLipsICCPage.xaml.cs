@@ -173,8 +173,8 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             moveAnimation.To = this._rootMid.Y - _thumbnailMid.Y;
             trans.BeginAnimation(TranslateTransform.YProperty, moveAnimation);
 
-            // Disabling the thumbnails blocks another click until the close button re-enables
-            // them.
+            // Disabling the thumbnails blocks another click until the closed chart has shrunk
+            // away.
             foreach (UIElement element in _layoutGrid.Children)
             {
                 element.IsEnabled = false;
@@ -219,8 +219,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                     element.Opacity = 0.7;
                 else
                     element.Opacity = 1;
-
-                element.IsEnabled = true;
             }
         }
 
@@ -253,6 +251,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         // zoom animation completed
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in _layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             // The thumbnail slides back from the same offset to 0 on a new transform, so it ends
             // at its grid position.
             var trans = new TranslateTransform();
