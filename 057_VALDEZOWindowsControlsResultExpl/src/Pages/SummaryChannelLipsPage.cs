@@ -195,7 +195,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             this._fullSizeBorder.BeginAnimation(WidthProperty, dAnimWidth);
             this._fullSizeBorder.BeginAnimation(HeightProperty, dAnimWidth);
 
-            //reset the layout (other Thumbnails (RectanlgeProperty) opacity an IsEnabled)
+            //reset the layout (other Thumbnails (RectanlgeProperty) opacity)
             foreach (UIElement element in this._layoutGrid.Children)
             {
 
@@ -209,7 +209,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     element.Opacity = 1;
                 }
-                element.IsEnabled = true;
 
             }
         }
@@ -238,6 +237,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform trans = new TranslateTransform();
             _thumbnail.RenderTransform = trans;
             DoubleAnimation anim2 = new DoubleAnimation(_rootMid.X - _thumbnailMid.X, 0,
