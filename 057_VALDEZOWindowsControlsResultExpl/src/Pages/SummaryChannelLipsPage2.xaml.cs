@@ -181,7 +181,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 			_fullSizeBorder.BeginAnimation(WidthProperty, zoomOut);
 			_fullSizeBorder.BeginAnimation(HeightProperty, zoomOut);
 
-			//Undo disable
+			//Undo dim
 			foreach (UIElement item in _overView.Children)
 			{
 
@@ -196,7 +196,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 				{
 					item.Opacity = 1;
 				}
-				item.IsEnabled = true;
 			}
 		}
 
@@ -241,6 +240,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 		/// </summary>
 		private void zoomAnimation_Completed(object sender, EventArgs e)
 		{
+			foreach (UIElement item in _overView.Children)
+			{
+				item.IsEnabled = true;
+			}
+
 			TranslateTransform translateTransform = new TranslateTransform();
 			_thumbnail.RenderTransform = translateTransform;
 
