@@ -204,8 +204,6 @@ public partial class SummaryFatigueLoadingPage :InputControlBase<SummaryFatigueL
                             {
                                 childItem.Opacity = 1;
                             }
-
-                            childItem.IsEnabled = true;
                         }
                     }
 
@@ -232,6 +230,11 @@ public partial class SummaryFatigueLoadingPage :InputControlBase<SummaryFatigueL
 
                     private void zoomAnimation_Completed(object sender, EventArgs e)
                     {
+                        foreach(UIElement childItem in _layoutGrid.Children)
+                        {
+                            childItem.IsEnabled = true;
+                        }
+
                         // The fresh transform starts at the same centre offset, so the tile slides
                         // back without a jump.
                         var transform = new TranslateTransform();
