@@ -239,7 +239,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     child.Opacity = 1;
                 }
-                child.IsEnabled = true;
             }
         }
 
@@ -278,6 +277,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement child in _layoutGrid.Children)
+            {
+                child.IsEnabled = true;
+            }
+
             TranslateTransform translateTransform = new TranslateTransform();
             _thumbnail.RenderTransform = translateTransform;
 
