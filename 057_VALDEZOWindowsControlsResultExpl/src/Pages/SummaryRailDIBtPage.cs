@@ -158,7 +158,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             this._fullSizeBorder.BeginAnimation(WidthProperty, dAnimWidth);
             this._fullSizeBorder.BeginAnimation(HeightProperty, dAnimWidth);
 
-            //reset the layout (other Thumbnails (RectanlgeProperty) opacity an IsEnabled)
+            //reset the layout (other Thumbnails (RectanlgeProperty) opacity)
             foreach (UIElement element in this._layoutGrid.Children)
             {
                 // Rectangles return to the 0.7 opacity set in XAML.
@@ -170,7 +170,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     element.Opacity = 1;
                 }
-                element.IsEnabled = true;
 
             }
         }
@@ -201,6 +200,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform trans = new TranslateTransform();
             _thumbnail.RenderTransform = trans;
             DoubleAnimation anim2 = new DoubleAnimation(_rootMid.X - _thumbnailMid.X, 0,
