@@ -171,7 +171,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             moveAnimation.To = this._rootMid.Y - _thumbnailMid.Y;
             trans.BeginAnimation(TranslateTransform.YProperty, moveAnimation);
 
-            // Disabling the thumbnails blocks another click until the close button runs.
+            // Disabling the thumbnails blocks another click until the closed chart has shrunk away.
             foreach (UIElement element in _layoutGrid.Children)
             {
                 element.IsEnabled = false;
@@ -203,8 +203,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                     element.Opacity = 0.7;
                 else
                     element.Opacity = 1;
-
-                element.IsEnabled = true;
             }
         }
 
@@ -235,6 +233,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         // zoom animation completed
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in _layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             // The thumbnail slides from the stored offset back to 0 on a new transform.
             var trans = new TranslateTransform();
             this._thumbnail.RenderTransform = trans;
