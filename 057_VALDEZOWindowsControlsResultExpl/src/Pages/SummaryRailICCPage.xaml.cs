@@ -269,7 +269,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     element.Opacity = 1.0;
                 }
-                element.IsEnabled = true;
             }
         }
 
@@ -299,6 +298,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
 
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in _layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform translateTransform = new TranslateTransform();
             _thumbnail.RenderTransform = translateTransform;
 
