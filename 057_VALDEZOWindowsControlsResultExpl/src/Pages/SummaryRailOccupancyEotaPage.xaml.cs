@@ -400,7 +400,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     (item as UIElement).Opacity = 1;
                 }
-                (item as UIElement).IsEnabled = true;
             }
         }
         private void moveAnimation_Completed(object sender, EventArgs e)
@@ -424,6 +423,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         }
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (var item in _layoutGrid.Children)
+            {
+                (item as UIElement).IsEnabled = true;
+            }
+
             // A new transform replaces the held end value of the earlier move. This animation
             // starts at the centred offset and ends at 0, back in the grid slot.
             var translate = new TranslateTransform();
