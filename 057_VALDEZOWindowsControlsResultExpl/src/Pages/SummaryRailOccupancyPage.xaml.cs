@@ -371,7 +371,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                     element.Opacity = 0.7;
                 else
                     element.Opacity = 1;
-                element.IsEnabled = true;
             }
         }
 
@@ -402,6 +401,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// </summary>
         private void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in _layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             var translation = new TranslateTransform();
             _thumbnail.RenderTransform = translation;
 
