@@ -315,8 +315,6 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
                 {
                     element.Opacity = 1;
                 }
-
-                element.IsEnabled = true;
             }
 
         }
@@ -362,6 +360,11 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
         /// <param name="e">The <see cref="EventArgs"/> instance containing the event data.</param>
         void zoomAnimation_Completed(object sender, EventArgs e)
         {
+            foreach (UIElement element in this._layoutGrid.Children)
+            {
+                element.IsEnabled = true;
+            }
+
             TranslateTransform translateTransform = new TranslateTransform();
             this._thumbnail.RenderTransform = translateTransform;
 
