@@ -138,15 +138,22 @@ namespace VALDEZO.Windows.Controls.Graphic2D
         public static readonly DependencyProperty LanguageChangeCommandProperty =
 DependencyProperty.Register("LanguageChangeCommand", typeof(ILanguageChangeCommand), typeof(View2D), new PropertyMetadata(null, LanguageCommand));
         /// <summary>
-        /// Routes values set by binding or styling through the setter, so event subscription
-        /// follows the property.
+        /// Moves the Executed subscription from the old command to the new one whenever the
+        /// property changes, also when it is set by binding or styling.
         /// </summary>
         static void LanguageCommand(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             View2D v = d as View2D;
             if (v != null)
             {
-                v.LanguageChangeCommand = e.NewValue as ILanguageChangeCommand;
+                if (e.OldValue is ILanguageChangeCommand oldCommand)
+                {
+                    oldCommand.Executed -= v.m_languageChangedEventHandler;
+                }
+                if (e.NewValue is ILanguageChangeCommand newCommand)
+                {
+                    newCommand.Executed += v.m_languageChangedEventHandler;
+                }
             }
         }
 
@@ -155,23 +162,8 @@ DependencyProperty.Register("LanguageChangeCommand", typeof(ILanguageChangeComma
             get { return GetValue(LanguageChangeCommandProperty) as ILanguageChangeCommand; }
             set
             {
-                // Setting the same command twice must not subscribe the handler twice.
-                if (value != LanguageChangeCommand)
-                {
-                    if (LanguageChangeCommand != null)
-                    {
-                        LanguageChangeCommand.Executed -= m_languageChangedEventHandler;
-                    }
-
-                    // The old command is unsubscribed before the value changes, because after
-                    // SetValue the getter returns the new one.
-                    SetValue(LanguageChangeCommandProperty, value);
-
-                    if (value != null)
-                    {
-                        value.Executed += m_languageChangedEventHandler;
-                    }
-                }
+                // The property changed callback moves the Executed subscription.
+                SetValue(LanguageChangeCommandProperty, value);
             }
         }
         #endregion
