@@ -243,12 +243,23 @@ namespace VALDEZO.Windows.Host.Controls
 
         private static BitmapSource loadBitmap(Bitmap source)
         {
-            // GetHbitmap creates a GDI handle that this method does not release.
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(source.GetHbitmap(),
-                                                                                IntPtr.Zero,
-                                                                                Int32Rect.Empty,
-                                                                                BitmapSizeOptions.FromEmptyOptions());
+            // GetHbitmap creates a GDI handle, which is deleted once it is copied.
+            IntPtr hBitmap = source.GetHbitmap();
+            try
+            {
+                return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                                                                                    IntPtr.Zero,
+                                                                                    Int32Rect.Empty,
+                                                                                    BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(hBitmap);
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         // <summary>
         // Thie methode sets the Checked-status of the Project und Position Tabs to True or False depending on the sender
