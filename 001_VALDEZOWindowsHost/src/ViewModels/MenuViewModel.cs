@@ -442,12 +442,24 @@ namespace VALDEZO.Windows.Host.ViewModels
         {
             if(source != null)
             {
-                // Converts a GDI+ bitmap to a WPF BitmapSource through an HBITMAP handle; a null
-                // bitmap yields null, which the caller replaces with a blank flag.
-                return Imaging.CreateBitmapSourceFromHBitmap(source.GetHbitmap(), IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions() );
+                // Converts a GDI+ bitmap to a WPF BitmapSource through an HBITMAP handle, which is
+                // deleted afterwards; a null bitmap yields null, which the caller replaces with a
+                // blank flag.
+                IntPtr hBitmap = source.GetHbitmap();
+                try
+                {
+                    return Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions() );
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
             }
             return null;
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         void OnLanguageChanged( object sender, CultureInfo newCulture, CultureInfo oldCulture )
         {
             // An empty property name tells WPF bindings that every property changed; the layout
