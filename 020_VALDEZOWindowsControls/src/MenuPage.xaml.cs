@@ -160,13 +160,23 @@ namespace VALDEZO.Windows.Controls
         /// <returns></returns>
         public static BitmapSource loadBitmap(System.Drawing.Bitmap source)
         {
-            // GetHbitmap creates a GDI bitmap handle, and this method never releases it.
+            // GetHbitmap creates a GDI bitmap handle, which is deleted once it is copied.
             var ip = source.GetHbitmap();
             BitmapSource bs;
             // Copies the GDI bitmap into a WPF BitmapSource at full size with default options.
-            bs = Imaging.CreateBitmapSourceFromHBitmap(ip, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            try
+            {
+                bs = Imaging.CreateBitmapSourceFromHBitmap(ip, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                DeleteObject(ip);
+            }
             return bs;
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// Inits the theme.
