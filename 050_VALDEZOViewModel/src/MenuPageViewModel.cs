@@ -471,16 +471,27 @@ namespace VALDEZO.ViewModel
 
         private static BitmapSource loadBitmap(Bitmap source)
         {
+           if (source == null)
+               return null;
            // CreateBitmapSourceFromHBitmap copies the pixels into a WPF BitmapSource, so the
-           // result does not depend on the GDI+ Bitmap afterwards.
-           return source == null
-                ? null
-                : Imaging.CreateBitmapSourceFromHBitmap(
-                    source.GetHbitmap(),
+           // result does not depend on the GDI+ Bitmap or the HBITMAP afterwards.
+           IntPtr hBitmap = source.GetHbitmap();
+           try
+           {
+               return Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
                     IntPtr.Zero,
                     Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
+           }
+           finally
+           {
+               DeleteObject(hBitmap);
+           }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public Boolean IsSelectedTheme(string theme)
         {
