@@ -171,14 +171,25 @@ namespace VALDEZO.ViewModel
 
         private static BitmapSource loadBitmap(Bitmap source)
         {
-           return source == null
-                ? null
-                : Imaging.CreateBitmapSourceFromHBitmap(
-                    source.GetHbitmap(),
+           if (source == null)
+               return null;
+           IntPtr hBitmap = source.GetHbitmap();
+           try
+           {
+               return Imaging.CreateBitmapSourceFromHBitmap(
+                    hBitmap,
                     IntPtr.Zero,
                     Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions());
+           }
+           finally
+           {
+               DeleteObject(hBitmap);
+           }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         public Boolean Start()
         {
