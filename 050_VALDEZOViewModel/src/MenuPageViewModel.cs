@@ -469,7 +469,7 @@ namespace VALDEZO.ViewModel
             }
         }
 
-        private static BitmapSource loadBitmap(Bitmap source)
+        internal static BitmapSource loadBitmap(Bitmap source)
         {
            if (source == null)
                return null;

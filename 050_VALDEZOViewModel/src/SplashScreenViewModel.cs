@@ -116,14 +116,14 @@ namespace VALDEZO.ViewModel
                     // match the region pattern.
                     if (languages[i].CultureInfo.Name.Equals("ko") || Regex.IsMatch(languages[i].CultureInfo.Name, @"^\w\w-\p{Lu}\p{Lu}$"))
                     {
-                        imageSource = loadBitmap((Bitmap)collector.GetNationalFlag(languages[i].CultureInfo));
+                        imageSource = MenuPageViewModel.loadBitmap((Bitmap)collector.GetNationalFlag(languages[i].CultureInfo));
 
                         if (imageSource == null)
                         {
                             Bitmap image = new Bitmap(16, 16);
                             System.Drawing.Graphics.FromImage(image).Clear(System.Drawing.Color.White);
 
-                            imageSource = loadBitmap(image);
+                            imageSource = MenuPageViewModel.loadBitmap(image);
                         }
 
                         if (ProgramProperties.UI_Languages.Contains(languages[i].CultureInfo.Name))
@@ -147,14 +147,14 @@ namespace VALDEZO.ViewModel
             {
                 // If no languages are reported, the thread's current culture becomes the only
                 // entry, under its native name, and is selected.
-                imageSource = loadBitmap((Bitmap)collector.GetNationalFlag(Thread.CurrentThread.CurrentCulture));
+                imageSource = MenuPageViewModel.loadBitmap((Bitmap)collector.GetNationalFlag(Thread.CurrentThread.CurrentCulture));
 
                 if (imageSource == null)
                 {
                     Bitmap image = new Bitmap(16, 16);
                     Graphics.FromImage(image).Clear(System.Drawing.Color.White);
 
-                    imageSource = loadBitmap(image);
+                    imageSource = MenuPageViewModel.loadBitmap(image);
                 }
 
                 countries.Add(new Country(Thread.CurrentThread.CurrentCulture, Thread.CurrentThread.CurrentCulture.NativeName, imageSource));
@@ -168,28 +168,6 @@ namespace VALDEZO.ViewModel
             else if (countries.Count > 0)
                 this.SelectedCountryIndex = 0;
         }
-
-        private static BitmapSource loadBitmap(Bitmap source)
-        {
-           if (source == null)
-               return null;
-           IntPtr hBitmap = source.GetHbitmap();
-           try
-           {
-               return Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap,
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions());
-           }
-           finally
-           {
-               DeleteObject(hBitmap);
-           }
-        }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         public Boolean Start()
         {
