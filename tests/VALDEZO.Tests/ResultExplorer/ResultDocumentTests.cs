@@ -9,7 +9,7 @@ using Xunit;
 namespace VALDEZO.Tests.ResultExplorer
 {
     /// <summary>
-    /// J45 result explorer, 004's document factories: the varname rows of a proof's paragraphs (a Document itself needs WPF).
+    /// Result explorer, 004's document factories: the varname rows of a proof's paragraphs (a Document itself needs WPF).
     /// </summary>
     public class ResultDocumentTests
     {

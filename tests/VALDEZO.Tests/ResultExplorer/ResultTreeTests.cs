@@ -12,7 +12,7 @@ using Stub = VALDEZO.Tests.Calculation.FamilyAnchorAndBoltProofTests.Stub;
 namespace VALDEZO.Tests.ResultExplorer
 {
     /// <summary>
-    /// J45/J46 result explorer: 032's node factory builds the tree of a calculated ICC position, and
+    /// Result explorer: 032's node factory builds the tree of a calculated ICC position, and
     /// every node carries what 057's PageConverter reads to pick its page. PageConverter is a WPF
     /// IValueConverter and the page view models are WPF view models, so neither loads here; 004's
     /// anchor proof documents need WPF too, so the anchors carry no single proofs.

@@ -12,7 +12,7 @@ using Xunit;
 namespace VALDEZO.Tests.TestWriter
 {
     /// <summary>
-    /// The test writer (J80): a test case written for a calculated position whose results come
+    /// The test writer: a test case written for a calculated position whose results come
     /// from stand-ins (the calculation needs the program around it).
     /// </summary>
     public class TestWriterTests

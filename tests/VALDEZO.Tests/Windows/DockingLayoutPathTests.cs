@@ -9,7 +9,7 @@ namespace VALDEZO.Tests.Windows
 {
     /// <summary>
     /// The docking service keeps the user's current layout where the program mode and the session
-    /// ask for it (J72): MB mode, local session, terminal server (configured user folder or fallback).
+    /// ask for it: MB mode, local session, terminal server (configured user folder or fallback).
     /// </summary>
     public class DockingLayoutPathTests
     {

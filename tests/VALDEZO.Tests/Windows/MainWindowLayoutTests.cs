@@ -7,7 +7,7 @@ using Xunit;
 namespace VALDEZO.Tests.Windows
 {
     /// <summary>
-    /// The project header (J19) is the docking's PROJECT pane: every layout the program ships (default,
+    /// The project header is the docking's PROJECT pane: every layout the program ships (default,
     /// former and MB) has that pane, so the layout controller's project page is shown.
     /// </summary>
     public class MainWindowLayoutTests
