@@ -49,11 +49,11 @@ namespace VALDEZO.Printing.Long
         ITensionAnchorProofEOTA proofEota = n_sc;
         // The stored index is zero-based and the report counts anchors from one. Index 0 prints as
         // anchor 1.
-        int num = maxLoadedAnchor.N_sc.Index + 1;
+        int anchorNumber = maxLoadedAnchor.N_sc.Index + 1;
         // The printed position is the x of the first point load plus the anchor's offset dx, both
         // in the display unit. For example, 150 mm + 50 mm prints 200 mm.
         Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + proofEota.dx.get_Value(this._linearUnit), this._linearUnit);
-        this.PageFrame.OutTextRowf(g, string.Format("{0}, {1} {2}, {3} {4} = {5}", (object) ResultResource.TensionLoad, (object) ResultResource.Anchor, (object) num, (object) ResultResource.loadPosition, (object) this.V("x", "cb,1"), (object) linear.ToString(this._linearUnit)), false);
+        this.PageFrame.OutTextRowf(g, string.Format("{0}, {1} {2}, {3} {4} = {5}", (object) ResultResource.TensionLoad, (object) ResultResource.Anchor, (object) anchorNumber, (object) ResultResource.loadPosition, (object) this.V("x", "cb,1"), (object) linear.ToString(this._linearUnit)), false);
         // The standard's reference is tabbed so that it ends a fixed distance from the right edge.
         this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", (object) ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), (object) "EN 1992-4, 7.4.1.3 "));
         this.CheckPagination(2);
@@ -144,11 +144,11 @@ namespace VALDEZO.Printing.Long
         this.PageFrame.OutTextRow(false);
         this.CheckPagination(6);
         IShearAnchorProofEOTA proofEota = vSc;
-        int num = maxLoadedAnchor.V_sc.Index + 1;
+        int anchorNumber = maxLoadedAnchor.V_sc.Index + 1;
         // The position is built the same way as in the tension check: first point load x plus this
         // anchor's dx.
         Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + proofEota.dx.get_Value(this._linearUnit), this._linearUnit);
-        this.PageFrame.OutTextRowf(g, string.Format("{0}, {1} {2}, {3} {4} = {5}", (object) ResultResource.ShearLoad, (object) ResultResource.Anchor, (object) num, (object) ResultResource.loadPosition, (object) this.V("x", "cb,1"), (object) linear.ToString(this._linearUnit)), false);
+        this.PageFrame.OutTextRowf(g, string.Format("{0}, {1} {2}, {3} {4} = {5}", (object) ResultResource.ShearLoad, (object) ResultResource.Anchor, (object) anchorNumber, (object) ResultResource.loadPosition, (object) this.V("x", "cb,1"), (object) linear.ToString(this._linearUnit)), false);
         this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", (object) ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), (object) "EN 1992-4, 7.4.1.3 "));
         this.CheckPagination(2);
         this.PageFrame.OutTextRow(true);
@@ -243,7 +243,7 @@ namespace VALDEZO.Printing.Long
       IVsc_xEOTA vscX = longitudinalProof.MaxProofs.Vsc_x;
       IVsc_xEOTA proofEota = vscX;
       // The anchor number is one-based, matching the other two checks.
-      int num1 = maxLoadedAnchor.Vsc_x.Index + 1;
+      int anchorNumber = maxLoadedAnchor.Vsc_x.Index + 1;
       // A longitudinal utilisation of exactly zero skips the whole block, heading included. Any
       // non-zero value, even a tiny one, prints the full check.
       if (proofEota.Beta == 0.0)
@@ -253,7 +253,7 @@ namespace VALDEZO.Printing.Long
       // The position is computed here but not printed in the longitudinal heading, which names
       // only the anchor.
       Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + proofEota.dx.get_Value(this._linearUnit), this._linearUnit);
-      this.PageFrame.OutTextRowf(g, string.Format("{0} {1}, {2} {3}", (object) ResultResource.ShearLoad, (object) ResultResource.Longitudinal, (object) ResultResource.Anchor, (object) num1), false);
+      this.PageFrame.OutTextRowf(g, string.Format("{0} {1}, {2} {3}", (object) ResultResource.ShearLoad, (object) ResultResource.Longitudinal, (object) ResultResource.Anchor, (object) anchorNumber), false);
       // Two references are printed on separate lines, each right-aligned the same way.
       this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", (object) ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), (object) "EOTA TR 047, B.6.2.2.2.3"));
       this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", (object) ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), (object) "CEN/TR 17080, 7.2.2.2.3"));

@@ -32,13 +32,13 @@ namespace VALDEZO.Printing.Long
     protected virtual void PrintCombinedLoading(Graphics g)
     {
       IAnchorMaxProofsICCTotal anchorMaxProofsIccTotal = ((this._calculationService.SelectedRail.Proof as IRailProofICC).AnchorProofTotal as IAnchorProofTotal<IAnchorMaxProofsICCTotal>).MaxLoadedAnchor;
-      double num = 0.0;
+      double interactionBeta = 0.0;
       // Prints nothing at all when the most loaded anchor has no interaction result or its proof
       // is not an IAnchorProofICC.
       if (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction != null && anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Proof is IAnchorProofICC)
       {
         IAnchorProofICC proof = anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Proof as IAnchorProofICC;
-        num = proof.MaxProofs.Nnc_Vncy_VncxInteraction.Beta;
+        interactionBeta = proof.MaxProofs.Nnc_Vncy_VncxInteraction.Beta;
         this.PageFrame.OutTextRow(false);
         // Reserves 12 rows so the heading, formulas and both tables are not split across a page
         // break.
@@ -66,11 +66,11 @@ namespace VALDEZO.Printing.Long
             /*2*/(object) this.V("x", "chb.1"),
             /*3*/(object) loadPos.ToString(this._linearUnit),
             /*4*/(object) (int) (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Index + 1)),
-            (num < ProgramProperties.MaxStressUtilization)
+            (interactionBeta < ProgramProperties.MaxStressUtilization)
         );
-        // num holds the interaction utilization of the governing anchor, so this branch and the
-        // flag passed above depend on that utilization.
-        if (num > ProgramProperties.MaxStressUtilization)
+        // interactionBeta holds the interaction utilization of the governing anchor, so this
+        // branch and the flag passed above depend on that utilization.
+        if (interactionBeta > ProgramProperties.MaxStressUtilization)
         {
           this.PageFrame.OutTextRowf(g, this.PageFrame.Current.X, this.PageFrame.Row, string.Format("  </BOLD/{0}/>", (object)Printing.Resources.ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
         }
@@ -163,18 +163,18 @@ namespace VALDEZO.Printing.Long
       {
         // Column widths are fractions of the usable width minus 2, the same 2 units the table is
         // narrowed by; the fractions add up to 1.0, so the nine columns fill it exactly.
-        double num = (double) this.PageFrame.ClientBound.Width - 2.0;
+        double width = (double) this.PageFrame.ClientBound.Width - 2.0;
         double[] tabs = new double[9]
         {
-          0.12 * num,
-          0.16 * num,
-          0.12 * num,
-          0.12 * num,
-          0.1 * num,
-          0.15 * num,
-          0.02 * num,
-          0.12 * num,
-          0.09 * num
+          0.12 * width,
+          0.16 * width,
+          0.12 * width,
+          0.12 * width,
+          0.1 * width,
+          0.15 * width,
+          0.02 * width,
+          0.12 * width,
+          0.09 * width
         };
         // Pagination is checked only here before the special screw heading; the shear table that
         // follows relies on the space reserved here.
@@ -279,18 +279,18 @@ namespace VALDEZO.Printing.Long
       IBoltProofICC proof = boltProofTotal.SelectedBoltProof;
       if (proof != null)
       {
-        double num = (double) this.PageFrame.ClientBound.Width - 2.0;
+        double width = (double) this.PageFrame.ClientBound.Width - 2.0;
         double[] tabs = new double[9]
         {
-          0.12 * num,
-          0.16 * num,
-          0.12 * num,
-          0.12 * num,
-          0.1 * num,
-          0.15 * num,
-          0.02 * num,
-          0.12 * num,
-          0.09 * num
+          0.12 * width,
+          0.16 * width,
+          0.12 * width,
+          0.12 * width,
+          0.1 * width,
+          0.15 * width,
+          0.02 * width,
+          0.12 * width,
+          0.09 * width
         };
 
         IBolt selectedBolt = this._calculationService.SelectedBolt;
