@@ -233,9 +233,9 @@ namespace VALDEZO.Printing.Long
 
                 // This table has nine columns, so it uses its own tab stops instead of the shared
                 // m_tableHelper layout.
-                PrintTableHelper widths2 = new PrintTableHelper(PageFrame);
-                widths2.Tabs = new Double[] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
-                widths2.Print(g, 
+                PrintTableHelper tableHelper = new PrintTableHelper(PageFrame);
+                tableHelper.Tabs = new Double[] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
+                tableHelper.Print(g, 
                               new String[]
                               {
                                   $"{h_ef.ToPrintableString()} {_linearUnitSymbol}", 
@@ -290,10 +290,10 @@ namespace VALDEZO.Printing.Long
                 // the c1 value comes from the position geometry (c11) and not from the anchor
                 // proof.
                 PageFrame.OutTextRowf(g, $"{ResultResource.ToTheEdge} {C_1.ToPrintableString()} ({ResultResource.ForAllAnchors})");
-                PrintTableHelper widths1 = new PrintTableHelper(PageFrame);
+                PrintTableHelper tableHelper = new PrintTableHelper(PageFrame);
                 // This table is laid out with seven tab stops.
-                widths1.Tabs = new Double[] { 0, tabProofDescription, tabProofValue, 55, 70, 80, 100 };
-                widths1.Print(g, 
+                tableHelper.Tabs = new Double[] { 0, tabProofDescription, tabProofValue, 55, 70, 80, 100 };
+                tableHelper.Print(g, 
                               new String[]
                               {
                                   $"{m_proofProvider.Nsb.ToPrintableString()} {_pointloadUnitSymbol}",                            
