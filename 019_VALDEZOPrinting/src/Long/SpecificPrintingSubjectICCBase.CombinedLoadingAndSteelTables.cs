@@ -24,7 +24,7 @@ namespace VALDEZO.Printing.Long
       PageFrame.OutTextRow(false);
       // Reserves 8 rows before the heading so it does not end up alone at the bottom of a page.
       this.CheckPagination(8);
-      this.PageFrame.OutTextRowf(g, this.B(string.Format("{0}", (object)Printing.Resources.ResultResource.CombinedLoading)));
+      this.PageFrame.OutTextRowf(g, this.B(string.Format("{0}", Printing.Resources.ResultResource.CombinedLoading)));
       // Records that the combined heading has been printed.
       this._isCombinedHeader = true;
     }
@@ -43,7 +43,7 @@ namespace VALDEZO.Printing.Long
         // Reserves 12 rows so the heading, formulas and both tables are not split across a page
         // break.
         this.CheckPagination(12);
-        this.PageFrame.OutTextRowf(g, this.B(string.Format("{0}", (object)this.ToTitleCase(Printing.Resources.ResultResource.CombinedLoading))));
+        this.PageFrame.OutTextRowf(g, this.B(string.Format("{0}", this.ToTitleCase(Printing.Resources.ResultResource.CombinedLoading))));
         this.PageFrame.OutTextRow(false);
                    // Load position shown is the first point load's x plus the offset dx of the
                    // governing interaction, both read in the current linear unit; for example 120
@@ -61,18 +61,18 @@ namespace VALDEZO.Printing.Long
           string.Format
           (
             "{0}: {4}, {1} {2} = {3}", 
-            /*0*/(object) Printing.Resources.ResultResource.mostUnfavourableAnchor,
-            /*1*/(object) Printing.Resources.ResultResource.loadPosition,
-            /*2*/(object) this.V("x", "chb.1"),
-            /*3*/(object) loadPos.ToString(this._linearUnit),
-            /*4*/(object) (int) (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Index + 1)),
+            /*0*/Printing.Resources.ResultResource.mostUnfavourableAnchor,
+            /*1*/Printing.Resources.ResultResource.loadPosition,
+            /*2*/this.V("x", "chb.1"),
+            /*3*/loadPos.ToString(this._linearUnit),
+            /*4*/(int) (anchorMaxProofsIccTotal.Nnc_Vncy_VncxInteraction.Index + 1)),
             (interactionBeta < ProgramProperties.MaxStressUtilization)
         );
         // interactionBeta holds the interaction utilization of the governing anchor, so this
         // branch and the flag passed above depend on that utilization.
         if (interactionBeta > ProgramProperties.MaxStressUtilization)
         {
-          this.PageFrame.OutTextRowf(g, this.PageFrame.Current.X, this.PageFrame.Row, string.Format("  </BOLD/{0}/>", (object)Printing.Resources.ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
+          this.PageFrame.OutTextRowf(g, this.PageFrame.Current.X, this.PageFrame.Row, string.Format("  </BOLD/{0}/>", Printing.Resources.ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
         }
         this.PageFrame.OutTextRow(false);
         this.PageFrame.OutTextRowf(g, this.GetConcreteCombinedLoadsNncFormula().ToPrintableString());
@@ -188,9 +188,9 @@ namespace VALDEZO.Printing.Long
         // The bool passed with the text is true only while the tension ratio is below the allowed
         // utilization; a ratio exactly equal to it neither passes nor gets the red notice below.
         this.PageFrame.OutTextRowf(g, string.Format("{0}: {1} {2}", 
-          /*0*/(object) Printing.Resources.ResultResource.maxScrewTensionLoad,
-          /*1*/(object) Printing.Resources.ResultResource.Screw,
-          /*2*/(object) (boltProofIndex + 1)), (proof.BetaN_ss < ProgramProperties.MaxStressUtilization));
+          /*0*/Printing.Resources.ResultResource.maxScrewTensionLoad,
+          /*1*/Printing.Resources.ResultResource.Screw,
+          /*2*/(boltProofIndex + 1)), (proof.BetaN_ss < ProgramProperties.MaxStressUtilization));
 
         // The red notice is written on the same row as the heading, at the current X position.
         if (proof.BetaN_ss > ProgramProperties.MaxStressUtilization)
@@ -199,7 +199,7 @@ namespace VALDEZO.Printing.Long
             g, 
             this.PageFrame.Current.X, 
             this.PageFrame.Row, 
-            string.Format("    </BOLD/{0}/>", (object) Printing.Resources.ResultResource.ProofOfTheBoltIsNotFulfilled), 
+            string.Format("    </BOLD/{0}/>", Printing.Resources.ResultResource.ProofOfTheBoltIsNotFulfilled), 
             true, 
             Color.Red);
         }
@@ -209,47 +209,47 @@ namespace VALDEZO.Printing.Long
         var tableCalc = new Table(this.PageFrame.ClientBound.Left + 1f, this.PageFrame.Current.Y - 1.5, (double) (this.PageFrame.ClientBound.Width - 2f), 1, tabs)
         {
         };
-        tableCalc.HeaderCells.ToList<ICell>().ForEach((Action<ICell>) (n =>
+        tableCalc.HeaderCells.ToList<ICell>().ForEach(n =>
         {
           n.IsDrawCellFrame = false;
-        }));
+        });
         tableCalc.HeaderHeight = tableRowHeight;
         tableCalc.RowHeight = tableRowHeight;
-        tableCalc.HeaderCells[0].Content = (ICellContent) new FormatCell(this.V("N", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[0].Content = new FormatCell(this.V("N", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[1].Content = (ICellContent) new FormatCell(this.V(Phi), this.PageFrame.Font)
+        tableCalc.HeaderCells[1].Content = new FormatCell(this.V(Phi), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
         // Columns 2 to 4 stay empty in header and data and only serve as spacing between the
         // factor and the design resistance.
-        tableCalc.HeaderCells[2].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[2].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[3].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[3].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[4].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[4].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[5].Content = (ICellContent) new FormatCell(this.V(Phi) + this.Dot + this.V("N", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[5].Content = new FormatCell(this.V(Phi) + this.Dot + this.V("N", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[6].Content = (ICellContent) new FormatCell(this.S("#179"), this.PageFrame.Font)
+        tableCalc.HeaderCells[6].Content = new FormatCell(this.S("#179"), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[7].Content = (ICellContent) new FormatCell(this.V("N", "b", "ua") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[7].Content = new FormatCell(this.V("N", "b", "ua") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[8].Content = (ICellContent) new FormatCell(this.Beta_N.ToPrintableString(), this.PageFrame.Font)
+        tableCalc.HeaderCells[8].Content = new FormatCell(this.Beta_N.ToPrintableString(), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
@@ -257,16 +257,16 @@ namespace VALDEZO.Printing.Long
         // line through FrameCell.
         for (int index = 0; index < tableCalc.Colums; ++index)
           tableCalc.Cells[0, index].IsDrawCellFrame = false;
-        tableCalc.Cells[0, 0].Content = (ICellContent) new ValueCell(proof.Nss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
-        tableCalc.Cells[0, 1].Content = (ICellContent) new ValueCell(proof.Phi_Nss.ToString(this.m_phiFormatString), this.PageFrame.Font);
-        tableCalc.Cells[0, 5].Content = (ICellContent) new ValueCell(proof.Phi_x_Nss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 0].Content = new ValueCell(proof.Nss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 1].Content = new ValueCell(proof.Phi_Nss.ToString(this.m_phiFormatString), this.PageFrame.Font);
+        tableCalc.Cells[0, 5].Content = new ValueCell(proof.Phi_x_Nss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
         // Compares φ·Nss with the acting load Nua, both read in the same point load unit, so the
         // sign matches the printed values.
-        tableCalc.Cells[0, 6].Content = (ICellContent) new FormatCell(this.getCompareSign(proof.Phi_x_Nss.get_Value(this._pointloadUnit), proof.Nua.get_Value(this._pointloadUnit)), this.PageFrame.Font);
-        tableCalc.Cells[0, 7].Content = (ICellContent) new ValueCell(proof.Nua.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 6].Content = new FormatCell(this.getCompareSign(proof.Phi_x_Nss.get_Value(this._pointloadUnit), proof.Nua.get_Value(this._pointloadUnit)), this.PageFrame.Font);
+        tableCalc.Cells[0, 7].Content = new ValueCell(proof.Nua.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
         // The ratio is passed with a limit of 1.0, so it is shown relative to a full utilization
         // of 1.
-        tableCalc.Cells[0, 8].Content = (ICellContent) new FormatCell(this.GetStressText(proof.BetaN_ss, new double?(1.0)), this.PageFrame.Font);
+        tableCalc.Cells[0, 8].Content = new FormatCell(this.GetStressText(proof.BetaN_ss, new double?(1.0)), this.PageFrame.Font);
         tableCalc.Draw(g, this.PageFrame);
         // Steps back one row after drawing so the next table starts directly under this one.
         --this.PageFrame.Row;
@@ -299,9 +299,9 @@ namespace VALDEZO.Printing.Long
         int maxBeta_VssBoltIndex = boltProofTotal.GetMaxBeta_Vss_BoltIndex(selectedBolt);
         proof = boltProofTotal.BoltProofsPerLoad[maxBeta_VssBoltIndex].GetBoltProof(selectedBolt);
         this.PageFrame.OutTextRowf(g, string.Format("{0}: {1} {2}", 
-          /*0*/(object) Printing.Resources.ResultResource.MaximumShearLoadWithoutLeverArmBolt, 
-          /*1*/(object) Printing.Resources.ResultResource.Screw, 
-          /*2*/(object) (maxBeta_VssBoltIndex + 1)), (proof.BetaV_ss < ProgramProperties.MaxStressUtilization));
+          /*0*/Printing.Resources.ResultResource.MaximumShearLoadWithoutLeverArmBolt, 
+          /*1*/Printing.Resources.ResultResource.Screw, 
+          /*2*/(maxBeta_VssBoltIndex + 1)), (proof.BetaV_ss < ProgramProperties.MaxStressUtilization));
 
         // Same rule as for tension: a shear ratio exactly at the limit gets neither the passing
         // flag nor the red notice.
@@ -311,7 +311,7 @@ namespace VALDEZO.Printing.Long
             g, 
             this.PageFrame.Current.X, 
             this.PageFrame.Row, 
-            string.Format("    </BOLD/{0}/>", (object) Printing.Resources.ResultResource.ProofOfTheBoltIsNotFulfilled),
+            string.Format("    </BOLD/{0}/>", Printing.Resources.ResultResource.ProofOfTheBoltIsNotFulfilled),
             true, 
             Color.Red);
         }
@@ -321,57 +321,57 @@ namespace VALDEZO.Printing.Long
         {
 
         };
-        tableCalc.HeaderCells.ToList<ICell>().ForEach((Action<ICell>) (n =>
+        tableCalc.HeaderCells.ToList<ICell>().ForEach(n =>
         {
           n.IsDrawCellFrame = false;
-        }));
+        });
         tableCalc.HeaderHeight = tableRowHeight;
         tableCalc.RowHeight = tableRowHeight;
-        tableCalc.HeaderCells[0].Content = (ICellContent) new FormatCell(this.V("V", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[0].Content = new FormatCell(this.V("V", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[1].Content = (ICellContent) new FormatCell(this.V(Phi), this.PageFrame.Font)
+        tableCalc.HeaderCells[1].Content = new FormatCell(this.V(Phi), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[2].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[2].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[3].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[3].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[4].Content = (ICellContent) new ValueCell(string.Empty, this.PageFrame.Font)
+        tableCalc.HeaderCells[4].Content = new ValueCell(string.Empty, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[5].Content = (ICellContent) new FormatCell(this.V(Phi) + this.Dot + this.V("V", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[5].Content = new FormatCell(this.V(Phi) + this.Dot + this.V("V", "ss") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[6].Content = (ICellContent) new FormatCell(this.S("#179"), this.PageFrame.Font)
+        tableCalc.HeaderCells[6].Content = new FormatCell(this.S("#179"), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[7].Content = (ICellContent) new FormatCell(this.V("V", "b", "ua") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
+        tableCalc.HeaderCells[7].Content = new FormatCell(this.V("V", "b", "ua") + " " + this._pointloadUnitSymbol, this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
-        tableCalc.HeaderCells[8].Content = (ICellContent) new FormatCell(this.Beta_V.ToPrintableString(), this.PageFrame.Font)
+        tableCalc.HeaderCells[8].Content = new FormatCell(this.Beta_V.ToPrintableString(), this.PageFrame.Font)
         {
           FrameCell = EFrameCell.bottom
         };
         for (int index = 0; index < tableCalc.Colums; ++index)
           tableCalc.Cells[0, index].IsDrawCellFrame = false;
-        tableCalc.Cells[0, 0].Content = (ICellContent) new ValueCell(proof.Vss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
-        tableCalc.Cells[0, 1].Content = (ICellContent) new ValueCell(proof.Phi_Vss.ToString(this.m_phiFormatString), this.PageFrame.Font);
-        tableCalc.Cells[0, 5].Content = (ICellContent) new ValueCell(proof.Phi_x_Vss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 0].Content = new ValueCell(proof.Vss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 1].Content = new ValueCell(proof.Phi_Vss.ToString(this.m_phiFormatString), this.PageFrame.Font);
+        tableCalc.Cells[0, 5].Content = new ValueCell(proof.Phi_x_Vss.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
         // Compares φ·Vss with the acting shear Vua, both read in the same point load unit.
-        tableCalc.Cells[0, 6].Content = (ICellContent) new FormatCell(this.getCompareSign(proof.Phi_x_Vss.get_Value(this._pointloadUnit), proof.Vua.get_Value(this._pointloadUnit)), this.PageFrame.Font);
-        tableCalc.Cells[0, 7].Content = (ICellContent) new ValueCell(proof.Vua.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
-        tableCalc.Cells[0, 8].Content = (ICellContent) new FormatCell(this.GetStressText(proof.BetaV_ss, new double?(1.0)), this.PageFrame.Font);
+        tableCalc.Cells[0, 6].Content = new FormatCell(this.getCompareSign(proof.Phi_x_Vss.get_Value(this._pointloadUnit), proof.Vua.get_Value(this._pointloadUnit)), this.PageFrame.Font);
+        tableCalc.Cells[0, 7].Content = new ValueCell(proof.Vua.ToString(this._pointloadUnit, this._mainPointloadUnitFormat, false), this.PageFrame.Font);
+        tableCalc.Cells[0, 8].Content = new FormatCell(this.GetStressText(proof.BetaV_ss, new double?(1.0)), this.PageFrame.Font);
         tableCalc.Draw(g, this.PageFrame);
         --this.PageFrame.Row;
       }
