@@ -39,14 +39,13 @@ namespace VALDEZO.Printing.Long
       // is the EOTA kind. Otherwise this block prints nothing.
       if (maxLoadedAnchor.N_sc != null && maxLoadedAnchor.N_sc.Proof is IAnchorProofEOTA tensionProof)
       {
-        ITensionAnchorProofEOTA n_sc = tensionProof.MaxProofs.N_sc;
+        ITensionAnchorProofEOTA proofEota = tensionProof.MaxProofs.N_sc;
         this.PageFrame.OutTextRow(false);
         // This asks for room for the heading, position line and formulas before any of them are
         // written.
         this.CheckPagination(6);
         this.PageFrame.OutTextRowf(g, this.B(string.Format("{0}", ResultResource.ConnectionBetweenAnchorAndChannel)));
         this.PageFrame.OutTextRow(false);
-        ITensionAnchorProofEOTA proofEota = n_sc;
         // The stored index is zero-based and the report counts anchors from one. Index 0 prints as
         // anchor 1.
         int anchorNumber = maxLoadedAnchor.N_sc.Index + 1;
@@ -143,11 +142,10 @@ namespace VALDEZO.Printing.Long
         IShearAnchorProofEOTA vSc = shearProof.MaxProofs.V_sc;
         this.PageFrame.OutTextRow(false);
         this.CheckPagination(6);
-        IShearAnchorProofEOTA proofEota = vSc;
         int anchorNumber = maxLoadedAnchor.V_sc.Index + 1;
         // The position is built the same way as in the tension check: first point load x plus this
         // anchor's dx.
-        Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + proofEota.dx.get_Value(this._linearUnit), this._linearUnit);
+        Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + vSc.dx.get_Value(this._linearUnit), this._linearUnit);
         this.PageFrame.OutTextRowf(g, string.Format("{0}, {1} {2}, {3} {4} = {5}", ResultResource.ShearLoad, ResultResource.Anchor, anchorNumber, ResultResource.loadPosition, this.V("x", "cb,1"), linear.ToString(this._linearUnit)), false);
         this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), "EN 1992-4, 7.4.1.3 "));
         this.CheckPagination(2);
@@ -156,7 +154,7 @@ namespace VALDEZO.Printing.Long
         this.PageFrame.Formulas.OutTextRow(g, this._tabs[2], "V_{Rk,s,c,y,eq}=\\alpha_{gap} \\cdot \\alpha_{eq} \\cdot V^0_{Rk,s,c,y,eq}");
         // The same rule as tension applies: only a utilisation strictly above the limit prints the
         // red notice.
-        if (proofEota.Beta_V_sc > ProgramProperties.MaxStressUtilization)
+        if (vSc.Beta_V_sc > ProgramProperties.MaxStressUtilization)
           this.PageFrame.OutTextRowf(g, string.Format("</BOLD/{0}/>", ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
         // This asks for space for the table before it is placed at the current y.
         this.CheckPagination(5);
@@ -241,25 +239,24 @@ namespace VALDEZO.Printing.Long
       if (maxLoadedAnchor.Vsc_x == null || !(maxLoadedAnchor.Vsc_x.Proof is IAnchorProofEOTA longitudinalProof))
         return;
       IVsc_xEOTA vscX = longitudinalProof.MaxProofs.Vsc_x;
-      IVsc_xEOTA proofEota = vscX;
       // The anchor number is one-based, matching the other two checks.
       int anchorNumber = maxLoadedAnchor.Vsc_x.Index + 1;
       // A longitudinal utilisation of exactly zero skips the whole block, heading included. Any
       // non-zero value, even a tiny one, prints the full check.
-      if (proofEota.Beta == 0.0)
+      if (vscX.Beta == 0.0)
         return;
       this.PageFrame.OutTextRow(false);
       this.CheckPagination(6);
       // The position is computed here but not printed in the longitudinal heading, which names
       // only the anchor.
-      Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + proofEota.dx.get_Value(this._linearUnit), this._linearUnit);
+      Linear linear = MeasurementBase<Linear, MeasurementUnit<Linear>>.Create(this.Position.Loads.Pointloads[0].x[this._linearUnit] + vscX.dx.get_Value(this._linearUnit), this._linearUnit);
       this.PageFrame.OutTextRowf(g, string.Format("{0} {1}, {2} {3}", ResultResource.ShearLoad, ResultResource.Longitudinal, ResultResource.Anchor, anchorNumber), false);
       // Two references are printed on separate lines, each right-aligned the same way.
       this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), "EOTA TR 047, B.6.2.2.2.3"));
       this.PageFrame.OutTextRowf(g, string.Format("</TAB/{0}/>{1}", ((double) this.PageFrame.ClientBound.Width - this.distanceToRightEdge), "CEN/TR 17080, 7.2.2.2.3"));
       // Here the failure notice comes before the formulas, unlike the tension and transverse shear
       // blocks, where it follows them.
-      if (proofEota.Beta > ProgramProperties.MaxStressUtilization)
+      if (vscX.Beta > ProgramProperties.MaxStressUtilization)
         this.PageFrame.OutTextRowf(g, string.Format("</BOLD/{0}/>", ResultResource.ProofOfTheChannelIsNotFulfilled), true, Color.Red);
       this.CheckPagination(2);
       // A leading blank row is added only when the block begins at the top of a page.
