@@ -83,8 +83,8 @@ namespace VALDEZO.Printing.Long
           Tabs = new double[9]
           {
             0.0,
-            20.0,
-            40.0,
+            tabProofDescription,
+            tabProofValue,
             55.0,
             70.0,
             90.0,

@@ -930,7 +930,7 @@ namespace VALDEZO.Printing.Long
                 PrintTableHelper printTableHelper = new PrintTableHelper(PageFrame);
                 // Nine absolute tab positions for the helper table. The same layout is reused for
                 // the factor table below.
-                printTableHelper.Tabs = new Double[9] { 0, 20, 40, 55, 70, 90, 105, 125, 145 };
+                printTableHelper.Tabs = new Double[9] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
 
                 printTableHelper.Print(g, new String[] {    $"{V("N", "cb")} {_pointloadUnitSymbol}",
                                                             $"{V(Phi)}",
@@ -945,7 +945,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRow(false);
 
                 printTableHelper = new PrintTableHelper(PageFrame);
-                printTableHelper.Tabs = new Double[9] { 0, 20, 40, 55, 70, 90, 105, 125, 145 };
+                printTableHelper.Tabs = new Double[9] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
                 printTableHelper.Print(g, new String[]{    $"{h_ef.ToPrintableString()} {_linearUnitSymbol}",
                 $"{N_b.ToPrintableString()} {_pointloadUnitSymbol}",
                 $"{s_crN.ToPrintableString()} {_linearUnitSymbol}",
@@ -1004,7 +1004,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRow(false);
 
                 PrintTableHelper printTableHelper = new PrintTableHelper(PageFrame);
-                printTableHelper.Tabs = new Double[9] { 0, 20, 40, 55, 70, 90, 105, 125, 145 };
+                printTableHelper.Tabs = new Double[9] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
                 printTableHelper.Print(g, new String[]{    $"{h_ef.ToPrintableString()} {_linearUnitSymbol}",
                 $"{N_b.ToPrintableString()} {_pointloadUnitSymbol}",
                 $"{s_crN.ToPrintableString()} {_linearUnitSymbol}",
@@ -1061,7 +1061,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRow(false);
 
                 PrintTableHelper printTableHelper = new PrintTableHelper(PageFrame);
-                printTableHelper.Tabs = new Double[9] { 0, 20, 40, 55, 70, 90, 105, 125, 145 };
+                printTableHelper.Tabs = new Double[9] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
                 printTableHelper.Print(g, new String[]{    $"{h_ef.ToPrintableString()} {_linearUnitSymbol}",
                 $"{N_b.ToPrintableString()} {_pointloadUnitSymbol}",
                 $"{s_crN.ToPrintableString()} {_linearUnitSymbol}",
@@ -1393,7 +1393,7 @@ namespace VALDEZO.Printing.Long
                 PageFrame.OutTextRowf(g, GetConcreteCombinedLoadsVncFormula(true, false).ToPrintableString());
                 PageFrame.OutTextRow(false);
                 PrintTableHelper printTableHelper = new PrintTableHelper(PageFrame);
-                printTableHelper.Tabs = new Double[9] { 0, 20, 40, 55, 70, 90, 105, 125, 145 };
+                printTableHelper.Tabs = new Double[9] { 0, tabProofDescription, tabProofValue, 55, 70, 90, 105, 125, 145 };
 
                 printTableHelper.Print(g, new String[] {  $"{Phi_Nnc.ToPrintableString()}",
                                                             $"{N_a_ua} {_pointloadUnitSymbol}",
