@@ -693,9 +693,7 @@ namespace VALDEZO.Printing
             var factoryService = ServiceContainer.GetService<IFactoryService>();
             // Falls back to a new rail built from the position's profile when no rail is selected;
             // this returns null if neither service is present.
-            IRail rail = calctionService?.SelectedRail ?? factoryService?.createRail(Position.Rail.Profil);
-
-            return rail;
+            return calctionService?.SelectedRail ?? factoryService?.createRail(Position.Rail.Profil);
         }
         protected IBolt getBolt()
         {
