@@ -95,11 +95,11 @@ namespace VALDEZO.Printing
                         var maxProof = anchorProofEOTATotal.MaxLoadedAnchor;
                         if (maxProof != null)
                         {
-                            var anchor1 = maxProof.SupplementaryReinforcement;
-                            if (anchor1 != null)
+                            var anchor = maxProof.SupplementaryReinforcement;
+                            if (anchor != null)
                             {
-                                var proofEota1 = anchor1.Proof as IAnchorProofEOTA;
-                                if (proofEota1 != null)
+                                var anchorProof = anchor.Proof as IAnchorProofEOTA;
+                                if (anchorProof != null)
                                 {
                                     PageFrame.OutTextRow(false);
 
@@ -115,12 +115,12 @@ namespace VALDEZO.Printing
                                     // The section body prints only for the CEN/EOTA reinforcement
                                     // variant; for any other type only the heading and the blank
                                     // rows surrounding it appear.
-                                    if (proofEota1.MaxProofs.SupplementaryReinforcement is ISupplementaryReinforcementCENEOTA)
+                                    if (anchorProof.MaxProofs.SupplementaryReinforcement is ISupplementaryReinforcementCENEOTA)
                                     {
                                         // The anchor index passed here comes from the most highly
                                         // loaded anchor's reinforcement, which is the same object
                                         // whose proof was checked above.
-                                        PrintReinforcementCEN(g, proofEota1.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementCENEOTA, railProofEota.AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement.Index);
+                                        PrintReinforcementCEN(g, anchorProof.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementCENEOTA, railProofEota.AnchorProofTotal.MaxLoadedAnchor.SupplementaryReinforcement.Index);
                                     }
                                     PageFrame.OutTextRow(false);
                                 }
