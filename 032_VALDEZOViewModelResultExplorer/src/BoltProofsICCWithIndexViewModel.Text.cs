@@ -23,10 +23,9 @@ namespace VALDEZO.ViewModel.ResultExplorer
             MeasurementUnit<Pointload> measureforce = MeasurementService.MainPointloadUnit;
             MeasurementUnit<PointMoment> measuretorque = MeasurementService.MainPointMomentUnit; 
 
-            // This local shadows the field. The field is reached as this.boltIndex, which selects
-            // the load entry from this list.
-            var boltIndex = cs.BoltProofTotal.getAs<IBoltProofTotalICC>().BoltProofsPerLoad;
-            var e = boltIndex[this.boltIndex].GetBoltProof(cs.SelectedBolt);
+            // The field this.boltIndex selects the load entry from this list.
+            var boltProofsPerLoad = cs.BoltProofTotal.getAs<IBoltProofTotalICC>().BoltProofsPerLoad;
+            var e = boltProofsPerLoad[this.boltIndex].GetBoltProof(cs.SelectedBolt);
             var vs = ApplicationServices.getService<IVarNameService>();
 
             // InitFlowDocument must come before any Write call, and ExitFlowDocument must come
