@@ -255,13 +255,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // A proof that is not an IAnchorProofETAD becomes null here, and the next line
                     // then throws when it reads TensionAnchorProof.
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_sc.Proof as IAnchorProofETAD;
-                    ProofStatus proofStatus = new ProofStatus{ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus{ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }                
             }
         }
@@ -276,13 +274,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_sc != null)
                 {
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_sc.Proof as IAnchorProofETAD;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_sc) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -297,13 +293,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_cp != null)
                 {
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_cp.Proof as IAnchorProofETAD;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -318,13 +312,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_c != null)
                 {
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.N_c.Proof as IAnchorProofETAD;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.TensionAnchorProof.Beta_N_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -339,13 +331,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 if (_calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_cp != null)
                 {
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_cp.Proof as IAnchorProofETAD;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_cp) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -364,13 +354,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // the position uses supplementary reinforcement for concrete edge failure,
                     // since that case is covered by the separate reinforcement check.
                     string reinfImagePath = IsReinforcement ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/warning.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico";
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearAnchorProof.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -388,13 +376,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // This limit is the sum of both utilizations against 1.2 times the maximum,
                     // inclusive. For example, with a maximum of 1.0, 0.7 + 0.5 = 1.2 passes. This
                     // differs from the min-based value plotted for the same mode in the curve.
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_cp <= 1.2 * ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_cp <= 1.2 * ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -418,19 +404,16 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     {
                         // Failing either branch shows a warning when supplementary reinforcement
                         // is set, and an error otherwise, the same as for V_c.
-                        ProofStatus roff = new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_c <= 1.2 * ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
-                        return roff;
+                        return new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_c <= 1.2 * ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
                     }
                     else
                     {
-                        ProofStatus roff = new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_c < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
-                        return roff;
+                        return new ProofStatus { ImageSource = a.TensionAnchorProof.Beta_N_c + a.ShearAnchorProof.Beta_V_c < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : reinfImagePath };
                     }
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -447,13 +430,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.V_c_90.Proof as IAnchorProofETAD;
                     // The status takes Beta_V_c from ShearParallelToEdgeAnchorProof, while the V_c
                     // status takes it from ShearAnchorProof.
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearParallelToEdgeAnchorProof.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(a.ShearParallelToEdgeAnchorProof.Beta_V_c) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -470,13 +451,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     IAnchorProofETAD a = _calculationService.SelectedRail.Proof.getAs<IRailProofETAD>().AnchorProofTotal.MaxLoadedAnchor.Nsc_Vsc_Interaction.Proof as IAnchorProofETAD;
                     // The interaction value is compared as it is, with a strict limit, so a value
                     // equal to the maximum is shown as failed.
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = a.BetaNsc2_BetaVsc2 < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = a.BetaNsc2_BetaVsc2 < ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -496,13 +475,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // 1.0, a value of exactly 1.0 passes here, whereas ProofIsSuccesfull would
                     // fail it.
                     double value = a.MaxProofs.Nc_Vc90_Interaction.BetaNc15_BetaVc15 < a.MaxProofs.Nc_Vc90_Interaction.BetaNc_BetaVc_Div_1dot2 ? a.MaxProofs.Nc_Vc90_Interaction.BetaNc15_BetaVc15 : a.MaxProofs.Nc_Vc90_Interaction.BetaNc_BetaVc_Div_1dot2;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = value <= ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = value <= ProgramProperties.MaxStressUtilization ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
@@ -520,13 +497,11 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     // The reinforcement result is taken either as the ETAD or as the CEN variant.
                     // If it is neither, the second "as" gives null and reading Beta throws.
                     double reinfProof = anchorProof.MaxProofs.SupplementaryReinforcement is ISupplementaryReinforcementETAD ? (anchorProof.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementETAD).Beta : (anchorProof.MaxProofs.SupplementaryReinforcement as ISupplementaryReinforcementCEN).Beta;
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = ProofIsSuccesfull(reinfProof) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = ProofIsSuccesfull(reinfProof) ? "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/OK.ico" : "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/error.ico" };
                 }
                 else
                 {
-                    ProofStatus proofStatus = new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
-                    return proofStatus;
+                    return new ProofStatus { ImageSource = "/VALDEZO.Windows.Controls.ResultExplorer;component/Images/Empty.png" };
                 }
             }
         }
