@@ -50,8 +50,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             if (max < 1.0)
             {
                 var convertFromString = new BrushConverter();
-                var brush = (Brush)convertFromString.ConvertFromString("#3F9ACD32");
-                return brush;
+                return (Brush)convertFromString.ConvertFromString("#3F9ACD32");
             }
 
             // This is the gradient offset where occupancy equals 1.0. For example, max = 2.0 gives
