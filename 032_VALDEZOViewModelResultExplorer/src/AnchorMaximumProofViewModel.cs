@@ -177,14 +177,13 @@ namespace VALDEZO.ViewModel.ResultExplorer {
             List<string> tb2 = new List<string>();
             tb2 = SetSupplementaryReinforcementCENText(supplementaryReinforcement);
             WriteFTextBlock(GeneralResource.VerificationsForAnchorChannelLoadedInShearWithReinforcement, tb2);
-            // The ratios are cast to Double before they are compared with the utilisation limit. A
-            // value equal to the limit still shows green, because only values strictly above it
-            // turn red.
-            string clr = ((Double)supplementaryReinforcement.BetaA > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            // The ratios are compared with the utilisation limit. A value equal to the limit still
+            // shows green, because only values strictly above it turn red.
+            string clr = (supplementaryReinforcement.BetaA > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             // The CEN ratios use three fixed decimals. The ETAD and other views use 0.0## and drop
             // trailing zeros.
             WriteLine("<Paragraph>Beta a = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaA:0.000}" + "</Bold></Span></Paragraph>");
-            clr = ((Double)supplementaryReinforcement.BetaN_BetaA > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            clr = (supplementaryReinforcement.BetaN_BetaA > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             WriteLine("<Paragraph>Beta N + Beta a = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaN_BetaA:0.000}" + "</Bold></Span></Paragraph>");
 
         }
@@ -218,16 +217,16 @@ namespace VALDEZO.ViewModel.ResultExplorer {
             // Four ratios are shown: without reinforcement, with tension added, for the
             // reinforcement itself, and for the reinforcement with tension added. Each one is
             // coloured on its own.
-            string clr = ((Double)supplementaryReinforcement.BetaV > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            string clr = (supplementaryReinforcement.BetaV > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             WriteLine("<Paragraph>Beta_V = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaV:0.0##}" + "</Bold></Span></Paragraph>");
-            clr = ((Double)supplementaryReinforcement.BetaN_BetaV > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            clr = (supplementaryReinforcement.BetaN_BetaV > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             WriteLine("<Paragraph>Beta N + Beta V = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaN_BetaV:0.0##}" + "</Bold></Span></Paragraph>");
 
             // The reinforcement ratios follow the plain shear ratios, so the reader can compare
             // the two.
-            clr = ((Double)supplementaryReinforcement.BetaV_re > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            clr = (supplementaryReinforcement.BetaV_re > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             WriteLine("<Paragraph>Beta V,re = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaV_re:0.0##}" + "</Bold></Span></Paragraph>");
-            clr = ((Double)supplementaryReinforcement.BetaN_BetaV_re > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
+            clr = (supplementaryReinforcement.BetaN_BetaV_re > ProgramProperties.MaxStressUtilization) ? "Red" : "Green";
             WriteLine("<Paragraph>Beta N + Beta V,re = " + $"<Span Foreground=\"{ clr }\"><Bold>" + $"{ supplementaryReinforcement.BetaN_BetaV_re:0.0##}" + "</Bold></Span></Paragraph>");
         }
 
