@@ -174,8 +174,7 @@ namespace VALDEZO.ViewModel.ResultExplorer {
                 $"VaEd = {supplementaryReinforcement.VaEd.ToString(pointLUnit)}"
             });
 
-            List<string> tb2 = new List<string>();
-            tb2 = SetSupplementaryReinforcementCENText(supplementaryReinforcement);
+            List<string> tb2 = SetSupplementaryReinforcementCENText(supplementaryReinforcement);
             WriteFTextBlock(GeneralResource.VerificationsForAnchorChannelLoadedInShearWithReinforcement, tb2);
             // The ratios are compared with the utilisation limit. A value equal to the limit still
             // shows green, because only values strictly above it turn red.
@@ -211,8 +210,7 @@ namespace VALDEZO.ViewModel.ResultExplorer {
                 $"VaEd = {supplementaryReinforcement.VaEd.ToString(pointLUnit)}"
             });
 
-            List<string> tb2 = new List<string>();
-            tb2 = SetSupplementaryReinforcementETADText(supplementaryReinforcement);
+            List<string> tb2 = SetSupplementaryReinforcementETADText(supplementaryReinforcement);
             WriteFTextBlock(GeneralResource.VerificationsForAnchorChannelLoadedInShearWithReinforcement, tb2);
             // Four ratios are shown: without reinforcement, with tension added, for the
             // reinforcement itself, and for the reinforcement with tension added. Each one is
