@@ -184,18 +184,18 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eta
         private Paragraph CreateShearProofParagraph(IBoltProofETAD proof, bool withLeverArm)
         {
             var unit = MeasurementService.MainPointloadUnit;
-            var unit2 = MeasurementService.MainLinearUnit;
+            var linearUnit = MeasurementService.MainLinearUnit;
 
             if (withLeverArm)
             {
                 // Moments use the main point-moment unit.
-                var unit3 = MeasurementService.MainPointMomentUnit;
+                var pointMomentUnit = MeasurementService.MainPointMomentUnit;
                 return createParagraph(VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.ShearProof + " " + VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.WithLevelArm,
                 new DictionaryEntry("Vd", proof.Vd.ToString(unit)),
                 new DictionaryEntry("VRd_s_s", proof.NRdss.ToString(unit)),
                 new DictionaryEntry("Gamma_Mss_V", proof.Bolt.ValuesAs<IBoltValuesETA>().GammaMss),
-                new DictionaryEntry("M0Rkss", proof.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.ToString(unit3)),
-                new DictionaryEntry("MRkss", proof.MRkss.ToString(unit3)));
+                new DictionaryEntry("M0Rkss", proof.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.ToString(pointMomentUnit)),
+                new DictionaryEntry("MRkss", proof.MRkss.ToString(pointMomentUnit)));
             }
             return createParagraph(VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.ShearProof,
                 new DictionaryEntry("Vd", proof.Vd.ToString(unit)),
