@@ -518,7 +518,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                 // Stores the anchor so that later proof documents and printLoadOffset can print
                 // its position.
                 Anchor = anchor;
-                IAnchorProofEOTA getProof = (IAnchorProofEOTA)anchor.Proof;
+                IAnchorProofEOTA specificProof = (IAnchorProofEOTA)anchor.Proof;
                 var linearUnit = MeasurementService.MainLinearUnit;
                 var pointloadUnit = MeasurementService.MainPointloadUnit;
 
@@ -526,7 +526,7 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
 
                 //Allgemeiner Nachweis für Ankerplatte
                 Paragraph paragraph = new Paragraph();
-                if (getProof.MaxProofs.IsSuccessful)
+                if (specificProof.MaxProofs.IsSuccessful)
                     paragraph.AddLine(GeneralResource.VerificationOfAnchorSuccessful, Color.Green);
                 else
                     paragraph.AddLine(GeneralResource.VerificationOfAnchorNotSuccessful, Color.Red);
@@ -540,9 +540,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
 
                 //NaEd & VaEd
                 paragraph = createParagraph(GeneralResource.Influence,
-                    new DictionaryEntry("NaEd", getProof?.MaxProofs?.N_sa != null ? getProof.MaxProofs.N_sa.NaEd.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol),
-                    new DictionaryEntry("VaEd", getProof?.MaxProofs?.V_sa != null ? getProof.MaxProofs.V_sa.VaEd.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol),
-                    new DictionaryEntry("VaEd_x", getProof?.MaxProofs?.Vsa_x != null ? getProof.MaxProofs.Vsa_x.VaEd_x.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol)
+                    new DictionaryEntry("NaEd", specificProof?.MaxProofs?.N_sa != null ? specificProof.MaxProofs.N_sa.NaEd.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol),
+                    new DictionaryEntry("VaEd", specificProof?.MaxProofs?.V_sa != null ? specificProof.MaxProofs.V_sa.VaEd.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol),
+                    new DictionaryEntry("VaEd_x", specificProof?.MaxProofs?.Vsa_x != null ? specificProof.MaxProofs.Vsa_x.VaEd_x.ToString(pointloadUnit) : "0 " + pointloadUnit.Symbol)
                 );
                 document.Blocks.Add(paragraph);
 
@@ -551,35 +551,35 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                 paragraph.AddLine(string.Format("{0}{1}{0}", "\u2022", GeneralResource.VerificationsForAnchorChannelsUnderTensionLoading), Color.Black, true, true, false, false, false);
                 document.Blocks.Add(paragraph);
 
-                if (getProof.MaxProofs.N_p != null) {
-                    paragraph = createConcreteCollapseExtractionParagraph(getProof.MaxProofs.N_p);
+                if (specificProof.MaxProofs.N_p != null) {
+                    paragraph = createConcreteCollapseExtractionParagraph(specificProof.MaxProofs.N_p);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.N_sa != null) {
-                    paragraph = createSteelFailureAnchorParagraph(getProof.MaxProofs.N_sa);
+                if (specificProof.MaxProofs.N_sa != null) {
+                    paragraph = createSteelFailureAnchorParagraph(specificProof.MaxProofs.N_sa);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.N_sc != null) {
-                    paragraph = createSteelFailureConnectionAnchorChannelParagraph(getProof.MaxProofs.N_sc);
+                if (specificProof.MaxProofs.N_sc != null) {
+                    paragraph = createSteelFailureConnectionAnchorChannelParagraph(specificProof.MaxProofs.N_sc);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.N_c != null) {
-                    paragraph = createConcreteCollapseConcreteConeFailureParagraph(getProof.MaxProofs.N_c);
+                if (specificProof.MaxProofs.N_c != null) {
+                    paragraph = createConcreteCollapseConcreteConeFailureParagraph(specificProof.MaxProofs.N_c);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.N_sp?.Nsp != null) {
-                    paragraph = createConcreteCollapseConcreteSplittingFailureParagraph(getProof.MaxProofs.N_sp);
+                if (specificProof.MaxProofs.N_sp?.Nsp != null) {
+                    paragraph = createConcreteCollapseConcreteSplittingFailureParagraph(specificProof.MaxProofs.N_sp);
                     document.Blocks.Add(paragraph);
                 }
 
                 // Blow-out has its own nested result; both the proof and its Ncb are checked
                 // because the paragraph builder reads Ncb directly.
-                if (getProof.MaxProofs.N_cb != null && getProof.MaxProofs.N_cb.Ncb != null) {
-                    paragraph = createConcreteBlowOutFailureParagraph(getProof.MaxProofs.N_cb.Ncb);
+                if (specificProof.MaxProofs.N_cb != null && specificProof.MaxProofs.N_cb.Ncb != null) {
+                    paragraph = createConcreteBlowOutFailureParagraph(specificProof.MaxProofs.N_cb.Ncb);
                     document.Blocks.Add(paragraph);
                 }
 
@@ -588,47 +588,47 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                 paragraph.AddLine(string.Format("{0}{1}{0}", "\u2022", GeneralResource.VerificationsForAnchorChannelsLoadedInShear), Color.Black, true, true, false, false, false);
                 document.Blocks.Add(paragraph);
 
-                if (getProof.MaxProofs.V_cp != null) {
-                    paragraph = createConcreteCollapsePryOutFailureParagraph(getProof.MaxProofs.V_cp);
+                if (specificProof.MaxProofs.V_cp != null) {
+                    paragraph = createConcreteCollapsePryOutFailureParagraph(specificProof.MaxProofs.V_cp);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.Vcp_x != null) {
-                    paragraph = createConcreteCollapsePryOutFailureParagraph_x(getProof.MaxProofs.Vcp_x);
+                if (specificProof.MaxProofs.Vcp_x != null) {
+                    paragraph = createConcreteCollapsePryOutFailureParagraph_x(specificProof.MaxProofs.Vcp_x);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.V_sa != null) {
-                    paragraph = createSteelFailureAnchorParagraph(getProof.MaxProofs.V_sa);
+                if (specificProof.MaxProofs.V_sa != null) {
+                    paragraph = createSteelFailureAnchorParagraph(specificProof.MaxProofs.V_sa);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.Vsa_x != null) {
-                    paragraph = createSteelFailureAnchorParagraph_x(getProof.MaxProofs.Vsa_x);
+                if (specificProof.MaxProofs.Vsa_x != null) {
+                    paragraph = createSteelFailureAnchorParagraph_x(specificProof.MaxProofs.Vsa_x);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.V_sc != null) {
-                    paragraph = createSteelFailureConnectionAnchorChannelParagraph(getProof.MaxProofs.V_sc);
+                if (specificProof.MaxProofs.V_sc != null) {
+                    paragraph = createSteelFailureConnectionAnchorChannelParagraph(specificProof.MaxProofs.V_sc);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.Vsc_x != null) {
-                    paragraph = createSteelFailureConnectionAnchorChannelParagraph_x(getProof.MaxProofs.Vsc_x);
+                if (specificProof.MaxProofs.Vsc_x != null) {
+                    paragraph = createSteelFailureConnectionAnchorChannelParagraph_x(specificProof.MaxProofs.Vsc_x);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.V_c != null) {
-                    paragraph = createConcreteCollapseConcreteEdgeFailureParagraph(getProof.MaxProofs.V_c);
+                if (specificProof.MaxProofs.V_c != null) {
+                    paragraph = createConcreteCollapseConcreteEdgeFailureParagraph(specificProof.MaxProofs.V_c);
                     //Reins warning
-                    printNotSuccessfullButReinfocementWarning(getProof.MaxProofs.V_c, getProof.MaxProofs, paragraph, true);
+                    printNotSuccessfullButReinfocementWarning(specificProof.MaxProofs.V_c, specificProof.MaxProofs, paragraph, true);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.Vc_x != null) {
-                    paragraph = createConcreteCollapseConcreteEdgeFailureParagraph_x(getProof.MaxProofs.Vc_x);
+                if (specificProof.MaxProofs.Vc_x != null) {
+                    paragraph = createConcreteCollapseConcreteEdgeFailureParagraph_x(specificProof.MaxProofs.Vc_x);
                     //Reins warning
-                    printNotSuccessfullButReinfocementWarning(getProof.MaxProofs.Vc_x, getProof.MaxProofs, paragraph, true);
+                    printNotSuccessfullButReinfocementWarning(specificProof.MaxProofs.Vc_x, specificProof.MaxProofs, paragraph, true);
                     document.Blocks.Add(paragraph);
                 }
 
@@ -637,26 +637,26 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota {
                 paragraph.AddLine(string.Format("{0}{1}{0}", "\u2022", GeneralResource.CombinationOfTensionAndShearLoading), Color.Black, true, true, false, false, false);
                 document.Blocks.Add(paragraph);
 
-                if (getProof.MaxProofs.Nsac_Vsac_Interaction != null) {
-                    paragraph = createInteractionAnchorParagraph(getProof.MaxProofs.Nsac_Vsac_Interaction);
+                if (specificProof.MaxProofs.Nsac_Vsac_Interaction != null) {
+                    paragraph = createInteractionAnchorParagraph(specificProof.MaxProofs.Nsac_Vsac_Interaction);
                     document.Blocks.Add(paragraph);
                 }
 
-                if (getProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction != null) {
-                    paragraph = createInteractionConcreteCollapseParagraph(getProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction, "_eq");
+                if (specificProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction != null) {
+                    paragraph = createInteractionConcreteCollapseParagraph(specificProof.MaxProofs.Nc_p_sp_Vc_cp_Interaction, "_eq");
                     document.Blocks.Add(paragraph);
                 }
 
                 // The reinforcement result is printed by its runtime type: CEN is tested before
                 // EOTA, so an object implementing both is shown as CEN. An AUS-only result gets no
                 // paragraph in the overview.
-                if (getProof.MaxProofs.SupplementaryReinforcement != null) {
-                    if (typeof(ISupplementaryReinforcementCEN).IsAssignableFrom(getProof.MaxProofs.SupplementaryReinforcement.GetType())) {
-                        paragraph = createSupplementaryReinforcementCenParagraph((ISupplementaryReinforcementCEN)getProof.MaxProofs.SupplementaryReinforcement);
+                if (specificProof.MaxProofs.SupplementaryReinforcement != null) {
+                    if (typeof(ISupplementaryReinforcementCEN).IsAssignableFrom(specificProof.MaxProofs.SupplementaryReinforcement.GetType())) {
+                        paragraph = createSupplementaryReinforcementCenParagraph((ISupplementaryReinforcementCEN)specificProof.MaxProofs.SupplementaryReinforcement);
                         document.Blocks.Add(paragraph);
                     }
-                    else if (typeof(ISupplementaryReinforcementEOTA).IsAssignableFrom(getProof.MaxProofs.SupplementaryReinforcement.GetType())) {
-                        paragraph = createSupplementaryReinforcementEotaParagraph((ISupplementaryReinforcementEOTA)getProof.MaxProofs.SupplementaryReinforcement);
+                    else if (typeof(ISupplementaryReinforcementEOTA).IsAssignableFrom(specificProof.MaxProofs.SupplementaryReinforcement.GetType())) {
+                        paragraph = createSupplementaryReinforcementEotaParagraph((ISupplementaryReinforcementEOTA)specificProof.MaxProofs.SupplementaryReinforcement);
                         document.Blocks.Add(paragraph);
                     }
                 }
