@@ -67,27 +67,27 @@ namespace VALDEZO.ViewModel.ResultExplorer
                     $"{GeneralResource.Distance} ({GeneralResource.LeftSided}) = {btr.SelectedBoltProof.x.ToString(vL)}"
                 } );
 
-            var iprf = btr.SelectedBoltProof;
+            var boltProof = btr.SelectedBoltProof;
 
             WriteFTextBlock(
                GeneralResource.TensionProof,
                new List<string>()
                {
-                    $"{names["Loads.Nd"].Name}{names["Loads.Nd"].Index} = {iprf.Nd.ToString(vP)}",
-                    $"NRd_s_s = {iprf.NRdss.ToString(vP)}",
-                    $"Gamma_Mss_N = {iprf.Bolt.ValuesAs<IBoltValuesETA>().GammaNMss:0.0##}"
+                    $"{names["Loads.Nd"].Name}{names["Loads.Nd"].Index} = {boltProof.Nd.ToString(vP)}",
+                    $"NRd_s_s = {boltProof.NRdss.ToString(vP)}",
+                    $"Gamma_Mss_N = {boltProof.Bolt.ValuesAs<IBoltValuesETA>().GammaNMss:0.0##}"
                } );
           
             // The colour only turns red when utilisation is strictly above the configured maximum,
             // so a value exactly at the limit stays green.
-            var cError = iprf.BetaNd_s > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
-            WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Nd,s")} = <Span Foreground=\"{cError}\"><Bold>{iprf.BetaNd_s:0.0##}</Bold></Span></Paragraph>");
+            var cError = boltProof.BetaNd_s > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
+            WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Nd,s")} = <Span Foreground=\"{cError}\"><Bold>{boltProof.BetaNd_s:0.0##}</Bold></Span></Paragraph>");
 
             var ss = new List<string>()
             {
-                $"{names["Loads.Vd"].Name}{names["Loads.Vd"].Index} = {iprf.Vd.ToString(vP)}",
-                $"VRd_s_s = {iprf.VRdss.ToString(vP)}",
-                $"Gamma_Mss_V = {iprf.Bolt.ValuesAs<IBoltValuesETA>().GammaMss:0.0##}"
+                $"{names["Loads.Vd"].Name}{names["Loads.Vd"].Index} = {boltProof.Vd.ToString(vP)}",
+                $"VRd_s_s = {boltProof.VRdss.ToString(vP)}",
+                $"Gamma_Mss_V = {boltProof.Bolt.ValuesAs<IBoltValuesETA>().GammaMss:0.0##}"
             };
          
             // Lever-arm values are only listed when the bolt is a stand-off fixing and its arm,
@@ -95,8 +95,8 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // shear heading.
             if(Position.Bolt.IsStandOffFixing && Position.Bolt.LeverArm[vL] > 0.001)
             {
-                ss.Add($"M0Rkss = {iprf.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.Value(PointMoment.kNm):0.0##} kNm");
-                ss.Add($"MRkss = {iprf.MRkss.Value(PointMoment.kNm):0.0##} kNm");
+                ss.Add($"M0Rkss = {boltProof.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.Value(PointMoment.kNm):0.0##} kNm");
+                ss.Add($"MRkss = {boltProof.MRkss.Value(PointMoment.kNm):0.0##} kNm");
                 WriteFTextBlock(GeneralResource.ShearProof + " " + GeneralResource.WithLevelArm, ss);
             }
             else
@@ -104,8 +104,8 @@ namespace VALDEZO.ViewModel.ResultExplorer
                 WriteFTextBlock(GeneralResource.ShearProof, ss);
             }
             
-            cError = iprf.BetaVd_s > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
-            WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Vd,s")} = <Span Foreground=\"{cError}\"><Bold>{iprf.BetaVd_s:0.0##}</Bold></Span></Paragraph>");
+            cError = boltProof.BetaVd_s > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
+            WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Vd,s")} = <Span Foreground=\"{cError}\"><Bold>{boltProof.BetaVd_s:0.0##}</Bold></Span></Paragraph>");
             
             // The interaction block is written with a heading only. The list is cleared so the
             // shear rows are not repeated under it.
@@ -115,10 +115,10 @@ namespace VALDEZO.ViewModel.ResultExplorer
             // The combined check is only shown once the summed squares exceed 0.001. Below that,
             // both utilisations are effectively zero, and the page states that no verification is
             // needed.
-            if(iprf.BetaNds2_BetaVds2 > 0.001)
+            if(boltProof.BetaNds2_BetaVds2 > 0.001)
             {
-                cError = iprf.BetaNds2_BetaVds2 > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
-                WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Nd,s")}{Superscript("2")} + {SymbolCodes.beta}{Subscript("Vd,s")}{Superscript("2")} = <Span Foreground=\"{cError}\"><Bold>{iprf.BetaNds2_BetaVds2:0.0##}</Bold></Span></Paragraph>");
+                cError = boltProof.BetaNds2_BetaVds2 > ProgramProperties.MaxStressUtilization ? "Red" : "Green";
+                WriteLine($"<Paragraph>{SymbolCodes.beta}{Subscript("Nd,s")}{Superscript("2")} + {SymbolCodes.beta}{Subscript("Vd,s")}{Superscript("2")} = <Span Foreground=\"{cError}\"><Bold>{boltProof.BetaNds2_BetaVds2:0.0##}</Bold></Span></Paragraph>");
             }
             else
             {
