@@ -109,11 +109,11 @@ namespace VALDEZO.ViewModel
             get { return m_amount.ToString(); }
             set
             {
-                int num = 0;
+                int parsed = 0;
 
-                if (Int32.TryParse(value, out num))
+                if (Int32.TryParse(value, out parsed))
                 {
-                    m_amount = num;
+                    m_amount = parsed;
                     firePropertyChangedEvent("Amount_Value");
                 }
             }
@@ -133,11 +133,11 @@ namespace VALDEZO.ViewModel
             get { return m_distance.ToString(MainLinearUnit); }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num))
+                if (Double.TryParse(value, out parsed))
                 {
-                    m_distance.set_Value(MainLinearUnit, num);
+                    m_distance.set_Value(MainLinearUnit, parsed);
                     firePropertyChangedEvent("Distance_Value");
                 }
             }
@@ -156,11 +156,11 @@ namespace VALDEZO.ViewModel
             get { return m_loadTemplate.s.ToString(MainLinearUnit); }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num))
+                if (Double.TryParse(value, out parsed))
                 {
-                    m_loadTemplate.s[MainLinearUnit] = num;
+                    m_loadTemplate.s[MainLinearUnit] = parsed;
                     firePropertyChangedEvent("Space_Value");
                 }
             }
@@ -314,11 +314,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num))
+                if (Double.TryParse(value, out parsed))
                 {
-                    Load.Nd[MeasurementService.MainPointloadUnit] = num;
+                    Load.Nd[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Nd");
                 }
             }
@@ -332,11 +332,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num))
+                if (Double.TryParse(value, out parsed))
                 {
-                    Load.Nxd[MeasurementService.MainPointloadUnit] = num;
+                    Load.Nxd[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Nxd");
                 }
             }
@@ -350,11 +350,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num))
+                if (Double.TryParse(value, out parsed))
                 {
-                    Load.Vd[MeasurementService.MainPointloadUnit] = num;
+                    Load.Vd[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Vd");
                 }
             }
@@ -374,11 +374,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Nkg[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Nkg[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Nkg");
                 }
             }
@@ -394,11 +394,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Nkq[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Nkq[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Nkq");
                 }
             }
@@ -414,11 +414,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Nxkg[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Nxkg[MeasurementService.MainPointloadUnit] = parsed;
                     // Notifies under the name "Nkg", not "Nxkg_Value".
                     firePropertyChangedEvent("Nkg");
                 }
@@ -435,11 +435,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Nxkq[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Nxkq[MeasurementService.MainPointloadUnit] = parsed;
                     // Notifies under the name "Nkq", not "Nxkq_Value".
                     firePropertyChangedEvent("Nkq");
                 }
@@ -456,11 +456,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Vkg[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Vkg[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Vkg");
                 }
             }
@@ -476,11 +476,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((ICharacteristicLoad) Load).Vkq[MeasurementService.MainPointloadUnit] = num;
+                    ((ICharacteristicLoad) Load).Vkq[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("Vkq");
                 }
             }
@@ -496,11 +496,11 @@ namespace VALDEZO.ViewModel
             }
             set
             {
-                double num = 0;
+                double parsed = 0;
 
-                if (Double.TryParse(value, out num) && IsCharacteristicLoad)
+                if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((IDesignLoad) ((ICharacteristicLoad) Load)).Delta_N[MeasurementService.MainPointloadUnit] = num;
+                    ((IDesignLoad) ((ICharacteristicLoad) Load)).Delta_N[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("DeltaN");
                 }
             }

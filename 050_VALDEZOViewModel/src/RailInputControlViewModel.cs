@@ -91,17 +91,17 @@ namespace VALDEZO.ViewModel
 			BoltInputControlViewModel = new BoltInputControlViewModel();
 
 			// profile filter - Provider
-			SimpleModelProvider<ProfileFilterModel> positionProvider = new SimpleModelProvider<ProfileFilterModel> { Model = new ProfileFilterModel() };
+			SimpleModelProvider<ProfileFilterModel> profileFilterProvider = new SimpleModelProvider<ProfileFilterModel> { Model = new ProfileFilterModel() };
 
-			m_profileFilter = positionProvider;
+			m_profileFilter = profileFilterProvider;
 
 			m_railLengthCollection = new RailLengthViewModel() { GotFocusCommand = GotFocusCommand, LostFocusCommand = LostFocusCommand };
 			PropertyChangedEventManager.AddListener(m_railLengthCollection, this, "SelectedItem");
 			m_railLengthOption = new RailLengthOptionViewModel() { Items = new bool[] { true, false } };
 			PropertyChangedEventManager.AddListener(m_railLengthOption, this, "SelectedItem");
-			PositionProvider positionProvider2 = new PositionProvider(base.ViewController);
-			m_positionProfileFilterController = new PositionProfileFilterController(positionProvider2, m_profileFilter);
-			m_profileFilterPositionController = new ProfileFilterPositionController(m_profileFilter, positionProvider2);
+			PositionProvider positionProvider = new PositionProvider(base.ViewController);
+			m_positionProfileFilterController = new PositionProfileFilterController(positionProvider, m_profileFilter);
+			m_profileFilterPositionController = new ProfileFilterPositionController(m_profileFilter, positionProvider);
 
 			m_manualhNom = new InputMeasurementViewModel() 
 			{

@@ -26,37 +26,37 @@ namespace VALDEZO.ViewModel.Geometry
             provider.ThrowIfNull(nameof(provider));
             var container = m_serviceContainerFactory.CreateContainer(provider);
 
-            var viewmodel1 = new ConcreteViewModel();
+            var concreteViewModel = new ConcreteViewModel();
 
             var result = new GeometryViewModel();
             // The concrete view model is set as input before registration so the container hands
             // out the same instance.
-            result.Concrete.Input = viewmodel1;
+            result.Concrete.Input = concreteViewModel;
 
-            container.AddService(viewmodel1);
+            container.AddService(concreteViewModel);
             container.AddService<IViewModel>(result);
-            container.AddService(viewmodel1.EdgeDistances);
-            container.AddService(viewmodel1.EdgeDistances.Input);
+            container.AddService(concreteViewModel.EdgeDistances);
+            container.AddService(concreteViewModel.EdgeDistances.Input);
 
             // Created only after the container exists, because FocusProvider resolves
             // IFocusService and PositionProvider from it.
             var focusProvider = new FocusProvider(container);
             container.AddService(focusProvider);
-            viewmodel1.FocusProvider = focusProvider;
-            viewmodel1.EdgeDistances.Input.FocusProvider = focusProvider;
+            concreteViewModel.FocusProvider = focusProvider;
+            concreteViewModel.EdgeDistances.Input.FocusProvider = focusProvider;
 
             // One measurement model is shared by concrete and edge distances so that both show the
             // same unit and digits.
             var measurement = new MeasurementModel();
-            viewmodel1.Measurement = measurement;
-            viewmodel1.EdgeDistances.Input.Measurement = measurement;
+            concreteViewModel.Measurement = measurement;
+            concreteViewModel.EdgeDistances.Input.Measurement = measurement;
 
             container.AddService(measurement);
             container.AddService(new MeasurementController(container));
             container.AddService(new CultureChangeController(result.RefreshLanguage));
 
-            var provider1 = provider.GetService<BusinessModel.Synchronisation.PositionProvider>();
-            container.AddService(new PropertyChangedListener<BusinessModel.Synchronisation.PositionProvider>(provider1, true));
+            var positionProvider = provider.GetService<BusinessModel.Synchronisation.PositionProvider>();
+            container.AddService(new PropertyChangedListener<BusinessModel.Synchronisation.PositionProvider>(positionProvider, true));
 
             container.AddService(new OperandController(container));
             container.AddService(new ViewController(container));
