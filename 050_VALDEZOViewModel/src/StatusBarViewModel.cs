@@ -188,8 +188,7 @@ namespace VALDEZO.ViewModel
             {
                 // Read on every get, with no null check on the service, so the design code service
                 // must be available before the binding first asks for this value.
-                string str =ImageTextObjectProviderFactory.getDesignCodeString(DesignCodeService[Position.Common.DesignCode]);
-                return str;
+                return ImageTextObjectProviderFactory.getDesignCodeString(DesignCodeService[Position.Common.DesignCode]);
             }
         }
 
