@@ -125,8 +125,8 @@ namespace VALDEZO.ViewModel
                 case "Rail.RolledType":
                     // RolledType is a bit set: bit 1 stands for hot and bit 2 for cold, so a value
                     // of 3 checks both boxes.
-                    this.Target.IsHotProfile.Input = checkBit((int)this.Model.Rail.RolledType, 1);
-                    this.Target.IsColdProfile.Input = checkBit((int)this.Model.Rail.RolledType, 2);
+                    this.Target.IsHotProfile.Input = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Hot);
+                    this.Target.IsColdProfile.Input = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Cold);
                     this.UpdateRolledImages();
                     break;
                 case "Rail.RailProfileType": 
@@ -166,9 +166,9 @@ namespace VALDEZO.ViewModel
                     SelectedItem = this.Model.Rail.Material
                 };
 
-                this.Target.IsHotProfile.Input = checkBit((int)this.Model.Rail.RolledType, 1);
+                this.Target.IsHotProfile.Input = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Hot);
                 this.Target.IsHotProfile.IsVisible = false;
-                this.Target.IsColdProfile.Input = checkBit((int)this.Model.Rail.RolledType, 2);
+                this.Target.IsColdProfile.Input = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Cold);
                 this.Target.IsColdProfile.IsVisible = false;
                 this.UpdateRolledImages();
             }
@@ -207,8 +207,8 @@ namespace VALDEZO.ViewModel
             UpdateRolledImageSources();
 
             // "&& false" keeps both images hidden whatever the rolling type is.
-            this.Target.HotProfileImage.IsVisible = checkBit((int)this.Model.Rail.RolledType, 1) && false;
-            this.Target.ColdProfileImage.IsVisible = checkBit((int)this.Model.Rail.RolledType, 2) && false;
+            this.Target.HotProfileImage.IsVisible = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Hot) && false;
+            this.Target.ColdProfileImage.IsVisible = checkBit((int)this.Model.Rail.RolledType, (int)ERolledType.Cold) && false;
         }
 
         private void UpdateRolledImageSources()
