@@ -118,7 +118,7 @@ namespace VALDEZO.ViewModel
             // Throws InvalidCastException if the base Input was set through the object property to
             // a value not of type T.
             get { return (T)base.Input; }
-            set { base.Input = (object)value; }
+            set { base.Input = value; }
         }
         #endregion
     }
