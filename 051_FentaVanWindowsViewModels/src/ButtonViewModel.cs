@@ -158,7 +158,7 @@ namespace FentaVan.Windows.ViewModels {
         /// </summary>
         public new ContentType Content {
             get { return (ContentType)base.Content; }
-            set { base.Content = (object)value; }
+            set { base.Content = value; }
         }
     }
 

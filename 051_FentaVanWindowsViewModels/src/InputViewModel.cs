@@ -98,12 +98,12 @@ namespace FentaVan.Windows.ViewModels {
         /// </summary>
         public new ContentType Content {
             get { return (ContentType)base.Content; }
-            set { base.Content = (object)value; }
+            set { base.Content = value; }
         }
 
         public new HeaderType Header {
             get { return (HeaderType)base.Header; }
-            set { base.Header = (object)value; }
+            set { base.Header = value; }
         }
 
 
