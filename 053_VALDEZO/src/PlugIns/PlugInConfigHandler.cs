@@ -73,8 +73,8 @@ namespace VALDEZO.PlugIns
 				// looked up next to this assembly, not the working directory.
 				Uri UriAssemblyFile = new Uri(typeof(PlugInConfigHandler).Assembly.CodeBase);
 				var CallingAssemblyPath = UriAssemblyFile.LocalPath;
-				FileInfo Fi1 = new FileInfo(CallingAssemblyPath);
-				CallingAssemblyPath = Fi1.DirectoryName;
+				FileInfo assemblyFile = new FileInfo(CallingAssemblyPath);
+				CallingAssemblyPath = assemblyFile.DirectoryName;
 				if ((CallingAssemblyPath[CallingAssemblyPath.Length - 1].ToString() != "\\"))
 				{
 					CallingAssemblyPath += "\\";
@@ -90,21 +90,21 @@ namespace VALDEZO.PlugIns
 					System.Reflection.Assembly asmbl = System.Reflection.Assembly.LoadFrom(CallingAssemblyPath);
 
 
-					foreach (Type pi in asmbl.GetTypes())
+					foreach (Type pluginType in asmbl.GetTypes())
 					{
 						// Only classes that implement IPlugIn and whose short name equals the
 						// configured type are taken; matching is by Name, not FullName.
-						if (pi.IsClass && ((pi.GetInterface(typeof(IPlugIn).Name) != null) && pi.Name == strType))
+						if (pluginType.IsClass && ((pluginType.GetInterface(typeof(IPlugIn).Name) != null) && pluginType.Name == strType))
 						{
 
-							object[] obj = pi.GetCustomAttributes(typeof(PlugInNameAttribute), false);
+							object[] nameAttributes = pluginType.GetCustomAttributes(typeof(PlugInNameAttribute), false);
 
 
-							string typeName = pi.Name;
+							string typeName = pluginType.Name;
 
-							if (obj.Length > 0)
+							if (nameAttributes.Length > 0)
 							{
-								typeName = ((PlugInNameAttribute)(obj[0])).Name;
+								typeName = ((PlugInNameAttribute)(nameAttributes[0])).Name;
 							}
 
 
@@ -118,11 +118,11 @@ namespace VALDEZO.PlugIns
 							if (SearchIconResString.Length > 0)
 							{
 								Image myimage = Image.FromStream(asmbl.GetManifestResourceStream(SearchIconResString));
-								PlugInList.Add(new PlugInProxy(ID.ToString(), typeName, pi, AutoInstance, myimage));
+								PlugInList.Add(new PlugInProxy(ID.ToString(), typeName, pluginType, AutoInstance, myimage));
 							}
 							else
 							{
-								PlugInList.Add(new PlugInProxy(ID.ToString(), typeName, pi, AutoInstance, null));
+								PlugInList.Add(new PlugInProxy(ID.ToString(), typeName, pluginType, AutoInstance, null));
 							}
 						}
 					}
