@@ -43,14 +43,14 @@ namespace VALDEZO.PartsList
         /// </summary>
         private void SideStartNumberTextBox_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            var b = true;
+            var allDigits = true;
 
             foreach (char c in e.Text)
             {
-                b &= char.IsDigit(c);
+                allDigits &= char.IsDigit(c);
             }
 
-            e.Handled = !b;
+            e.Handled = !allDigits;
         }
 
         private void _statusIcon_MouseMove(object sender, MouseEventArgs e)
