@@ -71,11 +71,11 @@ namespace VALDEZO.ViewModel
             if (this.BoltMaterial == null)
                 throw new InvalidOperationException();
 
-            var b = true;
+            var shouldSet = true;
             if (ifNotValues != null)
-                b = !ifNotValues.Contains(this.BoltMaterial.SelectedItem);
+                shouldSet = !ifNotValues.Contains(this.BoltMaterial.SelectedItem);
 
-            if (b)
+            if (shouldSet)
                 this.BoltMaterial.SelectedItem = newValue;
         }
     }

@@ -64,11 +64,11 @@ namespace VALDEZO.ViewModel
             if (this.BoltStrengthClass == null)
                 throw new InvalidOperationException();
 
-            var b = true;
+            var shouldSet = true;
             if (ifNotValues != null)
-                b = !ifNotValues.Contains(this.BoltStrengthClass.SelectedItem);
+                shouldSet = !ifNotValues.Contains(this.BoltStrengthClass.SelectedItem);
 
-            if (b)
+            if (shouldSet)
                 this.BoltStrengthClass.SelectedItem = newValue;
         }
     }
