@@ -490,7 +490,7 @@ namespace VALDEZO.ViewModel
         {
             get
             {
-                var property = IsCharacteristicLoad ? ((IDesignLoad) ((ICharacteristicLoad) Load)).Delta_N : null;
+                var property = IsCharacteristicLoad ? ((ICharacteristicLoad) Load).Delta_N : null;
 
                 return property != null ? property[MeasurementService.MainPointloadUnit].ToString(getFormat(property)) : string.Empty;
             }
@@ -500,7 +500,7 @@ namespace VALDEZO.ViewModel
 
                 if (Double.TryParse(value, out parsed) && IsCharacteristicLoad)
                 {
-                    ((IDesignLoad) ((ICharacteristicLoad) Load)).Delta_N[MeasurementService.MainPointloadUnit] = parsed;
+                    ((ICharacteristicLoad) Load).Delta_N[MeasurementService.MainPointloadUnit] = parsed;
                     firePropertyChangedEvent("DeltaN");
                 }
             }
