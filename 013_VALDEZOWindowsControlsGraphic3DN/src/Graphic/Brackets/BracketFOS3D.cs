@@ -106,124 +106,124 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracket(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
+            double x;
+            double y = 0.0;
+            double z = 0.0;
             // Every x position is measured from the rail's midpoint, so subtracting half the rail
             // length moves the origin to the rail's start. With xPos 300 and a rail length of 400,
             // the bracket's reference x is 100.
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0;
             // The plate's front face rests on the slab surface (_componentThickness), and the
             // plate's thickness is added on top of that.
-            num3 = _componentThickness + geometry.Thickness[_linearDrawUnit];
+            z = _componentThickness + geometry.Thickness[_linearDrawUnit];
             // The plate reaches DistanceBracketTopChannel above the channel line and Height below
             // its own top. With Height 200 and DistanceBracketTopChannel 50, its lower edge is at
             // y = -150.
-            num2 = -geometry.Height[_linearDrawUnit] + geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            IList<Point2D> e = new List<Point2D>();
+            y = -geometry.Height[_linearDrawUnit] + geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            IList<Point2D> platePoints = new List<Point2D>();
             // Clamping both sides to at least 1 keeps the profile from collapsing to a zero-area
             // outline when a size is 0 or negative, so CreatePlanar and ExtrudePlanar always get a
             // real rectangle.
-            double num4 = Math.Max(1, geometry.Height[_linearDrawUnit]);
-            double num5 = Math.Max(1, geometry.Width[_linearDrawUnit]);
-            e.Add(new Point2D(0, 0));
-            e.Add(new Point2D(num5, 0));
-            e.Add(new Point2D(num5, num4));
-            e.Add(new Point2D(0, num4));
-            e.Add(new Point2D(0, 0));
-            Mesh mesh1 = Mesh.CreatePlanar(Plane.XY, e, Mesh.natureType.Plain);
-            mesh1.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
+            double plateHeight = Math.Max(1, geometry.Height[_linearDrawUnit]);
+            double plateWidth = Math.Max(1, geometry.Width[_linearDrawUnit]);
+            platePoints.Add(new Point2D(0, 0));
+            platePoints.Add(new Point2D(plateWidth, 0));
+            platePoints.Add(new Point2D(plateWidth, plateHeight));
+            platePoints.Add(new Point2D(0, plateHeight));
+            platePoints.Add(new Point2D(0, 0));
+            Mesh plate = Mesh.CreatePlanar(Plane.XY, platePoints, Mesh.natureType.Plain);
+            plate.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
             Translation translation1 = new Translation(0.0, 0.0, 0.0);
-            Translation translation2 = new Translation(num1, num2, num3);
+            Translation translation2 = new Translation(x, y, z);
             Rotation rotation1 = new Rotation(Math.PI / 2.0, Vector3D.AxisY);
             Rotation rotation2 = new Rotation(-Math.PI / 2.0, Vector3D.AxisZ);
             Rotation rotation3 = new Rotation(-Math.PI / 2.0, Vector3D.AxisX);
             Rotation rotation4 = new Rotation(Math.PI / 2.0, Vector3D.AxisZ);
             // These rotations turn the XY profile, which was extruded along +Z, into the plate's
-            // orientation before it is moved to (num1, num2, num3). Changing their order changes
+            // orientation before it is moved to (x, y, z). Changing their order changes
             // which face of the plate ends up on the slab.
             Transformation mX = translation1 * translation2 * rotation1 * rotation2 * rotation3 * rotation4;
-            mesh1.TransformBy(mX);
-            mesh1.MaterialName = "steelBlue";
-            mesh1.ColorMethod = colorMethodType.byEntity;
+            plate.TransformBy(mX);
+            plate.MaterialName = "steelBlue";
+            plate.ColorMethod = colorMethodType.byEntity;
             // The plate is stored before the bolts are created, because createBolt cuts the bolt
             // holes out of _bracket. The constructor's call order depends on this.
-            _bracket = mesh1;
+            _bracket = plate;
             // This is the left flange. It is centred half the web spacing to the left of the
             // bracket axis, and half the plate thickness is added to line up with the rotated
             // extrusion.
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Thickness[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Thickness[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
             IList<Point2D> points = new List<Point2D>();
             points.Add(new Point2D(0, 0));
             // The flange projects from the plate as far as the load point plus 20, so the load
             // hole fits inside it. The projection is clamped to at least 1 for the same reason as
             // the plate.
-            double num6 = Math.Max(1, geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit] + 20);
-            double num7 = Math.Max(1, geometry.Height[_linearDrawUnit]);
-            points.Add(new Point2D(num6, 0));
-            points.Add(new Point2D(num6, num7));
-            points.Add(new Point2D(0, num7));
+            double flangeDepth = Math.Max(1, geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit] + 20);
+            double flangeHeight = Math.Max(1, geometry.Height[_linearDrawUnit]);
+            points.Add(new Point2D(flangeDepth, 0));
+            points.Add(new Point2D(flangeDepth, flangeHeight));
+            points.Add(new Point2D(0, flangeHeight));
             points.Add(new Point2D(0, 0));
-            Mesh mesh2 = Mesh.CreatePlanar(Plane.XY, points, Mesh.natureType.Plain);
-            mesh2.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
+            Mesh flange = Mesh.CreatePlanar(Plane.XY, points, Mesh.natureType.Plain);
+            flange.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
             Translation translation3 = new Translation(0.0, 0.0, 0.0);
-            translation2 = new Translation(num1, num2, num3);
+            translation2 = new Translation(x, y, z);
             rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisY);
             Transformation transformation = translation3 * translation2 * rotation1;
-            mesh2.TransformBy(transformation);
-            mesh2.MaterialName = "steelBlue";
-            mesh2.ColorMethod = colorMethodType.byEntity;
+            flange.TransformBy(transformation);
+            flange.MaterialName = "steelBlue";
+            flange.ColorMethod = colorMethodType.byEntity;
             // This radius-6 cylinder is only a cutting tool for the load hole. It is placed at the
             // load height (Height - DistanceBracketTopLoad above the plate's bottom) and at the
             // load's distance from the concrete.
-            Mesh mesh3 = Mesh.CreateCylinder(6, Math.Max(1, geometry.Thickness[_linearDrawUnit]), 50);
+            Mesh holeCutter = Mesh.CreateCylinder(6, Math.Max(1, geometry.Thickness[_linearDrawUnit]), 50);
             Translation translation4 = new Translation(0.0, 0.0, 0.0);
-            translation2 = new Translation(num1, num2 + geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], num3 + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit]);
+            translation2 = new Translation(x, y + geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], z + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit]);
             rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisY);
             Transformation mX1 = translation4 * translation2 * rotation1;
-            mesh3.TransformBy(mX1);
+            holeCutter.TransformBy(mX1);
             // If the boolean difference fails, the uncut flange is kept, so the flange is still
             // drawn, just without a hole.
-            Solid[] solidArray = Solid.Difference(mesh2.ConvertToSolid(), mesh3.ConvertToSolid());
+            Solid[] solidArray = Solid.Difference(flange.ConvertToSolid(), holeCutter.ConvertToSolid());
             if (solidArray != null)
             {
                 // Converting the solid back to a mesh drops the material and colour settings, so
                 // they are saved here and copied onto the new mesh.
-                string materialName = mesh2.MaterialName;
-                colorMethodType colorMethod = mesh2.ColorMethod;
-                mesh2 = solidArray[0].ConvertToMesh(true);
-                mesh2.MaterialName = materialName;
-                mesh2.ColorMethod = colorMethod;
+                string materialName = flange.MaterialName;
+                colorMethodType colorMethod = flange.ColorMethod;
+                flange = solidArray[0].ConvertToMesh(true);
+                flange.MaterialName = materialName;
+                flange.ColorMethod = colorMethod;
             }
-            _flagList.Add(mesh2);
+            _flagList.Add(flange);
             // The right flange mirrors the left one at +WebSpacing/2 and reuses the same profile
             // points.
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Thickness[_linearDrawUnit] / 2.0 + geometry.WebSpacing[_linearDrawUnit] / 2.0;
-            mesh2 = Mesh.CreatePlanar(Plane.XY, points, Mesh.natureType.Plain);
-            mesh2.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Thickness[_linearDrawUnit] / 2.0 + geometry.WebSpacing[_linearDrawUnit] / 2.0;
+            flange = Mesh.CreatePlanar(Plane.XY, points, Mesh.natureType.Plain);
+            flange.ExtrudePlanar(0, 0, geometry.Thickness[_linearDrawUnit]);
             Translation translation5 = new Translation(0.0, 0.0, 0.0);
-            translation2 = new Translation(num1, num2, num3);
+            translation2 = new Translation(x, y, z);
             rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisY);
             transformation = translation5 * translation2 * rotation1;
-            mesh2.TransformBy(transformation);
-            mesh2.MaterialName = "steelBlue";
-            mesh2.ColorMethod = colorMethodType.byEntity;
-            mesh3 = Mesh.CreateCylinder(6, Math.Max(1, geometry.Thickness[_linearDrawUnit]), 50);
+            flange.TransformBy(transformation);
+            flange.MaterialName = "steelBlue";
+            flange.ColorMethod = colorMethodType.byEntity;
+            holeCutter = Mesh.CreateCylinder(6, Math.Max(1, geometry.Thickness[_linearDrawUnit]), 50);
             Translation translation6 = new Translation(0.0, 0.0, 0.0);
-            translation2 = new Translation(num1, num2 + geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], num3 + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit]);
+            translation2 = new Translation(x, y + geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], z + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] - geometry.Thickness[_linearDrawUnit]);
             rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisY);
             Transformation mX2 = translation6 * translation2 * rotation1;
-            mesh3.TransformBy(mX2);
-            Solid[] array3 = Solid.Difference(mesh2.ConvertToSolid(), mesh3.ConvertToSolid());
-            if (array3 != null)
+            holeCutter.TransformBy(mX2);
+            Solid[] rightFlangeSolids = Solid.Difference(flange.ConvertToSolid(), holeCutter.ConvertToSolid());
+            if (rightFlangeSolids != null)
             {
-                string materialName = mesh2.MaterialName;
-                colorMethodType colorMethod = mesh2.ColorMethod;
-                mesh2 = array3[0].ConvertToMesh(true);
-                mesh2.MaterialName = materialName;
-                mesh2.ColorMethod = colorMethod;
+                string materialName = flange.MaterialName;
+                colorMethodType colorMethod = flange.ColorMethod;
+                flange = rightFlangeSolids[0].ConvertToMesh(true);
+                flange.MaterialName = materialName;
+                flange.ColorMethod = colorMethod;
             }
-            _flagList.Add(mesh2);
+            _flagList.Add(flange);
         }
 
         /// <summary>
@@ -237,9 +237,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             if (_bolt == null || _bolt.Name.Contains("Dummy"))
                 return;
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double NEWX = xPos - (geometry.NumberOfBolts - 1) * geometry.BoltSpacing[_linearDrawUnit] / 2.0;
-            for (int newY = 0; newY < geometry.NumberOfBolts; ++newY)
-                createBolt(NEWX + newY * geometry.BoltSpacing[_linearDrawUnit], position, false, _bolt, geometry);
+            double startPosition = xPos - (geometry.NumberOfBolts - 1) * geometry.BoltSpacing[_linearDrawUnit] / 2.0;
+            for (int i = 0; i < geometry.NumberOfBolts; ++i)
+                createBolt(startPosition + i * geometry.BoltSpacing[_linearDrawUnit], position, false, _bolt, geometry);
         }
 
         /// <summary>
@@ -253,21 +253,21 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             IBolt bolt,
             IBracketGeometryFrontEnd bracketGeometry)
         {
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
+            double x;
+            double y = 0.0;
+            double z = 0.0;
             double radius = bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) / 2.0;
             // The shank is 20 longer than the plate thickness, so it passes fully through the
             // plate.
             double height = bracketGeometry.Thickness[_linearDrawUnit] + 20.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
             // The shank starts below the slab surface by the channel lip height, so it reaches
             // down into the channel.
-            num3 = _componentThickness - _channelLipHeight;
-            num2 = 0.0;
+            z = _componentThickness - _channelLipHeight;
+            y = 0.0;
             Mesh mesh = Mesh.CreateCylinder(radius, height, 50);
             Translation zet1 = new Translation(0.0, 0.0, 0.0);
-            Translation translation = new Translation(num1, num2, num3);
+            Translation translation = new Translation(x, y, z);
             mesh.TransformBy(zet1 * translation);
             mesh.MaterialName = "steelBlue";
             mesh.ColorMethod = colorMethodType.byEntity;
@@ -277,25 +277,25 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             {
                 // The head is 2 wider than the bolt diameter. With a diameter of 16, its width is
                 // 18.
-                double num4 = bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) + 2.0;
-                Mesh m_Mesh = Mesh.CreatePlanar(Plane.XY, new List<Point2D>()
+                double headWidth = bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) + 2.0;
+                Mesh headMesh = Mesh.CreatePlanar(Plane.XY, new List<Point2D>()
                 {
-                    new Point2D(-num4 / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0 + Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * num4),
-                    new Point2D(num4 / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0),
-                    new Point2D(num4 / 2.0, _boltElementProps.BoltHeadProperties.y / 2.0 - Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * num4),
-                    new Point2D(-num4 / 2.0, _boltElementProps.BoltHeadProperties.y / 2.0),
-                    new Point2D(-num4 / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0 + Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * num4)
+                    new Point2D(-headWidth / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0 + Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * headWidth),
+                    new Point2D(headWidth / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0),
+                    new Point2D(headWidth / 2.0, _boltElementProps.BoltHeadProperties.y / 2.0 - Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * headWidth),
+                    new Point2D(-headWidth / 2.0, _boltElementProps.BoltHeadProperties.y / 2.0),
+                    new Point2D(-headWidth / 2.0, -_boltElementProps.BoltHeadProperties.y / 2.0 + Math.Tan(_boltElementProps.BoltHeadProperties.alpha * (Math.PI / 180.0)) * headWidth)
                 }, Mesh.natureType.Plain);
-                m_Mesh.ExtrudePlanar(0, 0, _boltElementProps.BoltHeadProperties.t);
+                headMesh.ExtrudePlanar(0, 0, _boltElementProps.BoltHeadProperties.t);
                 // The head hangs below the channel lip by its own thickness t, so its top face
                 // meets the lip.
-                num3 = _componentThickness - _boltElementProps.BoltHeadProperties.t - _channelLipHeight;
-                Translation translation1 = new Translation(num1, num2, num3);
-                m_Mesh.TransformBy(translation1);
-                m_Mesh.MaterialName = "steelBlue";
-                m_Mesh.ColorMethod = colorMethodType.byEntity;
-                if (m_Mesh != null)
-                    BoltList.Add(m_Mesh);
+                z = _componentThickness - _boltElementProps.BoltHeadProperties.t - _channelLipHeight;
+                Translation translation1 = new Translation(x, y, z);
+                headMesh.TransformBy(translation1);
+                headMesh.MaterialName = "steelBlue";
+                headMesh.ColorMethod = colorMethodType.byEntity;
+                if (headMesh != null)
+                    BoltList.Add(headMesh);
             }
             // The hole is 1 wider in radius than the shank and uses the same translation, so it
             // shares the bolt's axis. Every bolt cuts the plate again, and each cut replaces
@@ -329,15 +329,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketAxis_X(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
             // The x axis runs past half the bracket width, the arrow gap, the shaft and two cone
             // lengths.
-            Line line = new Line(new Point3D(num1, num2, num3), new Point3D(num1 + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance + _cylLength + _coneLength * 2.0, num2, num3));
+            Line line = new Line(new Point3D(x, y, z), new Point3D(x + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance + _cylLength + _coneLength * 2.0, y, z));
             line.Color = System.Drawing.Color.Black;
             line.ColorMethod = colorMethodType.byEntity;
             line.LineTypeMethod = colorMethodType.byEntity;
@@ -348,15 +348,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketAxis_Y(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
             // The y axis runs downward, past the plate's lower edge, the arrow gap and the arrow
             // length plus one more cone.
-            Line line = new Line(new Point3D(num1, num2, num3), new Point3D(num1, num2 - (geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit] + _loadDistance + _cylLength + _coneLength * 2.0), num3));
+            Line line = new Line(new Point3D(x, y, z), new Point3D(x, y - (geometry.Height[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit] + _loadDistance + _cylLength + _coneLength * 2.0), z));
             line.Color = System.Drawing.Color.Black;
             line.ColorMethod = colorMethodType.byEntity;
             line.LineTypeMethod = colorMethodType.byEntity;
@@ -367,13 +367,13 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketAxis_Z(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
-            Line line = new Line(new Point3D(num1, num2, num3), new Point3D(num1, num2, num3 + (_loadDistance + _cylLength + _coneLength * 2.0)));
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            Line line = new Line(new Point3D(x, y, z), new Point3D(x, y, z + (_loadDistance + _cylLength + _coneLength * 2.0)));
             line.Color = System.Drawing.Color.Black;
             line.ColorMethod = colorMethodType.byEntity;
             line.LineTypeMethod = colorMethodType.byEntity;
@@ -398,15 +398,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_Fx(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance;
-            num1 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num2 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            double y = 0.0;
+            double z = 0.0;
+            double x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
             Mesh arrow = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
             arrow.EdgeStyle = Mesh.edgeStyleType.None;
             Translation translation1 = new Translation(0.0, 0.0, _deltaToLoadPoint);
-            Translation translation2 = new Translation(num3, num1, num2);
+            Translation translation2 = new Translation(x, y, z);
             Rotation rotation1 = new Rotation(Math.PI, Vector3D.AxisZ);
             // For a negative load, the arrow is first shifted back by its full length and then
             // turned 180° about Z. It then lies over the same segment as a positive arrow but
@@ -439,17 +439,17 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_Fy(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            double y = 0.0;
+            double z = 0.0;
+            double x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
             // Fy starts at the plate's lower edge, not at the load height, so the arrow stays
             // clear of the plate.
-            num1 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.Height[_linearDrawUnit];
-            num2 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.Height[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
             Mesh arrow = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
             arrow.EdgeStyle = Mesh.edgeStyleType.None;
             Translation translation1 = new Translation(0.0, 0.0, _deltaToLoadPoint);
-            Translation translation2 = new Translation(num3, num1, num2);
+            Translation translation2 = new Translation(x, y, z);
             // Turning the arrow -90° about Z makes it point along -Y, which is down the plate.
             Rotation rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisZ);
             Rotation rotation2 = new Rotation(Math.PI, Vector3D.AxisZ);
@@ -476,16 +476,16 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_Fz(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1 = 0.0;
-            double num2 = 0.0;
-            double num3 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num1 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            double y = 0.0;
+            double z = 0.0;
+            double x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
             // Fz is raised 20 above the load point to clear the flange.
-            num2 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
             Mesh arrow = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
             arrow.EdgeStyle = Mesh.edgeStyleType.None;
             Translation translation1 = new Translation(0.0, 0.0, _deltaToLoadPoint);
-            Translation translation2 = new Translation(num3, num1, num2);
+            Translation translation2 = new Translation(x, y, z);
             Rotation rotation1 = new Rotation(-Math.PI / 2.0, Vector3D.AxisZ);
             // Together, the Z and Y rotations turn the arrow's default +X direction toward +Z,
             // away from the slab.
@@ -518,21 +518,21 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_Mx(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance;
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + _loadDistance;
             // The ring sits on the Fx arrow's shaft. It is placed 0.75 of the shaft from its start
             // for a positive Fx, or a quarter of the shaft plus a cone for a negative Fx, so the
             // ring does not land on the arrowhead.
-            num1 += bracket.Load.Fx.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
-            Point3D point3D1 = new Point3D(num1, num2, num3);
+            x += bracket.Load.Fx.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            Point3D ringCentre = new Point3D(x, y, z);
             // The moment's sign is shown by turning the ring and its head 180° about a vertical
             // axis through the ring's centre. The Mx branch is the reverse of the My and Mz
             // branches, to match the ring's starting orientation.
-            Rotation rotation1 = new Rotation(bracket.Load.Mx.ValueSI < 0.0 ? 0.0 : Math.PI, Vector3D.AxisZ, point3D1);
+            Rotation rotation1 = new Rotation(bracket.Load.Mx.ValueSI < 0.0 ? 0.0 : Math.PI, Vector3D.AxisZ, ringCentre);
             // A shaft length of 0.001 leaves only the cone visible, which serves as the ring's
             // head.
             Mesh arrow1 = Mesh.CreateArrow(_cylRadius, 0.001, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
@@ -541,7 +541,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             // The head is lifted by the ring radius so that it sits on the ring's open end.
             Translation translation1 = new Translation(0.0, 0.0, _radius);
             arrow1.TransformBy(translation1);
-            Translation translation2 = new Translation(num1, num2, num3);
+            Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
             arrow1.EntityData = (object) "Mx";
             arrow1.ColorMethod = colorMethodType.byEntity;
@@ -557,7 +557,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.RevolvePlanar(0.0, 3 * Math.PI / 2.0, Vector3D.AxisX, new Point3D(0.0, -_radius, 0.0), 64, Mesh.natureType.RichPlain);
             mesh.EdgeStyle = Mesh.edgeStyleType.None;
             mesh.Rotate(-Math.PI, Vector3D.AxisX);
-            Translation translation3 = new Translation(num1, num2 - _radius, num3);
+            Translation translation3 = new Translation(x, y - _radius, z);
             mesh.TransformBy(rotation1 * translation3);
             mesh.EntityData = (object) "Mx";
             mesh.ColorMethod = colorMethodType.byEntity;
@@ -565,9 +565,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             BracketLoadList.ArrowMeshList.Add(mesh);
             // The label sits above the ring at its radius and is turned with the ring, so it stays
             // by the arrowhead.
-            Point3D point3D2 = new Point3D(num1, num2 - _coneLength, num3 + _radius);
-            point3D2.TransformBy(rotation1);
-            PropLabel propLabel = new PropLabel(point3D2, bracket.Load.Mx[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
+            Point3D labelPoint = new Point3D(x, y - _coneLength, z + _radius);
+            labelPoint.TransformBy(rotation1);
+            PropLabel propLabel = new PropLabel(labelPoint, bracket.Load.Mx[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
             propLabel.Alignment = System.Drawing.ContentAlignment.BottomCenter;
             propLabel.FillColor = System.Drawing.Color.FromArgb(88, System.Drawing.Color.White);
             propLabel.Selectable = true;
@@ -579,22 +579,22 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_My(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.Height[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.Height[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
             // The My ring sits on the Fy shaft, going downward, with the same 0.75 or
             // 0.25-plus-cone rule as Mx.
-            num2 -= bracket.Load.Fy.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
-            Point3D point3D1 = new Point3D(num1, num2, num3);
-            Rotation rotation1 = new Rotation(bracket.Load.My.ValueSI < 0.0 ? Math.PI : 0.0, Vector3D.AxisZ, point3D1);
+            y -= bracket.Load.Fy.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
+            Point3D ringCentre = new Point3D(x, y, z);
+            Rotation rotation1 = new Rotation(bracket.Load.My.ValueSI < 0.0 ? Math.PI : 0.0, Vector3D.AxisZ, ringCentre);
             Mesh arrow1 = Mesh.CreateArrow(_cylRadius, 0.001, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
             arrow1.EdgeStyle = Mesh.edgeStyleType.None;
             Translation translation1 = new Translation(0.0, 0.0, _radius);
             arrow1.TransformBy(translation1);
-            Translation translation2 = new Translation(num1, num2, num3);
+            Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
             arrow1.EntityData = (object) "My";
             arrow1.ColorMethod = colorMethodType.byEntity;
@@ -609,15 +609,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.EdgeStyle = Mesh.edgeStyleType.None;
             mesh.Rotate(-Math.PI / 2.0, Vector3D.AxisZ);
             mesh.Rotate(Math.PI, Vector3D.AxisX);
-            Translation translation3 = new Translation(num1 + _radius, num2, num3);
+            Translation translation3 = new Translation(x + _radius, y, z);
             mesh.TransformBy(rotation1 * translation3);
             mesh.EntityData = (object) "My";
             mesh.ColorMethod = colorMethodType.byEntity;
             mesh.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(mesh);
-            Point3D point3D2 = new Point3D(num1 + _coneLength, num2, num3 + _radius);
-            point3D2.TransformBy(rotation1);
-            PropLabel propLabel = new PropLabel(point3D2, bracket.Load.My[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
+            Point3D labelPoint = new Point3D(x + _coneLength, y, z + _radius);
+            labelPoint.TransformBy(rotation1);
+            PropLabel propLabel = new PropLabel(labelPoint, bracket.Load.My[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
             propLabel.Alignment = System.Drawing.ContentAlignment.BottomCenter;
             propLabel.FillColor = System.Drawing.Color.FromArgb(88, System.Drawing.Color.White);
             propLabel.Selectable = true;
@@ -629,24 +629,24 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
         protected void createBracketLoads_Mz(double xPos, IPosition position, IBracket bracket)
         {
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
-            double num1;
-            double num2 = 0.0;
-            double num3 = 0.0;
-            num1 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num2 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            num3 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
+            double x;
+            double y = 0.0;
+            double z = 0.0;
+            x = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            y = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
             // The Mz ring sits on the Fz shaft, 20 above the load point, with the same spacing
             // rule.
-            num3 += bracket.Load.Fz.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
-            Point3D point3D1 = new Point3D(num1, num2, num3);
+            z += bracket.Load.Fz.ValueSI < 0.0 ? _cylLength * 0.25 + _coneLength : _cylLength * 0.75;
+            Point3D ringCentre = new Point3D(x, y, z);
             // The Mz sign flip turns the ring about the Y axis, because the ring lies in a plane
             // that contains Z.
-            Rotation rotation1 = new Rotation(bracket.Load.Mz.ValueSI < 0.0 ? Math.PI : 0.0, Vector3D.AxisY, point3D1);
+            Rotation rotation1 = new Rotation(bracket.Load.Mz.ValueSI < 0.0 ? Math.PI : 0.0, Vector3D.AxisY, ringCentre);
             Mesh arrow1 = Mesh.CreateArrow(_cylRadius, 0.001, _coneRadius, _coneLength, 64, Mesh.natureType.Smooth);
             arrow1.EdgeStyle = Mesh.edgeStyleType.None;
             Translation translation1 = new Translation(0.0, _radius, 0.0);
             arrow1.TransformBy(translation1);
-            Translation translation2 = new Translation(num1, num2, num3);
+            Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
             arrow1.EntityData = (object) "Mz";
             arrow1.ColorMethod = colorMethodType.byEntity;
@@ -662,15 +662,15 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.Rotate(-Math.PI / 2.0, Vector3D.AxisY);
             mesh.Rotate(-Math.PI, Vector3D.AxisX);
             mesh.Rotate(Math.PI / 2.0, Vector3D.AxisZ);
-            Translation translation3 = new Translation(num1 + _radius, num2, num3);
+            Translation translation3 = new Translation(x + _radius, y, z);
             mesh.TransformBy(rotation1 * translation3);
             mesh.EntityData = (object) "Mz";
             mesh.ColorMethod = colorMethodType.byEntity;
             mesh.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(mesh);
-            Point3D point3D2 = new Point3D(num1 + _coneLength, num2 + _radius, num3);
-            point3D2.TransformBy(rotation1);
-            PropLabel propLabel = new PropLabel(point3D2, bracket.Load.Mz[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
+            Point3D labelPoint = new Point3D(x + _coneLength, y + _radius, z);
+            labelPoint.TransformBy(rotation1);
+            PropLabel propLabel = new PropLabel(labelPoint, bracket.Load.Mz[_pointmomentDisplayUnit].ToString("0.##") + " " + _pointmomentDisplayUnit.Symbol, _labelfont, _labeltxtcolor, new Vector2D(10.0, 20.0));
             propLabel.Alignment = System.Drawing.ContentAlignment.BottomCenter;
             propLabel.FillColor = System.Drawing.Color.FromArgb(88, System.Drawing.Color.White);
             propLabel.Selectable = true;
@@ -693,46 +693,46 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             IBracketGeometryFrontEnd geometry = bracket.Geometry;
             // Every LinearDim takes 25 as its text height. 100 is the offset from the measured
             // points to the dimension line, and 5 is the gap kept from the geometry.
-            double num1 = 25;
-            double num2 = 100;
-            double num3 = 5;
+            double textHeight = 25;
+            double dimLineOffset = 100;
+            double gap = 5;
             LinearDim entity = null;
             // The bolt-spacing dimension starts just outside the shank: half the diameter plus the
             // gap. With a diameter of 16, that is 13, and the dimension line sits at 113.
-            double num4 = (_bolt != null ? _bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) / 2.0 : 0.0) + num3;
-            double num5 = num4 + num2;
-            double num6 = _componentThickness + geometry.Thickness[_linearDrawUnit] + 20.0;
-            double num7 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - (geometry.NumberOfBolts - 1) * geometry.BoltSpacing[_linearDrawUnit] / 2.0;
+            double boltDimY = (_bolt != null ? _bolt.Geometry.Diameter.ValueInUnit(_linearDrawUnit) / 2.0 : 0.0) + gap;
+            double boltDimLineY = boltDimY + dimLineOffset;
+            double boltDimZ = _componentThickness + geometry.Thickness[_linearDrawUnit] + 20.0;
+            double boltX = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - (geometry.NumberOfBolts - 1) * geometry.BoltSpacing[_linearDrawUnit] / 2.0;
             // There is one dimension per gap between neighbouring bolts, so NumberOfBolts - 1 of
             // them. With one bolt or none, the loop does not run.
             for (int index = 0; index < geometry.NumberOfBolts - 1; ++index)
             {
-                double num8 = num7 + geometry.BoltSpacing[_linearDrawUnit];
-                entity = new LinearDim(Plane.XY, new Point3D(num7, num4, num6), new Point3D(num8, num4, num6), new Point3D((num7 + num8) / 2.0, num5, num6), num1);
+                double nextBoltX = boltX + geometry.BoltSpacing[_linearDrawUnit];
+                entity = new LinearDim(Plane.XY, new Point3D(boltX, boltDimY, boltDimZ), new Point3D(nextBoltX, boltDimY, boltDimZ), new Point3D((boltX + nextBoltX) / 2.0, boltDimLineY, boltDimZ), textHeight);
                 entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_BoltSpacing, _index, false);
                 entity.TextOverride = string.Format("{0:0.##}", geometry.BoltSpacing[_linearDisplayUnit]);
                 _dimensionLines.Add(entity);
                 // Each gap starts where the last one ended, which chains the dimensions from the
                 // left bolt to the right.
-                num7 = num8;
+                boltX = nextBoltX;
             }
-            double num9 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0;
-            double num10 = num9 + geometry.Width[_linearDrawUnit];
+            double measureStart = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0;
+            double measureEnd = measureStart + geometry.Width[_linearDrawUnit];
             // The width dimension is lifted 1 above the plate face so it is not hidden inside the
             // plate.
-            double num11 = _componentThickness + geometry.Thickness[_linearDrawUnit] + 1.0;
-            double num12 = geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            double num13 = num12 + num2;
-            entity = new LinearDim(Plane.XY, new Point3D(num9, num12, num11), new Point3D(num10, num12, num11), new Point3D((num9 + num10) / 2.0, num13, num11), num1);
+            double z = _componentThickness + geometry.Thickness[_linearDrawUnit] + 1.0;
+            double crossPosition = geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            double dimLinePosition = crossPosition + dimLineOffset;
+            entity = new LinearDim(Plane.XY, new Point3D(measureStart, crossPosition, z), new Point3D(measureEnd, crossPosition, z), new Point3D((measureStart + measureEnd) / 2.0, dimLinePosition, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Width, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.Width[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
-            num9 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
-            num10 = num9 + geometry.WebSpacing[_linearDrawUnit];
-            num11 = _componentThickness + geometry.Thickness[_linearDrawUnit] + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
-            num12 = geometry.DistanceBracketTopChannel[_linearDrawUnit] + num3;
-            num13 = num12 + num2;
-            entity = new LinearDim(Plane.XY, new Point3D(num9, num12, num11), new Point3D(num10, num12, num11), new Point3D((num9 + num10) / 2.0, num13, num11), num1);
+            measureStart = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
+            measureEnd = measureStart + geometry.WebSpacing[_linearDrawUnit];
+            z = _componentThickness + geometry.Thickness[_linearDrawUnit] + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit] + 20.0;
+            crossPosition = geometry.DistanceBracketTopChannel[_linearDrawUnit] + gap;
+            dimLinePosition = crossPosition + dimLineOffset;
+            entity = new LinearDim(Plane.XY, new Point3D(measureStart, crossPosition, z), new Point3D(measureEnd, crossPosition, z), new Point3D((measureStart + measureEnd) / 2.0, dimLinePosition, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Web_Spacing, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.WebSpacing[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
@@ -740,36 +740,36 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             // Rotating the XY plane 90° about Z makes the dimension measure along Y, which is the
             // plate's height direction.
             xy1.Rotate(Math.PI / 2.0, Vector3D.AxisZ, Point3D.Origin);
-            num11 = _componentThickness + geometry.Thickness[_linearDrawUnit] + 20.0;
-            num12 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0 - num3;
-            num13 = num12 - num2;
-            num9 = 0.0;
-            num10 = geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            entity = new LinearDim(xy1, new Point3D(num12, num9, num11), new Point3D(num12, num10, num11), new Point3D(num13, (num9 + num10) / 2.0, num11), num1);
+            z = _componentThickness + geometry.Thickness[_linearDrawUnit] + 20.0;
+            crossPosition = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0 - gap;
+            dimLinePosition = crossPosition - dimLineOffset;
+            measureStart = 0.0;
+            measureEnd = geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            entity = new LinearDim(xy1, new Point3D(crossPosition, measureStart, z), new Point3D(crossPosition, measureEnd, z), new Point3D(dimLinePosition, (measureStart + measureEnd) / 2.0, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Distance_Top_Rail, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.DistanceBracketTopChannel[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
             Plane xy2 = Plane.XY;
             xy2.Rotate(Math.PI / 2.0, Vector3D.AxisZ, Point3D.Origin);
-            num11 = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
-            num12 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
-            num13 = num12 - num2;
-            num9 = geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            num10 = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
-            entity = new LinearDim(xy2, new Point3D(num12, num9, num11), new Point3D(num12, num10, num11), new Point3D(num13, (num9 + num10) / 2.0, num11), num1);
+            z = _componentThickness + geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            crossPosition = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0;
+            dimLinePosition = crossPosition - dimLineOffset;
+            measureStart = geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            measureEnd = geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit];
+            entity = new LinearDim(xy2, new Point3D(crossPosition, measureStart, z), new Point3D(crossPosition, measureEnd, z), new Point3D(dimLinePosition, (measureStart + measureEnd) / 2.0, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Distance_Top_Load, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.DistanceBracketTopLoad[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
             Plane xy3 = Plane.XY;
             xy3.Rotate(Math.PI / 2.0, Vector3D.AxisZ, Point3D.Origin);
-            num11 = _componentThickness;
+            z = _componentThickness;
             // The height dimension is pushed out one more offset (100) so it does not overlap the
             // top-distance dimension on the same side.
-            num12 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0 - num3 - num2;
-            num13 = num12 - num2;
-            num9 = -geometry.Height[_linearDrawUnit] + geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            num10 = geometry.DistanceBracketTopChannel[_linearDrawUnit];
-            entity = new LinearDim(xy3, new Point3D(num12, num9, num11), new Point3D(num12, num10, num11), new Point3D(num13, (num9 + num10) / 2.0, num11), num1);
+            crossPosition = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.Width[_linearDrawUnit] / 2.0 - gap - dimLineOffset;
+            dimLinePosition = crossPosition - dimLineOffset;
+            measureStart = -geometry.Height[_linearDrawUnit] + geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            measureEnd = geometry.DistanceBracketTopChannel[_linearDrawUnit];
+            entity = new LinearDim(xy3, new Point3D(crossPosition, measureStart, z), new Point3D(crossPosition, measureEnd, z), new Point3D(dimLinePosition, (measureStart + measureEnd) / 2.0, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Height, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.Height[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
@@ -778,35 +778,35 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             // thickness.
             yz1.Rotate(-Math.PI / 2.0, Vector3D.AxisX, Point3D.Origin);
             yz1.Rotate(Math.PI / 2.0, Vector3D.AxisZ, Point3D.Origin);
-            num12 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + num3;
-            num13 = num12 + num2;
-            num11 = _componentThickness;
-            num10 = num11 + geometry.Thickness[_linearDrawUnit];
-            entity = new LinearDim(yz1, new Point3D(num12, geometry.DistanceBracketTopChannel[_linearDrawUnit], num11), new Point3D(num12, geometry.DistanceBracketTopChannel[_linearDrawUnit], num10), new Point3D(num13, 0.0, (num11 + num10) / 2.0), num1);
+            crossPosition = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 + geometry.Width[_linearDrawUnit] / 2.0 + gap;
+            dimLinePosition = crossPosition + dimLineOffset;
+            z = _componentThickness;
+            measureEnd = z + geometry.Thickness[_linearDrawUnit];
+            entity = new LinearDim(yz1, new Point3D(crossPosition, geometry.DistanceBracketTopChannel[_linearDrawUnit], z), new Point3D(crossPosition, geometry.DistanceBracketTopChannel[_linearDrawUnit], measureEnd), new Point3D(dimLinePosition, 0.0, (z + measureEnd) / 2.0), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Thickness, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.Thickness[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
             Plane yz2 = Plane.YZ;
             yz2.Rotate(-Math.PI / 2.0, Vector3D.AxisX, Point3D.Origin);
             yz2.Rotate(Math.PI / 2.0, Vector3D.AxisZ, Point3D.Origin);
-            num12 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0 - num3;
-            num13 = num12 - num2;
-            // num11 still holds _componentThickness from the thickness dimension, so this gives
+            crossPosition = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - geometry.WebSpacing[_linearDrawUnit] / 2.0 - gap;
+            dimLinePosition = crossPosition - dimLineOffset;
+            // z still holds _componentThickness from the thickness dimension, so this gives
             // the load's absolute height. The dimension runs from there down to the slab surface.
-            num11 += geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
-            num10 = _componentThickness;
-            entity = new LinearDim(yz2, new Point3D(num12, geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], num11), new Point3D(num12, geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], num10), new Point3D(num13, 0.0, (num11 + num10) / 2.0), num1);
+            z += geometry.DistanceConcreteSurfaceLoad[_linearDrawUnit];
+            measureEnd = _componentThickness;
+            entity = new LinearDim(yz2, new Point3D(crossPosition, geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], z), new Point3D(crossPosition, geometry.DistanceBracketTopChannel[_linearDrawUnit] - geometry.DistanceBracketTopLoad[_linearDrawUnit], measureEnd), new Point3D(dimLinePosition, 0.0, (z + measureEnd) / 2.0), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Distance_Load_Concrete, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", geometry.DistanceConcreteSurfaceLoad[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
             // This dimension measures from the bracket's x position back by bracket.Distance. It
             // is placed above all the other top dimensions by one offset plus 1.2 text heights.
-            num9 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - bracket.Distance[_linearDrawUnit];
-            num10 = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
-            num11 = _componentThickness + 1.0;
-            num12 = geometry.DistanceBracketTopChannel[_linearDrawUnit] + num3 + num2 + 1.2 * num1;
-            num13 = num12 + num2;
-            entity = new LinearDim(Plane.XY, new Point3D(num9, num12, num11), new Point3D(num10, num12, num11), new Point3D((num9 + num10) / 2.0, num13, num11), num1);
+            measureStart = xPos - position.Rail.Length[_linearDrawUnit] / 2.0 - bracket.Distance[_linearDrawUnit];
+            measureEnd = xPos - position.Rail.Length[_linearDrawUnit] / 2.0;
+            z = _componentThickness + 1.0;
+            crossPosition = geometry.DistanceBracketTopChannel[_linearDrawUnit] + gap + dimLineOffset + 1.2 * textHeight;
+            dimLinePosition = crossPosition + dimLineOffset;
+            entity = new LinearDim(Plane.XY, new Point3D(measureStart, crossPosition, z), new Point3D(measureEnd, crossPosition, z), new Point3D((measureStart + measureEnd) / 2.0, dimLinePosition, z), textHeight);
             entity.EntityData = string.Format("{0}-{1}-{2}", EDimensionLines.Bracket_Distance, _index, false);
             entity.TextOverride = string.Format("{0:0.##}", bracket.Distance[_linearDisplayUnit]);
             _dimensionLines.Add(entity);
