@@ -54,20 +54,20 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
 
             // A rail taken from the model is wrapped in DummyRail so that the drawing parts always
             // get an IRail, even before the rail selection service has reported one.
-            var SetModelRail = ((IPosition)controller.Model).Rail;
-            if (SetModelRail != null)
+            var modelRail = ((IPosition)controller.Model).Rail;
+            if (modelRail != null)
             {
-                _rail = new DummyRail(SetModelRail);
+                _rail = new DummyRail(modelRail);
             }
             // Runs while Slab3D and the other parts are still null. LoadElements clears the view
             // collections, and UpdateEntitiesCore then returns early, so nothing is drawn until
             // the parts below exist.
             SetRailCallback(_rail);
 
-            var SetModelBolt = ((IPosition)controller.Model).Bolt;
-            if (SetModelBolt != null)
+            var modelBolt = ((IPosition)controller.Model).Bolt;
+            if (modelBolt != null)
             {
-                _bolt = new DummyBolt(SetModelBolt.Diameter);
+                _bolt = new DummyBolt(modelBolt.Diameter);
             }
             // Loads3D is still null here, so SetBolt skips the bolt properties and its redraw
             // returns early. Loads3D picks the properties up two lines after it is built.
@@ -123,8 +123,8 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
                 // blocks, styles and layers as well and zooms to fit, unlike the plain redraw used
                 // for the other cases.
                 case "IModel":
-                    var obj = sender as VALDEZO.Contracts.IViewController;
-                    DoPositionChange(obj.Model as IPosition, true);
+                    var viewController = sender as VALDEZO.Contracts.IViewController;
+                    DoPositionChange(viewController.Model as IPosition, true);
                     break;
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.ComponentThickness):
                 case nameof(IPosition.Geometry) + "." + nameof(IGeometry.EdgeC11):
@@ -677,10 +677,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
 
                 if (controller != null)
                 {
-                    var SetModelRail = ((IPosition)controller.Model).Rail;
-                    if (SetModelRail != null)
+                    var modelRail = ((IPosition)controller.Model).Rail;
+                    if (modelRail != null)
                     {
-                        rail = new DummyRail(SetModelRail);
+                        rail = new DummyRail(modelRail);
                     }
                 }
             }
@@ -700,10 +700,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controller
 
             if (bolt == null && controller != null)
             {
-                var SetModelBolt = ((IPosition)controller.Model).Bolt;
-                if (SetModelBolt != null)
+                var modelBolt = ((IPosition)controller.Model).Bolt;
+                if (modelBolt != null)
                 {
-                    bolt = new DummyBolt(SetModelBolt.Diameter);
+                    bolt = new DummyBolt(modelBolt.Diameter);
                 }
             }
 
