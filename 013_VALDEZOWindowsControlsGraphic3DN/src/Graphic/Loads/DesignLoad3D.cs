@@ -234,9 +234,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 				//			_dY =-3 pour le 1error rail, _dY =3 pour le 2 eme rail
 				_dY = position.Geometry.RailPairUsed ? railPairRail ? -position.Geometry.RailPairMargin[Linear.mm] / 2 : position.Geometry.RailPairMargin[Linear.mm] / 2 : 0;
 
-				// _foo mesh
-				Mesh _foo = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
-				_foo.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
+				// arrow mesh
+				Mesh arrowMesh = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
+				arrowMesh.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
 
 				var translate = new devDept.Geometry.Translation(0, 0, _deltaToLoadPoint);
 
@@ -267,11 +267,11 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 					theTransform *= rotate2;
 				}
 
-				_foo.TransformBy(theTransform);
-				_foo.EntityData = "Nd";
-				_foo.ColorMethod = colorMethodType.byLayer;
-				_foo.MaterialName = "aqua";
-				_arrowMeshList.Add(_foo);
+				arrowMesh.TransformBy(theTransform);
+				arrowMesh.EntityData = "Nd";
+				arrowMesh.ColorMethod = colorMethodType.byLayer;
+				arrowMesh.MaterialName = "aqua";
+				_arrowMeshList.Add(arrowMesh);
 				// Label
 				Point3D _point = new Point3D(_cylLength + _coneLength, 0, 0);
 				((Point2D)_point).TransformBy(theTransform);
@@ -316,9 +316,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 				//			_dY =-3 pour le 1error rail, _dY =3 pour le 2 eme rail
 				_dY = position.Geometry.RailPairUsed ? railPairRail ? -position.Geometry.RailPairMargin[Linear.mm] / 2 : position.Geometry.RailPairMargin[Linear.mm] / 2 : 0;
 
-				// _foo mesh
-				Mesh _foo = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
-				_foo.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
+				// arrow mesh
+				Mesh arrowMesh = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
+				arrowMesh.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
 
 
 				var translate = new devDept.Geometry.Translation(0, 0, _deltaToLoadPoint);
@@ -344,12 +344,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 					theTransform = translate * translate2 * rotate * translate4 * translate5;
 				}
 
-				_foo.TransformBy(theTransform);
+				arrowMesh.TransformBy(theTransform);
 
-				_foo.EntityData = "Vd";
-				_foo.ColorMethod = colorMethodType.byLayer;
-				_foo.MaterialName = "aqua";
-				_arrowMeshList.Add(_foo);
+				arrowMesh.EntityData = "Vd";
+				arrowMesh.ColorMethod = colorMethodType.byLayer;
+				arrowMesh.MaterialName = "aqua";
+				_arrowMeshList.Add(arrowMesh);
 
 				// Label
 
@@ -399,9 +399,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 				//			_dY =-3 pour le 1error rail, _dY =3 pour le 2 eme rail
 				_dY = position.Geometry.RailPairUsed ? railPairRail ? -position.Geometry.RailPairMargin[Linear.mm] / 2 : position.Geometry.RailPairMargin[Linear.mm] / 2 : 0;
 
-				// _foo mesh
-				Mesh _foo = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
-				_foo.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
+				// arrow mesh
+				Mesh arrowMesh = Mesh.CreateArrow(_cylRadius, _cylLength, _coneRadius, _coneLength, 64, Mesh.natureType.PlasticSmooth);
+				arrowMesh.EdgeStyle = Mesh.edgeStyleType.CreaseOnly;
 
 				var translate = new devDept.Geometry.Translation(0, 0, _deltaToLoadPoint);
 				var translate2 = new devDept.Geometry.Translation(deltapX, _dY, _dZ);
@@ -432,12 +432,12 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Loads
 					theTransform *= theTransform2;
 				}
 
-				_foo.TransformBy(theTransform);
+				arrowMesh.TransformBy(theTransform);
 
-				_foo.EntityData = "Nxd";
-				_foo.ColorMethod = colorMethodType.byLayer;
-				_foo.MaterialName = "aqua";
-				_arrowMeshList.Add(_foo);
+				arrowMesh.EntityData = "Nxd";
+				arrowMesh.ColorMethod = colorMethodType.byLayer;
+				arrowMesh.MaterialName = "aqua";
+				_arrowMeshList.Add(arrowMesh);
 				// Label
 
 				Point3D _point = new Point3D(_cylLength + _coneLength, 0, 0);
