@@ -360,10 +360,10 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic
                 // This copies the current option colour. Later changes arrive through
                 // DimensionLineColorChanger.
                 n.Color = System.Drawing.Color.FromArgb(
-                    (int)optionService.Options3D.DimensionlineColor1Option.Value.A,
-                    (int)optionService.Options3D.DimensionlineColor1Option.Value.R,
-                    (int)optionService.Options3D.DimensionlineColor1Option.Value.G,
-                    (int)optionService.Options3D.DimensionlineColor1Option.Value.B
+                    optionService.Options3D.DimensionlineColor1Option.Value.A,
+                    optionService.Options3D.DimensionlineColor1Option.Value.R,
+                    optionService.Options3D.DimensionlineColor1Option.Value.G,
+                    optionService.Options3D.DimensionlineColor1Option.Value.B
                     );
             });
         }
