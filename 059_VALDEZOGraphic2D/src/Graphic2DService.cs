@@ -56,11 +56,11 @@ namespace VALDEZO.Graphic2D
             // rebuild or clear the drawing.
             if (ProgramProperties.ProgramMode != EProgramMode.eGermanischerLloyd)
             {
-                var temp = applicationService.GetService<ICalculationService>();
-                if (temp != null)
+                var calculationService = applicationService.GetService<ICalculationService>();
+                if (calculationService != null)
                 {
-                    temp.attach(this);
-                    temp.PropertyChanged += CalculationService_PropertyChanged;
+                    calculationService.attach(this);
+                    calculationService.PropertyChanged += CalculationService_PropertyChanged;
                 }
             }
         }
@@ -106,10 +106,10 @@ namespace VALDEZO.Graphic2D
             {
                 // Each calculation adds a new plan and section pair; older content stays unless
                 // OnCleared or a rail change has cleared it first.
-                var temp = Graphic2DFactory.GetPartPicture(applicationService, _Vp2D, EGraphic2DPartPicture.Plan | EGraphic2DPartPicture.Section);
-                if (temp != null)
+                var partPicture = Graphic2DFactory.GetPartPicture(applicationService, _Vp2D, EGraphic2DPartPicture.Plan | EGraphic2DPartPicture.Section);
+                if (partPicture != null)
                 {
-                    _Picture.Add(temp);
+                    _Picture.Add(partPicture);
                 }
                 // Runs even when building failed, so the view still fits whatever is present.
                 this._Picture.Viewport.ZoomAll();
