@@ -61,7 +61,7 @@ namespace VALDEZO.Graphic2D
             }
             catch (Exception x) 
             {
-                SellaVia.Log.LogWriter.Write(SellaVia.Log.ELogType.eError, x, applicationService.GetService<IDataElementService>().Root.GetDataXML(((IViewController)applicationService.GetService<IViewController>()).Model as SellaVia.Data.IDataXMLValues));
+                SellaVia.Log.LogWriter.Write(SellaVia.Log.ELogType.eError, x, applicationService.GetService<IDataElementService>().Root.GetDataXML(applicationService.GetService<IViewController>().Model as SellaVia.Data.IDataXMLValues));
             }
             return null;
         }
