@@ -233,12 +233,12 @@ namespace VALDEZO.PARTcommunity
       }
     }
 
-    private static BoltValues GetBoltValuesFromString(string rail)
+    private static BoltValues GetBoltValuesFromString(string bolt)
     {
       //"HS 20/12 M14 x (>= 30) FV 34/020"
       string expression = @"(?<mainType>(HS)|(HSR)|(HZS)) *(?<boltType>\d\d/\d\d) *(?<diameter>M *\d*)( *x *\(>=.*\))? *(?<material>(FV)|(GV(-S)?)|(EP)|(A4)|(HDG)|(HCR))(?<strengthclass>( *\d\.\d)|(-\d\d))";
 
-      Match match = Regex.Match(rail, expression);
+      Match match = Regex.Match(bolt, expression);
       if (match.Success)
       {
         BoltValues values = new BoltValues();

@@ -134,17 +134,17 @@ namespace VALDEZO.PARTcommunity
       if (item.Parent != null)
       {
         // True when any sibling differs from the item, which makes the parent indeterminate.
-        bool propperty = false;
+        bool siblingDiffers = false;
         for (int i = 0; i < item.Parent.Items.Count; i++)
         {
           if (item.Parent.Items[i].IsChecked != item.IsChecked)
           {
-            propperty = true;
+            siblingDiffers = true;
             break;
           }
         }
 
-        if (propperty)
+        if (siblingDiffers)
         {
           item.Parent.IsChecked = null;
         }
