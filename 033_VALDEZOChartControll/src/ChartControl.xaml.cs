@@ -388,9 +388,9 @@ namespace VALDEZO.ChartControll
         /// </summary>
         private double Round(double value)
         {
-            bool isSmaller = value > 1;
+            bool isAboveOne = value > 1;
 
-            if (isSmaller)
+            if (isAboveOne)
             {
                 if (value <= 10)
                 {
@@ -405,7 +405,7 @@ namespace VALDEZO.ChartControll
             }
 
             double retVal;
-            if (!isSmaller)
+            if (!isAboveOne)
             {
                 retVal = value + .1 - (value % .1);
             }

@@ -22,16 +22,16 @@ namespace VALDEZO.ChartControll
             // wfChartControl is set, ChartImage returns null.
             try
             {
-                var f = new System.Windows.Forms.Integration.WindowsFormsHost();
+                var host = new System.Windows.Forms.Integration.WindowsFormsHost();
 
                 wfChartControl = new WinFormsChartControl(points, loadRange, railLength, xAxis, yAxis, warningColor);
 
                 wfChartControl.Show();
 
                 // The WinForms chart shows in WPF layout only as the child of a WindowsFormsHost.
-                f.Child = this.wfChartControl;
+                host.Child = this.wfChartControl;
 
-                this.layoutGrid.Children.Add(f);
+                this.layoutGrid.Children.Add(host);
             }
             catch
             {
