@@ -136,7 +136,7 @@ namespace VALDEZO.ChartControll
 
             // Gradient offset where the value 1 falls, as a fraction of the tallest bar. Example:
             // yMax 4 gives 0.25, so the lower quarter is pale and everything above it is red.
-            double relGrenzwert = ((double)(1.0 / yMax));
+            double relGrenzwert = 1.0 / yMax;
             // Runs bottom (y = 1) to top (y = 0). Two stops at the same offset give a hard edge
             // instead of a blend.
             return new LinearGradientBrush()
