@@ -418,7 +418,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             else
                 transformation = translation1 * translation2;
             arrow.TransformBy(transformation);
-            arrow.EntityData = (object) "Fx";
+            arrow.EntityData = "Fx";
             arrow.ColorMethod = colorMethodType.byEntity;
             arrow.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow);
@@ -460,7 +460,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             else
                 transformation = translation1 * translation2 * rotation1;
             arrow.TransformBy(transformation);
-            arrow.EntityData = (object) "Fy";
+            arrow.EntityData = "Fy";
             arrow.ColorMethod = colorMethodType.byEntity;
             arrow.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow);
@@ -498,7 +498,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             else
                 transformation = translation1 * translation2 * rotation1 * rotation2;
             arrow.TransformBy(transformation);
-            arrow.EntityData = (object) "Fz";
+            arrow.EntityData = "Fz";
             arrow.ColorMethod = colorMethodType.byEntity;
             arrow.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow);
@@ -543,14 +543,14 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             arrow1.TransformBy(translation1);
             Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
-            arrow1.EntityData = (object) "Mx";
+            arrow1.EntityData = "Mx";
             arrow1.ColorMethod = colorMethodType.byEntity;
             arrow1.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow1);
             Circle circle = new Circle(Plane.XY, _cylRadius);
             Mesh mesh = new devDept.Eyeshot.Entities.Region(new ICurve[1]
             {
-        (ICurve) circle
+        circle
             }, Plane.XY).ConvertToMesh(0.01);
             // The sweep is 3π/2 (270°), which leaves a gap for the arrowhead. Its pivot is offset
             // by -_radius, so the ring's centre is 35 from the circle's own centre.
@@ -559,7 +559,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.Rotate(-Math.PI, Vector3D.AxisX);
             Translation translation3 = new Translation(x, y - _radius, z);
             mesh.TransformBy(rotation1 * translation3);
-            mesh.EntityData = (object) "Mx";
+            mesh.EntityData = "Mx";
             mesh.ColorMethod = colorMethodType.byEntity;
             mesh.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(mesh);
@@ -596,14 +596,14 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             arrow1.TransformBy(translation1);
             Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
-            arrow1.EntityData = (object) "My";
+            arrow1.EntityData = "My";
             arrow1.ColorMethod = colorMethodType.byEntity;
             arrow1.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow1);
             Circle circle = new Circle(Plane.XY, _cylRadius);
             Mesh mesh = new devDept.Eyeshot.Entities.Region(new ICurve[1]
             {
-        (ICurve) circle
+        circle
             }, Plane.XY).ConvertToMesh(0.01);
             mesh.RevolvePlanar(0.0, 3 * Math.PI / 2.0, Vector3D.AxisX, new Point3D(0.0, -_radius, 0.0), 64, Mesh.natureType.RichPlain);
             mesh.EdgeStyle = Mesh.edgeStyleType.None;
@@ -611,7 +611,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.Rotate(Math.PI, Vector3D.AxisX);
             Translation translation3 = new Translation(x + _radius, y, z);
             mesh.TransformBy(rotation1 * translation3);
-            mesh.EntityData = (object) "My";
+            mesh.EntityData = "My";
             mesh.ColorMethod = colorMethodType.byEntity;
             mesh.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(mesh);
@@ -648,14 +648,14 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             arrow1.TransformBy(translation1);
             Translation translation2 = new Translation(x, y, z);
             arrow1.TransformBy(rotation1 * translation2);
-            arrow1.EntityData = (object) "Mz";
+            arrow1.EntityData = "Mz";
             arrow1.ColorMethod = colorMethodType.byEntity;
             arrow1.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(arrow1);
             Circle circle = new Circle(Plane.XY, _cylRadius);
             Mesh mesh = new devDept.Eyeshot.Entities.Region(new ICurve[1]
             {
-        (ICurve) circle
+        circle
             }, Plane.XY).ConvertToMesh(0.01);
             mesh.RevolvePlanar(0.0, 3 * Math.PI / 2.0, Vector3D.AxisX, new Point3D(0.0, -_radius, 0.0), 64, Mesh.natureType.RichPlain);
             mesh.EdgeStyle = Mesh.edgeStyleType.None;
@@ -664,7 +664,7 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Graphic.Brackets
             mesh.Rotate(Math.PI / 2.0, Vector3D.AxisZ);
             Translation translation3 = new Translation(x + _radius, y, z);
             mesh.TransformBy(rotation1 * translation3);
-            mesh.EntityData = (object) "Mz";
+            mesh.EntityData = "Mz";
             mesh.ColorMethod = colorMethodType.byEntity;
             mesh.MaterialName = "aqua";
             BracketLoadList.ArrowMeshList.Add(mesh);
