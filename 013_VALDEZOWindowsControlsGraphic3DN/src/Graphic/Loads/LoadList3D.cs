@@ -171,25 +171,25 @@ public class LoadList3D
                 var load = position.Loads.SimpleLoad;
                 if (position.Loads.SimpleLoad.Type.Equals(ESimpleLoadType.SingleLoad))
                 {
-                    var chLoad = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
-                    _arrowMeshList.AddRange(chLoad.Arrows);
-                    _labelList.AddRange(chLoad.Labels);
-                    AddBoltList(chLoad.Bolt);
-                    AddBoltList(chLoad.BoltHead);
+                    var designLoad = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
+                    _arrowMeshList.AddRange(designLoad.Arrows);
+                    _labelList.AddRange(designLoad.Labels);
+                    AddBoltList(designLoad.Bolt);
+                    AddBoltList(designLoad.BoltHead);
                 }
                 else
                 {
-                    var chLoad1 = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2 - position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
-                    _arrowMeshList.AddRange(chLoad1.Arrows);
-                    _labelList.AddRange(chLoad1.Labels);
-                    AddBoltList(chLoad1.Bolt);
-                    AddBoltList(chLoad1.BoltHead);
+                    var designLoad1 = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2 - position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, position, 0, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
+                    _arrowMeshList.AddRange(designLoad1.Arrows);
+                    _labelList.AddRange(designLoad1.Labels);
+                    AddBoltList(designLoad1.Bolt);
+                    AddBoltList(designLoad1.BoltHead);
 
-                    var chLoad2 = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2 + position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, position, 2, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
-                    _arrowMeshList.AddRange(chLoad2.Arrows);
-                    _labelList.AddRange(chLoad2.Labels);
-                    AddBoltList(chLoad2.Bolt);
-                    AddBoltList(chLoad2.BoltHead);
+                    var designLoad2 = new DesignLoad3D(load, position.Rail.Length[_linearDrawUnit] / 2 + position.Loads.SimpleLoad.LoadDistance[Linear.mm] / 2, position, 2, false, bolt, _channelLipHeight, BoltElementProperties, m_serviceProvider, rail);
+                    _arrowMeshList.AddRange(designLoad2.Arrows);
+                    _labelList.AddRange(designLoad2.Labels);
+                    AddBoltList(designLoad2.Bolt);
+                    AddBoltList(designLoad2.BoltHead);
                 }
             }
         }
