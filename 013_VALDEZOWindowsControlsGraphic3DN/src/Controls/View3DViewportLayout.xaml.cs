@@ -59,9 +59,9 @@ namespace VALDEZO.Windows.Controls.Graphic3D.New.Controls
             Transformation materialTransform = (Transformation)materialTranslation * (Transformation)materialRotation;
             GetCoordinateSystemIcon().Transformation = materialTransform;
 
-            var enCours = GetCoordinateSystemIcon().ArrowColorX;
+            var arrowColorX = GetCoordinateSystemIcon().ArrowColorX;
             GetCoordinateSystemIcon().ArrowColorX = GetCoordinateSystemIcon().ArrowColorY;
-            GetCoordinateSystemIcon().ArrowColorY = enCours;
+            GetCoordinateSystemIcon().ArrowColorY = arrowColorX;
             GetCoordinateSystemIcon().LabelAxisX = "Y";
             GetCoordinateSystemIcon().LabelAxisY = "X";
 
