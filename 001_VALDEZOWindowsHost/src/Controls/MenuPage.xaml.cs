@@ -108,7 +108,7 @@ namespace VALDEZO.Windows.Host.Controls
         /// </summary>
         public void InitViewsDropDownList()
         {
-            Func<IMenuItem, RadMenuItem> NewRadMenuItem2 = menuItem =>
+            Func<IMenuItem, RadMenuItem> NewViewRadMenuItem = menuItem =>
             {
                 RadMenuItem mniCascades = new RadMenuItem { Header = menuItem.Header };
                 mniCascades.Click += (s, e) => menuItem.ClickCommand.Execute(null);
@@ -120,7 +120,7 @@ namespace VALDEZO.Windows.Host.Controls
             radDropDownButtonElementView.DropDownContent = null;
             var contextMenu = new RadContextMenu();
 
-            DockinService.ViewMenuItems.ToList().ForEach(n => contextMenu.Items.Add(NewRadMenuItem2(n)));
+            DockinService.ViewMenuItems.ToList().ForEach(n => contextMenu.Items.Add(NewViewRadMenuItem(n)));
 
             radDropDownButtonElementView.DropDownContent = contextMenu;
         }
@@ -188,24 +188,24 @@ namespace VALDEZO.Windows.Host.Controls
                 // menu.
                 for (var i = services.List.Count - 1; i >= 0; i--)
                 {
-                    RadMenuItem n = new RadMenuItem();
+                    RadMenuItem menuItem = new RadMenuItem();
                     // A resource string named after the plug-in is used as a localized header;
                     // otherwise the raw name appears.
-                    string x = Properties.Resources.ResourceManager.GetString(services.List[i].Name);
-                    if (x != null)
+                    string localizedHeader = Properties.Resources.ResourceManager.GetString(services.List[i].Name);
+                    if (localizedHeader != null)
                     {
-                        n.Header = x;
+                        menuItem.Header = localizedHeader;
                     }
                     else
                     {
-                        n.Header = services.List[i].Name;
+                        menuItem.Header = services.List[i].Name;
                     }
-                    n.Click += new RadRoutedEventHandler(plugInMenuItem_Click);
+                    menuItem.Click += new RadRoutedEventHandler(plugInMenuItem_Click);
                     // The Tag holds the list index as text, so the click handler depends on the
                     // plug-in list keeping the same order.
-                    n.Tag = i.ToString();
-                    n.Icon = getImage((Bitmap)services.List[i].Image);
-                    contextMenu.Items.Insert(0, n);
+                    menuItem.Tag = i.ToString();
+                    menuItem.Icon = getImage((Bitmap)services.List[i].Image);
+                    contextMenu.Items.Insert(0, menuItem);
                 }
                 ToolsRadRibbonSplitButton.DropDownContent = contextMenu;
             }
@@ -219,13 +219,13 @@ namespace VALDEZO.Windows.Host.Controls
         //This methode executes the selected plugin
         private void plugInMenuItem_Click(object sender, RadRoutedEventArgs e)
         {
-            int n;
-            if (int.TryParse(((sender as RadMenuItem).Tag.ToString()), out n))
+            int pluginIndex;
+            if (int.TryParse(((sender as RadMenuItem).Tag.ToString()), out pluginIndex))
             {
                 var services = ApplicationServices.getService<IPlugInService>();
                 if (services != null)
                 {
-                    services.List[n].PlugIn.Activate(VALDEZO.Services.ApplicationServices.getService<IApplicationService>());
+                    services.List[pluginIndex].PlugIn.Activate(VALDEZO.Services.ApplicationServices.getService<IApplicationService>());
                 }
             }
         }

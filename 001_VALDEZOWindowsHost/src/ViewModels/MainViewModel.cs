@@ -481,9 +481,9 @@ namespace VALDEZO.Windows.Host.ViewModels
     private void FastUpdateLayout()
     {
       // Placed off screen at Top -2000 and closed immediately, so it is never visibly shown.
-      Window Window1 = new Window() { Width = 10, Height = 10, Top = -2000, Topmost = true, ShowInTaskbar = false };
-      Window1.Show();
-      Window1.Close();
+      Window dummyWindow = new Window() { Width = 10, Height = 10, Top = -2000, Topmost = true, ShowInTaskbar = false };
+      dummyWindow.Show();
+      dummyWindow.Close();
     }
 
     /// <summary>

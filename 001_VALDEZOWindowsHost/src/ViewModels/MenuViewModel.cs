@@ -334,13 +334,13 @@ namespace VALDEZO.Windows.Host.ViewModels
             m_viewController.CanRedoChanged += OnCanRedoChanged;
 
             ChannelProfileModel = new ProfileFilterModel();
-            PositionProvider rootModelProvider2 = new PositionProvider( ViewController );
+            PositionProvider positionProvider = new PositionProvider( ViewController );
             m_profileFilter = new SimpleModelProvider<ProfileFilterModel> { Model = ChannelProfileModel };
             // Two controllers share one provider pair: one pushes position changes into the filter
             // model and the other pushes filter changes back into the position.
-            m_positionProfileFilterController = new PositionProfileFilterController( rootModelProvider2, m_profileFilter );
+            m_positionProfileFilterController = new PositionProfileFilterController( positionProvider, m_profileFilter );
             
-            m_profileFilterPositionController = new ProfileFilterPositionController(m_profileFilter, rootModelProvider2);
+            m_profileFilterPositionController = new ProfileFilterPositionController(m_profileFilter, positionProvider);
             if(FactoryService != null)
             {
                 FactoryService.RailProfilesChanged += OnRailProfilesChanged;
