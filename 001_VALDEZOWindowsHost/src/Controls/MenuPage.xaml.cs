@@ -167,7 +167,7 @@ namespace VALDEZO.Windows.Host.Controls
                     radMenuItem.CommandParameter = country.CultureInfo;
                     radMenuItem.Command = _viewModel.LanguageChangeCommand;
                     Image menuIcon = new Image();
-                    menuIcon.Source = country.ImageSource as ImageSource;
+                    menuIcon.Source = country.ImageSource;
                     radMenuItem.Icon = menuIcon;
                     //The object is inserted into the ContextMenu list
                     contextMenu.Items.Insert(0, radMenuItem);

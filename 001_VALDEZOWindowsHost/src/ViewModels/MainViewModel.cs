@@ -378,7 +378,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
     private void VALDEZOCommandsCEPlusHints_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-      var w = new HTACEPlusHints() as Window;
+      var w = new HTACEPlusHints();
       w.Owner = Application.Current.MainWindow;
       w.Show();
     }
@@ -465,7 +465,7 @@ namespace VALDEZO.Windows.Host.ViewModels
 
     private void VALDEZOCommandsCENHints_Executed(object sender, ExecutedRoutedEventArgs e)
     {
-      var w = new HTACENHints() as Window;
+      var w = new HTACENHints();
       w.Owner = Application.Current.MainWindow;
       w.Show();
     }
