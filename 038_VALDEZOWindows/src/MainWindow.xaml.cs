@@ -22,7 +22,7 @@ namespace VALDEZO.Windows
       private SellaVia.LoadSave m_loadSave;
       private IViewController ViewController;
       private IMeasurementService m_measurementService;
-      private bool isWindow_Loaded = false;
+      private bool isLoading = false;
       private Contracts.ICalculationService calculationService;
       private bool m_calculationServiceIsCleared = true;
       private Contracts.IOptionService m_optionsService;
@@ -338,12 +338,12 @@ namespace VALDEZO.Windows
         #endregion commands
 
         /// <summary>
-        /// isWindow_Loaded stays true for the whole startup so that Window_Closing refuses to close
+        /// isLoading stays true for the whole startup so that Window_Closing refuses to close
         /// while loading is still running.
         /// </summary>
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            isWindow_Loaded = true;
+            isLoading = true;
 
             // Controls
             ViewController = ApplicationServices.getService<IViewController>();
@@ -412,7 +412,7 @@ namespace VALDEZO.Windows
             // by this statement the change will be removed.
             ApplicationServices.getService<IDataElementService>().Root.Changed = false;
             // Cleared at the end so closing is allowed again once startup has finished.
-            isWindow_Loaded = false;
+            isLoading = false;
         }
 
         private void ViewController_PropertyChanged(object sender, PropertyChangedEventArgs e)
@@ -441,7 +441,7 @@ namespace VALDEZO.Windows
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // Closing while OnLoaded is still running is refused.
-            if (isWindow_Loaded)
+            if (isLoading)
             {
                 e.Cancel = true;
                 return;
