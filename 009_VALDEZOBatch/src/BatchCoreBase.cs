@@ -166,7 +166,7 @@ namespace VALDEZO.Batch
 
             this.calculationService = ApplicationServices.getService<ICalculationService>();
 
-            var railService = ApplicationServices.getService<IDataElementService>();
+            var dataElementService = ApplicationServices.getService<IDataElementService>();
 
             // The worker and its handlers are created once. Repeated starts reuse them, so the
             // handlers are never attached twice.

@@ -62,8 +62,8 @@ namespace VALDEZO.Batch
             {
                 // Loading goes through the CSV loader, which is expected to fill the shared data
                 // element service. Only RootComponent.List is read afterwards.
-                LoadSaveCSVFormat loadSetaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
-                loadSetaveFormat.Load( this.sourceFile );
+                LoadSaveCSVFormat loadSaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
+                loadSaveFormat.Load( this.sourceFile );
             }
             catch ( Exception ex )
             {
@@ -150,8 +150,8 @@ namespace VALDEZO.Batch
                         this.DataElementService.Root.Save( this.targetFile + " - Input.valdezo" );
                         break;
                     case ESaveInputAsType.csv:
-                        LoadSaveCSVFormat loadSetaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
-                        loadSetaveFormat.Save( this.targetFile + " - Input.csv" );
+                        LoadSaveCSVFormat loadSaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
+                        loadSaveFormat.Save( this.targetFile + " - Input.csv" );
                         break;
                     default:
                         break;

@@ -12,10 +12,10 @@ namespace VALDEZO.Batch
 		/// </summary>
 		public static VALDEZO.Contracts.IBatchCore GetBatchCore( Model model, bool withWindow)
 		{
-            var traget = new FileInfo(model.SourceFile);
+            var sourceFileInfo = new FileInfo(model.SourceFile);
             VALDEZO.Contracts.IBatchCore batchCore;
 
-            switch (traget.Extension.ToUpper())
+            switch (sourceFileInfo.Extension.ToUpper())
             {
                 case ".CSV":
                     batchCore = new CSVFileBatchCore(model);

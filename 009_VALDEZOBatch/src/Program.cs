@@ -25,13 +25,13 @@ namespace VALDEZO.Batch
 		{
 			if (ProgramProperties.ProgramMode == EProgramMode.Batch)
 			{
-				var ch = ApplicationServices.getService<ImbAECService>();
+				var aecService = ApplicationServices.getService<ImbAECService>();
 
-				ch.Init( args);
-				ch.Load();
-				ch.Calculation();
-				ch.Print();
-				ch.Save();
+				aecService.Init( args);
+				aecService.Load();
+				aecService.Calculation();
+				aecService.Print();
+				aecService.Save();
 			}
 			else
 			{

@@ -148,8 +148,8 @@ namespace VALDEZO.Batch
                         this.DataElementService.Root.Save( this.targetFile + " - Input.valdezo" );
                         break;
                     case ESaveInputAsType.csv:
-                        LoadSaveCSVFormat loadSetaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
-                        loadSetaveFormat.Save( this.targetFile + " - Input.csv" );
+                        LoadSaveCSVFormat loadSaveFormat = new LoadSaveCSVFormat( this.decimalSeparator );
+                        loadSaveFormat.Save( this.targetFile + " - Input.csv" );
                         break;
                     default:
                         break;
