@@ -124,7 +124,7 @@ namespace VALDEZO.Batch
             }
             set
             {
-                ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model = (IModel)value;
+                ApplicationServices.getService<VALDEZO.Contracts.IViewController>().Model = value;
             }
         }
 
