@@ -202,7 +202,7 @@ namespace VALDEZO.Batch
 			position.Loads.Pointloads.Clear();
 
 			// Punktlasten
-			int  Position1;
+			int  columnsPerLoad;
 			int  anzPointloads;
 
 			switch (position.Loads.LoadType)
@@ -210,13 +210,13 @@ namespace VALDEZO.Batch
 				case ELoadType.characteristic:
 				{
 					// Lasttyp `charakteristische Lasten` mit 5 Spalten: Abstand, Nkg, Nkq, Vkg, Vkq
-					Position1 = 5;
+					columnsPerLoad = 5;
 
 					// Counts complete groups after column 29; e.g. 40 fields give upper bound 39,
 					// (39-29)/5 = 2 loads, and a partial trailing group is dropped.
-					anzPointloads = (mParam.GetUpperBound(0) - 29) / Position1;
+					anzPointloads = (mParam.GetUpperBound(0) - 29) / columnsPerLoad;
 
-					for (int i=0; i<anzPointloads*Position1; i+=Position1)
+					for (int i=0; i<anzPointloads*columnsPerLoad; i+=columnsPerLoad)
 					{
 						ICharacteristicLoad cl = FactoryService.createCharacteristicLoad();
 
@@ -235,13 +235,13 @@ namespace VALDEZO.Batch
 				case ELoadType.design:
 				{
 					// Design Load
-					Position1 = 3;
+					columnsPerLoad = 3;
 
 					// Same grouping with 3 columns; e.g. upper bound 35 gives (35-29)/3 = 2 loads,
 					// and all-zero design loads are kept, unlike characteristic ones.
-					anzPointloads = (mParam.GetUpperBound(0) - 29) / Position1;
+					anzPointloads = (mParam.GetUpperBound(0) - 29) / columnsPerLoad;
 
-					for (int i=0; i<anzPointloads*Position1; i+=Position1)
+					for (int i=0; i<anzPointloads*columnsPerLoad; i+=columnsPerLoad)
 					{
 						IDesignLoad dl = FactoryService.createDesignLoad();
 
