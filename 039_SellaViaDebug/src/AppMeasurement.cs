@@ -179,8 +179,8 @@ public class AppMeasurement : DebugBase
                     {
                         // GetUpperBound(0) is the last index, so every symbol is added; an empty
                         // array adds none.
-                        int loopTo = UnitSymbols.GetUpperBound(0);
-                        for (int i = 0; i <= loopTo; i++)
+                        int lastIndex = UnitSymbols.GetUpperBound(0);
+                        for (int i = 0; i <= lastIndex; i++)
                         {
                             _ = NewUnitControl.Items.Add(UnitSymbols[i]);
                         }

@@ -101,8 +101,8 @@ namespace SellaVia.Debug
 				TraceLevelComboBox.Visible = true;
 				string[] items = Enum.GetNames(typeof(TraceLevel));
 				int i;
-				var loopTo = checked(items.Length - 1);
-				for (i = 0; i <= loopTo; i++)
+				var lastIndex = checked(items.Length - 1);
+				for (i = 0; i <= lastIndex; i++)
 					// Add Trace Level Text
 					TraceLevelComboBox.Items.Add(items[i]);
 				// Enum.GetNames lists TraceLevel in value order and the values run from 0 to 4, so
@@ -178,12 +178,12 @@ namespace SellaVia.Debug
 		{
 			string SelectedItems = string.Empty;
 			int item;
-			var loopTo = checked(TraceListBox.Items.Count - 1);
-			for (item = 0; item <= loopTo; item++)
+			var lastItem = checked(TraceListBox.Items.Count - 1);
+			for (item = 0; item <= lastItem; item++)
 			{
 				int subItem;
-				var loopTo1 = checked(TraceListBox.Items[item].SubItems.Count - 1);
-				for (subItem = 0; subItem <= loopTo1; subItem++)
+				var lastSubItem = checked(TraceListBox.Items[item].SubItems.Count - 1);
+				for (subItem = 0; subItem <= lastSubItem; subItem++)
 				{
 					SelectedItems += TraceListBox.Items[item].SubItems[subItem].Text;
 					if (subItem < checked(TraceListBox.Items[item].SubItems.Count - 1))
@@ -202,12 +202,12 @@ namespace SellaVia.Debug
 			string SelectedItems = string.Empty;
 
 			int item;
-			var loopTo = checked(selItems.Count - 1);
-			for (item = 0; item <= loopTo; item++)
+			var lastItem = checked(selItems.Count - 1);
+			for (item = 0; item <= lastItem; item++)
 			{
 				int subItem;
-				var loopTo1 = checked(selItems[item].SubItems.Count - 1);
-				for (subItem = 0; subItem <= loopTo1; subItem++)
+				var lastSubItem = checked(selItems[item].SubItems.Count - 1);
+				for (subItem = 0; subItem <= lastSubItem; subItem++)
 				{
 					SelectedItems += selItems[item].SubItems[subItem].Text;
 					if (subItem < checked(selItems[item].SubItems.Count - 1))
