@@ -131,18 +131,14 @@ namespace VALDEZO.Export.Excel
             if (content is int)
             {
                 // handle a number as numeric value
-                Cell numCell = new Cell() { CellReference = column + row, CellValue = new CellValue(content.ToString()), DataType = CellValues.Number, StyleIndex = styleIndex };
-
-                return numCell;
+                return new Cell() { CellReference = column + row, CellValue = new CellValue(content.ToString()), DataType = CellValues.Number, StyleIndex = styleIndex };
             }
             else
             {
                 // handle everything else as inline string
-                Cell strCell = new Cell() { InlineString = new InlineString() {  Text = new Text() { Text = content.ToString() }}, 
+                return new Cell() { InlineString = new InlineString() {  Text = new Text() { Text = content.ToString() }}, 
                     CellReference = column + row, DataType = CellValues.InlineString,
                     StyleIndex = styleIndex };
-
-                return strCell;
             }            
         }
         #endregion
