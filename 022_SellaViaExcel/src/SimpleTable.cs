@@ -46,7 +46,7 @@ namespace SellaVia.Excel
                 {
                     // Width is the header length plus 5. For example, a "Name" header gives a
                     // width of 9.
-                    int length = (int)headers.ElementAt(x).Length + 5;
+                    int length = headers.ElementAt(x).Length + 5;
                     S.Column column = new CustomColumn((uint)x + 2, (uint)x + 2, length);
                     cols.Append(new X.OpenXmlElement[] { column });
                 }
