@@ -99,7 +99,7 @@ namespace VALDEZO.Windows.Controls
             if (plugInService != null && plugInService.List.Count > 0 && this.isStart)
             {
                 // Trennlinie für die Plug-ins
-                ((ItemsControl)this.MnuTools).Items.Insert(0, new Separator());
+                this.MnuTools.Items.Insert(0, new Separator());
                 // Iterates backwards and inserts each item at index 0, so the final order matches
                 // the list order, with the separator after the last plug-in.
                 for (int i = plugInService.List.Count - 1; i >= 0; i--)
@@ -114,7 +114,7 @@ namespace VALDEZO.Windows.Controls
                     // image type throws here.
                     item.Icon = MenuPage.getImage((Bitmap)plugInService.List[i].Image);
 
-                    ((ItemsControl)this.MnuTools).Items.Insert(0, item);
+                    this.MnuTools.Items.Insert(0, item);
                 }
             }
         }
