@@ -161,16 +161,16 @@ namespace VALDEZO.Windows.Controls
         public static BitmapSource loadBitmap(System.Drawing.Bitmap source)
         {
             // GetHbitmap creates a GDI bitmap handle, which is deleted once it is copied.
-            var ip = source.GetHbitmap();
+            var hBitmap = source.GetHbitmap();
             BitmapSource bs;
             // Copies the GDI bitmap into a WPF BitmapSource at full size with default options.
             try
             {
-                bs = Imaging.CreateBitmapSourceFromHBitmap(ip, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                bs = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             }
             finally
             {
-                DeleteObject(ip);
+                DeleteObject(hBitmap);
             }
             return bs;
         }
@@ -239,11 +239,11 @@ namespace VALDEZO.Windows.Controls
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void themeMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            var sen = sender as MenuItem;
+            var themeItem = sender as MenuItem;
             if (this.ViewModel != null)
             {
                 // The Tag holds the raw theme key, not the localized header.
-                this.ViewModel.SelectTheme(sen.Tag.ToString());
+                this.ViewModel.SelectTheme(themeItem.Tag.ToString());
 
                 // Every item is rechecked against the ViewModel so that the selection behaves like
                 // a radio group.
@@ -262,23 +262,23 @@ namespace VALDEZO.Windows.Controls
             // Only on the first load, which keeps the language entries from being added twice.
             if (this.isStart)
             {
-                foreach (var item in this.ViewModel.CountryList)
+                foreach (var country in this.ViewModel.CountryList)
                 {
-                    var country = new MenuItem();
+                    var languageItem = new MenuItem();
                     var image = new Image();
                     image.Margin = new System.Windows.Thickness(2);
                     // The binding paths resolve against the country item because it becomes the
                     // DataContext below.
                     image.SetBinding(Image.SourceProperty, new Binding("ImageSource"));
-                    country.Icon = image;
-                    country.SetBinding(MenuItem.HeaderProperty, new Binding("Text"));
-                    country.Click += languageMenu_Click;
-                    country.DataContext = item;
+                    languageItem.Icon = image;
+                    languageItem.SetBinding(MenuItem.HeaderProperty, new Binding("Text"));
+                    languageItem.Click += languageMenu_Click;
+                    languageItem.DataContext = country;
                     // The culture change itself is carried out by cmdCultureChange with this
                     // culture; the Click handler does nothing.
-                    country.CommandParameter = item.CultureInfo;
-                    country.Command = CommandProvider.cmdCultureChange;
-                    this.MnuLanguage.Items.Add(country);
+                    languageItem.CommandParameter = country.CultureInfo;
+                    languageItem.Command = CommandProvider.cmdCultureChange;
+                    this.MnuLanguage.Items.Add(languageItem);
                 }
             }
         }
