@@ -147,10 +147,10 @@ namespace VALDEZO.valdeVik.Services
       // string when the tag is missing.
       Func<string, string> findValue = delegate (string tagName)
       {
-        foreach (XElement fullTextQuery in from simpleItem in xDoc.Descendants("Allgemein").Descendants(tagName)
+        foreach (XElement element in from simpleItem in xDoc.Descendants("Allgemein").Descendants(tagName)
                                            select simpleItem)
         {
-          return fullTextQuery.Value;
+          return element.Value;
         }
 
         return string.Empty;
@@ -300,9 +300,9 @@ namespace VALDEZO.valdeVik.Services
       // string if none is found.
       Func<string, string, string> findBasicValue = delegate (string subName, string valueName)
       {
-        foreach (XElement fullTextQuery in from simpleItem in xDoc.Descendants("Eingabe").Descendants(subName).Descendants(valueName)
+        foreach (XElement element in from simpleItem in xDoc.Descendants("Eingabe").Descendants(subName).Descendants(valueName)
                                            select simpleItem)
-          return fullTextQuery.Value.Trim();
+          return element.Value.Trim();
 
         return string.Empty;
       };
@@ -311,9 +311,9 @@ namespace VALDEZO.valdeVik.Services
       // entry per load row.
       Func<string, string, string, string> findValue = delegate (string subName, string valueName, string itemName)
       {
-        foreach (XElement fullTextQuery in from simpleItem in xDoc.Descendants("Eingabe").Descendants(subName).Descendants(valueName).Descendants(itemName)
+        foreach (XElement element in from simpleItem in xDoc.Descendants("Eingabe").Descendants(subName).Descendants(valueName).Descendants(itemName)
                                            select simpleItem)
-          return fullTextQuery.Value.Trim();
+          return element.Value.Trim();
 
         return string.Empty;
       };
@@ -983,10 +983,10 @@ namespace VALDEZO.valdeVik.Services
     private int UUIDtotalcross(string uuid)
     {
       int iResult = 0;
-      MatchCollection matchedAuthors = Regex.Matches(uuid, @"(\d)");
-      for (int i = 0; i < matchedAuthors.Count; i++)
+      MatchCollection digitMatches = Regex.Matches(uuid, @"(\d)");
+      for (int i = 0; i < digitMatches.Count; i++)
       {
-        iResult += Convert.ToInt16(matchedAuthors[i].Value);
+        iResult += Convert.ToInt16(digitMatches[i].Value);
       }
 
       return iResult;
