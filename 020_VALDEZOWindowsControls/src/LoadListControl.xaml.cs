@@ -294,9 +294,9 @@ namespace VALDEZO.Windows.Controls
         {
             var selected = false;
 
-            var listView = new ListViewAutomationPeer(m_listView);
+            var listViewAutomationPeer = new ListViewAutomationPeer(m_listView);
 
-            var rows = listView.GetChildren();
+            var rows = listViewAutomationPeer.GetChildren();
             if (rows != null && rows.Count > row)
             {
                 var itemAutomationPeer = rows[row] as ListBoxItemAutomationPeer;

@@ -31,11 +31,11 @@ namespace VALDEZO.Windows.Controls
                 // Boxes whose text is not bound send nothing, because there is no path to report.
                 if (exp != null)
                 {
-                    string pars = exp.ParentBinding.Path.Path;
+                    string bindingPath = exp.ParentBinding.Path.Path;
                     if (vm != null)
                     {
                         // The command is executed without checking CanExecute.
-                        vm.GotFocusCommand.Execute(pars);
+                        vm.GotFocusCommand.Execute(bindingPath);
                     }
                 }
             }
@@ -55,10 +55,10 @@ namespace VALDEZO.Windows.Controls
                 BindingExpression exp = BindingOperations.GetBindingExpression(txBox, System.Windows.Controls.TextBox.TextProperty);
                 if (exp != null)
                 {
-                    string pars = exp.ParentBinding.Path.Path;
+                    string bindingPath = exp.ParentBinding.Path.Path;
                     if (vm != null)
                     {
-                        vm.LostFocusCommand.Execute(pars);
+                        vm.LostFocusCommand.Execute(bindingPath);
                     }
                 }
             }
