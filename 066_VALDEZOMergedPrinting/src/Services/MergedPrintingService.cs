@@ -854,7 +854,7 @@ namespace VALDEZO.MergedPrinting.Services
             public void iterate()
             {
                 VALDEZO.Contracts.IViewController viewController = Runtime.GetService<VALDEZO.Contracts.IViewController>();
-                ICalculationService calulationSvc = Runtime.GetService<ICalculationService>();
+                ICalculationService calculationSvc = Runtime.GetService<ICalculationService>();
                 IDesignCodeService designSvc = Runtime.GetService<IDesignCodeService>();
                 
                 viewController.Enabled = true;
@@ -867,22 +867,22 @@ namespace VALDEZO.MergedPrinting.Services
                     index++;
                     // Works on a clone so the model set for calculation does not write back into
                     // the project's position.
-                    IPosition droplicate = position.Clone();
+                    IPosition duplicate = position.Clone();
 
                     if (m_backgroundWorker.CancellationPending)
                         return;
 
                     fireInformationChangedEvent("---------------");
-                    fireInformationChangedEvent("Start Position " + droplicate.Name);
+                    fireInformationChangedEvent("Start Position " + duplicate.Name);
                     fireInformationChangedEvent(string.Empty);
-                    fireInformationChangedEvent("Set Position " + droplicate.Name + " as Model");
+                    fireInformationChangedEvent("Set Position " + duplicate.Name + " as Model");
 
-                    viewController.SetModelWithIsDataWritingBack(droplicate);
-                    calulationSvc.Start();
+                    viewController.SetModelWithIsDataWritingBack(duplicate);
+                    calculationSvc.Start();
 
                     // The calculation runs on the dispatcher, so the dispatcher is pumped until it
                     // finishes; cancellation is checked on each pass.
-                    while (calulationSvc.IsBusy)
+                    while (calculationSvc.IsBusy)
                     {
                         if (this.m_backgroundWorker.CancellationPending)
                             return;
@@ -899,7 +899,7 @@ namespace VALDEZO.MergedPrinting.Services
 
                     if (!IsTestRecord)
                     {
-                        fireInformationChangedEvent(droplicate.Name + " calculated");
+                        fireInformationChangedEvent(duplicate.Name + " calculated");
                     }
 
                     // The printing object must be parked in wait before it gets a new Position,
@@ -932,10 +932,10 @@ namespace VALDEZO.MergedPrinting.Services
 
                     // Setting Position clears IsWaiting, which releases the wait loop in
                     // OnPrintingPage.
-                    this.PrintingObject.Position = droplicate;
+                    this.PrintingObject.Position = duplicate;
                     // The watermark set up in the PrintingObject setter is shown only for a
                     // position whose calculation failed.
-                    this.PrintingObject.PageFrame.WaterMarkVisible = (!calulationSvc.IsSuccessful);
+                    this.PrintingObject.PageFrame.WaterMarkVisible = (!calculationSvc.IsSuccessful);
                     MergedPrintingService.DoEvents();
 
                     string strPrinting = "IsPrinting";
@@ -955,7 +955,7 @@ namespace VALDEZO.MergedPrinting.Services
                     if (!IsTestRecord)
                     {
                         fireInformationChangedEvent(string.Empty);
-                        fireInformationChangedEvent("End Position " + droplicate.Name);
+                        fireInformationChangedEvent("End Position " + duplicate.Name);
                         fireInformationChangedEvent("---------------");
                         fireInformationChangedEvent(Environment.NewLine);
                         fireInformationChangedEvent(Environment.NewLine);
