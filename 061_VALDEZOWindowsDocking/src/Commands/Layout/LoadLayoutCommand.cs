@@ -47,13 +47,13 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
             if (parameter == null)
                 return false;
 
-            Type iType = parameter.GetType();
+            Type parameterType = parameter.GetType();
 
             // Order matters: an object implementing both provider interfaces is treated as a file
             // path provider, and file loading also requires ProgramProperties.StartWithLayout.
-            if (typeof(IConfigFilePathProvider).IsAssignableFrom(iType)) return CanExecute((IConfigFilePathProvider) parameter);
-            if (typeof(ILayoutStreamProvider).IsAssignableFrom(iType)) return CanExecute((ILayoutStreamProvider) parameter);
-            if (typeof(Stream).IsAssignableFrom(iType)) return CanExecute((Stream) parameter);
+            if (typeof(IConfigFilePathProvider).IsAssignableFrom(parameterType)) return CanExecute((IConfigFilePathProvider) parameter);
+            if (typeof(ILayoutStreamProvider).IsAssignableFrom(parameterType)) return CanExecute((ILayoutStreamProvider) parameter);
+            if (typeof(Stream).IsAssignableFrom(parameterType)) return CanExecute((Stream) parameter);
             // Any other parameter type reports false, so a bound control stays disabled.
             return false;
         }
@@ -68,9 +68,9 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
             if (parameter == null)
                 throw new ArgumentNullException("parameter");
 
-            Type iType = parameter.GetType();
+            Type parameterType = parameter.GetType();
 
-            if (typeof(IConfigFilePathProvider).IsAssignableFrom(iType))
+            if (typeof(IConfigFilePathProvider).IsAssignableFrom(parameterType))
             {
                 using (FileStream pStream = File.Open(((IConfigFilePathProvider)parameter).ConfigFilePath, FileMode.Open, FileAccess.Read))
                 {
@@ -79,10 +79,10 @@ namespace VALDEZO.Windows.Docking.Commands.Layout
                 }
             }
             else
-            if (typeof(ILayoutStreamProvider).IsAssignableFrom(iType))
+            if (typeof(ILayoutStreamProvider).IsAssignableFrom(parameterType))
                 m_RadDocking.LoadLayout(((ILayoutStreamProvider)parameter).LayoutStream);
             else
-            if (typeof(Stream).IsAssignableFrom(iType))
+            if (typeof(Stream).IsAssignableFrom(parameterType))
                 m_RadDocking.LoadLayout((Stream)parameter);
 
             setRadDockingContent();
