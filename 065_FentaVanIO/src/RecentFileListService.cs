@@ -285,24 +285,24 @@ namespace FentaVan.IO
             IEnumerable<XElement> elements =
                 from simpleItem in document.Descendants("RecentDocuments")
                 select simpleItem;
-            foreach (XElement el in elements)
+            foreach (XElement sectionElement in elements)
             {
                 // Children are read in document order, so list order matches the numbering Persist
                 // wrote.
-                foreach (XElement el1 in el.Elements())
+                foreach (XElement entryElement in sectionElement.Elements())
                 {
                     string fileNameString = String.Empty;
                     // An entry without an IsAttached child loads unpinned.
                     bool isAttached = false;
-                    foreach (XElement el2 in el1.Elements())
+                    foreach (XElement valueElement in entryElement.Elements())
                     {
-                        switch (el2.Name.LocalName)
+                        switch (valueElement.Name.LocalName)
                         {
                             case "FileName":
-                                fileNameString = el2.Attribute("Value").Value;
+                                fileNameString = valueElement.Attribute("Value").Value;
                                 break;
                             case "IsAttached":
-                                isAttached = Convert.ToBoolean(el2.Attribute("Value").Value);
+                                isAttached = Convert.ToBoolean(valueElement.Attribute("Value").Value);
                                 break;
                         }
                     }
@@ -325,21 +325,21 @@ namespace FentaVan.IO
             elements =
                 from simpleItem in document.Descendants("RecentPlaces")
                 select simpleItem;
-            foreach (XElement el in elements)
+            foreach (XElement sectionElement in elements)
             {
-                foreach (XElement el1 in el.Elements())
+                foreach (XElement entryElement in sectionElement.Elements())
                 {
                     string placeNameString = String.Empty;
                     bool isAttached = false;
-                    foreach (XElement el2 in el1.Elements())
+                    foreach (XElement valueElement in entryElement.Elements())
                     {
-                        switch (el2.Name.LocalName)
+                        switch (valueElement.Name.LocalName)
                         {
                             case "PlaceName":
-                                placeNameString = el2.Attribute("Value").Value;
+                                placeNameString = valueElement.Attribute("Value").Value;
                                 break;
                             case "IsAttached":
-                                isAttached = Convert.ToBoolean(el2.Attribute("Value").Value);
+                                isAttached = Convert.ToBoolean(valueElement.Attribute("Value").Value);
                                 break;
                         }
                     }
