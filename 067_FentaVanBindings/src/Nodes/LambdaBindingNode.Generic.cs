@@ -195,12 +195,12 @@ namespace FentaVan.Bindings.Nodes
             }
 
             //get source value
-            var sv = this.m_bindingDescriptor.Source.Compile().Invoke();
+            var sourceValue = this.m_bindingDescriptor.Source.Compile().Invoke();
 
 
             //create TargetType value
 
-            TargetType tv;
+            TargetType targetValue;
 
             //check dependency
             var targetDependency = DependencyBuilder.CreateDependency<TargetType>(this.m_bindingDescriptor.Target);
@@ -216,11 +216,11 @@ namespace FentaVan.Bindings.Nodes
                     return;
                 }
                 //use default value instead
-                tv = this.m_bindingDescriptor.DefaultValue;
+                targetValue = this.m_bindingDescriptor.DefaultValue;
             }
             else if (this.m_bindingDescriptor.ForwardConverter != null)
             {
-                tv = this.m_bindingDescriptor.ForwardConverter.Invoke(sv);
+                targetValue = this.m_bindingDescriptor.ForwardConverter.Invoke(sourceValue);
             }
             else
             {
@@ -228,7 +228,7 @@ namespace FentaVan.Bindings.Nodes
                 // to match exactly. For example, an int source with a long target throws
                 // InvalidCastException, and a null source with a value-type target throws
                 // NullReferenceException.
-                tv = (TargetType)(object)sv;
+                targetValue = (TargetType)(object)sourceValue;
             }
 
 
@@ -237,7 +237,7 @@ namespace FentaVan.Bindings.Nodes
             // The value is written to the leaf member on its parent object. The flags include
             // non-public instance members as well as public ones.
             var parentValue = targetDependency.LeafNode.ParentNode.NodeValue;
-            targetDependency.LeafNode.ParentMember.SetValue(parentValue, tv, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            targetDependency.LeafNode.ParentMember.SetValue(parentValue, targetValue, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 
 
         }
