@@ -195,9 +195,9 @@ namespace VALDEZO.Printing.Pdf.Windows.ViewModels
             // Position Add
             foreach (var position in m_component.List.OfType<IPosition>())
             {
-                var structComponent = new PositionTreeItemViewModel(position, m_serviceProvider);
+                var positionItem = new PositionTreeItemViewModel(position, m_serviceProvider);
                 ++PositionCount;
-                Children.Add(structComponent);
+                Children.Add(positionItem);
             }
         }
 
