@@ -122,11 +122,11 @@ namespace FentaVan.WPF.Controls.Measurement
             ICollectionView view = CollectionViewSource.GetDefaultView(items);
             // The match uses Object.Equals on the content. With no match, the view keeps its own
             // starting position.
-            IEnumerable<MeasurementComboBoxItemViewModel<MeasurementType>> temp = items.Where(item => Object.Equals(item.Content, current));
+            IEnumerable<MeasurementComboBoxItemViewModel<MeasurementType>> matchingItems = items.Where(item => Object.Equals(item.Content, current));
 
-            if (temp.Count() > 0)
+            if (matchingItems.Count() > 0)
             {
-                view.MoveCurrentTo(temp.First());
+                view.MoveCurrentTo(matchingItems.First());
             }
 
             return view;
@@ -141,12 +141,12 @@ namespace FentaVan.WPF.Controls.Measurement
             // createView runs.
             if (View != null)
             {
-                IEnumerable<MeasurementComboBoxItemViewModel<MeasurementType>> temp = View.OfType<MeasurementComboBoxItemViewModel<MeasurementType>>().Where(
+                IEnumerable<MeasurementComboBoxItemViewModel<MeasurementType>> matchingItems = View.OfType<MeasurementComboBoxItemViewModel<MeasurementType>>().Where(
                     item => Object.Equals(item.Content, SelectedItem));
 
-                if (temp.Count() > 0)
+                if (matchingItems.Count() > 0)
                 {
-                    View.MoveCurrentTo(temp.First());
+                    View.MoveCurrentTo(matchingItems.First());
                 }
             }
 
