@@ -25,7 +25,7 @@ namespace SellaVia.Excel
             var multiRows = groupedRows.Reverse().Where(rows => rows.Count() > 1).ToList();
 
             multiRows.ForEach(g => {
-                Row newRow = new Row() { RowIndex = (uint)g.Key };
+                Row newRow = new Row() { RowIndex = g.Key };
                 element.InsertBefore(newRow, g.First());
                 g.ToList().ForEach(r => {
                     for (int i = 0; i < r.ChildElements.Count; i++)
