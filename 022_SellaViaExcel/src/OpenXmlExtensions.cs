@@ -113,13 +113,13 @@ namespace SellaVia.Excel
         public static T GetFirstChildOrCreate<T>(this OpenXmlElement element)
             where T : OpenXmlElement
         {
-            var entityProperties = element.GetFirstChild<T>();
-            if (entityProperties == null)
+            var child = element.GetFirstChild<T>();
+            if (child == null)
             {
-                entityProperties = Activator.CreateInstance<T>();
-                element.AppendChild(entityProperties);
+                child = Activator.CreateInstance<T>();
+                element.AppendChild(child);
             }
-            return entityProperties;
+            return child;
         }
     }
 }
