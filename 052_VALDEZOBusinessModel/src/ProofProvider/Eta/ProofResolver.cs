@@ -75,9 +75,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
             if (!typeof(IRailProofETAD).IsAssignableFrom(rail.Proof.GetType()))
                 throw new InvalidOperationException();
 
-            var railProof = (IRailProofETAD)rail.Proof;
-
-        return railProof;
+            return (IRailProofETAD)rail.Proof;
     }
 
     public IBoltProofTotalETAD GetBoltProofTotal()
@@ -143,8 +141,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
         var maxIndex = fireExposureRailProofTotal.GetMaxBeta_Nfil_BoltIndex(boltDiameter);
         // The index selects the governing load case; the proof is then narrowed to the selected
         // bolt diameter within that load case.
-        var proof = fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
-        return proof;
+        return fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
 
     }
 
@@ -156,8 +153,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
         if (fireExposureRailProofTotal == null)
             return null;
         var maxIndex = fireExposureRailProofTotal.GetMaxBeta_Vfil_BoltIndex(boltDiameter);
-        var proof = fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
-        return proof;
+        return fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
     }
 
         public IFireExposureRailProof GetRailProof_NfilVfilInteraction()
@@ -168,8 +164,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
             if (fireExposureRailProofTotal == null)
                 return null;
             var maxIndex = fireExposureRailProofTotal.GetMaxBeta_Nfil_Vfil_Interaction_BoltIndex(boltDiameter);
-            var proof = fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
-            return proof;
+            return fireExposureRailProofTotal.ProofsPerLoad[maxIndex].GetProofPerDiameter(boltDiameter);
         }
 
 
@@ -214,8 +209,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
             return null;
         }
 
-        var proof = proofs[maxIndex];
-        return proof;
+        return proofs[maxIndex];
     }
 
     public ILocalFlexureOfLipsBoltProofETAD GetLipsProof_Vsl()
@@ -251,8 +245,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
             return null;
         }
 
-        var proof = proofs[maxIndex];
-        return proof;
+        return proofs[maxIndex];
     }
 
     public ILocalFlexureOfLipsBoltProofETAD GetLipsProof_NslVslInteraction()
@@ -288,8 +281,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
             return null;
         }
 
-        var proof = proofs[maxIndex];
-        return proof;
+        return proofs[maxIndex];
     }
 
     public IFatigueLoadingRailProof GetRailProof_DeltaNRdl()
@@ -308,9 +300,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
 
         // Null when the fatigue results exist but no profile has been selected; callers receive
         // that null as is.
-        var selectedProfile = fatigueRailProof.SelectedProof;
-
-        return selectedProfile;
+        return fatigueRailProof.SelectedProof;
     }
 
 
