@@ -252,22 +252,22 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eta
 
             // Each reinforcement factory method returns null when its proof type does not match,
             // so only the checks that apply are collected here.
-            var reinforcementProofTemp1 = m_utilizationFactory.GetReinforcementProof_VrdRe();
-            if (reinforcementProofTemp1 != null)
+            var reinforcementProof_VrdRe = m_utilizationFactory.GetReinforcementProof_VrdRe();
+            if (reinforcementProof_VrdRe != null)
             {
-                resultList.Add(reinforcementProofTemp1);
+                resultList.Add(reinforcementProof_VrdRe);
             }
 
-            var reinforcementProofTemp2 = m_utilizationFactory.GetReinforcementProof_NrdRe();
-            if (reinforcementProofTemp2 != null)
+            var reinforcementProof_NrdRe = m_utilizationFactory.GetReinforcementProof_NrdRe();
+            if (reinforcementProof_NrdRe != null)
             {
-                resultList.Add(reinforcementProofTemp2);
+                resultList.Add(reinforcementProof_NrdRe);
             }
 
-            var reinforcementProofTemp3 = m_utilizationFactory.GetReinforcementProof_NrdA();
-            if (reinforcementProofTemp3 != null)
+            var reinforcementProof_NrdA = m_utilizationFactory.GetReinforcementProof_NrdA();
+            if (reinforcementProof_NrdA != null)
             {
-                resultList.Add(reinforcementProofTemp3);
+                resultList.Add(reinforcementProof_NrdA);
             }
 
             // An empty result is turned into null so that GetProofList can tell "no reinforcement"
