@@ -36,8 +36,7 @@ namespace VALDEZO.Validation.Extensions
                 throw new InvalidOperationException("Nicht auf Anzahländerung oder einzelne Eigenschaften hören, macht keinen Sinn");
             }
 
-            var matches = Regex.IsMatch(args.PropertyName, pattern.ToString());
-            return matches;
+            return Regex.IsMatch(args.PropertyName, pattern.ToString());
         }
     }
 
