@@ -580,11 +580,10 @@ namespace VALDEZO.TestWriter.Strategies
             // generated comment.
             for (int i = 0; i < calculation.SelectedRail.Anchors.Count; i++)
             {
-                var _i = i;
-                sb.AppendLine($"//Anker {_i + 1}");
-                sb.AppendLine($"anchor = calculation.SelectedRail.Anchors[{_i}];");
+                sb.AppendLine($"//Anker {i + 1}");
+                sb.AppendLine($"anchor = calculation.SelectedRail.Anchors[{i}];");
 
-                anchor = calculation.SelectedRail.Anchors[_i];
+                anchor = calculation.SelectedRail.Anchors[i];
                 sb.AppendLine($"anchorProof = anchor.Proof as IAnchorProofICC;");
 
                 // The live proof is fetched to capture the expected values. The generated code
