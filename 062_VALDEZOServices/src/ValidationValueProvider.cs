@@ -35,7 +35,7 @@ namespace VALDEZO.Services
                 throw new ArgumentException("Keine Anker in der Schiene vorhanden", "rail");
             }
 
-            double mmm = double.NaN;
+            double minThickness_mm = double.NaN;
 
             var headHeight = rail.Anchors[0].Properties.Geometry.HeadHeight[Linear.mm];
             var concreateCoverBack = position.Geometry.ConcreteCoverBack[Linear.mm];
@@ -48,7 +48,7 @@ namespace VALDEZO.Services
                 {
                     case Design.EDesignCode.DiBt:
                         {
-                            mmm = GetValueKernelDiBt().getHmin(rail.Profile.Name, concreateCoverBack) + headHeight;
+                            minThickness_mm = GetValueKernelDiBt().getHmin(rail.Profile.Name, concreateCoverBack) + headHeight;
                         }; break;
                     case Design.EDesignCode.EOTAAUS:
                     case Design.EDesignCode.EOTA:
@@ -56,25 +56,25 @@ namespace VALDEZO.Services
                             // The result is the larger of nominal height minus 10 mm plus cover
                             // and the minimum height; e.g. h_nom 100, cover 30, h_min 110 gives
                             // max(120, 110) = 120.
-                            mmm = Math.Max((GetValueKernelEota().getH_nom(rail) - 10.0) + concreateCoverBack,
+                            minThickness_mm = Math.Max((GetValueKernelEota().getH_nom(rail) - 10.0) + concreateCoverBack,
                                            GetValueKernelEota().getH_min(rail));
                         }; break;
                     case Design.EDesignCode.ICC:
                         {
-                            mmm = GetValueKernelIcc().getHmin(rail, rail.Properties.Material)[Linear.mm];
+                            minThickness_mm = GetValueKernelIcc().getHmin(rail, rail.Properties.Material)[Linear.mm];
 
                             // Only rails whose name contains "Custom" get the back concrete cover
                             // added.
                             if (rail.Name.Contains("Custom"))
                             {
-                                mmm = mmm + concreateCoverBack;
+                                minThickness_mm = minThickness_mm + concreateCoverBack;
                             }
                         }; break;
                     case Design.EDesignCode.ETAD:
                     case Design.EDesignCode.ETACN:
                     case Design.EDesignCode.ETAAUS:
                         {
-                            mmm = GetValueKernelEta().getH_min(rail) + concreateCoverBack;
+                            minThickness_mm = GetValueKernelEta().getH_min(rail) + concreateCoverBack;
                         }; break;
                     default:
                         {
@@ -84,11 +84,11 @@ namespace VALDEZO.Services
             }
             catch
             {
-                mmm = double.NaN;
+                minThickness_mm = double.NaN;
             }
 
             // Rounded up to whole millimetres; NaN stays NaN.
-            return Linear.Create(Math.Ceiling(mmm), Linear.mm);
+            return Linear.Create(Math.Ceiling(minThickness_mm), Linear.mm);
         }
 
         #endregion
