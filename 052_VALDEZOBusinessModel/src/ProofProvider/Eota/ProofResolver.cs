@@ -359,8 +359,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
         }
 
         /// <summary>
-        /// A direct cast, so a bending result of another type throws. A null bending result is
-        /// returned as null.
+        /// A null bending result is returned as null.
         /// </summary>
         public IBendingResistanceChannelProofEOTA GetRailProof_Mflex()
         {
@@ -370,7 +369,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
                 throw new System.InvalidOperationException();
             }
 
-            return (IBendingResistanceChannelProofEOTA)railProof.BendingResistance;
+            return railProof.BendingResistance;
         }
 
         /// <summary>

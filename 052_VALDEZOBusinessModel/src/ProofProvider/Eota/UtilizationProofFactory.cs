@@ -29,19 +29,19 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
 		/// <summary>Get-Methods for the anchor proofes</summary>
 		public IUtilizationProof GetAnchorProof_DeltaNRda()
 		{
-			return createUtilizationProof((Func<IFatigueLoadingAnchorProof>)m_proofResolver.GetAnchorProof_DeltaNRda, m_symbolResolver.AnchorSymbol_DeltaNRda, (IFatigueLoadingAnchorProof p) => p.BetaDeltaNRd_a);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_DeltaNRda, m_symbolResolver.AnchorSymbol_DeltaNRda, (IFatigueLoadingAnchorProof p) => p.BetaDeltaNRd_a);
 		}
 
 		/// <summary>Get-Methods for the anchor proofes</summary>
 		public IUtilizationProof GetAnchorProof_Nc()
 		{
-			return createUtilizationProof((Func<ITensionAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Nc, m_symbolResolver.AnchorSymbol_Nc, (ITensionAnchorProofEOTA p) => p.Beta_N_c);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Nc, m_symbolResolver.AnchorSymbol_Nc, (ITensionAnchorProofEOTA p) => p.Beta_N_c);
 		}
 
 		/// <summary>Get-Methods for the anchor proofes</summary>
 		public IUtilizationProof GetAnchorProof_Ncp()
 		{
-			return createUtilizationProof((Func<ITensionAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Ncp, m_symbolResolver.AnchorSymbol_Ncp, (ITensionAnchorProofEOTA p) => p.Beta_N_p);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Ncp, m_symbolResolver.AnchorSymbol_Ncp, (ITensionAnchorProofEOTA p) => p.Beta_N_p);
 		}
 
 		/// <summary>Get-Methods for the anchor proofes</summary>
@@ -49,45 +49,45 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
 		{
 			// A missing Nsp result is reported as a utilization of 0 rather than throwing on the
 			// null.
-			return createUtilizationProof((Func<ITensionAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Nsp, m_symbolResolver.AnchorSymbol_Nsp, (ITensionAnchorProofEOTA p) => (p.Nsp == null) ? 0.0 : p.Nsp.Beta);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Nsp, m_symbolResolver.AnchorSymbol_Nsp, (ITensionAnchorProofEOTA p) => (p.Nsp == null) ? 0.0 : p.Nsp.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Ncb()
 		{
 			// A missing Ncb result is reported as a utilization of 0 rather than throwing on the
 			// null.
-			return createUtilizationProof((Func<ITensionAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Ncb, m_symbolResolver.AnchorSymbol_Ncb, (ITensionAnchorProofEOTA p) => (p.Ncb == null) ? 0.0 : p.Ncb.Beta);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Ncb, m_symbolResolver.AnchorSymbol_Ncb, (ITensionAnchorProofEOTA p) => (p.Ncb == null) ? 0.0 : p.Ncb.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Nc_p_sp_Vc_cp_Interaction()
 		{
 			// Reads only the concrete part of the tension and shear interaction; the steel part is
 			// read by GetAnchorProof_NsacVsacInteraction.
-			return createUtilizationProof((Func<IAnchorProofEOTATensionShearInteraction>)m_proofResolver.GetAnchorProof_Nc_p_sp_Vc_cp_Interaction, m_symbolResolver.AnchorSymbol_NcVcInteraction, (IAnchorProofEOTATensionShearInteraction p) => p.Concrete.Beta);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Nc_p_sp_Vc_cp_Interaction, m_symbolResolver.AnchorSymbol_NcVcInteraction, (IAnchorProofEOTATensionShearInteraction p) => p.Concrete.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Nfia()
 		{
-			return createUtilizationProof((Func<IFireExposureAnchorProof>)m_proofResolver.GetAnchorProof_Nfia, m_symbolResolver.AnchorSymbol_Nfia, (IFireExposureAnchorProof p) => p.BetaNRd_fi_a);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Nfia, m_symbolResolver.AnchorSymbol_Nfia, (IFireExposureAnchorProof p) => p.BetaNRd_fi_a);
 		}
 
 		public IUtilizationProof GetAnchorProof_NfiaVfiaInteraction()
 		{
 			// The fire interaction value is taken as already computed by the proof; nothing is
 			// combined here.
-			return createUtilizationProof((Func<IFireExposureAnchorProof>)m_proofResolver.GetAnchorProof_NfiaVfiaInteraction, m_symbolResolver.AnchorSymbol_NfiaVfiaInteraction, (IFireExposureAnchorProof p) => p.BetaNdfia2_BetaVdfia2);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_NfiaVfiaInteraction, m_symbolResolver.AnchorSymbol_NfiaVfiaInteraction, (IFireExposureAnchorProof p) => p.BetaNdfia2_BetaVdfia2);
 		}
 
 		public IUtilizationProof GetAnchorProof_Nsc()
 		{
-			return createUtilizationProof((Func<ITensionAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Nsc, m_symbolResolver.AnchorSymbol_Nsc, (ITensionAnchorProofEOTA p) => p.Beta_N_sc);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Nsc, m_symbolResolver.AnchorSymbol_Nsc, (ITensionAnchorProofEOTA p) => p.Beta_N_sc);
 		}
 
 		public IUtilizationProof GetAnchorProof_NsacVsacInteraction()
 		{
 			// Reads only the channel part of the same interaction proof type used for the concrete
 			// interaction.
-			return createUtilizationProof((Func<IAnchorProofEOTATensionShearInteraction>)m_proofResolver.GetAnchorProof_NsacVsacInteraction, m_symbolResolver.AnchorSymbol_NsacVsacInteraction, (IAnchorProofEOTATensionShearInteraction p) => p.AnchorRail.Beta);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_NsacVsacInteraction, m_symbolResolver.AnchorSymbol_NsacVsacInteraction, (IAnchorProofEOTATensionShearInteraction p) => p.AnchorRail.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vc()
@@ -95,114 +95,114 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
 			// When supplementary reinforcement is present this check reports a utilization of 0
 			// instead of Beta_V_c, so the concrete edge shear check does not count toward the
 			// result in that case.
-			return createUtilizationProof((Func<IShearAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Vc, m_symbolResolver.AnchorSymbol_Vc, (IShearAnchorProofEOTA p) => (p.SupplementaryReinforcement != null) ? 0.0 : p.Beta_V_c);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Vc, m_symbolResolver.AnchorSymbol_Vc, (IShearAnchorProofEOTA p) => (p.SupplementaryReinforcement != null) ? 0.0 : p.Beta_V_c);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vc_x()
 		{
-			return createUtilizationProof((Func<IVc_xEOTA>)m_proofResolver.GetProof_Vc_x, m_symbolResolver.AnchorSymbol_Vc_x, (IVc_xEOTA p) => p.Beta);
+			return createUtilizationProof(m_proofResolver.GetProof_Vc_x, m_symbolResolver.AnchorSymbol_Vc_x, (IVc_xEOTA p) => p.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vc90()
 		{
-			return createUtilizationProof((Func<IShearAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Vc90, m_symbolResolver.AnchorSymbol_Vc90, (IShearAnchorProofEOTA p) => p.Beta_V_c);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Vc90, m_symbolResolver.AnchorSymbol_Vc90, (IShearAnchorProofEOTA p) => p.Beta_V_c);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vc90_x()
 		{
-			return createUtilizationProof((Func<IVc90_xEOTA>)m_proofResolver.GetProof_Vc90_x, m_symbolResolver.AnchorSymbol_Vc90_x, (IVc90_xEOTA p) => p.Beta);
+			return createUtilizationProof(m_proofResolver.GetProof_Vc90_x, m_symbolResolver.AnchorSymbol_Vc90_x, (IVc90_xEOTA p) => p.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vcp()
 		{
-			return createUtilizationProof((Func<IShearAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Vcp, m_symbolResolver.AnchorSymbol_Vcp, (IShearAnchorProofEOTA p) => p.Beta_V_cp);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Vcp, m_symbolResolver.AnchorSymbol_Vcp, (IShearAnchorProofEOTA p) => p.Beta_V_cp);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vcp_x()
 		{
-			return createUtilizationProof((Func<IVcp_xEOTA>)m_proofResolver.GetProof_Vcp_x, m_symbolResolver.AnchorSymbol_Vcp_x, (IVcp_xEOTA p) => p.Beta);
+			return createUtilizationProof(m_proofResolver.GetProof_Vcp_x, m_symbolResolver.AnchorSymbol_Vcp_x, (IVcp_xEOTA p) => p.Beta);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vfia()
 		{
-			return createUtilizationProof((Func<IFireExposureAnchorProof>)m_proofResolver.GetAnchorProof_Vfia, m_symbolResolver.AnchorSymbol_Vfia, (IFireExposureAnchorProof p) => p.BetaVRd_fi_a);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Vfia, m_symbolResolver.AnchorSymbol_Vfia, (IFireExposureAnchorProof p) => p.BetaVRd_fi_a);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vsc()
 		{
-			return createUtilizationProof((Func<IShearAnchorProofEOTA>)m_proofResolver.GetAnchorProof_Vsc, m_symbolResolver.AnchorSymbol_Vsc, (IShearAnchorProofEOTA p) => p.Beta_V_sc);
+			return createUtilizationProof(m_proofResolver.GetAnchorProof_Vsc, m_symbolResolver.AnchorSymbol_Vsc, (IShearAnchorProofEOTA p) => p.Beta_V_sc);
 		}
 
 		public IUtilizationProof GetAnchorProof_Vsc_x()
 		{
-			return createUtilizationProof((Func<IVsc_xEOTA>)m_proofResolver.GetProof_Vsc_x, m_symbolResolver.AnchorSymbol_Vsc_x, (IVsc_xEOTA p) => p.Beta);
+			return createUtilizationProof(m_proofResolver.GetProof_Vsc_x, m_symbolResolver.AnchorSymbol_Vsc_x, (IVsc_xEOTA p) => p.Beta);
 		}
 
 		public IUtilizationProof GetBoltProof_Nss()
 		{
-			return createUtilizationProof((Func<IBoltProofEOTA>)m_proofResolver.GetBoltProof_Nss, m_symbolResolver.BoltSymbol_Nss, (IBoltProofEOTA p) => p.BetaNd_s);
+			return createUtilizationProof(m_proofResolver.GetBoltProof_Nss, m_symbolResolver.BoltSymbol_Nss, (IBoltProofEOTA p) => p.BetaNd_s);
 		}
 
 		public IUtilizationProof GetBoltProof_NssVssInteraction()
 		{
 			// The bolt interaction ratio is the precomputed root of the squared tension and shear
 			// ratios, e.g. 0.6 and 0.8 give 1.0.
-			return createUtilizationProof((Func<IBoltProofEOTA>)m_proofResolver.GetBoltProof_NssVssInteraction, m_symbolResolver.BoltSymbol_NssVssInteraction, (IBoltProofEOTA p) => p.Sqrt_BetaNds2_BetaVds2);
+			return createUtilizationProof(m_proofResolver.GetBoltProof_NssVssInteraction, m_symbolResolver.BoltSymbol_NssVssInteraction, (IBoltProofEOTA p) => p.Sqrt_BetaNds2_BetaVds2);
 		}
 
 		public IUtilizationProof GetBoltProof_Vss()
 		{
-			return createUtilizationProof((Func<IBoltProofEOTA>)m_proofResolver.GetBoltProof_Vss, m_symbolResolver.BoltSymbol_Vss, (IBoltProofEOTA p) => p.BetaVd_s);
+			return createUtilizationProof(m_proofResolver.GetBoltProof_Vss, m_symbolResolver.BoltSymbol_Vss, (IBoltProofEOTA p) => p.BetaVd_s);
 		}
 
 		/// <summary>Get-Methods for the lips proofes</summary>
 		public IUtilizationProof GetLipsProof_Nsl()
 		{
-			return createUtilizationProof((Func<ILocalFlexureOfLipsBoltProofEOTA>)m_proofResolver.GetLipsProof_Nsl, m_symbolResolver.LipsSymbol_Nsl, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaNRd_s_l);
+			return createUtilizationProof(m_proofResolver.GetLipsProof_Nsl, m_symbolResolver.LipsSymbol_Nsl, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaNRd_s_l);
 		}
 
 		/// <summary>Get-Methods for the lips proofes</summary>
 		public IUtilizationProof GetLipsProof_NslVslInteraction()
 		{
-			return createUtilizationProof((Func<ILocalFlexureOfLipsBoltProofEOTA>)m_proofResolver.GetLipsProof_NslVslInteraction, m_symbolResolver.LipsSymbol_NslVslInteraction, (ILocalFlexureOfLipsBoltProofEOTA p) => p.Beta_Interaction);
+			return createUtilizationProof(m_proofResolver.GetLipsProof_NslVslInteraction, m_symbolResolver.LipsSymbol_NslVslInteraction, (ILocalFlexureOfLipsBoltProofEOTA p) => p.Beta_Interaction);
 		}
 
 		/// <summary>Get-Methods for the lips proofes</summary>
 		public IUtilizationProof GetLipsProof_Vsl()
 		{
-			return createUtilizationProof((Func<ILocalFlexureOfLipsBoltProofEOTA>)m_proofResolver.GetLipsProof_Vsl, m_symbolResolver.LipsSymbol_Vsl, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaVRd_s_l);
+			return createUtilizationProof(m_proofResolver.GetLipsProof_Vsl, m_symbolResolver.LipsSymbol_Vsl, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaVRd_s_l);
 		}
 
 		/// <summary>Get-Methods for the lips proofes</summary>
 		public IUtilizationProof GetLipsProof_Vslx()
 		{
-			return createUtilizationProof((Func<ILocalFlexureOfLipsBoltProofEOTA>)m_proofResolver.GetLipsProof_Vsl_x, m_symbolResolver.LipsSymbol_Vslx, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaVsl_x);
+			return createUtilizationProof(m_proofResolver.GetLipsProof_Vsl_x, m_symbolResolver.LipsSymbol_Vslx, (ILocalFlexureOfLipsBoltProofEOTA p) => p.BetaVsl_x);
 		}
 
 		/// <summary>Get-Methods for the rail proofes</summary>
 		public IUtilizationProof GetRailProof_DeltaNRdl()
 		{
-			return createUtilizationProof((Func<IFatigueLoadingRailProof>)m_proofResolver.GetRailProof_DeltaNRdl, m_symbolResolver.RailSymbol_DeltaNRdl, (IFatigueLoadingRailProof p) => p.BetaDeltaNRd_l);
+			return createUtilizationProof(m_proofResolver.GetRailProof_DeltaNRdl, m_symbolResolver.RailSymbol_DeltaNRdl, (IFatigueLoadingRailProof p) => p.BetaDeltaNRd_l);
 		}
 
 		public IUtilizationProof GetRailProof_Mflex()
 		{
-			return createUtilizationProof((Func<IBendingResistanceChannelProofEOTA>)m_proofResolver.GetRailProof_Mflex, m_symbolResolver.RailSymbol_Mflex, (IBendingResistanceChannelProofEOTA p) => p.BetaM_flex);
+			return createUtilizationProof(m_proofResolver.GetRailProof_Mflex, m_symbolResolver.RailSymbol_Mflex, (IBendingResistanceChannelProofEOTA p) => p.BetaM_flex);
 		}
 
 		public IUtilizationProof GetRailProof_Nfil()
 		{
-			return createUtilizationProof((Func<IFireExposureRailProof>)m_proofResolver.GetRailProof_Nfil, m_symbolResolver.RailSymbol_Nfil, (IFireExposureRailProof p) => p.BetaNRd_fi_l);
+			return createUtilizationProof(m_proofResolver.GetRailProof_Nfil, m_symbolResolver.RailSymbol_Nfil, (IFireExposureRailProof p) => p.BetaNRd_fi_l);
 		}
 
 		public IUtilizationProof GetRailProof_NfilVfilInteraction()
 		{
-			return createUtilizationProof((Func<IFireExposureRailProof>)m_proofResolver.GetRailProof_NfilVfilInteraction, m_symbolResolver.RailSymbol_NfilVfilInteraction, (IFireExposureRailProof p) => p.BetaNdfil2_BetaVdfil2);
+			return createUtilizationProof(m_proofResolver.GetRailProof_NfilVfilInteraction, m_symbolResolver.RailSymbol_NfilVfilInteraction, (IFireExposureRailProof p) => p.BetaNdfil2_BetaVdfil2);
 		}
 
 		public IUtilizationProof GetRailProof_Vfil()
 		{
-			return createUtilizationProof((Func<IFireExposureRailProof>)m_proofResolver.GetRailProof_Vfil, m_symbolResolver.RailSymbol_Vfil, (IFireExposureRailProof p) => p.BetaVRd_fi_l);
+			return createUtilizationProof(m_proofResolver.GetRailProof_Vfil, m_symbolResolver.RailSymbol_Vfil, (IFireExposureRailProof p) => p.BetaVRd_fi_l);
 		}
 
 		/// <summary>Get-Methods for the reinforcement proofes</summary>
