@@ -1431,13 +1431,13 @@ namespace VALDEZO.Validation
             }
 
             // A load fails when its Delta_N exceeds its own Nkq, so each load has its own ceiling.
-            loadsExceeding.AddRange(Position.Loads.Pointloads.OfType<ICharacteristicLoad>().Where(load => ((IDesignLoad)load).Delta_N[Pointload.kN] > load.Nkq[Pointload.kN]));
-            loadsDeltaNBelowZero.AddRange(Position.Loads.Pointloads.OfType<ICharacteristicLoad>().Where(load => ((IDesignLoad)load).Delta_N[Pointload.kN] < 0));
+            loadsExceeding.AddRange(Position.Loads.Pointloads.OfType<ICharacteristicLoad>().Where(load => load.Delta_N[Pointload.kN] > load.Nkq[Pointload.kN]));
+            loadsDeltaNBelowZero.AddRange(Position.Loads.Pointloads.OfType<ICharacteristicLoad>().Where(load => load.Delta_N[Pointload.kN] < 0));
 
             if (Position.Geometry.RailPairUsed)
             {
-                loadsExceeding.AddRange(Position.Loads.PointloadsRailPair.OfType<ICharacteristicLoad>().Where(load => ((IDesignLoad)load).Delta_N[Pointload.kN] > load.Nkq[Pointload.kN]));
-                loadsDeltaNBelowZero.AddRange(Position.Loads.PointloadsRailPair.OfType<ICharacteristicLoad>().Where(load => ((IDesignLoad)load).Delta_N[Pointload.kN] < 0));
+                loadsExceeding.AddRange(Position.Loads.PointloadsRailPair.OfType<ICharacteristicLoad>().Where(load => load.Delta_N[Pointload.kN] > load.Nkq[Pointload.kN]));
+                loadsDeltaNBelowZero.AddRange(Position.Loads.PointloadsRailPair.OfType<ICharacteristicLoad>().Where(load => load.Delta_N[Pointload.kN] < 0));
             }
 
             // Only the worst offender is reported. For the ceiling that is the largest Delta_N
@@ -1451,7 +1451,7 @@ namespace VALDEZO.Validation
                 foreach (var load in loadsExceeding)
                 {
                     // Strict comparison, so among equal Delta_N values the first one found wins.
-                    if (((IDesignLoad)load).Delta_N[Pointload.kN] > maxDeltaN) { foundLoad = load; maxDeltaN = ((IDesignLoad)foundLoad).Delta_N[Pointload.kN]; }
+                    if (load.Delta_N[Pointload.kN] > maxDeltaN) { foundLoad = load; maxDeltaN = foundLoad.Delta_N[Pointload.kN]; }
                 }
 
                 index = loadsExceeding.IndexOf(foundLoad);
@@ -1474,7 +1474,7 @@ namespace VALDEZO.Validation
                 ICharacteristicLoad foundLoad = null;
                 foreach (var load in loadsDeltaNBelowZero)
                 {
-                    if (((IDesignLoad)load).Delta_N[Pointload.kN] < minDeltaN) { foundLoad = load; minDeltaN = ((IDesignLoad)foundLoad).Delta_N[Pointload.kN]; }
+                    if (load.Delta_N[Pointload.kN] < minDeltaN) { foundLoad = load; minDeltaN = foundLoad.Delta_N[Pointload.kN]; }
                 }
                 index = loadsDeltaNBelowZero.IndexOf(foundLoad);
                 indexLoadlist = Position.Loads.Pointloads.IndexOf(foundLoad);
