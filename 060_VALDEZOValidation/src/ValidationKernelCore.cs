@@ -742,13 +742,13 @@ namespace VALDEZO.Validation
             {
                 // Just under 25 mm, so an entered 25 mm is not flagged through floating-point
                 // conversion.
-                double a = Linear.Create(24.9999, Linear.mm).Value(unit);
+                double lowerLimit = Linear.Create(24.9999, Linear.mm).Value(unit);
                 // The floor is half the smallest Bch over all rails, but never less than about 25
                 // mm. Example: Bch 60 mm gives 30 mm, and Bch 40 mm gives 25 mm. With no rails
                 // only the 25 mm applies.
-                double b = RailProvider.Rails.Count() > 0 ? RailProvider.Rails.Min(r => r.Properties.Bch.Value(unit)) : 0;
+                double minBch = RailProvider.Rails.Count() > 0 ? RailProvider.Rails.Min(r => r.Properties.Bch.Value(unit)) : 0;
 
-                return Math.Max(a, b / 2);
+                return Math.Max(lowerLimit, minBch / 2);
             }
             // Only flanged-beam brackets are checked, and their geometry is cast to the front-end
             // type.
