@@ -112,7 +112,7 @@ namespace VALDEZO.Services
             if (this.Values.Count == 0)
             {
                 //das Factory-Objekt muss zuerst da sein
-                foreach (var item in sender.GetService<Design.IFactoryService>().DesignCodeFactory.createDesignCodes(sender.GetService<Design.IDataBaseService>() as Design.IDataBaseConnection))
+                foreach (var item in sender.GetService<Design.IFactoryService>().DesignCodeFactory.createDesignCodes(sender.GetService<Design.IDataBaseService>()))
                 {
                     this.Values.Add(item.ID, item);
                 }

@@ -107,14 +107,14 @@ namespace VALDEZO.Services
                 {
                     if (this.ViewController != null)
                     {
-                        ((INotifyPropertyChanged)this.ViewController).PropertyChanged -= this.OnPropertyChanged;
+                        this.ViewController.PropertyChanged -= this.OnPropertyChanged;
                     }
 
                     m_viewController = value;
 
                     if (this.ViewController != null)
                     {
-                        ((INotifyPropertyChanged)this.ViewController).PropertyChanged += this.OnPropertyChanged;
+                        this.ViewController.PropertyChanged += this.OnPropertyChanged;
                     }
                 }
             }
