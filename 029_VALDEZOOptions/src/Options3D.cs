@@ -50,7 +50,7 @@ namespace VALDEZO.Options
             RendererTypeOption = factory.create<int>(options, "Options3D.RendererType");
             RendererTypeForPrintOption = factory.create<int>(options, "Options3D.RendererTypeForPrint");
             AskForDirect3DLevel9_3 = factory.create<bool>(options, "Options3D.AskForDirect3DLevel9_3");
-           (AskForDirect3DLevel9_3 as IOption).SetDefault();
+           AskForDirect3DLevel9_3.SetDefault();
             // The key leaves out the "Option" suffix, as do the two renderer keys, so it does not
             // match the property name.
             Use2DInsteadOf3DWhenPrintingOption = factory.create<bool>(options, "Options3D.Use2DInsteadOf3DWhenPrinting");
