@@ -166,13 +166,11 @@ namespace VALDEZO.Options
 
         public Option<T> create<T>(OptionReference<T> reference)
         {
-            Option<T> option = new Option<T>()
+            return new Option<T>()
             {
                 DefaultValue = reference.DefaultValue,
                 Value = reference.Value
             };
-
-            return option;
         }
 
         /// <summary>
