@@ -50,7 +50,7 @@ namespace VALDEZO.TestWriter.Strategies
         /// </summary>
         public string GetTest()
         {
-            position = ((IController)applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
+            position = applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
 
             if (position != null)
             {
