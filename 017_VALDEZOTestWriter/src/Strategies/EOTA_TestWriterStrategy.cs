@@ -292,18 +292,16 @@ namespace VALDEZO.TestWriter.Strategies
 
                 for (int i = 0; i < calculation.SelectedRail.Anchors.Count; i++)
                 {
-                    int ii = i;
-
                     sb.AppendLine("");
-                    sb.AppendLine($"#region Anker {ii + 1}");
+                    sb.AppendLine($"#region Anker {i + 1}");
                     sb.AppendLine("");
 
-                    IAnchor anchor = calculation.SelectedRail.Anchors[ii];
+                    IAnchor anchor = calculation.SelectedRail.Anchors[i];
                     // getAs is used here; the generated test uses "as". Both read the governing
                     // proofs of this anchor.
                     IAnchorMaxProofsEOTA maxProofs = anchor.Proof.getAs<IAnchorProofEOTA>().MaxProofs;
 
-                    sb.AppendLine($"anchor = calculation.SelectedRail.Anchors[{ii}];");
+                    sb.AppendLine($"anchor = calculation.SelectedRail.Anchors[{i}];");
                     sb.AppendLine($"anchorProof = anchor.Proof as IAnchorProofEOTA;");
                     sb.AppendLine($"maxProofs = anchorProof.MaxProofs;");
                     sb.AppendLine("");

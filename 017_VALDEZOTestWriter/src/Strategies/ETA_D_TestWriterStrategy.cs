@@ -827,11 +827,10 @@ namespace VALDEZO.TestWriter.Strategies
                 {
                     // The anchor label is 1-based and the list index is 0-based: Anchors[0] is
                     // labelled "Anker 1".
-                    int index = i;
-                    sb.AppendLine(string.Format("//Anker {0}", index + 1));
+                    sb.AppendLine(string.Format("//Anker {0}", i + 1));
 
-                    sb.AppendLine(string.Format("anchor = calculation.SelectedRail.Anchors[{0}];", index));
-                    curAnchor = calculation.SelectedRail.Anchors[index];
+                    sb.AppendLine(string.Format("anchor = calculation.SelectedRail.Anchors[{0}];", i));
+                    curAnchor = calculation.SelectedRail.Anchors[i];
 
                     sb.AppendLine(string.Format("anchorProof = anchor.Proof as IAnchorProofETAD;"));
                     // A proof that is not IAnchorProofETAD becomes null here, and the reads below
