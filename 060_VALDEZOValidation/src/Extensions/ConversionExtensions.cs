@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace VALDEZO.Validation.Extensions
 {
-    internal static class ConversationExtensions
+    internal static class ConversionExtensions
     {
         /// <summary>
         /// Expands brackets into one design load per bolt, in input order, via loadGenerator; an
