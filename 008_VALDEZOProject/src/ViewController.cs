@@ -356,7 +356,7 @@ namespace VALDEZO.Project
             var store = parameter as IStoreObject<byte[]>;
             if (store != null)
             {
-                bool flag = Enabled;
+                bool wasEnabled = Enabled;
 
                 // Disabled while stepping so the intermediate models neither notify views nor
                 // record new undo entries; one Refresh afterwards shows the end state.
@@ -365,8 +365,8 @@ namespace VALDEZO.Project
                 {
                     Redo();
                 }
-                Enabled = flag;
-                if (flag)
+                Enabled = wasEnabled;
+                if (wasEnabled)
                 {
                     Refresh();
                 }
@@ -393,7 +393,7 @@ namespace VALDEZO.Project
 
             if (store != null)
             {
-                bool flag = Enabled;
+                bool wasEnabled = Enabled;
 
                 Enabled = false;
 
@@ -403,8 +403,8 @@ namespace VALDEZO.Project
                     Undo();
                 }
 
-                Enabled = flag;
-                if (flag)
+                Enabled = wasEnabled;
+                if (wasEnabled)
                 {
                     Refresh();
                 }
@@ -562,21 +562,21 @@ namespace VALDEZO.Project
             if (handledEventArgs != null && Model != null)
             {
                 // No baseline, or an unchanged model, lets the selection go ahead without asking.
-                bool flag = m_orginalPositionBuffer == null || m_orginalPositionBuffer.Equals(Model as IPosition);
-                if (!flag)
+                bool allowChange = m_orginalPositionBuffer == null || m_orginalPositionBuffer.Equals(Model as IPosition);
+                if (!allowChange)
                 {
                     // The handlers are unsubscribed while the dialog is shown, so selection events
                     // raised during it do not re-enter this handler; they are always subscribed
                     // again afterwards.
                     m_dataControler.SelectedElementChanging -= this.DataSelectedElementChanging;
                     m_dataControler.SelectedElementChanged -= this.DataSelectedElementChanged;
-                    flag = this.doPositionChange(m_orginalPositionBuffer, Model as IPosition);
+                    allowChange = this.doPositionChange(m_orginalPositionBuffer, Model as IPosition);
                     m_dataControler.SelectedElementChanging += this.DataSelectedElementChanging;
                     m_dataControler.SelectedElementChanged += this.DataSelectedElementChanged;
                 }
                 // Setting Handled to true cancels the selection change, which happens when the
                 // user chose Cancel.
-                handledEventArgs.Handled = !flag;
+                handledEventArgs.Handled = !allowChange;
             }
         }
 
@@ -696,7 +696,7 @@ namespace VALDEZO.Project
         /// <param name="allowRefresh">True if the data in converted II enabled.</param>
         private void LoadTemplate(bool allowRefresh)
         {
-            bool flag = Enabled;
+            bool wasEnabled = Enabled;
             Enabled = allowRefresh;
 
             Position iPosition = new Position();
@@ -735,7 +735,7 @@ namespace VALDEZO.Project
             Model = iPosition;
             // The project tree is marked unchanged after a template load.
             m_dataControler.Changed = false;
-            Enabled = flag;
+            Enabled = wasEnabled;
         }
 
         /// <summary>
@@ -804,10 +804,10 @@ namespace VALDEZO.Project
                 if (itemMatch.Success)
                 {
                     max = Math.Max(max, 0);
-                    int numbe;
-                    if (int.TryParse(itemMatch.Groups["num"].Value, out numbe))
+                    int copyNumber;
+                    if (int.TryParse(itemMatch.Groups["num"].Value, out copyNumber))
                     {
-                        max = Math.Max(max, numbe);
+                        max = Math.Max(max, copyNumber);
                     }
                 }
                 return itemMatch.Success;
