@@ -49,7 +49,7 @@ namespace VALDEZO.Project
                 if (this.MaxProofs == null)
                     return false;
 
-                return ((IProof)this.MaxProofs).IsSuccessful;
+                return this.MaxProofs.IsSuccessful;
             }
         }
     }

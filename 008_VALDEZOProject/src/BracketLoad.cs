@@ -22,18 +22,18 @@ namespace VALDEZO.Project
     /// The event args are built once per type and shared by all instances, so raising an event
     /// allocates nothing. Because the names come from the lambdas, they follow a property rename.
     /// </summary>
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fxArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fx));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fyArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fy));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fzArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fz));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_mxArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Mx));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_myArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.My));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_mzArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Mz));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fxChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fx));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fyChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fy));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fzChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Fz));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_mxChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Mx));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_myChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.My));
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_mzChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>((System.Linq.Expressions.Expression<Func<BracketLoad, object>>) (o => o.Mz));
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fxArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.Fx);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fyArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.Fy);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_fzArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.Fz);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_mxArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.Mx);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_myArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.My);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_mzArgs = EventExtensions.CreatePropertyChangedArgs<BracketLoad>(o => o.Mz);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fxChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.Fx);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fyChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.Fy);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_fzChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.Fz);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_mxChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.Mx);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_myChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.My);
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_mzChangingArgs = EventExtensions.CreatePropertyChangingArgs<BracketLoad>(o => o.Mz);
     private MeasurementProperty<Pointload> m_fx;
     private MeasurementProperty<Pointload> m_fy;
     private MeasurementProperty<Pointload> m_fz;
@@ -63,7 +63,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<Pointload>) this.m_fx;
+        return this.m_fx;
       }
     }
 
@@ -71,7 +71,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<Pointload>) this.m_fy;
+        return this.m_fy;
       }
     }
 
@@ -79,7 +79,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<Pointload>) this.m_fz;
+        return this.m_fz;
       }
     }
 
@@ -87,7 +87,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<PointMoment>) this.m_mx;
+        return this.m_mx;
       }
     }
 
@@ -95,7 +95,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<PointMoment>) this.m_my;
+        return this.m_my;
       }
     }
 
@@ -103,7 +103,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IMeasurementProperty<PointMoment>) this.m_mz;
+        return this.m_mz;
       }
     }
 
@@ -315,7 +315,7 @@ namespace VALDEZO.Project
 
     object ICloneable.Clone()
     {
-      return (object) this.Clone();
+      return this.Clone();
     }
 
     /// <summary>
@@ -324,12 +324,12 @@ namespace VALDEZO.Project
     /// </summary>
     private void OnNestedPropertyChanging(object sender, System.ComponentModel.PropertyChangingEventArgs args)
     {
-      NestedPropertyChangedForwarder.ConcatPropertyChanging<IBracketLoad>((IBracketLoad) this, new Action<System.ComponentModel.PropertyChangingEventArgs>(this.firePropertyChanging), sender, args);
+      NestedPropertyChangedForwarder.ConcatPropertyChanging<IBracketLoad>(this, new Action<System.ComponentModel.PropertyChangingEventArgs>(this.firePropertyChanging), sender, args);
     }
 
     private void OnNestedPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
     {
-      NestedPropertyChangedForwarder.ConcatPropertyChanged<IBracketLoad>((IBracketLoad) this, new Action<System.ComponentModel.PropertyChangedEventArgs>(this.firePropertyChanged), sender, args);
+      NestedPropertyChangedForwarder.ConcatPropertyChanged<IBracketLoad>(this, new Action<System.ComponentModel.PropertyChangedEventArgs>(this.firePropertyChanged), sender, args);
     }
 
     /// <summary>

@@ -27,7 +27,7 @@ namespace VALDEZO.Project
 		/// 45 mm default. The BaseProfile setter raises a change event here.
 		/// </summary>
 		public CustomRailProperties(SerializationInfo info, StreamingContext context) {
-			BaseProfile = (string)info.GetString("BaseProfile");
+			BaseProfile = info.GetString("BaseProfile");
 			hef = (MeasurementProperty<Linear>)info.GetValue("hef",typeof(MeasurementProperty<Linear>));
 		}
 

@@ -17,8 +17,8 @@ namespace VALDEZO.Project
   [System.ComponentModel.TypeConverter(typeof (System.ComponentModel.ExpandableObjectConverter))]
   internal class DesignCodeOptions : NotifyPropertyChanged, IDesignCodeOptions, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IDataXMLValues
   {
-    private static readonly System.ComponentModel.PropertyChangingEventArgs m_iccChangingArgs = EventExtensions.CreatePropertyChangingArgs<DesignCodeOptions>((System.Linq.Expressions.Expression<Func<DesignCodeOptions, object>>) (o => o.Icc));
-    private static readonly System.ComponentModel.PropertyChangedEventArgs m_iccArgs = EventExtensions.CreatePropertyChangedArgs<DesignCodeOptions>((System.Linq.Expressions.Expression<Func<DesignCodeOptions, object>>) (o => o.Icc));
+    private static readonly System.ComponentModel.PropertyChangingEventArgs m_iccChangingArgs = EventExtensions.CreatePropertyChangingArgs<DesignCodeOptions>(o => o.Icc);
+    private static readonly System.ComponentModel.PropertyChangedEventArgs m_iccArgs = EventExtensions.CreatePropertyChangedArgs<DesignCodeOptions>(o => o.Icc);
     private DesignCodeOptionsIcc m_icc;
 
     /// <summary>
@@ -34,7 +34,7 @@ namespace VALDEZO.Project
     {
       get
       {
-        return (IDesignCodeOptionsIcc) this.m_icc;
+        return this.m_icc;
       }
     }
 
@@ -68,12 +68,12 @@ namespace VALDEZO.Project
 
     private void OnNestedPropertyChanging(object sender, System.ComponentModel.PropertyChangingEventArgs args)
     {
-      NestedPropertyChangedForwarder.ConcatPropertyChanging<IDesignCodeOptions>((IDesignCodeOptions) this, new Action<System.ComponentModel.PropertyChangingEventArgs>(this.firePropertyChanging), sender, args);
+      NestedPropertyChangedForwarder.ConcatPropertyChanging<IDesignCodeOptions>(this, new Action<System.ComponentModel.PropertyChangingEventArgs>(this.firePropertyChanging), sender, args);
     }
 
     private void OnNestedPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
     {
-      NestedPropertyChangedForwarder.ConcatPropertyChanged<IDesignCodeOptions>((IDesignCodeOptions) this, new Action<System.ComponentModel.PropertyChangedEventArgs>(this.firePropertyChanged), sender, args);
+      NestedPropertyChangedForwarder.ConcatPropertyChanged<IDesignCodeOptions>(this, new Action<System.ComponentModel.PropertyChangedEventArgs>(this.firePropertyChanged), sender, args);
     }
 
     /// <summary>

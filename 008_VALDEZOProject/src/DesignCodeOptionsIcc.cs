@@ -15,8 +15,8 @@ namespace VALDEZO.Project
   [System.ComponentModel.TypeConverter(typeof (System.ComponentModel.ExpandableObjectConverter))]
   internal class DesignCodeOptionsIcc : NotifyPropertyChanged, IDesignCodeOptionsIcc, System.ComponentModel.INotifyPropertyChanging, System.ComponentModel.INotifyPropertyChanged, IDataXMLValues
   {
-    private static System.ComponentModel.PropertyChangingEventArgs m_isSeismicDesignChangingArgs = EventExtensions.CreatePropertyChangingArgs<DesignCodeOptionsIcc>((System.Linq.Expressions.Expression<Func<DesignCodeOptionsIcc, object>>) (o => o.IsSeismicDesign));
-    private static System.ComponentModel.PropertyChangedEventArgs m_isSeismicDesignArgs = EventExtensions.CreatePropertyChangedArgs<DesignCodeOptionsIcc>((System.Linq.Expressions.Expression<Func<DesignCodeOptionsIcc, object>>) (o => o.IsSeismicDesign));
+    private static System.ComponentModel.PropertyChangingEventArgs m_isSeismicDesignChangingArgs = EventExtensions.CreatePropertyChangingArgs<DesignCodeOptionsIcc>(o => o.IsSeismicDesign);
+    private static System.ComponentModel.PropertyChangedEventArgs m_isSeismicDesignArgs = EventExtensions.CreatePropertyChangedArgs<DesignCodeOptionsIcc>(o => o.IsSeismicDesign);
     private bool m_isSeismicDesign;
 
     public bool IsSeismicDesign
@@ -28,7 +28,7 @@ namespace VALDEZO.Project
       set
       {
         // The values are compared as boxed bools, so setting the current value raises no events.
-        if (object.Equals((object) this.m_isSeismicDesign, (object) value))
+        if (object.Equals(this.m_isSeismicDesign, value))
           return;
         this.firePropertyChanging(DesignCodeOptionsIcc.m_isSeismicDesignChangingArgs);
         this.m_isSeismicDesign = value;

@@ -63,12 +63,12 @@ namespace VALDEZO.Project
                 {
                     if (ViewController != null)
                     {
-                        ((INotifyPropertyChanged)ViewController).PropertyChanged -= OnPropertyChanged;
+                        ViewController.PropertyChanged -= OnPropertyChanged;
                     }
                     m_viewController = value;
                     if (ViewController != null)
                     {
-                        ((INotifyPropertyChanged)ViewController).PropertyChanged += OnPropertyChanged;
+                        ViewController.PropertyChanged += OnPropertyChanged;
                     }
                 }
             }
@@ -87,12 +87,12 @@ namespace VALDEZO.Project
                 {
                     if (DataBaseService != null)
                     {
-                        ((INotifyPropertyChanged)DataBaseService).PropertyChanged -= OnDataBaseServiceChanged;
+                        DataBaseService.PropertyChanged -= OnDataBaseServiceChanged;
                     }
                     m_dataBaseService = value;
                     if (DataBaseService != null)
                     {
-                        ((INotifyPropertyChanged)DataBaseService).PropertyChanged += OnDataBaseServiceChanged;
+                        DataBaseService.PropertyChanged += OnDataBaseServiceChanged;
                     }
                 }
             }

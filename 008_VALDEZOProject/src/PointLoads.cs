@@ -277,7 +277,7 @@ namespace VALDEZO.Project
             sb.Append(ValueString("Gamma_fire", Gamma_fire.ToString()));
 
             sb.Append("<Pointloads>");
-            sb.Append((this.m_pointloads as IDataXMLValues).GetXMLValues());
+            sb.Append(this.m_pointloads.GetXMLValues());
             sb.Append("</Pointloads>");
 
             // The rail-pair list is written as a second "Pointloads" element. SetXMLValues tells
@@ -285,12 +285,12 @@ namespace VALDEZO.Project
             if (m_pointloadsRailPair.Count > 0)
             {
                 sb.Append("<Pointloads>");
-                sb.Append((this.m_pointloadsRailPair as IDataXMLValues).GetXMLValues());
+                sb.Append(this.m_pointloadsRailPair.GetXMLValues());
                 sb.Append("</Pointloads>");
             }
 
-            sb.Append((loadCorridor as IDataXMLValues).GetXMLValues());
-            sb.Append((this.SimpleLoad as IDataXMLValues).GetXMLValues());
+            sb.Append(loadCorridor.GetXMLValues());
+            sb.Append(this.SimpleLoad.GetXMLValues());
 
             sb.Append("</Loads>");
 
@@ -315,8 +315,8 @@ namespace VALDEZO.Project
                 return;
             }
 
-            (this.loadCorridor as IDataXMLValues).SetXMLValues(xmlNode);
-            (this.SimpleLoad as IDataXMLValues).SetXMLValues(xmlNode);
+            this.loadCorridor.SetXMLValues(xmlNode);
+            this.SimpleLoad.SetXMLValues(xmlNode);
 
             // Writes the field directly rather than the property, so the lists are not reset and
             // no change event fires. The loads are rebuilt below from the XML anyway.
@@ -374,7 +374,7 @@ namespace VALDEZO.Project
 
                 if (load != null)
                 {
-                    (load as IDataXMLValues).SetXMLValues(xmlNode.ChildNodes[i]);
+                    load.SetXMLValues(xmlNode.ChildNodes[i]);
                     this.m_pointloads.Add(load);
                 }
             }
@@ -405,7 +405,7 @@ namespace VALDEZO.Project
 
                 if (load != null)
                 {
-                    (load as IDataXMLValues).SetXMLValues(xmlNode.ChildNodes[i]);
+                    load.SetXMLValues(xmlNode.ChildNodes[i]);
                     this.m_pointloadsRailPair.Add(load);
                 }
             }

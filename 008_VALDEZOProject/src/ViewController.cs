@@ -105,8 +105,8 @@ namespace VALDEZO.Project
         {
             // These accessors cast the provider on every add or remove, so it must implement
             // INotifyCanUndoRedoChanged and must already be set when a handler is added.
-            add { ((INotifyCanUndoRedoChanged)m_undoRedoProvider).CanRedoChanged += value; }
-            remove { ((INotifyCanUndoRedoChanged)m_undoRedoProvider).CanRedoChanged -= value; }
+            add { m_undoRedoProvider.CanRedoChanged += value; }
+            remove { m_undoRedoProvider.CanRedoChanged -= value; }
         }
 
         /// <summary>
@@ -114,8 +114,8 @@ namespace VALDEZO.Project
         /// </summary>
         public event EventHandler CanUndoChanged
         {
-            add { ((INotifyCanUndoRedoChanged)m_undoRedoProvider).CanUndoChanged += value; }
-            remove { ((INotifyCanUndoRedoChanged)m_undoRedoProvider).CanUndoChanged -= value; }
+            add { m_undoRedoProvider.CanUndoChanged += value; }
+            remove { m_undoRedoProvider.CanUndoChanged -= value; }
         }
 
         public string Name { get { return GetType().FullName; } }
