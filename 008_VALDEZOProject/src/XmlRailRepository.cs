@@ -73,8 +73,7 @@ namespace VALDEZO.Project
         {
             // Rails may be null if the constructor was used without loading or assigning it, so
             // enumeration would throw.
-            var local = this.Rails.GetEnumerator();
-            return local;
+            return this.Rails.GetEnumerator();
         }
 
         /// <summary>
@@ -83,8 +82,7 @@ namespace VALDEZO.Project
         /// <returns> A <see cref="T:System.Collections.IEnumerator" /> that can be used to iterate through the collection. </returns>
         public IEnumerator<Rail> GetEnumerator()
         {
-            var local = this.Rails.GetEnumerator();
-            return local;
+            return this.Rails.GetEnumerator();
         }
 
         /// <summary>

@@ -14,8 +14,7 @@ namespace VALDEZO.Project.Factories
 		public IRailProof getRailProof()
 		{
 			// Always returns null.
-			IRailProof proof = null;
-			return proof;
+			return null;
 		}
 	}
 }
