@@ -38,8 +38,7 @@ namespace VALDEZO.Data
         public OleDbCommand getDesignCodeQuery()
         {
             // The command has no connection yet; the caller must attach one before executing it.
-            OleDbCommand r = new OleDbCommand("qryDesignCodes") { CommandType = CommandType.StoredProcedure };
-            return r;
+            return new OleDbCommand("qryDesignCodes") { CommandType = CommandType.StoredProcedure };
         }
 
         /// <summary>
