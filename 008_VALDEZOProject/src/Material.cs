@@ -147,9 +147,9 @@ namespace VALDEZO.Project
             // These enums are assigned to their fields directly, so loading raises no change
             // notifications for them, unlike Concrete, ModificationFactorLambda and the weight
             // properties, which go through their setters.
-            m_crackedConcrete = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(CrackedConcrete)), "value", (ECrackedConcreteType)0);
-            m_edgeReinforcement = XML.ParseEnum(xmlNode.SelectSingleNode("EdgeReinforcementType"), "value", (EEdgeReinforcementType)0);
-            m_concreteEdgeFailureType = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(ConcreteEdgeFailureType)), "value", (EConcreteEdgeFailureType)0);
+            m_crackedConcrete = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(CrackedConcrete)), "value", ECrackedConcreteType.Cracked);
+            m_edgeReinforcement = XML.ParseEnum(xmlNode.SelectSingleNode("EdgeReinforcementType"), "value", EEdgeReinforcementType.normal);
+            m_concreteEdgeFailureType = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(ConcreteEdgeFailureType)), "value", EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement);
             // A missing element loads as false, although a new instance starts with reinforced
             // concrete set to true.
             m_isReinforcedConcrete = XML.GetAttributes(xmlNode.SelectSingleNode(nameof(IsReinforcedConcrete)), "value", false);
@@ -168,17 +168,17 @@ namespace VALDEZO.Project
                     case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance:
                     case EConcreteEdgeFailureType.CalculatedReinforcement:
                         ConcreteAllEdgeFailureType = ConcreteEdgeFailureType;
-                        ConcreteEdgeFailureType = 0;
+                        ConcreteEdgeFailureType = EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement;
                         break;
                     case EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement:
-                        ConcreteAllEdgeFailureType = 0;
+                        ConcreteAllEdgeFailureType = EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement;
                         break;
                 }
 
             }
             else
             {
-                m_concreteAllEdgeFailureType = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(ConcreteAllEdgeFailureType)), "value", (EConcreteEdgeFailureType)0);
+                m_concreteAllEdgeFailureType = XML.ParseEnum(xmlNode.SelectSingleNode(nameof(ConcreteAllEdgeFailureType)), "value", EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement);
             }
         }
 
