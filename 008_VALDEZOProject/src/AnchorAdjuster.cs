@@ -42,11 +42,11 @@ namespace VALDEZO.Project
         /// </summary>
         public void Adjust(Linear railLength, IEnumerable<IAnchor> anchors)
         {
-            var singleAnchor = anchors.ThrowIfNull(nameof(anchors)).FirstOrDefault();
-            if (singleAnchor == null)
+            var firstAnchor = anchors.ThrowIfNull(nameof(anchors)).FirstOrDefault();
+            if (firstAnchor == null)
                 return;
 
-            singleAnchor.x.ValueSI = singleAnchor.Properties.x.ValueSI;
+            firstAnchor.x.ValueSI = firstAnchor.Properties.x.ValueSI;
 
             var tempAnchor = anchors.LastOrDefault();
 
@@ -58,10 +58,10 @@ namespace VALDEZO.Project
 
             // Except uses default equality and returns distinct items, so repeated references
             // collapse to one.
-            List<IAnchor> anchor2 = anchors.Except(new IAnchor[] { singleAnchor }).ToList();
-            for (int j = 0; j < anchor2.Count; j++)
+            List<IAnchor> otherAnchors = anchors.Except(new IAnchor[] { firstAnchor }).ToList();
+            for (int j = 0; j < otherAnchors.Count; j++)
             {
-                anchor2[j].x.ValueSI = (singleAnchor.Properties.x + spacer / (double)anchor2.Count * (j + 1)).ValueSI;
+                otherAnchors[j].x.ValueSI = (firstAnchor.Properties.x + spacer / (double)otherAnchors.Count * (j + 1)).ValueSI;
             }
         }
     }
