@@ -598,7 +598,6 @@ namespace VALDEZO.Project
 
 			if (rail.Properties != null)
 			{
-				var length1 = newLength;
 				// Spacing is capped at 250 mm even when the database allows a larger smax, and the
 				// capped value is also passed on as smax below.
 				var maxSpacing = Math.Min((double)row["AnchorProfileSmax"], 250);
@@ -606,12 +605,12 @@ namespace VALDEZO.Project
                 // Anchor count covers the span between the two end margins at no more than
                 // maxSpacing, plus one anchor at the start. Example: length 1000, margin 35,
                 // maxSpacing 250 gives ceil(930 / 250 + 1) = ceil(4.72) = 5 anchors.
-                int count = (int)Math.Ceiling((length1 - 2 * railMargin) / maxSpacing + 1);
+                int count = (int)Math.Ceiling((newLength - 2 * railMargin) / maxSpacing + 1);
 
                 rail.Anchors = new LazyAnchorCollection(new LazyAnchorCollection.AnchorCollectionParameter
                 {
                     count = count,
-                    length = length1,
+                    length = newLength,
                     startDistance = railMargin,
                     propertyId = (int)row["AnchorProfileId"],
                     propertyResolver = (IDataElementFilter<IAnchorProperties>)((IDataBaseService)DataContext).AnchorProperties,
@@ -620,7 +619,7 @@ namespace VALDEZO.Project
                 });
                 // The rail's stored length is overwritten with the requested length, so name,
                 // bolts and proof all see the non-standard length.
-                rail.Properties.Length[LinearSI.mm] = length1;
+                rail.Properties.Length[LinearSI.mm] = newLength;
 				if (BoltFilter != null)
 					rail.Bolts = new CacheList<IBolt>(BoltFilter.Filter(rail));
                 nameProvider.AnchorCount = count;
