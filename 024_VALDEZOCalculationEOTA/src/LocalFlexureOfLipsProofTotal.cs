@@ -67,16 +67,16 @@ namespace VALDEZO.Calculation.EOTA
             {
                 foreach (var proofs in diameterLists.Values)
                 {
-                    bool flag = true;
+                    bool allPassed = true;
                     foreach (var proof in proofs)
                     {
                         if (proof.IsSuccessful == false)
                         {
-                            flag = false;
+                            allPassed = false;
                             break;
                         }
                     }
-                    if (flag)
+                    if (allPassed)
                     {
                         isSuccessful = true;
                         break;
@@ -91,16 +91,16 @@ namespace VALDEZO.Calculation.EOTA
                 if (diameterLists.ContainsKey(key))
                 {
                     var proof = diameterLists[key];
-                    bool flag = true;
+                    bool allPassed = true;
                     foreach (var item in proof)
                     {
                         if (item.IsSuccessful == false)
                         {
-                            flag = false;
+                            allPassed = false;
                             break;
                         }
                     }
-                    isSuccessful = flag;
+                    isSuccessful = allPassed;
                 }
                 else
                 {

@@ -856,7 +856,7 @@ namespace VALDEZO.Calculation.EOTA
                 }
             }
 
-            double temp = 0;
+            double sum = 0;
             // Not zero here, since a zero load returned 1 above, so dividing by it is defined.
             var logicN1 = anchorTensionLoads[anchorIndex];
 
@@ -868,11 +868,11 @@ namespace VALDEZO.Calculation.EOTA
                     // Each neighbour counts by (1 - s/s_cr_N)^1.5 times its load relative to this
                     // anchor. Example: s = 193.5 mm, s_cr_N = 387 mm, equal loads gives 0.5^1.5 =
                     // 0.354, so with one neighbour psi = 1/1.354 = 0.74.
-                    temp += Math.Pow(1 - (s_n / s_cr_N), 1.5) * Math.Abs(anchorTensionLoads[i] / logicN1);
+                    sum += Math.Pow(1 - (s_n / s_cr_N), 1.5) * Math.Abs(anchorTensionLoads[i] / logicN1);
                 }
             }
 
-            return 1 / (1 + temp);
+            return 1 / (1 + sum);
         }
 
         public double Psi_ch_eN(double hef, double c11, double c12)
@@ -880,27 +880,27 @@ namespace VALDEZO.Calculation.EOTA
             // Characteristic edge distance, half the spacing formula: max((2.8 - 1.3*hef/180)*hef,
             // 1.5*hef); hef = 90 gives 193.5 mm. The result is stored for reporting.
             c_cr_N = Math.Max((2.8 - 1.3 * hef / 180) * hef, 1.5 * hef);
-            var temp = c11;
+            var c1 = c11;
 
             // A negative edge distance means no edge on that side. When only c12 is given it is
-            // used; when both are given the smaller one governs. When both are negative, temp
+            // used; when both are given the smaller one governs. When both are negative, c1
             // stays negative and the factor is 1.
             if (c11 < 0 && c12 >= 0)
             {
-                temp = c12;
+                c1 = c12;
             }
             if (c11 >= 0 && c12 >= 0)
             {
-                temp = Math.Min(c11, c12);
+                c1 = Math.Min(c11, c12);
             }
-            if (temp > c_cr_N || temp < 0)
+            if (c1 > c_cr_N || c1 < 0)
             {
                 return 1;
             }
 
             // Reduction is sqrt(c/c_cr_N): c = 48.4 mm with c_cr_N = 193.5 mm gives sqrt(0.25) =
             // 0.5.
-            return Math.Min(Math.Sqrt(temp / c_cr_N), 1);
+            return Math.Min(Math.Sqrt(c1 / c_cr_N), 1);
 
         }
 
@@ -1098,20 +1098,20 @@ namespace VALDEZO.Calculation.EOTA
 
             // The reported c1 uses the same choice of edge as Psi_ch_eN, but when there is no edge
             // or the edge is farther than c_cr_N it shows c_cr_N rather than the edge distance.
-            var temp = c11;
+            var c1 = c11;
             if (c11 < 0 && c12 >= 0)
             {
-                temp = c12;
+                c1 = c12;
             }
             if (c11 >= 0 && c12 >= 0)
             {
-                temp = Math.Min(c11, c12);
+                c1 = Math.Min(c11, c12);
             }
-            if (temp > c_cr_N || temp < 0)
+            if (c1 > c_cr_N || c1 < 0)
             {
-                temp = c_cr_N;
+                c1 = c_cr_N;
             }
-            proof.c1[Linear.mm] = temp;
+            proof.c1[Linear.mm] = c1;
             proof.c21[Linear.mm] = c21;
             proof.c22[Linear.mm] = c22;
 
@@ -1168,7 +1168,7 @@ namespace VALDEZO.Calculation.EOTA
                 }
             }
 
-            double temp = 0;
+            double sum = 0;
             var logicN1 = anchorTensionLoads[anchorIndex];
 
             for (int i = indexPositions; i <= indexNegatives; i++)
@@ -1176,33 +1176,33 @@ namespace VALDEZO.Calculation.EOTA
                 if (i != anchorIndex)
                 {
                     var s_n = Math.Abs(anchorPositions[i] - anchorPositions[anchorIndex]);
-                    temp += Math.Pow(1 - (s_n / s_cr_N), 1.5) * anchorTensionLoads[i] / logicN1;
+                    sum += Math.Pow(1 - (s_n / s_cr_N), 1.5) * anchorTensionLoads[i] / logicN1;
                 }
             }
 
-            return 1 / (1 + temp);
+            return 1 / (1 + sum);
         }
 
         double Psi_ch_eN_sp(double hef, double c11, double c12)
         {
             // For splitting, c_cr = 3*hef; hef = 90 gives 270 mm.
             var c_cr_N = 3 * hef;
-            var temp = c11;
+            var c1 = c11;
 
             if (c11 < 0 && c12 >= 0)
             {
-                temp = c12;
+                c1 = c12;
             }
             if (c11 >= 0 && c12 >= 0)
             {
-                temp = Math.Min(c11, c12);
+                c1 = Math.Min(c11, c12);
             }
-            if (temp > c_cr_N || temp < 0)
+            if (c1 > c_cr_N || c1 < 0)
             {
                 return 1;
             }
 
-            return Math.Min(Math.Sqrt(temp / c_cr_N), 1);
+            return Math.Min(Math.Sqrt(c1 / c_cr_N), 1);
 
         }
 
@@ -1295,22 +1295,22 @@ namespace VALDEZO.Calculation.EOTA
             // Psi_ch_s_sp.
             proof.s_cr[Linear.mm] = 2 * temp_cr;
 
-            var temp = c11;
+            var c1 = c11;
             if (c11 < 0 && c12 >= 0)
             {
-                temp = c12;
+                c1 = c12;
             }
             if (c11 >= 0 && c12 >= 0)
             {
-                temp = Math.Min(c11, c12);
+                c1 = Math.Min(c11, c12);
             }
             // This is clamped with the cone field c_cr_N from Proof, not the splitting value
             // 3*hef.
-            if (temp > c_cr_N || temp < 0)
+            if (c1 > c_cr_N || c1 < 0)
             {
-                temp = c_cr_N;
+                c1 = c_cr_N;
             }
-            proof.c1[Linear.mm] = temp;
+            proof.c1[Linear.mm] = c1;
             proof.c21[Linear.mm] = c21;
             proof.c22[Linear.mm] = c22;
 

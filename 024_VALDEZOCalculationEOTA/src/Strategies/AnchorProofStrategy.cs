@@ -172,12 +172,12 @@ namespace VALDEZO.Calculation.EOTA.Strategies
             StringBuilder builder = new StringBuilder();
             // IsInteractionNecessary is non-public, so it is called through reflection. Renaming
             // it makes Invoke fail at run time.
-            bool b = (bool)AnchorRail_Concrete_Interaktion.GetType().GetMethod("IsInteractionNecessary", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AnchorRail_Concrete_Interaktion, new object[] { });
+            bool interactionNecessary = (bool)AnchorRail_Concrete_Interaktion.GetType().GetMethod("IsInteractionNecessary", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(AnchorRail_Concrete_Interaktion, new object[] { });
             builder.AppendLine();
             builder.AppendLine($"{rail.Name} am Anker {i + 1} mit einer Lastverschiebung dx = {dx} mm");
             builder.AppendLine();
-            builder.AppendLine("Interaktion " + (b ? "erforderlich" : "nicht erforderlich"));
-            if (b)
+            builder.AppendLine("Interaktion " + (interactionNecessary ? "erforderlich" : "nicht erforderlich"));
+            if (interactionNecessary)
             {
                 builder.AppendLine();
                 builder.AppendLine("Na,Ed = " + AnchorRail_Concrete_Interaktion.Concrete.TensionAnchorProof.NaEd.ToString(Pointload.kN));
