@@ -375,12 +375,12 @@ namespace VALDEZO.Calculation
             ICalculationVariantsFactory factory = new CalculationBracketVariantsFactory(this.applicationService);
 
             // A null or empty result from the factory leaves the variant list empty.
-            var temp = factory.CreatesCalculationVariant(this.position);
+            var variants = factory.CreatesCalculationVariant(this.position);
 
-            if (temp != null
-                && temp.Count > 0)
+            if (variants != null
+                && variants.Count > 0)
             {
-                foreach (var val in temp)
+                foreach (var val in variants)
                 {
                     this.calculationVariations.Add(val);
                 }

@@ -93,18 +93,18 @@ namespace VALDEZO.Calculation
             {
                 calculationServiceListenerList.Add(client);
 
-                var temp = client as ICalculationCalculatedListener;
-                if (temp != null)
-                    this.calculatedEvent += temp.OnCalculated;
-                var temp2 = client as ICalculationStartedListener;
-                if (temp2 != null)
-                    this.startedEvent += temp2.OnStarted;
-                var temp3 = client as ICalculationClearedListener;
-                if (temp3 != null)
-                    this.clearedEvent += temp3.OnCleared;
-                var temp4 = client as ICalculationProgressChangedListener;
-                if (temp4 != null)
-                    this.progressChangedEvent += temp4.OnProgressChanged;
+                var calculatedListener = client as ICalculationCalculatedListener;
+                if (calculatedListener != null)
+                    this.calculatedEvent += calculatedListener.OnCalculated;
+                var startedListener = client as ICalculationStartedListener;
+                if (startedListener != null)
+                    this.startedEvent += startedListener.OnStarted;
+                var clearedListener = client as ICalculationClearedListener;
+                if (clearedListener != null)
+                    this.clearedEvent += clearedListener.OnCleared;
+                var progressChangedListener = client as ICalculationProgressChangedListener;
+                if (progressChangedListener != null)
+                    this.progressChangedEvent += progressChangedListener.OnProgressChanged;
                 return true;
             }
             return false;
@@ -120,18 +120,18 @@ namespace VALDEZO.Calculation
             {
                 calculationServiceListenerList.Remove(client);
 
-                var temp = client as ICalculationCalculatedListener;
-                if (temp != null)
-                    this.calculatedEvent -= temp.OnCalculated;
-                var temp2 = client as ICalculationStartedListener;
-                if (temp2 != null)
-                    this.startedEvent -= temp2.OnStarted;
-                var temp3 = client as ICalculationClearedListener;
-                if (temp3 != null)
-                    this.clearedEvent -= temp3.OnCleared;
-                var temp4 = client as ICalculationProgressChangedListener;
-                if (temp4 != null)
-                    this.progressChangedEvent -= temp4.OnProgressChanged;
+                var calculatedListener = client as ICalculationCalculatedListener;
+                if (calculatedListener != null)
+                    this.calculatedEvent -= calculatedListener.OnCalculated;
+                var startedListener = client as ICalculationStartedListener;
+                if (startedListener != null)
+                    this.startedEvent -= startedListener.OnStarted;
+                var clearedListener = client as ICalculationClearedListener;
+                if (clearedListener != null)
+                    this.clearedEvent -= clearedListener.OnCleared;
+                var progressChangedListener = client as ICalculationProgressChangedListener;
+                if (progressChangedListener != null)
+                    this.progressChangedEvent -= progressChangedListener.OnProgressChanged;
 
                 return true;
             }
@@ -266,11 +266,11 @@ namespace VALDEZO.Calculation
         /// </summary>
         public void OnCalculated(object sender, IResults result)
         {
-            var temp = sender as ICalculationVariant;
-            if (temp != null)
+            var variant = sender as ICalculationVariant;
+            if (variant != null)
             {
-                temp.detach(this);
-                calculations.Remove(temp);
+                variant.detach(this);
+                calculations.Remove(variant);
                 // Progress is the finished share of all variants. For example, 1 of 2 left gives
                 // (1 − 1/2) × 100 = 50 %.
                 if (calculationVariations.Count > 0)

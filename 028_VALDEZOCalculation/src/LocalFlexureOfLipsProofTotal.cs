@@ -36,16 +36,16 @@ namespace VALDEZO.Calculation
             isSuccessful = diameterLists.Values.Count == 0;
             foreach (IList<ILocalFlexureOfLipsBoltProofETAD> list in diameterLists.Values)
             {
-                bool helper = true;
+                bool allPassed = true;
                 foreach (ILocalFlexureOfLipsBoltProofETAD b in list)
                 {
                     if (!b.IsSuccessful)
                     {
-                        helper = false;
+                        allPassed = false;
                         break;
                     }
                 }
-                if (helper)
+                if (allPassed)
                 {
                     isSuccessful = true;
                     break;
