@@ -56,9 +56,9 @@ namespace VALDEZO.Calculation.ICC.Strategies
             }
 
             var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
-            // Concrete strength is scaled by 0.006895 once here and passed as temp to both the
+            // Concrete strength is scaled by 0.006895 once here and passed as fc to both the
             // tension and the shear cores.
-            var temp = Convert.ToDouble(position.Material.Concrete) * 0.006895;
+            var fc = Convert.ToDouble(position.Material.Concrete) * 0.006895;
             var positions = new System.Collections.Generic.List<double>();
             for (var i = 0; i < rail.Anchors.Count; i++)
             {
@@ -116,7 +116,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 // Edge distances along the rail are measured per anchor: e1 plus the anchor x
                 // toward the start, and e2 plus the remaining rail length toward the end.
                 var tensionProof = tensionLoadsConcreteProofCore.Proof(rail, position.Material.CrackedConcrete,
-                                                                 position.Material.EdgeReinforcement, temp, c1, c2,
+                                                                 position.Material.EdgeReinforcement, fc, c1, c2,
                                                                  e1 + rail.Anchors[i].x.Value_mm, e2 + rail.Properties.Length.Value_mm - rail.Anchors[i].x.Value_mm,
                                                                  position.Geometry.ComponentThickness.Value_mm, positions, tensionAnchorReactions,
                                                                  i,
@@ -126,13 +126,13 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 // Second tension run with the shear reactions as its loads; only its Ncb is used,
                 // as input to the shear proof.
                 var tensionProofMaxEffect = tensionLoadsConcreteProofCore.Proof(rail, position.Material.CrackedConcrete,
-                                                position.Material.EdgeReinforcement, temp, c1, c2,
+                                                position.Material.EdgeReinforcement, fc, c1, c2,
                                                 e1 + rail.Anchors[i].x.Value_mm, e2 + rail.Properties.Length.Value_mm - rail.Anchors[i].x.Value_mm,
                                                 position.Geometry.ComponentThickness.Value_mm, positions, gTnullShearAnchorReactions,
                                                 i,
                                                 position.DesignCodeOptions.Icc.IsSeismicDesign, lambdaValue);
                 var shearProof = shearLoadsConcreteProofCore.Proof(position, rail, position.Material.CrackedConcrete, tensionProofMaxEffect.Ncb,
-                                                temp, position.Geometry.ComponentThickness.Value_mm,
+                                                fc, position.Geometry.ComponentThickness.Value_mm,
                                                  hef, c1, e1 + rail.Anchors[i].x.Value_mm, e2 + rail.Properties.Length.Value_mm - rail.Anchors[i].x.Value_mm,
                                                  0, 0, positions, absShearAnchorReactions, i,
                                                  position.Material.ConcreteEdgeFailureType, lambdaValue);

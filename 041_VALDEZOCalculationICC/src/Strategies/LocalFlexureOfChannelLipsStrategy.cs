@@ -202,8 +202,8 @@ namespace VALDEZO.Calculation.ICC.Strategies
         /// </summary>
         private double Calculate_PsiNsl(ICalculationModel calculationModel, int index, double bch)
         {
-            double num = 0;
-            double den = 0;
+            double weightedSum = 0;
+            double weight = 0;
             // A bolt without tension is given factor 1, which also avoids dividing by zero.
             if (((IMeasurementProperty)calculationModel.Pointloads[index].Nd).ValueSI == 0)
                 return 1;
@@ -212,10 +212,10 @@ namespace VALDEZO.Calculation.ICC.Strategies
             {
                 // The bolt itself always adds weight 1; e.g. bch 50 and an equal load 50 mm away
                 // give w = 0.25 and factor 1/1.25 = 0.8.
-                den = Math.Pow(1 - Math.Min(Math.Abs(calculationModel.Pointloads[index].x[Linear.mm] - calculationModel.Pointloads[j].x[Linear.mm]), 2 * bch) / (2 * bch), 2);
-                num += den * ((IMeasurementProperty)calculationModel.Pointloads[j].Nd).ValueSI / ((IMeasurementProperty)calculationModel.Pointloads[index].Nd).ValueSI;
+                weight = Math.Pow(1 - Math.Min(Math.Abs(calculationModel.Pointloads[index].x[Linear.mm] - calculationModel.Pointloads[j].x[Linear.mm]), 2 * bch) / (2 * bch), 2);
+                weightedSum += weight * ((IMeasurementProperty)calculationModel.Pointloads[j].Nd).ValueSI / ((IMeasurementProperty)calculationModel.Pointloads[index].Nd).ValueSI;
             }
-            return 1/num;
+            return 1/weightedSum;
         }
     }
 }
