@@ -926,7 +926,7 @@ namespace VALDEZO.Calculation.EOTA
             // The load is stored as a magnitude, with its direction held separately in Sign_VaEd.
             // All Beta ratios use the magnitude.
             proof.VaEd.Value(Pointload.N, Math.Abs(anchorShearLoads[anchorIndex]));
-            proof.Sign_VaEd = (int)Math.Sign(anchorShearLoads[anchorIndex]);
+            proof.Sign_VaEd = Math.Sign(anchorShearLoads[anchorIndex]);
             proof.VRk_cp.Value(Pointload.N, VRk_cp);
             proof.VRd_cp.Value(Pointload.N, VRk_cp / GammaM_cp);
             proof.V0Rk_c.Value(Pointload.N, V0Rk_c);

@@ -305,8 +305,7 @@ namespace VALDEZO.Calculation.EOTA
             {
                 // Scales the C12/15 table value linearly by fck_cyl/12. For example, 7.6 kN at
                 // fck_cyl = 30 gives 7600*30/12 = 19000 N.
-                var value = NRk_pC12_15(rail.Profile.Name, crackedConcrete) * fck_cyl / 12;
-                return value;
+                return NRk_pC12_15(rail.Profile.Name, crackedConcrete) * fck_cyl / 12;
             }
         }
 

@@ -202,8 +202,7 @@ namespace VALDEZO.Calculation.EOTA
                         sum = sum + Math.Pow(1 - s_i / s_cr_N, Gamma_Mc) * N_i / Na_Ed_i;
                     }
                 }
-                double result = 1 / (1 + sum);
-                return result;
+                return 1 / (1 + sum);
             }
         }
     }

@@ -68,7 +68,7 @@ namespace VALDEZO.Calculation.EOTA.Strategies
                 c11 = pos.Geometry.c11[Linear.mm];
             if (pos.Geometry.EdgeC12)
                 c12 = pos.Geometry.c12[Linear.mm];
-            var EOTAKernel = (IValueKernelEOTA)valueService.GetKernel<IValueKernelEOTA>();
+            var EOTAKernel = valueService.GetKernel<IValueKernelEOTA>();
             var hef = rail.Properties.hef.Value(Linear.mm);
             // Characteristic edge distance for concrete cone failure. For hef = 100 mm this is
             // max((2.8 - 0.722) * 100, 150) = 207.8 mm. For hef = 300 mm it is max(190, 450) = 450
