@@ -300,7 +300,7 @@ namespace VALDEZO.Calculation
                 SelectedBolt = null;
                 return;
             }
-            var d = (double)(calculationVariations[0].SelectedBolt != null ? calculationVariations[0].SelectedBolt.Geometry.Diameter[Linear.mm] : 0.0);
+            var d = calculationVariations[0].SelectedBolt != null ? calculationVariations[0].SelectedBolt.Geometry.Diameter[Linear.mm] : 0.0;
             var b = calculationVariations[0].SelectedBolt;
             for (int i = 1; i < calculationVariations.Count; i++)
             {

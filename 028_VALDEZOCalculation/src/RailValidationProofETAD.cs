@@ -183,7 +183,7 @@ namespace VALDEZO.Calculation
                     IAnchor lastAnchor = rail.Anchors.Last();
                     // The end distance is rail length minus the last anchor position. For example,
                     // 1000 mm − 975 mm = 25 mm.
-                    Linear breakpoint = (Linear)rail.Properties.Length - lastAnchor.x;
+                    Linear breakpoint = rail.Properties.Length - lastAnchor.x;
                     this.messageList.Add(new ValidationMessage(EValidationMessageID.AnchorEndDistance, EValidationMessageType.Error, string.Format(
                         CommonResources.TheAnchorSpacingOfTheLastAnchorX00X1IsNotR,
                         breakpoint.Value(this.measurementService.MainLinearUnit), this.measurementService.MainLinearUnit.Symbol,

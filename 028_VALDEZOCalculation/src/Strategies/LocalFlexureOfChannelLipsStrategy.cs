@@ -57,14 +57,14 @@ namespace VALDEZO.Calculation.Strategies
             IValueKernelETA valueKernelETA = applicationService.GetService<IValueService>().GetKernel<IValueKernelETA>();
 
             double min_s_s = valueKernelETA.getSmin_s((int)boltsDiameter[Linear.mm]);
-            double NRk_s_l = (double)valueKernelETA.getNRk_s_l(rail.Profile.Name);
+            double NRk_s_l = valueKernelETA.getNRk_s_l(rail.Profile.Name);
             // Design resistance is the characteristic value divided by the partial factor 1.8,
             // e.g. 18000 N gives 10000 N.
             double NRd_s_l = NRk_s_l / gammaMs_l;
-            double VRk_s_l = (double)valueKernelETA.getVRk_s_l(rail.Profile.Name);
+            double VRk_s_l = valueKernelETA.getVRk_s_l(rail.Profile.Name);
             double VRd_s_l = VRk_s_l / gammaMs_l;
-            double NRk_s_c = (double)valueKernelETA.getNRk_s_c(rail.Profile.Name);
-            double s_slb = (double)valueKernelETA.getSslb(rail.Profile.Name);
+            double NRk_s_c = valueKernelETA.getNRk_s_c(rail.Profile.Name);
+            double s_slb = valueKernelETA.getSslb(rail.Profile.Name);
             double BoltDistance;
 
             // Keeps the unreduced catalogue value, because NRk_s_l is overwritten per load and

@@ -326,7 +326,7 @@ namespace VALDEZO.Calculation.Strategies
         /// </summary>
         private void CSVProtocol(IRail rail)
         {
-            ICSVReportingService csvReportingService = applicationService.GetService<ICSVReportingService>() as ICSVReportingService;
+            ICSVReportingService csvReportingService = applicationService.GetService<ICSVReportingService>();
             // Without an enabled reporting service nothing is written.
             if (csvReportingService == null || csvReportingService.Enabled == false)
             {
