@@ -283,8 +283,7 @@ namespace VALDEZO.Calculation.ICC
         {
             if (this is T)
             {
-                T result = (T)(object)this;
-                return result;
+                return (T)(object)this;
             }
             else
             {

@@ -26,8 +26,8 @@ namespace VALDEZO.Calculation.ICC
 
             // Concrete compressive strength, converted from psi to N/mm²
             double fb = Convert.ToDouble(p.Material.Concrete) * 0.006895;
-            double hef = (double)valueKernel.getHef(rail, rail.Properties.Material)[Linear.mm];
-            double sp = (double)rail.Properties.Bch[Linear.mm];
+            double hef = valueKernel.getHef(rail, rail.Properties.Material)[Linear.mm];
+            double sp = rail.Properties.Bch[Linear.mm];
 
             // Edge distances; -1 resp. a very large value means non-existent edge
             double k11 = -1.0, k12 = -1.0, h1 = 1.7976931348623156e+305, h2 = 1.7976931348623156e+305;

@@ -55,7 +55,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 return;
             }
 
-            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
+            var position = this.applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
             // Concrete strength is scaled by 0.006895 once here and passed as fc to both the
             // tension and the shear cores.
             var fc = Convert.ToDouble(position.Material.Concrete) * 0.006895;
@@ -176,7 +176,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
         private void SetMaxEffectProof(IRail rail, List<double> tensionAnchorReactions, List<double> shearAnchorReactions, double dx, int anchorIndex, ITensionAnchorProofICC tensionProof, IShearAnchorProofICC shearProof)
         {
             var proof = ((IAnchorProofICC)rail.Anchors[anchorIndex].Proof).MaxProofs;
-            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
+            var position = this.applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
             // Npn, Ncb, Nsb, Nsb90, Vcp, Vcb and Vcb90 may be null and are null-checked. Nsc, Nsa,
             // Vsc and Vsa are read without a check.
             if (tensionProof.Npn != null && tensionProof.Npn.Beta > 0.0001)

@@ -22,16 +22,16 @@ namespace VALDEZO.Calculation.ICC.Strategies
             {
                 return;
             }
-            var position = ((VALDEZO.Contracts.IViewController)this.applicationService.GetService<VALDEZO.Contracts.IViewController>()).Model as IPosition;
-            var valueKernel = (IValueKernelICC)this.applicationService.GetService<IValueService>().GetKernel<IValueKernelICC>();
+            var position = this.applicationService.GetService<VALDEZO.Contracts.IViewController>().Model as IPosition;
+            var valueKernel = this.applicationService.GetService<IValueService>().GetKernel<IValueKernelICC>();
             var bendingResistanceProof = new BendingResistanceChannelProof();
             // maxMEd starts at 0, so only positive moments are recorded. With no load, Field and
             // dx stay 0.
             bendingResistanceProof.dx.Value_mm = 0;
             bendingResistanceProof.Field = 0;
             bendingResistanceProof.maxMEd.Value_kNm = 0d;
-            bendingResistanceProof.Msflex.Value_Nm = valueKernel.getMsflex(((IProfile)((IRail)rail).Profile).Name, position.Rail.Material).Value_Nm;
-            bendingResistanceProof.Phi_Msflex = valueKernel.getPhiMsflex(((IProfile)((IRail)rail).Profile).Name, position.Rail.Material);
+            bendingResistanceProof.Msflex.Value_Nm = valueKernel.getMsflex(((IProfile)rail.Profile).Name, position.Rail.Material).Value_Nm;
+            bendingResistanceProof.Phi_Msflex = valueKernel.getPhiMsflex(((IProfile)rail.Profile).Name, position.Rail.Material);
             ((IRailProofICC)rail.Proof).BendingResistance = bendingResistanceProof;
             System.Collections.Generic.List<double> dxs;
             // With no point loads the proof stays at its zero defaults and no offsets are scanned.
@@ -40,8 +40,8 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 // Movement toward the start is limited by maxLoadMovement and by the gap from the
                 // first load to the first anchor. This reads the first and last list entries as
                 // the outermost loads.
-                var move1 = Math.Min(this.maxLoadMovement, model.Pointloads[0].x.Value_mm - ((IRail)rail).Anchors[0].x.Value_mm);
-                var move2 = Math.Min(this.maxLoadMovement, ((IRail)rail).Anchors[((IRail)rail).Anchors.Count - 1].x.Value_mm - model.Pointloads[model.Pointloads.Count - 1].x.Value_mm);
+                var move1 = Math.Min(this.maxLoadMovement, model.Pointloads[0].x.Value_mm - rail.Anchors[0].x.Value_mm);
+                var move2 = Math.Min(this.maxLoadMovement, rail.Anchors[rail.Anchors.Count - 1].x.Value_mm - model.Pointloads[model.Pointloads.Count - 1].x.Value_mm);
                 dxs = this.getDxList(move1, move2);
                 for (var i = 0; i < model.Pointloads.Count; i++)
                 {
@@ -56,7 +56,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
             var loadsInField = new System.Collections.Generic.List<IDesignLoad>();
             for (var i = 0; i < dxs.Count; i++)
             {
-                for (var j = 0; j < ((IRail)rail).Anchors.Count - 1; j++)
+                for (var j = 0; j < rail.Anchors.Count - 1; j++)
                 {
                     loadsInField.Clear();
                     for (var k = 0; k < model.Pointloads.Count; k++)
@@ -65,9 +65,9 @@ namespace VALDEZO.Calculation.ICC.Strategies
                         // load passes the right anchor, later ones are skipped. A load exactly on
                         // an anchor falls into both adjacent fields.
                         var pos = model.Pointloads[k].x.Value_mm + dxs[i];
-                        if (pos >= ((IRail)rail).Anchors[j].x.Value_mm)
+                        if (pos >= rail.Anchors[j].x.Value_mm)
                         {
-                            if (pos <= ((IRail)rail).Anchors[j + 1].x.Value_mm)
+                            if (pos <= rail.Anchors[j + 1].x.Value_mm)
                             {
                                 loadsInField.Add(model.Pointloads[k]);
                             }
@@ -79,7 +79,7 @@ namespace VALDEZO.Calculation.ICC.Strategies
                     }
                     if (loadsInField.Count > 0)
                     {
-                        var m = this.GetMaxM((IRail)rail, loadsInField, dxs[i], j, out var xMax);
+                        var m = this.GetMaxM(rail, loadsInField, dxs[i], j, out var xMax);
                         if (m > bendingResistanceProof.maxMEd.Value_kNm)
                         {
                             bendingResistanceProof.maxMEd.Value_kNm = m;
