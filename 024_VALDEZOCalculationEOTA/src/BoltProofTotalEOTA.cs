@@ -95,7 +95,7 @@ namespace VALDEZO.Calculation.EOTA
             }
             else
             {
-                List<IBolt> BoltList2 = new List<IBolt>();
+                List<IBolt> boltsOfAllRails = new List<IBolt>();
 
                 for (int i = 0; i < rails.Count; i++)
                 {
@@ -139,10 +139,10 @@ namespace VALDEZO.Calculation.EOTA
                         // references, and the bolts are enumerated once more by AddRange.
                         bolts.ToList().ForEach(n => n.Rail = rails[i]);
 
-                        BoltList2.AddRange(bolts);
+                        boltsOfAllRails.AddRange(bolts);
                     }
                 }
-                boltlist = BoltList2;
+                boltlist = boltsOfAllRails;
             }
 
             // Bolts without Values are dropped here because strength class filtering and fallback

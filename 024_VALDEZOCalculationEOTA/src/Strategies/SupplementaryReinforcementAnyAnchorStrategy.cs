@@ -108,14 +108,14 @@ namespace VALDEZO.Calculation.EOTA.Strategies
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
-                var proof1 = rail.Anchors[i].Proof as IAnchorProofEOTA;
+                var anchorProof = rail.Anchors[i].Proof as IAnchorProofEOTA;
 
                 // The reference anchor keeps its own result. Anchors without reinforcement are
                 // skipped, so the aligned layout is not added to anchors that never needed it.
-                if (i != anchorIndex && proof1.TempProofs.ShearAnchorProof.SupplementaryReinforcement != null)
+                if (i != anchorIndex && anchorProof.TempProofs.ShearAnchorProof.SupplementaryReinforcement != null)
                 {
                     ISupplementaryReinforcementCEN reinforcementCEN = supplementaryReinforcementCENStrategy.Proof(rail, i, dx, supplementaryReinforcementCEN);
-                    proof1.TempProofs.ShearAnchorProof.SupplementaryReinforcement = reinforcementCEN;
+                    anchorProof.TempProofs.ShearAnchorProof.SupplementaryReinforcement = reinforcementCEN;
                 }
             }
 

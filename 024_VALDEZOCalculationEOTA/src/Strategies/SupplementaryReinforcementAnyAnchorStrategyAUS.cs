@@ -96,14 +96,14 @@ namespace VALDEZO.Calculation.EOTA.Strategies
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
-                var proof1 = rail.Anchors[i].Proof as IAnchorProofEOTA;
+                var anchorProof = rail.Anchors[i].Proof as IAnchorProofEOTA;
 
                 // The reference anchor keeps its own result. The others are re-proved with the
                 // reference layout only if they already have reinforcement.
-                if (i != anchorIndex && proof1.TempProofs.ShearAnchorProof.SupplementaryReinforcement != null)
+                if (i != anchorIndex && anchorProof.TempProofs.ShearAnchorProof.SupplementaryReinforcement != null)
                 {
                     ISupplementaryReinforcementEOTAAUS reinforcementCEN = supplementaryReinforcementStrategy.Proof(rail, i, dx, supplementaryReinforcementCEN);
-                    proof1.TempProofs.ShearAnchorProof.SupplementaryReinforcement = reinforcementCEN;
+                    anchorProof.TempProofs.ShearAnchorProof.SupplementaryReinforcement = reinforcementCEN;
                 }
             }
 
