@@ -381,12 +381,12 @@ namespace VALDEZO.Calculation
 
         private IList<IRailProofPoint> CloneList(IList<IRailProofPoint> list)
         {
-            MemoryStream stream1 = new MemoryStream();
+            MemoryStream stream = new MemoryStream();
             BinaryFormatter formatter = new BinaryFormatter();
-            formatter.Serialize(stream1, list);
-            stream1.Seek(0, SeekOrigin.Begin);
-            var result = (List<IRailProofPoint>)formatter.Deserialize(stream1);
-            stream1.Close();
+            formatter.Serialize(stream, list);
+            stream.Seek(0, SeekOrigin.Begin);
+            var result = (List<IRailProofPoint>)formatter.Deserialize(stream);
+            stream.Close();
             return result;
         }
 
