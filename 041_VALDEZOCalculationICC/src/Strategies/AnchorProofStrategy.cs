@@ -271,14 +271,14 @@ namespace VALDEZO.Calculation.ICC.Strategies
 
             // Built every time, but stored only if at least two of Na_ua, Va_uaY and Va_uaX are
             // non-zero. A single load component gives no interaction.
-            var interaction2 = new AnchorProofICCNnc_Vncy_VncxInteraction(tensionProof, shearProof, proof.Vcb_x, proof.Vcb_x1, proof.Vcp_x, position.DesignCodeOptions.Icc.IsSeismicDesign);
-            if ((interaction2.Na_ua.ValueSI != 0 && interaction2.Va_uaY.ValueSI != 0) ||
-                (interaction2.Na_ua.ValueSI != 0 && interaction2.Va_uaX.ValueSI != 0) ||
-                (interaction2.Va_uaY.ValueSI != 0 && interaction2.Va_uaX.ValueSI != 0))
+            var concreteInteraction = new AnchorProofICCNnc_Vncy_VncxInteraction(tensionProof, shearProof, proof.Vcb_x, proof.Vcb_x1, proof.Vcp_x, position.DesignCodeOptions.Icc.IsSeismicDesign);
+            if ((concreteInteraction.Na_ua.ValueSI != 0 && concreteInteraction.Va_uaY.ValueSI != 0) ||
+                (concreteInteraction.Na_ua.ValueSI != 0 && concreteInteraction.Va_uaX.ValueSI != 0) ||
+                (concreteInteraction.Va_uaY.ValueSI != 0 && concreteInteraction.Va_uaX.ValueSI != 0))
             {
-                if (proof.Nnc_Vncy_VncxInteraction == null || proof.Nnc_Vncy_VncxInteraction.Beta < interaction2.Beta)
+                if (proof.Nnc_Vncy_VncxInteraction == null || proof.Nnc_Vncy_VncxInteraction.Beta < concreteInteraction.Beta)
                 {
-                    proof.Nnc_Vncy_VncxInteraction = interaction2;
+                    proof.Nnc_Vncy_VncxInteraction = concreteInteraction;
                 }
             }
 

@@ -40,9 +40,9 @@ namespace VALDEZO.Calculation.ICC.Strategies
                 // Movement toward the start is limited by maxLoadMovement and by the gap from the
                 // first load to the first anchor. This reads the first and last list entries as
                 // the outermost loads.
-                var move1 = Math.Min(this.maxLoadMovement, model.Pointloads[0].x.Value_mm - rail.Anchors[0].x.Value_mm);
-                var move2 = Math.Min(this.maxLoadMovement, rail.Anchors[rail.Anchors.Count - 1].x.Value_mm - model.Pointloads[model.Pointloads.Count - 1].x.Value_mm);
-                dxs = this.getDxList(move1, move2);
+                var leftMovement = Math.Min(this.maxLoadMovement, model.Pointloads[0].x.Value_mm - rail.Anchors[0].x.Value_mm);
+                var rightMovement = Math.Min(this.maxLoadMovement, rail.Anchors[rail.Anchors.Count - 1].x.Value_mm - model.Pointloads[model.Pointloads.Count - 1].x.Value_mm);
+                dxs = this.getDxList(leftMovement, rightMovement);
                 for (var i = 0; i < model.Pointloads.Count; i++)
                 {
                     // One entry per load. SetMaxMperLoad relies on each load having one here.
