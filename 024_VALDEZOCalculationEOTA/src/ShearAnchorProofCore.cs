@@ -823,7 +823,7 @@ namespace VALDEZO.Calculation.EOTA
 
             double VRk_sa = this.VRk_sa(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
             double VRk_sc = this.VRk_sc(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
-            bool valiadationErrorsPresent = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null ||
+            bool noMinThicknessError = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null ||
                                             !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
 
             double VRk_cp = this.VRk_cp(nRkc);
@@ -860,7 +860,7 @@ namespace VALDEZO.Calculation.EOTA
 
                 // VRk_c is forced to 0 when the rail validation holds a message with ID 4. It
                 // keeps its value when there is no validation proof at all.
-                VRk_c = valiadationErrorsPresent ? V0Rk_c * Psi_ch_sV * Psi_ch_cV * Psi_ch_hV * Psi_ch_90V * psi_reV : 0;
+                VRk_c = noMinThicknessError ? V0Rk_c * Psi_ch_sV * Psi_ch_cV * Psi_ch_hV * Psi_ch_90V * psi_reV : 0;
             }
             else
             {
@@ -877,7 +877,7 @@ namespace VALDEZO.Calculation.EOTA
                 Psi_ch_hV = 1;
                 Psi_ch_90V = this.Psi_ch_90V();
 
-                VRk_c = valiadationErrorsPresent ? V0Rk_c * Psi_ch_sV * Psi_ch_cV * Psi_ch_hV * Psi_ch_90V * psi_reV : 0;
+                VRk_c = noMinThicknessError ? V0Rk_c * Psi_ch_sV * Psi_ch_cV * Psi_ch_hV * Psi_ch_90V * psi_reV : 0;
             }
 
             // For dynamic loading all resistances are multiplied by alpha_imp·alpha_gap. An
