@@ -203,7 +203,7 @@ namespace VALDEZO.Calculation.EOTA
                         // Rails whose validation reports message 4 or 19 are removed from the
                         // candidates. Removal is deferred to removeList so that the list is not
                         // changed while it is being enumerated.
-                        if (rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Any(n => n.ID == 4 || n.ID == 19))
+                        if (rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Any(n => n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.minComponentThickness || n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.LongitudinalForceIsNotPermitted))
                             removeList.Add(rail);
                     }
 

@@ -824,7 +824,7 @@ namespace VALDEZO.Calculation.EOTA
             double VRk_sa = this.VRk_sa(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
             double VRk_sc = this.VRk_sc(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
             bool noMinThicknessError = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null ||
-                                            !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
+                                            !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.minComponentThickness).Any();
 
             double VRk_cp = this.VRk_cp(nRkc);
 

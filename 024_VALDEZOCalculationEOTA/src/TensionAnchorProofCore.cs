@@ -1012,7 +1012,7 @@ namespace VALDEZO.Calculation.EOTA
 
             // Concrete-side results (pull-out, cone) are computed when no validation has run or it
             // holds no message ID 4 (component too thin). Otherwise they are set to 0.
-            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any() ;
+            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == (int)EValidationMessageID.minComponentThickness).Any() ;
 
             var proof = new TensionAnchorProof();
 
@@ -1250,7 +1250,7 @@ namespace VALDEZO.Calculation.EOTA
                 return;
             }
 
-            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
+            bool isTAnchorProof = rail.Proof.getAs<IRailProofEOTA>().ValidationProof == null || !rail.Proof.getAs<IRailProofEOTA>().ValidationProof.MessageList.Where(n => n.ID == (int)EValidationMessageID.minComponentThickness).Any();
 
 
             // Fills in the splitting proof object that already exists on tensionProof instead of
