@@ -199,7 +199,7 @@ namespace VALDEZO.Calculation
                 validationProofStrategy.Proof(position, rail, CalculationModel);
                 // Rails whose validation reports message 4 or 19 are collected and removed after
                 // the loop. Removing them inside the foreach would invalidate the enumerator.
-                if (rail.Proof.getAs<IRailProofETAD>().ValidationProof.MessageList.Any(n => { return n.ID == 4 || n.ID == 19; }))
+                if (rail.Proof.getAs<IRailProofETAD>().ValidationProof.MessageList.Any(n => { return n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.minComponentThickness || n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.LongitudinalForceIsNotPermitted; }))
                     delRail.Add(rail);
             }
             // DLIB-614 Delete Rail without loads and constraint in load corridor

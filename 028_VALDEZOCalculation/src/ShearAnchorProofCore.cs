@@ -232,7 +232,7 @@ namespace VALDEZO.Calculation
             ShearAnchorProof proof = new ShearAnchorProof();
             // When the rail validation holds a message with ID 4, the pry-out and concrete edge
             // resistances are forced to 0.
-            bool checkRailProofValidation = rail.Proof.getAs<IRailProofETAD>().ValidationProof == null || !rail.Proof.getAs<IRailProofETAD>().ValidationProof.MessageList.Where(n => n.ID == 4).Any();
+            bool checkRailProofValidation = rail.Proof.getAs<IRailProofETAD>().ValidationProof == null || !rail.Proof.getAs<IRailProofETAD>().ValidationProof.MessageList.Where(n => n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.minComponentThickness).Any();
 
             double vRk_c = double.MaxValue;
             double alfa_sV = -1;

@@ -393,7 +393,7 @@ namespace VALDEZO.Calculation
             if (railProofETAD.ValidationProof != null)
             {
                 // ID 4 (component too thin) present: no concrete resistances (0) below.
-                checkInThisConcrete = !railProofETAD.ValidationProof.MessageList.Where(n => n.ID == 4).Any();
+                checkInThisConcrete = !railProofETAD.ValidationProof.MessageList.Where(n => n.ID == (int)VALDEZO.Calculation.Common.EValidationMessageID.minComponentThickness).Any();
             }
             else
             {
