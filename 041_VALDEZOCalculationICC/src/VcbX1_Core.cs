@@ -226,22 +226,22 @@ namespace VALDEZO.Calculation.ICC
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
-                Vcb_x1ICC temp = new Vcb_x1ICC();
+                Vcb_x1ICC proof = new Vcb_x1ICC();
 
-                (rail.Anchors[i].Proof as IAnchorProofICC).MaxProofs.Vcb_x1 = temp;
+                (rail.Anchors[i].Proof as IAnchorProofICC).MaxProofs.Vcb_x1 = proof;
 
-                temp.Beta = Beta_c_betonkantenbruch[i];
-                temp.AVc_x1[Surface.mm2] = AVc_x1_n[i];
-                temp.AVco_x1[Surface.mm2] = AVco_x1;
-                temp.ca1_red[Linear.mm] = cc;
-                temp.Phi_cV = phi_cV;
-                temp.Phi_cV_x_Vcb_x1[Pointload.N] = Vcb_x1_Beton_n[i];
-                temp.Psi_cV = Psi_cV;
-                temp.Psi_edV = Psi_edV_n[i];
-                temp.Psi_hV = Psi_hV;
-                temp.Vb_x1[Pointload.N] = Vb_x1;
-                temp.Vcb_x1[Pointload.N] = Vcb_x1_max[i];
-                temp.Vua_x[Pointload.N] = dNd;
+                proof.Beta = Beta_c_betonkantenbruch[i];
+                proof.AVc_x1[Surface.mm2] = AVc_x1_n[i];
+                proof.AVco_x1[Surface.mm2] = AVco_x1;
+                proof.ca1_red[Linear.mm] = cc;
+                proof.Phi_cV = phi_cV;
+                proof.Phi_cV_x_Vcb_x1[Pointload.N] = Vcb_x1_Beton_n[i];
+                proof.Psi_cV = Psi_cV;
+                proof.Psi_edV = Psi_edV_n[i];
+                proof.Psi_hV = Psi_hV;
+                proof.Vb_x1[Pointload.N] = Vb_x1;
+                proof.Vcb_x1[Pointload.N] = Vcb_x1_max[i];
+                proof.Vua_x[Pointload.N] = dNd;
             }
         }
     }
