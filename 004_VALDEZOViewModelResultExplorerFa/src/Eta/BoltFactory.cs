@@ -192,14 +192,14 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eta
                 var pointMomentUnit = MeasurementService.MainPointMomentUnit;
                 return createParagraph(VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.ShearProof + " " + VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.WithLevelArm,
                 new DictionaryEntry("Vd", proof.Vd.ToString(unit)),
-                new DictionaryEntry("VRd_s_s", proof.NRdss.ToString(unit)),
+                new DictionaryEntry("VRd_s_s", proof.VRdss.ToString(unit)),
                 new DictionaryEntry("Gamma_Mss_V", proof.Bolt.ValuesAs<IBoltValuesETA>().GammaMss),
                 new DictionaryEntry("M0Rkss", proof.Bolt.ValuesAs<IBoltValuesETA>().M0Rks.ToString(pointMomentUnit)),
                 new DictionaryEntry("MRkss", proof.MRkss.ToString(pointMomentUnit)));
             }
             return createParagraph(VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Resources.GeneralResource.ShearProof,
                 new DictionaryEntry("Vd", proof.Vd.ToString(unit)),
-                new DictionaryEntry("VRd_s_s", proof.NRdss.ToString(unit)),
+                new DictionaryEntry("VRd_s_s", proof.VRdss.ToString(unit)),
                 new DictionaryEntry("Gamma_Mss_V", proof.Bolt.ValuesAs<IBoltValuesETA>().GammaMss));
         }
 
