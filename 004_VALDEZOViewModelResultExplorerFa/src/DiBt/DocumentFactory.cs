@@ -162,9 +162,9 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
 
                 p = new Paragraph();
 
+                printBeta("beta_FRd", ppsingle.BetaFRd, p);
                 if (useAdditionalLoadProof)
-                    printBeta("beta_FRd", ppsingle.BetaFRd, p);
-                printBeta("beta_dN", ppsingle.BetaDeltaN, p);
+                    printBeta("beta_dN", ppsingle.BetaDeltaN, p);
 
                 doc.Blocks.Add(p);
             }
@@ -222,10 +222,10 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.DiBt
 
                 p = new Paragraph();
 
-                if (useAdditionalLoadProof)
-                    printBeta("beta_FRd", ppduo.BetaFRd, p);
+                printBeta("beta_FRd", ppduo.BetaFRd, p);
 
-                printBeta("beta_dN", ppduo.BetaDeltaN, p);
+                if (useAdditionalLoadProof)
+                    printBeta("beta_dN", ppduo.BetaDeltaN, p);
 
                 doc.Blocks.Add(p);
             }
