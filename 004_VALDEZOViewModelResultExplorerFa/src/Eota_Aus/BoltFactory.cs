@@ -125,20 +125,18 @@ namespace VALDEZO.ViewModel.ResultExplorer.Factories.Documents.Eota_Aus
             // al length units
             var linearUnit = MeasurementService.MainLinearUnit;
 
-            // add description paragraphs to document
-            var description = CreateDescriptionParagraph(boltProof.SelectedBoltProof.Bolt.Name,
-                                                         boltProof.SelectedBoltProof.Bolt.Geometry.Diameter,
-                                                         boltProof.IsSuccessful);
-
-            // The description reads the selected proof's screw before the null check below, so
-            // that check never stops a null selected proof from reaching this call.
-            result.Blocks.Add(description);
-
             // check if necessary data exists
             if (boltProof.SelectedBoltProof == null)
             {
                 return result;
             }
+
+            // add description paragraphs to document
+            var description = CreateDescriptionParagraph(boltProof.SelectedBoltProof.Bolt.Name,
+                                                         boltProof.SelectedBoltProof.Bolt.Geometry.Diameter,
+                                                         boltProof.IsSuccessful);
+
+            result.Blocks.Add(description);
 
             // get submodel node. Necessary for type cast
             var proof = boltProof.SelectedBoltProof;
