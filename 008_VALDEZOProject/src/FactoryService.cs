@@ -339,6 +339,7 @@ namespace VALDEZO.Project
         /// </summary>
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs args)
         {
+            checkInvalidOperation();
             switch (args.PropertyName)
             {
                 case "IModel":

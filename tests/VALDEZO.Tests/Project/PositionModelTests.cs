@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
 using SellaVia.Measurement;
 using SellaVia.UndoRedo;
 using VALDEZO.Contracts;
@@ -73,6 +75,52 @@ namespace VALDEZO.Tests.Project
             factoryService.OnApplicationServiceLoadFinished(services);
 
             Assert.NotNull(factoryService.RailFactory);
+        }
+
+        /// <summary>
+        /// A view controller whose PropertyChanged handlers the test can raise.
+        /// </summary>
+        public class ControllerFake : Fake
+        {
+            public PropertyChangedEventHandler Handlers;
+
+            protected override object Invoke(MethodInfo targetMethod, object[] args)
+            {
+                if (targetMethod.Name == "add_PropertyChanged")
+                {
+                    Handlers += (PropertyChangedEventHandler)args[0];
+                    return null;
+                }
+                return base.Invoke(targetMethod, args);
+            }
+        }
+
+        [Fact]
+        public void ModelChanges_BeforeAnyFactoryCall_AreHandledOnTheControllersPosition()
+        {
+            var rail = Fake.Of<IPositionRail>(new Dictionary<string, object> { { "IsCustomRail", true } });
+            var loads = Fake.Of<ILoads>(new Dictionary<string, object> { { "AdditionalLoadProof", EAdditionalLoadProof.FatigueLoading } });
+            var position = Fake.Of<IPosition>(new Dictionary<string, object> { { "Rail", rail }, { "Loads", loads } });
+            var controller = (VALDEZO.Contracts.IViewController)DispatchProxy.Create(typeof(VALDEZO.Contracts.IViewController), typeof(ControllerFake));
+            ((ControllerFake)(object)controller).Values["Model"] = position;
+            var services = Fake.Of<IApplicationService>(new Dictionary<string, object>
+            {
+                { nameof(IBoltProvider), new BoltProviderFactory().CreateService() },
+                { nameof(VALDEZO.Contracts.IViewController), controller }
+            });
+            var factoryService = (IFactoryService)new FactoryServiceFactory().CreateService();
+            factoryService.OnApplicationServiceLoadFinished(services);
+            int railsChanged = 0;
+            factoryService.RailsChanged += (sender, e) => railsChanged++;
+            PropertyChangedEventHandler raise = ((ControllerFake)(object)controller).Handlers;
+
+            // Raised before any rail or bolt list is made: a selected tree component, a fatigue
+            // proof and a custom rail value.
+            raise(controller, new PropertyChangedEventArgs("StructureComponent"));
+            raise(controller, new PropertyChangedEventArgs("Loads.AdditionalLoadProof"));
+            raise(controller, new PropertyChangedEventArgs("Rail.CustomRailProperties.hef"));
+
+            Assert.Equal(1, railsChanged);
         }
     }
 }
