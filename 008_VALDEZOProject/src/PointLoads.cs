@@ -267,6 +267,7 @@ namespace VALDEZO.Project
             sb.Append("<Loads>");
 
             sb.Append(ValueString("LoadType", m_loadType.ToString()));
+            sb.Append(ValueString("IsSmoothRotation", IsSmoothRotation.ToString()));
             sb.Append(ValueString("LoadInputType", m_loadInputType.ToString()));
             sb.Append(ValueString("AdditionalLoadProof", AdditionalLoadProof.ToString()));
             // double.ToString uses the current culture, so the decimal separator in the output
@@ -321,6 +322,8 @@ namespace VALDEZO.Project
             // Writes the field directly rather than the property, so the lists are not reset and
             // no change event fires. The loads are rebuilt below from the XML anyway.
             this.m_loadType = XML.ParseEnum(xmlNode.SelectSingleNode("LoadType"), "value", ELoadType.design);
+
+            IsSmoothRotation = XML.GetAttributes(xmlNode.SelectSingleNode("IsSmoothRotation"), "value", IsSmoothRotation);
 
             this.m_loadInputType = XML.ParseEnum(xmlNode.SelectSingleNode("LoadInputType"), "value", this.m_loadInputType);           
 
