@@ -45,9 +45,11 @@ namespace VALDEZO.Project.Bolt.Filter.Controller
                     m_model.DesignCode = position.Common.DesignCode;
                     break;
 
-                // Sent on attaching a position: copies every field; position must not be null here
-                // or the reads throw.
+                // Sent on attaching a position: copies every field; a cleared (null) position
+                // leaves the model as it is.
                 case "":
+                    if (position is null)
+                        break;
                     m_model.DesignCode = position.Common.DesignCode;
                     m_model.Material = position.Bolt.Material;
                     m_model.StrengthClass = position.Bolt.StrengthClass;
