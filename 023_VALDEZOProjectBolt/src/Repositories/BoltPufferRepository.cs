@@ -42,13 +42,13 @@ namespace VALDEZO.Project.Bolt.Repositories
                     }
                     else
                     {
-                        // The cache is built only for observable sources. A non-observable source
-                        // leaves the previous cache in place.
+                        // Only an observable source is listened to, so the cache of a
+                        // non-observable source is not rebuilt on its later changes.
                         if (m_source is INotifyCollectionChanged)
                         {
                             CollectionChangedEventManager.AddListener((INotifyCollectionChanged)m_source, this);
-                            Cache = buildCache(m_source);
                         }
+                        Cache = buildCache(m_source);
                     }
                 }
             }
