@@ -137,6 +137,7 @@ namespace VALDEZO.Printing
         void ShowPageSetupDialog()
         {
             var pageSetupDialog = new PageSetupDialog();
+            var oldMargins = (Margins)locPageSettings.Margins.Clone();
 
             locPageSettings.Margins.Left *= 10; // Must be with 10 multiplied, because PageSetupDialog interpret
             locPageSettings.Margins.Right *= 10; // the values in hundredth inches.
@@ -173,12 +174,12 @@ namespace VALDEZO.Printing
             else // User has clicked to Cancel, so return the old Values
             {
 
-                // Integer division truncates, and in non-metric regions the /2.54 step is not
-                // undone here. For example, 25 becomes 250, then 98, then 9 after Cancel.
-                locPageSettings.Margins.Left = locPageSettings.Margins.Left / 10;
-                locPageSettings.Margins.Right = locPageSettings.Margins.Right / 10;
-                locPageSettings.Margins.Top = locPageSettings.Margins.Top / 10;
-                locPageSettings.Margins.Bottom = locPageSettings.Margins.Bottom / 10;
+                // The millimetres from before the conversions are restored, so 25 stays 25 in
+                // metric and non-metric regions alike.
+                locPageSettings.Margins.Left = oldMargins.Left;
+                locPageSettings.Margins.Right = oldMargins.Right;
+                locPageSettings.Margins.Top = oldMargins.Top;
+                locPageSettings.Margins.Bottom = oldMargins.Bottom;
 
             }
         }
