@@ -53,6 +53,7 @@ namespace VALDEZO.Printing
 
         public void AdjustValues(IPrintOption values){
             LongPrinting = values.LongPrinting;
+            if (values is PrintOptions printOptions) Input = printOptions.Input;
             OptimizedForFax = values.OptimizedForFax;
             ColorBlackWhite = values.ColorBlackWhite;
             // Side notation values are copied field by field into this instance's own object, so
