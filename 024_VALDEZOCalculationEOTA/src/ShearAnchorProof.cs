@@ -129,14 +129,14 @@ namespace VALDEZO.Calculation.EOTA
             set => betaV_cp = value;
         }
         /// <summary>
-        /// The smaller of the two steel ratios is reported here, while IsSuccessful checks both
+        /// The larger of the two steel ratios is reported here, as IsSuccessful checks both
         /// separately.
         /// </summary>
-        public double Beta_V_sa => Math.Min(Beta_V_sa_1, Beta_V_sa_2);
+        public double Beta_V_sa => Math.Max(Beta_V_sa_1, Beta_V_sa_2);
 
         public double Beta_V_sa_1 { get; set; }
         public double Beta_V_sa_2 { get; set; }
-        public double Beta_V_sc => Math.Min(Beta_V_sc_1, Beta_V_sc_2);
+        public double Beta_V_sc => Math.Max(Beta_V_sc_1, Beta_V_sc_2);
 
         public double Beta_V_sc_1 { get;  set; }
         public double Beta_V_sc_2 { get;  set; }

@@ -384,6 +384,23 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void Eota_ShearSteelRatiosReportTheGoverningOne()
+        {
+            // 28/15, no edge: VRd,s,a = VRd,s,c = 9000/1.8 = 5000 N; the tension steel NRd,s,a =
+            // 3000 N makes the reduced resistance 3000 N. VaEd 1500 N: 0.3 and 0.5 for each pair,
+            // and the governing 0.5 is the anchor's and the bolt's steel ratio.
+            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "28/15"))), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofEOTA>()))),
+                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }),
+                ("Properties", Stub.Of<IRailProperties>(("Material", ERailMaterial.fv), ("Bch", Linear.Create(28, Linear.mm)), ("Hch", Linear.Create(15, Linear.mm)))));
+            var cone = Stub.Of<ITensionAnchorProofEOTA>(("NRk_c", Pointload.Create(10, Pointload.kN)), ("N0Rk_c", Pointload.Create(10, Pointload.kN)));
+            var tension = Stub.Of<ITensionAnchorProofEOTA>(("NRd_sa", Pointload.Create(3, Pointload.kN)), ("NRd_sc", Pointload.Create(10, Pointload.kN)));
+            var proof = new VALDEZO.Calculation.EOTA.ShearAnchorProofCore(services(Stub.Of<IValueService>())).Proof(rail, 1.5, cone, 25, 200, 79, -1, 1E305, 1E305, 7.5, 1,
+                new List<double> { 25, 150, 275 }, new List<double> { 750, 1500, 750 }, 1, tension, 20, ELoading.Static, EPerformanceCategory.C1, default, false);
+            Assert.Equal((0.3, 0.5, 0.3, 0.5), (Math.Round(proof.Beta_V_sa_1, 9), Math.Round(proof.Beta_V_sa_2, 9), Math.Round(proof.Beta_V_sc_1, 9), Math.Round(proof.Beta_V_sc_2, 9)));
+            Assert.Equal((0.5, 0.5), (Math.Round(proof.Beta_V_sa, 9), Math.Round(proof.Beta_V_sc, 9)));
+        }
+
+        [Fact]
         public void Eota_SeismicLipInteractionUsesSeismicTensionResistance()
         {
             // Seismic: Nd 10 kN on NRd,s,l,eq 20 kN (0.5), Vd 4 kN on VRd,s,l,y,eq 10 kN (0.4), no lip
