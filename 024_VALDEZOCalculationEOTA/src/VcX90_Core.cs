@@ -163,7 +163,7 @@ namespace VALDEZO.Calculation.EOTA
                 double psi_h = Math.Max(1.0, Math.Sqrt(1.5 * c1 / t));
                 double psi_ec = 1.0;
                 // 环形间隙系数
-                double psi_gap = (position.Common.Loading.Loading == ELoading.Static && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
+                double psi_gap = (position.Common.Loading.Loading == ELoading.Seismic && position.Common.Loading.ImpactOfAnnularGap) ? 0.5 : 1.0;
                 //计算单个锚栓控制面的抗剪承载力
                 double[] Vk_Oc = new double[fc];
                 for (int i = 0; i < fc; i++)

@@ -195,15 +195,14 @@ namespace VALDEZO.Calculation.EOTA
             var VRd_c_xx0 = new double[rail.Anchors.Count];
             var VRd_c_xx_eq = new double[rail.Anchors.Count];
             double Psi_ecV = 1;
-            // A factor of 0.5 applies only for quasistatic loading with annular gap impact turned
-            // on.
-            double Alpha_gap = pos.Common.Loading.Loading == ELoading.Static && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
+            // A factor of 0.5 applies only for seismic loading with annular gap impact turned on.
+            double Alpha_gap = pos.Common.Loading.Loading == ELoading.Seismic && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
                 VRd_c_xx0[i] = VividRk[i] * Ac_V_DIV_A0c_V[i] * Psi_sV[i] * Psi_hV[i] * psi_reV;
-                // Under quasistatic loading, the value before the gap factor is kept as the _eq
+                // Under seismic loading, the value before the gap factor is kept as the _eq
                 // result. For any other loading, VRd_c_xx_eq stays 0.
-                if (pos.Common.Loading.Loading == ELoading.Static)
+                if (pos.Common.Loading.Loading == ELoading.Seismic)
                 {
                     VRd_c_xx_eq[i] = VRd_c_xx0[i];
                     VRd_c_xx0[i] *= Psi_ecV * Alpha_gap;

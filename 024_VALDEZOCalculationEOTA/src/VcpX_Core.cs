@@ -145,16 +145,16 @@ namespace VALDEZO.Calculation.EOTA
 
             double Psi_reV = 1;
 
-            double Psi_Ha_Zf = pos.Common.Loading.Loading == ELoading.Static && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
+            double Psi_Ha_Zf = pos.Common.Loading.Loading == ELoading.Seismic && pos.Common.Loading.ImpactOfAnnularGap ? 0.50 : 1;
 
             for (int i = 0; i < rail.Anchors.Count; i++)
             {
                 VRk_cp_x[i] = k8 * NRkc_x[i];
-                if (pos.Common.Loading.Loading == ELoading.Static)
+                if (pos.Common.Loading.Loading == ELoading.Seismic)
                 {
 
-                    // Under quasistatic loading, the value before the gap factor is kept as the
-                    // _eq result.
+                    // Under seismic loading, the value before the gap factor is kept as the _eq
+                    // result.
                     V0Rk_cp_x_eq[i] = VRk_cp_x[i];
                     VRk_cp_x[i] *= Psi_reV * Psi_Ha_Zf;
                 }

@@ -335,10 +335,10 @@ namespace VALDEZO.Tests.Calculation
         /// cracked, the given geometry, rail 28/15 (hef 79) 300 mm with 3 anchors of an 8 mm round
         /// shaft at 25, 150, 275 mm, one load Nxd -6 kN.
         /// </summary>
-        private static (IRail rail, IApplicationService app, ICalculationModel model) edgeRail(IGeometry geometry)
+        private static (IRail rail, IApplicationService app, ICalculationModel model) edgeRail(IGeometry geometry, ILoading loading = null)
         {
             var concretes = Stub.Of<IReadOnlyConcreteCollection>(("Item", Stub.Of<IConcrete>(("FckCyl", Distributedload.Create(20, Distributedload.N_mm2)))));
-            var position = Stub.Of<IPosition>(("Common", Stub.Of<ICommon>(("DesignCode", EDesignCode.EOTA), ("Loading", Stub.Of<ILoading>()))),
+            var position = Stub.Of<IPosition>(("Common", Stub.Of<ICommon>(("DesignCode", EDesignCode.EOTA), ("Loading", loading ?? Stub.Of<ILoading>()))),
                 ("Material", Stub.Of<IMaterial>(("Concrete", "C20/25"))), ("Geometry", geometry));
             var kernel = Stub.Of<VALDEZO.Contracts.ValueKernels.IValueKernelEOTA>(("getPsi_reV", 1.0));
             var app = services(Stub.Of<IValueService>(("GetKernel", kernel)), Stub.Of<IDesignCodeService>(("Item", Stub.Of<IDesignCode>(("Concretes", concretes)))),
@@ -347,7 +347,7 @@ namespace VALDEZO.Tests.Calculation
             var anchors = new[] { 25.0, 150, 275 }.Select(x => Stub.Of<IAnchor>(("x", Linear.Create(x, Linear.mm)), ("Properties", shaft),
                 ("Proof", Stub.Of<IAnchorProofEOTA>(("MaxProofs", create("VALDEZO.Project.AnchorMaxProofsEOTA")))))).ToList();
             var rail = Stub.Of<IRail>(("Name", "28/15"), ("Anchors", anchors),
-                ("Properties", Stub.Of<IRailProperties>(("hef", mm(79)), ("Length", Linear.Create(300, Linear.mm)))));
+                ("Properties", Stub.Of<IRailProperties>(("hef", mm(79)), ("Bch", Linear.Create(28, Linear.mm)), ("Length", Linear.Create(300, Linear.mm)))));
             var model = Stub.Of<ICalculationModel>(("Pointloads", new List<IDesignLoad> { Stub.Of<IDesignLoad>(("Nxd", kN(-6))) }));
             return (rail, app, model);
         }
@@ -381,6 +381,30 @@ namespace VALDEZO.Tests.Calculation
             Assert.Equal(51000, proof.Acv90[Surface.mm2], 6);
             Assert.Equal(10032.16, proof.VRkc_x90[Pointload.N], 2);
             Assert.Equal(0.299038, proof.Beta, 6);
+        }
+
+        [Fact]
+        public void Eota_AnnularGapHalvesLongitudinalConcreteResistancesOnlyUnderSeismicLoading()
+        {
+            // The gap factor 0.5 belongs to seismic loading, whose _eq values keep the resistance
+            // before it; static loading keeps the full resistance whatever the gap option says.
+            IAnchorMaxProofsEOTA[] run(ELoading loading, bool gap)
+            {
+                var (rail, app, model) = edgeRail(Stub.Of<IGeometry>(("EdgeE1", true), ("e1", mm(20)), ("EdgeE2", true), ("e2", mm(20)),
+                    ("EdgeC11", true), ("c11", mm(100)), ("ComponentThickness", mm(200))), Stub.Of<ILoading>(("Loading", loading), ("ImpactOfAnnularGap", gap)));
+                new VcpX_Core(app).Proof(rail, model);
+                new VcX_Core(app).Proof(rail, model);
+                new VcX90_Core(app).Proof(rail, model);
+                return rail.Anchors.Select(a => ((IAnchorProofEOTA)a.Proof).MaxProofs).ToArray();
+            }
+            var (plain, staticGap, seismicGap) = (run(ELoading.Static, false), run(ELoading.Static, true), run(ELoading.Seismic, true));
+            double cp(IAnchorMaxProofsEOTA[] p) => p[0].Vcp_x.VRk_cp_x[Pointload.N];
+            double c(IAnchorMaxProofsEOTA[] p) => p[0].Vc_x.VRk_c_xx[Pointload.N];
+            double c90(IAnchorMaxProofsEOTA[] p) => p[1].Vc90_x.VRkc_x90[Pointload.N];
+            Assert.Equal((cp(plain), c(plain), c90(plain)), (cp(staticGap), c(staticGap), c90(staticGap)));
+            Assert.Equal((1.0, 1.0, 1.0), (staticGap[0].Vcp_x.Alpha_gap, staticGap[0].Vc_x.Alpha_gap, staticGap[1].Vc90_x.Alpha_gap));
+            Assert.Equal((0.5 * cp(plain), 0.5 * c(plain), 0.5 * c90(plain)), (cp(seismicGap), c(seismicGap), c90(seismicGap)));
+            Assert.Equal((cp(plain), c(plain)), (seismicGap[0].Vcp_x.V0Rk_cp_x_eq[Pointload.N], seismicGap[0].Vc_x.V0Rk_c_x_eq[Pointload.N]));
         }
 
         [Fact]
