@@ -116,17 +116,17 @@ namespace VALDEZO.Calculation.ICC
             double psi_crN = 1.0;
             switch (p.Material.CrackedConcrete)
             {
-                case ECrackedConcreteType.NonCracked:
+                case ECrackedConcreteType.Cracked:
                     psi_crN = 1.0;
                     break;
-                case ECrackedConcreteType.Cracked:
+                case ECrackedConcreteType.NonCracked:
                     psi_crN = 1.25;
                     break;
             }
             double She_crN = 3 * hef;
 
             double psi_cpN = 1.0;
-            if (p.Material.CrackedConcrete == ECrackedConcreteType.Cracked)
+            if (p.Material.CrackedConcrete == ECrackedConcreteType.NonCracked)
             {
                 // A missing side edge (-1) is treated as infinitely far away, so it cannot govern
                 // the minimum.

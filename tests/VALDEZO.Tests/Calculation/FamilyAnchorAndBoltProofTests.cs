@@ -224,6 +224,45 @@ namespace VALDEZO.Tests.Calculation
             Assert.Equal(0.415, proof.Beta, 3);
         }
 
+        /// <summary>
+        /// An ICC calculation core of 041 (internal there) on stubs: ICC 2500 psi, rail 28/15
+        /// (hef 79, bch 28, hch 15) 300 mm with 3 anchors at 25, 150, 275 mm, side edge c11 100 mm,
+        /// member 200 mm, one load Nxd -6 kN; the given cracking state and edge reinforcement.
+        /// </summary>
+        private static (object core, IRail rail, IPosition position, ICalculationModel model) iccCore(string core, ECrackedConcreteType cracked,
+            EConcreteEdgeFailureType edge = EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement)
+        {
+            var position = Stub.Of<IPosition>(("Material", Stub.Of<IMaterial>(("Concrete", "2500"), ("CrackedConcrete", cracked), ("ConcreteEdgeFailureType", edge))),
+                ("Geometry", Stub.Of<IGeometry>(("EdgeC11", true), ("c11", mm(100)))));
+            var kernel = Stub.Of<VALDEZO.Contracts.ValueKernels.IValueKernelICC>(("getHef", Linear.Create(79, Linear.mm)), ("getKp", 2.0),
+                ("getVsa", Pointload.Create(10, Pointload.kN)), ("getVsaRed", Pointload.Create(10, Pointload.kN)), ("getNsa", Pointload.Create(10, Pointload.kN)),
+                ("getVsc", Pointload.Create(10, Pointload.kN)), ("getVscRed", Pointload.Create(10, Pointload.kN)), ("getNsc", Pointload.Create(10, Pointload.kN)));
+            var app = services(Stub.Of<IValueService>(("GetKernel", kernel)), Stub.Of<IViewController>(("Model", position)));
+            var anchors = new[] { 25.0, 150, 275 }.Select(x => anchorAt(x, Stub.Of<IAnchorProofICC>(("MaxProofs", create("VALDEZO.Project.AnchorMaxProofsICC"))))).ToList();
+            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "28/15"))), ("Anchors", anchors), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofICC>()))),
+                ("Properties", Stub.Of<IRailProperties>(("Bch", Linear.Create(28, Linear.mm)), ("Hch", Linear.Create(15, Linear.mm)), ("Length", Linear.Create(300, Linear.mm)))));
+            var model = Stub.Of<ICalculationModel>(("Pointloads", new List<IDesignLoad> { Stub.Of<IDesignLoad>(("Nxd", kN(-6))) }));
+            return (Activator.CreateInstance(typeof(CalculationICCFactory).Assembly.GetType("VALDEZO.Calculation.ICC." + core, true), app), rail, position, model);
+        }
+
+        [Fact]
+        public void Icc_LongitudinalPryOutTakesTheUncrackedFactorsOnlyInUncrackedConcrete()
+        {
+            // Cracked concrete: psi_c,N = 1 and no splitting factor. Uncracked: psi_c,N = 1.25 and
+            // psi_cp,N = max(c_cr,N, c11 = 100)/(3·79), here c_cr,N/237 = 176.13/237 = 0.743148.
+            IVcp_xICC run(ECrackedConcreteType cracked)
+            {
+                var (core, rail, _, model) = iccCore("VcpX_Core", cracked);
+                core.GetType().GetMethod("Proof").Invoke(core, new object[] { rail, model });
+                return ((IAnchorProofICC)rail.Anchors[1].Proof).MaxProofs.Vcp_x;
+            }
+            double breakout(IVcp_xICC p) => p.Nb[Pointload.N] * p.Psi_sN_x * p.Psi_edN_x * p.Psi_coN_x;
+            var (cracked, uncracked) = (run(ECrackedConcreteType.Cracked), run(ECrackedConcreteType.NonCracked));
+            Assert.Equal((1.0, 1.25), (cracked.Psi_cN, uncracked.Psi_cN));
+            Assert.Equal(breakout(cracked), cracked.Ncb_x[Pointload.N], 6);
+            Assert.Equal(0.743148, uncracked.Ncb_x[Pointload.N] / breakout(uncracked) / 1.25, 6);
+        }
+
         [Fact]
         public void EtaD_AnchorTotalFailsWhenOnlyTheNinetyDegreeInteractionAnchorFails()
         {
