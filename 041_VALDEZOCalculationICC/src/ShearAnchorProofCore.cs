@@ -216,14 +216,14 @@ namespace VALDEZO.Calculation.ICC
             VcbTemp.Psi_coV = Psi_coV(bch, c1, c21, c22);
 
             switch (crackedConcrete) {
-                case ECrackedConcreteType.NonCracked:
+                case ECrackedConcreteType.Cracked:
                     switch (concreteEdgeFailureType) {
                         case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: VcbTemp.Psi_cV = 1.2; break;
                         case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: VcbTemp.Psi_cV = 1.4; break;
                         default: VcbTemp.Psi_cV = 1; break;
                     }
                     break;
-                case ECrackedConcreteType.Cracked: VcbTemp.Psi_cV = 1.4; break;
+                case ECrackedConcreteType.NonCracked: VcbTemp.Psi_cV = 1.4; break;
                 // Any other cracking state leaves Psi_cV at whatever value the proof object
                 // already holds.
                 default: break;
@@ -328,14 +328,14 @@ namespace VALDEZO.Calculation.ICC
 
 
             switch (crackedConcrete) {
-                case ECrackedConcreteType.NonCracked:
+                case ECrackedConcreteType.Cracked:
                     switch (concreteEdgeFailureType) {
                         case EConcreteEdgeFailureType.CrackedConcreteAndReinforcement: Vcb90.Psi_cV = 1.2; break;
                         case EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance: Vcb90.Psi_cV = 1.4; break;
                         default: Vcb90.Psi_cV = 1; break;
                     }
                     break;
-                case ECrackedConcreteType.Cracked: Vcb90.Psi_cV = 1.4; break;
+                case ECrackedConcreteType.NonCracked: Vcb90.Psi_cV = 1.4; break;
                 default: break;
             }
 

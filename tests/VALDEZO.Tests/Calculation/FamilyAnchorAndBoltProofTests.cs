@@ -264,6 +264,23 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void Icc_EdgeBreakoutTakesTheUncrackedFactorOnlyInUncrackedConcrete()
+        {
+            // psi_c,V: uncracked 1.4; cracked 1.0 without and 1.2 with edge reinforcement.
+            double psi(ECrackedConcreteType cracked, EConcreteEdgeFailureType edge)
+            {
+                var (core, rail, position, _) = iccCore("ShearAnchorProofCore", cracked, edge);
+                var ncb = Stub.Of<INcbICC>(("Nb", Pointload.Create(20, Pointload.kN)), ("Ncb", Pointload.Create(15, Pointload.kN)));
+                var proof = (IShearAnchorProofICC)core.GetType().GetMethod("Proof").Invoke(core, new object[] { position, rail, cracked, ncb, 17.24, 200.0, 79.0, 100.0,
+                    1E305, 1E305, 0.0, 1.0, new List<double> { 25, 150, 275 }, new List<double> { 1000, 2000, 1000 }, 1, edge, 1.0 });
+                return proof.Vcb.Psi_cV;
+            }
+            Assert.Equal(1.0, psi(ECrackedConcreteType.Cracked, EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement), 9);
+            Assert.Equal(1.2, psi(ECrackedConcreteType.Cracked, EConcreteEdgeFailureType.CrackedConcreteAndReinforcement), 9);
+            Assert.Equal(1.4, psi(ECrackedConcreteType.NonCracked, EConcreteEdgeFailureType.CrackedConcreteWithoutReinforcement), 9);
+        }
+
+        [Fact]
         public void EtaD_AnchorTotalFailsWhenOnlyTheNinetyDegreeInteractionAnchorFails()
         {
             // The end anchor that governs the interaction with the 90° edge proof fails its max
