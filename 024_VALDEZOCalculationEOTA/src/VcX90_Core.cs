@@ -103,7 +103,7 @@ namespace VALDEZO.Calculation.EOTA
                 double t = position.Geometry.ComponentThickness[Linear.mm];
                 double lf = Math.Min(hEf, 12 * k12);
                 // 单锚承载力计算系数
-                double sa = position.Material.CrackedConcrete == ECrackedConcreteType.Cracked ? 2.4 : 1.7;
+                double sa = position.Material.CrackedConcrete == ECrackedConcreteType.Cracked ? 1.7 : 2.4;
 
                 // 单锚混凝土剪切破坏承载力
                 double Vrk_bolt = 0.0;

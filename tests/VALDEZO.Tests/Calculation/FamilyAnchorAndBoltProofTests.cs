@@ -427,16 +427,16 @@ namespace VALDEZO.Tests.Calculation
         {
             // Side edge c11 = 100 mm (c1); anchors 125 apart (< 3·c1) form one area of all three.
             // Both ends 20 + 25 = 45 mm from the outer anchors: Ac = (45 + 2·125 + 45)·min(200, 150)
-            // = 51000 mm² (A0 = 4.5·100² = 45000); psi = 0.7 + 0.3·45/150 = 0.79; V0 = 2.4·8^(0.1·√0.79)
-            // ·79^(0.1·0.08^0.2)·√20·100^1.5 = 16807.41 N; VRk = 2·V0·(51000/45000)·0.79/3 =
-            // 10032.16 N per anchor; beta = (6000/3)/(10032.16/1.5) = 0.299038.
+            // = 51000 mm² (A0 = 4.5·100² = 45000); psi = 0.7 + 0.3·45/150 = 0.79; V0 = 1.7·8^(0.1·√0.79)
+            // ·79^(0.1·0.08^0.2)·√20·100^1.5 = 11905.25 N; VRk = 2·V0·(51000/45000)·0.79/3 =
+            // 7106.11 N per anchor; beta = (6000/3)/(7106.11/1.5) = 0.422172.
             var (rail, app, model) = edgeRail(Stub.Of<IGeometry>(("EdgeE1", true), ("e1", mm(20)), ("EdgeE2", true), ("e2", mm(20)),
                 ("EdgeC11", true), ("c11", mm(100)), ("ComponentThickness", mm(200))));
             new VcX90_Core(app).Proof(rail, model);
             var proof = ((IAnchorProofEOTA)rail.Anchors[1].Proof).MaxProofs.Vc90_x;
             Assert.Equal(51000, proof.Acv90[Surface.mm2], 6);
-            Assert.Equal(10032.16, proof.VRkc_x90[Pointload.N], 2);
-            Assert.Equal(0.299038, proof.Beta, 6);
+            Assert.Equal(7106.11, proof.VRkc_x90[Pointload.N], 2);
+            Assert.Equal(0.422172, proof.Beta, 6);
         }
 
         [Fact]
