@@ -5,7 +5,7 @@ using VALDEZO.Contracts;
 
 namespace VALDEZO.Calculation.EOTA
 {
-    internal class ShearAnchorProof : IShearAnchorProofEOTA
+    internal class ShearAnchorProof : IShearAnchorProofEOTA_Vsa
     {
         public ITensionAnchorProofEOTA NRkc_ShearAnchorProof { get; internal set; }
 

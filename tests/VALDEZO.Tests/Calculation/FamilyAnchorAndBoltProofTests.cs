@@ -204,6 +204,16 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void Eota_AnchorKeepsItsSteelShearProof()
+        {
+            // The middle anchor's shear 943.97 N on VRd,s,a = 9000/1.8 = 5000 N: 0.188795, kept as
+            // the anchor's steel shear proof.
+            var proofs = ((IAnchorProofEOTA)calculate(EDesignCode.EOTA, "28/15").Anchors[1].Proof).MaxProofs;
+            Assert.NotNull(proofs.V_sa);
+            Assert.Equal(0.188795, proofs.V_sa.Beta_V_sa, 6);
+        }
+
+        [Fact]
         public void EotaAus_TensionProofOfMiddleAnchor()
         {
             // f'c = 25: N0Rk,c = 7.9·√25·79^1.5 = 27735.61 N; NRk,c = 15714.07 N; beta_N,c = 0.451.
