@@ -401,8 +401,8 @@ namespace VALDEZO.Calculation
 
         /// <summary>
         /// The given core is always the first variant. A second variant is added only for a rail
-        /// pair with a known design code. NONE returns before the model is shared, so the first
-        /// variant then gets no model.
+        /// pair with a known design code; any other code adds none, and every variant still gets
+        /// the model.
         /// </summary>
         private void FillCalculationVariations(IPosition position, ICalculationVariant calculationCore)
         {
@@ -427,9 +427,10 @@ namespace VALDEZO.Calculation
                         break;
                     case EDesignCode.ICC:
                     default:
-                        return;
+                        break;
                 }
-                calculationVariations.Add(calc);
+                if (calc != null)
+                    calculationVariations.Add(calc);
 
             }
 
