@@ -133,7 +133,7 @@ namespace VALDEZO.Calculation
             var NRk_c_R = NRk_pC12_15(profileType);
             var psi_ucr_N = Psi_ucr_N(crackedConcrete);
             // This scales the C12/15 table value linearly by fck_cube/15. For example, 38/17 at 30
-            // gives 11700*30/15 = 23400, times 1.4 when cracked.
+            // gives 11700*30/15 = 23400, times 1.4 when non-cracked.
             return NRk_c_R * fck_cube / 15 * psi_ucr_N;
         }
         /// <summary>
