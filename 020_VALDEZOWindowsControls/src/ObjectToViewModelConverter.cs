@@ -252,11 +252,11 @@ namespace VALDEZO.Windows.Controls
                 return BELMENOResource.FatigueLoading;
 
             case EAdditionalLoadProof.FireExposureR60:
-                // Under EN1993 fire ratings get the F texts, under other design codes the R texts.
-                return position.Common.DesignCode.Equals( EDesignCode.ETAD ) ? BELMENOResource.FireExposureF60 : BELMENOResource.FireExposureR60;
+                // Under DIBt fire ratings get the F texts, under other design codes the R texts.
+                return position.Common.DesignCode.Equals( EDesignCode.DiBt ) ? BELMENOResource.FireExposureF60 : BELMENOResource.FireExposureR60;
 
             case EAdditionalLoadProof.FireExposureR90:
-                return position.Common.DesignCode.Equals( EDesignCode.ETAD ) ? BELMENOResource.FireExposureF90 : BELMENOResource.FireExposureR90;
+                return position.Common.DesignCode.Equals( EDesignCode.DiBt ) ? BELMENOResource.FireExposureF90 : BELMENOResource.FireExposureR90;
 
 
             default:
