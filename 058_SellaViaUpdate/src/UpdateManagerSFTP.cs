@@ -14,6 +14,7 @@ namespace SellaVia.Update
         private const string userName = "sftp_@updates.example";
         private const string ftpPath = "ftp/product-updates/InfoFiles";
         private const string password = "<SFTP_PASSWORD>";
+        private const string hostKeyFingerprintSHA256 = "<SFTP_HOST_KEY_SHA256>";
         private const string updateInfofileName = "UpdateInfo.xml";
 
         public UpdateManagerSFTP() : this(UpdateEnvironment.ftpPath)
@@ -58,6 +59,7 @@ namespace SellaVia.Update
 
                 using(SftpClient sftp = new SftpClient(host, userName, password))
                 {
+                    sftp.HostKeyReceived += (sender, e) => e.CanTrust = e.FingerPrintSHA256 == hostKeyFingerprintSHA256;
                     sftp.Connect();
 
                     if (sftp.ListDirectory(ftpPath).Any(n => n.Name.Equals(updateInfofileName)))
