@@ -199,9 +199,9 @@ namespace VALDEZO.Calculation.EOTA
             double VRk_s = 0;
             bool isSteel = railMaterial != ERailMaterial.fv;
 
-            // Dynamic loading only has values for the PS profiles and 40/22P. Every other profile
+            // Seismic loading only has values for the PS profiles and 40/22P. Every other profile
             // returns 0 here.
-            if (loading == ELoading.Accidential && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
+            if (loading == ELoading.Seismic && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
             {
                 return 0;
             }
@@ -239,12 +239,12 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Accidential:
-                            // Under dynamic loading, 40/22P has a value only for the high-strength
-                            // alloy with impact protection and normal load category.
+                        case ELoading.Seismic:
+                            // Under seismic loading, 40/22P has a value only for the high-strength
+                            // alloy with intended use ZiE and performance category C1.
                             return (intendedUse == EIntendedUse.ZiE) && (performanceCategory == EPerformanceCategory.C1) && !isSteel ? 35000 : 0;
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             return 35 * 1000;
                         default:
                             return 0;
@@ -289,9 +289,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel ? 0 : 22.9) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel ? 0 : 22.9) * 1000;
+                        case ELoading.Seismic:
                         default:
                             return 0;
                     }
@@ -299,9 +299,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -331,9 +331,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return 53.6 * 1000;
                         case ELoading.Accidential:
+                            return 53.6 * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -350,9 +350,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -378,9 +378,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -416,7 +416,7 @@ namespace VALDEZO.Calculation.EOTA
             double VRk_s = 0;
             bool isSteel = railMaterial != ERailMaterial.fv;
 
-            if (loading == ELoading.Accidential && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
+            if (loading == ELoading.Seismic && !profileType.Contains("PS") && !profileType.Contains("40/22P"))
             {
                 return 0;
             }
@@ -454,10 +454,10 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             return (intendedUse == EIntendedUse.ZiE) && (performanceCategory == EPerformanceCategory.C1) && !isSteel ? 35000 : 0;
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             return 35 * 1000;
                         default:
                             return 0;
@@ -502,9 +502,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel ? 0 : 22.9) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel ? 0 : 22.9) * 1000;
+                        case ELoading.Seismic:
                         default:
                             return 0;
                     }
@@ -512,9 +512,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 38.9 * 1000 : (isSteel ? 0 : 43.9) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -544,9 +544,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return 53.6 * 1000;
                         case ELoading.Accidential:
+                            return 53.6 * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -563,9 +563,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 95.5 * 1000 : (isSteel ? 0 : 101.1) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -591,9 +591,9 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
-                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
                         case ELoading.Accidential:
+                            return (isSteel && (intendedUse == EIntendedUse.EvaluationReport)) ? 94.4 * 1000 : (isSteel ? 0 : 156.3) * 1000;
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -880,10 +880,10 @@ namespace VALDEZO.Calculation.EOTA
                 VRk_c = noMinThicknessError ? V0Rk_c * Psi_ch_sV * Psi_ch_cV * Psi_ch_hV * Psi_ch_90V * psi_reV : 0;
             }
 
-            // For dynamic loading all resistances are multiplied by alpha_imp·alpha_gap. An
+            // For seismic loading all resistances are multiplied by alpha_imp·alpha_gap. An
             // annular gap halves them: for example, 40000 N becomes 20000 N. The *_eq values keep
             // the figures from before this reduction.
-            if (loading == ELoading.Accidential)
+            if (loading == ELoading.Seismic)
             {
                 double alpha_imp = 1.0;
                 double alpha_gap = ImpactOfAnnularGap ? 0.5 : 1.0;

@@ -319,9 +319,9 @@ namespace VALDEZO.Calculation.EOTA
             double result = 0;
             bool isCarbon = railMaterial != ERailMaterial.fv;
 
-            // Under dynamic loading only the PS profiles and 40/22P have values; every other
+            // Under seismic loading only the PS profiles and 40/22P have values; every other
             // profile returns 0 at this point.
-            if (loading == ELoading.Accidential
+            if (loading == ELoading.Seismic
                 && !profileType.Contains("PS")
                 && !profileType.Contains("40/22P"))
             {
@@ -364,11 +364,11 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Accidential:
-                            // For 40/22P, dynamic loading is only allowed for a cargo loading ramp
-                            // with category Dynamic_A and a Steel rail.
-                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 31.0 * 1000 : 0;
                         case ELoading.Seismic:
+                            // For 40/22P, seismic loading is only allowed for intended use ZiE
+                            // with category C1 and an fv rail.
+                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 31.0 * 1000 : 0;
+                        case ELoading.Accidential:
                         case ELoading.Static:
                             return 31.0 * 1000;
                         default:
@@ -414,7 +414,7 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             return isCarbon ? 0 : 24.6 * 1000;
                         default:
                             return 0;
@@ -424,14 +424,14 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             // The carbon materials have a value here only for fire evacuation;
                             // Steel always does.
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 36.9 * 1000;
                             else
                                 return isCarbon ? 0 : 36.9 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -463,9 +463,9 @@ namespace VALDEZO.Calculation.EOTA
                         switch (loading)
                         {
                             case ELoading.Static:
-                            case ELoading.Seismic:
-                                return 64.3 * 1000;
                             case ELoading.Accidential:
+                                return 64.3 * 1000;
+                            case ELoading.Seismic:
                                 switch (performanceCategory)
                                 {
                                     case EPerformanceCategory.C1:
@@ -492,12 +492,12 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 80.3 * 1000;
                             else
                                 return isCarbon ? 0 : 80.3 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -525,12 +525,12 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 100 * 1000;
                             else
                                 return isCarbon ? 0 : 100 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -570,8 +570,8 @@ namespace VALDEZO.Calculation.EOTA
             double result = 0;
             bool isCarbon = railMaterial != ERailMaterial.fv;
 
-            // The same dynamic-loading filter as NRk_sa.
-            if (loading == ELoading.Accidential
+            // The same seismic-loading filter as NRk_sa.
+            if (loading == ELoading.Seismic
                 && !profileType.Contains("PS")
                 && !profileType.Contains("40/22P"))
             {
@@ -614,9 +614,9 @@ namespace VALDEZO.Calculation.EOTA
                 case "40/22P":
                     switch (loading)
                     {
-                        case ELoading.Accidential:
-                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 29.0 * 1000 : 0;
                         case ELoading.Seismic:
+                            return intendedUse == EIntendedUse.ZiE && performanceCategory == EPerformanceCategory.C1 && !isCarbon ? 29.0 * 1000 : 0;
+                        case ELoading.Accidential:
                         case ELoading.Static:
                             return 29.0 * 1000;
                         default:
@@ -662,7 +662,7 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             return isCarbon ? 0 : 71.7 * 1000;
                         default:
                             return 0;
@@ -672,12 +672,12 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 76.4 * 1000;
                             else
                                 return isCarbon ? 0 : 76.4 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -709,9 +709,9 @@ namespace VALDEZO.Calculation.EOTA
                         switch (loading)
                         {
                             case ELoading.Static:
-                            case ELoading.Seismic:
-                                return 95.4 * 1000;
                             case ELoading.Accidential:
+                                return 95.4 * 1000;
+                            case ELoading.Seismic:
                                 switch (performanceCategory)
                                 {
                                     case EPerformanceCategory.C1:
@@ -738,12 +738,12 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 117.7 * 1000;
                             else
                                 return isCarbon ? 0 : 117.7 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -771,12 +771,12 @@ namespace VALDEZO.Calculation.EOTA
                     switch (loading)
                     {
                         case ELoading.Static:
-                        case ELoading.Seismic:
+                        case ELoading.Accidential:
                             if (isCarbon && intendedUse == EIntendedUse.EvaluationReport)
                                 return 128.4 * 1000;
                             else
                                 return isCarbon ? 0 : 128.4 * 1000;
-                        case ELoading.Accidential:
+                        case ELoading.Seismic:
                             switch (performanceCategory)
                             {
                                 case EPerformanceCategory.C1:
@@ -1043,7 +1043,7 @@ namespace VALDEZO.Calculation.EOTA
 
             var gammaM_sa = GammaM_sa(rail.Profile.Name, rail.Properties.Material, loading);
 
-            // Partial factor for NRk_sc: 1.6 for dynamic loading, 1.8 otherwise.
+            // Partial factor for NRk_sc: 1.6 for accidental loading, 1.8 otherwise.
             var gammaM_sc = loading == ELoading.Accidential ? 1.6 : 1.8;
 
             //状態により変わる項目
@@ -1061,8 +1061,8 @@ namespace VALDEZO.Calculation.EOTA
 
             proof.NRk_sa[Pointload.N] = NRk_sa;
             proof.NRd_sa[Pointload.N] = NRk_sa / gammaM_sa;
-            //動時荷重のみ上書き
-            if (loading == ELoading.Accidential)
+            //地震時荷重のみ上書き
+            if (loading == ELoading.Seismic)
             {
                 var NRk_sa2 = this.NRk_sa(rail.Profile.Name, rail.Properties.Material, loading, performanceCategory, eIntendedUse);
                 NRk_sa = NRk_sa2;

@@ -491,6 +491,27 @@ namespace VALDEZO.Tests.Calculation
         }
 
         [Fact]
+        public void Eota_SeismicLoadingTakesTheSeismicSteelTablesAndAccidentalLoadingTheStaticOnes()
+        {
+            // 38/23 PS (fv), C2, ETA, annular gap: seismic VRk,s,a,eq = 32 kN is halved to 16 kN and
+            // kept before the gap as V0Rk,s,a,eq; accidental loading takes the static 43.9 kN and no
+            // gap. 28/15 has no seismic tension value, and its static 9 kN holds under accidental loading.
+            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "38/23 PS"))), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofEOTA>()))),
+                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }),
+                ("Properties", Stub.Of<IRailProperties>(("Material", ERailMaterial.fv), ("Bch", Linear.Create(38, Linear.mm)), ("Hch", Linear.Create(23, Linear.mm)))));
+            var cone = Stub.Of<ITensionAnchorProofEOTA>(("NRk_c", Pointload.Create(10, Pointload.kN)), ("N0Rk_c", Pointload.Create(10, Pointload.kN)));
+            var tension = Stub.Of<ITensionAnchorProofEOTA>(("NRd_sa", Pointload.Create(10, Pointload.kN)), ("NRd_sc", Pointload.Create(10, Pointload.kN)));
+            IShearAnchorProofEOTA shear(ELoading loading) => new VALDEZO.Calculation.EOTA.ShearAnchorProofCore(services(Stub.Of<IValueService>())).Proof(rail, 1.5, cone, 25, 200, 79, -1,
+                1E305, 1E305, 7.5, 1, new List<double> { 25, 150, 275 }, new List<double> { 750, 1500, 750 }, 1, tension, 20, loading, EPerformanceCategory.C2, EIntendedUse.ETA, true);
+            var (seismic, accidental) = (shear(ELoading.Seismic), shear(ELoading.Accidential));
+            Assert.Equal((16000.0, 32000.0, 0.5), (seismic.VRk_sa[Pointload.N], seismic.V0Rk_sa_eq[Pointload.N], seismic.Alpha_gap));
+            Assert.Equal((43900.0, 1.0), (accidental.VRk_sa[Pointload.N], accidental.Alpha_gap));
+            var tensionCore = new VALDEZO.Calculation.EOTA.TensionAnchorProofCore(services(Stub.Of<IValueService>()));
+            Assert.Equal((0.0, 9000.0), (tensionCore.NRk_sa("28/15", ERailMaterial.fv, ELoading.Seismic, EPerformanceCategory.C1, EIntendedUse.ETA),
+                tensionCore.NRk_sa("28/15", ERailMaterial.fv, ELoading.Accidential, EPerformanceCategory.C1, EIntendedUse.ETA)));
+        }
+
+        [Fact]
         public void Eota_SeismicLipInteractionUsesSeismicTensionResistance()
         {
             // Seismic: Nd 10 kN on NRd,s,l,eq 20 kN (0.5), Vd 4 kN on VRd,s,l,y,eq 10 kN (0.4), no lip
