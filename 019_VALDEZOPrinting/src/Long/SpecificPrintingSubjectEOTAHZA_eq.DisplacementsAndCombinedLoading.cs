@@ -13,9 +13,9 @@ namespace VALDEZO.Printing.Long
 
         protected override void PrintDisplacements(Graphics g)
         {
-            // Displacement tables are printed only for occasional loading in performance category
+            // Displacement tables are printed only for seismic loading in performance category
             // C2. Every other case prints nothing.
-            if (Position.Common.Loading.Loading.Equals(ELoading.Accidential))
+            if (Position.Common.Loading.Loading.Equals(ELoading.Seismic))
             {
                 if (Position.Common.Loading.PerformanceCategory.Equals(EPerformanceCategory.C2))
                 {
