@@ -473,19 +473,29 @@ namespace VALDEZO.Tests.Calculation
             Assert.Equal((cp(plain), c(plain)), (seismicGap[0].Vcp_x.V0Rk_cp_x_eq[Pointload.N], seismicGap[0].Vc_x.V0Rk_c_x_eq[Pointload.N]));
         }
 
+        /// <summary>
+        /// The EOTA shear proof of the middle of 3 anchors (25, 150, 275 mm, shear 750, 1500, 750 N)
+        /// of an fv rail without edges, its tension steel resistance NRd,s,a in kN, NRd,s,c 10 kN.
+        /// </summary>
+        private static IShearAnchorProofEOTA eotaShearProof(string profile, double bch, double hch, double nrdSa,
+            ELoading loading, EPerformanceCategory category, EIntendedUse intendedUse, bool annularGap)
+        {
+            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", profile))), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofEOTA>()))),
+                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }),
+                ("Properties", Stub.Of<IRailProperties>(("Material", ERailMaterial.fv), ("Bch", Linear.Create(bch, Linear.mm)), ("Hch", Linear.Create(hch, Linear.mm)))));
+            var cone = Stub.Of<ITensionAnchorProofEOTA>(("NRk_c", Pointload.Create(10, Pointload.kN)), ("N0Rk_c", Pointload.Create(10, Pointload.kN)));
+            var tension = Stub.Of<ITensionAnchorProofEOTA>(("NRd_sa", Pointload.Create(nrdSa, Pointload.kN)), ("NRd_sc", Pointload.Create(10, Pointload.kN)));
+            return new VALDEZO.Calculation.EOTA.ShearAnchorProofCore(services(Stub.Of<IValueService>())).Proof(rail, 1.5, cone, 25, 200, 79, -1, 1E305, 1E305, 7.5, 1,
+                new List<double> { 25, 150, 275 }, new List<double> { 750, 1500, 750 }, 1, tension, 20, loading, category, intendedUse, annularGap);
+        }
+
         [Fact]
         public void Eota_ShearSteelRatiosReportTheGoverningOne()
         {
             // 28/15, no edge: VRd,s,a = VRd,s,c = 9000/1.8 = 5000 N; the tension steel NRd,s,a =
             // 3000 N makes the reduced resistance 3000 N. VaEd 1500 N: 0.3 and 0.5 for each pair,
             // and the governing 0.5 is the anchor's and the bolt's steel ratio.
-            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "28/15"))), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofEOTA>()))),
-                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }),
-                ("Properties", Stub.Of<IRailProperties>(("Material", ERailMaterial.fv), ("Bch", Linear.Create(28, Linear.mm)), ("Hch", Linear.Create(15, Linear.mm)))));
-            var cone = Stub.Of<ITensionAnchorProofEOTA>(("NRk_c", Pointload.Create(10, Pointload.kN)), ("N0Rk_c", Pointload.Create(10, Pointload.kN)));
-            var tension = Stub.Of<ITensionAnchorProofEOTA>(("NRd_sa", Pointload.Create(3, Pointload.kN)), ("NRd_sc", Pointload.Create(10, Pointload.kN)));
-            var proof = new VALDEZO.Calculation.EOTA.ShearAnchorProofCore(services(Stub.Of<IValueService>())).Proof(rail, 1.5, cone, 25, 200, 79, -1, 1E305, 1E305, 7.5, 1,
-                new List<double> { 25, 150, 275 }, new List<double> { 750, 1500, 750 }, 1, tension, 20, ELoading.Static, EPerformanceCategory.C1, default, false);
+            var proof = eotaShearProof("28/15", 28, 15, 3, ELoading.Static, EPerformanceCategory.C1, default, false);
             Assert.Equal((0.3, 0.5, 0.3, 0.5), (Math.Round(proof.Beta_V_sa_1, 9), Math.Round(proof.Beta_V_sa_2, 9), Math.Round(proof.Beta_V_sc_1, 9), Math.Round(proof.Beta_V_sc_2, 9)));
             Assert.Equal((0.5, 0.5), (Math.Round(proof.Beta_V_sa, 9), Math.Round(proof.Beta_V_sc, 9)));
         }
@@ -496,13 +506,7 @@ namespace VALDEZO.Tests.Calculation
             // 38/23 PS (fv), C2, ETA, annular gap: seismic VRk,s,a,eq = 32 kN is halved to 16 kN and
             // kept before the gap as V0Rk,s,a,eq; accidental loading takes the static 43.9 kN and no
             // gap. 28/15 has no seismic tension value, and its static 9 kN holds under accidental loading.
-            var rail = Stub.Of<IRail>(("Profile", Stub.Of<IRailProfile>(("Name", "38/23 PS"))), ("Proof", Stub.Of<IRailProof>(("getAs", Stub.Of<IRailProofEOTA>()))),
-                ("Anchors", new List<IAnchor> { anchorAt(25), anchorAt(150), anchorAt(275) }),
-                ("Properties", Stub.Of<IRailProperties>(("Material", ERailMaterial.fv), ("Bch", Linear.Create(38, Linear.mm)), ("Hch", Linear.Create(23, Linear.mm)))));
-            var cone = Stub.Of<ITensionAnchorProofEOTA>(("NRk_c", Pointload.Create(10, Pointload.kN)), ("N0Rk_c", Pointload.Create(10, Pointload.kN)));
-            var tension = Stub.Of<ITensionAnchorProofEOTA>(("NRd_sa", Pointload.Create(10, Pointload.kN)), ("NRd_sc", Pointload.Create(10, Pointload.kN)));
-            IShearAnchorProofEOTA shear(ELoading loading) => new VALDEZO.Calculation.EOTA.ShearAnchorProofCore(services(Stub.Of<IValueService>())).Proof(rail, 1.5, cone, 25, 200, 79, -1,
-                1E305, 1E305, 7.5, 1, new List<double> { 25, 150, 275 }, new List<double> { 750, 1500, 750 }, 1, tension, 20, loading, EPerformanceCategory.C2, EIntendedUse.ETA, true);
+            IShearAnchorProofEOTA shear(ELoading loading) => eotaShearProof("38/23 PS", 38, 23, 10, loading, EPerformanceCategory.C2, EIntendedUse.ETA, true);
             var (seismic, accidental) = (shear(ELoading.Seismic), shear(ELoading.Accidential));
             Assert.Equal((16000.0, 32000.0, 0.5), (seismic.VRk_sa[Pointload.N], seismic.V0Rk_sa_eq[Pointload.N], seismic.Alpha_gap));
             Assert.Equal((43900.0, 1.0), (accidental.VRk_sa[Pointload.N], accidental.Alpha_gap));
