@@ -234,9 +234,9 @@ namespace VALDEZO.Project
 
                 this.LeverArm[Linear.mm] = XML.GetAttributes(nodeBolt.SelectSingleNode("LeverArm"), "value", 0.0d);
 
-                // A missing node sets DegreeOfRestraint to 0, not to the constructor default of
+                // A missing node (older files) sets DegreeOfRestraint to the constructor default of
                 // 1.0.
-                this.DegreeOfRestraint = XML.GetAttributes(nodeBolt.SelectSingleNode("DegreeOfRestraint"), "value", 0.0d);
+                this.DegreeOfRestraint = XML.GetAttributes(nodeBolt.SelectSingleNode("DegreeOfRestraint"), "value", 1.0d);
             }
         }
 
