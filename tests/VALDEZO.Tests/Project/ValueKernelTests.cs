@@ -35,5 +35,14 @@ namespace VALDEZO.Tests.Project
             Assert.Equal(1.4, eta.getPsi_reV("28/15", EConcreteEdgeFailureType.NonCrackedConcreteOrReinforcementWithLittleDistance, ECrackedConcreteType.NonCracked));
             Assert.Equal(1, eta.getPsi_reV("28/15", EConcreteEdgeFailureType.CalculatedReinforcement, ECrackedConcreteType.NonCracked));
         }
+
+        [Fact]
+        public void Icc_values_match_the_profiles_of_the_same_family()
+        {
+            var icc = Kernel<IValueKernelICC>("ValueKernelICC");
+            // 54/33 takes the pull-out value of 52/34, like its other values (NpI, Hef, Abrg).
+            Assert.Equal(51400, icc.getNpB6("54/33", ERailMaterial.fv).get_Value(Pointload.N));
+            Assert.Equal(51400, icc.getNpB6("54/33", ERailMaterial.A4).get_Value(Pointload.N));
+        }
     }
 }
