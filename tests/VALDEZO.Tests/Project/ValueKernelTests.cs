@@ -43,6 +43,11 @@ namespace VALDEZO.Tests.Project
             // 54/33 takes the pull-out value of 52/34, like its other values (NpI, Hef, Abrg).
             Assert.Equal(51400, icc.getNpB6("54/33", ERailMaterial.fv).get_Value(Pointload.N));
             Assert.Equal(51400, icc.getNpB6("54/33", ERailMaterial.A4).get_Value(Pointload.N));
+            // The A4 and HCR rows of the R and TA variants take Vsl of their fv row.
+            Assert.Equal(100000, icc.getVsl("55/42 R", ERailMaterial.A4).get_Value(Pointload.N));
+            Assert.Equal(100000, icc.getVsl("55/42 R", ERailMaterial.HCR).get_Value(Pointload.N));
+            Assert.Equal(100000, icc.getVsl("55/42 TA", ERailMaterial.A4).get_Value(Pointload.N));
+            Assert.Equal(100000, icc.getVsl("55/42 TA", ERailMaterial.HCR).get_Value(Pointload.N));
         }
     }
 }
