@@ -174,10 +174,13 @@ namespace VALDEZO.ViewModel
 
                     // Keep the current item selected if the new list contains it, otherwise fall
                     // back to DefaultIndex. For example, if SelectedItem sits at position 2 of the
-                    // new list, Index becomes 2.
+                    // new list, Index becomes 2. The fallback item is selected directly, because
+                    // an Index already at DefaultIndex raises no change to select it.
                     int index = newCollection.IndexOf(this.SelectedItem);
                     if (validateIndex(index))
                         this.Index = index;
+                    else if (this.DefaultIndex < newCollection.Count)
+                        this.SelectedItem = newCollection[this.DefaultIndex];
                     else
                         this.Index = this.DefaultIndex;
                 }
