@@ -69,18 +69,11 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
             // A null result means the factory returned no reinforcement check at all; an empty
             // list never comes back, so the null test below is the only branch that matters.
             IEnumerable<IUtilizationProof> enumerable = this.GetUtilizationsOfReinforcementProof();
-            if (enumerable == null)
+            if (enumerable != null)
             {
-                // Without reinforcement, the concrete shear check and the combined concrete
-                // interaction check are added a second time, so these two appear twice in the
-                // list; keep both lines together so the fallback stays symmetric.
-                list.Add(m_utilizationFactory.GetAnchorProof_Vc());
-                list.Add(m_utilizationFactory.GetAnchorProof_Nc_p_sp_Vc_cp_Interaction());
-            }
-            else
-            {
-                // With reinforcement, only the reinforcement checks follow and the two concrete
-                // checks appear once, from the fixed block above.
+                // With reinforcement, the reinforcement checks follow. With or without it, the
+                // concrete shear check and the combined concrete interaction check appear once,
+                // from the fixed block above.
                 list.AddRange(enumerable);
             }
             return list;
@@ -274,9 +267,8 @@ namespace VALDEZO.BusinessModel.ProofProvider.Eota
             {
                 list.Add(utilizationProof);
             }
-            // Returning null instead of an empty list is the signal GetProofList tests for;
-            // changing this to an empty list would silently drop the fallback concrete checks
-            // there.
+            // Returning null instead of an empty list is the signal GetProofList and the printed
+            // overview test for; the overview would read an empty list as reinforcement present.
             if (list.Count == 0)
             {
                 return null;
