@@ -10,8 +10,8 @@ using Fake = VALDEZO.Tests.Services.Fake;
 namespace VALDEZO.Tests.Calculation
 {
     /// <summary>
-    /// The proof providers (052) on faked calculation results: the EOTA list of checks from which
-    /// the decisive proof is taken.
+    /// The proof providers and resolvers (052) on faked calculation results: the EOTA list of
+    /// checks from which the decisive proof is taken, and the ICC bolt proof a check is read from.
     /// </summary>
     public class ProofProviderTests
     {
@@ -43,6 +43,37 @@ namespace VALDEZO.Tests.Calculation
             Assert.Single(withReinforcement, vc);
             Assert.Single(withReinforcement, interaction);
             Assert.Single(withReinforcement, reinforcement);
+        }
+
+        /// <summary>
+        /// Two loads on the ICC bolt: the first governs the shear without lever arm, the second the
+        /// shear with lever arm (VssM), whose proof the resolver is to give.
+        /// </summary>
+        [Fact]
+        public void IccResolver_VssM_IsTheProofOfTheLoadGoverningTheShearWithLeverArm()
+        {
+            var withoutLeverArm = Fake.Of<IBoltProofICC>(new Dictionary<string, object> { { "BetaV_ss", 0.8 }, { "BetaV_ssM", 0.1 } });
+            var withLeverArm = Fake.Of<IBoltProofICC>(new Dictionary<string, object> { { "BetaV_ss", 0.2 }, { "BetaV_ssM", 0.7 } });
+            var total = Fake.Of<IBoltProofTotalICC>(new Dictionary<string, object>
+            {
+                { "GetMaxBeta_Vss_BoltIndex", 0 },
+                { "GetMaxBeta_Mss_BoltIndex", 1 },
+                { "BoltProofsPerLoad", new List<IBoltProofsPerLoadICC>
+                    {
+                        Fake.Of<IBoltProofsPerLoadICC>(new Dictionary<string, object> { { "GetBoltProof", withoutLeverArm } }),
+                        Fake.Of<IBoltProofsPerLoadICC>(new Dictionary<string, object> { { "GetBoltProof", withLeverArm } }),
+                    }
+                },
+            });
+            var services = Fake.Of<IApplicationService>(new Dictionary<string, object>
+            {
+                { nameof(ICalculationService), Fake.Of<ICalculationService>(new Dictionary<string, object> { { "BoltProofTotal", total } }) },
+            });
+
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var type = Assembly.Load("VALDEZO.BusinessModel").GetType("VALDEZO.BusinessModel.ProofProvider.Icc.ProofResolver", true);
+            object resolver = Activator.CreateInstance(type, flags, null, new object[] { services }, null);
+            Assert.Same(withLeverArm, type.GetMethod("GetProof_VssM").Invoke(resolver, null));
         }
     }
 }

@@ -804,7 +804,8 @@ namespace VALDEZO.BusinessModel.ProofProvider.Icc
         }
 
         /// <summary>
-        /// Same steps as GetProof_Nss, with the load entry chosen by GetMaxBeta_Vss_BoltIndex.
+        /// Same steps as GetProof_Nss, with the load entry chosen by GetMaxBeta_Mss_BoltIndex, the
+        /// load with the highest shear utilisation with lever arm.
         /// </summary>
         public IBoltProofICC GetProof_VssM()
         {
@@ -817,7 +818,7 @@ namespace VALDEZO.BusinessModel.ProofProvider.Icc
 
             var strengthClass = GetStrengthClass();
 
-            var boltIndex = boltProofTotal.GetMaxBeta_Vss_BoltIndex(getBolt());
+            var boltIndex = boltProofTotal.GetMaxBeta_Mss_BoltIndex(getBolt());
 
             if (boltProofTotal.BoltProofsPerLoad == null)
                 return null;
