@@ -78,7 +78,7 @@ namespace VALDEZO.Windows.Controls.ResultExplorer.Pages
             _chartSteelCollapse.Height = _fullSizeBorderHeight;
             chartContentControl.Content = _chartSteelCollapse;
 
-            _chartSteelCollapseAnchorVertical = new TelerikChartControl(ViewModel.SteelCollapseVerticalData, 1, ViewModel.RailLength, ViewModel.XAxisDescription, ViewModel.YAxisDescription);
+            _chartSteelCollapseAnchorVertical = new TelerikChartControl(ViewModel.SteelCollapseAnchorVerticalData, 1, ViewModel.RailLength, ViewModel.XAxisDescription, ViewModel.YAxisDescription);
             _chartSteelCollapseAnchorVertical.Width = _fullSizeBorderWidth;
             _chartSteelCollapseAnchorVertical.Height = _fullSizeBorderHeight;
             chartContentControl.Content = _chartSteelCollapseAnchorVertical;
