@@ -458,19 +458,11 @@ namespace VALDEZO.Validation.DiBt
 					{
 						Add(EValidationMessageType.Warning, EValidationMessageID.DeltaSFloorBreak, this.FloorBreakMessage(EtaDResource.LoadsSpace, floorBreak, MeasurementService.MainLinearUnit));
 					}
-					else
-					{
-						Remove(EValidationMessageID.DeltaSFloorBreak);
-					}
 
 				}
 				if (loads[loadIndex].s[Linear.mm] > ceilingBreak[Linear.mm])
 				{
 					Add(EValidationMessageType.Warning, EValidationMessageID.DeltaSCeilingBreak, this.CeilingBreakMessage(EtaDResource.LoadsSpace, ceilingBreak, MeasurementService.MainLinearUnit));
-				}
-				else
-				{
-					Remove(EValidationMessageID.DeltaSCeilingBreak);
 				}
 
 				// Use single loads or load Pairs
@@ -488,10 +480,6 @@ namespace VALDEZO.Validation.DiBt
 					if (loads[loadIndex + 1].s[Linear.mm] < floorBreak2[Linear.mm])
 					{
 						Add(EValidationMessageType.Warning, EValidationMessageID.LoadpairDistanceFloorBreak, this.FloorBreakMessage(EtaDResource.LoadpairDistance, floorBreak2, MeasurementService.MainLinearUnit));
-					}
-					else
-					{
-						Remove(EValidationMessageID.LoadpairDistanceFloorBreak);
 					}
 
 					// The pre-increment moves past the partner load so its spacing is added once
