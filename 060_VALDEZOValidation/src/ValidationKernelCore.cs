@@ -840,7 +840,7 @@ namespace VALDEZO.Validation
             // The distance from the bracket top to the channel may be at most the bracket height
             // minus 20 mm.
             double maxValue(IBracket bracket) => bracket.Geometry.Height[unit] - _boltEdgeDistance.Value(unit);
-            checkMaxValueBracket(EValidationMessageID.BracketMinDistanceTopChannelFos, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] > maxValue(bracket), maxValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
+            checkMaxValueBracket(EValidationMessageID.BracketDistanceTopChannelMax, bracket => bracket.Type == EFixture.FOS && ((IBracketGeometryFrontEnd)bracket.Geometry).DistanceBracketTopChannel[unit] > maxValue(bracket), maxValue, Bracket.TheDistanceBetweenBracketTopToChannel, unit);
         }
 
         /// <summary>
