@@ -714,7 +714,7 @@ namespace VALDEZO.Printing
               index = anchoredAnchor.Index;
               xs = anchoredAnchor.x;
               proofDescription = ResultResource.FireExposure;
-              effect = fireExposureAnchorProof.Nad;
+              effect = fireExposureAnchorProof.Vad;
               resistance = fireExposureAnchorProof.VRd_fi_a;
               utilisation = fireExposureAnchorProof.BetaVRd_fi_a;
               successfully = fireExposureAnchorProof.BetaVRd_fi_a < ProgramProperties.MaxStressUtilization;
