@@ -67,8 +67,7 @@ namespace VALDEZO.Printing
         }
 
         /// <summary>
-        /// Throws if pageSettings has never been read, because locPageSettings is only created
-        /// there.
+        /// Reads the page settings first if pageSettings has never been read.
         /// </summary>
         public static void ShowDialog()
         {
@@ -137,7 +136,7 @@ namespace VALDEZO.Printing
         void ShowPageSetupDialog()
         {
             var pageSetupDialog = new PageSetupDialog();
-            var oldMargins = (Margins)locPageSettings.Margins.Clone();
+            var oldMargins = (Margins)GetPageSettings().Margins.Clone();
 
             locPageSettings.Margins.Left *= 10; // Must be with 10 multiplied, because PageSetupDialog interpret
             locPageSettings.Margins.Right *= 10; // the values in hundredth inches.
