@@ -203,12 +203,15 @@ namespace VALDEZO.Batch
         #region Event Handling
 
         /// <summary>
-        /// Runs after StartProcess returns, whether or not it threw. It logs the elapsed time in
-        /// seconds, for example 12345 ms gives "12.35 s", then clears IsBusy and raises Completed.
+        /// Runs after StartProcess returns, whether or not it threw. An exception it threw is logged
+        /// as an error. It logs the elapsed time in seconds, for example 12345 ms gives "12.35 s",
+        /// then clears IsBusy and raises Completed.
         /// </summary>
         private void backgroundWorker_RunWorkerCompleted( object sender, RunWorkerCompletedEventArgs e )
         {
             this.stopwatch.Stop();
+            if ( e.Error != null )
+                this.handleException( "Es ist ein schwerwiegender Fehler aufgetreten!", e.Error );
             this.AddLog( LogItemType.Info, $"Bearbeitungsdauer: {this.stopwatch.ElapsedMilliseconds / 1000.0f:0.00} s" );
             this.IsBusy = false;
             if ( this.Completed != null )

@@ -104,6 +104,36 @@ namespace VALDEZO.Tests.Batch
             Assert.Equal("results.valdezo", TargetFile(project));
         }
 
+        /// <summary>
+        /// A batch core whose run throws outside the catches of its steps.
+        /// </summary>
+        private class ThrowingBatchCore : BatchCoreBase
+        {
+            public ThrowingBatchCore(Model model) : base(model) { }
+
+            protected override string FileExtension => ".csv";
+
+            protected override void StartProcess() => throw new IOException("Datenträger voll");
+        }
+
+        [Fact]
+        public void BatchCore_LogsARunThatThrewAsError()
+        {
+            var root = (StructureData)Activator.CreateInstance(ProjectAssembly.GetType("VALDEZO.Project.VALDEZOData", true), true);
+            Register(Calls.Of<IDataElementService>((m, a) => m.Name == "get_Root" ? root : null));
+            var core = new ThrowingBatchCore(new Model(Write("job.xml", Config("in.csv", "out.csv", ""))));
+            using (var completed = new System.Threading.ManualResetEventSlim())
+            {
+                core.Completed += (sender, e) => completed.Set();
+                core.Start();
+                Assert.True(completed.Wait(TimeSpan.FromSeconds(30)));
+            }
+
+            Assert.False(core.IsBusy);
+            Assert.Equal(new[] { "Es ist ein schwerwiegender Fehler aufgetreten!", "Datenträger voll" },
+                core.Logs.Where(l => l.LogType == LogItemType.Error).Select(l => l.Text));
+        }
+
         private static string TargetFile(object batchCore)
         {
             return (string)batchCore.GetType().BaseType.GetField("targetFile", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(batchCore);
