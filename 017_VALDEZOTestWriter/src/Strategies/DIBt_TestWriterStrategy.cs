@@ -279,7 +279,7 @@ namespace VALDEZO.TestWriter.Strategies
                     {
                         var load = position.Loads.Pointloads[i];
                         sb.AppendLine("//- " + (i + 1) + ". Last");
-                        sb.AppendLine((i == 0 ? "ICharacteristicLoad " : string.Empty) + "load = factoryService.createCharacteristicLoad();");
+                        sb.AppendLine((i == 0 ? "IDesignLoad " : string.Empty) + "load = factoryService.createDesignLoad();");
                         sb.AppendLine("load.s[Linear.mm] = " + load.s[Linear.mm] + ";");
                         sb.AppendLine("load.Nd[Pointload.kN] = " + load.Nd[Pointload.kN] + ";");
                         sb.AppendLine("load.Nxd[Pointload.kN] = " + load.Nxd[Pointload.kN] + ";");

@@ -90,6 +90,8 @@ namespace VALDEZO.Tests.TestWriter
             Assert.Contains("position.Geometry.EdgeC11 = true;", test);
             Assert.Contains("position.Geometry.c11[Linear.mm] = 150.5;", test);
             Assert.Contains("position.Material.Concrete = \"C20/25\";", test);
+            // A design load is written as one: the design values are set on a design load.
+            Assert.Contains("IDesignLoad load = factoryService.createDesignLoad();", test);
             Assert.Contains("load.Nd[Pointload.kN] = 12.5;", test);
             // The calculation is run before the expected results.
             Assert.True(test.IndexOf("calculation.Start();") < test.IndexOf("Assert.AreEqual(1,proof.ProofPoints.Count);"));
