@@ -12,6 +12,7 @@ namespace VALDEZO.Contracts
         Pointload Nb { get; }
         double Psi_sN_x { get; }
         double Psi_cN { get; }
+        double Psi_cpN { get; }
         double Psi_edN_x { get; }
         double Psi_coN_x { get; }
         Pointload Ncb_x { get; }

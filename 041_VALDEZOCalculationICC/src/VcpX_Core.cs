@@ -186,6 +186,7 @@ namespace VALDEZO.Calculation.ICC
                 maxproofs.Psi_edN_x = psi_edN;
                 maxproofs.Psi_sN_x = edge_sN[i];
                 maxproofs.Psi_cN = psi_crN;
+                maxproofs.Psi_cpN = psi_cpN;
                 maxproofs.c_cr_N[Linear.mm] = c_cr_N;
                 maxproofs.s_cr_N[Linear.mm] = s_cr_N;
                 maxproofs.Vcp_x[Pointload.N] = Phi_x_Vcp_x[i];

@@ -37,6 +37,8 @@ namespace VALDEZO.Calculation.ICC
 
         public double Psi_cN { get; set; }
 
+        public double Psi_cpN { get; set; }
+
         public SellaVia.Measurement.Linear c_cr_N { get; set; }
 
         public SellaVia.Measurement.Linear s_cr_N { get; set; }

@@ -1079,7 +1079,7 @@ namespace VALDEZO.Printing.Long
                 maxProof.MaxProofs.Vcp_x.Psi_edN_x.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcp_x.Psi_coN_x.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcp_x.Psi_cN.ToString(m_psiFormatString),
-                maxProof.MaxProofs.Vcp_x.Psi_cN.ToString(m_psiFormatString)
+                maxProof.MaxProofs.Vcp_x.Psi_cpN.ToString(m_psiFormatString)
                 });
                 PageFrame.OutTextRow(false);
             }

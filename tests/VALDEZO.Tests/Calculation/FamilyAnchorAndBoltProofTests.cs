@@ -271,6 +271,8 @@ namespace VALDEZO.Tests.Calculation
             Assert.Equal((1.0, 1.25), (cracked.Psi_cN, uncracked.Psi_cN));
             Assert.Equal(breakout(cracked), cracked.Ncb_x[Pointload.N], 6);
             Assert.Equal(0.743148, uncracked.Ncb_x[Pointload.N] / breakout(uncracked) / 1.25, 6);
+            // The proof keeps the splitting factor that the report prints.
+            Assert.Equal(0.743148, uncracked.Psi_cpN, 6);
         }
 
         [Fact]
