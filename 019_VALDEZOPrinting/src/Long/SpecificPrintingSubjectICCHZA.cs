@@ -1188,7 +1188,7 @@ namespace VALDEZO.Printing.Long
                 $"{A_vC.ToPrintableString()} {_surfaceUnitSymbol}",
                 $"{Psi_edN.ToPrintableString()}",
                 $"{Psi_cV.ToPrintableString()}",
-                $"{Psi_cpN.ToPrintableString()}",
+                $"{Psi_hV.ToPrintableString()}",
                 $"{Psi_ecV.ToPrintableString()}"},
                 new String[]{
                 maxProof.MaxProofs.Vcb_x.ca2_red.ToString(_linearUnit,false),
@@ -1197,7 +1197,7 @@ namespace VALDEZO.Printing.Long
                 maxProof.MaxProofs.Vcb_x.AVc.ToString(_surfaceUnit,_surfaceUnitFormat,false),
                 maxProof.MaxProofs.Vcb_x.Psi_edV.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcb_x.Psi_cV.ToString(m_psiFormatString),
-                maxProof.MaxProofs.Vcb_x.Psi_cV.ToString(m_psiFormatString),
+                maxProof.MaxProofs.Vcb_x.Psi_hV.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcb_x.Psi_ecV.ToString(m_psiFormatString)
                 });
                     PageFrame.OutTextRow(false);
@@ -1246,7 +1246,7 @@ namespace VALDEZO.Printing.Long
                 $"{A_vC.ToPrintableString()} {_surfaceUnitSymbol}",
                 $"{Psi_edV.ToPrintableString()}",
                 $"{Psi_cV.ToPrintableString()}",
-                $"{Psi_cpN.ToPrintableString()}",
+                $"{Psi_hV.ToPrintableString()}",
                 $"{Psi_ecV.ToPrintableString()}"},
                 new String[]{
                 maxProof.MaxProofs.Vcb_x1.ca1_red.ToString(_linearUnit,false),
@@ -1255,7 +1255,7 @@ namespace VALDEZO.Printing.Long
                 maxProof.MaxProofs.Vcb_x1.AVc_x1.ToString(_surfaceUnit,_surfaceUnitFormat,false),
                 maxProof.MaxProofs.Vcb_x1.Psi_edV.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcb_x1.Psi_cV.ToString(m_psiFormatString),
-                maxProof.MaxProofs.Vcb_x1.Psi_cV.ToString(m_psiFormatString),
+                maxProof.MaxProofs.Vcb_x1.Psi_hV.ToString(m_psiFormatString),
                 maxProof.MaxProofs.Vcb_x1.Psi_ecV.ToString(m_psiFormatString)
                 });
                     PageFrame.OutTextRow(false);
