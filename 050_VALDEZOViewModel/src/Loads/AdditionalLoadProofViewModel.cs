@@ -12,8 +12,7 @@ namespace VALDEZO.ViewModel.Loads {
         }
 
         /// <summary>
-        /// Fire and FireAndFatigue both map to the same fire text, so the two look the same in the
-        /// list.
+        /// Each check has its own text; R60 and R90 are told apart by their fire resistance class.
         /// </summary>
         protected override string getString(EAdditionalLoadProof item) {
             switch (item) {
@@ -22,7 +21,7 @@ namespace VALDEZO.ViewModel.Loads {
                 case EAdditionalLoadProof.FireExposureR60:
                     return LoadResource.FireExposureR60;
                 case EAdditionalLoadProof.FireExposureR90:
-                    return LoadResource.FireExposureR60;
+                    return LoadResource.FireExposureR90;
                 case EAdditionalLoadProof.None:
                     return LoadResource.None;
                 default:
